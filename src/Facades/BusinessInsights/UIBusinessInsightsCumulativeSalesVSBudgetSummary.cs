@@ -1,0 +1,18 @@
+using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.UI.Model.Facades.BusinessInsights
+{
+    public class UIBusinessInsightsCumulativeSalesVSBudgetSummary : UIObject<IBusinessInsightsCumulativeSalesSummary>, IBusinessInsightsCumulativeSalesSummary
+    {
+        public UIBusinessInsightsCumulativeSalesVSBudgetSummary(IBusinessInsightsCumulativeSalesSummary summary) : base(summary) { }
+
+        /// <summary>
+        /// The wrapped object must also implement IBusinessInsightsGraphableSummary, or this cast
+        /// throws InvalidCastException.
+        /// </summary>
+        public string Description { get { return ((IBusinessInsightsGraphableSummary)BusinessObject).Description; } }
+
+        public decimal Value { get { return ((IBusinessInsightsGraphableSummary)BusinessObject).Value; } }
+    }
+}

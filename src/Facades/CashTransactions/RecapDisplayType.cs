@@ -1,0 +1,13 @@
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
+{
+    /// <summary>
+    /// Local is 0, the default.
+    /// </summary>
+    public enum RecapDisplayType
+    {
+        Local,
+        Originating,
+    }
+}

@@ -1,0 +1,14 @@
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+
+namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
+{
+    /// <summary>
+    /// Leave tracking row that reuses the hourly wages template line unchanged.
+    /// </summary>
+    public class UIEmployeePaymentLeaveTrackingInfo : UIEmployeePaymentTemplateHourlyWagesLine
+    {
+        public UIEmployeePaymentLeaveTrackingInfo(IEmployeePaymentTemplateHourlyWagesLine detailsLine) : base(detailsLine)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Entities;
+
+namespace VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions
+{
+    /// <summary>
+    /// Copy of a sale order template with a card.
+    /// </summary>
+    public class UICreateCopySaleOrder : UICreateCopyWithCard<ISaleOrderTemplate, ISaleOrderTemplateService, UISaleOrderTemplate>
+    { }
+}

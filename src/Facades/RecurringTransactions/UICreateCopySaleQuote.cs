@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.EventTemplates;
+
+namespace VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions {
+    /// <summary>
+    /// Copy of a sale quote template with a card.
+    /// </summary>
+    public class UICreateCopySaleQuote : UICreateCopyWithCard<ISaleQuoteTemplate, ISaleQuoteTemplateService, UISaleQuoteTemplate>
+    { }
+}

@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.Model.Facades.Sync
+{
+    /// <summary>
+    /// Empty type used only as the generic argument of UICheckInCompanyFile.
+    /// </summary>
+    public class CheckInCompanyFile
+    {
+    }
+}

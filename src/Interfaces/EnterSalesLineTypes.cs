@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.UI.Model.Interfaces
+{
+    /// <summary>
+    /// Header and SubTotal lines group the Details lines on the sale.
+    /// </summary>
+    public enum EnterSalesLineTypes { Details, Header, SubTotal }
+}
