@@ -111,7 +111,7 @@ namespace VALNEVIK.Huxley.UI.Model.Context
         public IReceiveMoneyContainer GetReversalContainerObject(int id)
         {
             IEnumerable<IObjectSetVersion> cacheState = GetCacheState();
-            InvokeContainerGet(() => ContainerService.GetReversalCompositeObjectById(cacheState, id), isGetList: false);
+            InvokeContainerGet(() => ContainerService.GetReversalCompositeObjectById(cacheState, id), force: false);
             var return1 = GetContainerObject();
             if (return1 != null) return return1;
             throw new HuxleyUIException(UIExceptionCode.ContainerIsNotFound);
@@ -119,7 +119,7 @@ namespace VALNEVIK.Huxley.UI.Model.Context
 
         public IReceiveMoneyContainer GetContainerObjectByActionId(int id)
         {
-            InvokeContainerGet(() => ContainerService.GetCompositeObjectFromByActionId(GetCacheState(), id), isGetList: false);
+            InvokeContainerGet(() => ContainerService.GetCompositeObjectFromByActionId(GetCacheState(), id), force: false);
             var return1 = GetContainerObject();
             if (return1 != null) return return1;
             throw new HuxleyUIException(UIExceptionCode.ContainerIsNotFound);
@@ -128,7 +128,7 @@ namespace VALNEVIK.Huxley.UI.Model.Context
         public IReceiveMoneyContainer GetNewContainerObject(int? accountId)
         {
             // A null accountId falls back to the account last selected in the session store.
-            InvokeContainerGet(() => ContainerService.GetCompositeObjectNewContainer(GetCacheState(), accountId.HasValue ? accountId : SessionStore.GetInt(StoreKeys.ReceiveMoneyContainerSelectedAccountId)), isGetList: false);
+            InvokeContainerGet(() => ContainerService.GetCompositeObjectNewContainer(GetCacheState(), accountId.HasValue ? accountId : SessionStore.GetInt(StoreKeys.ReceiveMoneyContainerSelectedAccountId)), force: false);
             var return1 = GetContainerObject();
             if (return1 != null) return return1;
             throw new HuxleyUIException(UIExceptionCode.ContainerIsNotFound);

@@ -109,7 +109,7 @@ namespace VALNEVIK.Huxley.UI.Model.Context
         public IReceivePaymentContainer GetReversalContainerObject(int id)
         {
             var cacheState = GetCacheState();
-            InvokeContainerGet(() => ContainerService.GetReversalCompositeObjectById(cacheState, id), isGetList: false);
+            InvokeContainerGet(() => ContainerService.GetReversalCompositeObjectById(cacheState, id), force: false);
             var return1 = GetContainerObject();
             if (return1 != null) return return1;
             throw new HuxleyUIException(UIExceptionCode.ContainerIsNotFound);

@@ -2,6 +2,7 @@ using System;
 using VALNEVIK.Huxley.API.Security.Licensing;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.Utilities;
 using ReadOnlyStatus = VALNEVIK.Huxley.API.Security.Licensing.ReadOnlyStatus;
 

@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.UI.Framework.Local;
 using VALNEVIK.Huxley.UI.Resources;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.UI.Model.Mapping.Application.Common;
-using VALNEVIK.Huxley.UI.Model.API;
 using VALNEVIK.Huxley.API.Core.Connection;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.UI.API.Enums;

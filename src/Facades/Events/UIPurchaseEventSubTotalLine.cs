@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         {
             get
             {
-                var result  = BuildUIObject<Core.IAmount, UISummaryAmount>(_subTotalLine.SubTotal);
+                var result  = BuildUIObject<VALNEVIK.Huxley.API.Core.IAmount, UISummaryAmount>(_subTotalLine.SubTotal);
 
                 IUIAmount taxAmount = TaxAmount;
 
@@ -79,7 +79,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             {
                 if (ParentPurchase != null && ParentPurchase.IsTaxInclusive &&_subTotalLine != null)
                 {
-                    return BuildUIObject<Core.IAmount, UIAmount>(_subTotalLine.TaxSubTotal);
+                    return BuildUIObject<VALNEVIK.Huxley.API.Core.IAmount, UIAmount>(_subTotalLine.TaxSubTotal);
                 }
                 return null;
             }

@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
     /// <summary>
     /// Represents a financial line for a purchase order.
     /// </summary>
-    public class UIPurchaseOrderFinancialLine : UIPurchaseOrderLineBase, IUIObject<IPurchaseOrderFinancialLine>, IUIFinancialLine, IUIFinancialLineAccount
+    public class UIPurchaseOrderFinancialLine : UIPurchaseOrderLineBase, IUIObject<IPurchaseOrderFinancialLine>, IUITaxInfomationListItem, IUIFinancialLine, IUIFinancialLineAccount
     {
         #region Params
 

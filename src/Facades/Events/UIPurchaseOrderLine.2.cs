@@ -19,6 +19,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
   using VALNEVIK.Huxley.API.ValueObjects;
   using Severity = VALNEVIK.Huxley.API.Core.Validation.Severity;
   using UIValidationCode = VALNEVIK.Huxley.UI.API.Enums.UIValidationCode;
+  using UIViewType = VALNEVIK.Huxley.UI.API.Enums.UIViewType;
 
   public class UIPurchaseOrderLineList
     : UIEntityList<UIPurchaseOrderLineBase, IPurchaseOrderLineBase>, IUITaxInformationList

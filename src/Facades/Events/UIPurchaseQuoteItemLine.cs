@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 {
     public class UIPurchaseQuoteItemLine : UIPurchaseQuoteFinancialLine, IUIPurchaseItemLine
     {
-        private API.Services.Accounting.ITaxServiceLocal _taxService;
+        private Huxley.API.Services.Accounting.ITaxServiceLocal _taxService;
         public UIPurchaseQuoteItemLine()
         {
         }
@@ -41,19 +41,19 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
         #region Services
 
-        private API.Services.Entities.ICardService CardService
+        private Huxley.API.Services.Entities.ICardService CardService
         {
-            get { return Context.CreateService<API.Services.Entities.ICardService>(); }
+            get { return Context.CreateService<Huxley.API.Services.Entities.ICardService>(); }
         }
 
-        private API.Services.Accounting.ITaxServiceLocal TaxService
+        private Huxley.API.Services.Accounting.ITaxServiceLocal TaxService
         {
             get
             {
                 // Created once and cached; stays null while there is no Context, so it is retried
                 // on a later call.
                 return _taxService ??
-                       (_taxService = Context?.CreateService<API.Services.Accounting.ITaxServiceLocal>());
+                       (_taxService = Context?.CreateService<Huxley.API.Services.Accounting.ITaxServiceLocal>());
             }
         }
 

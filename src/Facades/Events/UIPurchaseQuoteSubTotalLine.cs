@@ -54,7 +54,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         {
             get
             {
-                var result = BuildUIObject<Core.IAmount, UISummaryAmount>(_subTotalLine.SubTotal);
+                var result = BuildUIObject<VALNEVIK.Huxley.API.Core.IAmount, UISummaryAmount>(_subTotalLine.SubTotal);
 
                 IUIAmount taxAmount = TaxAmount;
 
@@ -78,7 +78,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             {
                 if (ParentPurchase != null && ParentPurchase.IsTaxInclusive && _subTotalLine != null)
                 {
-                    return BuildUIObject<Core.IAmount, UISummaryAmount>(_subTotalLine.TaxSubTotal);
+                    return BuildUIObject<VALNEVIK.Huxley.API.Core.IAmount, UISummaryAmount>(_subTotalLine.TaxSubTotal);
                 }
                 return null;
             }

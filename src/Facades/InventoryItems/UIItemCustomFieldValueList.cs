@@ -2,7 +2,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 {
 	using System.Collections.Generic;
 	using Base;
-	using API.Entities;
+	using VALNEVIK.Huxley.API.Entities;
 
 	/// <summary>
 	/// A list of item's custom field values.

@@ -3,7 +3,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 	using System.Threading;
     using Base;
 	using Resources;
-    using API.Entities;
+    using VALNEVIK.Huxley.API.Entities;
 
 	/// <summary>
 	/// UI wrapper for Items' History

@@ -3,7 +3,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 	using System.Collections.Generic;
 
 	using Base;
-	using API.Entities;
+	using VALNEVIK.Huxley.API.Entities;
 
 	/// <summary>
 	/// UI wrapper for Item's history list

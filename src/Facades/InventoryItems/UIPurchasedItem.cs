@@ -4,8 +4,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 	using TaxCodes;
 	using Cards;
 	using API.Base;
-	using API.Entities;
-	using API.Services.Entities;
+	using VALNEVIK.Huxley.API.Entities;
+	using VALNEVIK.Huxley.API.Services.Entities;
 	using Framework.ModelProperties;
 	using Presentation.API.PresentationEntities;
 

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.UI.API.Base;
+
+namespace VALNEVIK.Huxley.UI.Model.Context
+{
+    public interface IWelcomeContext : IUIContext
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using VALNEVIK.Huxley.UI.Model;
+
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// Values kept for the session of one company file, each under a <see cref="StoreKeys"/> key.
+    /// </summary>
+    public interface ICompanyFileStore
+    {
+        int? GetInt(StoreKeys key);
+
+        object GetObject(StoreKeys key);
+
+        void SetObject(StoreKeys key, object value);
+
+        TObject Get<TObject>(StoreKeys key);
+    }
+}

@@ -1,0 +1,11 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// Describes one business rule on a wrapper property, so a screen can show what the property
+    /// requires.
+    /// </summary>
+    public interface IUIBusinessRuleDescriptor
+    {
+        string PropertyName { get; }
+    }
+}

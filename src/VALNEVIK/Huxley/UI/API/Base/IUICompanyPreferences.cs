@@ -1,0 +1,18 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// The company-wide preferences of an open company file.
+    /// </summary>
+    public interface IUICompanyPreferences
+    {
+        bool? TaxablePaymentsReporting { get; }
+
+        bool UseInventoryPrice { get; }
+
+        int? DefaultSendEmailProfileId { get; }
+
+        bool IsOnlineEmail { get; }
+
+        bool IsStpRegistered { get; }
+    }
+}

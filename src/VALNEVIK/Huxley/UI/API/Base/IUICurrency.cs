@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// A currency as shown on screen.
+    /// </summary>
+    public interface IUICurrency : IUIEntity
+    {
+    }
+}

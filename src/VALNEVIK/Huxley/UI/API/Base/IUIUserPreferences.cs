@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// The preferences of the signed-in user.
+    /// </summary>
+    public interface IUIUserPreferences
+    {
+        bool WarnBeforeRecordingPostDatedTransactions { get; }
+    }
+}

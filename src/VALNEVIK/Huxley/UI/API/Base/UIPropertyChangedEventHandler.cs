@@ -1,0 +1,4 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    public delegate void UIPropertyChangedEventHandler(object sender, UIPropertyChangedEventArgs e);
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.UI.API.Base;
+
+namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
+{
+    /// <summary>
+    /// A business rule as it applies to one property of a wrapper type: either a rule written for
+    /// the wrapper, or a business-layer rule carried over to the wrapper property it maps to.
+    /// </summary>
+    public class UIBusinessRuleDescriptor : IUIBusinessRuleDescriptor
+    {
+        public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, string ruleName, string ruleDescription, List<RuleParameter> parameters)
+        {
+            UIObjectType = uiObjectType;
+            PropertyName = propertyName;
+            RuleName = ruleName;
+            RuleDescription = ruleDescription;
+            Parameters = parameters ?? new List<RuleParameter>();
+        }
+
+        public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, IBusinessRuleDescriptor businessRule)
+        {
+            UIObjectType = uiObjectType;
+            PropertyName = propertyName;
+            BusinessRule = businessRule;
+        }
+
+        public Type UIObjectType { get; }
+
+        public string PropertyName { get; }
+
+        public string RuleName { get; }
+
+        public string RuleDescription { get; }
+
+        public List<RuleParameter> Parameters { get; }
+
+        /// <summary>
+        /// The business-layer rule this descriptor carries over, or null for a wrapper rule.
+        /// </summary>
+        public IBusinessRuleDescriptor BusinessRule { get; }
+
+        /// <summary>
+        /// Gets the same rule for another wrapper type and property.
+        /// </summary>
+        internal UIBusinessRuleDescriptor Retarget(Type uiObjectType, string propertyName)
+        {
+            return BusinessRule != null
+                ? new UIBusinessRuleDescriptor(uiObjectType, propertyName, BusinessRule)
+                : new UIBusinessRuleDescriptor(uiObjectType, propertyName, RuleName, RuleDescription, Parameters);
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+
+namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
+{
+    /// <summary>
+    /// A validation result for one property of a wrapper: either raised by the wrapper itself with a
+    /// UI code, or a business-layer result reported against the wrapper property it maps to.
+    /// </summary>
+    public class UIValidationResult : IUIValidationResult, IDisposable
+    {
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, IValidationResult businessResult)
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            BusinessResult = businessResult;
+            if (businessResult != null)
+            {
+                Severity = businessResult.Severity;
+                PrimaryCode = businessResult.PrimaryCode;
+            }
+        }
+
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] parameters = null, UIViewType viewType = default(UIViewType))
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            Severity = severity;
+            Code = code;
+            PrimaryCode = (int)code;
+            Parameters = parameters;
+            ViewType = viewType;
+        }
+
+        /// <summary>
+        /// An error the wrapper raises itself.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, UIValidationCode code)
+            : this(uiObject, propertyName, Severity.Error, code)
+        {
+        }
+
+        /// <summary>
+        /// Carries a result of a wrapped wrapper over to a property of the wrapper holding it.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, IUIValidationResult innerResult)
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            InnerResult = innerResult;
+            if (innerResult != null)
+            {
+                Severity = innerResult.Severity;
+                PrimaryCode = innerResult.PrimaryCode;
+                var inner = innerResult as UIValidationResult;
+                if (inner != null)
+                {
+                    Code = inner.Code;
+                    Parameters = inner.Parameters;
+                    ViewType = inner.ViewType;
+                    BusinessResult = inner.BusinessResult;
+                }
+            }
+        }
+
+        public string PropertyName { get; }
+
+        public IUIValidatable UIObject { get; private set; }
+
+        public int PrimaryCode { get; }
+
+        public Severity Severity { get; }
+
+        public UIValidationCode Code { get; }
+
+        public object[] Parameters { get; }
+
+        public UIViewType ViewType { get; }
+
+        public IValidationResult BusinessResult { get; private set; }
+
+        public IUIValidationResult InnerResult { get; private set; }
+
+        /// <summary>
+        /// Drops the references to the wrapper and the results this one was made from. The wrapper
+        /// itself may still be in use elsewhere, so it is not cleaned up here.
+        /// </summary>
+        public void Dispose()
+        {
+            UIObject = null;
+            BusinessResult = null;
+            InnerResult = null;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+
+namespace VALNEVIK.Huxley.Utilities
+{
+    public static class DateUtility
+    {
+        /// <summary>
+        /// Today's date on this computer, with no time of day.
+        /// </summary>
+        public static readonly Func<DateTime> TodayForClient = () => DateTime.Today;
+
+        /// <summary>
+        /// The first day of the month <paramref name="date"/> falls in, at midnight.
+        /// </summary>
+        public static DateTime GetFirstDayOfThisMonth(DateTime date)
+        {
+            return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
+        }
+
+        /// <summary>
+        /// A time span of <paramref name="days"/> days going back, for example -1 day for 1.
+        /// </summary>
+        public static TimeSpan GetNegativeTimeSpan(int days)
+        {
+            return TimeSpan.FromDays(-Math.Abs(days));
+        }
+
+        /// <summary>
+        /// The same date and time marked with <paramref name="kind"/>, without converting it.
+        /// </summary>
+        public static DateTime ToKind(this DateTime value, DateTimeKind kind)
+        {
+            return DateTime.SpecifyKind(value, kind);
+        }
+
+        /// <summary>
+        /// As above for a date that may be missing; no date stays no date.
+        /// </summary>
+        public static DateTime? ToKind(this DateTime? value, DateTimeKind kind)
+        {
+            return value.HasValue ? DateTime.SpecifyKind(value.Value, kind) : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// A short code for the time zone: the capitals of its current name (standard or daylight
+        /// time), such as "AEST" for "AUS Eastern Standard Time"; a name without capitals is used whole.
+        /// </summary>
+        public static string GetTimeZoneCode(TimeZoneInfo timeZone)
+        {
+            if (timeZone == null)
+                return string.Empty;
+
+            var name = timeZone.IsDaylightSavingTime(DateTime.Now) ? timeZone.DaylightName : timeZone.StandardName;
+            if (string.IsNullOrEmpty(name))
+                return timeZone.Id;
+
+            var capitals = new string(name.Where(char.IsUpper).ToArray());
+            return capitals.Length > 1 ? capitals : name;
+        }
+    }
+}

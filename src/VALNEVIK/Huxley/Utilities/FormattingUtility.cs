@@ -1,0 +1,49 @@
+using System.Linq;
+using System.Text;
+
+namespace VALNEVIK.Huxley.Utilities
+{
+    public static class FormattingUtility
+    {
+        private const int SerialNumberGroupLength = 4;
+
+        /// <summary>
+        /// A serial number as it is stored: the text entered with its white space taken out.
+        /// </summary>
+        public static string NormaliseSerialNumber(string serialNumber)
+        {
+            if (serialNumber == null)
+            {
+                return null;
+            }
+
+            return new string(serialNumber.Where(c => !char.IsWhiteSpace(c)).ToArray());
+        }
+
+        /// <summary>
+        /// A stored serial number as it is shown: groups of four characters separated by single
+        /// spaces, for example "123456789012" gives "1234 5678 9012".
+        /// </summary>
+        public static string FormatNormalisedSerialNumber(string serialNumber)
+        {
+            var normalised = NormaliseSerialNumber(serialNumber);
+            if (string.IsNullOrEmpty(normalised))
+            {
+                return normalised;
+            }
+
+            var formatted = new StringBuilder();
+            for (var i = 0; i < normalised.Length; i += SerialNumberGroupLength)
+            {
+                if (i > 0)
+                {
+                    formatted.Append(' ');
+                }
+
+                formatted.Append(normalised.Substring(i, System.Math.Min(SerialNumberGroupLength, normalised.Length - i)));
+            }
+
+            return formatted.ToString();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Core.Validation
+{
+    public enum Severity
+    {
+        None,
+        Warning,
+        Error,
+    }
+}

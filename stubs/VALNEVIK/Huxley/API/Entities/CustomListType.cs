@@ -1,0 +1,12 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum CustomListType
+    {
+        BankCustomListType,
+        CustomerCustomListType,
+        EmployeeCustomListType,
+        Item,
+        SupplierCustomListType
+    }
+}

@@ -1,0 +1,15 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IAccountingProperties : IAggregateRoot, IRowVersion
+    {
+        DateTime? ConvertDate { get; }
+        int CurrentFiscalYear { get; }
+        int LastFiscalMonth { get; }
+        int NumberPeriods { get; }
+    }
+}

@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.Lines;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ICashReceiptEvent : IAggregateRoot
+    {
+        IList<ICashReceiptEventLine> Lines { get; }
+    }
+}

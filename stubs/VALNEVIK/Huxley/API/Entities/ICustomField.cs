@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ICustomField : IAggregateRoot
+    {
+        int FieldIndex { get; }
+        string Name { get; }
+        CustomFieldType Type { get; }
+    }
+}

@@ -1,0 +1,12 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IShippingMethod : IAggregateRoot
+    {
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum TaxCodeType
+    {
+        Consolidated,
+        GoodsAndServicesTax,
+        GstFree,
+        InputTaxed,
+        PurchaseLuxuryCarTax,
+        PurchaseTax,
+        SalesTax,
+        TaxOnSetbackAmount,
+        WithholdingTax
+    }
+}

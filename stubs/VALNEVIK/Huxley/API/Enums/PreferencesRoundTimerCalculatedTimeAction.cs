@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Enums
+{
+    public enum PreferencesRoundTimerCalculatedTimeAction
+    {
+        Null,
+        Up
+    }
+}

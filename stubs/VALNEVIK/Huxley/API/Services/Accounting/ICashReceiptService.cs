@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.API.Services.Accounting
+{
+    public interface ICashReceiptService : IServiceBase, IValidator
+    {
+        /// <summary>
+        /// New empty payment details for a receipt.
+        /// </summary>
+        IPaymentDetails GetNewPaymentDetails();
+    }
+}

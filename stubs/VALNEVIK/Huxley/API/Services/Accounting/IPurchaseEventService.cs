@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.API.Services.Accounting
+{
+    public interface IPurchaseEventService : IServiceBase
+    {
+        IPurchaseEventItemLine GetNewItemLine();
+        IPurchaseEventLine GetNewLine();
+        IPurchaseEventMiscellaneousLine GetNewMiscellaneousLine();
+        IPurchaseEventProfessionalLine GetNewProfessionalLine();
+    }
+}

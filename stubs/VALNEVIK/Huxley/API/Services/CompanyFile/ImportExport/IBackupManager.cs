@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport
+{
+    public interface IBackupManager
+    {
+    }
+}

@@ -1,0 +1,30 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.API.Services.Entities
+{
+    public interface ICardService : IBusinessObjectService<ICard>
+    {
+        /// <summary>
+        /// A new custom field value, not yet attached to any card.
+        /// </summary>
+        ICardCustomFieldValue GetNewCardCustomFieldValue();
+
+        /// <summary>
+        /// The stored image of the card, or null when it has none.
+        /// </summary>
+        ICardImage GetCardImage(int cardId);
+
+        /// <summary>
+        /// A new empty image for the card.
+        /// </summary>
+        ICardImage GetNewCardImage(int cardId);
+
+        /// <summary>
+        /// A new empty address.
+        /// </summary>
+        IAddress GetNewAddress();
+    }
+}

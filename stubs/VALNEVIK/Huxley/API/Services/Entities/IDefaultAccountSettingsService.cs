@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.API.Services.Entities
+{
+    public interface IDefaultAccountSettingsService : IServiceBase
+    {
+        IEnumerable<IDefaultAccountSetting> GetDefaultAccounts();
+    }
+}

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.API.Services.Entities
+{
+    public interface IPurchaseQuoteService : IServiceBase
+    {
+        IPurchaseQuoteItemLine GetNewItemLine();
+        IPurchaseQuoteLine GetNewLine();
+        IPurchaseQuoteMiscellaneousLine GetNewMiscellaneousLine();
+        IPurchaseQuoteProfessionalLine GetNewProfessionalLine();
+    }
+}

@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.API.Services.Entities
+{
+    /// <summary>
+    /// Hands out the services of the company file (or the application) it belongs to.
+    /// </summary>
+    public interface IServiceCreator
+    {
+        TService CreateService<TService>(bool forceApplicationFileService = false) where TService : class, IServiceBase;
+    }
+}

@@ -1,0 +1,10 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface ICacheRefresh : IObjectContainer
+    {
+        bool AnythingWasStale { get; }
+    }
+}

@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IPostLoginContainerService : IObjectContainerService<IPostLoginContainer>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IReceiveMoneyContainer : IObjectContainer
+    {
+        IEnumerable<IPaymentMethod> AllPaymentMethods { get; }
+    }
+}

@@ -1,0 +1,26 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.BusinessEventServices;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IReceivePaymentContainer : IObjectContainer
+    {
+        /// <summary>
+        /// True when the save applies existing credits to sales instead of recording a payment.
+        /// </summary>
+        bool IsApplyToSale { get; }
+
+        IReceivePaymentEvent ReceivePayment { get; }
+
+        IEnumerable<IBusinessEventBase> SettleSaleReturnEventList { get; }
+
+        IEnumerable<IBusinessEventBase> SaleDiscount { get; }
+
+        IBusinessEventBase financeCharge { get; }
+
+        ICardSaleSummary CardSaleSummary { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.ApplicationServices.ResetParameters.API
+{
+    public interface IReceiveMoneyResetParameters
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public interface IPayrollCategoriesLookup : ILookupKey
+    {
+    }
+}

@@ -1,0 +1,40 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public interface IPresentationLookupService : IServiceBase
+    {
+        IAccountLookup GetAccountLookupById(int id);
+
+        ICardLookup GetCardLookupById(int id);
+
+        ICommentLookup GetCommentLookupById(int id);
+
+        ILocationLookup GetLocationLookupById(int id);
+
+        IShippingMethodLookup GetShippingMethodLookupById(int id);
+
+        IPayrollCategoriesLookup GetPayrollCategoryLookupById(int id);
+
+        IReferralSourceLookup GetReferralSourceLookupById(int id);
+
+        IPaymentMethodLookup GetPaymentMethodLookupById(int id);
+
+        ITaxTableLookup GetTaxTableLookupById(int id);
+
+        ISuperannuationFundLookup GetSuperannuationFundLookupById(int id);
+
+        IItemLookup GetItemLookupById(int id);
+
+        ICategoryLookup GetCategoryLookupById(int id);
+
+        ICurrencyLookup GetCurrencyLookupById(int id);
+
+        ICustomListValueLookup GetCustomListValueLookupById(int id);
+
+        IEmploymentClassificationLookup GetEmploymentClassificationLookupById(int id);
+
+        IJobLookup GetJobLookupById(int id);
+    }
+}

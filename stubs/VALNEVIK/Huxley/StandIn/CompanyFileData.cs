@@ -1,0 +1,170 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Security.Licensing;
+using VALNEVIK.Huxley.ApplicationServices.Core;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The records of one company file, kept in memory for the life of the process, by object set.
+    /// Reads hand out copies and saves store a copy, so a record changes only when it is saved.
+    /// Every save stamps a new row version and a new id for a new record.
+    /// </summary>
+    public class CompanyFileData
+    {
+        private readonly object _mutex = new object();
+        private readonly Dictionary<SetType, List<object>> _sets = new Dictionary<SetType, List<object>>();
+        private readonly Dictionary<int, string> _passwords = new Dictionary<int, string>();
+        private readonly Dictionary<string, object> _properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+
+        public CompanyFileData(string path)
+        {
+            Path = path;
+            Id = Guid.NewGuid();
+        }
+
+        public string Path { get; }
+
+        public Guid Id { get; }
+
+        /// <summary>
+        /// The file's licence as stored in it: a new file's is not activated.
+        /// </summary>
+        public ICompanyFileLicence Licence { get; set; }
+
+        public IProductProfile ProductProfile { get; set; }
+
+        public IEnumerable<T> List<T>(SetType setType) where T : class
+        {
+            lock (_mutex)
+            {
+                return Rows(setType).Select(Record.Copy).OfType<T>().ToList();
+            }
+        }
+
+        public T Get<T>(SetType setType, int id) where T : class
+        {
+            lock (_mutex)
+            {
+                return Record.Copy(Rows(setType).FirstOrDefault(r => Record.Get<int>(r, "Id") == id)) as T;
+            }
+        }
+
+        public T Single<T>(SetType setType) where T : class
+        {
+            lock (_mutex)
+            {
+                return Record.Copy(Rows(setType).FirstOrDefault()) as T;
+            }
+        }
+
+        public T Find<T>(SetType setType, Func<T, bool> match) where T : class
+        {
+            return List<T>(setType).FirstOrDefault(match);
+        }
+
+        /// <summary>
+        /// Stores a copy of the record; a record without an id gets the next free one. Returns the
+        /// stored id.
+        /// </summary>
+        public int Save(SetType setType, object record)
+        {
+            lock (_mutex)
+            {
+                var rows = Rows(setType);
+                var stored = Record.Copy(record);
+                var id = Record.Get<int>(stored, "Id");
+                if (id == 0)
+                {
+                    id = rows.Count == 0 ? 1 : rows.Max(r => Record.Get<int>(r, "Id")) + 1;
+                    Record.Set(stored, "Id", id);
+                }
+                Record.Set(stored, "ChangeCtr", RowVersion.Next());
+
+                var index = rows.FindIndex(r => Record.Get<int>(r, "Id") == id);
+                if (index >= 0)
+                {
+                    rows[index] = stored;
+                }
+                else
+                {
+                    rows.Add(stored);
+                }
+                return id;
+            }
+        }
+
+        public bool Delete(SetType setType, int id)
+        {
+            lock (_mutex)
+            {
+                return Rows(setType).RemoveAll(r => Record.Get<int>(r, "Id") == id) > 0;
+            }
+        }
+
+        /// <summary>
+        /// The version of a set as the client cache computes it: the highest row version, the
+        /// number of rows and the highest id.
+        /// </summary>
+        public IObjectSetVersion Version(SetType setType)
+        {
+            lock (_mutex)
+            {
+                var rows = Rows(setType);
+                var rowVersion = rows.Count == 0 ? 0 : rows.Max(r => RowVersion.ToNumber(Record.Get<byte[]>(r, "ChangeCtr")));
+                var maxId = rows.Count == 0 ? 0 : rows.Max(r => Record.Get<int>(r, "Id"));
+                return new ObjectSetVersion(setType, rowVersion, rows.Count, maxId);
+            }
+        }
+
+        public void SetPassword(int userId, string password)
+        {
+            lock (_mutex)
+            {
+                _passwords[userId] = password ?? string.Empty;
+            }
+        }
+
+        public bool CheckPassword(int userId, string password)
+        {
+            lock (_mutex)
+            {
+                return _passwords.TryGetValue(userId, out var stored) && stored == (password ?? string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Company properties by name (feature flags and the like); null when not stored.
+        /// </summary>
+        public object GetProperty(string name)
+        {
+            lock (_mutex)
+            {
+                return _properties.TryGetValue(name, out var value) ? value : null;
+            }
+        }
+
+        public void SetProperty(string name, object value)
+        {
+            lock (_mutex)
+            {
+                _properties[name] = value;
+            }
+        }
+
+        private List<object> Rows(SetType setType)
+        {
+            if (!_sets.TryGetValue(setType, out var rows))
+            {
+                rows = new List<object>();
+                _sets[setType] = rows;
+            }
+            return rows;
+        }
+    }
+}

@@ -1,0 +1,182 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Security.Licensing;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// What a new company file holds: the company record (named after the file), an
+    /// Administrator with an empty password, a small chart of accounts, tax codes, default
+    /// accounts, preferences, settings and accounting properties, and an unactivated licence.
+    /// </summary>
+    public static class CompanyFileSeed
+    {
+        public static void Seed(CompanyFileData data, Version version)
+        {
+            var profile = Record.Create<IProductProfile>(new Dictionary<string, object>
+            {
+                { nameof(IProductProfile.ComplianceRegion), ComplianceRegion.AU },
+                { nameof(IProductProfile.ProductCode), ProductCode.None },
+                { nameof(IProductProfile.Level), ProductLevel.None },
+            });
+            data.ProductProfile = profile;
+            data.Licence = Record.Create<ICompanyFileLicence>(new Dictionary<string, object>
+            {
+                { nameof(ICompanyFileLicence.SerialNumber), string.Empty },
+                { nameof(ICompanyFileLicence.MaxConcurrentUsers), 1 },
+                { nameof(ICompanyFileLicence.ProductVersion), version },
+                { nameof(ICompanyFileLicence.DataFileGuid), null },
+                { nameof(ICompanyFileLicence.ProductProfile), profile },
+                { nameof(ICompanyFileLicence.ReadOnlyStatus), ReadOnlyStatus.None },
+                { nameof(ICompanyFileLicence.IsActivated), false },
+                { nameof(ICompanyFileLicence.ConfirmationCode), string.Empty },
+            });
+
+            Add<ICompany>(data, SetType.Company, new Dictionary<string, object>
+            {
+                { nameof(ICompany.CompanyName), Path.GetFileNameWithoutExtension(data.Path) },
+            });
+
+            var administrator = Add<IUser>(data, SetType.User, new Dictionary<string, object>
+            {
+                { nameof(IUser.UserName), "Administrator" },
+                { nameof(IUser.IsActive), true },
+                { "IsAdministrator", true },
+                { "UserSince", DateTime.Today },
+            });
+            data.SetPassword(administrator, string.Empty);
+            Add<IUserPreferences>(data, SetType.UserPreferences, new Dictionary<string, object>
+            {
+                { nameof(IUserPreferences.UserRecordId), administrator },
+                { nameof(IUserPreferences.UseEasyFill), true },
+                { nameof(IUserPreferences.ShowFieldHelp), true },
+            });
+
+            // Chart of accounts: headers, then the accounts the defaults and tax codes point at.
+            var assets = Account(data, "1-0000", "Assets", null, true);
+            Account(data, "1-1110", "Cheque Account", assets, false);
+            Account(data, "1-1210", "Undeposited Funds", assets, false);
+            Account(data, "1-1310", "Trade Debtors", assets, false);
+            var gstPaid = Account(data, "1-1330", "GST Paid", assets, false);
+            var liabilities = Account(data, "2-0000", "Liabilities", null, true);
+            Account(data, "2-1510", "Trade Creditors", liabilities, false);
+            var gstCollected = Account(data, "2-1310", "GST Collected", liabilities, false);
+            var equity = Account(data, "3-0000", "Equity", null, true);
+            Account(data, "3-8000", "Retained Earnings", equity, false);
+            Account(data, "3-9000", "Current Year Earnings", equity, false);
+            var income = Account(data, "4-0000", "Income", null, true);
+            var sales = Account(data, "4-1000", "Sales", income, false);
+            var freightCollected = Account(data, "4-2000", "Freight Collected", income, false);
+            var costOfSales = Account(data, "5-0000", "Cost Of Sales", null, true);
+            var purchases = Account(data, "5-1000", "Purchases", costOfSales, false);
+            var freightPaid = Account(data, "5-2000", "Freight Paid", costOfSales, false);
+            Account(data, "6-0000", "Expenses", null, true);
+
+            var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
+            TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
+            TaxCode(data, "ITS", "Input Taxed Sales", TaxCodeType.InputTaxed, 0, gstCollected, gstPaid);
+
+            DefaultAccount(data, DefaultAccountSettingType.D_THD_CUSTOMER_FREIGHT, freightCollected);
+            DefaultAccount(data, DefaultAccountSettingType.PurchaseFreight, freightPaid);
+            DefaultAccount(data, DefaultAccountSettingType.PurchaseFreightDefaultAccount, freightPaid);
+
+            var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
+            {
+                { nameof(ICompanySendEmailProfile.FromName), Path.GetFileNameWithoutExtension(data.Path) },
+            });
+
+            Add<ICompanyPreferences>(data, SetType.CompanyPreference, new Dictionary<string, object>
+            {
+                { nameof(IIntCompanyPreferences.DefaultCustomerTaxStatusTaxCodeId), gst },
+                { nameof(IIntCompanyPreferences.DefaultSupplierTaxStatusTaxCodeId), gst },
+                { nameof(IIntCompanyPreferences.DefaultCustomerFreightTaxCodeId), gst },
+                { nameof(IIntCompanyPreferences.DefaultSupplierFreightTaxCodeId), gst },
+                { "DefaultSendEmailProfileId", emailProfile },
+            }, typeof(IIntCompanyPreferences));
+
+            Add<ICompanySettings>(data, SetType.CompanySettings, new Dictionary<string, object>
+            {
+                { nameof(IIntCompanySettings.DefaultCustomerAccountRecordId), sales },
+                { nameof(IIntCompanySettings.DefaultSupplierAccountRecordId), purchases },
+                { nameof(IIntCompanySettings.IsMondayBusinessDay), true },
+                { nameof(IIntCompanySettings.IsTuesdayBusinessDay), true },
+                { nameof(IIntCompanySettings.IsWednesdayBusinessDay), true },
+                { nameof(IIntCompanySettings.IsThursdayBusinessDay), true },
+                { nameof(IIntCompanySettings.IsFridayBusinessDay), true },
+                { nameof(IIntCompanySettings.CashReceiptPrefix), string.Empty },
+                { nameof(IIntCompanySettings.GeneralAccountingPrefix), "GJ" },
+                { nameof(IIntCompanySettings.InventoryPrefix), "IJ" },
+                { nameof(IIntCompanySettings.LocalCurrencyFormat), Record.Create<ICurrencyFormat>(new Dictionary<string, object>
+                    {
+                        { nameof(ICurrencyFormat.CurrencyCode), "AUD" },
+                    }) },
+            }, typeof(IIntCompanySettings));
+
+            // The financial year runs July to June; the file starts in the current one.
+            var today = DateTime.Today;
+            var fiscalYear = today.Month > 6 ? today.Year + 1 : today.Year;
+            Add<IAccountingProperties>(data, SetType.AccountingProperties, new Dictionary<string, object>
+            {
+                { nameof(IAccountingProperties.CurrentFiscalYear), fiscalYear },
+                { nameof(IAccountingProperties.LastFiscalMonth), 6 },
+                { nameof(IAccountingProperties.NumberPeriods), 12 },
+                { nameof(IAccountingProperties.ConvertDate), new DateTime(fiscalYear - 1, 7, 1) },
+            });
+        }
+
+        private static int Account(CompanyFileData data, string identifier, string name, int? parentId, bool isHeader)
+        {
+            var values = new Dictionary<string, object>
+            {
+                { nameof(IAccount.Identifier), identifier },
+                { nameof(IAccount.AccountName), name },
+                { nameof(IAccount.ParentAccountId), parentId },
+                { nameof(IAccount.IsHeader), isHeader },
+                { nameof(IAccount.IsPostable), !isHeader },
+                { nameof(IAccount.IsVisible), true },
+                { nameof(IAccount.Level), parentId.HasValue ? 2 : 1 },
+                // Assets and expenses carry debit balances; liabilities, equity and income credit.
+                { nameof(IAccount.IsCredit), identifier[0] == '2' || identifier[0] == '3' || identifier[0] == '4' },
+            };
+            if (isHeader)
+            {
+                values[nameof(IAccount.AccountType)] = AccountType.Header;
+            }
+            return Add<IAccount>(data, SetType.AccountSet, values);
+        }
+
+        private static int TaxCode(CompanyFileData data, string code, string description, TaxCodeType type, double rate, int collectedAccountId, int paidAccountId)
+        {
+            return Add<ITaxCode>(data, SetType.TaxCodeSet, new Dictionary<string, object>
+            {
+                { nameof(ITaxCode.Code), code },
+                { nameof(ITaxCode.Description), description },
+                { nameof(ITaxCode.CodeType), type },
+                { nameof(ITaxCode.Rate), rate },
+                { nameof(ITaxCode.CollectedAccountId), collectedAccountId },
+                { nameof(ITaxCode.PaidAccountId), paidAccountId },
+                { nameof(ITaxCode.IsSystem), true },
+            });
+        }
+
+        private static void DefaultAccount(CompanyFileData data, DefaultAccountSettingType settingType, int accountId)
+        {
+            Add<IDefaultAccountSetting>(data, SetType.DefaultAccount, new Dictionary<string, object>
+            {
+                { "SettingType", settingType },
+                { "AccountId", (int?)accountId },
+            });
+        }
+
+        private static int Add<T>(CompanyFileData data, SetType setType, IDictionary<string, object> values, params Type[] alsoImplements) where T : class
+        {
+            return data.Save(setType, Record.Create<T>(values, alsoImplements));
+        }
+    }
+}

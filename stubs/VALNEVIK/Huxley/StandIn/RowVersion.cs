@@ -1,0 +1,40 @@
+// Business-layer stand-in.
+using System.Threading;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Row versions (ChangeCtr) as a database stamps them: eight bytes, most significant first,
+    /// from one counter that only goes up, so every save gets a higher version than any before it.
+    /// </summary>
+    public static class RowVersion
+    {
+        private static long _last;
+
+        public static byte[] Next()
+        {
+            var value = (ulong)Interlocked.Increment(ref _last);
+            var bytes = new byte[8];
+            for (var i = 7; i >= 0; i--)
+            {
+                bytes[i] = (byte)(value & 0xFF);
+                value >>= 8;
+            }
+            return bytes;
+        }
+
+        public static ulong ToNumber(byte[] changeCtr)
+        {
+            ulong value = 0;
+            if (changeCtr == null)
+            {
+                return value;
+            }
+            foreach (var b in changeCtr)
+            {
+                value = (value << 8) | b;
+            }
+            return value;
+        }
+    }
+}
