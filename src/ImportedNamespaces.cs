@@ -42,7 +42,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.Engines { }
 namespace VALNEVIK.Huxley.ApplicationServices.Container.Services { }
 namespace VALNEVIK.Huxley.ApplicationServices.Security { }
 namespace VALNEVIK.Huxley.BusinessLayer.Framework.Core { }
-namespace VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts { }
 namespace VALNEVIK.Huxley.Common.CacheProvider { }
 namespace VALNEVIK.Huxley.Domain.Entities { }
 namespace VALNEVIK.Huxley.Domain.Licence { }
@@ -61,12 +60,10 @@ namespace VALNEVIK.Huxley.UI.API.Metadata { }
 namespace VALNEVIK.Huxley.UI.API.Resources { }
 namespace VALNEVIK.Huxley.UI.API.Validation.Enums { }
 namespace VALNEVIK.Huxley.UI.Decorators.Diagnostics { }
-namespace VALNEVIK.Huxley.UI.Decorators.Exceptions { }
 namespace VALNEVIK.Huxley.UI.Framework.Base { }
 namespace VALNEVIK.Huxley.UI.Framework.ChangeTracking { }
 namespace VALNEVIK.Huxley.UI.Framework.Decorators { }
 namespace VALNEVIK.Huxley.UI.Framework.Entities.Pricing { }
-namespace VALNEVIK.Huxley.UI.Framework.EventArgs { }
 namespace VALNEVIK.Huxley.UI.Framework.Exceptions { }
 namespace VALNEVIK.Huxley.UI.Framework.Extension { }
 namespace VALNEVIK.Huxley.UI.Framework.Facades { }
@@ -79,7 +76,6 @@ namespace VALNEVIK.Huxley.UI.Framework.ModelDecorators { }
 namespace VALNEVIK.Huxley.UI.Framework.Persistence { }
 namespace VALNEVIK.Huxley.UI.Framework.Reporting { }
 namespace VALNEVIK.Huxley.UI.Framework.Sorting { }
-namespace VALNEVIK.Huxley.UI.Framework.Utilities.EventPublisher { }
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.Extensions { }
 namespace VALNEVIK.Huxley.UI.Framework.Validation.Engines { }
 namespace VALNEVIK.Huxley.UI.Model.Common { }
@@ -114,16 +110,8 @@ namespace VALNEVIK.Huxley.UI.Model.Reporting { }
 namespace VALNEVIK.Huxley.UI.Model.Services.Messages { }
 namespace VALNEVIK.Huxley.UI.Resources.MessageCenter.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.UIExceptions { }
-namespace VALNEVIK.Huxley.Utilities.ARLive.Account { }
-namespace VALNEVIK.Huxley.Utilities.ARLive.FeatureToggleClient { }
 namespace VALNEVIK.Huxley.Utilities.CollectionExtensions { }
 namespace VALNEVIK.Huxley.Utilities.Collections { }
-namespace VALNEVIK.Huxley.Utilities.Extensions { }
-namespace VALNEVIK.Huxley.Utilities.General { }
-namespace VALNEVIK.Huxley.Utilities.OAuth { }
-namespace VALNEVIK.Huxley.Utilities.ServiceContext { }
-namespace VALNEVIK.Huxley.VersionIndependent.Utilities.FileSystem { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }
-namespace VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport { }

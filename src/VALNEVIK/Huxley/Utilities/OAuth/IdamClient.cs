@@ -1,3 +1,4 @@
+// Sign-in stand-in: the identity service is not reached from this program.
 namespace VALNEVIK.Huxley.Utilities.OAuth
 {
     /// <summary>
