@@ -21,6 +21,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Welcome,
         UserLogin,
         PostLogin,
-        CacheRefresh
+        CacheRefresh,
     }
 }
