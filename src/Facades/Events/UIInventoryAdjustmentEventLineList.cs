@@ -78,7 +78,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 		internal void InjectParentUIEvent(UIInventoryAdjustmentEvent parent)
 		{
 			// Pass the parent to each line item
-			ForEach(x => x.InjectParentUIEvent(parent));
+			this.ForEach(x => x.InjectParentUIEvent(parent));
 
 			_parent = parent;
 		}

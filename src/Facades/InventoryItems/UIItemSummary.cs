@@ -5,7 +5,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 
 	using Base;
 	using Framework.ModelProperties;
-	using API.Configuration;
+	using Huxley.API.Configuration;
 	using Entities;
 	using Presentation.API.PresentationEntities;
 

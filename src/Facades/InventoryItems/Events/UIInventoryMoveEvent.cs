@@ -152,7 +152,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems.Events
                     // date.
                     listresults.Add(new UIValidationResult(this, "InventoryDateOccurred",
                             Huxley.API.Core.Validation.Severity.PromptUser,
-                            Model.Facades.Memorization.UIValidationCode.InvenventMovePostDatedAlert));
+                            Model.Facades.InventoryItems.Memorization.UIValidationCode.InvenventMovePostDatedAlert));
                 }
             }
             return listresults;

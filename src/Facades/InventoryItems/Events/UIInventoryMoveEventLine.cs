@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems.Events
     /// <summary>
     /// A move line that records the event it belongs to.
     /// </summary>
-    public class UIInventoryMoveEventLine : UINonFinancialInventoryEventLine
+    public class UIInventoryMoveEventLine : UINonFinancialInventoryEventLine, IUIEntity<IInventoryMoveEventLine>
     {
         private UIInventoryMoveEvent _parentEvent;
 

@@ -11,5 +11,13 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return Math.Round(amount, 2, MidpointRounding.AwayFromZero);
         }
+
+        /// <summary>
+        /// Rounds to the given number of decimal places, halves away from zero.
+        /// </summary>
+        public static decimal Round(decimal value, int decimals)
+        {
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
+        }
     }
 }

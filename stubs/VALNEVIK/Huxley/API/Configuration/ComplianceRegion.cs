@@ -10,5 +10,6 @@ namespace VALNEVIK.Huxley.API.Configuration
         NewZealand = NZ,
         UAE,
         Evvezo,
+        SouthAfrica,
     }
 }

@@ -7,7 +7,8 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface IPriceLevel : IAggregateRoot
     {
-        string Name { get; }
+        string Name { get; set; }
         int Index { get; }
+        bool IsSystem { get; }
     }
 }

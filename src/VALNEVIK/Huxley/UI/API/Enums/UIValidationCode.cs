@@ -6,13 +6,18 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     public enum UIValidationCode
     {
         NoError,
+        BusinessRuleDateTodayOrEarlierValidationMessage,
+        BusinessRuleUserDateValidationMessage,
+        CantEnterDatesOverOneHundredYears,
         Error_UIPayLiabilityEvent_DateFromOutOfRange,
         Error_UIPayLiabilityEvent_DateToOutOfRange,
         InvalidTaxCodeForForeignCurrency,
+        InvenventMovePostDatedAlert,
         PaymentScheduleBalanceAmountTooSmall,
         PaymentScheduleBalanceDueDateRequired,
         PaymentScheduleDepositAmountTooSmall,
         PaymentScheduleDepositDueDateMustBeBeforeBalanceDueDate,
+        PostDatedTransaction,
         SendEmailSettingsEmailAddress,
         SendEmailSettingsFromNotValid,
         SendEmailSettingsReplyToNotValid,

@@ -22,5 +22,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UserLogin,
         PostLogin,
         CacheRefresh,
+        Default,
+        Summary,
     }
 }

@@ -7,6 +7,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
     {
         CacheAlreadyExist = 1,
         ContainerIsNotFound,
+        ContainerObjectIsNull,
         ContainerObjectMissing,
         ContainerServiceMissing,
         ContextTypeIncompatibleWithGivenViewType,
@@ -17,10 +18,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
         ItemNotFound,
         LookupCriticalException,
         LookupObjectNotFoundInContext,
+        NoRecordsFound,
         NoRuleForMakingDesiredUIContext,
         ObjectNotLoaded,
         ObjectStoreError,
         ProcessContainerFailedValidation,
+        UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
     }

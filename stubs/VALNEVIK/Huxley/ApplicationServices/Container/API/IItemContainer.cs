@@ -1,0 +1,16 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.Core.Validation;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IItemContainer : IObjectContainer
+    {
+        IItem Item { get; }
+        IEnumerable<IItemRegister> ItemRegisters { get; }
+    }
+}

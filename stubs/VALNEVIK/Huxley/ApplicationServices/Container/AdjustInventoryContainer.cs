@@ -1,0 +1,18 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.Core.Validation;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class AdjustInventoryContainer : IAdjustInventoryContainer
+    {
+        public IInventoryAdjustmentEvent InventoryAdjustmentEvent { get; set; }
+        public IEnumerable<IBusinessRuleDescriptor> InventoryAdjustmentValidationRules { get; set; }
+        public IEnumerable<IBusinessRuleDescriptor> InventoryAdjustmentLineValidationRules { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.Core.Validation;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class BuildItemsContainer : IBuildItemsContainer
+    {
+        public IBuildItemEvent BuildItemEvent { get; set; }
+        public IEnumerable<IBusinessRuleDescriptor> BuildItemsValidationRule { get; set; }
+    }
+}

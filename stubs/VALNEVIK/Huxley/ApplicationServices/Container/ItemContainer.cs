@@ -1,0 +1,17 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.Core.Validation;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class ItemContainer : IItemContainer
+    {
+        public IItem Item { get; set; }
+        public IEnumerable<IItemRegister> ItemRegisters { get; set; }
+    }
+}
