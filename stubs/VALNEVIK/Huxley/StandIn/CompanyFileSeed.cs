@@ -77,10 +77,32 @@ namespace VALNEVIK.Huxley.StandIn
             var purchases = Account(data, "5-1000", "Purchases", costOfSales, false);
             var freightPaid = Account(data, "5-2000", "Freight Paid", costOfSales, false);
             Account(data, "6-0000", "Expenses", null, true);
+            // Stock on hand and the cost of counting it up or down.
+            Account(data, "1-1400", "Inventory", assets, false);
+            Account(data, "5-3000", "Inventory Adjustments", costOfSales, false);
 
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
             TaxCode(data, "ITS", "Input Taxed Sales", TaxCodeType.InputTaxed, 0, gstCollected, gstPaid);
+
+            // Six selling price levels, and the primary location stock is kept at.
+            foreach (var index in new[] { 1, 2, 3, 4, 5, 6 })
+            {
+                Add<IPriceLevel>(data, SetType.PriceLevelItem, new Dictionary<string, object>
+                {
+                    { nameof(IPriceLevel.Name), "Level " + (char)('A' + index - 1) },
+                    { nameof(IPriceLevel.Index), index },
+                    { nameof(IPriceLevel.IsSystem), true },
+                });
+            }
+            Add<ILocation>(data, SetType.Location, new Dictionary<string, object>
+            {
+                { nameof(ILocation.Identifier), "PRIMARY" },
+                { nameof(ILocation.Name), "Primary Location" },
+                { nameof(ILocation.IsPrimary), true },
+                { nameof(ILocation.IsVisible), true },
+                { nameof(ILocation.CanSell), true },
+            });
 
             DefaultAccount(data, DefaultAccountSettingType.D_THD_CUSTOMER_FREIGHT, freightCollected);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreight, freightPaid);

@@ -5,6 +5,8 @@ using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -28,6 +30,16 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IItemService), f => new ItemService(f) },
+                { typeof(IIntItemService), f => new ItemService(f) },
+                { typeof(ILocationService), f => new LocationService(f) },
+                { typeof(IPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
+                { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
+                { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
+                { typeof(IBuildItemEventService), f => new BuildItemEventService(f) },
+                { typeof(IItemContainerService), f => new ItemContainerService(f) },
             };
 
         /// <summary>

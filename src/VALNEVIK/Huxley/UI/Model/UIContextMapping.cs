@@ -18,6 +18,14 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UserLogin, typeof(UserLoginContext) },
             { UIViewType.PostLogin, typeof(PostLoginContext) },
             { UIViewType.CacheRefresh, typeof(CacheRefreshContext) },
+            { UIViewType.Item, typeof(ItemContext) },
+            { UIViewType.ItemList, typeof(ItemListContext) },
+            { UIViewType.ItemRegister, typeof(ItemRegisterContext) },
+            { UIViewType.AdjustInventory, typeof(AdjustInventoryContext) },
+            { UIViewType.AutoBuildItem, typeof(AutoBuildItemContext) },
+            { UIViewType.BuildItems, typeof(BuildItemsContext) },
+            { UIViewType.CountInventory, typeof(CountInventoryContext) },
+            { UIViewType.SetItemPricesList, typeof(SetItemPricesListContext) },
         };
 
         /// <summary>

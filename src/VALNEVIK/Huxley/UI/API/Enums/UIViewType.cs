@@ -24,5 +24,13 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CacheRefresh,
         Default,
         Summary,
+        Item,
+        ItemList,
+        ItemRegister,
+        AdjustInventory,
+        AutoBuildItem,
+        BuildItems,
+        CountInventory,
+        SetItemPricesList,
     }
 }

@@ -1,11 +1,12 @@
 // Business-layer stand-in.
-using System;
-using System.Collections.Generic;
-using VALNEVIK.Huxley.API.Core;
-
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
+    /// <summary>
+    /// The kind of transaction an item register line comes from.
+    /// </summary>
     public enum InventorySourceType
     {
+        InventoryAdjustment,
+        BuildItem,
     }
 }

@@ -1,11 +1,14 @@
 // Business-layer stand-in.
-using System;
-using System.Collections.Generic;
-using VALNEVIK.Huxley.API.Core;
-
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
+    /// <summary>
+    /// Which items an item list shows: all of them, or those bought, sold or inventoried.
+    /// </summary>
     public enum ItemType
     {
+        All,
+        Bought,
+        Sold,
+        Inventoried,
     }
 }

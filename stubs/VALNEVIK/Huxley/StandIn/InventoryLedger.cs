@@ -1,0 +1,108 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The stock movements of a company file, read from its stored inventory adjustments and
+    /// builds: what is on hand and what it is worth is always the sum of these.
+    /// </summary>
+    public static class InventoryLedger
+    {
+        /// <summary>
+        /// One line of a stored inventory event.
+        /// </summary>
+        public class Movement
+        {
+            public int EventRecordId { get; set; }
+            public string EventId { get; set; }
+            public DateTime Date { get; set; }
+            public string Memo { get; set; }
+            public InventorySourceType Type { get; set; }
+            public int ItemId { get; set; }
+            public int? LocationId { get; set; }
+            public decimal Quantity { get; set; }
+            public decimal Value { get; set; }
+        }
+
+        public static IEnumerable<Movement> Movements(CompanyFileData data)
+        {
+            foreach (var adjustment in data.List<IInventoryAdjustmentEvent>(SetType.InventoryAdjustmentEvent))
+            {
+                foreach (var line in adjustment.Lines.Where(l => l.ItemId.HasValue))
+                {
+                    yield return Make(adjustment.Id, adjustment.EventId, adjustment.DateOccurred, adjustment.Memo, InventorySourceType.InventoryAdjustment,
+                        line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount);
+                }
+            }
+            foreach (var build in data.List<IBuildItemEvent>(SetType.BuildItemEvent))
+            {
+                foreach (var line in build.Lines.Where(l => l.ItemId.HasValue))
+                {
+                    yield return Make(build.Id, build.EventId, build.DateOccurred, build.Memo, InventorySourceType.BuildItem,
+                        line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount);
+                }
+            }
+        }
+
+        public static decimal OnHand(CompanyFileData data, int itemId, int? locationId = null)
+        {
+            return Movements(data).Where(m => m.ItemId == itemId && (!locationId.HasValue || (m.LocationId ?? PrimaryLocationId(data)) == locationId))
+                .Sum(m => m.Quantity);
+        }
+
+        public static decimal Value(CompanyFileData data, int itemId)
+        {
+            return Movements(data).Where(m => m.ItemId == itemId).Sum(m => m.Value);
+        }
+
+        /// <summary>
+        /// The cost of one unit on hand (the value over the quantity); 0 with nothing on hand.
+        /// </summary>
+        public static decimal AverageCost(CompanyFileData data, int itemId)
+        {
+            var onHand = OnHand(data, itemId);
+            return onHand > 0 ? Value(data, itemId) / onHand : 0m;
+        }
+
+        public static int? PrimaryLocationId(CompanyFileData data)
+        {
+            return data.Find<ILocation>(SetType.Location, l => l.IsPrimary)?.Id;
+        }
+
+        /// <summary>
+        /// The next journal number of a set: the prefix and one more than the highest number used.
+        /// </summary>
+        public static string NextEventId(CompanyFileData data, SetType setType, string prefix)
+        {
+            var used = data.List<API.Services.BusinessEventServices.IBusinessEventBase>(setType)
+                .Select(e => e.EventId ?? string.Empty)
+                .Where(e => e.StartsWith(prefix ?? string.Empty))
+                .Select(e => int.TryParse(e.Substring((prefix ?? string.Empty).Length), out var number) ? number : 0)
+                .DefaultIfEmpty(0)
+                .Max();
+            return (prefix ?? string.Empty) + (used + 1).ToString("000000");
+        }
+
+        private static Movement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value)
+        {
+            return new Movement
+            {
+                EventRecordId = recordId,
+                EventId = eventId,
+                Date = date,
+                Memo = memo,
+                Type = type,
+                ItemId = itemId,
+                LocationId = locationId,
+                Quantity = quantity,
+                Value = value,
+            };
+        }
+    }
+}
