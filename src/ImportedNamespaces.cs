@@ -85,6 +85,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.AccountGroups { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.BankFeeds { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Base.Support { }
 namespace AR.Common.Diagnostics.ExceptionLogging { }
+namespace VALNEVIK.Huxley.API.Core.Services { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Common.Base { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Connection { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CustomFields { }
@@ -115,3 +116,5 @@ namespace VALNEVIK.Huxley.Utilities.Collections { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }
+namespace VALNEVIK.Huxley.UI.Model.CollectionOperations { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Activities { }

@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Framework.Attributes;
 using VALNEVIK.Huxley.UI.Framework.ModelProperties;
 using VALNEVIK.Huxley.UI.Model.CollectionOperations;
-using VALNEVIK.Huxley.UI.Model.Facades.Features.Loyalty;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.Model.Facades.Entities;

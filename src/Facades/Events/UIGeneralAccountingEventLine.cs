@@ -22,7 +22,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Jobs;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using VALNEVIK.Huxley.Utilities;
 using static VALNEVIK.Huxley.Utilities.RoundingUtility;
-using static VALNEVIK.Huxley.Utilities.Extensions;
+using VALNEVIK.Huxley.Utilities.Extensions;
 using VALNEVIK.Huxley.UI.Model.Interfaces;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Events

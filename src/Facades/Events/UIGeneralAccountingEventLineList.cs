@@ -9,7 +9,7 @@ using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
 using VALNEVIK.Huxley.Utilities;
-using static VALNEVIK.Huxley.Utilities.Extensions;
+using VALNEVIK.Huxley.Utilities.Extensions;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 {

@@ -96,8 +96,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			get { 
 				// Positive GST collected or paid rates are shown negated, so 10 prints as "-10%";
 				// other codes print the rate unchanged.
-				if (this._taxCode.CodeType == API.Entities.TaxCodeType.GstCollectedTaxCode
-				    || this._taxCode.CodeType == API.Entities.TaxCodeType.GstPaidTaxCode) {
+				if (this._taxCode.CodeType == Huxley.API.Entities.TaxCodeType.GstCollectedTaxCode
+				    || this._taxCode.CodeType == Huxley.API.Entities.TaxCodeType.GstPaidTaxCode) {
 					if (this._rate > 0)
 						return string.Format ("{0:0.######\\%}", 0 - this._rate);	
 				}

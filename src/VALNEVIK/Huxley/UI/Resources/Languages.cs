@@ -36,5 +36,9 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string ProductName = "Huxley";
 
         public const string TaxCode_Consolidated_ShortDescription = "Consolidated";
+
+        public const string PartPayment_FinalPaymentDueDate_ToolTip = "The due date of the final payment.";
+
+        public const string Enum_UIValidationCode_PaymentSchedule_ReceivableAmountBelowMinimumPrecision = "The receivable amount is below the minimum precision.";
     }
 }

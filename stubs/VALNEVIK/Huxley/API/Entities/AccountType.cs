@@ -4,6 +4,12 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum AccountType
     {
         Header,
-        ControlAccounts
+        ControlAccounts,
+        None,
+        Asset,
+        Liability,
+        Equity,
+        Income,
+        OtherIncome,
     }
 }

@@ -7,6 +7,14 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface ICurrencyFormat : IAggregateRoot
     {
-        string CurrencyCode { get; }
+        string CurrencyCode { get; set; }
+        string CurrencyName { get; set; }
+        string CurrencySymbol { get; set; }
+        CurrencyNegativeNumberFormat NegativeNumberFormat { get; set; }
+        CurrencyPositionOfSymbol PositionOfCurrencySymbol { get; set; }
+        string DecimalSymbol { get; set; }
+        string DigitGroupingSymbol { get; set; }
+        int? NumberOfDigitsInGroup { get; set; }
+        bool DisplayLeadingZeros { get; set; }
     }
 }

@@ -1,9 +1,13 @@
 // Business-layer stand-in.
+using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 
 namespace VALNEVIK.Huxley.API.Entities
 {
-    public interface IGeneralAccountingEvent : IAggregateRoot
+    public interface IGeneralAccountingEvent : IAggregateRoot, IBusinessEventBase
     {
+        bool DateOccurredIs13Period { get; set; }
+        IList<IGeneralAccountingEventLine> Lines { get; }
     }
 }

@@ -11,6 +11,9 @@ namespace VALNEVIK.Huxley.API.Entities
         PurchaseTax,
         SalesTax,
         TaxOnSetbackAmount,
-        WithholdingTax
+        WithholdingTax,
+        GstCollectedTaxCode,
+        GstPaidTaxCode,
+        InputReverseCharge,
     }
 }

@@ -3,6 +3,7 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum InvoicePaymentScheduleType
     {
-        Once
+        Once,
+        Percentage,
     }
 }

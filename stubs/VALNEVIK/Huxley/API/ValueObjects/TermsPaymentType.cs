@@ -10,6 +10,7 @@ namespace VALNEVIK.Huxley.API.ValueObjects
         InNumberOfDays,
         NumberOfDaysAfterEOM,
         Prepaid,
-        DueOnReceipt
+        DueOnReceipt,
+        Cod,
     }
 }

@@ -21,6 +21,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeNotAllowedForForeignTransaction,
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
-        TransactionDateAfterCompanyToday
+        TransactionDateAfterCompanyToday,
+        ERR_301,
+        PaymentSchedule_ReceivableAmountBelowMinimumPrecision,
     }
 }

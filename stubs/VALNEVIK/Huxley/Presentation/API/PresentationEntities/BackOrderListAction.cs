@@ -1,0 +1,10 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public enum BackOrderListAction
+    {
+        Build,
+        Buy,
+        BackOrder,
+    }
+}
