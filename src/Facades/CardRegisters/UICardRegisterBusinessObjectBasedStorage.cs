@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CardRegisters
 
         public UIMonthsOfYear Month
         {
-            get { return BusinessObject.Month; }
+            get { return (UIMonthsOfYear)BusinessObject.Month; }
         }
 
         public decimal Activity

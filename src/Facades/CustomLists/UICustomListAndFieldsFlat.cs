@@ -1006,7 +1006,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CustomLists
 
 			// Only failures are returned; a result counts as passing only when its primary code is
 			// Valid and its secondary code is zero.
-			return results.Where(x => x.PrimaryCode != UIValidationCode.Valid || x.SecondaryCode != 0);
+			return results.Where(x => x.PrimaryCode != (int)UIValidationCode.Valid || x.SecondaryCode != 0);
 		}
 
 		/// <summary>

@@ -19,6 +19,14 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// The last day of the given month, at midnight.
+        /// </summary>
+        public static DateTime GetMonthEndDay(int year, int month)
+        {
+            return new DateTime(year, month, DateTime.DaysInMonth(year, month));
+        }
+
+        /// <summary>
         /// A time span of <paramref name="days"/> days going back, for example -1 day for 1.
         /// </summary>
         public static TimeSpan GetNegativeTimeSpan(int days)

@@ -6,6 +6,9 @@ namespace VALNEVIK.Huxley.API.Entities
         Bank,
         Customer,
         Employee,
-        Supplier
+        Supplier,
+        B2BSupplier,
+        ClientCash,
+        Club,
     }
 }

@@ -7,6 +7,10 @@ namespace VALNEVIK.Huxley.API.Entities
         CustomerCustomFieldType,
         EmployeeCustomFieldType,
         Item,
-        SupplierCustomFieldType
+        SupplierCustomFieldType,
+        Customer,
+        Employee,
+        Personal,
+        Supplier,
     }
 }

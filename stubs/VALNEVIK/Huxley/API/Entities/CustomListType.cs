@@ -7,6 +7,10 @@ namespace VALNEVIK.Huxley.API.Entities
         CustomerCustomListType,
         EmployeeCustomListType,
         Item,
-        SupplierCustomListType
+        SupplierCustomListType,
+        Customer,
+        Employee,
+        Personal,
+        Supplier,
     }
 }

@@ -7,7 +7,7 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface IAccountingProperties : IAggregateRoot, IRowVersion
     {
-        DateTime? ConvertDate { get; }
+        DateTime ConvertDate { get; }
         int CurrentFiscalYear { get; }
         int LastFiscalMonth { get; }
         int NumberPeriods { get; }

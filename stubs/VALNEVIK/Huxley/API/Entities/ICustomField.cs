@@ -7,8 +7,8 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface ICustomField : IAggregateRoot
     {
-        int FieldIndex { get; }
-        string Name { get; }
+        int FieldIndex { get; set; }
+        string Name { get; set; }
         CustomFieldType Type { get; }
     }
 }

@@ -7,7 +7,7 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface IPriceLevel : IAggregateRoot
     {
-        string Name { get; }
+        string Name { get; set; }
         int Index { get; }
     }
 }

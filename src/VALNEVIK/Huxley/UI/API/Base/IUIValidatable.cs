@@ -8,5 +8,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUIValidatable
     {
         IEnumerable<IUIValidationResult> ValidationResults(IEnumerable<string> propertyNames, bool shouldRunInBackground = true);
+
+        IEnumerable<IUIValidationResult> ValidationResults();
     }
 }

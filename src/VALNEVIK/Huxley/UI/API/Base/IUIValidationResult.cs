@@ -16,6 +16,11 @@ namespace VALNEVIK.Huxley.UI.API.Base
         /// </summary>
         int PrimaryCode { get; }
 
+        /// <summary>
+        /// A further code that refines the primary one; zero when there is none.
+        /// </summary>
+        int SecondaryCode { get; }
+
         Severity Severity { get; }
     }
 }

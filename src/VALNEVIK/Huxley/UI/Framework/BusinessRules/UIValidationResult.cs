@@ -20,7 +20,17 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             {
                 Severity = businessResult.Severity;
                 PrimaryCode = businessResult.PrimaryCode;
+                SecondaryCode = businessResult.SecondaryCode;
             }
+        }
+
+        /// <summary>
+        /// A passing result for the property: no code.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName)
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
         }
 
         public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] parameters = null, UIViewType viewType = default(UIViewType))
@@ -54,6 +64,7 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             {
                 Severity = innerResult.Severity;
                 PrimaryCode = innerResult.PrimaryCode;
+                SecondaryCode = innerResult.SecondaryCode;
                 var inner = innerResult as UIValidationResult;
                 if (inner != null)
                 {
@@ -70,6 +81,8 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         public IUIValidatable UIObject { get; private set; }
 
         public int PrimaryCode { get; }
+
+        public int SecondaryCode { get; }
 
         public Severity Severity { get; }
 

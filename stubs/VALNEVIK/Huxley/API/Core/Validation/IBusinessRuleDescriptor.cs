@@ -6,6 +6,11 @@ namespace VALNEVIK.Huxley.API.Core.Validation
     /// </summary>
     public interface IBusinessRuleDescriptor
     {
+        /// <summary>
+        /// The type of record the rule checks.
+        /// </summary>
+        System.Type ObjectType { get; }
+
         string PropertyName { get; }
 
         /// <summary>

@@ -14,5 +14,7 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         Severity Severity { get; }
 
         int PrimaryCode { get; }
+
+        int SecondaryCode { get; }
     }
 }

@@ -1,0 +1,16 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.IAPI.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface ICustomListFieldsAndNamesContainer : IObjectContainer
+    {
+        IList<ICustomList> CustomLists { get; }
+        IList<ICustomField> CustomFields { get; }
+        IList<IPriceLevel> PriceLevels { get; }
+    }
+}

@@ -1,0 +1,17 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.IAPI.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class CardContainer : ICardContainer
+    {
+        public ICard Card { get; set; }
+        public IList<ICardRegister> CardRegisters { get; set; } = new List<ICardRegister>();
+        public IEmployeePayrollDetails EmployeePayrollDetails { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.RF.API.FormTemplates
+{
+    public enum FormCategories
+    {
+    }
+}
