@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.API.Purchasing.Entities;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.Model.API;
 using VALNEVIK.Huxley.UI.Model.Decorators.Application.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;

@@ -18,6 +18,22 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UserLogin, typeof(UserLoginContext) },
             { UIViewType.PostLogin, typeof(PostLoginContext) },
             { UIViewType.CacheRefresh, typeof(CacheRefreshContext) },
+            { UIViewType.Card, typeof(CardContext) },
+            { UIViewType.CardList, typeof(CardListContext) },
+            { UIViewType.CombinedCards, typeof(CombinedCardsContext) },
+            { UIViewType.ContactLog, typeof(ContactLogContext) },
+            { UIViewType.ContactLogList, typeof(ContactLogListContext) },
+            { UIViewType.CreatePersonalisedLettersAdvancedSearch, typeof(CreatePersonalisedLettersAdvancedSearchContext) },
+            { UIViewType.CustomListsFieldsandNames, typeof(CustomListsFieldsandNamesContext) },
+            { UIViewType.CustomListsValue, typeof(CustomListsValueContext) },
+            { UIViewType.Identifier, typeof(IdentifierContext) },
+            { UIViewType.OutlookSync, typeof(OutlookSyncContext) },
+            { UIViewType.Comment, typeof(CommentContext) },
+            { UIViewType.ReferralSource, typeof(ReferralSourceContext) },
+            { UIViewType.ShippingMethod, typeof(ShippingMethodContext) },
+            { UIViewType.PaymentMethod, typeof(PaymentMethodContext) },
+            { UIViewType.BalancesCustomer, typeof(BalancesCustomerContext) },
+            { UIViewType.BalancesSupplier, typeof(BalancesSupplierContext) },
         };
 
         /// <summary>

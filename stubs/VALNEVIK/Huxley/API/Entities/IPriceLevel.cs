@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.API.Entities
     {
         string Name { get; set; }
         int Index { get; }
+
+        bool IsSystem { get; }
     }
 }

@@ -26,5 +26,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CustomListSame,
         PriceLevelSame,
         Valid = NoError,
+        Required,
+        OK = NoError,
     }
 }

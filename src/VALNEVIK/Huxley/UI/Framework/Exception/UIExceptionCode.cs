@@ -25,5 +25,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
         UnableToRetrieveContainer,
         NoRecordsFound,
         UIExceptionContainerNull,
+        ReferToFrameworkDeveloper,
     }
 }

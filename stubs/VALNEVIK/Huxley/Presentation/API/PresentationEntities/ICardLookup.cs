@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ICardLookup : ILookupKey
@@ -6,5 +7,21 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         string CardName { get; }
 
         decimal CurrentBalance { get; }
+
+        string Identifier { get; }
+
+        CardType Type { get; }
+
+        string Name { get; }
+
+        string Name2 { get; }
+
+        string CompanyName { get; }
+
+        bool IsIndividual { get; }
+
+        bool IsVisible { get; }
+
+        int? ForeignCurrencyId { get; }
     }
 }

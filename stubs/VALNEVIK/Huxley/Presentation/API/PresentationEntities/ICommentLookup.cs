@@ -3,5 +3,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ICommentLookup : ILookupKey
     {
+        string Description { get; }
     }
 }

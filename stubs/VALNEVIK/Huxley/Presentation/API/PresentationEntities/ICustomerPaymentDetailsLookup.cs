@@ -1,7 +1,9 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.ValueObjects;
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ICustomerPaymentDetailsLookup : ILookupKey
     {
+        IPaymentDetails PaymentDetails { get; }
     }
 }

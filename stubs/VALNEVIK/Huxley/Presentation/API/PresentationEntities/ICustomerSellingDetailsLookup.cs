@@ -3,5 +3,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ICustomerSellingDetailsLookup : ILookupKey
     {
+        int? IncomeAccountId { get; }
     }
 }
