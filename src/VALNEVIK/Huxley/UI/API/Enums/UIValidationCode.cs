@@ -24,5 +24,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TransactionDateAfterCompanyToday,
         ERR_301,
         PaymentSchedule_ReceivableAmountBelowMinimumPrecision,
+        CustomFieldSame,
+        CustomListSame,
+        PriceLevelSame,
+        Valid = NoError,
+        Required,
+        OK = NoError,
     }
 }
