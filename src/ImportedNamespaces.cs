@@ -8,6 +8,7 @@ namespace VALNEVIK.Huxley.API.Base { }
 namespace VALNEVIK.Huxley.API.Common { }
 namespace VALNEVIK.Huxley.API.Components.Entities.Lines { }
 namespace VALNEVIK.Huxley.API.Components.Facades.AccountRight { }
+namespace VALNEVIK.Huxley.API.Const { }
 namespace VALNEVIK.Huxley.API.Core.Attribute { }
 namespace VALNEVIK.Huxley.API.Core.Extensions { }
 namespace VALNEVIK.Huxley.API.Core.Extensions.Date.Financial.Model { }
@@ -46,14 +47,18 @@ namespace VALNEVIK.Huxley.Common.CacheProvider { }
 namespace VALNEVIK.Huxley.Domain.Entities { }
 namespace VALNEVIK.Huxley.Domain.Licence { }
 namespace VALNEVIK.Huxley.IAPI { }
+namespace VALNEVIK.Huxley.Library.API.Account { }
 namespace VALNEVIK.Huxley.Library.API.Framework { }
 namespace VALNEVIK.Huxley.Library.API.Validation { }
 namespace VALNEVIK.Huxley.Services.ML.ARL.StandardReport.Setup { }
+namespace VALNEVIK.Huxley.UI.API.AccountSecurity { }
 namespace VALNEVIK.Huxley.UI.API.Attributes { }
 namespace VALNEVIK.Huxley.UI.API.BusinessRules { }
 namespace VALNEVIK.Huxley.UI.API.Const { }
 namespace VALNEVIK.Huxley.UI.API.Core { }
+namespace VALNEVIK.Huxley.UI.API.Exceptions { }
 namespace VALNEVIK.Huxley.UI.API.CustomFields { }
+namespace VALNEVIK.Huxley.UI.API.Framework { }
 namespace VALNEVIK.Huxley.UI.API.FrameworkIntegration.ObjectSharing { }
 namespace VALNEVIK.Huxley.UI.API.Interfaces { }
 namespace VALNEVIK.Huxley.UI.API.Metadata { }
@@ -79,6 +84,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Sorting { }
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.Extensions { }
 namespace VALNEVIK.Huxley.UI.Framework.Validation.Engines { }
 namespace VALNEVIK.Huxley.UI.Model.Common { }
+namespace VALNEVIK.Huxley.UI.Model.Core { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators.Application.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.AccountGroups { }
@@ -90,8 +96,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Connection { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CustomFields { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Datacentral.BankFeeds { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Entities { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Event { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.EventResult { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.FinancialNotes { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Items { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Line { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Lines { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Login { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.PaymentTerms { }
@@ -100,6 +109,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.PurchaseOrders.History { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.PurchaseOrders.Validation { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Settings { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Tax { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Update { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.ValidationExtensions { }
 namespace VALNEVIK.Huxley.UI.Model.GUI.Purchase { }
 namespace VALNEVIK.Huxley.UI.Model.Logic.Common { }
@@ -108,6 +118,7 @@ namespace VALNEVIK.Huxley.UI.Model.Mapping.Application.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Persistence { }
 namespace VALNEVIK.Huxley.UI.Model.Reporting { }
 namespace VALNEVIK.Huxley.UI.Model.Services.Messages { }
+namespace VALNEVIK.Huxley.UI.Resources.Keys.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.MessageCenter.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.UIExceptions { }
 namespace VALNEVIK.Huxley.Utilities.CollectionExtensions { }

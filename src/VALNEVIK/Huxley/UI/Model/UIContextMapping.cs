@@ -18,6 +18,22 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UserLogin, typeof(UserLoginContext) },
             { UIViewType.PostLogin, typeof(PostLoginContext) },
             { UIViewType.CacheRefresh, typeof(CacheRefreshContext) },
+            { UIViewType.BankRegister, typeof(BankRegisterContext) },
+            { UIViewType.SpendMoney, typeof(SpendMoneyContext) },
+            { UIViewType.ReceiveMoney, typeof(ReceiveMoneyContext) },
+            { UIViewType.TransferMoneyEvent, typeof(TransferMoneyEventContext) },
+            { UIViewType.TransferMoneyTemplate, typeof(TransferMoneyTemplateContext) },
+            { UIViewType.PrepareBankDeposit, typeof(PrepareBankDepositContext) },
+            { UIViewType.BankDepositAdjustments, typeof(BankDepositAdjustmentsContext) },
+            { UIViewType.PrepareElectronicPayments, typeof(PrepareElectronicPaymentsContext) },
+            { UIViewType.ReconcileAccounts, typeof(ReconcileAccountsContext) },
+            { UIViewType.BankFeedRuleDetail, typeof(BankFeedRuleDetailContext) },
+            { UIViewType.BankFeedsFindTransaction, typeof(BankFeedsFindTransactionContext) },
+            { UIViewType.BankFeedsMatchTransaction, typeof(BankFeedsMatchTransactionContext) },
+            { UIViewType.BankFeedsRuleList, typeof(BankFeedsRuleListContext) },
+            { UIViewType.ManageBankFeeds, typeof(ManageBankFeedsContext) },
+            { UIViewType.PrintingCheques, typeof(PrintingChequesContext) },
+            { UIViewType.LinkExistingSpendMoney, typeof(LinkExistingSpendMoneyContext) },
         };
 
         /// <summary>

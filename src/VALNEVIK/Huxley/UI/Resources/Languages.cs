@@ -31,6 +31,12 @@ namespace VALNEVIK.Huxley.UI.Resources
 
         public const string MDIParentForm_EducationFile_Title = " - Education file";
 
+        public const string ManageBankFeeds_Associated = "Associated";
+
+        public const string ManageBankFeeds_NotAssociated = "Not associated";
+
+        public const string ManageBankFeeds_ViewThisFeed = "View this feed";
+
         public const string Period_Thirteen = "Period 13";
 
         public const string ProductName = "Huxley";

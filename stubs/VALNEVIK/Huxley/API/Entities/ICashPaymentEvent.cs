@@ -5,8 +5,10 @@ using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities
 {
-    public interface ICashPaymentEvent : IAggregateRoot
+    public interface ICashPaymentEvent : IAggregateRoot, IBaseTransferEvent
     {
+        Guid UID { get; }
+        Guid LifecycleUID { get; }
         IAmount AllocatedAmount { get; }
         IList<IBusinessObject> Lines { get; }
     }

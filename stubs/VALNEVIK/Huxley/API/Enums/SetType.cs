@@ -3,6 +3,8 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SetType
     {
+        ExtraCardInfo,
+        InvoiceTaxCode,
         None,
         Account,
         AccountSet,

@@ -8,5 +8,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUICompanySettings
     {
         ICurrencyFormat LocalCurrencyFormat { get; }
+
+        System.DateTime? BankFeedLastRequest { get; set; }
     }
 }

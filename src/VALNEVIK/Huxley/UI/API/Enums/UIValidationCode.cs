@@ -5,6 +5,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         NoError,
         Error_UIPayLiabilityEvent_DateFromOutOfRange,
         Error_UIPayLiabilityEvent_DateToOutOfRange,
@@ -21,6 +23,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeNotAllowedForForeignTransaction,
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
-        TransactionDateAfterCompanyToday
+        TransactionDateAfterCompanyToday,
     }
 }

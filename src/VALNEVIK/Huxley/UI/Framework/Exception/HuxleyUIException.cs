@@ -1,4 +1,5 @@
 using System;
+using VALNEVIK.Huxley.UI.API.Enums;
 
 namespace VALNEVIK.Huxley.UI.Framework.Exception
 {

@@ -1,4 +1,6 @@
-namespace VALNEVIK.Huxley.UI.Framework.Exception
+using VALNEVIK.Huxley.UI.Framework.Exception;
+
+namespace VALNEVIK.Huxley.UI.API.Enums
 {
     /// <summary>
     /// What went wrong in the UI model, carried by <see cref="HuxleyUIException"/>.
@@ -6,7 +8,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
     public enum UIExceptionCode
     {
         CacheAlreadyExist = 1,
+        ContainerCannotGetObject,
         ContainerIsNotFound,
+        ContainerObjectIsNull,
         ContainerObjectMissing,
         ContainerServiceMissing,
         ContextTypeIncompatibleWithGivenViewType,
@@ -18,9 +22,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
         LookupCriticalException,
         LookupObjectNotFoundInContext,
         NoRuleForMakingDesiredUIContext,
+        ObjectIsNull,
+        ObjectNotFound,
         ObjectNotLoaded,
         ObjectStoreError,
         ProcessContainerFailedValidation,
+        UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
     }

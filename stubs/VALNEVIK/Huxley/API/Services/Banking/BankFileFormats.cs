@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Services.Banking
+{
+    public enum BankFileFormats
+    {
+        BankingXml,
+        CEMTEXDirectCreditPayment,
+    }
+}

@@ -1,0 +1,11 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface ISpendMoneyContainer : IObjectContainer
+    {
+        ICashPaymentEvent CashPaymentEvent { get; set; }
+    }
+}

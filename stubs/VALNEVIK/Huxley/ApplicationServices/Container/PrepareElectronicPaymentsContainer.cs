@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class PrepareElectronicPaymentsContainer : IPrepareElectronicPaymentsContainer
+    {
+        public ICashPaymentEvent CashPayment { get; set; }
+        public string FileExtension { get; set; }
+        public bool IsReversalMode { get; set; }
+        public bool SaveBankFile { get; set; }
+    }
+}

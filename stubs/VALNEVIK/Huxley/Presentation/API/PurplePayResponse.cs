@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.Presentation.API
+{
+    public class PurplePayResponse
+    {
+    }
+}
