@@ -4,6 +4,7 @@ namespace Huxley.ApplicationServices.Security.Services { }
 namespace Huxley.Resources { }
 namespace VALNEVIK.Huxley.API.AccountRight { }
 namespace VALNEVIK.Huxley.API.AccountRight.Extensions { }
+namespace VALNEVIK.Huxley.API.Attributes { }
 namespace VALNEVIK.Huxley.API.Base { }
 namespace VALNEVIK.Huxley.API.Common { }
 namespace VALNEVIK.Huxley.API.Components.Entities.Lines { }
@@ -47,6 +48,7 @@ namespace VALNEVIK.Huxley.Common.CacheProvider { }
 namespace VALNEVIK.Huxley.Domain.Entities { }
 namespace VALNEVIK.Huxley.Domain.Licence { }
 namespace VALNEVIK.Huxley.IAPI { }
+namespace VALNEVIK.Huxley.IAPI.Entities { }
 namespace VALNEVIK.Huxley.Library.API.Account { }
 namespace VALNEVIK.Huxley.Library.API.Framework { }
 namespace VALNEVIK.Huxley.Library.API.Validation { }
@@ -64,6 +66,7 @@ namespace VALNEVIK.Huxley.UI.API.Interfaces { }
 namespace VALNEVIK.Huxley.UI.API.Metadata { }
 namespace VALNEVIK.Huxley.UI.API.Resources { }
 namespace VALNEVIK.Huxley.UI.API.Validation.Enums { }
+namespace VALNEVIK.Huxley.UI.Core { }
 namespace VALNEVIK.Huxley.UI.Decorators.Diagnostics { }
 namespace VALNEVIK.Huxley.UI.Framework.Base { }
 namespace VALNEVIK.Huxley.UI.Framework.ChangeTracking { }
@@ -91,6 +94,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.AccountGroups { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.BankFeeds { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Base.Support { }
 namespace AR.Common.Diagnostics.ExceptionLogging { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions.String_Formats { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Common.Base { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Connection { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CustomFields { }
@@ -118,11 +122,13 @@ namespace VALNEVIK.Huxley.UI.Model.Mapping.Application.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Persistence { }
 namespace VALNEVIK.Huxley.UI.Model.Reporting { }
 namespace VALNEVIK.Huxley.UI.Model.Services.Messages { }
+namespace VALNEVIK.Huxley.UI.Model.Utilities { }
 namespace VALNEVIK.Huxley.UI.Resources.Keys.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.MessageCenter.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.UIExceptions { }
 namespace VALNEVIK.Huxley.Utilities.CollectionExtensions { }
 namespace VALNEVIK.Huxley.Utilities.Collections { }
+namespace VALNEVIK.Huxley.Utilities.ErrorInspection { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.BankFeeds;
+using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.BankFeeds
 {

@@ -9,6 +9,7 @@ using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Framework.BusinessRules;
 using VALNEVIK.Huxley.UI.Framework.Attributes;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Category;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;

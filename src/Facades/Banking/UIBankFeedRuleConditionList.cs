@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
 {

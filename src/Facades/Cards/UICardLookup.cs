@@ -22,6 +22,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
 
         public string CardName => BusinessObject.CardName;
 
+        public CardType Type => BusinessObject.Type;
+
         public override int? GetIdentity()
         {
             return Id;

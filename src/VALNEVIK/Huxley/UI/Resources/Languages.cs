@@ -7,6 +7,8 @@ namespace VALNEVIK.Huxley.UI.Resources
     {
         public const string Application_Provider = "VALNEVIK";
 
+        public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
+
         public const string CompanyFileTypeDescription_Local = "Local";
 
         public const string CompanyFileTypeDescription_LocalLibrary = "Local library";

@@ -3,5 +3,10 @@ namespace VALNEVIK.Huxley.API.BankFeeds
 {
     public interface IBankFeedMatchProposedLine
     {
+        int? BankFeedRuleId { get; }
+        BankFeedRuleType BankFeedRuleType { get; }
+        int? CardId { get; }
+        string Memo { get; }
+        string EventId { get; }
     }
 }

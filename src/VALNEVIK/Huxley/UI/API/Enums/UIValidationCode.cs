@@ -5,6 +5,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
         BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
         BankFeedsSelectedLedgerConnected,
         NoError,

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ICardLookup : ILookupKey
@@ -6,5 +7,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         string CardName { get; }
 
         decimal CurrentBalance { get; }
+        CardType Type { get; }
     }
 }

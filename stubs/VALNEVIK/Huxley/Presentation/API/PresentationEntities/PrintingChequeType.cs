@@ -1,0 +1,11 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public enum PrintingChequeType
+    {
+        CashPayment,
+        PayBill,
+        PayWageCheque,
+        Refund,
+    }
+}
