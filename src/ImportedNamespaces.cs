@@ -4,6 +4,7 @@ namespace Huxley.ApplicationServices.Security.Services { }
 namespace Huxley.Resources { }
 namespace VALNEVIK.Huxley.API.AccountRight { }
 namespace VALNEVIK.Huxley.API.AccountRight.Extensions { }
+namespace VALNEVIK.Huxley.API.Attributes { }
 namespace VALNEVIK.Huxley.API.Base { }
 namespace VALNEVIK.Huxley.API.Common { }
 namespace VALNEVIK.Huxley.API.Components.Entities.Lines { }
@@ -59,6 +60,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses { }
 namespace VALNEVIK.Huxley.Domain.Licence { }
 namespace VALNEVIK.Huxley.IAPI { }
 namespace VALNEVIK.Huxley.Library.API.Control { }
+namespace VALNEVIK.Huxley.IAPI.Entities { }
+namespace VALNEVIK.Huxley.Library.API.Account { }
 namespace VALNEVIK.Huxley.Library.API.Framework { }
 namespace VALNEVIK.Huxley.Library.API.Validation { }
 namespace VALNEVIK.Huxley.Library.SortingAPI.Domain.Entities { }
@@ -69,12 +72,15 @@ namespace VALNEVIK.Huxley.Services.ML.ARL.StandardReport.NBT { }
 namespace VALNEVIK.Huxley.Services.ML.ARL.StandardReport.RF.CardRecords { }
 namespace VALNEVIK.Huxley.Services.ML.ARL.StandardReport.RF.ContactLogging { }
 namespace VALNEVIK.Huxley.Services.ML.ARL.StandardReport.Setup { }
+namespace VALNEVIK.Huxley.UI.API.AccountSecurity { }
 namespace VALNEVIK.Huxley.UI.API.Attributes { }
 namespace VALNEVIK.Huxley.UI.API.BusinessRules { }
 namespace VALNEVIK.Huxley.UI.API.Const { }
 namespace VALNEVIK.Huxley.UI.API.Core { }
+namespace VALNEVIK.Huxley.UI.API.Exceptions { }
 namespace VALNEVIK.Huxley.UI.API.CustomFields { }
 namespace VALNEVIK.Huxley.UI.API.Events { }
+namespace VALNEVIK.Huxley.UI.API.Framework { }
 namespace VALNEVIK.Huxley.UI.API.FrameworkIntegration.ObjectSharing { }
 namespace VALNEVIK.Huxley.UI.API.Interfaces { }
 namespace VALNEVIK.Huxley.UI.API.Metadata { }
@@ -82,6 +88,7 @@ namespace VALNEVIK.Huxley.UI.API.Resources { }
 namespace VALNEVIK.Huxley.UI.API.SharedConstants { }
 namespace VALNEVIK.Huxley.UI.API.Utilities { }
 namespace VALNEVIK.Huxley.UI.API.Validation.Enums { }
+namespace VALNEVIK.Huxley.UI.Core { }
 namespace VALNEVIK.Huxley.UI.Decorators.Diagnostics { }
 namespace VALNEVIK.Huxley.UI.Decorators.Usability.Apple.Input.Strategies.KeyGenerationStrategies { }
 namespace VALNEVIK.Huxley.UI.Framework.Base { }
@@ -109,6 +116,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities.Extensions { }
 namespace VALNEVIK.Huxley.UI.Framework.Validation.Engines { }
 namespace VALNEVIK.Huxley.UI.Model.Adapters.Reports { }
 namespace VALNEVIK.Huxley.UI.Model.Common { }
+namespace VALNEVIK.Huxley.UI.Model.Core { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators.Application.Cards { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators.Application.Common { }
@@ -118,6 +126,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.BankFeeds { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Base.Support { }
 namespace AR.Common.Diagnostics.ExceptionLogging { }
 namespace VALNEVIK.Huxley.API.Core.Services { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions.String_Formats { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Common.Base { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Connection { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CustomFields { }
@@ -127,6 +136,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Event { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.EventResult { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.FinancialNotes { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Items { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Line { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Lines { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Login { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.NBTransactions { }
@@ -150,11 +160,14 @@ namespace VALNEVIK.Huxley.UI.Model.Mapping.Application.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Persistence { }
 namespace VALNEVIK.Huxley.UI.Model.Reporting { }
 namespace VALNEVIK.Huxley.UI.Model.Services.Messages { }
+namespace VALNEVIK.Huxley.UI.Model.Utilities { }
+namespace VALNEVIK.Huxley.UI.Resources.Keys.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.MessageCenter.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.UIExceptions { }
 namespace VALNEVIK.Huxley.Utilities.CollectionExtensions { }
 namespace VALNEVIK.Huxley.Utilities.Collections { }
 namespace VALNEVIK.Huxley.Utilities.Search { }
+namespace VALNEVIK.Huxley.Utilities.ErrorInspection { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }

@@ -7,6 +7,8 @@ namespace VALNEVIK.Huxley.UI.Resources
     {
         public const string Application_Provider = "VALNEVIK";
 
+        public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
+
         public const string CompanyFileTypeDescription_Local = "Local";
 
         public const string CompanyFileTypeDescription_LocalLibrary = "Local library";
@@ -30,6 +32,12 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string Generic_UnableToPerformThisAction = "Unable to perform this action.";
 
         public const string MDIParentForm_EducationFile_Title = " - Education file";
+
+        public const string ManageBankFeeds_Associated = "Associated";
+
+        public const string ManageBankFeeds_NotAssociated = "Not associated";
+
+        public const string ManageBankFeeds_ViewThisFeed = "View this feed";
 
         public const string Period_Thirteen = "Period 13";
 

@@ -23,5 +23,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         bool IsVisible { get; }
 
         int? ForeignCurrencyId { get; }
+        CardType Type { get; }
     }
 }
