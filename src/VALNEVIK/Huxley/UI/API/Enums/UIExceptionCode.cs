@@ -21,6 +21,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ItemNotFound,
         LookupCriticalException,
         LookupObjectNotFoundInContext,
+        NoRecordsFound,
         NoRuleForMakingDesiredUIContext,
         ObjectIsNull,
         ObjectNotFound,

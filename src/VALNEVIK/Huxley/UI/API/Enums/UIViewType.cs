@@ -55,5 +55,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ManageBankFeeds,
         PrintingCheques,
         LinkExistingSpendMoney,
+        Default,
+        Summary,
     }
 }
