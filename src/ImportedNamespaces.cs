@@ -115,3 +115,8 @@ namespace VALNEVIK.Huxley.Utilities.Collections { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }
+namespace VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport { }
+namespace VALNEVIK.Huxley.UI.Framework.EntityTypeConverters { }
+namespace VALNEVIK.Huxley.UI.Framework.FileProcessors { }
+namespace VALNEVIK.Huxley.Collaboration.Extensions { }
+namespace VALNEVIK.ARLive.Core.Framework.Logging { }

@@ -22,11 +22,44 @@ namespace VALNEVIK.Huxley.StandIn
         private readonly Dictionary<int, string> _passwords = new Dictionary<int, string>();
         private readonly Dictionary<string, object> _properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
-        public CompanyFileData(string path)
+        public CompanyFileData(string path) : this(path, Guid.NewGuid())
+        {
+        }
+
+        public CompanyFileData(string path, Guid id)
         {
             Path = path;
-            Id = Guid.NewGuid();
+            Id = id;
         }
+
+        /// <summary>
+        /// Once set, every change is written to the file at <see cref="Path"/>.
+        /// </summary>
+        public bool IsWrittenToFile { get; private set; }
+
+        /// <summary>
+        /// When the file was last written from these records.
+        /// </summary>
+        public DateTime WrittenAt { get; private set; }
+
+        /// <summary>
+        /// Writes the records to the file at <see cref="Path"/>, now and after every change.
+        /// </summary>
+        public void WriteToFile()
+        {
+            lock (_mutex)
+            {
+                IsWrittenToFile = true;
+                CompanyFileStore.Write(this);
+                WrittenAt = System.IO.File.GetLastWriteTimeUtc(Path);
+            }
+        }
+
+        internal Dictionary<SetType, List<object>> Sets => _sets;
+
+        internal Dictionary<int, string> Passwords => _passwords;
+
+        internal Dictionary<string, object> Properties => _properties;
 
         public string Path { get; }
 
@@ -95,6 +128,7 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     rows.Add(stored);
                 }
+                Changed();
                 return id;
             }
         }
@@ -103,7 +137,9 @@ namespace VALNEVIK.Huxley.StandIn
         {
             lock (_mutex)
             {
-                return Rows(setType).RemoveAll(r => Record.Get<int>(r, "Id") == id) > 0;
+                var deleted = Rows(setType).RemoveAll(r => Record.Get<int>(r, "Id") == id) > 0;
+                Changed();
+                return deleted;
             }
         }
 
@@ -127,6 +163,7 @@ namespace VALNEVIK.Huxley.StandIn
             lock (_mutex)
             {
                 _passwords[userId] = password ?? string.Empty;
+                Changed();
             }
         }
 
@@ -154,6 +191,15 @@ namespace VALNEVIK.Huxley.StandIn
             lock (_mutex)
             {
                 _properties[name] = value;
+                Changed();
+            }
+        }
+
+        private void Changed()
+        {
+            if (IsWrittenToFile)
+            {
+                WriteToFile();
             }
         }
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
@@ -29,6 +30,25 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
             };
+
+        private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
+            new Dictionary<Type, Func<StandInApplication, IServiceBase>>
+            {
+                { typeof(ISyncLinkCreationService), a => new SyncLinkCreationService() },
+                { typeof(INewCompanyFileServiceHelper), a => new NewCompanyFileServiceHelper() },
+            };
+
+        /// <summary>
+        /// A service that needs no company file, or null when the stand-in has none for the type.
+        /// </summary>
+        public static IServiceBase Create(Type serviceType, StandInApplication application)
+        {
+            if (serviceType == null)
+            {
+                return null;
+            }
+            return ApplicationFactories.TryGetValue(serviceType, out var factory) ? factory(application) : null;
+        }
 
         /// <summary>
         /// The service for the company file, or null when the stand-in has none for the type.

@@ -78,7 +78,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Opens the company file at the connection's path. The same path gives the same records
-        /// for the life of the process; the first open seeds what a new file holds.
+        /// for the life of the process; they are kept in the file, which is read when it is there
+        /// and seeded with what a new file holds when it is not.
         /// </summary>
         public IIntCompanyFile GetCompanyFile(IConnection connection, IServiceFactoryManager serviceFactoryManager, string servicesUrl, string identityProviderUrl)
         {
@@ -92,10 +93,20 @@ namespace VALNEVIK.Huxley.StandIn
             CompanyFileData data;
             lock (Files)
             {
-                if (!Files.TryGetValue(path, out data))
+                // A file changed on disk since these records wrote it (a restore over it) is read
+                // again; a file not on disk is new.
+                if (!Files.TryGetValue(path, out data) || (File.Exists(path) && File.GetLastWriteTimeUtc(path) != data.WrittenAt))
                 {
-                    data = new CompanyFileData(path);
-                    CompanyFileSeed.Seed(data, Version);
+                    if (File.Exists(path))
+                    {
+                        data = CompanyFileStore.Read(path);
+                    }
+                    else
+                    {
+                        data = new CompanyFileData(path);
+                        CompanyFileSeed.Seed(data, Version);
+                    }
+                    data.WriteToFile();
                     Files[path] = data;
                 }
             }
@@ -108,31 +119,49 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Services that need no company file; the stand-in has none of those.
+        /// Services that need no company file.
         /// </summary>
         public IServiceBase CreateService(Type serviceType)
         {
-            return null;
+            return ServiceRegistry.Create(serviceType, this);
         }
 
         public IServiceBase CreateService(Type serviceType, IServiceContext serviceContext)
         {
-            return null;
+            return ServiceRegistry.Create(serviceType, this);
         }
 
         /// <summary>
-        /// Cloud file services are outside services; the stand-in has none.
+        /// The online file services, answered on this machine.
         /// </summary>
         public TService CreateCollabService<TService>()
         {
-            return default(TService);
+            return new CloudFileClientService() is TService service ? service : default(TService);
         }
 
         /// <summary>
-        /// There is no library server; company files are opened by path.
+        /// The library server of this machine; company files are opened by path.
         /// </summary>
         public ILibraryService CreateLibraryService(string host, int libraryPortNo)
         {
+            return new LibraryService();
+        }
+
+        /// <summary>
+        /// The path of the company file open in this process under the id; null when none is.
+        /// </summary>
+        public static string FindLocalFilePath(Guid companyFileId)
+        {
+            lock (Files)
+            {
+                foreach (var data in Files.Values)
+                {
+                    if (data.Id == companyFileId)
+                    {
+                        return data.Path;
+                    }
+                }
+            }
             return null;
         }
 

@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Security.Licensing;
-using VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport;
 using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -29,7 +28,7 @@ namespace VALNEVIK.Huxley.StandIn
             _application = application;
             Connection = connection;
             Data = data;
-            ServiceContext = Record.Create<IServiceContext>();
+            ServiceContext = new LocalServiceContext();
             BRVPolicy = Record.Create<IBRVPolicy>();
             Culture = Record.Create<ICulture>();
         }

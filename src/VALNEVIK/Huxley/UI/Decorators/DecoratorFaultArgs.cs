@@ -1,4 +1,5 @@
 using System;
+using VALNEVIK.Huxley.UI.API.Base;
 
 namespace VALNEVIK.Huxley.UI.Decorators
 {

@@ -18,6 +18,12 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UserLogin, typeof(UserLoginContext) },
             { UIViewType.PostLogin, typeof(PostLoginContext) },
             { UIViewType.CacheRefresh, typeof(CacheRefreshContext) },
+            { UIViewType.Backup, typeof(BackupContext) },
+            { UIViewType.Restore, typeof(RestoreContext) },
+            { UIViewType.CheckInCompanyFile, typeof(CheckInCompanyFileContext) },
+            { UIViewType.UploadOfflineFile, typeof(UploadOfflineFileContext) },
+            { UIViewType.SyncDownOnlineCompanyFileProgressBar, typeof(SyncDownOnlineCompanyFileProgressBarContext) },
+            { UIViewType.MigrateMyoFile, typeof(MigrateMyoFileContext) },
         };
 
         /// <summary>

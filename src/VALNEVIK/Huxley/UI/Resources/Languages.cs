@@ -36,5 +36,11 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string ProductName = "Huxley";
 
         public const string TaxCode_Consolidated_ShortDescription = "Consolidated";
+
+        public const string RestoreOnlineFile_Failure = "The online company file could not be restored.";
+
+        public const string RestoreOnlineFile_MustBeLoggedIntoCloud = "You must be signed in online to restore an online file.";
+
+        public const string Restore_InActiveOnlineFile_Content = "The online company file is in use and cannot be restored now.";
     }
 }

@@ -3,5 +3,6 @@ namespace VALNEVIK.Huxley.API.Configuration
 {
     public interface IHuxleyConfigurationSettings
     {
+        bool SqlExpressAllowed { get; }
     }
 }

@@ -1,7 +1,6 @@
 // Business-layer stand-in.
 using System;
 using VALNEVIK.Huxley.API.Security.Licensing;
-using VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Services.Core;
 

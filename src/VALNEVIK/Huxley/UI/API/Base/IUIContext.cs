@@ -19,6 +19,17 @@ namespace VALNEVIK.Huxley.UI.API.Base
     {
         event EventHandler<DecoratorFaultArgs> OnDecoratorFault;
 
+        /// <summary>
+        /// Raised before a fault is reported; a subscriber may cancel the report.
+        /// </summary>
+        event EventHandler<DecoratorFaultingArgs> OnDecoratorFaulting;
+
+        IConnection Connection { get; }
+
+        bool LoggedIntoCloud { get; }
+
+        IHuxleyConfigurationSettings HuxleyConfigurationSettings { get; }
+
         IServiceBase CreateService(Type serviceType, bool forceApplicationFileService = false);
 
         IServiceBase CreateService(Type serviceType, IServiceContext serviceContext, bool forceApplicationFileService = false);

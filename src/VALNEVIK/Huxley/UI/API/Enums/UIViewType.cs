@@ -22,5 +22,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UserLogin,
         PostLogin,
         CacheRefresh,
+        Backup,
+        Restore,
+        CheckInCompanyFile,
+        UploadOfflineFile,
+        SyncDownOnlineCompanyFileProgressBar,
+        MigrateMyoFile,
     }
 }

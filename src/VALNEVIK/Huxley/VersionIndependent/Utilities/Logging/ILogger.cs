@@ -11,5 +11,10 @@ namespace VALNEVIK.Huxley.VersionIndependent.Utilities.Logging
         void WarningException(string message, Exception exception);
 
         void InformationException(string message, Exception exception);
+
+        /// <summary>
+        /// Logs a message made from a format and its arguments.
+        /// </summary>
+        void Information(string format, params object[] args);
     }
 }

@@ -46,6 +46,11 @@ namespace VALNEVIK.Huxley.VersionIndependent.Utilities.Logging
                 Write("Information", message, exception);
             }
 
+            public void Information(string format, params object[] args)
+            {
+                Write("Information", string.Format(format, args), null);
+            }
+
             private void Write(string level, string message, Exception exception)
             {
                 var text = exception == null

@@ -1,8 +1,12 @@
 using System.Linq;
 using System.Text;
 
-namespace VALNEVIK.Huxley.Utilities
+namespace VALNEVIK.Huxley
 {
+    /// <summary>
+    /// How values are shown. It sits in the program's root namespace, so every screen's
+    /// wrappers find it whatever they import.
+    /// </summary>
     public static class FormattingUtility
     {
         private const int SerialNumberGroupLength = 4;
@@ -44,6 +48,20 @@ namespace VALNEVIK.Huxley.Utilities
             }
 
             return formatted.ToString();
+        }
+
+        /// <summary>
+        /// Where a company file is kept, as shown: its path relative to the library, followed by
+        /// the server's name when it is on a server, for example "Clearwater.myox on OFFICE".
+        /// </summary>
+        public static string GetCompanyfileLocationDisplayString(string relativePath, string serverName)
+        {
+            if (string.IsNullOrEmpty(serverName))
+            {
+                return relativePath ?? string.Empty;
+            }
+
+            return string.Format("{0} on {1}", relativePath ?? string.Empty, serverName);
         }
     }
 }

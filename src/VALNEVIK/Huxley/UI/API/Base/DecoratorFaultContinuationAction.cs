@@ -1,4 +1,4 @@
-namespace VALNEVIK.Huxley.UI.Decorators
+namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
     /// What to do after a call through a decorator failed.
@@ -10,5 +10,11 @@ namespace VALNEVIK.Huxley.UI.Decorators
 
         /// <summary>The call is made again.</summary>
         Retry,
+
+        /// <summary>The failure goes to the caller, which handles it later; it is not reported now.</summary>
+        Postpone,
+
+        /// <summary>The failure goes to the caller unreported.</summary>
+        Ignore,
     }
 }

@@ -1,18 +1,19 @@
 using System;
+using VALNEVIK.Huxley.UI.Decorators;
 
-namespace VALNEVIK.Huxley.UI.Decorators
+namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
     /// Raised before a decorator fault is reported, so a subscriber can cancel the report.
     /// </summary>
     public class DecoratorFaultingArgs : EventArgs
     {
-        public DecoratorFaultingArgs(DecoratorFaultArgs fault)
+        public DecoratorFaultingArgs(DecoratorFaultArgs faultArgs)
         {
-            Fault = fault;
+            FaultArgs = faultArgs;
         }
 
-        public DecoratorFaultArgs Fault { get; }
+        public DecoratorFaultArgs FaultArgs { get; }
 
         public bool Cancel { get; set; }
     }

@@ -1,0 +1,52 @@
+using System;
+using VALNEVIK.Huxley.UI.API.Base;
+
+namespace VALNEVIK.Huxley.UI.Framework.Utilities
+{
+    /// <summary>
+    /// Names of this machine's company-file server and of the shares a library server keeps for
+    /// backups and restores.
+    /// </summary>
+    public static class ClientNetworkHelper
+    {
+        /// <summary>
+        /// The port the company-file server locator listens on unless set otherwise.
+        /// </summary>
+        public const int DefaultServerLocatorPort = 8085;
+
+        public const string BackupShareName = "Backups";
+
+        public const string RestoreShareName = "Restores";
+
+        public static string GetLocalServerName()
+        {
+            return Environment.MachineName;
+        }
+
+        public static int GetLocalServerLocatorPortNumber()
+        {
+            return DefaultServerLocatorPort;
+        }
+
+        /// <summary>
+        /// The backup share on the server that holds the context's company file.
+        /// </summary>
+        public static string GetBackupSharePath(IUIContext context)
+        {
+            return GetSharePath(context.Connection.Server, BackupShareName);
+        }
+
+        /// <summary>
+        /// The restore share on the given server.
+        /// </summary>
+        public static string GetRestoreSharePath(IUIContext context, string serverAddress, int serverLocatorPort)
+        {
+            return GetSharePath(string.IsNullOrEmpty(serverAddress) ? GetLocalServerName() : serverAddress, RestoreShareName);
+        }
+
+        private static string GetSharePath(string server, string shareName)
+        {
+            return @"\\" + server + @"\" + shareName;
+        }
+    }
+}

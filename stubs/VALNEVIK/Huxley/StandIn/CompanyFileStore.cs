@@ -1,0 +1,199 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using Castle.DynamicProxy;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Security.Licensing;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// A company file on disk: the signature "MYOX" and the file's id, then its records, user
+    /// passwords, company properties, licence and product profile. Records are kept as the
+    /// interfaces they implement and the values they hold, so reading gives records again.
+    /// </summary>
+    public static class CompanyFileStore
+    {
+        private const string Signature = "MYOX";
+
+        public static void Write(CompanyFileData data)
+        {
+            var state = new Dictionary<string, object>
+            {
+                { "Sets", data.Sets.ToDictionary(p => p.Key, p => p.Value) },
+                { "Passwords", data.Passwords },
+                { "Properties", data.Properties.Where(p => Storable(p.Value)).ToDictionary(p => p.Key, p => p.Value) },
+                { "Licence", data.Licence },
+                { "ProductProfile", data.ProductProfile },
+            };
+            using (var stream = File.Create(data.Path))
+            {
+                WriteHeader(stream, data.Id);
+                Formatter().Serialize(stream, state);
+            }
+        }
+
+        /// <summary>
+        /// The records of the company file at the path.
+        /// </summary>
+        public static CompanyFileData Read(string path)
+        {
+            using (var stream = File.OpenRead(path))
+            {
+                var id = ReadHeader(stream, path);
+                var state = (Dictionary<string, object>)Formatter().Deserialize(stream);
+                var data = new CompanyFileData(path, id);
+                foreach (var set in (Dictionary<SetType, List<object>>)state["Sets"])
+                {
+                    data.Sets[set.Key] = set.Value;
+                }
+                foreach (var password in (Dictionary<int, string>)state["Passwords"])
+                {
+                    data.Passwords[password.Key] = password.Value;
+                }
+                foreach (var property in (Dictionary<string, object>)state["Properties"])
+                {
+                    data.Properties[property.Key] = property.Value;
+                }
+                data.Licence = (ICompanyFileLicence)state["Licence"];
+                data.ProductProfile = (IProductProfile)state["ProductProfile"];
+                return data;
+            }
+        }
+
+        /// <summary>
+        /// The id in the file's header.
+        /// </summary>
+        public static Guid ReadId(string path)
+        {
+            using (var stream = File.OpenRead(path))
+            {
+                return ReadHeader(stream, path);
+            }
+        }
+
+        private static void WriteHeader(Stream stream, Guid id)
+        {
+            var signature = Encoding.ASCII.GetBytes(Signature);
+            stream.Write(signature, 0, signature.Length);
+            stream.Write(id.ToByteArray(), 0, 16);
+        }
+
+        private static Guid ReadHeader(Stream stream, string path)
+        {
+            var header = new byte[Signature.Length + 16];
+            if (stream.Read(header, 0, header.Length) != header.Length || Encoding.ASCII.GetString(header, 0, Signature.Length) != Signature)
+            {
+                throw new InvalidDataException(path + " is not a company file.");
+            }
+            return new Guid(header.Skip(Signature.Length).ToArray());
+        }
+
+        private static BinaryFormatter Formatter()
+        {
+            return new BinaryFormatter { SurrogateSelector = new RecordSelector() };
+        }
+
+        private static bool Storable(object value)
+        {
+            return value == null || Record.IsRecord(value) || value.GetType().IsSerializable && !(value is Delegate);
+        }
+
+        /// <summary>
+        /// Hands records to the record surrogate; everything else is written as it is.
+        /// </summary>
+        private sealed class RecordSelector : ISurrogateSelector
+        {
+            private static readonly RecordSurrogate Surrogate = new RecordSurrogate();
+
+            public void ChainSelector(ISurrogateSelector selector)
+            {
+            }
+
+            public ISurrogateSelector GetNextSelector()
+            {
+                return null;
+            }
+
+            public ISerializationSurrogate GetSurrogate(Type type, StreamingContext context, out ISurrogateSelector selector)
+            {
+                selector = this;
+                return typeof(IProxyTargetAccessor).IsAssignableFrom(type) ? Surrogate : null;
+            }
+        }
+
+        /// <summary>
+        /// Writes a record as a <see cref="StoredRecord"/>: its interfaces and values.
+        /// </summary>
+        private sealed class RecordSurrogate : ISerializationSurrogate
+        {
+            public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
+            {
+                var interfaces = obj.GetType().GetInterfaces()
+                    .Where(i => i != typeof(IProxyTargetAccessor) && i.Namespace != null && !i.Namespace.StartsWith("System") && !i.Namespace.StartsWith("Castle"))
+                    .Select(i => i.AssemblyQualifiedName)
+                    .ToArray();
+                var values = Record.Values(obj).Where(p => !p.Key.StartsWith("event:") && Storable(p.Value)).ToList();
+                info.SetType(typeof(StoredRecord));
+                info.AddValue("Interfaces", interfaces);
+                info.AddValue("Names", values.Select(p => p.Key).ToArray());
+                info.AddValue("Values", values.Select(p => p.Value).ToArray());
+            }
+
+            public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        /// <summary>
+        /// A record as written; reading it gives the record back.
+        /// </summary>
+        [Serializable]
+        private sealed class StoredRecord : ISerializable, IObjectReference
+        {
+            private readonly string[] _interfaces;
+            private readonly string[] _names;
+            private readonly object[] _values;
+            [NonSerialized]
+            private object _record;
+
+            private StoredRecord(SerializationInfo info, StreamingContext context)
+            {
+                _interfaces = (string[])info.GetValue("Interfaces", typeof(string[]));
+                _names = (string[])info.GetValue("Names", typeof(string[]));
+                _values = (object[])info.GetValue("Values", typeof(object[]));
+            }
+
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object GetRealObject(StreamingContext context)
+            {
+                if (_record != null)
+                {
+                    return _record;
+                }
+                var types = _interfaces.Select(Type.GetType).Where(t => t != null).ToArray();
+                var values = new Dictionary<string, object>();
+                for (var i = 0; i < _names.Length; i++)
+                {
+                    values[_names[i]] = _values[i] is StoredRecord stored ? stored.GetRealObject(context) : _values[i];
+                }
+                var create = typeof(Record).GetMethods()
+                    .Single(m => m.Name == nameof(Record.Create) && m.GetParameters().Length == 2)
+                    .MakeGenericMethod(types[0]);
+                _record = create.Invoke(null, new object[] { values, types.Skip(1).ToArray() });
+                return _record;
+            }
+        }
+    }
+}
