@@ -197,3 +197,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.PriceLevel { }
 namespace VALNEVIK.Huxley.Utilities.Search { }
 namespace VALNEVIK.Huxley.ApplicationServices.Services.CardRegisterWorkCatalogCommands { }
 namespace VALNEVIK.Huxley.ApplicationServices.Services.GeneralCommands { }
+namespace VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport { }
+namespace VALNEVIK.Huxley.UI.Framework.EntityTypeConverters { }
+namespace VALNEVIK.Huxley.UI.Framework.FileProcessors { }
+namespace VALNEVIK.Huxley.Collaboration.Extensions { }
+namespace VALNEVIK.ARLive.Core.Framework.Logging { }

@@ -50,6 +50,12 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ManageBankFeeds, typeof(ManageBankFeedsContext) },
             { UIViewType.PrintingCheques, typeof(PrintingChequesContext) },
             { UIViewType.LinkExistingSpendMoney, typeof(LinkExistingSpendMoneyContext) },
+            { UIViewType.Backup, typeof(BackupContext) },
+            { UIViewType.Restore, typeof(RestoreContext) },
+            { UIViewType.CheckInCompanyFile, typeof(CheckInCompanyFileContext) },
+            { UIViewType.UploadOfflineFile, typeof(UploadOfflineFileContext) },
+            { UIViewType.SyncDownOnlineCompanyFileProgressBar, typeof(SyncDownOnlineCompanyFileProgressBarContext) },
+            { UIViewType.MigrateMyoFile, typeof(MigrateMyoFileContext) },
         };
 
         /// <summary>

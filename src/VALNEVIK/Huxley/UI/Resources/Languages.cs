@@ -48,5 +48,10 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string PartPayment_FinalPaymentDueDate_ToolTip = "The due date of the final payment.";
 
         public const string Enum_UIValidationCode_PaymentSchedule_ReceivableAmountBelowMinimumPrecision = "The receivable amount is below the minimum precision.";
+        public const string RestoreOnlineFile_Failure = "The online company file could not be restored.";
+
+        public const string RestoreOnlineFile_MustBeLoggedIntoCloud = "You must be signed in online to restore an online file.";
+
+        public const string Restore_InActiveOnlineFile_Content = "The online company file is in use and cannot be restored now.";
     }
 }

@@ -57,5 +57,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         LinkExistingSpendMoney,
         Default,
         Summary,
+        Backup,
+        Restore,
+        CheckInCompanyFile,
+        UploadOfflineFile,
+        SyncDownOnlineCompanyFileProgressBar,
+        MigrateMyoFile,
     }
 }
