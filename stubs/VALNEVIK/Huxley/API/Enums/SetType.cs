@@ -3,6 +3,8 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SetType
     {
+        ExtraCardInfo,
+        InvoiceTaxCode,
         None,
         Account,
         AccountSet,
@@ -72,5 +74,9 @@ namespace VALNEVIK.Huxley.API.Enums
         UserPreference,
         UserPreferences,
         WagesPayrollCategory,
+        TermsLookup,
+        SellingDetailsLookup,
+        PaymentDetailsLookup,
+        CustomersWithOrdersLookup,
     }
 }

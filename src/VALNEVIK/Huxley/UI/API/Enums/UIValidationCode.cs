@@ -5,6 +5,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         NoError,
         BusinessRuleDateTodayOrEarlierValidationMessage,
         BusinessRuleUserDateValidationMessage,
@@ -26,6 +31,14 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeNotAllowedForForeignTransaction,
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
-        TransactionDateAfterCompanyToday
+        TransactionDateAfterCompanyToday,
+        ERR_301,
+        PaymentSchedule_ReceivableAmountBelowMinimumPrecision,
+        CustomFieldSame,
+        CustomListSame,
+        PriceLevelSame,
+        Valid = NoError,
+        Required,
+        OK = NoError,
     }
 }
