@@ -43,5 +43,10 @@ namespace VALNEVIK.Huxley.StandIn
         public Severity Severity { get; }
 
         public int PrimaryCode { get; }
+
+        /// <summary>
+        /// The stand-in's findings carry no further detail.
+        /// </summary>
+        public int SecondaryCode => 0;
     }
 }
