@@ -10,7 +10,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
     using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
     using VALNEVIK.Huxley.UI.Model.Facades.Base;
     using VALNEVIK.Huxley.UI.Model.Facades.Common;
-    using VALNEVIK.Huxley.UI.Model.Utilities;
+    using VALNEVIK.Huxley.UI.Utilities;
     using System;
 
     /// <summary>
