@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -76,17 +77,20 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The next journal number of a set: the prefix and one more than the highest number used.
+        /// The next inventory journal number: the company's inventory prefix and one more than
+        /// the highest number adjustments and builds have used.
         /// </summary>
-        public static string NextEventId(CompanyFileData data, SetType setType, string prefix)
+        public static string NextJournalNumber(CompanyFileData data)
         {
-            var used = data.List<API.Services.BusinessEventServices.IBusinessEventBase>(setType)
+            var prefix = data.Single<IIntCompanySettings>(SetType.CompanySettings)?.InventoryPrefix ?? string.Empty;
+            var used = data.List<IBusinessEventBase>(SetType.InventoryAdjustmentEvent)
+                .Concat(data.List<IBusinessEventBase>(SetType.BuildItemEvent))
                 .Select(e => e.EventId ?? string.Empty)
-                .Where(e => e.StartsWith(prefix ?? string.Empty))
-                .Select(e => int.TryParse(e.Substring((prefix ?? string.Empty).Length), out var number) ? number : 0)
+                .Where(e => e.StartsWith(prefix))
+                .Select(e => int.TryParse(e.Substring(prefix.Length), out var number) ? number : 0)
                 .DefaultIfEmpty(0)
                 .Max();
-            return (prefix ?? string.Empty) + (used + 1).ToString("000000");
+            return prefix + (used + 1).ToString("000000");
         }
 
         private static Movement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value)

@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// The items of the company file and the new records an item is made of.
     /// </summary>
-    public class ItemService : StandInService, IItemService, IIntItemService
+    public class ItemService : StandInService, IItemService, IIntItemService, IItemServiceLocal
     {
         public ItemService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -30,9 +30,14 @@ namespace VALNEVIK.Huxley.StandIn
             return Record.Create<IItemAutoBuildLine>();
         }
 
+        /// <summary>
+        /// New inventoried details, with an empty list of the components the item is built from.
+        /// </summary>
         public IInventoriedItem GetInventoriedItem()
         {
-            return Record.Create<IInventoriedItem>();
+            var inventoried = Record.Create<IInventoriedItem>();
+            inventoried.ItemAutoBuild = Record.Create<IItemAutoBuild>();
+            return inventoried;
         }
 
         public IPurchasedItem GetPurchasedItem()
@@ -68,6 +73,11 @@ namespace VALNEVIK.Huxley.StandIn
         public IItemCustomFieldValue GetNewItemCustomFieldValue()
         {
             return Record.Create<IItemCustomFieldValue>();
+        }
+
+        public ISoldItemPriceMatrixLine GetNewSoldItemPriceMatrixLineForSoldItem()
+        {
+            return Record.Create<ISoldItemPriceMatrixLine>();
         }
 
         public IItemHistoryLine GetNewItemHistoryLine()

@@ -33,6 +33,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
                 { typeof(IItemService), f => new ItemService(f) },
                 { typeof(IIntItemService), f => new ItemService(f) },
+                { typeof(IItemServiceLocal), f => new ItemService(f) },
                 { typeof(ILocationService), f => new LocationService(f) },
                 { typeof(IPriceLevelService), f => new PriceLevelService(f) },
                 { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
@@ -41,6 +42,13 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
                 { typeof(IBuildItemEventService), f => new BuildItemEventService(f) },
                 { typeof(IItemContainerService), f => new ItemContainerService(f) },
+                { typeof(IItemListContainerService), f => new ItemListContainerService(f) },
+                { typeof(IItemRegisterContainerService), f => new ItemRegisterContainerService(f) },
+                { typeof(IAdjustInventoryContainerService), f => new AdjustInventoryContainerService(f) },
+                { typeof(ICountInventoryContainerService), f => new CountInventoryContainerService(f) },
+                { typeof(IAutoBuildItemContainerService), f => new AutoBuildItemContainerService(f) },
+                { typeof(IBuildItemsContainerService), f => new BuildItemsContainerService(f) },
+                { typeof(ISetItemPricesListContainerService), f => new SetItemPricesListContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
