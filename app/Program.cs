@@ -40,23 +40,32 @@ namespace VALNEVIK.Huxley.App
             Console.WriteLine("Main window: " + mainWindow.ApplicationCaption);
             Console.WriteLine("Company file: " + mainWindow.CompanyFileTypeDescription);
 
+            var failed = false;
             foreach (var viewName in arguments.Skip(1))
             {
-                var viewType = (UIViewType)Enum.Parse(typeof(UIViewType), viewName);
-                using (var context = presenter.GetNewContext(viewType))
+                try
                 {
-                    Console.WriteLine(viewName + ": " + context.GetType().Name);
-                    var getContainer = context.GetType().GetMethod("GetContainerObject", Type.EmptyTypes);
-                    var container = getContainer?.Invoke(context, null);
-                    if (container != null)
+                    var viewType = (UIViewType)Enum.Parse(typeof(UIViewType), viewName);
+                    using (var context = presenter.GetNewContext(viewType))
                     {
-                        Print(container);
+                        Console.WriteLine(viewName + ": " + context.GetType().Name);
+                        var getContainer = context.GetType().GetMethod("GetContainerObject", Type.EmptyTypes);
+                        var container = getContainer?.Invoke(context, null);
+                        if (container != null)
+                        {
+                            Print(container);
+                        }
                     }
+                }
+                catch (Exception exception)
+                {
+                    failed = true;
+                    Console.Error.WriteLine(viewName + ": " + (exception.InnerException ?? exception).Message);
                 }
             }
 
             companyFile.Logout();
-            return 0;
+            return failed ? 3 : 0;
         }
 
         private static string TakeOption(System.Collections.Generic.List<string> arguments, string name)
