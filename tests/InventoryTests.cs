@@ -15,6 +15,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
 using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.Locations;
+using VALNEVIK.Huxley.UI.Model.Facades.PriceLevels;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -39,6 +40,9 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(12.5m, reloaded.SoldItem.BaseSellingPrice);
             Assert.Equal(11m, reloaded.BusinessObject.SoldItem.PriceMatrix.Single(l => l.PriceLevelId == 2).PriceForQuantity);
             Assert.Equal("Level B:", reloaded.SoldItem.PriceLevelLabel2);
+            companyFile.RefreshCache(new[] { SetType.PriceLevelItem });
+            Assert.True(companyFile.TryGetLookupData<IPriceLevelLookup>(out var levels));
+            Assert.Equal("Level B", new UIPriceLevelLookup(levels.Single(l => l.Index == 2)).Name);
             Assert.Equal(0d, reloaded.OnHand);
         }
 

@@ -36,6 +36,8 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.AccountSet, SetType.AccountSet, typeof(IAccount), Kind.Reference, null),
             (SetType.TaxCodeSet, SetType.TaxCodeSet, typeof(ITaxCode), Kind.Reference, null),
             (SetType.Account, SetType.AccountSet, typeof(IAccountLookup), Kind.Lookup, null),
+            (SetType.Location, SetType.Location, typeof(ILocationLookup), Kind.Lookup, null),
+            (SetType.PriceLevelItem, SetType.PriceLevelItem, typeof(IPriceLevelLookup), Kind.Lookup, null),
         };
 
         /// <summary>

@@ -56,11 +56,18 @@ namespace VALNEVIK.Huxley.StandIn
             return Lookup<IPaymentMethodLookup>(SetType.PaymentMethod, id);
         }
 
+        /// <summary>
+        /// The stand-in keeps no tax tables, so there is no row to show.
+        /// </summary>
         public ITaxTableLookup GetTaxTableLookupById(int id)
         {
             return null;
         }
 
+        /// <summary>
+        /// The stand-in keeps no superannuation funds under a lookup set, so there is no row to
+        /// show.
+        /// </summary>
         public ISuperannuationFundLookup GetSuperannuationFundLookupById(int id)
         {
             return null;
