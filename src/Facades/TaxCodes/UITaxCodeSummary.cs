@@ -2,7 +2,7 @@ using VALNEVIK.Huxley.UI.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.TaxCodes
 {
-    using API.Entities;
+    using Huxley.API.Entities;
     using Base;
     using Presentation.API.PresentationEntities;
 

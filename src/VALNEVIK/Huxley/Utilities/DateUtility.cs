@@ -19,6 +19,27 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// The current date and time on this computer.
+        /// </summary>
+        public static readonly Func<DateTime> NowForClient = () => DateTime.Now;
+
+        /// <summary>
+        /// As above for a date that may be missing; no date stays no date.
+        /// </summary>
+        public static DateTime? GetFirstDayOfThisMonth(DateTime? date)
+        {
+            return date.HasValue ? GetFirstDayOfThisMonth(date.Value) : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// The last moment of the day <paramref name="date"/> falls in (23:59:59.999).
+        /// </summary>
+        public static DateTime GetEndOfDay(DateTime date)
+        {
+            return date.Date.AddDays(1).AddMilliseconds(-1);
+        }
+
+        /// <summary>
         /// A time span of <paramref name="days"/> days going back, for example -1 day for 1.
         /// </summary>
         public static TimeSpan GetNegativeTimeSpan(int days)

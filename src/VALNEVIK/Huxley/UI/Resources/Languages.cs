@@ -40,5 +40,15 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string PartPayment_FinalPaymentDueDate_ToolTip = "The due date of the final payment.";
 
         public const string Enum_UIValidationCode_PaymentSchedule_ReceivableAmountBelowMinimumPrecision = "The receivable amount is below the minimum precision.";
+
+        public const string CurrencyDetail_DefaultCurrencySymbol = "$";
+
+        public const string CurrencyDetail_DefaultDecimalSymbol = ".";
+
+        public const string EqualsString = "equals";
+
+        public const string Currency_LocalCurrencyDescription = "Local currency";
+
+        public const string TransferMoney_PrefixStatementText = "Transfer ";
     }
 }

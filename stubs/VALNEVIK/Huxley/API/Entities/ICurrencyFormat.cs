@@ -5,7 +5,7 @@ using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities
 {
-    public interface ICurrencyFormat : IAggregateRoot
+    public interface ICurrencyFormat : IDomainObject
     {
         string CurrencyCode { get; set; }
         string CurrencyName { get; set; }

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Services.BusinessEventServices;
@@ -9,5 +10,7 @@ namespace VALNEVIK.Huxley.API.Entities
     {
         bool DateOccurredIs13Period { get; set; }
         IList<IGeneralAccountingEventLine> Lines { get; }
+        Guid? UID { get; }
+        Guid? LifecycleUID { get; }
     }
 }

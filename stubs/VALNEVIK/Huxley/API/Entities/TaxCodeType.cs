@@ -15,5 +15,7 @@ namespace VALNEVIK.Huxley.API.Entities
         GstCollectedTaxCode,
         GstPaidTaxCode,
         InputReverseCharge,
+        ConsolidatedPurchaseTruncated,
+        ConsolidatedPurchaseRounded,
     }
 }

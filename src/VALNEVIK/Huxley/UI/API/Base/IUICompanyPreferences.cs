@@ -14,5 +14,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         bool IsOnlineEmail { get; }
 
         bool IsStpRegistered { get; }
+
+        bool DisplayPayee { get; }
     }
 }

@@ -6,5 +6,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUIUserPreferences
     {
         bool WarnBeforeRecordingPostDatedTransactions { get; }
+
+        bool SearchAccountsByName { get; }
     }
 }

@@ -24,5 +24,16 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TransactionDateAfterCompanyToday,
         ERR_301,
         PaymentSchedule_ReceivableAmountBelowMinimumPrecision,
+        MissingAssetAccountWhenTakingThemForARegion,
+        MissingLiabilityAccountWhenTakingItemsWithoutSuppliersBillsForARegion,
+        MissingExpenseAccountWhenTakingFreightFromSuppliersForARegion,
+        MissingExpenseAccountWhenTakingDiscountsFromSuppliersForARegion,
+        MissingExpenseAccountWhenTakingLateChargesFromSuppliersForARegion,
+        MissingBankAccountDefinedWhenPayingBillsInAForeignCurrency,
+        MissingBankAccountDefinedWhenTakingCustomerReceiptsInAForeignCurrency,
+        MissingChargeFreightIncomeAccountWhenTrackingReceivablesforARegion,
+        MissingLiabilityAccountWhenTakingDepositsForARegion,
+        MissingExpenseAccountWhenGivingDiscountsForARegion,
+        MissingIncomeAccountWhenTakingLateChargesForARegion,
     }
 }

@@ -23,5 +23,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
         ProcessContainerFailedValidation,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
+        ObjectIsNull,
+        BASInformationContainerUpdateMissing,
+        DataAccessContainerFailedTogetObject,
     }
 }

@@ -1,0 +1,12 @@
+namespace VALNEVIK.Brivodex.UI.API.Enums
+{
+    /// <summary>
+    /// How a transaction search finds bills.
+    /// </summary>
+    public enum BillSearchTypes
+    {
+        PurchaseOrderNumber,
+        SupplierInvoiceNumber,
+        AllBills,
+    }
+}

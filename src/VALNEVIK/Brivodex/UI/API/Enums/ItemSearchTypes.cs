@@ -1,0 +1,11 @@
+namespace VALNEVIK.Brivodex.UI.API.Enums
+{
+    /// <summary>
+    /// Which items a transaction search covers.
+    /// </summary>
+    public enum ItemSearchTypes
+    {
+        SingleItem,
+        AllItems,
+    }
+}

@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Brivodex.API
+{
+    public enum SourceJournalType
+    {
+        General,
+        Payroll,
+        Purchase,
+        Receipt,
+        Sale,
+        Spend,
+    }
+}

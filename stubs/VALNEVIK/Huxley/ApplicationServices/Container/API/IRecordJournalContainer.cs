@@ -1,0 +1,11 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IRecordJournalContainer : IObjectContainer
+    {
+        IGeneralAccountingEvent GeneralAccountingEvent { get; set; }
+    }
+}

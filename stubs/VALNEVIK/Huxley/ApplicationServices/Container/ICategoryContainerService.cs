@@ -1,0 +1,10 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public interface ICategoryContainerService : IObjectContainerBusinessService<ICategoryContainer>
+    {
+        bool IsCategoryExists(int categoryId);
+    }
+}
