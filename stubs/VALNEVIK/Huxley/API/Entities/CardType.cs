@@ -4,8 +4,12 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CardType
     {
         Bank,
+        ClientCash,
         Customer,
         Employee,
-        Supplier
+        Supplier,
+        B2BSupplier,
+        ClientCash,
+        Club,
     }
 }

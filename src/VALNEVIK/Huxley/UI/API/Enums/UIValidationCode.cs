@@ -5,14 +5,24 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         NoError,
+        BusinessRuleDateTodayOrEarlierValidationMessage,
+        BusinessRuleUserDateValidationMessage,
+        CantEnterDatesOverOneHundredYears,
         Error_UIPayLiabilityEvent_DateFromOutOfRange,
         Error_UIPayLiabilityEvent_DateToOutOfRange,
         InvalidTaxCodeForForeignCurrency,
+        InvenventMovePostDatedAlert,
         PaymentScheduleBalanceAmountTooSmall,
         PaymentScheduleBalanceDueDateRequired,
         PaymentScheduleDepositAmountTooSmall,
         PaymentScheduleDepositDueDateMustBeBeforeBalanceDueDate,
+        PostDatedTransaction,
         SendEmailSettingsEmailAddress,
         SendEmailSettingsFromNotValid,
         SendEmailSettingsReplyToNotValid,
@@ -35,5 +45,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         MissingLiabilityAccountWhenTakingDepositsForARegion,
         MissingExpenseAccountWhenGivingDiscountsForARegion,
         MissingIncomeAccountWhenTakingLateChargesForARegion,
+        CustomFieldSame,
+        CustomListSame,
+        PriceLevelSame,
+        Valid = NoError,
+        Required,
+        OK = NoError,
     }
 }
