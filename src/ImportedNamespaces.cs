@@ -162,7 +162,6 @@ namespace VALNEVIK.Huxley.UI.Model.Mapping.Application.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Persistence { }
 namespace VALNEVIK.Huxley.UI.Model.Reporting { }
 namespace VALNEVIK.Huxley.UI.Model.Services.Messages { }
-namespace VALNEVIK.Huxley.UI.Model.Utilities { }
 namespace VALNEVIK.Huxley.UI.Resources.Keys.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.MessageCenter.Validation { }
 namespace VALNEVIK.Huxley.UI.Resources.UIExceptions { }

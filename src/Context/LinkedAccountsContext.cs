@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.UI.Model.Context.Base;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
-using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.UI.Model.Context

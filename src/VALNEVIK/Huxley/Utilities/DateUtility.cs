@@ -24,11 +24,6 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
-        /// The current date and time on this computer.
-        /// </summary>
-        public static readonly Func<DateTime> NowForClient = () => DateTime.Now;
-
-        /// <summary>
         /// As above for a date that may be missing; no date stays no date.
         /// </summary>
         public static DateTime? GetFirstDayOfThisMonth(DateTime? date)
@@ -42,6 +37,9 @@ namespace VALNEVIK.Huxley.Utilities
         public static DateTime GetEndOfDay(DateTime date)
         {
             return date.Date.AddDays(1).AddMilliseconds(-1);
+        }
+
+        /// <summary>
         /// The last day of the given month, at midnight.
         /// </summary>
         public static DateTime GetMonthEndDay(int year, int month)

@@ -31,11 +31,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
-        ObjectIsNull,
         BASInformationContainerUpdateMissing,
         DataAccessContainerFailedTogetObject,
-        NoRecordsFound,
-        UIExceptionContainerNull,
         ReferToFrameworkDeveloper,
     }
 }
