@@ -24,6 +24,22 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// As above for a date that may be missing; no date stays no date.
+        /// </summary>
+        public static DateTime? GetFirstDayOfThisMonth(DateTime? date)
+        {
+            return date.HasValue ? GetFirstDayOfThisMonth(date.Value) : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// The last moment of the day <paramref name="date"/> falls in (23:59:59.999).
+        /// </summary>
+        public static DateTime GetEndOfDay(DateTime date)
+        {
+            return date.Date.AddDays(1).AddMilliseconds(-1);
+        }
+
+        /// <summary>
         /// The last day of the given month, at midnight.
         /// </summary>
         public static DateTime GetMonthEndDay(int year, int month)

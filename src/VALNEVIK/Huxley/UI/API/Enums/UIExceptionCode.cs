@@ -31,6 +31,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
+        BASInformationContainerUpdateMissing,
+        DataAccessContainerFailedTogetObject,
         ReferToFrameworkDeveloper,
     }
 }
