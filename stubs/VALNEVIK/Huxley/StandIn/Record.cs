@@ -132,13 +132,22 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Records held by a record, and lists of them, are copied too.
+        /// Records held by a record, and lists and dictionaries of them, are copied too.
         /// </summary>
         private static object CopyValue(object value)
         {
             if (IsRecord(value))
             {
                 return Copy(value);
+            }
+            if (value is IDictionary dictionary && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                var copy = (IDictionary)Activator.CreateInstance(value.GetType());
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    copy.Add(entry.Key, CopyValue(entry.Value));
+                }
+                return copy;
             }
             if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {

@@ -28,6 +28,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(ICardService), f => new CardService(f) },
+                { typeof(IIntCardService), f => new CardService(f) },
+                { typeof(ICardContainerService), f => new CardContainerService(f) },
             };
 
         /// <summary>

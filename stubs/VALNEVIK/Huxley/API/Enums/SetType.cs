@@ -74,5 +74,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        ContactLog,
+        Tag,
     }
 }

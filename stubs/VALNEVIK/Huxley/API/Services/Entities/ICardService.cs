@@ -5,7 +5,7 @@ using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
-    public interface ICardService : IBusinessObjectService<ICard>
+    public interface ICardService : IBusinessObjectService<ICard>, IValidator
     {
         /// <summary>
         /// A new custom field value, not yet attached to any card.

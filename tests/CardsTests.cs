@@ -1,0 +1,123 @@
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class CardsTests
+    {
+        /// <summary>
+        /// Opens the card screen on a new card of the type, lets the caller edit it through its
+        /// facade (validated by the card service, as the screen binds it) and saves it.
+        /// </summary>
+        internal static int SaveNewCard(IUICompanyFile companyFile, CardType type, System.Action<UICard> edit)
+        {
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = Facade(context, context.GetNewContainerObject(type).Card);
+                edit(card);
+                Save(context, card);
+                return context.SavedCardId;
+            }
+        }
+
+        private static UICard Facade(CardContext context, ICard card)
+        {
+            UICard facade;
+            switch (card.Type)
+            {
+                case CardType.Customer: facade = new UICustomer((ICustomer)card); break;
+                case CardType.Supplier: facade = new UISupplier((ISupplier)card); break;
+                case CardType.Bank: facade = new UIPersonal((IPersonal)card); break;
+                default: facade = new UICard(card); break;
+            }
+            facade.SetContext(context);
+            facade.SetValidator(context.CreateService<ICardService>());
+            return facade;
+        }
+
+        private static void Save(CardContext context, UICard card)
+        {
+            context.SetContainerContents += args => ((CardContainer)args.Container).Card = card.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            context.ProcessContainerObject();
+        }
+
+        [Fact]
+        public void CreatesACustomerCardRefusingAnEmptyCompanyNameAndLoadsItAgain()
+        {
+            var companyFile = Start.SignIn("Cards");
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var customer = (UICustomer)Facade(context, context.GetNewContainerObject(CardType.Customer).Card);
+                customer.DesignationType = Designation.Company;
+                customer.CompanyName = "";
+
+                var result = customer.ValidationResults().Single();
+                Assert.Equal(CardRules.Required, result.PrimaryCode);
+                Assert.Equal(Severity.Error, result.Severity);
+                Assert.Throws<HuxleyUIException>(() => Save(context, customer));
+                Assert.Equal(0, context.SavedCardId);
+
+                customer.CompanyName = "Harbour Traders";
+                customer.CardID = "CUS001";
+                Assert.Empty(customer.ValidationResults());
+                Save(context, customer);
+                Assert.NotEqual(0, context.SavedCardId);
+            }
+
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var loaded = context.GetContainerObjectByType(CardType.Customer, 1).Card;
+                Assert.Equal("Harbour Traders", loaded.CompanyName);
+                Assert.Equal("CUS001", loaded.Identifier);
+                Assert.NotNull(((ICustomer)loaded).SellingDetails);
+            }
+        }
+
+        [Fact]
+        public void CreatesAndEditsSupplierEmployeeAndPersonalCardsEachUnderItsOwnType()
+        {
+            var companyFile = Start.SignIn("CardTypes");
+            foreach (var type in new[] { CardType.Supplier, CardType.Employee, CardType.Bank })
+            {
+                var id = SaveNewCard(companyFile, type, card =>
+                {
+                    card.DesignationType = Designation.Individual;
+                    card.LastName = "Moreau";
+                    card.Name2 = "Ana";
+                });
+                Assert.NotEqual(0, id);
+
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    var card = Facade(context, context.GetContainerObjectByType(type, id).Card);
+                    Assert.Equal("Moreau, Ana", card.CardName);
+                    card.LastName = "";
+                    Assert.Equal(CardRules.Required, card.ValidationResults().Single().PrimaryCode);
+                    card.LastName = "Moreau-Li";
+                    Save(context, card);
+                    Assert.Equal(id, context.SavedCardId);
+                }
+
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    Assert.Equal("Moreau-Li", context.GetContainerObjectByType(type, id).Card.Name);
+                }
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    Assert.Throws<HuxleyUIException>(() => context.GetContainerObjectByType(CardType.Customer, id));
+                }
+            }
+        }
+    }
+}
