@@ -7,6 +7,8 @@ namespace VALNEVIK.Huxley.UI.Resources
     {
         public const string Application_Provider = "VALNEVIK";
 
+        public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
+
         public const string CompanyFileTypeDescription_Local = "Local";
 
         public const string CompanyFileTypeDescription_LocalLibrary = "Local library";
@@ -31,10 +33,25 @@ namespace VALNEVIK.Huxley.UI.Resources
 
         public const string MDIParentForm_EducationFile_Title = " - Education file";
 
+        public const string ManageBankFeeds_Associated = "Associated";
+
+        public const string ManageBankFeeds_NotAssociated = "Not associated";
+
+        public const string ManageBankFeeds_ViewThisFeed = "View this feed";
+
         public const string Period_Thirteen = "Period 13";
 
         public const string ProductName = "Huxley";
 
         public const string TaxCode_Consolidated_ShortDescription = "Consolidated";
+
+        public const string PartPayment_FinalPaymentDueDate_ToolTip = "The due date of the final payment.";
+
+        public const string Enum_UIValidationCode_PaymentSchedule_ReceivableAmountBelowMinimumPrecision = "The receivable amount is below the minimum precision.";
+        public const string RestoreOnlineFile_Failure = "The online company file could not be restored.";
+
+        public const string RestoreOnlineFile_MustBeLoggedIntoCloud = "You must be signed in online to restore an online file.";
+
+        public const string Restore_InActiveOnlineFile_Content = "The online company file is in use and cannot be restored now.";
     }
 }

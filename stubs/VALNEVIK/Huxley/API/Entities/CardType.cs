@@ -4,6 +4,7 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CardType
     {
         Bank,
+        ClientCash,
         Customer,
         Employee,
         Supplier,

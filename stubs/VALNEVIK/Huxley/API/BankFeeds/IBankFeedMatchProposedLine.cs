@@ -1,0 +1,12 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.BankFeeds
+{
+    public interface IBankFeedMatchProposedLine
+    {
+        int? BankFeedRuleId { get; }
+        BankFeedRuleType BankFeedRuleType { get; }
+        int? CardId { get; }
+        string Memo { get; }
+        string EventId { get; }
+    }
+}
