@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
@@ -9,6 +10,7 @@ using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -118,6 +120,75 @@ namespace VALNEVIK.Huxley.Tests
                     Assert.Throws<HuxleyUIException>(() => context.GetContainerObjectByType(CardType.Customer, id));
                 }
             }
+        }
+
+        /// <summary>
+        /// Saves what the screen filled in; the validation messages it raised come back.
+        /// </summary>
+        private static List<IUIValidationResult> Process<TContainer>(IUIContainerProcessContext<TContainer> context, System.Action<object> fill) where TContainer : class, API.Core.IObjectContainer
+        {
+            var messages = new List<IUIValidationResult>();
+            context.SetContainerContents += args => fill(args.Container);
+            context.ProcessValidationMessages += args => { messages.AddRange(args.ValidationMessages); args.Proceed = false; };
+            try
+            {
+                context.ProcessContainerObject();
+            }
+            catch (HuxleyUIException)
+            {
+            }
+            return messages;
+        }
+
+        [Fact]
+        public void KeepsCommentsRefusingAnEmptyDescription()
+        {
+            var companyFile = Start.SignIn("Comments");
+            using (var context = (CommentContext)companyFile.GetNewContext(UIViewType.Comment))
+            {
+                var comment = new UIComment(context.GetNewContainerObject().Comment);
+                comment.Description = " ";
+                var messages = Process(context, c => ((CommentContainer)c).Comment = comment.BusinessObject);
+                Assert.Equal(CardRules.Required, messages.Single().PrimaryCode);
+
+                comment.Description = "Thank you for your business";
+                Assert.Empty(Process(context, c => ((CommentContainer)c).Comment = comment.BusinessObject));
+            }
+
+            using (var context = (CommentContext)companyFile.GetNewContext(UIViewType.Comment))
+            {
+                var summary = new UICommentSummary(context.GetContainerObject().Comments.Single());
+                Assert.Equal("Thank you for your business", summary.Description);
+                var comment = new UIComment(((CommentContext)companyFile.GetNewContext(UIViewType.Comment)).GetContainerObject(summary.Id).Comment);
+                Assert.Equal(summary.Id, comment.Id);
+            }
+        }
+
+        [Fact]
+        public void KeepsReferralSourcesShippingMethodsAndPaymentMethodsInTheirLists()
+        {
+            var companyFile = Start.SignIn("Methods");
+            using (var context = (ReferralSourceContext)companyFile.GetNewContext(UIViewType.ReferralSource))
+            {
+                var source = new UIReferralSource(context.GetNewContainerObject().ReferralSource) { Description = "Newspaper" };
+                Assert.Empty(Process(context, c => ((ReferralSourceContainer)c).ReferralSource = source.BusinessObject));
+            }
+            using (var context = (ShippingMethodContext)companyFile.GetNewContext(UIViewType.ShippingMethod))
+            {
+                var method = new UIShippingMethod(context.GetNewContainerObject().ShippingMethod) { Description = "Courier" };
+                Assert.Empty(Process(context, c => ((ShippingMethodContainer)c).ShippingMethod = method.BusinessObject));
+            }
+            using (var context = (PaymentMethodContext)companyFile.GetNewContext(UIViewType.PaymentMethod))
+            {
+                var method = new UIPaymentMethod(context.GetNewContainerObject().PaymentMethod) { Description = "Card", MethodType = PaymentType.CreditCard };
+                Assert.Empty(Process(context, c => ((PaymentMethodContainer)c).PaymentMethod = method.BusinessObject));
+            }
+
+            Assert.Equal("Newspaper", new UIReferralSourceSummary(((ReferralSourceContext)companyFile.GetNewContext(UIViewType.ReferralSource)).GetContainerObject().ReferralSources.Single()).Description);
+            Assert.Equal("Courier", new UIShippingMethodSummary(((ShippingMethodContext)companyFile.GetNewContext(UIViewType.ShippingMethod)).GetContainerObject().ShippingMethods.Single()).Description);
+            var payment = new UIPaymentMethodSummary(((PaymentMethodContext)companyFile.GetNewContext(UIViewType.PaymentMethod)).GetContainerObject().PaymentMethods.Single());
+            Assert.Equal("Card", payment.Description);
+            Assert.Equal(PaymentType.CreditCard, payment.MethodType);
         }
     }
 }

@@ -32,6 +32,10 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICardService), f => new CardService(f) },
                 { typeof(IIntCardService), f => new CardService(f) },
                 { typeof(ICardContainerService), f => new CardContainerService(f) },
+                { typeof(ICommentContainerService), f => new CommentContainerService(f) },
+                { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
+                { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
+                { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
