@@ -190,5 +190,58 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Card", payment.Description);
             Assert.Equal(PaymentType.CreditCard, payment.MethodType);
         }
+
+        [Fact]
+        public void LogsAContactAgainstAStoredCardOnly()
+        {
+            var companyFile = Start.SignIn("Contacts");
+            var cardId = SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Harbour Traders");
+            var separator = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator;
+
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetNewContainerObject(999).ContactLog);
+                var messages = Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject);
+                Assert.Equal(CardRules.CardNotFound, messages.Single().PrimaryCode);
+            }
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetNewContainerObject(cardId).ContactLog);
+                Assert.Equal(System.DateTime.Today, log.ContactDate);
+                log.ContactName = "Ana Moreau";
+                log.ElapseTime = "1" + separator + "30";
+                log.Notes = "Asked for a price list";
+                Assert.Empty(Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject));
+            }
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetContainerObject(1).ContactLog);
+                Assert.Equal(90, log.BusinessObject.ElapseTime);
+                Assert.Equal("01" + separator + "30", log.ElapseTime);
+                Assert.Equal(cardId, log.BusinessObject.CardId);
+            }
+        }
+
+        [Fact]
+        public void ContactLogListShowsTheLatestContactFirst()
+        {
+            var companyFile = Start.SignIn("ContactList");
+            var cardId = SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+            foreach (var days in new[] { 10, 2 })
+            {
+                using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+                {
+                    var log = new UIContactLog(context.GetNewContainerObject(cardId).ContactLog) { ContactName = days + " days ago", ContactDate = System.DateTime.Today.AddDays(-days) };
+                    Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject);
+                }
+            }
+
+            using (var context = (ContactLogListContext)companyFile.GetNewContext(UIViewType.ContactLogList))
+            {
+                var logs = context.GetContainerObject().ContactLogs.Select(l => new UIContactLogSummary(l)).ToList();
+                Assert.Equal(new[] { "2 days ago", "10 days ago" }, logs.Select(l => l.ContactName));
+                Assert.Equal(string.Empty, logs[0].ElapseTime);
+            }
+        }
     }
 }

@@ -36,6 +36,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
                 { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
+                { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
+                { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
