@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.StandIn;
@@ -10,6 +11,8 @@ using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.CustomLists;
+using VALNEVIK.Huxley.UI.Model.Facades.Identifiers;
 using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using Xunit;
 
@@ -242,6 +245,68 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(new[] { "2 days ago", "10 days ago" }, logs.Select(l => l.ContactName));
                 Assert.Equal(string.Empty, logs[0].ElapseTime);
             }
+        }
+
+        [Fact]
+        public void RenamesCustomListsAndPriceLevelsRefusingTheSameNameTwiceForOneCardType()
+        {
+            var companyFile = Start.SignIn("CustomLists");
+            using (var context = (CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames))
+            {
+                var container = context.GetContainerObject();
+                IEnumerable<ICustomList> Lists(CustomListType type) => container.CustomLists.Where(l => l.Type == type).ToList();
+                IEnumerable<ICustomField> Fields(CustomFieldType type) => container.CustomFields.Where(f => f.Type == type).ToList();
+                var names = new UICustomListAndFieldsFlat(Lists(CustomListType.Customer), Lists(CustomListType.Supplier), Lists(CustomListType.Employee), Lists(CustomListType.Personal), Lists(CustomListType.Item),
+                    Fields(CustomFieldType.Customer), Fields(CustomFieldType.Supplier), Fields(CustomFieldType.Employee), Fields(CustomFieldType.Personal), Fields(CustomFieldType.Item), container.PriceLevels);
+                names.SetContext(context);
+                var validator = (IValidator)context.CreateService<IIntCustomListService>();
+                names.SetValidators(validator, validator, (IValidator)context.CreateService<IIntPriceLevelService>());
+                var results = new List<IUIValidationResult>();
+                names.ValidationStatusChanged += (result, background) => results.Add(result);
+
+                names.CustomerCustomList1 = "Region";
+                names.SupplierCustomList2 = "Region";
+                names.CustomerCustomList2 = "REGION";
+                Assert.Equal(new[] { 0, 0, (int)UIValidationCode.CustomListSame }, results.Select(r => r.PrimaryCode));
+                names.CustomerCustomList2 = "Industry";
+                names.PriceLevelA = "Retail";
+
+                Process(context, c =>
+                {
+                    ((CustomListFieldsAndNamesContainer)c).CustomLists = container.CustomLists;
+                    ((CustomListFieldsAndNamesContainer)c).PriceLevels = container.PriceLevels;
+                });
+            }
+
+            var lists = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomLists;
+            Assert.Equal(new[] { "Region", "Industry", "Custom List #3" }, lists.Where(l => l.Type == CustomListType.Customer).OrderBy(l => l.ListIndex).Select(l => l.Name));
+            Assert.Equal("Retail", ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject().PriceLevels.Single(p => p.Index == 1).Name);
+        }
+
+        [Fact]
+        public void LabelsIdentifiersAndTicksThemOnACard()
+        {
+            var companyFile = Start.SignIn("Identifiers");
+            using (var context = (IdentifierContext)companyFile.GetNewContext(UIViewType.Identifier))
+            {
+                var container = context.GetIdentifierContainerObject();
+                var identifiers = new UIIdentifier(new UITagList(container.Tags));
+                Assert.Equal(26, identifiers.GetAllSystemTags().Count());
+                identifiers.IdentifierA = "Wholesale";
+                Process(context, c => ((IdentifierContainer)c).Tags = container.Tags);
+            }
+
+            var tags = new UITagList(((IdentifierContext)companyFile.GetNewContext(UIViewType.Identifier)).GetIdentifierContainerObject().Tags);
+            var labelled = new UIIdentifier(tags);
+            Assert.Equal("Wholesale", labelled.IdentifierA);
+
+            var cardId = SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                card.CompanyName = "Harbour Traders";
+                new UICardIdentifier(labelled, card).IsCheckedIdentifierA = true;
+            });
+            var tagA = tags.Single(t => t.BusinessObject.Name == "A").Id;
+            Assert.Equal(new[] { tagA }, ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, cardId).Card.Tags);
         }
     }
 }

@@ -8,9 +8,9 @@ namespace VALNEVIK.Huxley.API.Entities
         EmployeeCustomFieldType,
         Item,
         SupplierCustomFieldType,
-        Customer,
-        Employee,
-        Personal,
-        Supplier,
+        Customer = CustomerCustomFieldType,
+        Employee = EmployeeCustomFieldType,
+        Personal = BankingCustomFieldType,
+        Supplier = SupplierCustomFieldType,
     }
 }

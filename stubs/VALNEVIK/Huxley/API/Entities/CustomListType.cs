@@ -8,9 +8,9 @@ namespace VALNEVIK.Huxley.API.Entities
         EmployeeCustomListType,
         Item,
         SupplierCustomListType,
-        Customer,
-        Employee,
-        Personal,
-        Supplier,
+        Customer = CustomerCustomListType,
+        Employee = EmployeeCustomListType,
+        Personal = BankCustomListType,
+        Supplier = SupplierCustomListType,
     }
 }

@@ -1,0 +1,43 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Services.Entities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The stored price levels. Their names break no business rule; the screens check them
+    /// against each other.
+    /// </summary>
+    public class PriceLevelService : StandInService, IIntPriceLevelService, IValidator
+    {
+        public PriceLevelService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        public IPriceLevel GetItemById(int id)
+        {
+            return Data.Get<IPriceLevel>(SetType.PriceLevelItem, id);
+        }
+
+        public IEnumerable<IValidationResult> Validate(object entity)
+        {
+            return Enumerable.Empty<IValidationResult>();
+        }
+
+        public IEnumerable<IValidationResult> Validate(object entity, IEnumerable<string> propertyNames)
+        {
+            return Enumerable.Empty<IValidationResult>();
+        }
+
+        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type entityType)
+        {
+            return Enumerable.Empty<IBusinessRuleDescriptor>();
+        }
+    }
+}
