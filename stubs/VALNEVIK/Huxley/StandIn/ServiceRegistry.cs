@@ -29,6 +29,20 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(ICardService), f => new CardService(f) },
+                { typeof(IIntCardService), f => new CardService(f) },
+                { typeof(ICardContainerService), f => new CardContainerService(f) },
+                { typeof(ICommentContainerService), f => new CommentContainerService(f) },
+                { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
+                { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
+                { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
+                { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
+                { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },
+                { typeof(IIntCustomListService), f => new CustomListService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
+                { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
+                { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

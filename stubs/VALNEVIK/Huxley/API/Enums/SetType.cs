@@ -76,5 +76,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        ContactLog,
+        Tag,
     }
 }

@@ -1,0 +1,312 @@
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.CustomLists;
+using VALNEVIK.Huxley.UI.Model.Facades.Identifiers;
+using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class CardsTests
+    {
+        /// <summary>
+        /// Opens the card screen on a new card of the type, lets the caller edit it through its
+        /// facade (validated by the card service, as the screen binds it) and saves it.
+        /// </summary>
+        internal static int SaveNewCard(IUICompanyFile companyFile, CardType type, System.Action<UICard> edit)
+        {
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = Facade(context, context.GetNewContainerObject(type).Card);
+                edit(card);
+                Save(context, card);
+                return context.SavedCardId;
+            }
+        }
+
+        private static UICard Facade(CardContext context, ICard card)
+        {
+            UICard facade;
+            switch (card.Type)
+            {
+                case CardType.Customer: facade = new UICustomer((ICustomer)card); break;
+                case CardType.Supplier: facade = new UISupplier((ISupplier)card); break;
+                case CardType.Bank: facade = new UIPersonal((IPersonal)card); break;
+                default: facade = new UICard(card); break;
+            }
+            facade.SetContext(context);
+            facade.SetValidator(context.CreateService<ICardService>());
+            return facade;
+        }
+
+        private static void Save(CardContext context, UICard card)
+        {
+            context.SetContainerContents += args => ((CardContainer)args.Container).Card = card.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            context.ProcessContainerObject();
+        }
+
+        [Fact]
+        public void CreatesACustomerCardRefusingAnEmptyCompanyNameAndLoadsItAgain()
+        {
+            var companyFile = Start.SignIn("Cards");
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var customer = (UICustomer)Facade(context, context.GetNewContainerObject(CardType.Customer).Card);
+                customer.DesignationType = Designation.Company;
+                customer.CompanyName = "";
+
+                var result = customer.ValidationResults().Single();
+                Assert.Equal(CardRules.Required, result.PrimaryCode);
+                Assert.Equal(Severity.Error, result.Severity);
+                Assert.Throws<HuxleyUIException>(() => Save(context, customer));
+                Assert.Equal(0, context.SavedCardId);
+
+                customer.CompanyName = "Harbour Traders";
+                customer.CardID = "CUS001";
+                Assert.Empty(customer.ValidationResults());
+                Save(context, customer);
+                Assert.NotEqual(0, context.SavedCardId);
+            }
+
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var loaded = context.GetContainerObjectByType(CardType.Customer, 1).Card;
+                Assert.Equal("Harbour Traders", loaded.CompanyName);
+                Assert.Equal("CUS001", loaded.Identifier);
+                Assert.NotNull(((ICustomer)loaded).SellingDetails);
+            }
+        }
+
+        [Fact]
+        public void CreatesAndEditsSupplierEmployeeAndPersonalCardsEachUnderItsOwnType()
+        {
+            var companyFile = Start.SignIn("CardTypes");
+            foreach (var type in new[] { CardType.Supplier, CardType.Employee, CardType.Bank })
+            {
+                var id = SaveNewCard(companyFile, type, card =>
+                {
+                    card.DesignationType = Designation.Individual;
+                    card.LastName = "Moreau";
+                    card.Name2 = "Ana";
+                });
+                Assert.NotEqual(0, id);
+
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    var card = Facade(context, context.GetContainerObjectByType(type, id).Card);
+                    Assert.Equal("Moreau, Ana", card.CardName);
+                    card.LastName = "";
+                    Assert.Equal(CardRules.Required, card.ValidationResults().Single().PrimaryCode);
+                    card.LastName = "Moreau-Li";
+                    Save(context, card);
+                    Assert.Equal(id, context.SavedCardId);
+                }
+
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    Assert.Equal("Moreau-Li", context.GetContainerObjectByType(type, id).Card.Name);
+                }
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    Assert.Throws<HuxleyUIException>(() => context.GetContainerObjectByType(CardType.Customer, id));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves what the screen filled in; the validation messages it raised come back.
+        /// </summary>
+        private static List<IUIValidationResult> Process<TContainer>(IUIContainerProcessContext<TContainer> context, System.Action<object> fill) where TContainer : class, API.Core.IObjectContainer
+        {
+            var messages = new List<IUIValidationResult>();
+            context.SetContainerContents += args => fill(args.Container);
+            context.ProcessValidationMessages += args => { messages.AddRange(args.ValidationMessages); args.Proceed = false; };
+            try
+            {
+                context.ProcessContainerObject();
+            }
+            catch (HuxleyUIException)
+            {
+            }
+            return messages;
+        }
+
+        [Fact]
+        public void KeepsCommentsRefusingAnEmptyDescription()
+        {
+            var companyFile = Start.SignIn("Comments");
+            using (var context = (CommentContext)companyFile.GetNewContext(UIViewType.Comment))
+            {
+                var comment = new UIComment(context.GetNewContainerObject().Comment);
+                comment.Description = " ";
+                var messages = Process(context, c => ((CommentContainer)c).Comment = comment.BusinessObject);
+                Assert.Equal(CardRules.Required, messages.Single().PrimaryCode);
+
+                comment.Description = "Thank you for your business";
+                Assert.Empty(Process(context, c => ((CommentContainer)c).Comment = comment.BusinessObject));
+            }
+
+            using (var context = (CommentContext)companyFile.GetNewContext(UIViewType.Comment))
+            {
+                var summary = new UICommentSummary(context.GetContainerObject().Comments.Single());
+                Assert.Equal("Thank you for your business", summary.Description);
+                var comment = new UIComment(((CommentContext)companyFile.GetNewContext(UIViewType.Comment)).GetContainerObject(summary.Id).Comment);
+                Assert.Equal(summary.Id, comment.Id);
+            }
+        }
+
+        [Fact]
+        public void KeepsReferralSourcesShippingMethodsAndPaymentMethodsInTheirLists()
+        {
+            var companyFile = Start.SignIn("Methods");
+            using (var context = (ReferralSourceContext)companyFile.GetNewContext(UIViewType.ReferralSource))
+            {
+                var source = new UIReferralSource(context.GetNewContainerObject().ReferralSource) { Description = "Newspaper" };
+                Assert.Empty(Process(context, c => ((ReferralSourceContainer)c).ReferralSource = source.BusinessObject));
+            }
+            using (var context = (ShippingMethodContext)companyFile.GetNewContext(UIViewType.ShippingMethod))
+            {
+                var method = new UIShippingMethod(context.GetNewContainerObject().ShippingMethod) { Description = "Courier" };
+                Assert.Empty(Process(context, c => ((ShippingMethodContainer)c).ShippingMethod = method.BusinessObject));
+            }
+            using (var context = (PaymentMethodContext)companyFile.GetNewContext(UIViewType.PaymentMethod))
+            {
+                var method = new UIPaymentMethod(context.GetNewContainerObject().PaymentMethod) { Description = "Card", MethodType = PaymentType.CreditCard };
+                Assert.Empty(Process(context, c => ((PaymentMethodContainer)c).PaymentMethod = method.BusinessObject));
+            }
+
+            Assert.Equal("Newspaper", new UIReferralSourceSummary(((ReferralSourceContext)companyFile.GetNewContext(UIViewType.ReferralSource)).GetContainerObject().ReferralSources.Single()).Description);
+            Assert.Equal("Courier", new UIShippingMethodSummary(((ShippingMethodContext)companyFile.GetNewContext(UIViewType.ShippingMethod)).GetContainerObject().ShippingMethods.Single()).Description);
+            var payment = new UIPaymentMethodSummary(((PaymentMethodContext)companyFile.GetNewContext(UIViewType.PaymentMethod)).GetContainerObject().PaymentMethods.Single());
+            Assert.Equal("Card", payment.Description);
+            Assert.Equal(PaymentType.CreditCard, payment.MethodType);
+        }
+
+        [Fact]
+        public void LogsAContactAgainstAStoredCardOnly()
+        {
+            var companyFile = Start.SignIn("Contacts");
+            var cardId = SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Harbour Traders");
+            var separator = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator;
+
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetNewContainerObject(999).ContactLog);
+                var messages = Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject);
+                Assert.Equal(CardRules.CardNotFound, messages.Single().PrimaryCode);
+            }
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetNewContainerObject(cardId).ContactLog);
+                Assert.Equal(System.DateTime.Today, log.ContactDate);
+                log.ContactName = "Ana Moreau";
+                log.ElapseTime = "1" + separator + "30";
+                log.Notes = "Asked for a price list";
+                Assert.Empty(Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject));
+            }
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetContainerObject(1).ContactLog);
+                Assert.Equal(90, log.BusinessObject.ElapseTime);
+                Assert.Equal("01" + separator + "30", log.ElapseTime);
+                Assert.Equal(cardId, log.BusinessObject.CardId);
+            }
+        }
+
+        [Fact]
+        public void ContactLogListShowsTheLatestContactFirst()
+        {
+            var companyFile = Start.SignIn("ContactList");
+            var cardId = SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+            foreach (var days in new[] { 10, 2 })
+            {
+                using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+                {
+                    var log = new UIContactLog(context.GetNewContainerObject(cardId).ContactLog) { ContactName = days + " days ago", ContactDate = System.DateTime.Today.AddDays(-days) };
+                    Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject);
+                }
+            }
+
+            using (var context = (ContactLogListContext)companyFile.GetNewContext(UIViewType.ContactLogList))
+            {
+                var logs = context.GetContainerObject().ContactLogs.Select(l => new UIContactLogSummary(l)).ToList();
+                Assert.Equal(new[] { "2 days ago", "10 days ago" }, logs.Select(l => l.ContactName));
+                Assert.Equal(string.Empty, logs[0].ElapseTime);
+            }
+        }
+
+        [Fact]
+        public void RenamesCustomListsAndPriceLevelsRefusingTheSameNameTwiceForOneCardType()
+        {
+            var companyFile = Start.SignIn("CustomLists");
+            using (var context = (CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames))
+            {
+                var container = context.GetContainerObject();
+                IEnumerable<ICustomList> Lists(CustomListType type) => container.CustomLists.Where(l => l.Type == type).ToList();
+                IEnumerable<ICustomField> Fields(CustomFieldType type) => container.CustomFields.Where(f => f.Type == type).ToList();
+                var names = new UICustomListAndFieldsFlat(Lists(CustomListType.Customer), Lists(CustomListType.Supplier), Lists(CustomListType.Employee), Lists(CustomListType.Personal), Lists(CustomListType.Item),
+                    Fields(CustomFieldType.Customer), Fields(CustomFieldType.Supplier), Fields(CustomFieldType.Employee), Fields(CustomFieldType.Personal), Fields(CustomFieldType.Item), container.PriceLevels);
+                names.SetContext(context);
+                var validator = (IValidator)context.CreateService<IIntCustomListService>();
+                names.SetValidators(validator, validator, (IValidator)context.CreateService<IIntPriceLevelService>());
+                var results = new List<IUIValidationResult>();
+                names.ValidationStatusChanged += (result, background) => results.Add(result);
+
+                names.CustomerCustomList1 = "Region";
+                names.SupplierCustomList2 = "Region";
+                names.CustomerCustomList2 = "REGION";
+                Assert.Equal(new[] { 0, 0, (int)UIValidationCode.CustomListSame }, results.Select(r => r.PrimaryCode));
+                names.CustomerCustomList2 = "Industry";
+                names.PriceLevelA = "Retail";
+
+                Process(context, c =>
+                {
+                    ((CustomListFieldsAndNamesContainer)c).CustomLists = container.CustomLists;
+                    ((CustomListFieldsAndNamesContainer)c).PriceLevels = container.PriceLevels;
+                });
+            }
+
+            var lists = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomLists;
+            Assert.Equal(new[] { "Region", "Industry", "Custom List #3" }, lists.Where(l => l.Type == CustomListType.Customer).OrderBy(l => l.ListIndex).Select(l => l.Name));
+            Assert.Equal("Retail", ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject().PriceLevels.Single(p => p.Index == 1).Name);
+        }
+
+        [Fact]
+        public void LabelsIdentifiersAndTicksThemOnACard()
+        {
+            var companyFile = Start.SignIn("Identifiers");
+            using (var context = (IdentifierContext)companyFile.GetNewContext(UIViewType.Identifier))
+            {
+                var container = context.GetIdentifierContainerObject();
+                var identifiers = new UIIdentifier(new UITagList(container.Tags));
+                Assert.Equal(26, identifiers.GetAllSystemTags().Count());
+                identifiers.IdentifierA = "Wholesale";
+                Process(context, c => ((IdentifierContainer)c).Tags = container.Tags);
+            }
+
+            var tags = new UITagList(((IdentifierContext)companyFile.GetNewContext(UIViewType.Identifier)).GetIdentifierContainerObject().Tags);
+            var labelled = new UIIdentifier(tags);
+            Assert.Equal("Wholesale", labelled.IdentifierA);
+
+            var cardId = SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                card.CompanyName = "Harbour Traders";
+                new UICardIdentifier(labelled, card).IsCheckedIdentifierA = true;
+            });
+            var tagA = tags.Single(t => t.BusinessObject.Name == "A").Id;
+            Assert.Equal(new[] { tagA }, ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, cardId).Card.Tags);
+        }
+    }
+}
