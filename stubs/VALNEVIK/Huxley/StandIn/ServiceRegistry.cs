@@ -6,6 +6,8 @@ using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -43,6 +45,24 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
                 { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
                 { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
+                { typeof(IItemService), f => new ItemService(f) },
+                { typeof(IIntItemService), f => new ItemService(f) },
+                { typeof(IItemServiceLocal), f => new ItemService(f) },
+                { typeof(ILocationService), f => new LocationService(f) },
+                { typeof(IPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
+                { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
+                { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
+                { typeof(IBuildItemEventService), f => new BuildItemEventService(f) },
+                { typeof(IItemContainerService), f => new ItemContainerService(f) },
+                { typeof(IItemListContainerService), f => new ItemListContainerService(f) },
+                { typeof(IItemRegisterContainerService), f => new ItemRegisterContainerService(f) },
+                { typeof(IAdjustInventoryContainerService), f => new AdjustInventoryContainerService(f) },
+                { typeof(ICountInventoryContainerService), f => new CountInventoryContainerService(f) },
+                { typeof(IAutoBuildItemContainerService), f => new AutoBuildItemContainerService(f) },
+                { typeof(IBuildItemsContainerService), f => new BuildItemsContainerService(f) },
+                { typeof(ISetItemPricesListContainerService), f => new SetItemPricesListContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
