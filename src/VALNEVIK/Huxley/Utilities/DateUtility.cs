@@ -11,6 +11,11 @@ namespace VALNEVIK.Huxley.Utilities
         public static readonly Func<DateTime> TodayForClient = () => DateTime.Today;
 
         /// <summary>
+        /// The date and time now on this computer.
+        /// </summary>
+        public static readonly Func<DateTime> NowForClient = () => DateTime.Now;
+
+        /// <summary>
         /// The first day of the month <paramref name="date"/> falls in, at midnight.
         /// </summary>
         public static DateTime GetFirstDayOfThisMonth(DateTime date)

@@ -11,5 +11,22 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return Math.Round(amount, 2, MidpointRounding.AwayFromZero);
         }
+
+        /// <summary>
+        /// Rounds to the given number of decimal places (cents when not given), halves away from zero.
+        /// </summary>
+        public static decimal Round(decimal value, int decimals = 2)
+        {
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
+        /// Cuts the value off after the given number of decimal places (cents when not given).
+        /// </summary>
+        public static decimal Truncate(decimal value, int decimals = 2)
+        {
+            var factor = (decimal)Math.Pow(10, decimals);
+            return Math.Truncate(value * factor) / factor;
+        }
     }
 }

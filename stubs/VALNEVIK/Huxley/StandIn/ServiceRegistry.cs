@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
@@ -28,6 +29,24 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IJobService), f => new JobService(f) },
+                { typeof(IJobDetailContainerService), f => new JobDetailContainerService(f) },
+                { typeof(IJobListContainerService), f => new JobListContainerService(f) },
+                { typeof(IJobBalancesContainerService), f => new JobBalancesContainerService(f) },
+                { typeof(IBalancesJobContainerService), f => new BalancesJobContainerService(f) },
+                { typeof(IJobReimburseContainerService), f => new JobReimburseContainerService(f) },
+                { typeof(IActivityService), f => new ActivityService(f) },
+                { typeof(IIntActivityService), f => new ActivityService(f) },
+                { typeof(IActivitySlipService), f => new ActivitySlipService(f) },
+                { typeof(ITimeBillingTaskRegistersService), f => new TimeBillingTaskRegistersService(f) },
+                { typeof(IIntTimeBillingTaskRegistersService), f => new TimeBillingTaskRegistersService(f) },
+                { typeof(IActivityDetailContainerService), f => new ActivityDetailContainerService(f) },
+                { typeof(IActivityListContainerService), f => new ActivityListContainerService(f) },
+                { typeof(IActivityLogContainerService), f => new ActivityLogContainerService(f) },
+                { typeof(IActivitySlipContainerService), f => new ActivitySlipContainerService(f) },
+                { typeof(IMultipleActivitySlipContainerService), f => new MultipleActivitySlipContainerService(f) },
+                { typeof(ITimesheetEntryContainerService), f => new TimesheetEntryContainerService(f) },
+                { typeof(ITimeBillingInvoiceContainerService), f => new TimeBillingInvoiceContainerService(f) },
             };
 
         /// <summary>

@@ -18,6 +18,18 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UserLogin, typeof(UserLoginContext) },
             { UIViewType.PostLogin, typeof(PostLoginContext) },
             { UIViewType.CacheRefresh, typeof(CacheRefreshContext) },
+            { UIViewType.JobDetail, typeof(JobDetailContext) },
+            { UIViewType.JobList, typeof(JobListContext) },
+            { UIViewType.JobBalances, typeof(JobBalancesContext) },
+            { UIViewType.BalancesJob, typeof(BalancesJobContext) },
+            { UIViewType.JobReimburse, typeof(JobReimburseContext) },
+            { UIViewType.ActivityDetail, typeof(ActivityDetailContext) },
+            { UIViewType.ActivityList, typeof(ActivityListContext) },
+            { UIViewType.ActivityLog, typeof(ActivityLogContext) },
+            { UIViewType.ActivitySlip, typeof(ActivitySlipContext) },
+            { UIViewType.MultipleActivitySlip, typeof(MultipleActivitySlipContext) },
+            { UIViewType.TimesheetEntry, typeof(TimesheetEntryContext) },
+            { UIViewType.TimeBillingInvoice, typeof(TimeBillingInvoiceContext) },
         };
 
         /// <summary>

@@ -5,6 +5,16 @@ namespace VALNEVIK.Huxley.UI.Resources
     /// </summary>
     public static class Languages
     {
+        public const string ActiitySlip_Perference_BillingUnits = "billing units";
+
+        public const string Activity_Chargeable = "Chargeable";
+
+        public const string Activity_Hourly = "Hourly";
+
+        public const string Activity_NonChargeable = "Non-chargeable";
+
+        public const string Activity_NonHourly = "Non-hourly";
+
         public const string Application_Provider = "VALNEVIK";
 
         public const string CompanyFileTypeDescription_Local = "Local";
@@ -18,6 +28,8 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string CompanyFileTypeDescription_Online = "Online";
 
         public const string DEFAULT_CARD_ID = "Default card ID";
+
+        public const string Enum_ActivityDetail_UnitDescription_Hour = "Hour";
 
         public const string Enum_PurchaseRegisterStatus_CloseBill = "Closed bill";
 

@@ -10,7 +10,7 @@ namespace VALNEVIK.Huxley.API.Entities
         IMutableAmount Amount { get; set; }
         double Rate { get; }
         IMutableAmount TaxBasisAmount { get; set; }
-        int? TaxCodeId { get; set; }
+        int TaxCodeId { get; set; }
         int AccountId { get; set; }
     }
 }

@@ -11,6 +11,8 @@ namespace VALNEVIK.Huxley.API.Entities
         PurchaseTax,
         SalesTax,
         TaxOnSetbackAmount,
-        WithholdingTax
+        WithholdingTax,
+        ConsolidatedPurchaseRounded,
+        ConsolidatedPurchaseTruncated,
     }
 }

@@ -70,5 +70,9 @@ namespace VALNEVIK.Huxley.API.Enums
         UserPreference,
         UserPreferences,
         WagesPayrollCategory,
+        ActivitySlip,
+        ActivitySlipTransaction,
+        JobBalance,
+        TimesheetEntry,
     }
 }

@@ -22,5 +22,17 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UserLogin,
         PostLogin,
         CacheRefresh,
+        JobDetail,
+        JobList,
+        JobBalances,
+        BalancesJob,
+        JobReimburse,
+        ActivityDetail,
+        ActivityList,
+        ActivityLog,
+        ActivitySlip,
+        MultipleActivitySlip,
+        TimesheetEntry,
+        TimeBillingInvoice,
     }
 }

@@ -23,5 +23,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Exception
         ProcessContainerFailedValidation,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
+        NullItemAndActivity,
+        UIExceptionContainerNull,
     }
 }

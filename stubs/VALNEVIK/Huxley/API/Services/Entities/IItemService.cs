@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
-    public interface IItemService : IServiceBase
+    public interface IItemService : IBusinessObjectService<IItem>
     {
         IItem GetNewItem();
         IItemAutoBuildLine GetNewItemAutoBuildLine();

@@ -1,0 +1,16 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.TimeBilling;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IActivityDetailContainer : IObjectContainer
+    {
+        IActivity Activity { get; }
+
+        IEnumerable<ITimeBillingTaskRegisters> TimeBillingTaskRegistersList { get; }
+
+        ITimeBillingTaskRegisters CurrentYearTimeBillingTaskRegisters { get; }
+    }
+}

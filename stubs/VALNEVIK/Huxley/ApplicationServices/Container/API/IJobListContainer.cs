@@ -1,0 +1,12 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IJobListContainer : IObjectContainer
+    {
+        IEnumerable<IJob> Jobs { get; }
+    }
+}

@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities.TimeBilling;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IJobListContainerService : IObjectContainerService<IJobListContainer>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IJobReimburseContainer : IObjectContainer
+    {
+        IEnumerable<IJobReimburseSummary> JobReimburseSummaries { get; }
+
+        IEnumerable<ICustomerReimburseSummary> CustomerReimburseSummaries { get; }
+    }
+}

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities.TimeBilling;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IMultipleActivitySlipContainerService : IObjectContainerBusinessService<IMultipleActivitySlipContainer>
+    {
+        ICompositeObject<IMultipleActivitySlipContainer> GetCompositeOject(IEnumerable<IObjectSetVersion> objectSetVersions, int cardId, DateTime dateFrom, DateTime dateTo);
+    }
+}

@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Entities.TimeBilling;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.TimeBilling;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Context.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Jobs;
+using VALNEVIK.Huxley.UI.Model.Facades.TimeBilling;
+using VALNEVIK.Huxley.UI.Model.Facades.Timesheet;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    /// <summary>
+    /// Jobs and time billing, each screen opened by its view type on a new company file.
+    /// </summary>
+    public class JobsTests
+    {
+        private static T Open<T>(IUICompanyFile companyFile, UIViewType viewType) where T : class
+        {
+            return Assert.IsType<T>(companyFile.GetNewContext(viewType));
+        }
+
+        private static TUI Wrap<TUI>(IUIContext context, object businessObject, IValidator validator = null) where TUI : UIObject
+        {
+            var wrapper = (TUI)Activator.CreateInstance(typeof(TUI), businessObject);
+            wrapper.SetContext(context);
+            wrapper.SetValidator(validator);
+            return wrapper;
+        }
+
+        /// <summary>
+        /// Saves what <paramref name="fill"/> puts in the fresh container; validation messages
+        /// stop the save and are handed back.
+        /// </summary>
+        private static IList<IUIValidationResult> Save<TContainer, TContainerService>(UIContextProcessContainer<TContainer, TContainerService> context, Action<TContainer> fill)
+            where TContainer : class, API.Core.IObjectContainer
+            where TContainerService : class, ApplicationServices.Container.API.IObjectContainerProcessService<TContainer>
+        {
+            IList<IUIValidationResult> messages = new List<IUIValidationResult>();
+            context.SetContainerContents += args => fill((TContainer)args.Container);
+            context.ProcessValidationMessages += args =>
+            {
+                messages = args.ValidationMessages;
+                args.Proceed = false;
+            };
+            try
+            {
+                context.ProcessContainerObject();
+            }
+            catch (HuxleyUIException e) when (e.Code == UIExceptionCode.ProcessContainerFailedValidation)
+            {
+            }
+            return messages;
+        }
+
+        private static UIJob NewJob(IUICompanyFile companyFile, string number, string name, bool header, UIJob parent = null)
+        {
+            var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
+            var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
+            job.JobNumber = number;
+            job.JobName = name;
+            job.IsJobHeader = header;
+            job.ParentJob = parent;
+            Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
+            return job;
+        }
+
+        private static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate)
+        {
+            var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
+            var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
+            activity.ActivityId = identifier;
+            activity.ActivityName = identifier + " work";
+            activity.Rate = rate;
+            Assert.Empty(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject));
+            return activity.Id;
+        }
+
+        private static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date)
+        {
+            var context = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
+            var slip = context.GetNewContainerObject().ActivitySlip;
+            slip.ActivityId = activityId;
+            slip.ProviderCardId = providerId;
+            slip.CustomerId = customerId;
+            slip.Rate = context.CreateService<IActivityService>().GetDefaultRate(activityId, providerId, customerId);
+            slip.UnitCount = units;
+            slip.Date = date;
+            Assert.Empty(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip));
+            return slip;
+        }
+
+        [Fact]
+        public void CreatesJobsAndSubJobsThatTheJobListShowsAsATree()
+        {
+            var companyFile = Start.SignIn("Jobs");
+            var header = NewJob(companyFile, "100", "Renovations", true);
+
+            var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
+            var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
+            job.JobNumber = "  ";
+            job.JobName = "Kitchen";
+            job.ParentJob = header;
+            var invalid = job.ValidationResultsNoThread(new[] { "JobNumber" });
+            Assert.Contains(invalid, r => r.PropertyName == "JobNumber" && r.Severity == Severity.Error);
+            Assert.Contains(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject), r => r.PropertyName == "JobNumber");
+
+            job.JobNumber = " 110 ";
+            Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
+
+            var reloaded = Open<JobDetailContext>(companyFile, UIViewType.JobDetail).GetJobContainerObjectById(job.Id).Job;
+            Assert.Equal("110", reloaded.Identifier);
+            Assert.Equal(header.Id, reloaded.ParentJobId);
+
+            var listContext = Open<JobListContext>(companyFile, UIViewType.JobList);
+            var list = new UIJobList(listContext.GetContainerObject().Jobs);
+            list.SetContext(listContext);
+            Assert.Equal(new[] { "100", "     110" }, list.Select(j => j.PaddedJobNumber));
+            Assert.Equal(new[] { job.Id }, list.First().Children);
+        }
+
+        [Fact]
+        public void JobRulesRefuseADuplicateNumberAParentThatIsNoHeaderAndPercentOutOfRange()
+        {
+            var companyFile = Start.SignIn("JobRules");
+            var detail = NewJob(companyFile, "200", "Fit-out", false);
+
+            var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
+            var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
+            job.JobNumber = "200";
+            job.JobName = "Again";
+            job.ParentJob = detail;
+            job.PercentCompleted = 120;
+
+            var messages = Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject);
+            Assert.Equal(new[] { "JobNumber", "ParentJob", "PercentCompleted" }, messages.Select(m => m.PropertyName).OrderBy(n => n));
+            Assert.Single(Open<JobListContext>(companyFile, UIViewType.JobList).GetContainerObject().Jobs);
+        }
+
+        [Fact]
+        public void JobBalancesSaveAndTheJobsBalancesSumThemUpTheTree()
+        {
+            var companyFile = Start.SignIn("JobBalances");
+            var header = NewJob(companyFile, "300", "Projects", true);
+            var job = NewJob(companyFile, "310", "Fence", false, header);
+
+            var context = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances);
+            var balances = new UIJobBalanceList(context.GetContainerObject(job.Id).JobBalances);
+            balances.SetContext(context);
+            var income = balances.First(b => b.AccountNumber.StartsWith("4"));
+            var cost = balances.First(b => b.AccountNumber.StartsWith("5"));
+            income.OpeningBalance = 5000m;
+            cost.OpeningBalance = 1200m;
+            Assert.Empty(Save(context, c => ((JobBalancesContainer)c).JobBalances = balances.Select(b =>
+            {
+                b.BusinessObject.OpeningBalance = b.OpeningBalance;
+                return b.BusinessObject;
+            }).ToList()));
+
+            var reloaded = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances).GetContainerObject(job.Id).JobBalances;
+            Assert.Equal(5000m, reloaded.Single(b => b.AccountId == income.AccountId).OpeningBalance);
+
+            var summary = Wrap<UIJobSummary>(context, Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(header.Id).JobSummary);
+            Assert.Equal(5000m, summary.CurrentBalanceIncome);
+            Assert.Equal(1200m, summary.CurrentBalanceCosts);
+            Assert.Equal(3800m, summary.NetProfitLoss);
+            Assert.Null(Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(999).JobSummary);
+
+            var headerContext = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances);
+            var headerBalances = headerContext.GetContainerObject(header.Id).JobBalances.ToList();
+            headerBalances[0].OpeningBalance = 10m;
+            Assert.Contains(Save(headerContext, c => ((JobBalancesContainer)c).JobBalances = headerBalances), m => m.PrimaryCode == StandIn.JobsRecords.NotAHeader);
+        }
+
+        [Fact]
+        public void CreatesAnActivityThatTheActivityListShows()
+        {
+            var companyFile = Start.SignIn("Activities");
+            var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
+            var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity, context.CreateService<IActivityService>() as IValidator);
+            activity.ActivityId = "CONS";
+            activity.Rate = 120m;
+            Assert.Contains(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject), m => m.PropertyName == "ActivityName");
+
+            activity.ActivityName = "Consulting";
+            Assert.Empty(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject));
+
+            var detail = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail).GetContainerObject(activity.Id, 2027, 2026);
+            Assert.Equal("Consulting", detail.Activity.Name);
+            Assert.Equal(120m, detail.Activity.Rate);
+
+            var listContext = Open<ActivityListContext>(companyFile, UIViewType.ActivityList);
+            var row = Wrap<UIActivitySummary>(listContext, listContext.GetContainerObject().Activities.Single());
+            Assert.Equal("Hourly", row.ActivityUnitTypeString);
+            Assert.Equal("Chargeable", row.ChargeableStatusString);
+        }
+
+        [Fact]
+        public void ActivityRateFollowsItsUnitChargeabilityAndRateSource()
+        {
+            var companyFile = Start.SignIn("ActivityRules");
+            var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
+            var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
+
+            activity.Rate = 80m;
+            activity.IsCustomerBillingRate = true;
+            Assert.Equal(0m, activity.Rate);
+            activity.Rate = 80m;
+            Assert.Equal(0m, activity.Rate);
+
+            activity.IsHourly = false;
+            activity.IsChargeable = true;
+            Assert.True(activity.IsActivityBillingRate);
+            activity.Rate = 35m;
+            Assert.Equal(35m, activity.Rate);
+
+            activity.IsNonChargeable = true;
+            Assert.Equal(0m, activity.Rate);
+
+            activity.IsHourly = true;
+            Assert.Equal("Hour", activity.UnitDescription);
+        }
+
+        [Fact]
+        public void ActivityRegistersAndLogShowTheSlipsEntered()
+        {
+            var companyFile = Start.SignIn("ActivityLog");
+            var activityId = NewActivity(companyFile, "DES", 90m);
+            NewSlip(companyFile, activityId, 7, 8, 2m, new DateTime(2026, 8, 3));
+            NewSlip(companyFile, activityId, 7, 8, 1.5m, new DateTime(2026, 8, 20));
+            NewSlip(companyFile, activityId, 9, 8, 4m, new DateTime(2026, 8, 21));
+
+            var logContext = Open<ActivityLogContext>(companyFile, UIViewType.ActivityLog);
+            var log = logContext.GetActivityLogContainer(7, new DateTime(2026, 8, 1), new DateTime(2026, 8, 31)).ActivityLogSummaries
+                .Select(s => Wrap<UIActivityLogSummary>(logContext, s)).ToList();
+            Assert.Equal(new[] { "000001", "000002" }, log.Select(l => l.Identifier));
+            Assert.Equal(3.5m, log.Sum(l => l.Balance));
+
+            // August 2026 falls in fiscal year 2027 (the year ends in June), its second month.
+            var detailContext = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
+            var activity = Wrap<UIActivity>(detailContext, detailContext.GetContainerObject(activityId, 2027, 2026).Activity);
+            activity.SetupTimeBillingTaskRegisterList(detailContext.GetContainerObject());
+            activity.HistoryYear = 2027;
+            var august = activity.TimeBillingTaskRegisters.RegisterList.ElementAt(1);
+            Assert.Equal(8, august.Month);
+            Assert.Equal(7.5m, august.Units);
+            Assert.Equal(675m, august.Sales);
+        }
+
+        [Fact]
+        public void TimesheetSavesAnEmployeesHoursAndRefusesMoreThanADay()
+        {
+            var companyFile = Start.SignIn("Timesheet");
+            var context = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry);
+            var container = context.GetTimesheetContainer(5, new DateTime(2026, 9, 7), new DateTime(2026, 9, 13));
+            Assert.Empty(container.TimesheetEntries);
+
+            var entry = Wrap<UITimesheetEntry>(context, StandIn.Record.Create<ITimesheetEntry>());
+            entry.EmployeeId = 5;
+            entry.Date = new DateTime(2026, 9, 8);
+            entry.HourlyWagesPayrollCategoryId = 1;
+            entry.Hours = 25m;
+            Assert.Contains(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }), m => m.PrimaryCode == StandIn.JobsRecords.OutOfRange);
+
+            entry.Hours = 7.5m;
+            Assert.Empty(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }));
+            Assert.False(context.IsPaidToEmployee);
+
+            var reloaded = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry).GetTimesheetContainer(5, new DateTime(2026, 9, 7), new DateTime(2026, 9, 13));
+            Assert.Equal(7.5m, reloaded.TimesheetEntries.Single().Hours);
+        }
+
+        [Fact]
+        public void TimeBillingInvoiceBillsOpenSlipsInPartAndLeavesTheRestOpen()
+        {
+            var companyFile = Start.SignIn("TimeBilling");
+            var activityId = NewActivity(companyFile, "LAB", 60m);
+            var first = NewSlip(companyFile, activityId, 7, 8, 3m, new DateTime(2026, 9, 1));
+            NewSlip(companyFile, activityId, 7, 8, 1m, new DateTime(2026, 9, 2));
+            NewSlip(companyFile, activityId, 7, 9, 1m, new DateTime(2026, 9, 2));
+
+            var context = Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice);
+            var summaries = context.GetFilteredActivitySummaries(8, null, null, true, true).ActivitySlipSummaries
+                .Select(s => Wrap<UIActivitySlipSummary>(context, s)).ToList();
+            Assert.Equal(new[] { 180m, 60m }, summaries.Select(s => s.BillableInDollar));
+            summaries[0].BillInUnits = 2m;
+            summaries[1].BillInDollar = 90m;
+            Assert.Equal(120m, summaries[0].BillInDollar);
+            Action<ITimeBillingInvoiceContainer> fill = c =>
+            {
+                ((TimeBillingInvoiceContainer)c).CustomerId = 8;
+                ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = summaries.Select(s => s.BusinessObject).ToList();
+            };
+            Assert.Contains(Save(context, fill), m => m.PrimaryCode == StandIn.JobsRecords.OutOfRange);
+
+            summaries[1].BillInDollar = 60m;
+            Assert.Empty(Save(context, fill));
+            var transaction = Wrap<UIActivitySlipTransaction>(context, context.ReturnActivitySlipTransaction);
+            Assert.Equal(new[] { 120m, 60m }, transaction.TransactionLines.Select(l => l.Amount));
+            Assert.Equal(new[] { 2m, 1m }, transaction.TransactionLines.Select(l => l.Units));
+
+            var left = Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice).GetFilteredActivitySummaries(8, null, null, true, true).ActivitySlipSummaries.Single();
+            Assert.Equal(first.Id, left.Id);
+            Assert.Equal(60m, left.BillInDollar);
+        }
+    }
+}
