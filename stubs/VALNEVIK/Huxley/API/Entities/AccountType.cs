@@ -3,7 +3,14 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public enum AccountType
     {
+        Asset,
         Header,
-        ControlAccounts
+        ControlAccounts,
+        None,
+        Asset,
+        Liability,
+        Equity,
+        Income,
+        OtherIncome,
     }
 }

@@ -14,5 +14,8 @@ namespace VALNEVIK.Huxley.API.Entities
         WithholdingTax,
         ConsolidatedPurchaseRounded,
         ConsolidatedPurchaseTruncated,
+        GstCollectedTaxCode,
+        GstPaidTaxCode,
+        InputReverseCharge,
     }
 }

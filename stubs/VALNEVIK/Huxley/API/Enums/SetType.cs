@@ -3,6 +3,8 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SetType
     {
+        ExtraCardInfo,
+        InvoiceTaxCode,
         None,
         Account,
         AccountSet,
@@ -74,5 +76,9 @@ namespace VALNEVIK.Huxley.API.Enums
         ActivitySlipTransaction,
         JobBalance,
         TimesheetEntry,
+        TermsLookup,
+        SellingDetailsLookup,
+        PaymentDetailsLookup,
+        CustomersWithOrdersLookup,
     }
 }

@@ -5,14 +5,24 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         NoError,
+        BusinessRuleDateTodayOrEarlierValidationMessage,
+        BusinessRuleUserDateValidationMessage,
+        CantEnterDatesOverOneHundredYears,
         Error_UIPayLiabilityEvent_DateFromOutOfRange,
         Error_UIPayLiabilityEvent_DateToOutOfRange,
         InvalidTaxCodeForForeignCurrency,
+        InvenventMovePostDatedAlert,
         PaymentScheduleBalanceAmountTooSmall,
         PaymentScheduleBalanceDueDateRequired,
         PaymentScheduleDepositAmountTooSmall,
         PaymentScheduleDepositDueDateMustBeBeforeBalanceDueDate,
+        PostDatedTransaction,
         SendEmailSettingsEmailAddress,
         SendEmailSettingsFromNotValid,
         SendEmailSettingsReplyToNotValid,
@@ -21,6 +31,14 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeNotAllowedForForeignTransaction,
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
-        TransactionDateAfterCompanyToday
+        TransactionDateAfterCompanyToday,
+        ERR_301,
+        PaymentSchedule_ReceivableAmountBelowMinimumPrecision,
+        CustomFieldSame,
+        CustomListSame,
+        PriceLevelSame,
+        Valid = NoError,
+        Required,
+        OK = NoError,
     }
 }
