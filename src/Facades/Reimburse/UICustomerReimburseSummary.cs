@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Reimburse
         {
             if (ReimburseActivity == null && ReimburseItem == null)
             {
-                throw new HuxleyUIException(UIExceptionCode.NullItemAndActivity);
+                throw new HuxleyUIException(VALNEVIK.Huxley.UI.API.Enums.UIExceptionCode.NullItemAndActivity);
             }
             return ReimburseActivity == null ? ReimburseItem.Id : ReimburseActivity.Id;
         }

@@ -28,11 +28,5 @@ namespace VALNEVIK.Huxley.Utilities
             var factor = (decimal)Math.Pow(10, decimals);
             return Math.Truncate(value * factor) / factor;
         }
-        /// Rounds to the given number of decimal places, halves away from zero.
-        /// </summary>
-        public static decimal Round(decimal value, int decimals)
-        {
-            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
-        }
     }
 }

@@ -32,9 +32,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
         NullItemAndActivity,
-        UIExceptionContainerNull,
-        NoRecordsFound,
-        UIExceptionContainerNull,
         ReferToFrameworkDeveloper,
     }
 }
