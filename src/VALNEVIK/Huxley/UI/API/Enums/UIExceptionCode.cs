@@ -33,6 +33,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UnableToRetrieveContainer,
         BASInformationContainerUpdateMissing,
         DataAccessContainerFailedTogetObject,
+        NullItemAndActivity,
         ReferToFrameworkDeveloper,
     }
 }
