@@ -9,10 +9,10 @@ namespace VALNEVIK.Huxley.UI.Model.Caching
     /// </summary>
     public interface ILiveServicesSessionCache
     {
-        IEnumerable<ISuperannuationProduct> SuperannuationProducts { get; }
+        IEnumerable<ISuperannuationProduct> SuperannuationProducts { get; set; }
 
         bool IsSuperannuationProductsLoaded { get; }
 
-        IEnumerable<IElectronicServiceAddress> ElectronicServiceAddresses { get; }
+        IEnumerable<IElectronicServiceAddress> ElectronicServiceAddresses { get; set; }
     }
 }

@@ -11,6 +11,28 @@ namespace VALNEVIK.Huxley.Utilities
         public static readonly Func<DateTime> TodayForClient = () => DateTime.Today;
 
         /// <summary>
+        /// The date and time now on this computer.
+        /// </summary>
+        public static readonly Func<DateTime> NowForClient = () => DateTime.Now;
+
+        /// <summary>
+        /// The first day of payroll year <paramref name="payrollYear"/>: a payroll year runs from
+        /// 1 July of the year before to 30 June of the year it is named after.
+        /// </summary>
+        public static DateTime PayrollYearStartDate(int payrollYear)
+        {
+            return new DateTime(payrollYear - 1, 7, 1);
+        }
+
+        /// <summary>
+        /// The last day of payroll year <paramref name="payrollYear"/>, 30 June.
+        /// </summary>
+        public static DateTime PayrollYearEndDate(int payrollYear)
+        {
+            return new DateTime(payrollYear, 6, 30);
+        }
+
+        /// <summary>
         /// The first day of the month <paramref name="date"/> falls in, at midnight.
         /// </summary>
         public static DateTime GetFirstDayOfThisMonth(DateTime date)

@@ -36,5 +36,17 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string ProductName = "Huxley";
 
         public const string TaxCode_Consolidated_ShortDescription = "Consolidated";
+
+        public const string StandardPay_Group_Default = "Standard pay";
+
+        public const string StandardPay_Group_Expenses = "Expenses";
+
+        public const string StandardPay_Group_Entitlements = "Entitlements";
+
+        public const string Enum_StatePayrollTaxPayrollCategoryType_Wages = "Wages";
+
+        public const string Enum_StatePayrollTaxPayrollCategoryType_Superannuation = "Superannuation";
+
+        public const string Enum_StatePayrollTaxPayrollCategoryType_Deductions = "Deductions";
     }
 }

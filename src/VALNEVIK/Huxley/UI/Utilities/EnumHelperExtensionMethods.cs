@@ -37,5 +37,14 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
             return text.ToString();
         }
+
+        /// <summary>
+        /// The text of one wording variant of an enum value (for example the phase 2 wording of a
+        /// reporting category); every variant reads as the value's own text.
+        /// </summary>
+        public static string GetLocalisedText(this Enum value, IUIProductProfile profile, string variant)
+        {
+            return GetLocalisedText(value, profile);
+        }
     }
 }

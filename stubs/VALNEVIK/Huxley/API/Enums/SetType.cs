@@ -15,6 +15,7 @@ namespace VALNEVIK.Huxley.API.Enums
         CategoryItem,
         CommentItem,
         Company,
+        CompanyFileProperty,
         CompanyPreference,
         CompanyPreferences,
         CompanyRecord,

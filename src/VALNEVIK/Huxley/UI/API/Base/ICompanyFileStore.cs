@@ -13,6 +13,8 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         void SetObject(StoreKeys key, object value);
 
+        void SetBoolean(StoreKeys key, bool value);
+
         TObject Get<TObject>(StoreKeys key);
     }
 }

@@ -21,6 +21,10 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeNotAllowedForForeignTransaction,
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
-        TransactionDateAfterCompanyToday
+        TransactionDateAfterCompanyToday,
+        InvalidSuperFundAbn,
+        SuperFundAbnAbrOnlineRequestFailed,
+        SuperBasisNotSelected,
+        ABNNotInCorrectFormat,
     }
 }

@@ -22,5 +22,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UserLogin,
         PostLogin,
         CacheRefresh,
+        SuperPayrollCategories,
     }
 }

@@ -1,9 +1,34 @@
 // Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IDeductionPayrollCategory : IAggregateRoot
+    public interface IDeductionPayrollCategory : IPayrollCategory
     {
+        decimal LimitAmount { get; set; }
+        PayrollLimitBasisPeriod LimitBasisPeriod { get; set; }
+        decimal CalculationBasisPercentage { get; set; }
+        decimal CalculationBasisAmount { get; set; }
+        DeductionCalculationBasisPeriod CalculationBasisPeriod { get; set; }
+        decimal LimitPercentage { get; set; }
+
+        DeductionCalculationBasis CalculationBasis { get; set; }
+        PayrollCategoryLimit LimitType { get; set; }
+        IDeductionCalculationBasisPayrollCategoryRef CalculationBasisPayrollCategory { get; set; }
+        IDeductionLimitPayrollCategoryRef LimitPayrollCategory { get; set; }
+        IList<IDeductionExemptPayrollCategoryRef> ExemptTaxpayrollCategories { get; }
     }
 }

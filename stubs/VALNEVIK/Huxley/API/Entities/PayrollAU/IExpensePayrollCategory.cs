@@ -1,9 +1,37 @@
 // Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IExpensePayrollCategory : IAggregateRoot
+    public interface IExpensePayrollCategory : IPayrollCategory
     {
+        bool PrintOnPayAdvice { get; set; }
+        decimal Threshold { get; set; }
+        decimal CalculationBasisPercentage { get; set; }
+        decimal CalculationBasisAmount { get; set; }
+        ExpenseCalculationBasisPeriod CalculationBasisPeriod { get; set; }
+        decimal LimitPercentage { get; set; }
+        decimal LimitAmount { get; set; }
+        PayrollLimitBasisPeriod LimitBasisPeriod { get; set; }
+
+        PayrollCategoryLimit LimitType { get; set; }
+        int? ExpenseAccountId { get; set; }
+        IExpenseCalculationBasisPayrollCategoryRef CalculationBasisPayrollCategory { get; set; }
+        IExpenseLimitPayrollCategoryRef LimitPayrollCategory { get; set; }
+        IList<IExpenseExemptPayrollCategoryRef> ExemptWagesPayrollCategories { get; }
+        ExpenseCalculationBasis CalculationBasis { get; set; }
     }
 }

@@ -1,9 +1,31 @@
 // Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IWagesPayrollCategory : IAggregateRoot
+    public interface IWagesPayrollCategory : IPayrollCategory
     {
+        decimal FixedHourlyPayRate { get; set; }
+        decimal PayRateMultiplier { get; set; }
+        bool AutoAdjustBase { get; set; }
+        bool IsExcludedFromSuperGuarantee { get; set; }
+
+        WagePayrollCategoryType WageType { get; set; }
+        IList<IWagesExemptPayrollCategoryRef> ExemptPayrollCategories { get; }
+        int? BackFillYear { get; set; }
+        HourlyWagesPayRate PayRate { get; set; }
     }
 }

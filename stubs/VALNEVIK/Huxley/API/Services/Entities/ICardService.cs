@@ -1,4 +1,16 @@
 // Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.ValueObjects;
@@ -26,5 +38,7 @@ namespace VALNEVIK.Huxley.API.Services.Entities
         /// A new empty address.
         /// </summary>
         IAddress GetNewAddress();
+
+        IEmployeePayAllocation GetNewEmployeePayAllocation();
     }
 }

@@ -1,0 +1,37 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public class EmployeePayrollCategoryRegistersKey
+    {
+        public EmployeePayrollCategoryRegistersKey(int year, int employeePayrollDetailsId, int payrollCategoryId, PayrollCategoryType payrollCategoryType)
+        {
+            Year = year;
+            EmployeePayrollDetailsId = employeePayrollDetailsId;
+            PayrollCategoryId = payrollCategoryId;
+            PayrollCategoryType = payrollCategoryType;
+        }
+
+        public int Year { get; }
+
+        public int EmployeePayrollDetailsId { get; }
+
+        public int PayrollCategoryId { get; }
+
+        public PayrollCategoryType PayrollCategoryType { get; }
+    }
+}

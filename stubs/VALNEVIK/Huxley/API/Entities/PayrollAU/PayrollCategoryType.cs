@@ -1,0 +1,41 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public enum PayrollCategoryType
+    {
+        Allowance,
+        Deduction,
+        DeductionPayrollCategory,
+        Entitlement,
+        Entitlements,
+        Expense,
+        Expenses,
+        HourlyGroup,
+        HourlyWages,
+        LeaveLoad,
+        Reimbursement,
+        StatePayrollTax,
+        Super,
+        SuperContributionsOnTopOfAmount,
+        SuperannuationDeductionAfterTax,
+        SuperannuationDeductionBeforeTax,
+        SuperannuationExpense,
+        Tax,
+        Taxes,
+        Wage,
+        Wages,
+        WagesGroup,
+    }
+}

@@ -1,0 +1,25 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
+using System;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public interface ISuperannuationFundContainerService : IObjectContainerBusinessService<ISuperannuationFundContainer>
+    {
+        ICompositeObject<ISuperannuationFundContainer> GetCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool loadSuperannuationProducts);
+
+        ICompositeObject<ISuperannuationFundContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions, bool loadSuperannuationProducts);
+    }
+}
