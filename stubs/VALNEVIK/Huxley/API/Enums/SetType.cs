@@ -3,6 +3,8 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SetType
     {
+        ExtraCardInfo,
+        InvoiceTaxCode,
         None,
         Account,
         AccountSet,
@@ -71,5 +73,9 @@ namespace VALNEVIK.Huxley.API.Enums
         UserPreference,
         UserPreferences,
         WagesPayrollCategory,
+        TermsLookup,
+        SellingDetailsLookup,
+        PaymentDetailsLookup,
+        CustomersWithOrdersLookup,
     }
 }

@@ -14,5 +14,10 @@ namespace VALNEVIK.Huxley.Utilities.ARLive.ABN
         public string Abn { get; }
 
         public AbnOnLineStatus Status { get; }
+    /// What the online lookup found for one business number.
+    /// </summary>
+    public class AbnOnLineInformation
+    {
+        public AbnOnLineStatus Status { get; set; }
     }
 }

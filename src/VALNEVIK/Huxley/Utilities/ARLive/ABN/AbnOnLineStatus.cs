@@ -2,6 +2,7 @@ namespace VALNEVIK.Huxley.Utilities.ARLive.ABN
 {
     /// <summary>
     /// What an online look-up of a business number found.
+    /// The outcome of looking a business number up online.
     /// </summary>
     public enum AbnOnLineStatus
     {
@@ -10,6 +11,9 @@ namespace VALNEVIK.Huxley.Utilities.ARLive.ABN
         Invalid,
         NotExists,
         RequestFailed,
+        RequestFailed,
+        NotExists,
+        Invalid,
         Throttled,
     }
 }
