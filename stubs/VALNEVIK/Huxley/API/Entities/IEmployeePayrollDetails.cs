@@ -54,10 +54,5 @@ namespace VALNEVIK.Huxley.API.Entities
 
         IEmployeeTerminationDetails TerminationDetails { get; }
         int? EmploymentClassificationId { get; set; }
-using VALNEVIK.Huxley.API.Core;
-namespace VALNEVIK.Huxley.API.Entities
-{
-    public interface IEmployeePayrollDetails : IBusinessObject
-    {
     }
 }
