@@ -34,6 +34,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         MultipleActivitySlip,
         TimesheetEntry,
         TimeBillingInvoice,
+        SuperPayrollCategories,
         ScreenPart,
         Card,
         CardList,

@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         None,
         Warning,
         Error,
+        Information,
         PromptUser,
     }
 }
