@@ -115,3 +115,14 @@ namespace VALNEVIK.Huxley.Utilities.Collections { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }
+namespace VALNEVIK.Huxley.API.Services.Exceptions { }
+namespace VALNEVIK.Huxley.Common.Utilities { }
+namespace VALNEVIK.Huxley.UI.API.Enums.ExternalDataService { }
+namespace VALNEVIK.Huxley.UI.API.Enums.UserSpecificTreeview { }
+namespace VALNEVIK.Huxley.UI.API.ExternalDataService { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Users.UAC.PrivilegeSetting { }
+namespace VALNEVIK.Huxley.Utilities.ExceptionHelpers { }
+namespace VALNEVIK.Huxley.UI.API.Managers { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Users.UAC.PrivilegeSetting.Managers { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.CompanyFile { }
+namespace VALNEVIK.Huxley.Utilities.Reflection { }

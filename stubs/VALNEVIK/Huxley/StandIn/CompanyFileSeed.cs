@@ -58,6 +58,22 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IUserPreferences.ShowFieldHelp), true },
             });
 
+            // The system roles every company file has.
+            Add<IRole>(data, SetType.Role, new Dictionary<string, object>
+            {
+                { nameof(IRole.Name), "Administrator" },
+                { nameof(IRole.Description), "Full access to the company file" },
+                { nameof(IRole.IsSystem), true },
+                { nameof(IRole.SystemRoleId), (SystemRoleId?)SystemRoleId.SystemAdministrator },
+            });
+            Add<IRole>(data, SetType.Role, new Dictionary<string, object>
+            {
+                { nameof(IRole.Name), "Advisor" },
+                { nameof(IRole.Description), "The company's accountant or bookkeeper" },
+                { nameof(IRole.IsSystem), true },
+                { nameof(IRole.SystemRoleId), (SystemRoleId?)SystemRoleId.Advisor },
+            });
+
             // Chart of accounts: headers, then the accounts the defaults and tax codes point at.
             var assets = Account(data, "1-0000", "Assets", null, true);
             Account(data, "1-1110", "Cheque Account", assets, false);

@@ -28,6 +28,11 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IRoleService), f => new RoleService(f) },
+                { typeof(IPreferencesContainerService), f => new PreferencesContainerService(f) },
+                { typeof(ICompanySendEmailProfileContainerService), f => new CompanySendEmailProfileContainerService(f) },
+                { typeof(ICreateCopyContainerService), f => new CreateCopyContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -8,7 +9,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// Each user's preferences.
     /// </summary>
-    public class UserPreferencesService : StandInService, IUserPreferencesService
+    public class UserPreferencesService : StandInValidatingService, IUserPreferencesService
     {
         public UserPreferencesService(StandInCompanyFile companyFile) : base(companyFile)
         {

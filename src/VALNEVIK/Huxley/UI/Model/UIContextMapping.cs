@@ -18,6 +18,14 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UserLogin, typeof(UserLoginContext) },
             { UIViewType.PostLogin, typeof(PostLoginContext) },
             { UIViewType.CacheRefresh, typeof(CacheRefreshContext) },
+            { UIViewType.OAuthSignIn, typeof(OAuthLoginContext) },
+            { UIViewType.Preferences, typeof(PreferencesContext) },
+            { UIViewType.User, typeof(UserContext) },
+            { UIViewType.UACUserSelection, typeof(UACUserSelectionContext) },
+            { UIViewType.ValnevikIdentityLogin, typeof(Context.ARLive.ValnevikIdentityLoginContext) },
+            { UIViewType.PdfViewer, typeof(PdfViewerContext) },
+            { UIViewType.CompanySendEmailProfile, typeof(CompanySendEmailProfileContext) },
+            { UIViewType.CreateCopy, typeof(CreateCopyContext) },
         };
 
         /// <summary>

@@ -7,6 +7,10 @@ namespace VALNEVIK.Huxley.UI.Resources
     {
         public const string Application_Provider = "VALNEVIK";
 
+        public const string ChangeProductLevel_Activated_NoticeMessage = "The company file is activated: changing the product level needs a new activation.";
+
+        public const string ChangeProductLevel_NotActivated_NoticeMessage = "The company file is not activated: the new product level applies when it is activated.";
+
         public const string CompanyFileTypeDescription_Local = "Local";
 
         public const string CompanyFileTypeDescription_LocalLibrary = "Local library";

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using VALNEVIK.Huxley.UI.API.Base;
 
@@ -36,6 +38,20 @@ namespace VALNEVIK.Huxley.UI.Utilities
             }
 
             return text.ToString();
+        }
+
+        /// <summary>
+        /// Each value of the enum type with its number as TValue and its text, in declaration
+        /// order.
+        /// </summary>
+        public static IEnumerable<KeyValueTriplet<Enum, TValue, string>> GetEnumLocalisedValues<TValue>(Type enumType)
+        {
+            return Enum.GetValues(enumType).Cast<Enum>()
+                .Select(value => new KeyValueTriplet<Enum, TValue, string>(
+                    value,
+                    (TValue)Convert.ChangeType(value, typeof(TValue)),
+                    value.GetLocalisedText()))
+                .ToList();
         }
     }
 }

@@ -70,5 +70,9 @@ namespace VALNEVIK.Huxley.API.Enums
         UserPreference,
         UserPreferences,
         WagesPayrollCategory,
+        Role,
+        InTrayDocument,
+        RecurringSchedule,
+        RecurringTemplate,
     }
 }

@@ -3,5 +3,8 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SystemRoleId
     {
+        Administrator,
+        SystemAdministrator,
+        Advisor,
     }
 }

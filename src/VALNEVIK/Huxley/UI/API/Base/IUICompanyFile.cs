@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.MerchantConfig;
@@ -41,6 +42,11 @@ namespace VALNEVIK.Huxley.UI.API.Base
         string LibraryPath { get; }
 
         IUIProductProfile ProductProfile { get; }
+
+        /// <summary>
+        /// The company file's business rule policy.
+        /// </summary>
+        IBRVPolicy BRVPolicy { get; }
 
         ICulture Culture { get; }
 

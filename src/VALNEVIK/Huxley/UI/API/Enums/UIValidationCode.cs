@@ -21,6 +21,10 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeNotAllowedForForeignTransaction,
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
-        TransactionDateAfterCompanyToday
+        TransactionDateAfterCompanyToday,
+        StringRequired,
+        PasswordNotVerified,
+        ValueError_MaxLength,
+        None = NoError,
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 
@@ -18,6 +19,14 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             RuleName = ruleName;
             RuleDescription = ruleDescription;
             Parameters = parameters ?? new List<RuleParameter>();
+        }
+
+        /// <summary>
+        /// The same, for parameters given as any sequence.
+        /// </summary>
+        public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, string ruleName, string ruleDescription, IEnumerable<RuleParameter> parameters)
+            : this(uiObjectType, propertyName, ruleName, ruleDescription, parameters?.ToList())
+        {
         }
 
         public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, IBusinessRuleDescriptor businessRule)

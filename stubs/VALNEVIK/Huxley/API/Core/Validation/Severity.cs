@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         None,
         Warning,
         Error,
+        Warn = Warning,
     }
 }

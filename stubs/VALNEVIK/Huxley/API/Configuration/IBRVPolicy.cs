@@ -1,5 +1,5 @@
 // Business-layer stand-in.
-namespace VALNEVIK.Huxley.API.Security.Licensing
+namespace VALNEVIK.Huxley.API.Configuration
 {
     public interface IBRVPolicy
     {

@@ -2,9 +2,9 @@
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
 
-namespace VALNEVIK.Huxley.API.Services.Entities
+namespace VALNEVIK.Huxley.API.Services.Core
 {
-    public interface IUserPreferencesService : IServiceBase
+    public interface IUserPreferencesService : IServiceBase, IValidator
     {
         IUserPreferences GetPreferences(int userId);
     }

@@ -2,9 +2,9 @@
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
 
-namespace VALNEVIK.Huxley.API.Services.Entities
+namespace VALNEVIK.Huxley.API.Services.Core
 {
-    public interface ICompanyPreferencesService : IServiceBase
+    public interface ICompanyPreferencesService : IServiceBase, IValidator
     {
         ICompanyPreferences GetPreferences();
     }
