@@ -11,11 +11,24 @@ namespace VALNEVIK.Huxley.Utilities
         public static readonly Func<DateTime> TodayForClient = () => DateTime.Today;
 
         /// <summary>
+        /// The date and time now on this computer.
+        /// </summary>
+        public static readonly Func<DateTime> NowForClient = () => DateTime.Now;
+
+        /// <summary>
         /// The first day of the month <paramref name="date"/> falls in, at midnight.
         /// </summary>
         public static DateTime GetFirstDayOfThisMonth(DateTime date)
         {
             return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
+        }
+
+        /// <summary>
+        /// The last day of the given month, at midnight.
+        /// </summary>
+        public static DateTime GetMonthEndDay(int year, int month)
+        {
+            return new DateTime(year, month, DateTime.DaysInMonth(year, month));
         }
 
         /// <summary>

@@ -5,14 +5,24 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         NoError,
+        BusinessRuleDateTodayOrEarlierValidationMessage,
+        BusinessRuleUserDateValidationMessage,
+        CantEnterDatesOverOneHundredYears,
         Error_UIPayLiabilityEvent_DateFromOutOfRange,
         Error_UIPayLiabilityEvent_DateToOutOfRange,
         InvalidTaxCodeForForeignCurrency,
+        InvenventMovePostDatedAlert,
         PaymentScheduleBalanceAmountTooSmall,
         PaymentScheduleBalanceDueDateRequired,
         PaymentScheduleDepositAmountTooSmall,
         PaymentScheduleDepositDueDateMustBeBeforeBalanceDueDate,
+        PostDatedTransaction,
         SendEmailSettingsEmailAddress,
         SendEmailSettingsFromNotValid,
         SendEmailSettingsReplyToNotValid,
@@ -26,5 +36,13 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PasswordNotVerified,
         ValueError_MaxLength,
         None = NoError,
+        ERR_301,
+        PaymentSchedule_ReceivableAmountBelowMinimumPrecision,
+        CustomFieldSame,
+        CustomListSame,
+        PriceLevelSame,
+        Valid = NoError,
+        Required,
+        OK = NoError,
     }
 }

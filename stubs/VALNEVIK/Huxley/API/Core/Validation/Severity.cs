@@ -7,5 +7,6 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         Warning,
         Error,
         Warn = Warning,
+        PromptUser,
     }
 }
