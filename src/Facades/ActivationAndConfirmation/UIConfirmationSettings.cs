@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Framework.ModelProperties;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
-using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Reflection;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.ActivationAndConfirmation

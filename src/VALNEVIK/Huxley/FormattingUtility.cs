@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley
 {
@@ -62,6 +63,19 @@ namespace VALNEVIK.Huxley
             }
 
             return string.Format("{0} on {1}", relativePath ?? string.Empty, serverName);
+        }
+
+        /// <summary>
+        /// The name a card is listed under: "Name, Name2" for an individual (just Name when there
+        /// is no Name2), the company name otherwise.
+        /// </summary>
+        public static string GetFullCardName(ICardLookup card)
+        {
+            if (card.IsIndividual)
+            {
+                return string.IsNullOrEmpty(card.Name2) ? card.Name : card.Name + ", " + card.Name2;
+            }
+            return card.CompanyName;
         }
     }
 }

@@ -7,7 +7,6 @@ namespace VALNEVIK.Huxley.API.Entities
         Header,
         ControlAccounts,
         None,
-        Asset,
         Liability,
         Equity,
         Income,

@@ -9,7 +9,6 @@ namespace VALNEVIK.Huxley.API.Entities
         Employee,
         Supplier,
         B2BSupplier,
-        ClientCash,
         Club,
     }
 }

@@ -31,8 +31,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
-        NoRecordsFound,
-        UIExceptionContainerNull,
         ReferToFrameworkDeveloper,
     }
 }

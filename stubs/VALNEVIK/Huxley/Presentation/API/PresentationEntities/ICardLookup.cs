@@ -23,6 +23,5 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         bool IsVisible { get; }
 
         int? ForeignCurrencyId { get; }
-        CardType Type { get; }
     }
 }
