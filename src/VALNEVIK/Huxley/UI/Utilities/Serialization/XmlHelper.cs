@@ -1,7 +1,7 @@
 using System.IO;
 using System.Xml.Serialization;
 
-namespace VALNEVIK.Huxley.UI.Model.Utilities.Serialization
+namespace VALNEVIK.Huxley.UI.Utilities.Serialization
 {
     /// <summary>
     /// Values to and from XML text.
