@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -17,7 +19,9 @@ using VALNEVIK.Huxley.UI.Model.Facades;
 using VALNEVIK.Huxley.UI.Model.Facades.ActivationAndConfirmation;
 using VALNEVIK.Huxley.UI.Model.Facades.Authorisation;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
+using VALNEVIK.Huxley.UI.Model.Facades.InTray;
 using VALNEVIK.Huxley.UI.Model.Facades.Setup;
+using VALNEVIK.Huxley.UI.Model.Facades.ToDoList;
 using VALNEVIK.Huxley.UI.Model.Facades.Users;
 using VALNEVIK.Huxley.UI.Model.Facades.Users.UAC;
 using VALNEVIK.Huxley.UI.Resources;
@@ -192,6 +196,115 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal("Rent", Record.Get<string>(saved.Schedule, "Name"));
                 Assert.Equal("Monthly rent", Record.Get<string>(saved.Template, "Memo"));
             }
+        }
+
+        [Fact]
+        public void InTrayReceivesUploadsListsTheUnlinkedAndLinksAndDeletesThem()
+        {
+            var companyFile = Start.SignIn("InTray");
+            string key;
+            using (var context = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray))
+            {
+                key = Record.Get<string>(context.BeginS3Upload(), "Key");
+                Assert.Equal(key, context.EndS3Upload("invoice.pdf", key).DocumentId);
+                var address = context.GetUniqueEmailAddress();
+                Assert.Equal(address, context.GetUniqueEmailAddress());
+                Assert.NotEqual(address, context.RegenerateUniqueEmailAddress());
+            }
+
+            using (var context = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray))
+            {
+                var document = Join(new UIDocument(context.GetCompositeObjectForUnlinkedDocuments().Documents.Single()), context);
+                Assert.Equal("invoice.pdf", document.FileName);
+                Assert.Equal("No", document.HasOcrData);
+                context.LinkDocument(Record.Create<ILinkedDocument>(new Dictionary<string, object> { { "DocumentId", key } }));
+            }
+
+            using (var context = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray))
+            {
+                Assert.Empty(context.GetCompositeObjectForUnlinkedDocuments().Documents);
+                Assert.Equal("Linked", context.GetMetadata(new[] { key }).Single().Status);
+                context.DeleteDocument(key);
+                Assert.Empty(context.GetMetadata(new[] { key }));
+            }
+        }
+
+        [Fact]
+        public void AttachmentsBelongToTheirRecordAndShowInThePdfViewer()
+        {
+            var companyFile = Start.SignIn("Attachments");
+            var bill = new AttachmentRelationship { RelationshipKey = AttachmentContext.RelationshipKey_BillUID, Uid = Guid.NewGuid() };
+            var content = new byte[] { 37, 80, 68, 70 };
+            var uploaded = ((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment))
+                .UploadDocument("bill.pdf", "application/pdf", Convert.ToBase64String(content), bill);
+            var documentId = Record.Get<string>(uploaded, "DocumentId");
+
+            var attached = ((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment)).Documents(bill).Documents.Single();
+            Assert.Equal("bill.pdf", attached.FileName);
+            var other = new AttachmentRelationship { RelationshipKey = AttachmentContext.RelationshipKey_BillUID, Uid = Guid.NewGuid() };
+            Assert.Empty(((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment)).Documents(other).Documents);
+
+            var viewer = (PdfViewerContext)companyFile.GetNewContext(UIViewType.PdfViewer);
+            Assert.Equal(content, viewer.GetCompositeObjectByDocumentIdViaAlexandria(documentId).Content);
+
+            ((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment)).DeleteDocument(documentId);
+            Assert.Null(viewer.GetCompositeObjectByDocumentIdViaBillFlow(documentId));
+        }
+
+        [Fact]
+        public void ToDoListShowsOverdueSchedulesAndRecordingMovesThemOn()
+        {
+            var companyFile = Start.SignIn("ToDo");
+            var due = DateTime.Today.AddDays(-3);
+            using (var copy = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
+            {
+                copy.GetNewContainerObject();
+                var schedule = Record.Create<IBusinessObject>(new Dictionary<string, object> { { "Name", "Rent" }, { "NextDue", (DateTime?)due } });
+                Fill(copy, c => { c.Template = Record.Create<IAggregateRoot>(); c.Schedule = schedule; });
+                copy.ProcessContainerObject();
+            }
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                var item = Join(new UIRecurringScheduleItem(schedule), context);
+                Assert.Equal("Rent", item.Name);
+                Assert.Equal(3, item.Overdue);
+                Assert.Equal("Monthly", item.FrequencyText);
+
+                context.ToDoContainerType = ToDoContainerType.RecurringTransactions;
+                Fill(context, c => c.RecurringSchedules.Add(schedule));
+                context.ProcessContainerObject();
+                Assert.Equal(new[] { schedule.Id }, context.ProcessedRecurringTransScheduleIds);
+            }
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                Assert.Equal(due.AddMonths(1), schedule.NextDue);
+                Assert.Equal(DateTime.Today, schedule.LastPosted);
+                Assert.Null(schedule.Overdue);
+            }
+        }
+
+        [Fact]
+        public void TransactionDateIsBlockedBeforeConversionAndInALockedPeriod()
+        {
+            var companyFile = Start.SignIn("Dates");
+            var context = companyFile.GetNewContext(UIViewType.ToDoList);
+            var date = Join(new UITransactionDate(), context);
+            Func<UIValidationCode> code = () => (UIValidationCode)date.ValidationResults().Single(r => r.PropertyName == "TransactionDate").PrimaryCode;
+
+            Assert.Equal(UIValidationCode.Success, code());
+            date.TransactionDate = date.ConversionDate.Value.AddDays(-1);
+            Assert.Equal(UIValidationCode.TransactionOccursBeforeConversionDate, code());
+
+            var preferences = (UICompanyPreferences)context.CompanyPreferences;
+            preferences.LockPeriods = true;
+            preferences.LockDate = date.StartOfFinancialYear.AddMonths(2);
+            date.TransactionDate = date.StartOfFinancialYear.AddMonths(1);
+            Assert.Equal(UIValidationCode.TransactionInLockedPeriod, code());
+            Assert.Equal(Severity.Blocking, date.ValidationResults().Single().Severity);
         }
     }
 }

@@ -23,6 +23,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return;
             }
             _registered = true;
+            CompanySetupDefinitions.Register();
 
             // The administrator holds every role; other users the role ids stored on them.
             Record.Define<IUser>("IsInRole", (user, arguments) =>

@@ -33,6 +33,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPreferencesContainerService), f => new PreferencesContainerService(f) },
                 { typeof(ICompanySendEmailProfileContainerService), f => new CompanySendEmailProfileContainerService(f) },
                 { typeof(ICreateCopyContainerService), f => new CreateCopyContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
+                { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
                 { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 

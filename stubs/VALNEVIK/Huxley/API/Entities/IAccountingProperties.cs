@@ -8,6 +8,11 @@ namespace VALNEVIK.Huxley.API.Entities
     public interface IAccountingProperties : IAggregateRoot, IRowVersion
     {
         DateTime ConvertDate { get; }
+
+        /// <summary>
+        /// The first day of the current financial year.
+        /// </summary>
+        DateTime StartOfFinancialYear { get; }
         int CurrentFiscalYear { get; }
         int LastFiscalMonth { get; }
         int NumberPeriods { get; }

@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.API.Enums
         TimeBilling,
         Contactus,
         Payroll,
+        LockDatesRollbackEntries,
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
@@ -16,5 +18,9 @@ namespace VALNEVIK.Huxley.UI.API.Base
         bool IsStpRegistered { get; }
 
         bool DisplayPayee { get; }
+
+        bool LockPeriods { get; }
+
+        DateTime? LockDate { get; }
     }
 }

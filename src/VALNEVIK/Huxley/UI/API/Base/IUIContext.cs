@@ -42,6 +42,11 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         IUIProductProfile ProductProfile { get; }
 
+        /// <summary>
+        /// The signed-in user.
+        /// </summary>
+        IUIUser CurrentUser { get; }
+
         ComplianceRegion ComplianceRegion { get; }
 
         bool IsMfaSmsEnabled { get; }

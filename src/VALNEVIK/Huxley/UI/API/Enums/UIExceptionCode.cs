@@ -32,5 +32,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
         ReferToFrameworkDeveloper,
+        HuxleyServiceUnavailable,
     }
 }

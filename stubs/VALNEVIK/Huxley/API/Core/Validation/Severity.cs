@@ -6,7 +6,8 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         None,
         Warning,
         Error,
-        Warn = Warning,
         PromptUser,
+        Blocking,
+        Warn = Warning,
     }
 }
