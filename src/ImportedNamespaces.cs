@@ -228,6 +228,17 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.PayrollAU { }
 namespace VALNEVIK.Huxley.ApplicationServices.Container.PayrollAU.Base { }
 namespace VALNEVIK.Huxley.ApplicationServices.PayrollAU { }
 namespace VALNEVIK.Huxley.Domain.PayrollAU.StatePayrollTax { }
+namespace VALNEVIK.Huxley.API.Services.Exceptions { }
+namespace VALNEVIK.Huxley.Common.Utilities { }
+namespace VALNEVIK.Huxley.UI.API.Enums.ExternalDataService { }
+namespace VALNEVIK.Huxley.UI.API.Enums.UserSpecificTreeview { }
+namespace VALNEVIK.Huxley.UI.API.ExternalDataService { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Users.UAC.PrivilegeSetting { }
+namespace VALNEVIK.Huxley.Utilities.ExceptionHelpers { }
+namespace VALNEVIK.Huxley.UI.API.Managers { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Users.UAC.PrivilegeSetting.Managers { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.CompanyFile { }
+namespace VALNEVIK.Huxley.Utilities.Reflection { }
 namespace VALNEVIK.Huxley.UI.Model.CollectionOperations { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Activities { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.BusinessEvents { }

@@ -24,6 +24,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             _registered = true;
             CardDefinitions.Register();
+            CompanySetupDefinitions.Register();
 
             // The administrator holds every role; other users the role ids stored on them.
             Record.Define<IUser>("IsInRole", (user, arguments) =>

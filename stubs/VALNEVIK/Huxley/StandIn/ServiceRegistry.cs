@@ -82,6 +82,14 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IMultipleActivitySlipContainerService), f => new MultipleActivitySlipContainerService(f) },
                 { typeof(ITimesheetEntryContainerService), f => new TimesheetEntryContainerService(f) },
                 { typeof(ITimeBillingInvoiceContainerService), f => new TimeBillingInvoiceContainerService(f) },
+                { typeof(IRoleService), f => new RoleService(f) },
+                { typeof(IPreferencesContainerService), f => new PreferencesContainerService(f) },
+                { typeof(ICompanySendEmailProfileContainerService), f => new CompanySendEmailProfileContainerService(f) },
+                { typeof(ICreateCopyContainerService), f => new CreateCopyContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
+                { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -17,6 +17,9 @@ namespace VALNEVIK.Huxley.UI.Resources
 
         public const string Application_Provider = "VALNEVIK";
 
+        public const string ChangeProductLevel_Activated_NoticeMessage = "The company file is activated: changing the product level needs a new activation.";
+
+        public const string ChangeProductLevel_NotActivated_NoticeMessage = "The company file is not activated: the new product level applies when it is activated.";
         public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
 
         public const string CompanyFileTypeDescription_Local = "Local";

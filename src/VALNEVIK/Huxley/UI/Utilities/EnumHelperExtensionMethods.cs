@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using VALNEVIK.Huxley.UI.API.Base;
 
@@ -45,6 +47,17 @@ namespace VALNEVIK.Huxley.UI.Utilities
         public static string GetLocalisedText(this Enum value, IUIProductProfile profile, string variant)
         {
             return GetLocalisedText(value, profile);
+        /// Each value of the enum type with its number as TValue and its text, in declaration
+        /// order.
+        /// </summary>
+        public static IEnumerable<KeyValueTriplet<Enum, TValue, string>> GetEnumLocalisedValues<TValue>(Type enumType)
+        {
+            return Enum.GetValues(enumType).Cast<Enum>()
+                .Select(value => new KeyValueTriplet<Enum, TValue, string>(
+                    value,
+                    (TValue)Convert.ChangeType(value, typeof(TValue)),
+                    value.GetLocalisedText()))
+                .ToList();
         }
     }
 }
