@@ -120,3 +120,5 @@ namespace VALNEVIK.Huxley.UI.Framework.EntityTypeConverters { }
 namespace VALNEVIK.Huxley.UI.Framework.FileProcessors { }
 namespace VALNEVIK.Huxley.Collaboration.Extensions { }
 namespace VALNEVIK.ARLive.Core.Framework.Logging { }
+namespace VALNEVIK.Huxley.API.Extensions { }
+namespace VALNEVIK.Huxley.API.Services.Helpers.ImportExportService.ExportCriteria { }

@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
-    public interface IIntCardService : IBusinessObjectService<ICard>
+    public interface IIntCardService : ICardService
     {
     }
 }
