@@ -3,7 +3,13 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public enum AccountType
     {
+        Asset,
         Header,
-        ControlAccounts
+        ControlAccounts,
+        None,
+        Liability,
+        Equity,
+        Income,
+        OtherIncome,
     }
 }

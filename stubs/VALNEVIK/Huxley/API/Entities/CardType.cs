@@ -4,8 +4,11 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CardType
     {
         Bank,
+        ClientCash,
         Customer,
         Employee,
-        Supplier
+        Supplier,
+        B2BSupplier,
+        Club,
     }
 }
