@@ -1,7 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.MPS.ImportAssist;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Helpers.ImportExportService;
+using VALNEVIK.Huxley.API.Services.Helpers.MigratorService;
+using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
+using VALNEVIK.Huxley.API.Services.Helpers.SendToAccountant;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities.MPS.ImportAssist;
 using VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
@@ -11,8 +19,14 @@ using VALNEVIK.Huxley.UI.Model.Core;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Company;
+using VALNEVIK.Huxley.UI.Model.Facades.ImportExport;
+using VALNEVIK.Huxley.UI.Model.Facades.Migrator;
+using VALNEVIK.Huxley.UI.Model.Facades.MPS.ImportAssist;
+using VALNEVIK.Huxley.UI.Model.Facades.Reporting;
+using VALNEVIK.Huxley.UI.Model.Facades.SendToAccountant;
 using VALNEVIK.Huxley.UI.Resources;
 using Xunit;
+using Record = VALNEVIK.Huxley.StandIn.Record;
 
 namespace VALNEVIK.Huxley.Tests
 {
@@ -167,6 +181,113 @@ namespace VALNEVIK.Huxley.Tests
             syncDown.RemoveSyncLinkEntry();
 
             Assert.Null(checkIn.GetFileSyncService().DetermineSyncDetailsFromCompanyFile(companyFile.BusinessObject).LocalFilePath);
+        }
+
+        [Fact]
+        public void MigrateAndUploadScreensShowTheLicenceAndTheMigrationWorksOutTheNewFile()
+        {
+            Open("Migrate", out var application);
+            var migrate = (MigrateMyoFileContext)application.GetNewContext(UIViewType.MigrateMyoFile);
+            var upload = (UploadOfflineFileContext)application.GetNewContext(UIViewType.UploadOfflineFile);
+            Assert.Same(application.Licence.BusinessObject, migrate.ApplicationLicence);
+            Assert.Equal(1, upload.ApplicationLicence.MaxConcurrentUsers);
+
+            var settings = new UIMigrateMyoFileSettings(Record.Create<IMigrateMyoFileSettings>()) { UpgradedFileName = "Clearwater" };
+            Assert.Equal("Clearwater.myox", settings.UpgradePathFull);
+            settings.UpgradedFilePath = "/data";
+            Assert.Equal(Path.Combine("/data", "Clearwater.myox"), settings.UpgradePathFull);
+            settings.AccessOnlineSelected = true;
+            Assert.Equal(CompanyFileLocation.Online, settings.FileLocation);
+            Assert.False(settings.AccessLocallySelected);
+            settings.RelativeDestinationPath = "Clearwater.myox";
+            settings.ServerName = "OFFICE";
+            Assert.Equal("Clearwater.myox on OFFICE", settings.DestinationFileLocation);
+        }
+
+        [Fact]
+        public void PaymentStatementTotalsItsLinesAndSaleSummariesKeepTheirCurrentBalance()
+        {
+            var statement = Record.Create<IPaymentStatement>();
+            foreach (var amount in new[] { 10.50m, 4.50m })
+            {
+                statement.Lines.Add(Record.Create<IPaymentStatementLine>(new Dictionary<string, object> { { "Amount", amount } }));
+            }
+
+            var uiStatement = new UIPaymentStatement(statement);
+            Assert.Equal(15m, uiStatement.Total);
+            Assert.Equal(2, uiStatement.ItemCount);
+            var line = uiStatement.PayStatementLineSummary.Cast<UIPaymentStatementLine>().First();
+            line.NotProcessedReason = "No matching invoice";
+            Assert.Equal("No matching invoice", statement.Lines[0].NotProcessedReason);
+
+            var sale = new UIImportAssistSaleSummary(Record.Create<IImportAssistSaleSummary>(new Dictionary<string, object> { { "BalanceDue", 40m } }));
+            Assert.Equal(40m, sale.CurrentBalanceDue);
+            sale.CurrentBalanceDue = 25m;
+            Assert.Equal(40m, sale.BalanceDue);
+            Assert.Equal(25m, sale.CurrentBalanceDue);
+        }
+
+        [Fact]
+        public void ReportBatchCatalogueListsTheRegionsReportsAndFindsALineByHeadingAndType()
+        {
+            UIReportBatch.SetRegion(API.Configuration.ComplianceRegion.AU);
+
+            Assert.Equal("GST [Summary - Invoice]", UIReportBatch.BatchLineDictionary["57"].Name);
+            Assert.Equal("280", UIReportBatch.LineIdDictionary["Accounts_" + (int)ReportTypes.R_RECURRENTLIST]);
+            Assert.Equal("282", UIReportBatch.LineIdDictionary["Banking_" + (int)ReportTypes.R_RECURRENTLIST]);
+            Assert.Equal("102_Accounts_", new UIReportBatchLine { Order = 102, Group = "Accounts" }.GroupBySubGroup);
+            Assert.Equal("X_Card_Mail", new UIReportBatchLine { Group = "Card", SubGroup = "Mail" }.GroupBySubGroup);
+        }
+
+        [Fact]
+        public void ImportSettingsReadTheFilesColumnsMapThemAndPickTheCriteriaOfTheExport()
+        {
+            var file = Path.Combine(NewFolder(), "cards.txt");
+            File.WriteAllText(file, "Name\tPhone\nAcme\t555\n");
+            var settings = new UIImportExportSettings(Record.Create<IImportExportSettings>())
+            {
+                ImportFileName = file,
+                ImportFileFormat = ImportExportFormat.TabDelimited,
+                IsFirstLineHeader = true,
+                ImportFirstLineContent = ImportExportFirstLine.Header,
+            };
+
+            Assert.Equal(new[] { "Name", "Phone" }, settings.ImportHeaders.Select(h => h.ColumnHeader));
+            Assert.True(settings.IsCommaDelimited);
+            settings.IsCommaDelimited = false;
+            Assert.Equal(ImportExportFormat.TabDelimited, settings.ImportExportFormat);
+            settings.UpdateMapping("CardName", 0, "Name");
+            settings.UpdateMapping("CardName", 1, "Phone");
+            Assert.Equal(1, settings.ImportMappings.Single().ColumnIndex);
+            settings.ResetMappings();
+            Assert.Empty(settings.ImportMappings);
+
+            settings.ExportCriteria = Record.Create<IExportCriteria>(typeof(IExportDateCriteria), typeof(IExportAccountCriteria));
+            settings.ImportExportSubType = ImportExportSubTypes.Sales;
+            settings.DateCriteria.FromDate = new DateTime(2026, 7, 1);
+            Assert.Equal(new DateTime(2026, 7, 1), ((IExportDateCriteria)settings.ExportCriteria).FromDate);
+            Assert.Null(settings.AccountCriteria);
+            settings.ImportExportSubType = ImportExportSubTypes.Account;
+            Assert.NotNull(settings.AccountCriteria);
+            Assert.Null(settings.DateCriteria);
+        }
+
+        [Fact]
+        public void SendToAccountantSettingsHoldWhatIsSentAndClearTheAccountantWithTheCard()
+        {
+            var settings = new UISendToAccountantSettings(Record.Create<ISendToAccountantSettings>())
+            {
+                SelectedFY = 2026,
+                StartReportingMonth = 7,
+                EndReportingMonth = 6,
+                EmailAddress = "books@example.com",
+                LinkAccountantCardId = 12,
+            };
+
+            Assert.Equal(2026, settings.SelectedFY);
+            Assert.Equal("books@example.com", settings.BusinessObject.EmailAddress);
+            settings.Card = null;
+            Assert.Equal(0, settings.LinkAccountantCardId);
         }
     }
 }
