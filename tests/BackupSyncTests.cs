@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.API.Services.Helpers.MigratorService;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.API.Services.Helpers.SendToAccountant;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities.MPS.ImportAssist;
+using VALNEVIK.Huxley.RF.API.FormTemplates;
 using VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
@@ -228,7 +229,7 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void ReportBatchCatalogueListsTheRegionsReportsAndFindsALineByHeadingAndType()
+        public void ReportBatchCatalogueListsTheRegionsReportsFindsALineByHeadingAndTypeAndTemplatesKeepTheirIdentity()
         {
             UIReportBatch.SetRegion(API.Configuration.ComplianceRegion.AU);
 
@@ -237,6 +238,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("282", UIReportBatch.LineIdDictionary["Banking_" + (int)ReportTypes.R_RECURRENTLIST]);
             Assert.Equal("102_Accounts_", new UIReportBatchLine { Order = 102, Group = "Accounts" }.GroupBySubGroup);
             Assert.Equal("X_Card_Mail", new UIReportBatchLine { Group = "Card", SubGroup = "Mail" }.GroupBySubGroup);
+
+            var template = new UIFormTemplateDefinition(new FormTemplateDefinition(FormTemplateType.PayChequeForm) { FormTemplateName = "Pay slip", IsBaseTemplate = true });
+            Assert.True(template.IsBaseTemplate);
+            Assert.Equal(template.GetIdentity(), new UIFormTemplateDefinition(new FormTemplateDefinition(FormTemplateType.PayChequeForm) { FormTemplateName = "Pay slip" }).GetIdentity());
         }
 
         [Fact]
