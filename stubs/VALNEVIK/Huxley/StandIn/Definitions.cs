@@ -56,6 +56,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
 
             InventoryDefinitions.Register();
+            BackupSyncDefinitions.Register();
         }
 
         private static IEnumerable<int> RoleIds(IUser user)
