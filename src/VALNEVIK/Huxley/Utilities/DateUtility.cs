@@ -16,11 +16,44 @@ namespace VALNEVIK.Huxley.Utilities
         public static readonly Func<DateTime> NowForClient = () => DateTime.Now;
 
         /// <summary>
+        /// The first day of payroll year <paramref name="payrollYear"/>: a payroll year runs from
+        /// 1 July of the year before to 30 June of the year it is named after.
+        /// </summary>
+        public static DateTime PayrollYearStartDate(int payrollYear)
+        {
+            return new DateTime(payrollYear - 1, 7, 1);
+        }
+
+        /// <summary>
+        /// The last day of payroll year <paramref name="payrollYear"/>, 30 June.
+        /// </summary>
+        public static DateTime PayrollYearEndDate(int payrollYear)
+        {
+            return new DateTime(payrollYear, 6, 30);
+        }
+
+        /// <summary>
         /// The first day of the month <paramref name="date"/> falls in, at midnight.
         /// </summary>
         public static DateTime GetFirstDayOfThisMonth(DateTime date)
         {
             return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
+        }
+
+        /// <summary>
+        /// As above for a date that may be missing; no date stays no date.
+        /// </summary>
+        public static DateTime? GetFirstDayOfThisMonth(DateTime? date)
+        {
+            return date.HasValue ? GetFirstDayOfThisMonth(date.Value) : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// The last moment of the day <paramref name="date"/> falls in (23:59:59.999).
+        /// </summary>
+        public static DateTime GetEndOfDay(DateTime date)
+        {
+            return date.Date.AddDays(1).AddMilliseconds(-1);
         }
 
         /// <summary>

@@ -31,6 +31,10 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
+        BASInformationContainerUpdateMissing,
+        DataAccessContainerFailedTogetObject,
+        NullItemAndActivity,
         ReferToFrameworkDeveloper,
+        HuxleyServiceUnavailable,
     }
 }

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Context.ARLive;
+using VALNEVIK.Huxley.UI.Model.Facades;
+using VALNEVIK.Huxley.UI.Model.Facades.ActivationAndConfirmation;
+using VALNEVIK.Huxley.UI.Model.Facades.Authorisation;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
+using VALNEVIK.Huxley.UI.Model.Facades.InTray;
+using VALNEVIK.Huxley.UI.Model.Facades.Setup;
+using VALNEVIK.Huxley.UI.Model.Facades.ToDoList;
+using VALNEVIK.Huxley.UI.Model.Facades.Users;
+using VALNEVIK.Huxley.UI.Model.Facades.Users.UAC;
+using VALNEVIK.Huxley.UI.Resources;
+using Xunit;
+using Record = VALNEVIK.Huxley.StandIn.Record;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class CompanySetupTests
+    {
+        private static T Join<T>(T facade, IUIContext context) where T : IUIContextInjector
+        {
+            facade.SetContext(context);
+            return facade;
+        }
+
+        private static void Fill<T>(IUIContainerProcessContext<T> context, Action<T> fill) where T : class, IObjectContainer
+        {
+            context.SetContainerContents += args => fill((T)args.Container);
+        }
+
+        [Fact]
+        public void PreferencesSaveTheCompanysAndTheUsersChoices()
+        {
+            var companyFile = Start.SignIn("Preferences");
+            using (var context = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
+            {
+                var loaded = context.GetContainerObject();
+                var company = Join(new UICompanyPreferences((IIntCompanyPreferences)loaded.CompanyPreferences), context);
+                var user = Join(new UIUserPreferences(loaded.UserPreferences), context);
+                var preferences = Join(new UIPreferences(), context);
+                preferences.SetCompanyPreferences(company);
+                preferences.SetUserPreferences(user);
+
+                company.UseTimesheets = true;
+                user.UseEasyFill = false;
+                Fill(context, c => { c.CompanyPreferences = company.BusinessObject; c.UserPreferences = user.BusinessObject; });
+                context.ProcessContainerObject();
+            }
+
+            using (var context = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
+            {
+                var saved = context.GetContainerObject();
+                Assert.True(((IIntCompanyPreferences)saved.CompanyPreferences).UseTimesheets);
+                Assert.False(saved.UserPreferences.UseEasyFill);
+            }
+        }
+
+        [Fact]
+        public void CompanyEmailProfileIsCheckedOnScreenAndByTheServiceAndSaved()
+        {
+            var companyFile = Start.SignIn("Email");
+            using (var context = (CompanySendEmailProfileContext)companyFile.GetNewContext(UIViewType.CompanySendEmailProfile))
+            {
+                var profile = Join(new UICompanySendEmailProfile(context.GetContainerObject().CompanySendEmailProfile), context);
+                var storedName = profile.FromName;
+                profile.FromName = " ";
+                profile.ReplyToEmail = "accounts";
+                var codes = profile.ValidationResults().Select(r => (UIValidationCode)r.PrimaryCode).ToList();
+                Assert.Contains(UIValidationCode.SendEmailSettingsFromNotValid, codes);
+                Assert.Contains(UIValidationCode.SendEmailSettingsEmailAddress, codes);
+
+                // The service refuses the same profile: nothing is stored.
+                Fill(context, c => c.CompanySendEmailProfile = profile.BusinessObject);
+                context.ProcessContainerObject();
+                var other = (CompanySendEmailProfileContext)companyFile.GetNewContext(UIViewType.CompanySendEmailProfile);
+                Assert.Equal(storedName, other.GetContainerObject().CompanySendEmailProfile.FromName);
+
+                profile.FromName = "Bayside Traders";
+                profile.ReplyToEmail = "accounts@bayside.example";
+                Assert.Empty(profile.ValidationResults());
+                context.ProcessContainerObject();
+            }
+
+            using (var context = (CompanySendEmailProfileContext)companyFile.GetNewContext(UIViewType.CompanySendEmailProfile))
+            {
+                var saved = context.GetContainerObject().CompanySendEmailProfile;
+                Assert.Equal("Bayside Traders", saved.FromName);
+                Assert.Equal("accounts@bayside.example", saved.ReplyToEmail);
+            }
+        }
+
+        [Fact]
+        public void RoleSelectionListsTheRolesByNameUncheckedAndLocksTheSystemAdministrator()
+        {
+            var companyFile = Start.SignIn("Roles");
+            var context = (UACUserSelectionContext)companyFile.GetNewContext(UIViewType.UACUserSelection);
+
+            var roles = context.GetUserRoleList().ToList();
+
+            Assert.Equal(new[] { "Administrator", "Advisor" }, roles.Select(r => r.Role));
+            Assert.All(roles, r => Assert.False(r.Checked || r.IsDirty));
+            Assert.All(roles, r => Assert.True(r.IsSystemRole));
+            Assert.False(context.IsNzComplianceRegion);
+
+            var manage = new UIManageRoles();
+            manage.SelectedRole = roles[0];
+            Assert.False(manage.AllowChangeEntitlements);
+            manage.SelectedRole = roles[1];
+            Assert.True(manage.AllowChangeEntitlements);
+            Assert.False(new UIManageRoleDetails { SelectedRole = roles[1] }.AllowChangeEntitlements);
+
+            roles[1].Role = "Accountant";
+            Assert.True(roles[1].IsDirty);
+            roles[1].ApplyChangesToBusinessObject();
+            Assert.Equal("Accountant", roles[1].BusinessObject.Name);
+            Assert.NotNull(((UserContext)companyFile.GetNewContext(UIViewType.User)).BRVPolicy);
+        }
+
+        [Fact]
+        public void SignInScreensCheckTheCredentialsAndSignInThroughTheLinkedIdentity()
+        {
+            var companyFile = Start.SignIn("SignIn");
+            var context = companyFile.GetNewContext(UIViewType.OAuthSignIn);
+            Assert.IsType<OAuthLoginContext>(context);
+
+            var credentials = Join(new UIOAuthCredentials(new OAuthCredentials { UserName = new string('a', 256), Password = "secret" }), context);
+            var result = credentials.ValidationResults().Single(r => r.PropertyName == "UserName");
+            Assert.Equal(UIValidationCode.ValueError_MaxLength, (UIValidationCode)result.PrimaryCode);
+            credentials.UserName = "someone@bayside.example";
+            Assert.DoesNotContain(credentials.ValidationResults(), r => r.PropertyName == "UserName");
+
+            Assert.IsType<ValnevikIdentityLoginContext>(companyFile.GetNewContext(UIViewType.ValnevikIdentityLogin));
+            Assert.False(companyFile.Login("someone@bayside.example"));
+            Assert.False(companyFile.LoginAndLinkMydot("Administrator", "wrong", "someone@bayside.example"));
+            Assert.True(companyFile.LoginAndLinkMydot("Administrator", string.Empty, "someone@bayside.example"));
+            Assert.True(companyFile.Login("someone@bayside.example"));
+        }
+
+        [Fact]
+        public void LicenceScreensSeeTheLicenceTheStandInNeverActivates()
+        {
+            var companyFile = Start.SignIn("Licence");
+            var context = companyFile.GetNewContext(UIViewType.User);
+
+            Assert.False(context.CompanyLicence.IsActivated);
+            Assert.False(((UICompanyFileLicence)context.CompanyLicence).CanBeConfirmed);
+            var level = Join(new UIChangeProductLevel(), context);
+            Assert.Equal(Languages.ChangeProductLevel_NotActivated_NoticeMessage, level.NoticeMessage);
+            level.SelectedProductLevel = ProductCode.NZPlat;
+            Assert.True(level.ProductCodes.Select(p => (ProductCode)p.Key).SequenceEqual(new[] { ProductCode.None, ProductCode.NZStd, ProductCode.NZPlat }));
+
+            var serial = new UIChangeSerialNumberSettings(new ChangeSerialNumberSettings()) { OldSerialNumber = "1234 5678 9012", SerialNumber = "123456789012" };
+            Assert.Equal("1234 5678 9012", serial.OldSerialNumber);
+            Assert.Equal("1234 5678 9012", serial.SerialNumberFormatted);
+            Assert.Equal(ChangeSerialNumberReturnStatus.None, serial.ReturnStatus);
+        }
+
+        [Fact]
+        public void CreateCopySavesTheTemplateOnANamedScheduleAndLoadsIt()
+        {
+            var companyFile = Start.SignIn("Copy");
+            var template = Record.Create<IAggregateRoot>(new Dictionary<string, object> { { "Memo", "Monthly rent" } });
+            int scheduleId;
+            using (var context = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
+            {
+                context.GetNewContainerObject();
+                var schedule = Record.Create<IBusinessObject>();
+                Fill(context, c => { c.Template = template; c.Schedule = schedule; });
+                context.ProcessContainerObject();
+                Assert.Equal(0, context.LastSavedScheduleId);
+
+                Record.Set(schedule, "Name", "Rent");
+                context.ProcessContainerObject();
+                scheduleId = context.LastSavedScheduleId;
+                Assert.NotEqual(0, scheduleId);
+            }
+
+            using (var context = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
+            {
+                var saved = context.GetContainerObject(scheduleId);
+                Assert.Equal("Rent", Record.Get<string>(saved.Schedule, "Name"));
+                Assert.Equal("Monthly rent", Record.Get<string>(saved.Template, "Memo"));
+            }
+        }
+
+        [Fact]
+        public void InTrayReceivesUploadsListsTheUnlinkedAndLinksAndDeletesThem()
+        {
+            var companyFile = Start.SignIn("InTray");
+            string key;
+            using (var context = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray))
+            {
+                key = Record.Get<string>(context.BeginS3Upload(), "Key");
+                Assert.Equal(key, context.EndS3Upload("invoice.pdf", key).DocumentId);
+                var address = context.GetUniqueEmailAddress();
+                Assert.Equal(address, context.GetUniqueEmailAddress());
+                Assert.NotEqual(address, context.RegenerateUniqueEmailAddress());
+            }
+
+            using (var context = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray))
+            {
+                var document = Join(new UIDocument(context.GetCompositeObjectForUnlinkedDocuments().Documents.Single()), context);
+                Assert.Equal("invoice.pdf", document.FileName);
+                Assert.Equal("No", document.HasOcrData);
+                context.LinkDocument(Record.Create<ILinkedDocument>(new Dictionary<string, object> { { "DocumentId", key } }));
+            }
+
+            using (var context = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray))
+            {
+                Assert.Empty(context.GetCompositeObjectForUnlinkedDocuments().Documents);
+                Assert.Equal("Linked", context.GetMetadata(new[] { key }).Single().Status);
+                context.DeleteDocument(key);
+                Assert.Empty(context.GetMetadata(new[] { key }));
+            }
+        }
+
+        [Fact]
+        public void AttachmentsBelongToTheirRecordAndShowInThePdfViewer()
+        {
+            var companyFile = Start.SignIn("Attachments");
+            var bill = new AttachmentRelationship { RelationshipKey = AttachmentContext.RelationshipKey_BillUID, Uid = Guid.NewGuid() };
+            var content = new byte[] { 37, 80, 68, 70 };
+            var uploaded = ((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment))
+                .UploadDocument("bill.pdf", "application/pdf", Convert.ToBase64String(content), bill);
+            var documentId = Record.Get<string>(uploaded, "DocumentId");
+
+            var attached = ((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment)).Documents(bill).Documents.Single();
+            Assert.Equal("bill.pdf", attached.FileName);
+            var other = new AttachmentRelationship { RelationshipKey = AttachmentContext.RelationshipKey_BillUID, Uid = Guid.NewGuid() };
+            Assert.Empty(((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment)).Documents(other).Documents);
+
+            var viewer = (PdfViewerContext)companyFile.GetNewContext(UIViewType.PdfViewer);
+            Assert.Equal(content, viewer.GetCompositeObjectByDocumentIdViaAlexandria(documentId).Content);
+
+            ((AttachmentContext)companyFile.GetNewContext(UIViewType.Attachment)).DeleteDocument(documentId);
+            Assert.Null(viewer.GetCompositeObjectByDocumentIdViaBillFlow(documentId));
+        }
+
+        [Fact]
+        public void ToDoListShowsOverdueSchedulesAndRecordingMovesThemOn()
+        {
+            var companyFile = Start.SignIn("ToDo");
+            var due = DateTime.Today.AddDays(-3);
+            using (var copy = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
+            {
+                copy.GetNewContainerObject();
+                var schedule = Record.Create<IBusinessObject>(new Dictionary<string, object> { { "Name", "Rent" }, { "NextDue", (DateTime?)due } });
+                Fill(copy, c => { c.Template = Record.Create<IAggregateRoot>(); c.Schedule = schedule; });
+                copy.ProcessContainerObject();
+            }
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                var item = Join(new UIRecurringScheduleItem(schedule), context);
+                Assert.Equal("Rent", item.Name);
+                Assert.Equal(3, item.Overdue);
+                Assert.Equal("Monthly", item.FrequencyText);
+
+                context.ToDoContainerType = ToDoContainerType.RecurringTransactions;
+                Fill(context, c => c.RecurringSchedules.Add(schedule));
+                context.ProcessContainerObject();
+                Assert.Equal(new[] { schedule.Id }, context.ProcessedRecurringTransScheduleIds);
+            }
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                Assert.Equal(due.AddMonths(1), schedule.NextDue);
+                Assert.Equal(DateTime.Today, schedule.LastPosted);
+                Assert.Null(schedule.Overdue);
+            }
+        }
+
+        [Fact]
+        public void TransactionDateIsBlockedBeforeConversionAndInALockedPeriod()
+        {
+            var companyFile = Start.SignIn("Dates");
+            var context = companyFile.GetNewContext(UIViewType.ToDoList);
+            var date = Join(new UITransactionDate(), context);
+            Func<UIValidationCode> code = () => (UIValidationCode)date.ValidationResults().Single(r => r.PropertyName == "TransactionDate").PrimaryCode;
+
+            Assert.Equal(UIValidationCode.Success, code());
+            date.TransactionDate = date.ConversionDate.Value.AddDays(-1);
+            Assert.Equal(UIValidationCode.TransactionOccursBeforeConversionDate, code());
+
+            var preferences = (UICompanyPreferences)context.CompanyPreferences;
+            preferences.LockPeriods = true;
+            preferences.LockDate = date.StartOfFinancialYear.AddMonths(2);
+            date.TransactionDate = date.StartOfFinancialYear.AddMonths(1);
+            Assert.Equal(UIValidationCode.TransactionInLockedPeriod, code());
+            Assert.Equal(Severity.Blocking, date.ValidationResults().Single().Severity);
+        }
+    }
+}
