@@ -58,6 +58,22 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IUserPreferences.ShowFieldHelp), true },
             });
 
+            // The system roles every company file has.
+            Add<IRole>(data, SetType.Role, new Dictionary<string, object>
+            {
+                { nameof(IRole.Name), "Administrator" },
+                { nameof(IRole.Description), "Full access to the company file" },
+                { nameof(IRole.IsSystem), true },
+                { nameof(IRole.SystemRoleId), (SystemRoleId?)SystemRoleId.SystemAdministrator },
+            });
+            Add<IRole>(data, SetType.Role, new Dictionary<string, object>
+            {
+                { nameof(IRole.Name), "Advisor" },
+                { nameof(IRole.Description), "The company's accountant or bookkeeper" },
+                { nameof(IRole.IsSystem), true },
+                { nameof(IRole.SystemRoleId), (SystemRoleId?)SystemRoleId.Advisor },
+            });
+
             // Chart of accounts: headers, then the accounts the defaults and tax codes point at.
             var assets = Account(data, "1-0000", "Assets", null, true);
             Account(data, "1-1110", "Cheque Account", assets, false);
@@ -77,10 +93,32 @@ namespace VALNEVIK.Huxley.StandIn
             var purchases = Account(data, "5-1000", "Purchases", costOfSales, false);
             var freightPaid = Account(data, "5-2000", "Freight Paid", costOfSales, false);
             Account(data, "6-0000", "Expenses", null, true);
+            // Stock on hand and the cost of counting it up or down.
+            Account(data, "1-1400", "Inventory", assets, false);
+            Account(data, "5-3000", "Inventory Adjustments", costOfSales, false);
 
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
             TaxCode(data, "ITS", "Input Taxed Sales", TaxCodeType.InputTaxed, 0, gstCollected, gstPaid);
+
+            // Six selling price levels, and the primary location stock is kept at.
+            foreach (var index in new[] { 1, 2, 3, 4, 5, 6 })
+            {
+                Add<IPriceLevel>(data, SetType.PriceLevelItem, new Dictionary<string, object>
+                {
+                    { nameof(IPriceLevel.Name), "Level " + (char)('A' + index - 1) },
+                    { nameof(IPriceLevel.Index), index },
+                    { nameof(IPriceLevel.IsSystem), true },
+                });
+            }
+            Add<ILocation>(data, SetType.Location, new Dictionary<string, object>
+            {
+                { nameof(ILocation.Identifier), "PRIMARY" },
+                { nameof(ILocation.Name), "Primary Location" },
+                { nameof(ILocation.IsPrimary), true },
+                { nameof(ILocation.IsVisible), true },
+                { nameof(ILocation.CanSell), true },
+            });
 
             DefaultAccount(data, DefaultAccountSettingType.D_THD_CUSTOMER_FREIGHT, freightCollected);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreight, freightPaid);
@@ -128,6 +166,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IAccountingProperties.NumberPeriods), 12 },
                 { nameof(IAccountingProperties.ConvertDate), new DateTime(fiscalYear - 1, 7, 1) },
             });
+
+            CardSeed.Seed(data);
         }
 
         private static int Account(CompanyFileData data, string identifier, string name, int? parentId, bool isHeader)

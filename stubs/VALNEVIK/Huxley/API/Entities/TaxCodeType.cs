@@ -17,5 +17,7 @@ namespace VALNEVIK.Huxley.API.Entities
         GstCollectedTaxCode,
         GstPaidTaxCode,
         InputReverseCharge,
+        ConsolidatedPurchaseTruncated,
+        ConsolidatedPurchaseRounded,
     }
 }
