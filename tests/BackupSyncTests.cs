@@ -15,6 +15,7 @@ using VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Utilities;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Core;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
@@ -176,6 +177,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.NotNull(details.LastSynced);
             var checkIn = (CheckInCompanyFileContext)companyFile.GetNewContext(UIViewType.CheckInCompanyFile);
             Assert.Equal(companyFile.Connection.LibraryPath, checkIn.GetSyncLinkCreationService().GetLocalFilePathForOnlineFile(companyFile.Id));
+            Assert.Equal(companyFile.Id.ToString(), checkIn.GetLibraryService(new UILibraryServerAddress("OFFICE", 8085)).GetDataFileGuid(companyFile.Connection.LibraryPath));
             var fault = Assert.ThrowsAny<Exception>(() => syncDown.CheckOutCompanyFile());
             Assert.Equal(new[] { typeof(CompanyFileAlreadyCheckedOutFault) }, fault.GetType().GetGenericArguments());
 

@@ -1,5 +1,6 @@
 // Business-layer stand-in.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -100,9 +101,25 @@ namespace VALNEVIK.Huxley.StandIn
             return new BinaryFormatter { SurrogateSelector = new RecordSelector() };
         }
 
+        /// <summary>
+        /// Values the file can hold: records, and serializable values whose items are storable
+        /// too. Others (delegates, queries, plain classes) stay in memory only.
+        /// </summary>
         private static bool Storable(object value)
         {
-            return value == null || Record.IsRecord(value) || value.GetType().IsSerializable && !(value is Delegate);
+            if (value == null || value is string || Record.IsRecord(value))
+            {
+                return true;
+            }
+            if (value is Delegate || !value.GetType().IsSerializable)
+            {
+                return false;
+            }
+            if (value is IDictionary dictionary)
+            {
+                return dictionary.Keys.Cast<object>().All(Storable) && dictionary.Values.Cast<object>().All(Storable);
+            }
+            return !(value is IEnumerable items) || items.Cast<object>().All(Storable);
         }
 
         /// <summary>
