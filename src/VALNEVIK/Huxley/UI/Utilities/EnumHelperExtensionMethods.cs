@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using VALNEVIK.Huxley.UI.API.Base;
 
@@ -36,6 +38,26 @@ namespace VALNEVIK.Huxley.UI.Utilities
             }
 
             return text.ToString();
+        }
+
+        /// <summary>
+        /// The text of one wording variant of an enum value (for example the phase 2 wording of a
+        /// reporting category); every variant reads as the value's own text.
+        /// </summary>
+        public static string GetLocalisedText(this Enum value, IUIProductProfile profile, string variant)
+        {
+            return GetLocalisedText(value, profile);
+        /// Each value of the enum type with its number as TValue and its text, in declaration
+        /// order.
+        /// </summary>
+        public static IEnumerable<KeyValueTriplet<Enum, TValue, string>> GetEnumLocalisedValues<TValue>(Type enumType)
+        {
+            return Enum.GetValues(enumType).Cast<Enum>()
+                .Select(value => new KeyValueTriplet<Enum, TValue, string>(
+                    value,
+                    (TValue)Convert.ChangeType(value, typeof(TValue)),
+                    value.GetLocalisedText()))
+                .ToList();
         }
     }
 }

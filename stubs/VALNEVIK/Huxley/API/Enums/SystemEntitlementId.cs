@@ -3,5 +3,9 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SystemEntitlementId
     {
+        TimeBilling,
+        Contactus,
+        Payroll,
+        LockDatesRollbackEntries,
     }
 }

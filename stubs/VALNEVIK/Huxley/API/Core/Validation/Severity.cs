@@ -6,6 +6,9 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         None,
         Warning,
         Error,
+        Information,
         PromptUser,
+        Blocking,
+        Warn = Warning,
     }
 }
