@@ -1,6 +1,11 @@
 // Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.ValueObjects;
 
@@ -9,7 +14,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// The accounts of the chart of accounts.
     /// </summary>
-    public class AccountService : StandInService, IAccountService
+    public class AccountService : StandInService, IAccountService, IValidator
     {
         public AccountService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -23,6 +28,21 @@ namespace VALNEVIK.Huxley.StandIn
         public IAccountBankDetail GetNewAccountBankDetail()
         {
             return Record.Create<IAccountBankDetail>();
+        }
+
+        public IEnumerable<IValidationResult> Validate(object entity)
+        {
+            return AccountsRules.Validate(Data, entity);
+        }
+
+        public IEnumerable<IValidationResult> Validate(object entity, IEnumerable<string> propertyNames)
+        {
+            return AccountsRules.Validate(Data, entity, propertyNames);
+        }
+
+        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type entityType)
+        {
+            return Enumerable.Empty<IBusinessRuleDescriptor>();
         }
     }
 }

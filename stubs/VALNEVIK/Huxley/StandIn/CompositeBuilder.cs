@@ -36,6 +36,10 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.AccountSet, SetType.AccountSet, typeof(IAccount), Kind.Reference, null),
             (SetType.TaxCodeSet, SetType.TaxCodeSet, typeof(ITaxCode), Kind.Reference, null),
             (SetType.Account, SetType.AccountSet, typeof(IAccountLookup), Kind.Lookup, null),
+            (SetType.TaxCode, SetType.TaxCodeSet, typeof(ITaxCodeLookup), Kind.Lookup, null),
+            (SetType.CategoryItem, SetType.CategorySet, typeof(ICategoryLookup), Kind.Lookup, null),
+            (SetType.CurrencySetSet, SetType.CurrencySetSet, typeof(ICurrency), Kind.Reference, null),
+            (SetType.CurrencyItem, SetType.CurrencySetSet, typeof(ICurrencyLookup), Kind.Lookup, null),
         };
 
         /// <summary>

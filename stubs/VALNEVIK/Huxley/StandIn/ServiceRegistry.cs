@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
@@ -29,6 +30,25 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IAccountContainerService), f => new AccountContainerService(f) },
+                { typeof(IAccountListContainerService), f => new AccountListContainerService(f) },
+                { typeof(IBalancesAccountContainerService), f => new BalancesAccountContainerService(f) },
+                { typeof(ITaxCodeContainerService), f => new TaxCodeContainerService(f) },
+                { typeof(ITaxCodeListContainerService), f => new TaxCodeListContainerService(f) },
+                { typeof(ICategoryContainerService), f => new CategoryContainerService(f) },
+                { typeof(ICategoryListContainerService), f => new CategoryListContainerService(f) },
+                { typeof(ICurrencyListContainerService), f => new CurrencyListContainerService(f) },
+                { typeof(IRecordJournalContainerService), f => new RecordJournalContainerService(f) },
+                { typeof(IGeneralAccountingService), f => new GeneralAccountingService(f) },
+                { typeof(IGeneralAccountingServiceLocalTax), f => new GeneralAccountingService(f) },
+                { typeof(IGeneralAccountingServiceDistributeRemainder), f => new GeneralAccountingService(f) },
+                { typeof(ITransactionJournalContainerService), f => new TransactionJournalContainerService(f) },
+                { typeof(IFindTransactionsContainerService), f => new FindTransactionsContainerService(f) },
+                { typeof(ILinkedAccountsContainerService), f => new LinkedAccountsContainerService(f) },
+                { typeof(IBASInformationContainerService), f => new BASInformationContainerService(f) },
+                { typeof(IESAAccountsContainerService), f => new ESAAccountsContainerService(f) },
+                { typeof(IAgedTransactionsAnalysisContainerService), f => new AgedTransactionsAnalysisContainerService(f) },
+                { typeof(IAccountBudgetContainerService), f => new AccountBudgetContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

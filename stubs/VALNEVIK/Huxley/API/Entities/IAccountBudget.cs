@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.API.Entities
     {
         int AccountId { get; }
         decimal Amount { get; set; }
+        int Year { get; }
+        int Month { get; }
     }
 }

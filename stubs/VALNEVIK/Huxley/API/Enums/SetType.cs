@@ -76,5 +76,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        CategorySet,
+        GeneralAccountingEventSet,
+        BASLinkOptionsSet,
     }
 }

@@ -1,4 +1,7 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.Entities;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -8,5 +11,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class BASInformationContainer : IBASInformationContainer
     {
         public IEnumerable<IBusinessRuleDescriptor> BASInformationValidationRule { get; set; }
+        public IBASLinkOptions BASLinkOptions { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Accounting
 {
-    public interface IGeneralAccountingService : IServiceBase
+    public interface IGeneralAccountingService : IBusinessObjectService<IGeneralAccountingEvent>
     {
         /// <summary>
         /// A new empty line of a general journal entry.

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.Entities;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class AccountListContainer : IAccountListContainer
+    {
+        public IList<IAccount> Accounts { get; set; } = new List<IAccount>();
+    }
+}

@@ -1,0 +1,61 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// One account of the chart of accounts, with its balance, for the account screen.
+    /// </summary>
+    public class AccountContainerService : AccountsContainerService<IAccountContainer>, IAccountContainerService
+    {
+        public AccountContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        /// <summary>
+        /// A new account: postable, shown, with a zero opening balance.
+        /// </summary>
+        public static IAccount NewAccount()
+        {
+            return Record.Create<IAccount>(new Dictionary<string, object>
+            {
+                { nameof(IAccount.OpeningBalance), Record.Create<IMutableAmount>() },
+                { nameof(IAccount.IsPostable), true },
+                { nameof(IAccount.IsVisible), true },
+                { nameof(IAccount.Level), 2 },
+            });
+        }
+
+        protected override IAccountContainer Load(int? id)
+        {
+            var account = id.HasValue && id.Value != 0 ? Data.Get<IAccount>(SetType.AccountSet, id.Value) : NewAccount();
+            if (account != null && account.OpeningBalance == null)
+            {
+                account.OpeningBalance = Record.Create<IMutableAmount>();
+            }
+            return new AccountContainer
+            {
+                Account = account,
+                AccountBalance = account == null ? null : BalancesAccountContainerService.BalanceOf(Data, account),
+            };
+        }
+
+        protected override IEnumerable<object> RecordsOf(IAccountContainer container)
+        {
+            yield return container.Account;
+        }
+
+        protected override void Save(IAccountContainer container)
+        {
+            var account = container.Account;
+            // The first character of the number gives the class: 2, 3 and 4 carry credit balances.
+            Record.Set(account, nameof(IAccount.IsCredit), !string.IsNullOrEmpty(account.Identifier) && "234".IndexOf(account.Identifier[0]) >= 0);
+            Data.Save(SetType.AccountSet, account);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The codes of the stand-in business rules (the PrimaryCode of a validation result).
+    /// </summary>
+    public enum RuleCode
+    {
+        None = 0,
+        Required = 1001,
+        NotUnique = 1002,
+        OutOfRange = 1003,
+        OutOfBalance = 1004,
+        TooFewLines = 1005,
+    }
+}
