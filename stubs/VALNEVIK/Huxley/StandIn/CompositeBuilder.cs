@@ -40,6 +40,8 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.CategoryItem, SetType.CategorySet, typeof(ICategoryLookup), Kind.Lookup, null),
             (SetType.CurrencySetSet, SetType.CurrencySetSet, typeof(ICurrency), Kind.Reference, null),
             (SetType.CurrencyItem, SetType.CurrencySetSet, typeof(ICurrencyLookup), Kind.Lookup, null),
+            (SetType.Location, SetType.Location, typeof(ILocationLookup), Kind.Lookup, null),
+            (SetType.PriceLevelItem, SetType.PriceLevelItem, typeof(IPriceLevelLookup), Kind.Lookup, null),
         };
 
         /// <summary>

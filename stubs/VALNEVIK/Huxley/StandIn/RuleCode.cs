@@ -12,5 +12,13 @@ namespace VALNEVIK.Huxley.StandIn
         OutOfRange = 1003,
         OutOfBalance = 1004,
         TooFewLines = 1005,
+    /// The codes of the rules the stand-in services check (zero means no finding).
+    /// </summary>
+    public enum RuleCode
+    {
+        None,
+        StringRequired,
+        EmailAddressNotValid,
+        RecordMissing,
     }
 }

@@ -4,9 +4,12 @@ using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -49,6 +52,64 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IESAAccountsContainerService), f => new ESAAccountsContainerService(f) },
                 { typeof(IAgedTransactionsAnalysisContainerService), f => new AgedTransactionsAnalysisContainerService(f) },
                 { typeof(IAccountBudgetContainerService), f => new AccountBudgetContainerService(f) },
+                { typeof(ICardService), f => new CardService(f) },
+                { typeof(IIntCardService), f => new CardService(f) },
+                { typeof(ICardContainerService), f => new CardContainerService(f) },
+                { typeof(ICommentContainerService), f => new CommentContainerService(f) },
+                { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
+                { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
+                { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
+                { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
+                { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },
+                { typeof(IIntCustomListService), f => new CustomListService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
+                { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
+                { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
+                { typeof(IItemService), f => new ItemService(f) },
+                { typeof(IIntItemService), f => new ItemService(f) },
+                { typeof(IItemServiceLocal), f => new ItemService(f) },
+                { typeof(ILocationService), f => new LocationService(f) },
+                { typeof(IPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
+                { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
+                { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
+                { typeof(IBuildItemEventService), f => new BuildItemEventService(f) },
+                { typeof(IItemContainerService), f => new ItemContainerService(f) },
+                { typeof(IItemListContainerService), f => new ItemListContainerService(f) },
+                { typeof(IItemRegisterContainerService), f => new ItemRegisterContainerService(f) },
+                { typeof(IAdjustInventoryContainerService), f => new AdjustInventoryContainerService(f) },
+                { typeof(ICountInventoryContainerService), f => new CountInventoryContainerService(f) },
+                { typeof(IAutoBuildItemContainerService), f => new AutoBuildItemContainerService(f) },
+                { typeof(IBuildItemsContainerService), f => new BuildItemsContainerService(f) },
+                { typeof(ISetItemPricesListContainerService), f => new SetItemPricesListContainerService(f) },
+                { typeof(IJobService), f => new JobService(f) },
+                { typeof(IJobDetailContainerService), f => new JobDetailContainerService(f) },
+                { typeof(IJobListContainerService), f => new JobListContainerService(f) },
+                { typeof(IJobBalancesContainerService), f => new JobBalancesContainerService(f) },
+                { typeof(IBalancesJobContainerService), f => new BalancesJobContainerService(f) },
+                { typeof(IJobReimburseContainerService), f => new JobReimburseContainerService(f) },
+                { typeof(IActivityService), f => new ActivityService(f) },
+                { typeof(IIntActivityService), f => new ActivityService(f) },
+                { typeof(IActivitySlipService), f => new ActivitySlipService(f) },
+                { typeof(ITimeBillingTaskRegistersService), f => new TimeBillingTaskRegistersService(f) },
+                { typeof(IIntTimeBillingTaskRegistersService), f => new TimeBillingTaskRegistersService(f) },
+                { typeof(IActivityDetailContainerService), f => new ActivityDetailContainerService(f) },
+                { typeof(IActivityListContainerService), f => new ActivityListContainerService(f) },
+                { typeof(IActivityLogContainerService), f => new ActivityLogContainerService(f) },
+                { typeof(IActivitySlipContainerService), f => new ActivitySlipContainerService(f) },
+                { typeof(IMultipleActivitySlipContainerService), f => new MultipleActivitySlipContainerService(f) },
+                { typeof(ITimesheetEntryContainerService), f => new TimesheetEntryContainerService(f) },
+                { typeof(ITimeBillingInvoiceContainerService), f => new TimeBillingInvoiceContainerService(f) },
+                { typeof(IRoleService), f => new RoleService(f) },
+                { typeof(IPreferencesContainerService), f => new PreferencesContainerService(f) },
+                { typeof(ICompanySendEmailProfileContainerService), f => new CompanySendEmailProfileContainerService(f) },
+                { typeof(ICreateCopyContainerService), f => new CreateCopyContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
+                { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -12,6 +12,8 @@ namespace VALNEVIK.Huxley.API.Entities
         SalesTax,
         TaxOnSetbackAmount,
         WithholdingTax,
+        ConsolidatedPurchaseRounded,
+        ConsolidatedPurchaseTruncated,
         GstCollectedTaxCode,
         GstPaidTaxCode,
         InputReverseCharge,

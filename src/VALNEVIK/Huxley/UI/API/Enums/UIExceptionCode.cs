@@ -33,6 +33,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UnableToRetrieveContainer,
         BASInformationContainerUpdateMissing,
         DataAccessContainerFailedTogetObject,
+        NullItemAndActivity,
         ReferToFrameworkDeveloper,
+        HuxleyServiceUnavailable,
     }
 }
