@@ -131,14 +131,21 @@ namespace VALNEVIK.Huxley.Tests
         private static List<IUIValidationResult> Process<TContainer>(IUIContainerProcessContext<TContainer> context, System.Action<object> fill) where TContainer : class, API.Core.IObjectContainer
         {
             var messages = new List<IUIValidationResult>();
-            context.SetContainerContents += args => fill(args.Container);
-            context.ProcessValidationMessages += args => { messages.AddRange(args.ValidationMessages); args.Proceed = false; };
+            SetContainerContentsDelgate contents = args => fill(args.Container);
+            ProcessValidationMessageDelegate validation = args => { messages.AddRange(args.ValidationMessages); args.Proceed = false; };
+            context.SetContainerContents += contents;
+            context.ProcessValidationMessages += validation;
             try
             {
                 context.ProcessContainerObject();
             }
             catch (HuxleyUIException)
             {
+            }
+            finally
+            {
+                context.SetContainerContents -= contents;
+                context.ProcessValidationMessages -= validation;
             }
             return messages;
         }
@@ -307,6 +314,111 @@ namespace VALNEVIK.Huxley.Tests
             });
             var tagA = tags.Single(t => t.BusinessObject.Name == "A").Id;
             Assert.Equal(new[] { tagA }, ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, cardId).Card.Tags);
+        }
+
+        [Fact]
+        public void OpensEachCardAndContactScreenFromItsViewType()
+        {
+            var companyFile = Start.SignIn("CardViews");
+            Assert.IsType<OutlookSyncContext>(companyFile.GetNewContext(UIViewType.OutlookSync));
+            Assert.IsType<BalancesSupplierContext>(companyFile.GetNewContext(UIViewType.BalancesSupplier));
+            Assert.IsType<CombinedCardsContext>(companyFile.GetNewContext(UIViewType.CombinedCards));
+            Assert.IsType<CreatePersonalisedLettersAdvancedSearchContext>(companyFile.GetNewContext(UIViewType.CreatePersonalisedLettersAdvancedSearch));
+        }
+
+        [Fact]
+        public void CardListShowsEveryCardByItsFullNameWithItsBalance()
+        {
+            var companyFile = Start.SignIn("CardList");
+            SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Harbour Traders");
+            SaveNewCard(companyFile, CardType.Bank, card => { card.DesignationType = Designation.Individual; card.LastName = "Moreau"; card.Name2 = "Ana"; });
+
+            using (var context = (CardListContext)companyFile.GetNewContext(UIViewType.CardList))
+            {
+                var cards = context.GetContainerObject().Cards.Select(c => new UICardBalance(c)).ToList();
+                Assert.Equal(new[] { "Harbour Traders", "Moreau, Ana" }, cards.Select(c => c.CardName));
+                Assert.All(cards, c => Assert.Equal(0m, c.BusinessObject.CurrentBalance));
+                var uid = ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, cards[0].BusinessObject.Id).Card.UID.ToString();
+                Assert.Equal(0, context.GetCount(new List<string> { uid })[uid]);
+            }
+        }
+
+        [Fact]
+        public void CombinesTwoCardsOfOneTypeMovingTheContactLogToThePrimaryCard()
+        {
+            var companyFile = Start.SignIn("Combine");
+            var primaryId = SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Harbour Traders");
+            var secondaryId = SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Harbour Traders Pty");
+            var supplierId = SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+            using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = new UIContactLog(context.GetNewContainerObject(secondaryId).ContactLog) { ContactName = "Ana" };
+                Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject);
+            }
+
+            using (var context = (CombinedCardsContext)companyFile.GetNewContext(UIViewType.CombinedCards))
+            {
+                var pair = new UICardPair(context.GetNewContainerObject().CardPair);
+                pair.SetContext(context);
+                pair.BusinessObject.PrimaryCardId = primaryId;
+                pair.BusinessObject.SecondaryCardId = supplierId;
+                Assert.Equal(CardRules.CardsNotCombinable, Process(context, c => ((CombinedCardsContainer)c).CardPair = pair.BusinessObject).Single().PrimaryCode);
+
+                pair.SecondaryCard = null;
+                pair.BusinessObject.SecondaryCardId = secondaryId;
+                Assert.Equal("Harbour Traders Pty", pair.SecondaryCard.CompanyName);
+                Assert.Empty(Process(context, c => ((CombinedCardsContainer)c).CardPair = pair.BusinessObject));
+            }
+
+            Assert.Throws<HuxleyUIException>(() => ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, secondaryId));
+            Assert.Equal(primaryId, ((ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog)).GetContainerObject(1).ContactLog.CardId);
+        }
+
+        [Fact]
+        public void FindsCardsForPersonalisedLettersByTypeAndIdentifier()
+        {
+            var companyFile = Start.SignIn("Letters");
+            var tags = new UIIdentifier(new UITagList(((IdentifierContext)companyFile.GetNewContext(UIViewType.Identifier)).GetIdentifierContainerObject().Tags));
+            SaveNewCard(companyFile, CardType.Customer, card => { card.CompanyName = "Harbour Traders"; new UICardIdentifier(tags, card).IsCheckedIdentifierA = true; });
+            SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Bayside Cafe");
+            SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+
+            using (var context = (CreatePersonalisedLettersAdvancedSearchContext)companyFile.GetNewContext(UIViewType.CreatePersonalisedLettersAdvancedSearch))
+            {
+                Assert.Equal(3, context.GetContainerObject().Cards.Count);
+                Process(context, c => ((CreatePersonalisedLettersAdvancedSearchContainer)c).Identifiers = "A");
+                Assert.Equal("Harbour Traders", new UICreatePersonalisedLettersSummary(context.GetContainerObject().Cards.Single()).CardName);
+
+                Process(context, c => ((CreatePersonalisedLettersAdvancedSearchContainer)c).CardType = CardType.Supplier);
+                var supplier = new UICreatePersonalisedLettersSummary(context.GetContainerObject().Cards.Single());
+                Assert.Equal("Coastal Supplies", supplier.CardName);
+                Assert.Null(supplier.CurrentBalance);
+            }
+
+            var filter = new UICreatePersonalisedLettersFilter { IsSelectedCard = true };
+            Assert.Equal((int)UIValidationCode.Required, filter.ValidationResults().Single(r => r.PropertyName == "Card").PrimaryCode);
+        }
+
+        [Fact]
+        public void CustomerAndSupplierBalancesListEachCardOfTheirKind()
+        {
+            var companyFile = Start.SignIn("Balances");
+            SaveNewCard(companyFile, CardType.Customer, card => { card.CompanyName = "Harbour Traders"; ((UICustomer)card).SellingDetails.IsOnHold = true; });
+            SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Bayside Cafe");
+            SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+
+            using (var context = (BalancesCustomerContext)companyFile.GetNewContext(UIViewType.BalancesCustomer))
+            {
+                var customers = context.GetBalancesCustomerContainer().AgedAnalyses.Select(a => new UIAgedAnalysis(a)).ToList();
+                Assert.Equal(new[] { "BAYSIDE CAFE", "HARBOUR TRADERS" }, customers.Select(c => c.CardName));
+                Assert.Equal(new[] { false, true }, customers.Select(c => c.IsCreditOnHold));
+                Assert.Equal(0m.ToString("C2"), customers[1].CurrentBalance);
+                Assert.Equal(0m, customers[1].Period1Total);
+            }
+            using (var context = (BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier))
+            {
+                Assert.Equal("COASTAL SUPPLIES", new UIAgedAnalysis(context.GetBalancesSupplierContainer().AgedAnalyses.Single()).CardName);
+            }
         }
     }
 }

@@ -43,6 +43,11 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
                 { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
                 { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
+                { typeof(ICardListContainerService), f => new CardListContainerService(f) },
+                { typeof(ICombinedCardsContainerService), f => new CombinedCardsContainerService(f) },
+                { typeof(ICreatePersonalisedLettersAdvancedSearchContainerService), f => new CreatePersonalisedLettersAdvancedSearchContainerService(f) },
+                { typeof(IBalancesCustomerContainerService), f => new BalancesCustomerContainerService(f) },
+                { typeof(IBalancesSupplierContainerService), f => new BalancesSupplierContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
