@@ -6,6 +6,10 @@ using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Core;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Entities;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -15,9 +19,17 @@ namespace VALNEVIK.Huxley.StandIn
     /// against each other.
     /// </summary>
     public class PriceLevelService : StandInService, IIntPriceLevelService, IValidator
+    /// The selling price levels of the company file, in index order.
+    /// </summary>
+    public class PriceLevelService : StandInService, IPriceLevelService, IIntPriceLevelService
     {
         public PriceLevelService(StandInCompanyFile companyFile) : base(companyFile)
         {
+        }
+
+        public IEnumerable<IPriceLevel> GetAllItems()
+        {
+            return Data.List<IPriceLevel>(SetType.PriceLevelItem).OrderBy(l => l.Index).ToList();
         }
 
         public IPriceLevel GetItemById(int id)

@@ -3,9 +3,12 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -48,6 +51,50 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICreatePersonalisedLettersAdvancedSearchContainerService), f => new CreatePersonalisedLettersAdvancedSearchContainerService(f) },
                 { typeof(IBalancesCustomerContainerService), f => new BalancesCustomerContainerService(f) },
                 { typeof(IBalancesSupplierContainerService), f => new BalancesSupplierContainerService(f) },
+                { typeof(IItemService), f => new ItemService(f) },
+                { typeof(IIntItemService), f => new ItemService(f) },
+                { typeof(IItemServiceLocal), f => new ItemService(f) },
+                { typeof(ILocationService), f => new LocationService(f) },
+                { typeof(IPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
+                { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
+                { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
+                { typeof(IBuildItemEventService), f => new BuildItemEventService(f) },
+                { typeof(IItemContainerService), f => new ItemContainerService(f) },
+                { typeof(IItemListContainerService), f => new ItemListContainerService(f) },
+                { typeof(IItemRegisterContainerService), f => new ItemRegisterContainerService(f) },
+                { typeof(IAdjustInventoryContainerService), f => new AdjustInventoryContainerService(f) },
+                { typeof(ICountInventoryContainerService), f => new CountInventoryContainerService(f) },
+                { typeof(IAutoBuildItemContainerService), f => new AutoBuildItemContainerService(f) },
+                { typeof(IBuildItemsContainerService), f => new BuildItemsContainerService(f) },
+                { typeof(ISetItemPricesListContainerService), f => new SetItemPricesListContainerService(f) },
+                { typeof(IJobService), f => new JobService(f) },
+                { typeof(IJobDetailContainerService), f => new JobDetailContainerService(f) },
+                { typeof(IJobListContainerService), f => new JobListContainerService(f) },
+                { typeof(IJobBalancesContainerService), f => new JobBalancesContainerService(f) },
+                { typeof(IBalancesJobContainerService), f => new BalancesJobContainerService(f) },
+                { typeof(IJobReimburseContainerService), f => new JobReimburseContainerService(f) },
+                { typeof(IActivityService), f => new ActivityService(f) },
+                { typeof(IIntActivityService), f => new ActivityService(f) },
+                { typeof(IActivitySlipService), f => new ActivitySlipService(f) },
+                { typeof(ITimeBillingTaskRegistersService), f => new TimeBillingTaskRegistersService(f) },
+                { typeof(IIntTimeBillingTaskRegistersService), f => new TimeBillingTaskRegistersService(f) },
+                { typeof(IActivityDetailContainerService), f => new ActivityDetailContainerService(f) },
+                { typeof(IActivityListContainerService), f => new ActivityListContainerService(f) },
+                { typeof(IActivityLogContainerService), f => new ActivityLogContainerService(f) },
+                { typeof(IActivitySlipContainerService), f => new ActivitySlipContainerService(f) },
+                { typeof(IMultipleActivitySlipContainerService), f => new MultipleActivitySlipContainerService(f) },
+                { typeof(ITimesheetEntryContainerService), f => new TimesheetEntryContainerService(f) },
+                { typeof(ITimeBillingInvoiceContainerService), f => new TimeBillingInvoiceContainerService(f) },
+                { typeof(IRoleService), f => new RoleService(f) },
+                { typeof(IPreferencesContainerService), f => new PreferencesContainerService(f) },
+                { typeof(ICompanySendEmailProfileContainerService), f => new CompanySendEmailProfileContainerService(f) },
+                { typeof(ICreateCopyContainerService), f => new CreateCopyContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
+                { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

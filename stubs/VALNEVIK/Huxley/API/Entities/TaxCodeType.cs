@@ -12,8 +12,12 @@ namespace VALNEVIK.Huxley.API.Entities
         SalesTax,
         TaxOnSetbackAmount,
         WithholdingTax,
+        ConsolidatedPurchaseRounded,
+        ConsolidatedPurchaseTruncated,
         GstCollectedTaxCode,
         GstPaidTaxCode,
         InputReverseCharge,
+        ConsolidatedPurchaseTruncated,
+        ConsolidatedPurchaseRounded,
     }
 }
