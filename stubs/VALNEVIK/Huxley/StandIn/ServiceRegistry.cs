@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
@@ -32,6 +33,25 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IAccountContainerService), f => new AccountContainerService(f) },
+                { typeof(IAccountListContainerService), f => new AccountListContainerService(f) },
+                { typeof(IBalancesAccountContainerService), f => new BalancesAccountContainerService(f) },
+                { typeof(ITaxCodeContainerService), f => new TaxCodeContainerService(f) },
+                { typeof(ITaxCodeListContainerService), f => new TaxCodeListContainerService(f) },
+                { typeof(ICategoryContainerService), f => new CategoryContainerService(f) },
+                { typeof(ICategoryListContainerService), f => new CategoryListContainerService(f) },
+                { typeof(ICurrencyListContainerService), f => new CurrencyListContainerService(f) },
+                { typeof(IRecordJournalContainerService), f => new RecordJournalContainerService(f) },
+                { typeof(IGeneralAccountingService), f => new GeneralAccountingService(f) },
+                { typeof(IGeneralAccountingServiceLocalTax), f => new GeneralAccountingService(f) },
+                { typeof(IGeneralAccountingServiceDistributeRemainder), f => new GeneralAccountingService(f) },
+                { typeof(ITransactionJournalContainerService), f => new TransactionJournalContainerService(f) },
+                { typeof(IFindTransactionsContainerService), f => new FindTransactionsContainerService(f) },
+                { typeof(ILinkedAccountsContainerService), f => new LinkedAccountsContainerService(f) },
+                { typeof(IBASInformationContainerService), f => new BASInformationContainerService(f) },
+                { typeof(IESAAccountsContainerService), f => new ESAAccountsContainerService(f) },
+                { typeof(IAgedTransactionsAnalysisContainerService), f => new AgedTransactionsAnalysisContainerService(f) },
+                { typeof(IAccountBudgetContainerService), f => new AccountBudgetContainerService(f) },
                 { typeof(ICardService), f => new CardService(f) },
                 { typeof(IIntCardService), f => new CardService(f) },
                 { typeof(ICardContainerService), f => new CardContainerService(f) },
@@ -46,12 +66,16 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
                 { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
                 { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
+                { typeof(ICardListContainerService), f => new CardListContainerService(f) },
+                { typeof(ICombinedCardsContainerService), f => new CombinedCardsContainerService(f) },
+                { typeof(ICreatePersonalisedLettersAdvancedSearchContainerService), f => new CreatePersonalisedLettersAdvancedSearchContainerService(f) },
+                { typeof(IBalancesCustomerContainerService), f => new BalancesCustomerContainerService(f) },
+                { typeof(IBalancesSupplierContainerService), f => new BalancesSupplierContainerService(f) },
                 { typeof(IItemService), f => new ItemService(f) },
                 { typeof(IIntItemService), f => new ItemService(f) },
                 { typeof(IItemServiceLocal), f => new ItemService(f) },
                 { typeof(ILocationService), f => new LocationService(f) },
                 { typeof(IPriceLevelService), f => new PriceLevelService(f) },
-                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
                 { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
                 { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
                 { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
