@@ -126,7 +126,7 @@ namespace VALNEVIK.Huxley.StandIn
             var findings = new List<IValidationResult>();
             if (!adjustment.Lines.Any())
             {
-                findings.Add(new ValidationFinding(adjustment, nameof(IInventoryAdjustmentEvent.Lines), Severity.Error, ValidationFinding.Required));
+                findings.Add(new ValidationFinding(adjustment, nameof(IInventoryAdjustmentEvent.Lines), Severity.Error, RuleCode.TooFewLines));
             }
             foreach (var line in adjustment.Lines)
             {
@@ -134,15 +134,15 @@ namespace VALNEVIK.Huxley.StandIn
                 if (item == null || !item.IsInventoried)
                 {
                     findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.ItemId), Severity.Error,
-                        line.ItemId.HasValue ? ValidationFinding.NotValid : ValidationFinding.Required));
+                        line.ItemId.HasValue ? RuleCode.RecordMissing : RuleCode.Required));
                 }
                 else if (line.UnitCount < 0 && InventoryLedger.OnHand(Data, item.Id) + line.UnitCount < 0)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.UnitCount), Severity.Warning, ValidationFinding.NotValid));
+                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.UnitCount), Severity.Warning, RuleCode.OutOfRange));
                 }
                 if (!line.AccountId.HasValue)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.AccountId), Severity.Error, ValidationFinding.Required));
+                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.AccountId), Severity.Error, RuleCode.Required));
                 }
             }
             return findings;

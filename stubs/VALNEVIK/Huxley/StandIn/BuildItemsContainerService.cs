@@ -174,11 +174,11 @@ namespace VALNEVIK.Huxley.StandIn
             var findings = new List<IValidationResult>();
             if (!build.Lines.Any())
             {
-                findings.Add(new ValidationFinding(build, nameof(IBuildItemEvent.Lines), Severity.Error, ValidationFinding.Required));
+                findings.Add(new ValidationFinding(build, nameof(IBuildItemEvent.Lines), Severity.Error, RuleCode.TooFewLines));
             }
             else if (build.Lines.Sum(l => l.TotalAmount) != 0m)
             {
-                findings.Add(new ValidationFinding(build, nameof(IBuildItemEvent.Lines), Severity.Error, ValidationFinding.OutOfBalance));
+                findings.Add(new ValidationFinding(build, nameof(IBuildItemEvent.Lines), Severity.Error, RuleCode.OutOfBalance));
             }
             foreach (var line in build.Lines)
             {
@@ -186,11 +186,11 @@ namespace VALNEVIK.Huxley.StandIn
                 if (item == null || !item.IsInventoried)
                 {
                     findings.Add(new ValidationFinding(line, nameof(IBuildItemEventLine.ItemId), Severity.Error,
-                        line.ItemId.HasValue ? ValidationFinding.NotValid : ValidationFinding.Required));
+                        line.ItemId.HasValue ? RuleCode.RecordMissing : RuleCode.Required));
                 }
                 else if (line.UnitCount < 0 && InventoryLedger.OnHand(Data, item.Id) + line.UnitCount < 0)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IBuildItemEventLine.UnitCount), Severity.Warning, ValidationFinding.NotValid));
+                    findings.Add(new ValidationFinding(line, nameof(IBuildItemEventLine.UnitCount), Severity.Warning, RuleCode.OutOfRange));
                 }
             }
             return findings;

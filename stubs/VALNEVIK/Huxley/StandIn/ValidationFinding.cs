@@ -8,32 +8,12 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public class ValidationFinding : IValidationResult
     {
-        /// <summary>
-        /// A required value is missing.
-        /// </summary>
-        public const int Required = 1;
-
-        /// <summary>
-        /// The value is already used by another record.
-        /// </summary>
-        public const int Duplicate = 2;
-
-        /// <summary>
-        /// The value does not refer to a record that can be used here.
-        /// </summary>
-        public const int NotValid = 3;
-
-        /// <summary>
-        /// The amounts of a transaction do not balance.
-        /// </summary>
-        public const int OutOfBalance = 4;
-
-        public ValidationFinding(object businessObject, string propertyName, Severity severity, int primaryCode)
+        public ValidationFinding(object businessObject, string propertyName, Severity severity, RuleCode code)
         {
             BusinessObject = businessObject;
             PropertyName = propertyName;
             Severity = severity;
-            PrimaryCode = primaryCode;
+            PrimaryCode = (int)code;
         }
 
         public object BusinessObject { get; }
