@@ -44,6 +44,11 @@ namespace VALNEVIK.Huxley.Tests
             Assert.True(companyFile.TryGetLookupData<IPriceLevelLookup>(out var levels));
             Assert.Equal("Level B", new UIPriceLevelLookup(levels.Single(l => l.Index == 2)).Name);
             Assert.Equal(0d, reloaded.OnHand);
+
+            // Saving an unchanged item stores nothing; an edited one is stored.
+            Assert.False(EditItem(companyFile, id, item => { }).HasBeenEdited);
+            Assert.True(EditItem(companyFile, id, item => item.ItemName = "Blue widget").HasBeenEdited);
+            Assert.Equal("Blue widget", LoadItem(companyFile, id).ItemName);
         }
 
         [Fact]
@@ -301,6 +306,21 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((ItemContainer)args.Container).Item = item.BusinessObject;
             context.ProcessContainerObject();
             return item.BusinessObject.Id;
+        }
+
+        private static SaveResult EditItem(IUICompanyFile companyFile, int id, Action<UIItem> edit)
+        {
+            var context = (ItemContext)companyFile.GetNewContext(UIViewType.Item);
+            var loaded = context.GetContainerObject(id);
+            var item = new UIItem(loaded.Item);
+            item.SetContext(context);
+            edit(item);
+            context.SetContainerContents += args =>
+            {
+                ((ItemContainer)args.Container).Item = item.BusinessObject;
+                ((ItemContainer)args.Container).ItemRegisters = loaded.ItemRegisters;
+            };
+            return context.ProcessContainerObject();
         }
 
         internal static UIItem LoadItem(IUICompanyFile companyFile, int id)

@@ -1,6 +1,5 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Entities.Lines;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -16,13 +15,6 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IItem>("IsSold", (item, arguments) => item.SoldItem != null);
             Record.Define<IItem>("IsInventoried", (item, arguments) => item.InventoriedItem != null);
             Record.Define<IItem>("IsNew", (item, arguments) => item.Id == 0);
-
-            // Moving stock back reverses the count.
-            Record.Define<INonFinancialInventoryEventLine>("Reverse", (line, arguments) =>
-            {
-                line.UnitCount = -line.UnitCount;
-                return null;
-            });
         }
     }
 }

@@ -51,10 +51,9 @@ namespace VALNEVIK.Huxley.StandIn
             }
         }
 
-        public static decimal OnHand(CompanyFileData data, int itemId, int? locationId = null)
+        public static decimal OnHand(CompanyFileData data, int itemId)
         {
-            return Movements(data).Where(m => m.ItemId == itemId && (!locationId.HasValue || (m.LocationId ?? PrimaryLocationId(data)) == locationId))
-                .Sum(m => m.Quantity);
+            return Movements(data).Where(m => m.ItemId == itemId).Sum(m => m.Quantity);
         }
 
         public static decimal Value(CompanyFileData data, int itemId)
