@@ -166,7 +166,7 @@ namespace VALNEVIK.Huxley.Tests
         public void ItemListAndRegisterShowTheStoredItemsAndTheirMovements()
         {
             var companyFile = Start.SignIn("Lists");
-            var widget = NewItem(companyFile, "W-1", "Widget");
+            var widget = NewItem(companyFile, "W-1", "Widget", item => item.CustomFieldValue1 = "Blue");
             NewItem(companyFile, "S-1", "Service", item => { item.IsInventory = false; item.IsBought = false; });
             Adjust(companyFile, widget, 5m, 2m);
             Adjust(companyFile, widget, -1m, null);
@@ -175,6 +175,7 @@ namespace VALNEVIK.Huxley.Tests
             var row = new UIItemSummary(list.ItemList.Single());
             Assert.Equal("W-1", row.ItemNumber);
             Assert.Equal(4d, row.OnHand);
+            Assert.Equal("Blue", row.CustomField1);
             Assert.Equal(2, ((ItemListContext)companyFile.GetNewContext(UIViewType.ItemList)).GetContainerObject().ItemList.Count);
 
             var register = ((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister))

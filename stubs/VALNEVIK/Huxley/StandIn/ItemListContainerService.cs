@@ -47,7 +47,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         private IItemSummary Summary(IItem item)
         {
-            return Record.Create<IItemSummary>(new Dictionary<string, object>
+            var values = new Dictionary<string, object>();
+            for (var index = 0; index < 3; index++)
+            {
+                values["CustomField" + (index + 1)] = item.CustomFieldValues.FirstOrDefault(v => v.Index == index)?.Value;
+                values["CustomList" + (index + 1)] = CustomListValue(item, index);
+            }
+            return Record.Create<IItemSummary>(new Dictionary<string, object>(values)
             {
                 { nameof(IItemSummary.Id), item.Id },
                 { nameof(IItemSummary.ItemNumber), item.ItemNumber },
@@ -65,6 +71,16 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IItemSummary.SupplierItemNumber), item.PurchasedItem?.SupplierItemNumber },
                 { nameof(IItemSummary.RestockingAlertLevel), item.PurchasedItem?.RestockingAlertLevel ?? item.InventoriedItem?.MinimumLevelForReinventoryAlert },
             });
+        }
+
+        /// <summary>
+        /// The item's value of its custom list with this index.
+        /// </summary>
+        private string CustomListValue(IItem item, int listIndex)
+        {
+            return item.CustomListValues
+                .Select(id => Data.Get<ICustomListValue>(SetType.CustomListValue, id))
+                .FirstOrDefault(v => v != null && Data.Get<ICustomList>(SetType.CustomListItem, v.CustomListId)?.ListIndex == listIndex)?.Value;
         }
 
         /// <summary>
