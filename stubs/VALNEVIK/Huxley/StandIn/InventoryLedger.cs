@@ -15,23 +15,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public static class InventoryLedger
     {
-        /// <summary>
-        /// One line of a stored inventory event.
-        /// </summary>
-        public class Movement
-        {
-            public int EventRecordId { get; set; }
-            public string EventId { get; set; }
-            public DateTime Date { get; set; }
-            public string Memo { get; set; }
-            public InventorySourceType Type { get; set; }
-            public int ItemId { get; set; }
-            public int? LocationId { get; set; }
-            public decimal Quantity { get; set; }
-            public decimal Value { get; set; }
-        }
-
-        public static IEnumerable<Movement> Movements(CompanyFileData data)
+        public static IEnumerable<InventoryMovement> Movements(CompanyFileData data)
         {
             foreach (var adjustment in data.List<IInventoryAdjustmentEvent>(SetType.InventoryAdjustmentEvent))
             {
@@ -92,9 +76,9 @@ namespace VALNEVIK.Huxley.StandIn
             return prefix + (used + 1).ToString("000000");
         }
 
-        private static Movement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value)
+        private static InventoryMovement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value)
         {
-            return new Movement
+            return new InventoryMovement
             {
                 EventRecordId = recordId,
                 EventId = eventId,

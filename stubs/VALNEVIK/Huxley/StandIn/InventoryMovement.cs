@@ -1,0 +1,23 @@
+// Business-layer stand-in.
+using System;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// One line of a stored inventory event: how much of an item came in (or went out, when
+    /// negative) and what it was worth.
+    /// </summary>
+    public class InventoryMovement
+    {
+        public int EventRecordId { get; set; }
+        public string EventId { get; set; }
+        public DateTime Date { get; set; }
+        public string Memo { get; set; }
+        public InventorySourceType Type { get; set; }
+        public int ItemId { get; set; }
+        public int? LocationId { get; set; }
+        public decimal Quantity { get; set; }
+        public decimal Value { get; set; }
+    }
+}
