@@ -1,5 +1,6 @@
 // Business-layer stand-in.
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.IAPI.Entities;
@@ -38,7 +39,8 @@ namespace VALNEVIK.Huxley.StandIn
                 }
             }
 
-            for (var level = 1; level <= 6; level++)
+            // The six price levels come once, whichever seed stores them first.
+            for (var level = 1; level <= 6 && !data.List<IPriceLevel>(SetType.PriceLevelItem).Any(l => l.Index == level); level++)
             {
                 data.Save(SetType.PriceLevelItem, Record.Create<IPriceLevel>(new Dictionary<string, object>
                 {

@@ -47,6 +47,11 @@ namespace VALNEVIK.Huxley.StandIn
             return Record.Create<ICardImage>(new Dictionary<string, object> { { nameof(ICardImage.CardId), cardId } });
         }
 
+        public IEmployeePayAllocation GetNewEmployeePayAllocation()
+        {
+            return Record.Create<IEmployeePayAllocation>();
+        }
+
         public IAddress GetNewAddress()
         {
             return Record.Create<IAddress>();

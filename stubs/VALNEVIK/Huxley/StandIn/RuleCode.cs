@@ -2,17 +2,8 @@
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The codes of the stand-in business rules (the PrimaryCode of a validation result).
-    /// </summary>
-    public enum RuleCode
-    {
-        None = 0,
-        Required = 1001,
-        NotUnique = 1002,
-        OutOfRange = 1003,
-        OutOfBalance = 1004,
-        TooFewLines = 1005,
-    /// The codes of the rules the stand-in services check (zero means no finding).
+    /// The codes of the rules the stand-in services check (zero means no finding); they are the
+    /// PrimaryCode of a validation result.
     /// </summary>
     public enum RuleCode
     {
@@ -20,5 +11,10 @@ namespace VALNEVIK.Huxley.StandIn
         StringRequired,
         EmailAddressNotValid,
         RecordMissing,
+        Required = 1001,
+        NotUnique = 1002,
+        OutOfRange = 1003,
+        OutOfBalance = 1004,
+        TooFewLines = 1005,
     }
 }
