@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class AccountsTests
+    {
+        /// <summary>
+        /// Saves the container the way the screen does: the view fills the emptied container and
+        /// refuses to go on when validation reports a finding.
+        /// </summary>
+        internal static void Save<T>(IUIContainerProcessContext<T> context, Action<T> fill) where T : class, API.Core.IObjectContainer
+        {
+            context.SetContainerContents += args => fill((T)args.Container);
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            context.ProcessContainerObject();
+        }
+
+        internal static T Facade<T>(IUIContext context, T facade, IValidator validator) where T : UIObject
+        {
+            facade.SetContext(context);
+            facade.SetValidator(validator);
+            return facade;
+        }
+
+        /// <summary>
+        /// Sets up a new account with an opening balance through the account screen.
+        /// </summary>
+        internal static int NewAccount(IUICompanyFile companyFile, AccountType type, string number, string name, decimal openingBalance)
+        {
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var account = Facade(context, new UIAccount(context.GetNewContainerObject().Account), context.CreateService<IAccountService>() as IValidator);
+                account.BusinessObject.AccountType = type;
+                account.AccountNumber = number;
+                account.AccountName = name;
+                account.OpeningBalance = openingBalance;
+                Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject);
+            }
+            return Accounts(companyFile).Single(a => a.AccountName == name).Id;
+        }
+
+        internal static IList<IAccount> Accounts(IUICompanyFile companyFile)
+        {
+            using (var context = (AccountListContext)companyFile.GetNewContext(UIViewType.AccountList))
+            {
+                return context.GetContainerObject().Accounts;
+            }
+        }
+
+        [Fact]
+        public void SetsUpAnAccountWithAnOpeningBalanceRefusingAnEmptyNameAndLoadsItAgain()
+        {
+            var companyFile = Start.SignIn("Accounts");
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var account = Facade(context, new UIAccount(context.GetNewContainerObject().Account), context.CreateService<IAccountService>() as IValidator);
+                account.BusinessObject.AccountType = AccountType.Asset;
+                account.AccountNumber = "1500";
+                account.AccountName = "";
+                account.OpeningBalance = 2500m;
+
+                Assert.Equal("1-1500", account.Identifier);
+                // The name's finding reaches each screen property mapped to it.
+                var results = account.ValidationResults().ToList();
+                Assert.Equal(new[] { "AccountName", "PaddedAccountName" }, results.Select(r => r.PropertyName));
+                Assert.All(results, r => Assert.Equal((int)RuleCode.Required, r.PrimaryCode));
+                Assert.Throws<HuxleyUIException>(() => Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject));
+
+                account.AccountName = "Term Deposit";
+                Assert.Empty(account.ValidationResults());
+                Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject);
+            }
+
+            var saved = Accounts(companyFile).Single(a => a.Identifier == "1-1500");
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var container = context.GetContainerObject(saved.Id);
+                var account = Facade(context, new UIAccount(container.Account), null);
+                Assert.Equal("Term Deposit", account.AccountName);
+                Assert.Equal(2500m, account.OpeningBalance);
+                Assert.Equal(2500m, container.AccountBalance.CurrentBalance.Value);
+                // The default tax code is the cached one flagged as the system's.
+                companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
+                Assert.Equal("GST", context.GetDefaultTaxCode().Code);
+            }
+        }
+    }
+}
