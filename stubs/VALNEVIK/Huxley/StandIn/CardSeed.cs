@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// What every company file holds for its cards: three custom lists and three custom fields
-    /// for each kind of card and for items, six price levels, and the identifiers A to Z.
+    /// for each kind of card and for items, and the identifiers A to Z.
     /// </summary>
     public static class CardSeed
     {

@@ -11,8 +11,8 @@ using VALNEVIK.Huxley.API.Services.Entities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The stored price levels. Their names break no business rule; the screens check them
-    /// against each other.
+    /// The selling price levels of the company file, in index order. Their names break no
+    /// business rule; the screens check them against each other.
     /// </summary>
     public class PriceLevelService : StandInService, IPriceLevelService, IIntPriceLevelService, IValidator
     {
