@@ -2,15 +2,6 @@
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The codes of the rules the stand-in services check (zero means no finding); they are the
-    /// PrimaryCode of a validation result.
-    /// </summary>
-    public enum RuleCode
-    {
-        None,
-        StringRequired,
-        EmailAddressNotValid,
-        RecordMissing,
     /// The codes of the stand-in business rules (the PrimaryCode of a validation result; zero
     /// means no finding).
     /// </summary>
