@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
@@ -16,6 +17,8 @@ using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -100,6 +103,68 @@ namespace VALNEVIK.Huxley.Tests
                 // The default tax code is the cached one flagged as the system's.
                 companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
                 Assert.Equal("GST", context.GetDefaultTaxCode().Code);
+            }
+        }
+
+        [Fact]
+        public void RecordsABalancedJournalEntryAndFindsItInTheTransactionJournalAndFindTransactions()
+        {
+            var companyFile = Start.SignIn("Journal");
+            var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110");
+            var capital = NewAccount(companyFile, AccountType.Equity, "1000", "Owner's Capital", 0m);
+            int journalId;
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetNewContainerObject().GeneralAccountingEvent), context.CreateService<IGeneralAccountingService>() as IValidator);
+                Assert.Equal("GJ000001", journal.EventId);
+                journal.Memo = "Capital introduced";
+                var debit = journal.Lines.AddNew();
+                debit.Account = Facade(context, new UIAccount(cheque), null);
+                debit.Debit = 1000m;
+                var credit = journal.Lines.AddNew();
+                credit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == capital)), null);
+                credit.Credit = 900m;
+
+                // Debits must equal credits: the screen shows the difference and the save is refused.
+                Assert.Equal(100m, journal.OutOfBalance);
+                Assert.Contains(journal.ValidationResults(), r => r.PrimaryCode == (int)RuleCode.OutOfBalance);
+                Assert.Throws<HuxleyUIException>(() => Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject));
+
+                credit.Credit = 1000m;
+                Assert.Equal(0m, journal.OutOfBalance);
+                Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject);
+                journalId = context.UpdatedId.Value;
+            }
+
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetContainerObject(journalId).GeneralAccountingEvent), null);
+                Assert.Equal("Capital introduced", journal.Memo);
+                Assert.Equal(1000m, journal.TotalDebit);
+                Assert.Equal(1000m, journal.TotalCredit);
+            }
+
+            using (var context = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = context.GetTransactionsByAccount(cheque.Id, DateTime.Today.AddDays(-1), DateTime.Today, SourceJournalType.General, null, null, null, null, null, default(Period13Options)).Transactions;
+                var row = new UIFindTransactionDebitCreditSummary(rows.Single());
+                Assert.Equal("GJ000001", row.ID);
+                Assert.Equal(1000m, row.DebitAmount);
+            }
+
+            using (var context = (FindTransactionsContext)companyFile.GetNewContext(UIViewType.FindTransactions))
+            {
+                var rows = context.GetContainerObject().DebitCredits.Select(r => new UIFindTransactionDebitCreditSummary(r)).ToList();
+                Assert.Equal(new decimal?[] { 1000m, null }, rows.Select(r => r.DebitAmount));
+                Assert.Equal(new decimal?[] { null, 1000m }, rows.Select(r => r.CreditAmount));
+            }
+
+            // The entry posts to the accounts' balances.
+            using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
+            {
+                var balances = context.GetBalancesAccountContainer(true).AccountBalances.ToDictionary(b => b.AccountId, b => b.CurrentBalance.Value);
+                Assert.Equal(1000m, balances[cheque.Id]);
+                Assert.Equal(1000m, balances[capital]);
             }
         }
     }

@@ -59,11 +59,11 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 if (lines.Count < 2)
                 {
-                    results.Add(Result(journal, nameof(IGeneralAccountingEvent.Lines), RuleCode.TooFewLines));
+                    results.Add(Result(journal, null, RuleCode.TooFewLines));
                 }
                 else if (Ledger.Debits(lines) != Ledger.Credits(lines))
                 {
-                    results.Add(Result(journal, nameof(IGeneralAccountingEvent.Lines), RuleCode.OutOfBalance));
+                    results.Add(Result(journal, null, RuleCode.OutOfBalance));
                 }
             }
             else if (record is IBASLinkOptions options)

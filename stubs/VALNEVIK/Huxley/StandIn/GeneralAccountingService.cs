@@ -49,6 +49,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IGeneralAccountingEvent.EventId), prefix + (last + 1).ToString("000000") },
                 { nameof(IGeneralAccountingEvent.UID), Guid.NewGuid() },
                 { nameof(IGeneralAccountingEvent.LifecycleUID), Guid.NewGuid() },
+                { nameof(IGeneralAccountingEvent.Properties), new Dictionary<string, PropertyObject>() },
             });
         }
 
