@@ -8,7 +8,7 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// What every company file holds for its cards: three custom lists and three custom fields
-    /// for each kind of card and for items, six price levels, and the identifiers A to Z.
+    /// for each kind of card and for items, and the identifiers A to Z.
     /// </summary>
     public static class CardSeed
     {
@@ -36,16 +36,6 @@ namespace VALNEVIK.Huxley.StandIn
                         { nameof(ICustomField.Name), "Custom Field #" + (index + 1) },
                     }));
                 }
-            }
-
-            for (var level = 1; level <= 6; level++)
-            {
-                data.Save(SetType.PriceLevelItem, Record.Create<IPriceLevel>(new Dictionary<string, object>
-                {
-                    { nameof(IPriceLevel.Index), level },
-                    { nameof(IPriceLevel.Name), "Level " + (char)('A' + level - 1) },
-                    { nameof(IPriceLevel.IsSystem), true },
-                }));
             }
 
             for (var letter = 'A'; letter <= 'Z'; letter++)

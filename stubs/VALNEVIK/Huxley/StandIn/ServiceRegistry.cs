@@ -42,7 +42,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
                 { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },
                 { typeof(IIntCustomListService), f => new CustomListService(f) },
-                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
                 { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
                 { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
                 { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
