@@ -2,6 +2,16 @@
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
+    /// The codes of the stand-in business rules (the PrimaryCode of a validation result).
+    /// </summary>
+    public enum RuleCode
+    {
+        None = 0,
+        Required = 1001,
+        NotUnique = 1002,
+        OutOfRange = 1003,
+        OutOfBalance = 1004,
+        TooFewLines = 1005,
     /// The codes of the rules the stand-in services check (zero means no finding).
     /// </summary>
     public enum RuleCode

@@ -87,6 +87,9 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        CategorySet,
+        GeneralAccountingEventSet,
+        BASLinkOptionsSet,
         ContactLog,
         Tag,
     }
