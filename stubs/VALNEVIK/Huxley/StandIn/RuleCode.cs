@@ -2,7 +2,8 @@
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The codes of the stand-in business rules (the PrimaryCode of a validation result).
+    /// The codes of the rules the stand-in services check (the PrimaryCode of a validation
+    /// result; zero means no finding).
     /// </summary>
     public enum RuleCode
     {
@@ -12,11 +13,6 @@ namespace VALNEVIK.Huxley.StandIn
         OutOfRange = 1003,
         OutOfBalance = 1004,
         TooFewLines = 1005,
-    /// The codes of the rules the stand-in services check (zero means no finding).
-    /// </summary>
-    public enum RuleCode
-    {
-        None,
         StringRequired,
         EmailAddressNotValid,
         RecordMissing,
