@@ -4,6 +4,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// The codes of the rules the stand-in services check (the PrimaryCode of a validation
     /// result; zero means no finding).
+    /// The codes of the stand-in business rules (the PrimaryCode of a validation result; zero
+    /// means no finding).
     /// </summary>
     public enum RuleCode
     {
@@ -16,5 +18,8 @@ namespace VALNEVIK.Huxley.StandIn
         StringRequired,
         EmailAddressNotValid,
         RecordMissing,
+        StringRequired = 1006,
+        EmailAddressNotValid = 1007,
+        RecordMissing = 1008,
     }
 }
