@@ -14,17 +14,17 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// A value the record cannot be saved without is empty.
         /// </summary>
-        public const int Required = 1;
+        public const int Required = (int)RuleCode.Required;
 
         /// <summary>
         /// The record points at a card that is not stored.
         /// </summary>
-        public const int CardNotFound = 2;
+        public const int CardNotFound = (int)RuleCode.RecordMissing;
 
         /// <summary>
         /// Two cards to combine are the same card or of different types.
         /// </summary>
-        public const int CardsNotCombinable = 3;
+        public const int CardsNotCombinable = 1101;
 
         /// <summary>
         /// A company card needs its company name; an individual's card its last name (Name).

@@ -2,8 +2,6 @@
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The codes of the rules the stand-in services check (the PrimaryCode of a validation
-    /// result; zero means no finding).
     /// The codes of the stand-in business rules (the PrimaryCode of a validation result; zero
     /// means no finding).
     /// </summary>
@@ -15,9 +13,6 @@ namespace VALNEVIK.Huxley.StandIn
         OutOfRange = 1003,
         OutOfBalance = 1004,
         TooFewLines = 1005,
-        StringRequired,
-        EmailAddressNotValid,
-        RecordMissing,
         StringRequired = 1006,
         EmailAddressNotValid = 1007,
         RecordMissing = 1008,
