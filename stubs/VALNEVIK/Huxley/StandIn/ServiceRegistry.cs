@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -28,6 +29,10 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IBankFeedsRuleContainerService), f => new BankFeedsRuleContainerService(f) },
+                { typeof(IBankFeedsRuleListContainerService), f => new BankFeedsRuleListContainerService(f) },
+                { typeof(IManageBankFeedsContainerService), f => new ManageBankFeedsContainerService(f) },
+                { typeof(IBankFeedsMatchTransactionContainerService), f => new BankFeedsMatchTransactionContainerService(f) },
             };
 
         /// <summary>

@@ -4,7 +4,11 @@ namespace VALNEVIK.Huxley.API.BankFeeds
     public enum BankFeedRuleAllocationType
     {
         Amount,
-        Percentage,
         ValueAsPercentage,
+
+        /// <summary>
+        /// The same allocation by share as ValueAsPercentage, under the name new lines use.
+        /// </summary>
+        Percentage = ValueAsPercentage,
     }
 }

@@ -4,5 +4,6 @@ namespace VALNEVIK.Huxley.API.BankFeeds
     public enum BankFeedTransactionType
     {
         ChequeOrDirectDebit,
+        Deposit,
     }
 }

@@ -3,5 +3,8 @@ namespace VALNEVIK.Huxley.API.BankFeeds
 {
     public interface IBankFeedApproveJournalLine
     {
+        int BankFeedTransactionId { get; set; }
+        int? JournalLineId { get; set; }
+        int? BankFeedRuleId { get; set; }
     }
 }

@@ -1,10 +1,16 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 namespace VALNEVIK.Huxley.API.BankFeeds
 {
-    public interface IBankFeedJournalLine
+    /// <summary>
+    /// A bank feed transaction approved against the ledger.
+    /// </summary>
+    public interface IBankFeedJournalLine : IBusinessObject
     {
         IJournalLine JournalLine { get; }
-        bool IsNew { get; }
+        int BankFeedTransactionId { get; }
+        int? JournalLineId { get; }
+        int? BankFeedRuleId { get; }
     }
 }

@@ -3,6 +3,7 @@ namespace VALNEVIK.Huxley.API.BankFeeds
 {
     public interface IBankFeedMatchProposedLine
     {
+        int BankFeedTransactionId { get; }
         int? BankFeedRuleId { get; }
         BankFeedRuleType BankFeedRuleType { get; }
         int? CardId { get; }

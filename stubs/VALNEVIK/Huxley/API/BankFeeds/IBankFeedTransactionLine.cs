@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.API.BankFeeds
     public interface IBankFeedTransactionLine
     {
         int BankFeedTransactionId { get; }
+        int BankFeedAccountId { get; }
         DateTime Date { get; }
         decimal Amount { get; }
         string TextField { get; }

@@ -3,9 +3,9 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public enum AccountType
     {
-        Asset,
         Header,
         ControlAccounts,
+        Asset,
         None,
     }
 }

@@ -4,9 +4,9 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CardType
     {
         Bank,
-        ClientCash,
         Customer,
         Employee,
         Supplier,
+        ClientCash,
     }
 }

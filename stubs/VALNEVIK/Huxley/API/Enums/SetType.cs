@@ -3,8 +3,6 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SetType
     {
-        ExtraCardInfo,
-        InvoiceTaxCode,
         None,
         Account,
         AccountSet,
@@ -72,5 +70,11 @@ namespace VALNEVIK.Huxley.API.Enums
         UserPreference,
         UserPreferences,
         WagesPayrollCategory,
+        ExtraCardInfo,
+        InvoiceTaxCode,
+        BankFeedRule,
+        BankFeedAccount,
+        BankFeedJournalLine,
+        BankFeedTransaction,
     }
 }

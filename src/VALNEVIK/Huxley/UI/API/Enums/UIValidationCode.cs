@@ -5,11 +5,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
-        BankFeedRuleAdvancedTotalPercentageNot100,
-        BankFeedRuleConditionAmountCriteriaIsInvalid,
-        BankFeedRuleConditionCriteriaValueMissing,
-        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
-        BankFeedsSelectedLedgerConnected,
         NoError,
         Error_UIPayLiabilityEvent_DateFromOutOfRange,
         Error_UIPayLiabilityEvent_DateToOutOfRange,
@@ -27,5 +22,10 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
         TransactionDateAfterCompanyToday,
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
     }
 }

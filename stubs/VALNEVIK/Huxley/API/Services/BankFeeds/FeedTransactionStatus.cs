@@ -3,6 +3,7 @@ namespace VALNEVIK.Huxley.API.Services.BankFeeds
 {
     public enum FeedTransactionStatus
     {
+        New,
         Hidden,
     }
 }

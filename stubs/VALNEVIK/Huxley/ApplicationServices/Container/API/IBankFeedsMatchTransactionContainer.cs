@@ -7,6 +7,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IBankFeedsMatchTransactionContainer : IObjectContainer
     {
+        IEnumerable<IBankFeedTransactionLine> BankFeedTransactionLines { get; }
         IEnumerable<IBankFeedJournalLine> BankFeedJournalLines { get; set; }
         bool HasUnassociatedAccountWithBankTransaction { get; }
         int? SelectedBankFeedAccount { get; }

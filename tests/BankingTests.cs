@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.BankFeeds;
+using VALNEVIK.Huxley.API.Banking;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.BankFeeds;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.EventArgs;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
+using VALNEVIK.Huxley.UI.Model.Facades.Banking;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    /// <summary>
+    /// The banking screens: bank feeds, bank feed rules and matching, through their contexts and
+    /// facades on the stand-in.
+    /// </summary>
+    public class BankingTests
+    {
+        private static int AccountId(IUICompanyFile companyFile, string name)
+        {
+            companyFile.RefreshCache(new[] { SetType.Account });
+            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
+            return accounts.Single(a => a.AccountName == name).Id;
+        }
+
+        private static IEnumerable<UIValidationCode> Codes(IEnumerable<IUIValidationResult> results)
+        {
+            return results.Select(r => ((VALNEVIK.Huxley.UI.Framework.BusinessRules.UIValidationResult)r).Code);
+        }
+
+        [Fact]
+        public void BankFeedRuleIsValidatedSavedAndListed()
+        {
+            var companyFile = Start.SignIn("Rules");
+            var context = (BankFeedRuleDetailContext)companyFile.GetNewContext(UIViewType.BankFeedRuleDetail);
+            var container = context.GetNewContainerObject();
+            var rule = new UIBankFeedRule(container.BankFeedRule);
+            rule.SetContext(context);
+
+            // No condition has a value, and the amount condition must list numbers.
+            Assert.Equal(3, Codes(rule.ValidationResults()).Count(c => c == UIValidationCode.BankFeedRuleConditionCriteriaValueMissing));
+            rule.BankFeedRuleAmountConditionCriteriaValue = "twelve";
+            Assert.Contains(UIValidationCode.BankFeedRuleConditionAmountCriteriaIsInvalid, Codes(rule.ValidationResults()));
+
+            // A new rule shows as a summary rule; made advanced, its percentages must total 100.
+            Assert.True(rule.IsSummaryRule);
+            rule.IsSummaryRule = false;
+            rule.BankFeedRuleAllocationList.First().AllocationValue = 60;
+            Assert.Contains(UIValidationCode.BankFeedRuleAdvancedTotalPercentageNot100, Codes(rule.ValidationResults()));
+            rule.BankFeedRuleAllocationList.AddNew();
+            Assert.Equal(40, rule.BankFeedRuleAllocationList.Last().AllocationValue);
+            Assert.True(rule.IsTotalPercentage100);
+
+            rule.BankFeedRuleAmountConditionCriteriaValue = "12.50, 9.80";
+            rule.BankFeedRuleConditionContainsOneOfManyCriteriaValue = "coffee";
+            Assert.Empty(rule.ValidationResults());
+
+            // The service refuses allocation lines without an account.
+            context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.NotNull(refused);
+
+            Assert.Equal(new[] { "AccountLookup", "AccountLookup" }, refused.ValidationMessages.Select(m => m.PropertyName));
+
+            rule.Name = "Coffee";
+            var cheque = AccountId(companyFile, "Cheque Account");
+            foreach (var allocation in rule.BankFeedRuleAllocationList)
+            {
+                allocation.AccountLookup = rule.BuildLookup<UIAccountLookup, IAccountLookup>(cheque);
+            }
+            context.ProcessContainerObject();
+
+            var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
+            var saved = new UIBankFeedRuleList(list.GetContainerObject().BankFeedRules.ToList()).Single();
+            Assert.Equal("Coffee", saved.Name);
+            Assert.Equal(2, saved.BankFeedRuleAllocationList.Count);
+            Assert.Equal("coffee", saved.BankFeedRuleConditionContainsOneOfManyCriteriaValue);
+        }
+    }
+}
