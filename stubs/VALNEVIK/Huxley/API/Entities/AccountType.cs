@@ -7,5 +7,9 @@ namespace VALNEVIK.Huxley.API.Entities
         ControlAccounts,
         Asset,
         None,
+        Liability,
+        Equity,
+        Income,
+        OtherIncome,
     }
 }

@@ -8,5 +8,7 @@ namespace VALNEVIK.Huxley.API.Entities
         Employee,
         Supplier,
         ClientCash,
+        B2BSupplier,
+        Club,
     }
 }

@@ -11,6 +11,11 @@ namespace VALNEVIK.Huxley.API.Entities
         PurchaseTax,
         SalesTax,
         TaxOnSetbackAmount,
-        WithholdingTax
+        WithholdingTax,
+        ConsolidatedPurchaseRounded,
+        ConsolidatedPurchaseTruncated,
+        GstCollectedTaxCode,
+        GstPaidTaxCode,
+        InputReverseCharge,
     }
 }

@@ -21,6 +21,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ItemNotFound,
         LookupCriticalException,
         LookupObjectNotFoundInContext,
+        NoRecordsFound,
         NoRuleForMakingDesiredUIContext,
         ObjectIsNull,
         ObjectNotFound,
@@ -30,5 +31,10 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
+        BASInformationContainerUpdateMissing,
+        DataAccessContainerFailedTogetObject,
+        NullItemAndActivity,
+        ReferToFrameworkDeveloper,
+        HuxleyServiceUnavailable,
     }
 }
