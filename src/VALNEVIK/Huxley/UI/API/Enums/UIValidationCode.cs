@@ -5,11 +5,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
-        BankFeedRuleAdvancedTotalPercentageNot100,
-        BankFeedRuleConditionAmountCriteriaIsInvalid,
-        BankFeedRuleConditionCriteriaValueMissing,
-        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
-        BankFeedsSelectedLedgerConnected,
         NoError,
         BusinessRuleDateTodayOrEarlierValidationMessage,
         BusinessRuleUserDateValidationMessage,
@@ -32,6 +27,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
         TransactionDateAfterCompanyToday,
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         InvalidSuperFundAbn,
         SuperFundAbnAbrOnlineRequestFailed,
         SuperBasisNotSelected,
