@@ -235,6 +235,56 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ActivitySlipTakesTheActivityRateAndBillsRateTimesUnits()
+        {
+            var companyFile = Start.SignIn("ActivitySlip");
+            var activityId = NewActivity(companyFile, "SUP", 75m);
+            var context = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
+            var slip = Wrap<UIActivitySlip>(context, context.GetNewContainerObject().ActivitySlip, context.CreateService<IActivitySlipService>() as IValidator);
+            slip.Activity = Wrap<UIActivity>(context, context.CreateService<IActivityService>().GetItemById(activityId));
+            Assert.Equal(75m, slip.Rate);
+            slip.UnitCount = 2.5m;
+            slip.AdjustmentCount = 0.5m;
+            Assert.Equal(187.5m, slip.HourlyUnitCost);
+            Assert.Equal(225m, slip.UnitBillableCost);
+            slip.StartTime = new DateTime(2026, 9, 1, 22, 0, 0);
+            slip.EndTime = new DateTime(2026, 9, 1, 1, 30, 0);
+            Assert.Equal("03:30:00", slip.ElapsedTimeForDisplay);
+
+            Assert.Contains(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip.BusinessObject), m => m.PropertyName == "Card");
+            slip.BusinessObject.ProviderCardId = 7;
+            Assert.Empty(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip.BusinessObject));
+
+            var reloaded = Wrap<UIActivitySlip>(context, Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip).GetContainerObject(slip.Id).ActivitySlip);
+            Assert.Equal("000001", reloaded.EventId);
+            Assert.Equal(2.5m, reloaded.UnitCount);
+            Assert.Equal(225m, reloaded.UnitLeftBillCost);
+        }
+
+        [Fact]
+        public void MultipleActivitySlipsEnterSeveralSlipsForOneCardAndDay()
+        {
+            var companyFile = Start.SignIn("MultipleSlips");
+            var activityId = NewActivity(companyFile, "SIT", 50m);
+            var day = new DateTime(2026, 10, 5);
+            var context = Open<MultipleActivitySlipContext>(companyFile, UIViewType.MultipleActivitySlip);
+            var list = new UIActivitySlipList(context.GetContainerObject(7, day, day).ActivitySlips) { CardId = 7, SlipDate = day };
+            list.SetContext(context);
+            foreach (var units in new[] { 1m, 3m })
+            {
+                var slip = list.AddNew();
+                slip.Activity = Wrap<UIActivity>(context, context.CreateService<IActivityService>().GetItemById(activityId));
+                slip.UnitCount = units;
+            }
+            Assert.Equal(200m, list.Sum(s => s.HourlyUnitCost));
+            Assert.Empty(Save(context, c => ((MultipleActivitySlipContainer)c).ActivitySlips = list.Select(s => s.BusinessObject).ToList()));
+
+            var reloaded = Open<MultipleActivitySlipContext>(companyFile, UIViewType.MultipleActivitySlip).GetContainerObject(7, day, day).ActivitySlips.ToList();
+            Assert.Equal(new[] { 1m, 3m }, reloaded.Select(s => s.UnitCount));
+            Assert.All(reloaded, s => Assert.Equal(day, s.Date));
+        }
+
+        [Fact]
         public void ActivityRegistersAndLogShowTheSlipsEntered()
         {
             var companyFile = Start.SignIn("ActivityLog");

@@ -1,3 +1,5 @@
+using VALNEVIK.Huxley.API.Enums;
+
 namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
@@ -8,5 +10,9 @@ namespace VALNEVIK.Huxley.UI.API.Base
         bool WarnBeforeRecordingPostDatedTransactions { get; }
 
         bool SearchAccountsByName { get; }
+
+        bool UseBillingUnitForActivitySlips { get; }
+
+        PreferencesTimeBillingUnitAction UseTimeBillingAction { get; }
     }
 }
