@@ -7,16 +7,20 @@ using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Context.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Jobs;
+using VALNEVIK.Huxley.UI.Model.Facades.Reimburse;
 using VALNEVIK.Huxley.UI.Model.Facades.TimeBilling;
 using VALNEVIK.Huxley.UI.Model.Facades.Timesheet;
 using Xunit;
@@ -186,6 +190,46 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void JournalExpensesOnAJobCountInItsBalancesAndAreReimbursedOnce()
+        {
+            var companyFile = Start.SignIn("Reimburse");
+            var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
+            var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
+            job.JobNumber = "400";
+            job.JobName = "Roof";
+            job.IsTrackingReimbursements = true;
+            Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
+
+            var journalContext = Open<RecordJournalContext>(companyFile, UIViewType.EnterGeneralAccountingEvents);
+            var journal = journalContext.GetNewContainerObject().GeneralAccountingEvent;
+            var accounts = Open<AccountListContext>(companyFile, UIViewType.AccountList).GetContainerObject().Accounts;
+            var lines = journalContext.CreateService<IGeneralAccountingService>();
+            foreach (var account in new[] { "5-1000", "1-1110" })
+            {
+                var line = lines.GetLine();
+                line.AccountId = accounts.Single(a => a.Identifier == account).Id;
+                line.Amount.Value = 300m;
+                line.IsCredit = account == "1-1110";
+                line.JobId = account == "5-1000" ? job.Id : (int?)null;
+                journal.Lines.Add(line);
+            }
+            Assert.Empty(Save(journalContext, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal));
+
+            var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
+            Assert.Equal(300m, summary.CurrentBalanceCosts);
+            Assert.Equal(-300m, summary.NetProfitLoss);
+
+            var reimburseContext = Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse);
+            var open = reimburseContext.GetContainerObject(job.Id, 0).JobReimburseSummaries.Select(s => Wrap<UIJobReimburseSummary>(reimburseContext, s)).ToList();
+            Assert.Equal(new decimal?[] { 300m }, open.Select(s => s.Cost));
+            Assert.Equal("400", open.Single().JobNumber);
+            open.Single().Checked = true;
+            Assert.Empty(Save(reimburseContext, c => ((JobReimburseContainer)c).JobReimburseSummaries = open.Where(s => s.Checked).Select(s => s.BusinessObject).ToList()));
+
+            Assert.Empty(Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse).GetContainerObject(job.Id, 0).JobReimburseSummaries);
+        }
+
+        [Fact]
         public void CreatesAnActivityThatTheActivityListShows()
         {
             var companyFile = Start.SignIn("Activities");
@@ -259,6 +303,32 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("000001", reloaded.EventId);
             Assert.Equal(2.5m, reloaded.UnitCount);
             Assert.Equal(225m, reloaded.UnitLeftBillCost);
+        }
+
+        [Fact]
+        public void SlipRateFollowsTheCustomersBillingRateForAnHourlyCustomerRateActivity()
+        {
+            var companyFile = Start.SignIn("CustomerRate");
+            var customerId = CardsTests.SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                card.CompanyName = "Harbour Traders";
+                ((UICustomer)card).SellingDetails.BillingRate = 95m;
+            });
+            var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
+            var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
+            activity.ActivityId = "ADV";
+            activity.ActivityName = "Advice";
+            activity.IsCustomerBillingRate = true;
+            Assert.Empty(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject));
+
+            var slipContext = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
+            var slip = Wrap<UIActivitySlip>(slipContext, slipContext.GetNewContainerObject().ActivitySlip);
+            slip.Activity = activity;
+            Assert.Equal(0m, slip.Rate);
+            slip.CustomerCard = new UICardLookup(slipContext.CreateService<IPresentationLookupService>().GetCardLookupById(customerId));
+            Assert.Equal(95m, slip.Rate);
+            slip.UnitCount = 2m;
+            Assert.Equal(190m, slip.UnitBillableCost);
         }
 
         [Fact]

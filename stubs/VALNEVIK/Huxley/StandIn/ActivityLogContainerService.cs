@@ -12,7 +12,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The log of one card's slips between two dates, with each slip's activity.
+    /// The log of one card's slips between two dates, with each slip's activity and customer.
     /// </summary>
     public class ActivityLogContainerService : StandInService, IActivityLogContainerService
     {
@@ -33,6 +33,7 @@ namespace VALNEVIK.Huxley.StandIn
                     {
                         { "Id", s.Id },
                         { "CustomerId", s.CustomerId },
+                        { "CustomerName", JobsRecords.CardName(JobsRecords.Card(Data, s.CustomerId)) },
                         { "ActivitySlipDate", (DateTime?)s.Date },
                         { "ActivityId", s.ActivityId },
                         { "ActivityName", activity?.Name },

@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// The rate a new slip takes: the activity's own rate when it bills at the activity rate
-        /// (or is not hourly), otherwise the rate stored for the customer or the employee card.
+        /// (or is not hourly), otherwise the billing rate of the customer's or the employee's card.
         /// </summary>
         public decimal GetDefaultRate(int activityId, int providerCardId, int? customerId)
         {
@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return activity.Rate ?? 0m;
             }
             var cardId = activity.ActivityRateType == ActivityRateSource.CustomerRate ? customerId ?? 0 : providerCardId;
-            return Data.GetProperty("BillingRate:" + cardId) is decimal rate ? rate : 0m;
+            return JobsRecords.BillingRate(Data, cardId);
         }
 
         public IEnumerable<IValidationResult> Validate(object entity)

@@ -13,9 +13,10 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// A job's balances: its own and those of every job below it, summed by kind of account.
-    /// Income accounts (4 and 8) count as income, cost of sales (5) as costs, expenses (6 and 9)
-    /// as expenses; the net profit is income less costs and expenses.
+    /// A job's balances: the opening balances and the posted journal lines of the job and of every
+    /// job below it, summed by kind of account. Income accounts (4 and 8) count as income, cost of
+    /// sales (5) as costs, expenses (6 and 9) as expenses; the net profit is income less costs and
+    /// expenses.
     /// </summary>
     public class BalancesJobContainerService : StandInService, IBalancesJobContainerService
     {
@@ -34,9 +35,12 @@ namespace VALNEVIK.Huxley.StandIn
             var jobIds = JobsRecords.JobAndDescendants(jobs, jobId).ToList();
             var balances = Data.List<IJobBalance>(SetType.JobBalance).Where(b => jobIds.Contains(b.JobId)).ToList();
             var accounts = Data.List<IAccount>(SetType.AccountSet).ToDictionary(a => a.Id);
-            Func<string, decimal> sum = classes => balances
-                .Where(b => accounts.ContainsKey(b.AccountId) && classes.IndexOf(accounts[b.AccountId].Identifier?.FirstOrDefault() ?? ' ') >= 0)
-                .Sum(b => b.OpeningBalance);
+            var amounts = balances.Where(b => accounts.ContainsKey(b.AccountId)).Select(b => (Account: accounts[b.AccountId], Amount: b.OpeningBalance))
+                .Concat(JobsRecords.JobLines(Data).Where(l => jobIds.Contains(l.Line.JobId.Value)).Select(l => (l.Account, l.Amount)))
+                .ToList();
+            Func<string, decimal> sum = classes => amounts
+                .Where(a => classes.IndexOf(a.Account.Identifier?.FirstOrDefault() ?? ' ') >= 0)
+                .Sum(a => a.Amount);
             var income = sum("48");
             var costs = sum("5");
             var expenses = sum("69");

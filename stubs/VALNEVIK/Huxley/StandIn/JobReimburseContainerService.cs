@@ -13,27 +13,57 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The expenses of a job that tracks reimbursements, and of its customer's jobs, still to be
-    /// reimbursed. They are the purchase and spend-money lines stored against the job; the
-    /// stand-in keeps them as reimbursement summaries in the company file's property
-    /// "JobReimburse", which the purchase and banking screens fill as they save.
+    /// Expenses still to be reimbursed: the posted journal debits to cost of sales and expense
+    /// accounts (5, 6 and 9) assigned to a job that tracks reimbursements. The job list holds
+    /// those of the job, the customer list those of every job of the customer. Processing marks
+    /// the lines in the container reimbursed, so they leave both lists.
     /// </summary>
     public class JobReimburseContainerService : StandInService, IJobReimburseContainerService
     {
+        private const string Reimbursed = "JobReimbursedLines";
+
         public JobReimburseContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
         }
 
         public ICompositeObject<IJobReimburseContainer> GetCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int jobId, int cardId)
         {
-            var jobs = Data.List<IJob>(SetType.JobItem).Where(j => j.IsTrackingReimbursements).ToDictionary(j => j.Id);
-            var open = Open().Where(s => jobs.ContainsKey(s.JobId)).ToList();
+            var jobs = Data.List<IJob>(SetType.JobItem).ToDictionary(j => j.Id);
+            var open = Open(jobs).ToList();
             var container = new JobReimburseContainer
             {
                 JobReimburseSummaries = open.Where(s => s.JobId == jobId).Select(s => Record.Project<IJobReimburseSummary>(s)).ToList(),
                 CustomerReimburseSummaries = open.Where(s => cardId != 0 && jobs[s.JobId].CustomerCardId == cardId).ToList(),
             };
             return Build(objectSetVersions, container);
+        }
+
+        private IEnumerable<ICustomerReimburseSummary> Open(Dictionary<int, IJob> jobs)
+        {
+            var reimbursed = ReimbursedIds();
+            return JobsRecords.JobLines(Data)
+                .Where(l => !l.Line.IsCredit && "569".IndexOf(l.Account.Identifier?.FirstOrDefault() ?? ' ') >= 0)
+                .Where(l => jobs.TryGetValue(l.Line.JobId.Value, out var job) && job.IsTrackingReimbursements)
+                .Select(l => Record.Create<ICustomerReimburseSummary>(new Dictionary<string, object>
+                {
+                    { "Id", l.Journal.Id * 1000 + l.Index + 1 },
+                    { "EventId", l.Journal.Id },
+                    { "LineId", l.Index },
+                    { "Description", string.IsNullOrEmpty(l.Line.Description) ? l.Journal.Memo : l.Line.Description },
+                    { "DateOccurred", l.Journal.DateOccurred },
+                    { "JobId", l.Line.JobId.Value },
+                    { "JobNumber", jobs[l.Line.JobId.Value].Identifier },
+                    { "Cost", (decimal?)l.Amount },
+                    { "CardId", jobs[l.Line.JobId.Value].CustomerCardId },
+                    { "DomainType", typeof(IGeneralAccountingEvent) },
+                }))
+                .Where(s => !reimbursed.Contains(s.Id))
+                .ToList();
+        }
+
+        private List<int> ReimbursedIds()
+        {
+            return (Data.GetProperty(Reimbursed) as IEnumerable<int> ?? Enumerable.Empty<int>()).ToList();
         }
 
         public ICompositeObject<IJobReimburseContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
@@ -56,14 +86,6 @@ namespace VALNEVIK.Huxley.StandIn
             return CompositeBuilder.Build<IJobReimburseContainer>(CompanyFile, objectSetVersions, container, false, out _);
         }
 
-        private IEnumerable<ICustomerReimburseSummary> Open()
-        {
-            return (Data.GetProperty("JobReimburse") as IEnumerable<ICustomerReimburseSummary> ?? Enumerable.Empty<ICustomerReimburseSummary>()).Select(Record.Copy).ToList();
-        }
-
-        /// <summary>
-        /// The lines in the container's job list are the ones reimbursed: they leave the open list.
-        /// </summary>
         public bool ProcessContainer(IJobReimburseContainer container, out IEnumerable<IValidationResult> warnings)
         {
             warnings = new List<IValidationResult>();
@@ -73,10 +95,10 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IJobReimburseContainer container)
         {
-            var reimbursed = (container.JobReimburseSummaries ?? Enumerable.Empty<IJobReimburseSummary>()).Select(s => s.Id)
-                .Concat((container.CustomerReimburseSummaries ?? Enumerable.Empty<ICustomerReimburseSummary>()).Select(s => s.Id))
-                .ToList();
-            Data.SetProperty("JobReimburse", Open().Where(s => !reimbursed.Contains(s.Id)).ToList());
+            var reimbursed = ReimbursedIds();
+            reimbursed.AddRange((container.JobReimburseSummaries ?? Enumerable.Empty<IJobReimburseSummary>()).Select(s => s.Id));
+            reimbursed.AddRange((container.CustomerReimburseSummaries ?? Enumerable.Empty<ICustomerReimburseSummary>()).Select(s => s.Id));
+            Data.SetProperty(Reimbursed, reimbursed.Distinct().ToList());
         }
     }
 }

@@ -102,6 +102,28 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// The posted journal lines assigned to a job, with their journal, each line's total
+        /// counted on the natural side of its account (so an expense debit and an income credit
+        /// both count up).
+        /// </summary>
+        public static IEnumerable<(IGeneralAccountingEvent Journal, int Index, IGeneralAccountingEventLine Line, IAccount Account, decimal Amount)> JobLines(CompanyFileData data)
+        {
+            var accounts = data.List<IAccount>(SetType.AccountSet).ToDictionary(a => a.Id);
+            foreach (var journal in data.List<IGeneralAccountingEvent>(SetType.GeneralAccountingEventSet))
+            {
+                for (var index = 0; index < journal.Lines.Count; index++)
+                {
+                    var line = journal.Lines[index];
+                    if (line.JobId.HasValue && line.AccountId.HasValue && accounts.TryGetValue(line.AccountId.Value, out var account))
+                    {
+                        var total = Ledger.LineTotal(line);
+                        yield return (journal, index, line, account, line.IsCredit == account.IsCredit ? total : -total);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The fiscal year a date falls in: the year in which its fiscal year ends.
         /// </summary>
         public static int FiscalYear(DateTime date, int lastFiscalMonth)
@@ -155,12 +177,54 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A card's cost per hour as stored with its card id (set on the card's time-billing
-        /// details); 0 when none is stored.
+        /// A card's cost per hour: a supplier's from its buying details, an employee's from its
+        /// payroll details; 0 for other cards or none stored.
         /// </summary>
         public static decimal CostPerHour(CompanyFileData data, int cardId)
         {
-            return data.GetProperty("CostPerHour:" + cardId) is decimal cost ? cost : 0m;
+            return CardRate(data, cardId, true);
+        }
+
+        /// <summary>
+        /// The hourly rate a card bills at: a customer's from its selling details, a supplier's
+        /// from its buying details, an employee's from its payroll details.
+        /// </summary>
+        public static decimal BillingRate(CompanyFileData data, int cardId)
+        {
+            return CardRate(data, cardId, false);
+        }
+
+        /// <summary>
+        /// The stored card, or null when there is none with the id.
+        /// </summary>
+        public static ICard Card(CompanyFileData data, int? cardId)
+        {
+            return cardId.HasValue ? data.Get<ICard>(CardService.Cards, cardId.Value) : null;
+        }
+
+        /// <summary>
+        /// The name a card is listed under; null when there is no such card.
+        /// </summary>
+        public static string CardName(ICard card)
+        {
+            return card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName);
+        }
+
+        private static decimal CardRate(CompanyFileData data, int cardId, bool cost)
+        {
+            var card = data.Get<ICard>(CardService.Cards, cardId);
+            if (card is ICustomer customer)
+            {
+                return cost ? 0m : customer.SellingDetails?.BillingRate?.Value ?? 0m;
+            }
+            if (card is ISupplier supplier)
+            {
+                return (cost ? supplier.BuyingDetails?.CostPerHour : supplier.BuyingDetails?.BillingRate)?.Value ?? 0m;
+            }
+            var payroll = card is IEmployee
+                ? data.Find<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, d => Record.Get<int>(d, "CardId") == cardId)
+                : null;
+            return payroll == null ? 0m : cost ? payroll.CostPerHour : payroll.BillingRate;
         }
 
         /// <summary>

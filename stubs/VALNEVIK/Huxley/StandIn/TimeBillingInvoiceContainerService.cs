@@ -35,19 +35,22 @@ namespace VALNEVIK.Huxley.StandIn
                     && (allJobs || s.JobId == jobId)
                     && JobsRecords.Billable(s) - s.AlreadyBilledAmount != 0)
                 .OrderBy(s => s.Date).ThenBy(s => s.Id)
-                .Select(s => Summary(s, activities[s.ActivityId], s.JobId.HasValue && jobs.ContainsKey(s.JobId.Value) ? jobs[s.JobId.Value] : null))
+                .Select(s => Summary(s, activities[s.ActivityId], s.JobId.HasValue && jobs.ContainsKey(s.JobId.Value) ? jobs[s.JobId.Value] : null, JobsRecords.Card(Data, s.ProviderCardId), JobsRecords.Card(Data, s.CustomerId)))
                 .ToList();
             var container = new TimeBillingInvoiceContainer { CustomerId = customerId, ActivitySlipSummaries = summaries };
             return CompositeBuilder.Build<ITimeBillingInvoiceContainer>(CompanyFile, objectSetVersions, container, false, out _);
         }
 
-        private static IActivitySlipSummary Summary(IActivitySlip slip, IActivity activity, IJob job)
+        private static IActivitySlipSummary Summary(IActivitySlip slip, IActivity activity, IJob job, ICard provider, ICard customer)
         {
             var left = JobsRecords.Billable(slip) - slip.AlreadyBilledAmount;
             return Record.Create<IActivitySlipSummary>(new Dictionary<string, object>
             {
                 { "Id", slip.Id },
                 { "ProviderCardId", slip.ProviderCardId },
+                { "ProviderCardName", JobsRecords.CardName(provider) },
+                { "CustomerName", JobsRecords.CardName(customer) },
+                { "CustomerIdentifier", customer?.Identifier },
                 { "Identifier", slip.EventId },
                 { "Date", slip.Date },
                 { "CustomerId", slip.CustomerId },
