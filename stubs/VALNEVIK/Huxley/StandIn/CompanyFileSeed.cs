@@ -128,6 +128,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IAccountingProperties.NumberPeriods), 12 },
                 { nameof(IAccountingProperties.ConvertDate), new DateTime(fiscalYear - 1, 7, 1) },
             });
+            PayrollSeed.Seed(data);
         }
 
         private static int Account(CompanyFileData data, string identifier, string name, int? parentId, bool isHeader)

@@ -52,6 +52,8 @@ namespace VALNEVIK.Huxley.StandIn
 
             // Amounts hold their value in local currency.
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
+
+            PayrollDefinitions.Register();
         }
 
         private static IEnumerable<int> RoleIds(IUser user)

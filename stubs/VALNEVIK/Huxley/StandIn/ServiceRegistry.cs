@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.PayrollAU;
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Services.Core;
@@ -29,6 +30,43 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntWagesGroupPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntHourlyGroupPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntDeductionPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntExpensePayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IEntitlementPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntEntitlementPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntSuperannuationExpensePayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntSuperannuationDeductionBeforeTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntSuperannuationDeductionAfterTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(ISuperannuationDeductionAfterTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IDeductionPayrollCategoryContainerService), f => new DeductionPayrollCategoryContainerService(f) },
+                { typeof(IEntitlementPayrollCategoryContainerService), f => new EntitlementPayrollCategoryContainerService(f) },
+                { typeof(IExpensePayrollCategoryContainerService), f => new ExpensePayrollCategoryContainerService(f) },
+                { typeof(ISuperannuationPayrollCategoryContainerService), f => new SuperannuationPayrollCategoryContainerService(f) },
+                { typeof(IIntEmployeePayrollDetailsService), f => new EmployeePayrollDetailsService(f) },
+                { typeof(IEmployeePayrollDetailsService), f => new EmployeePayrollDetailsService(f) },
+                { typeof(IEmployeePayrollCategoryRegistersService), f => new EmployeePayrollDetailsService(f) },
+                { typeof(IPayrollSettingsService), f => new PayrollSettingsService(f) },
+                { typeof(ITaxTableService), f => new PayrollSettingsService(f) },
+                { typeof(ICloseAPayrollYearContainerService), f => new CloseAPayrollYearContainerService(f) },
+                { typeof(IIntEmploymentClassificationService), f => new EmploymentClassificationService(f) },
+                { typeof(IEmploymentClassificationListContainerService), f => new EmploymentClassificationService(f) },
+                { typeof(IIntSuperannuationFundService), f => new SuperannuationFundService(f) },
+                { typeof(ISuperannuationFundService), f => new SuperannuationFundService(f) },
+                { typeof(ISuperannuationFundListContainerService), f => new SuperannuationFundService(f) },
+                { typeof(ISuperannuationFundContainerService), f => new SuperannuationFundContainerService(f) },
+                { typeof(IIntStatePayrollTaxService), f => new StatePayrollTaxService(f) },
+                { typeof(IStatePayrollTaxService), f => new StatePayrollTaxService(f) },
+                { typeof(IStatePayrollTaxContainerService), f => new StatePayrollTaxService(f) },
+                { typeof(ISingleTouchPayrollContainerService), f => new SingleTouchPayrollService(f) },
+                { typeof(IProcessEmployeePaymentsContainerService), f => new SingleTouchPayrollService(f) },
+                { typeof(IESAPayrollContainerService), f => new ESAPayrollContainerService(f) },
+                { typeof(IReviewReportableTransactionsContainerService), f => new ReviewReportableTransactionsContainerService(f) },
+                { typeof(ILinkSuperannuationCategoriesContainerService), f => new LinkSuperannuationCategoriesContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 
 namespace VALNEVIK.Huxley.UI.Model
 {
@@ -56,6 +57,21 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.UploadOfflineFile, typeof(UploadOfflineFileContext) },
             { UIViewType.SyncDownOnlineCompanyFileProgressBar, typeof(SyncDownOnlineCompanyFileProgressBarContext) },
             { UIViewType.MigrateMyoFile, typeof(MigrateMyoFileContext) },
+            { UIViewType.DeductionPayrollCategory, typeof(DeductionPayrollCategoryContext) },
+            { UIViewType.EntitlementPayrollCategory, typeof(EntitlementPayrollCategoryContext) },
+            { UIViewType.ExpensePayrollCategory, typeof(ExpensePayrollCategoryContext) },
+            { UIViewType.LinkSuperannuationCategories, typeof(LinkSuperannuationCategoriesContext) },
+            { UIViewType.EmploymentClassificationList, typeof(EmploymentClassificationListContext) },
+            { UIViewType.StatePayrollTax, typeof(StatePayrollTaxContext) },
+            { UIViewType.SuperannuationFundList, typeof(SuperannuationFundListContext) },
+            { UIViewType.SuperannuationFund, typeof(SuperannuationFundContext) },
+            { UIViewType.CloseAPayrollYear, typeof(CloseAPayrollYearContext) },
+            { UIViewType.SingleTouchPayroll, typeof(SingleTouchPayrollContext) },
+            { UIViewType.SingleTouchPayrollLanding, typeof(SingleTouchPayrollLandingContext) },
+            { UIViewType.SingleTouchPayrollReadinessCheck, typeof(SingleTouchPayrollReadinessCheckContext) },
+            { UIViewType.ESAPayroll, typeof(ESAPayrollContext) },
+            { UIViewType.ReviewReportableTransactions, typeof(ReviewReportableTransactionsContext) },
+            { UIViewType.SuperPayrollCategories, typeof(SuperannuationPayrollCategoryContext) },
         };
 
         /// <summary>

@@ -77,5 +77,11 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        SuperannuationFund,
+        StatePayrollTax,
+        PayrollSettings,
+        TaxTable,
+        ElectronicReportingSpecificationDataTemplate,
+        EmployeePayrollCategoryRegisters,
     }
 }

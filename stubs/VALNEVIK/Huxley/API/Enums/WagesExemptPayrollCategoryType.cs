@@ -16,5 +16,6 @@ namespace VALNEVIK.Huxley.API.Enums
     public enum WagesExemptPayrollCategoryType
     {
         None,
+        Tax,
     }
 }

@@ -18,5 +18,7 @@ namespace VALNEVIK.Huxley.API.ValueObjects
 {
     public interface IBasicPayrollCategoryRef
     {
+        int PayrollCategoryId { get; set; }
+        PayrollCategoryType PayrollCategoryType { get; set; }
     }
 }

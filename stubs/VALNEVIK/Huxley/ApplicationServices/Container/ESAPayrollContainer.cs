@@ -22,5 +22,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; set; }
 
         public IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; set; }
+        public IPayrollSettings PayrollSettings { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Presentation.PresentationEntities;
 using System;
@@ -18,5 +19,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
 {
     public class EntitlementPayrollCategoryContainer : IEntitlementPayrollCategoryContainer
     {
+        public IEntitlementPayrollCategory EntitlementPayrollCategory { get; set; }
     }
 }

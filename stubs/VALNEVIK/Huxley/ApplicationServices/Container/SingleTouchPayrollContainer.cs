@@ -24,5 +24,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public string AuthToken { get; set; }
 
         public ISingleTouchPayrollReadinessCheckFilter SingleTouchPayrollReadinessCheckFilter { get; set; }
+        public bool IsStpRegisteredCompany { get; set; }
     }
 }

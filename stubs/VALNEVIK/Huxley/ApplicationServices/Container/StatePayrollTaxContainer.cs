@@ -20,5 +20,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class StatePayrollTaxContainer : IStatePayrollTaxContainer
     {
         public IEnumerable<IBusinessRuleDescriptor> StatePayrollTaxRules { get; set; }
+        public IList<IStatePayrollTax> StatePayrollTaxes { get; set; }
     }
 }

@@ -24,5 +24,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IEnumerable<ISuperannuationProduct> SuperannuationProducts { get; set; }
 
         public IEnumerable<IElectronicServiceAddress> ElectronicServiceAddresses { get; set; }
+        public ISuperannuationFund SuperannuationFund { get; set; }
     }
 }

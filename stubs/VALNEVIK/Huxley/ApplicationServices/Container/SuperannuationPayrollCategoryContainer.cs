@@ -22,5 +22,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IWagesGroupPayrollCategory CalculationBasisWagesGroupPayrollCategory { get; set; }
 
         public IWagesGroupPayrollCategory WagesGroupPayrollCategory { get; set; }
+        public ISuperannuationPayrollCategory SuperannuationPayrollCategory { get; set; }
     }
 }

@@ -21,5 +21,7 @@ namespace VALNEVIK.Huxley.API.ApplicationServices.Container
         DateTime DateOccurred { get; set; }
         string AuthToken { get; set; }
         ISingleTouchPayrollReadinessCheckFilter SingleTouchPayrollReadinessCheckFilter { get; set; }
+
+        bool IsStpRegisteredCompany { get; set; }
     }
 }

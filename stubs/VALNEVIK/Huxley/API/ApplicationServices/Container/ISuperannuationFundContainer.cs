@@ -21,5 +21,7 @@ namespace VALNEVIK.Huxley.API.ApplicationServices.Container
         bool FailedToLoadSuperProducts { get; set; }
         IEnumerable<ISuperannuationProduct> SuperannuationProducts { get; set; }
         IEnumerable<IElectronicServiceAddress> ElectronicServiceAddresses { get; set; }
+
+        ISuperannuationFund SuperannuationFund { get; set; }
     }
 }

@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IDeductionExemptPayrollCategoryRef : IBusinessObject
+    public interface IDeductionExemptPayrollCategoryRef : IBusinessObject, IEquatable<IDeductionExemptPayrollCategoryRef>
     {
         int PayrollCategoryId { get; set; }
         DeductionExemptPayrollCategoryType PayrollCategoryTypeEnum { get; set; }

@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     public interface IElectronicReportingSpecificationDataTemplate : IBusinessObject
     {
+        IList<ISuperannuationPaymentSummaryFieldPayrollCategoryRef> SuperannuationPaymentSummaryFieldPayrollCategories { get; }
     }
 }

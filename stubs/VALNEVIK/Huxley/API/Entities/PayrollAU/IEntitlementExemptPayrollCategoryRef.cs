@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IEntitlementExemptPayrollCategoryRef : IBusinessObject
+    public interface IEntitlementExemptPayrollCategoryRef : IBusinessObject, IEquatable<IEntitlementExemptPayrollCategoryRef>
     {
         int PayrollCategoryId { get; set; }
         EntitlementExemptPayrollCategoryType PayrollCategoryTypeEnum { get; set; }

@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IExpenseExemptPayrollCategoryRef : IBusinessObject
+    public interface IExpenseExemptPayrollCategoryRef : IBusinessObject, IEquatable<IExpenseExemptPayrollCategoryRef>
     {
         int PayrollCategoryId { get; set; }
         ExpenseExemptPayrollCategoryType PayrollCategoryTypeEnum { get; set; }

@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IStatePayrollTaxPayrollCategoryRef : IBusinessObject
+    public interface IStatePayrollTaxPayrollCategoryRef : IBusinessObject, IEquatable<IStatePayrollTaxPayrollCategoryRef>
     {
         int PayrollCategoryId { get; set; }
         StatePayrollTaxPayrollCategoryType PayrollCategoryTypeEnum { get; set; }

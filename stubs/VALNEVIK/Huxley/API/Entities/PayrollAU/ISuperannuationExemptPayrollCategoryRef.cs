@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface ISuperannuationExemptPayrollCategoryRef : IBusinessObject
+    public interface ISuperannuationExemptPayrollCategoryRef : IBusinessObject, IEquatable<ISuperannuationExemptPayrollCategoryRef>
     {
         int PayrollCategoryId { get; set; }
         SuperExemptPayrollCategoryType PayrollCategoryTypeEnum { get; set; }

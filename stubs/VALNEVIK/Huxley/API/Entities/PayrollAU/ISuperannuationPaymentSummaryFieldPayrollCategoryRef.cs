@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     public interface ISuperannuationPaymentSummaryFieldPayrollCategoryRef : IBusinessObject
     {
+        int PayrollCategoryId { get; set; }
     }
 }

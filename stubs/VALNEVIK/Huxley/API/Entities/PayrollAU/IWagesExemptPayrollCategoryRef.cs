@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
-    public interface IWagesExemptPayrollCategoryRef : IBusinessObject
+    public interface IWagesExemptPayrollCategoryRef : IBusinessObject, IEquatable<IWagesExemptPayrollCategoryRef>
     {
         int PayrollCategoryId { get; set; }
         WagesExemptPayrollCategoryType PayrollCategoryTypeEnum { get; set; }

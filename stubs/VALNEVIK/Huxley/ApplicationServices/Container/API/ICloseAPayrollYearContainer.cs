@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface ICloseAPayrollYearContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IPayrollSettings PayrollSettings { get; }
     }
 }

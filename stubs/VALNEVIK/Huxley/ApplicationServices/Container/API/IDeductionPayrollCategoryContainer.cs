@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IDeductionPayrollCategoryContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IDeductionPayrollCategory DeductionPayrollCategory { get; set; }
     }
 }

@@ -20,5 +20,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     {
         IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; }
         IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; }
+
+        IPayrollSettings PayrollSettings { get; set; }
     }
 }

@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IEmploymentClassificationListContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IList<IEmploymentClassification> EmploymentClassifications { get; }
     }
 }

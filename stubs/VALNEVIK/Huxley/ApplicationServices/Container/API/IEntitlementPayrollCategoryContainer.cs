@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IEntitlementPayrollCategoryContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IEntitlementPayrollCategory EntitlementPayrollCategory { get; set; }
     }
 }

@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IExpensePayrollCategoryContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IExpensePayrollCategory ExpensePayrollCategory { get; set; }
     }
 }

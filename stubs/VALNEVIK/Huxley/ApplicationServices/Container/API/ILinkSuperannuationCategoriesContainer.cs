@@ -21,5 +21,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         IPaymentSummarySession PaymentSummarySession { get; set; }
         IElectronicReportingSpecification ElectronicReportingSpecification { get; set; }
         IElectronicReportingSpecificationDataTemplate ElectronicReportingSpecificationDataTemplate { get; set; }
+
     }
 }

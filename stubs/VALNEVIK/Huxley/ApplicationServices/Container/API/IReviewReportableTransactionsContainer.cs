@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IReviewReportableTransactionsContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IReviewReportableTransactionsFilter ReviewReportableTransactionsFilter { get; set; }
     }
 }

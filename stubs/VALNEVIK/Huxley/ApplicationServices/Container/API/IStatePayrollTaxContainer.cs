@@ -19,5 +19,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IStatePayrollTaxContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
         IEnumerable<IBusinessRuleDescriptor> StatePayrollTaxRules { get; }
+
+        IList<IStatePayrollTax> StatePayrollTaxes { get; set; }
     }
 }

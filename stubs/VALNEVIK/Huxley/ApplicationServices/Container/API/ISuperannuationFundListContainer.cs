@@ -18,5 +18,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface ISuperannuationFundListContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
+        IList<ISuperannuationFund> SuperannuationFunds { get; }
     }
 }

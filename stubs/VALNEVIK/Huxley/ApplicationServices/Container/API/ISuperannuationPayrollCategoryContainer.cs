@@ -20,5 +20,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     {
         IWagesGroupPayrollCategory CalculationBasisWagesGroupPayrollCategory { get; set; }
         IWagesGroupPayrollCategory WagesGroupPayrollCategory { get; set; }
+
+        ISuperannuationPayrollCategory SuperannuationPayrollCategory { get; set; }
     }
 }

@@ -1,0 +1,126 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.PayrollAU;
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Employees' payroll details: by id or by employee card, new ones, which employees have a
+    /// standard pay line for a payroll category or are paid on a basis, and their pay history
+    /// registers by payroll year and category.
+    /// </summary>
+    public class EmployeePayrollDetailsService : StandInService, IIntEmployeePayrollDetailsService, IEmployeePayrollDetailsService, IEmployeePayrollCategoryRegistersService
+    {
+        public EmployeePayrollDetailsService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        public IEmployeePayrollDetails GetItemById(int id) => Data.Get<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, id);
+
+        /// <summary>
+        /// The details stored for the employee card (kept under EmployeeId, or CardId by the card screen).
+        /// </summary>
+        public IEmployeePayrollDetails GetEmployeePayrollDetailsByEmployee(int employeeId)
+        {
+            return Data.Find<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, d => d.EmployeeId == employeeId || Record.Get<int>(d, "CardId") == employeeId);
+        }
+
+        /// <summary>
+        /// New details are paid a salary, monthly, on the first tax table, with the system base
+        /// salary category on their standard pay.
+        /// </summary>
+        public IEmployeePayrollDetails GetNewItem()
+        {
+            var details = Record.Create<IEmployeePayrollDetails>(new Dictionary<string, object>
+            {
+                { nameof(IEmployeePayrollDetails.PayBasis), EmployeePayBasis.Salary },
+                { nameof(IEmployeePayrollDetails.PayFrequency), FrequencyOfPay.Monthly },
+                { nameof(IEmployeePayrollDetails.WeeklyPayPeriodHours), 38m },
+                { nameof(IEmployeePayrollDetails.TerminationDetails), Record.Create<IEmployeeTerminationDetails>() },
+            });
+            var salary = Data.Find<IWagesPayrollCategory>(SetType.WagesPayrollCategory, w => w.IsSystem && w.WageType == API.Enums.Payroll.WagePayrollCategoryType.Salary);
+            if (salary != null)
+            {
+                details.StandardPay.Add(Record.Create<IEmployeePayrollDetailsLine>(new Dictionary<string, object>
+                {
+                    { nameof(IEmployeePayrollDetailsLine.SalaryWagesPayrollCategoryId), salary.Id },
+                }));
+            }
+            return details;
+        }
+
+        public IBasicPayrollCategoryRef GetNewBasicPayrollCategoryRefVO(int payrollCategoryId, PayrollCategoryType payrollCategoryType)
+        {
+            return Record.Create<IBasicPayrollCategoryRef>(new Dictionary<string, object>
+            {
+                { nameof(IBasicPayrollCategoryRef.PayrollCategoryId), payrollCategoryId },
+                { nameof(IBasicPayrollCategoryRef.PayrollCategoryType), payrollCategoryType },
+            });
+        }
+
+        public IEnumerable<int> GetEmployeesWithDeductionDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsDeductionLine>(l => l.DeductionPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithEntitlementDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsEntitlementLine>(l => l.EntitlementPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithExpenseDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsExpenseLine>(l => l.ExpensePayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithWagesDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsLineBase>(l =>
+                (l as IEmployeePayrollDetailsHourlyWagesLine)?.HourlyWagesPayrollCategoryId == payrollCategoryRef.PayrollCategoryId
+                || (l as IEmployeePayrollDetailsLine)?.SalaryWagesPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithSuperExpenseDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsSuperannuationExpenseLine>(l => l.SuperannuationExpensePayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithSuperDeductionBeforeTaxDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsSuperannuationDeductionBeforeTaxLine>(l => l.SuperannuationDeductionBeforeTaxPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithSuperDeductionAfterTaxDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsSuperannuationDeductionAfterTaxLine>(l => l.SuperannuationDeductionAfterTaxPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesWithTaxDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
+            WithLine<IEmployeePayrollDetailsTaxLine>(l => l.TaxPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
+
+        public IEnumerable<int> GetEmployeesOnHourlyBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Hourly).Select(d => d.EmployeeId).ToList();
+
+        public IEnumerable<int> GetEmployeesOnSalaryBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Salary).Select(d => d.EmployeeId).ToList();
+
+        /// <summary>
+        /// The stored register of the employee, year and category, or a new empty one for them.
+        /// </summary>
+        public IEmployeePayrollCategoryRegisters GetItemByKey(EmployeePayrollCategoryRegistersKey key)
+        {
+            return Registers().FirstOrDefault(r => r.Year == key.Year && r.EmployeePayrollDetailsId == key.EmployeePayrollDetailsId
+                                                   && r.PayrollCategoryId == key.PayrollCategoryId && r.PayrollCategoryType == key.PayrollCategoryType)
+                ?? Record.Create<IEmployeePayrollCategoryRegisters>(new Dictionary<string, object>
+                {
+                    { nameof(IEmployeePayrollCategoryRegisters.Year), key.Year },
+                    { nameof(IEmployeePayrollCategoryRegisters.EmployeePayrollDetailsId), key.EmployeePayrollDetailsId },
+                    { nameof(IEmployeePayrollCategoryRegisters.PayrollCategoryId), key.PayrollCategoryId },
+                    { nameof(IEmployeePayrollCategoryRegisters.PayrollCategoryType), key.PayrollCategoryType },
+                });
+        }
+
+        public IEnumerable<IEmployeePayrollCategoryRegisters> GetRegistersByEmployeePayrollDetailsAndYear(int employeePayrollDetailsId, int year)
+        {
+            return Registers().Where(r => r.EmployeePayrollDetailsId == employeePayrollDetailsId && r.Year == year).ToList();
+        }
+
+        private IEnumerable<IEmployeePayrollDetails> Details() => Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem);
+
+        private IEnumerable<IEmployeePayrollCategoryRegisters> Registers() => Data.List<IEmployeePayrollCategoryRegisters>(SetType.EmployeePayrollCategoryRegisters);
+
+        private IEnumerable<int> WithLine<TLine>(System.Func<TLine, bool> match) where TLine : class
+        {
+            return Details().Where(d => d.StandardPay.OfType<TLine>().Any(match)).Select(d => d.EmployeeId).ToList();
+        }
+    }
+}

@@ -1,0 +1,66 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// What every company file holds for payroll: the system wage categories (base salary and
+    /// base hourly), the withholding tax category, the payroll settings for the current payroll
+    /// year, the tax tables and a payroll tax record for each state and territory.
+    /// </summary>
+    public static class PayrollSeed
+    {
+        public static void Seed(CompanyFileData data)
+        {
+            Wage(data, "Base Salary", WagePayrollCategoryType.Salary);
+            Wage(data, "Base Hourly", WagePayrollCategoryType.Hourly);
+            data.Save(SetType.TaxPayrollCategory, Record.Create<ITaxPayrollCategory>(new Dictionary<string, object>
+            {
+                { nameof(ITaxPayrollCategory.Description), "PAYG Withholding" },
+                { nameof(ITaxPayrollCategory.IsSystem), true },
+            }));
+
+            var today = DateTime.Today;
+            data.Save(SetType.PayrollSettings, Record.Create<IPayrollSettings>(new Dictionary<string, object>
+            {
+                { nameof(IPayrollSettings.CurrentYear), today.Month >= 7 ? today.Year + 1 : today.Year },
+                { nameof(IPayrollSettings.HoursInWorkWeek), 38m },
+            }));
+
+            foreach (var table in new[] { "Tax Free Threshold", "No Tax-Free Threshold", "Tax Free Threshold HELP", "Tax Free Threshold STSL", "Working Holiday Maker" })
+            {
+                data.Save(SetType.TaxTable, Record.Create<ITaxTable>(new Dictionary<string, object>
+                {
+                    { nameof(ITaxTable.Description), table },
+                    { nameof(ITaxTable.RevisionDate), new DateTime(2024, 7, 1) },
+                }));
+            }
+
+            foreach (StateAndTerritory state in Enum.GetValues(typeof(StateAndTerritory)))
+            {
+                if (state != StateAndTerritory.None)
+                {
+                    data.Save(SetType.StatePayrollTax, Record.Create<IStatePayrollTax>(new Dictionary<string, object>
+                    {
+                        { nameof(IStatePayrollTax.State), state },
+                    }));
+                }
+            }
+        }
+
+        private static void Wage(CompanyFileData data, string description, WagePayrollCategoryType type)
+        {
+            data.Save(SetType.WagesPayrollCategory, Record.Create<IWagesPayrollCategory>(new Dictionary<string, object>
+            {
+                { nameof(IWagesPayrollCategory.Description), description },
+                { nameof(IWagesPayrollCategory.IsSystem), true },
+                { nameof(IWagesPayrollCategory.WageType), type },
+                { nameof(IWagesPayrollCategory.PayRateMultiplier), 1m },
+            }));
+        }
+    }
+}
