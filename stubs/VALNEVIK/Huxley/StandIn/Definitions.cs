@@ -23,6 +23,8 @@ namespace VALNEVIK.Huxley.StandIn
                 return;
             }
             _registered = true;
+            CardDefinitions.Register();
+            CompanySetupDefinitions.Register();
 
             // The administrator holds every role; other users the role ids stored on them.
             Record.Define<IUser>("IsInRole", (user, arguments) =>
@@ -54,6 +56,9 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
 
             PayrollDefinitions.Register();
+            AccountsDefinitions.Register();
+            InventoryDefinitions.Register();
+            BackupSyncDefinitions.Register();
         }
 
         private static IEnumerable<int> RoleIds(IUser user)

@@ -5,8 +5,21 @@ namespace VALNEVIK.Huxley.UI.Resources
     /// </summary>
     public static class Languages
     {
+        public const string ActiitySlip_Perference_BillingUnits = "billing units";
+
+        public const string Activity_Chargeable = "Chargeable";
+
+        public const string Activity_Hourly = "Hourly";
+
+        public const string Activity_NonChargeable = "Non-chargeable";
+
+        public const string Activity_NonHourly = "Non-hourly";
+
         public const string Application_Provider = "VALNEVIK";
 
+        public const string ChangeProductLevel_Activated_NoticeMessage = "The company file is activated: changing the product level needs a new activation.";
+
+        public const string ChangeProductLevel_NotActivated_NoticeMessage = "The company file is not activated: the new product level applies when it is activated.";
         public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
 
         public const string CompanyFileTypeDescription_Local = "Local";
@@ -20,6 +33,8 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string CompanyFileTypeDescription_Online = "Online";
 
         public const string DEFAULT_CARD_ID = "Default card ID";
+
+        public const string Enum_ActivityDetail_UnitDescription_Hour = "Hour";
 
         public const string Enum_PurchaseRegisterStatus_CloseBill = "Closed bill";
 
@@ -59,6 +74,16 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string PartPayment_FinalPaymentDueDate_ToolTip = "The due date of the final payment.";
 
         public const string Enum_UIValidationCode_PaymentSchedule_ReceivableAmountBelowMinimumPrecision = "The receivable amount is below the minimum precision.";
+
+        public const string CurrencyDetail_DefaultCurrencySymbol = "$";
+
+        public const string CurrencyDetail_DefaultDecimalSymbol = ".";
+
+        public const string EqualsString = "equals";
+
+        public const string Currency_LocalCurrencyDescription = "Local currency";
+
+        public const string TransferMoney_PrefixStatementText = "Transfer ";
         public const string RestoreOnlineFile_Failure = "The online company file could not be restored.";
 
         public const string RestoreOnlineFile_MustBeLoggedIntoCloud = "You must be signed in online to restore an online file.";

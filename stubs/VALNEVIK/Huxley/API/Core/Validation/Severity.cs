@@ -8,5 +8,7 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         Error,
         Information,
         PromptUser,
+        Blocking,
+        Warn = Warning,
     }
 }
