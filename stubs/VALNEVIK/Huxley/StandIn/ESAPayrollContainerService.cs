@@ -79,7 +79,9 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (settings.HoursInWorkWeek <= 0m || settings.HoursInWorkWeek > 168m)
             {
-                results.Add(PayrollRules.Error(settings, nameof(IPayrollSettings.HoursInWorkWeek), PayrollRules.HoursOutOfRange));
+                // The settings screen maps no property to the hours, so the finding is about the
+                // settings as a whole.
+                results.Add(PayrollRules.Error(settings, string.Empty, PayrollRules.HoursOutOfRange));
             }
             return results;
         }

@@ -75,7 +75,7 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The category's name, and the percentages it holds.
+        /// The category's name, the percentages it holds and, for an expense, its expense account.
         /// </summary>
         protected virtual IList<IValidationResult> Validate(TCategory category)
         {
@@ -85,8 +85,12 @@ namespace VALNEVIK.Huxley.StandIn
                 var property = category.GetType().GetInterfaces().Select(i => i.GetProperty(name)).FirstOrDefault(p => p != null);
                 if (property != null)
                 {
-                    PayrollRules.Percentage(results, category, name, (decimal)property.GetValue(category));
+                    PayrollRules.Percentage(results, category, (decimal)property.GetValue(category));
                 }
+            }
+            if (category is IExpensePayrollCategory expense && expense.ExpenseAccountId == null)
+            {
+                results.Add(PayrollRules.Error(category, nameof(IExpensePayrollCategory.ExpenseAccountId), PayrollRules.Required));
             }
             return results;
         }

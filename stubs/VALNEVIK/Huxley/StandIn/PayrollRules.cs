@@ -70,13 +70,14 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A percentage of 0 to 100.
+        /// A percentage of 0 to 100. The screens map no property to a record's percentages, so the
+        /// finding is about the record as a whole.
         /// </summary>
-        public static void Percentage(IList<IValidationResult> results, object record, string propertyName, decimal value)
+        public static void Percentage(IList<IValidationResult> results, object record, decimal value)
         {
             if (value < 0m || value > 100m)
             {
-                results.Add(Error(record, propertyName, PercentageOutOfRange));
+                results.Add(Error(record, string.Empty, PercentageOutOfRange));
             }
         }
 

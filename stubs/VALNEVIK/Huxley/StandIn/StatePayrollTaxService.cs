@@ -83,7 +83,7 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             foreach (var tax in container.StatePayrollTaxes ?? Enumerable.Empty<IStatePayrollTax>())
             {
-                PayrollRules.Percentage(results, tax, nameof(IStatePayrollTax.PayrollTaxRatePercentage), tax.PayrollTaxRatePercentage);
+                PayrollRules.Percentage(results, tax, tax.PayrollTaxRatePercentage);
             }
             return results;
         }

@@ -69,13 +69,17 @@ namespace VALNEVIK.Huxley.StandIn
             }
         }
 
+        /// <summary>
+        /// The fund screen maps no property to the fund's name, so these findings are about the
+        /// fund as a whole.
+        /// </summary>
         private IList<IValidationResult> Validate(ISuperannuationFund fund)
         {
             var results = new List<IValidationResult>();
-            PayrollRules.RequireText(results, fund, nameof(ISuperannuationFund.Description), fund.Description);
+            PayrollRules.RequireText(results, fund, string.Empty, fund.Description);
             if (results.Count == 0 && Data.List<ISuperannuationFund>(SetType.SuperannuationFund).Any(f => f.Id != fund.Id && string.Equals(f.Description?.Trim(), fund.Description.Trim(), System.StringComparison.OrdinalIgnoreCase)))
             {
-                results.Add(PayrollRules.Error(fund, nameof(ISuperannuationFund.Description), PayrollRules.DuplicateName));
+                results.Add(PayrollRules.Error(fund, string.Empty, PayrollRules.DuplicateName));
             }
             return results;
         }

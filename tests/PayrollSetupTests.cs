@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.PayrollAU;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Context.ARLive;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
+using VALNEVIK.Huxley.UI.Model.Facades.ClosePayrollYear;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ARLive;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class PayrollSetupTests
+    {
+        /// <summary>
+        /// Saves the way a screen does: the container is filled from the facade's record, and the
+        /// validation messages the save raises are collected (the user declines to proceed).
+        /// </summary>
+        private static List<int> Save<TContainer>(IUIContainerProcessContext<TContainer> context, Action<TContainer> fill)
+        {
+            var codes = new List<int>();
+            context.SetContainerContents += args => fill((TContainer)args.Container);
+            context.ProcessValidationMessages += args =>
+            {
+                codes.AddRange(args.ValidationMessages.Select(m => m.PrimaryCode));
+                args.Proceed = false;
+            };
+            try
+            {
+                context.ProcessContainerObject();
+            }
+            catch (HuxleyUIException)
+            {
+            }
+            return codes;
+        }
+
+        private static T Facade<T>(IUIContext context, T facade) where T : UI.Model.Facades.Base.UIObject
+        {
+            facade.SetContext(context);
+            return facade;
+        }
+
+        private static TContext Open<TContext>(IUICompanyFile companyFile, UIViewType viewType)
+        {
+            return (TContext)companyFile.GetNewContext(viewType);
+        }
+
+        [Fact]
+        public void DeductionCategoryRefusesAnEmptyOrTakenNameAndLoadsWhatWasSaved()
+        {
+            var companyFile = Start.SignIn("Deductions");
+            var context = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
+            var deduction = Facade(context, new UIDeductionPayrollCategory(context.GetNewContainerObject().DeductionPayrollCategory));
+            deduction.CategoryName = "  ";
+            deduction.CalculationBasisPercentage = 2.5m;
+            deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;
+
+            Assert.Equal(new[] { PayrollRules.Required }, Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
+            deduction.CategoryName = " Union Fees ";
+            Assert.Empty(Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
+
+            var again = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
+            var loaded = Facade(again, new UIDeductionPayrollCategory(again.GetContainerObject(deduction.Id).DeductionPayrollCategory));
+            Assert.Equal("Union Fees", loaded.CategoryName);
+            Assert.Equal(2.5m, loaded.CalculationBasisPercentage);
+            Assert.Equal((int)DeductionCalculationBasis.OrdinaryTimeEarnings, loaded.CalculationBasis);
+
+            var duplicate = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
+            var second = Facade(duplicate, new UIDeductionPayrollCategory(duplicate.GetNewContainerObject().DeductionPayrollCategory));
+            second.CategoryName = "union fees";
+            Assert.Equal(new[] { PayrollRules.DuplicateName }, Save(duplicate, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = second.BusinessObject));
+        }
+
+        [Fact]
+        public void EntitlementCategoryKeepsItsExemptWageCategoriesUntilTheBasisIsNoLongerPercentOfWages()
+        {
+            var companyFile = Start.SignIn("Entitlements");
+            var context = Open<EntitlementPayrollCategoryContext>(companyFile, UIViewType.EntitlementPayrollCategory);
+            var leave = Facade(context, new UIEntitlementPayrollCategory(context.GetNewContainerObject().EntitlementPayrollCategory));
+            leave.CategoryName = "Annual Leave Accrual";
+            leave.CalculationBasis = (int)EntitlementCalculationBasis.PercentOfWages;
+            var exemptions = leave.ExemptList;
+            Assert.Equal(new[] { "Base Salary", "Base Hourly" }, exemptions.Select(e => e.Description));
+            Assert.All(exemptions, e => Assert.False(e.Selected));
+            leave.BusinessObject.ExemptPayrollCategories.Add(Exemption(context, exemptions[1]));
+            Assert.Empty(Save(context, c => ((EntitlementPayrollCategoryContainer)c).EntitlementPayrollCategory = leave.BusinessObject));
+
+            var again = Open<EntitlementPayrollCategoryContext>(companyFile, UIViewType.EntitlementPayrollCategory);
+            var loaded = Facade(again, new UIEntitlementPayrollCategory(again.GetContainerObject(leave.Id).EntitlementPayrollCategory));
+            Assert.Equal(new[] { false, true }, loaded.ExemptList.Select(e => e.Selected));
+
+            loaded.CalculationBasis = (int)EntitlementCalculationBasis.PercentOfWages + 1;
+            Assert.Empty(loaded.BusinessObject.ExemptPayrollCategories);
+        }
+
+        private static IEntitlementExemptPayrollCategoryRef Exemption(IUIContext context, UIExemptPayrollCategory row)
+        {
+            var exemption = context.CreateService<IEntitlementPayrollCategoryService>().GetNewExemptionPayrollCategoryRef();
+            exemption.PayrollCategoryId = row.PayrollCategoryId;
+            exemption.PayrollCategoryTypeEnum = (EntitlementExemptPayrollCategoryType)row.PayrollCategoryType;
+            return exemption;
+        }
+
+        [Fact]
+        public void ExpenseCategoryRefusesAPercentageOverAHundredAndLoadsWhatWasSaved()
+        {
+            var companyFile = Start.SignIn("Expenses");
+            var context = Open<ExpensePayrollCategoryContext>(companyFile, UIViewType.ExpensePayrollCategory);
+            var expense = Facade(context, new UIExpensePayrollCategory(context.GetNewContainerObject().ExpensePayrollCategory));
+            expense.CategoryName = "Workers Compensation";
+            expense.CalculationBasis = (int)ExpenseCalculationBasis.WagesItem;
+            expense.CalculationBasisPercentage = 150m;
+
+            Assert.Equal(new[] { PayrollRules.Required, PayrollRules.PercentageOutOfRange }, Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject).OrderBy(c => c));
+            expense.CalculationBasisPercentage = 1.75m;
+            expense.ExpenseAccount = Facade(context, new UIAccount(context.CreateService<IAccountService>().GetItemById(1)));
+            Assert.Empty(Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject));
+
+            var again = Open<ExpensePayrollCategoryContext>(companyFile, UIViewType.ExpensePayrollCategory);
+            var loaded = Facade(again, new UIExpensePayrollCategory(again.GetContainerObject(expense.Id).ExpensePayrollCategory));
+            Assert.Equal("Workers Compensation", loaded.CategoryName);
+            Assert.Equal(1.75m, loaded.CalculationBasisPercentage);
+            Assert.Equal(1, loaded.ExpenseAccount.Id);
+        }
+
+        [Fact]
+        public void SuperannuationExpenseCategoryAsksANewCategoryForItsBasisAndKeepsItsExemptions()
+        {
+            var companyFile = Start.SignIn("Super");
+            var context = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
+            var super = Facade(context, new UISuperannuationExpensePayrollCategory(context.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory));
+            Assert.Contains(super.ValidationResultsNoThread(new List<string> { "SuperContributionBasis" }), r => r.PrimaryCode == (int)UIValidationCode.SuperBasisNotSelected);
+
+            super.CategoryName = "Superannuation Guarantee";
+            var rows = super.ExemptList;
+            rows.First(r => r.Description == "Base Hourly").Selected = true;
+            super.ExemptList = rows;
+            Assert.Empty(Save(context, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
+
+            var again = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
+            var loaded = Facade(again, new UISuperannuationExpensePayrollCategory(again.GetByIdSuperannuationExpenseServiceContainerObject(super.Id).SuperannuationPayrollCategory));
+            Assert.Equal("Superannuation Guarantee", loaded.CategoryName);
+            Assert.Equal(new[] { "Base Hourly" }, loaded.ExemptList.Where(r => r.Selected).Select(r => r.Description));
+            Assert.DoesNotContain(loaded.ValidationResultsNoThread(new List<string> { "SuperContributionBasis" }), r => r.PrimaryCode == (int)UIValidationCode.SuperBasisNotSelected);
+        }
+
+        [Fact]
+        public void WageCategoriesShowTheSystemCategoriesAndTheLumpSumEAndBackFillRules()
+        {
+            var companyFile = Start.SignIn("Wages");
+            var context = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
+            var service = context.CreateService<IIntWagesPayrollCategoryService>();
+            var hourly = Facade(context, new UIHourlyWagesPayrollCategory(service.GetSystemHourlyWages()));
+
+            Assert.Equal("Base Hourly", hourly.Description);
+            Assert.True(hourly.IsSystem);
+            Assert.Equal((int)WagePayrollCategoryType.Hourly, hourly.WageType);
+            Assert.Empty(hourly.LinkedEmployeesDisableList);
+            Assert.Equal(new[] { "PAYG Withholding" }, hourly.ExemptList.Select(e => e.Description));
+
+            Assert.Equal(string.Empty, hourly.BackFillYearText);
+            hourly.BackFillYear = 2024;
+            Assert.Equal("2023/2024", hourly.BackFillYearText);
+
+            Assert.False(UIHourlyWagesPayrollCategory.IsShowingLumpSumEHelpText(true, STPCategory.LumpSumE, STPCategory.Blank));
+            Assert.True(UIHourlyWagesPayrollCategory.IsShowingLumpSumEHelpText(false, STPCategory.LumpSumE, STPCategory.Blank));
+            Assert.False(UIHourlyWagesPayrollCategory.IsShowingLumpSumEHelpText(false, STPCategory.LumpSumE, STPCategory.LumpSumE));
+        }
+
+        [Fact]
+        public void LinkingSuperannuationCategoriesKeepsOnlyLinksToStoredCategories()
+        {
+            var companyFile = Start.SignIn("LinkSuper");
+            var superContext = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
+            var super = Facade(superContext, new UISuperannuationExpensePayrollCategory(superContext.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory));
+            super.CategoryName = "Salary Sacrifice";
+            Assert.Empty(Save(superContext, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
+
+            var context = Open<LinkSuperannuationCategoriesContext>(companyFile, UIViewType.LinkSuperannuationCategories);
+            Assert.Empty(context.GetNewSuperannuationPaymentSummaryFieldPayrollCategoryRef(0));
+            var links = context.GetNewSuperannuationPaymentSummaryFieldPayrollCategoryRef(2);
+            links[0].PayrollCategoryId = super.Id;
+            links[1].PayrollCategoryId = 99;
+            var template = context.GetContainerObject().ElectronicReportingSpecificationDataTemplate;
+            foreach (var link in links)
+            {
+                template.SuperannuationPaymentSummaryFieldPayrollCategories.Add(link);
+            }
+            context.SaveElectronicReportingSpecDataTemplate(template);
+
+            var returned = context.ReturnedPaymentSummaryAssistantContainer.ElectronicReportingSpecificationDataTemplate;
+            Assert.Equal(new[] { super.Id }, returned.SuperannuationPaymentSummaryFieldPayrollCategories.Select(l => l.PayrollCategoryId));
+            var again = Open<LinkSuperannuationCategoriesContext>(companyFile, UIViewType.LinkSuperannuationCategories);
+            Assert.Equal(new[] { super.Id }, again.GetContainerObject().ElectronicReportingSpecificationDataTemplate.SuperannuationPaymentSummaryFieldPayrollCategories.Select(l => l.PayrollCategoryId));
+        }
+
+        [Fact]
+        public void StatePayrollTaxRefusesARateOverAHundredAndSavesTheTaxedCategories()
+        {
+            var companyFile = Start.SignIn("StateTax");
+            var context = Open<StatePayrollTaxContext>(companyFile, UIViewType.StatePayrollTax);
+            var container = context.GetStatePayrollTaxContainer();
+            Assert.Equal(8, container.StatePayrollTaxes.Count);
+            var states = new UIStatePayrollTaxList(container.StatePayrollTaxes);
+            var nsw = Facade(context, states.First(s => s.BusinessObject.State == StateAndTerritory.NSW));
+
+            var taxable = nsw.TaxablePayrollCategories;
+            Assert.Equal(new[] { "Base Salary", "Base Hourly" }, taxable.Select(t => t.Description));
+            taxable[0].Selected = true;
+            nsw.SetTaxablePayrollCategories(taxable);
+            nsw.RegistrationNumber = "PT-1234";
+            nsw.PayrollTaxRatePercentage = 545m;
+            Assert.Equal(new[] { PayrollRules.PercentageOutOfRange }, Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
+            nsw.PayrollTaxRatePercentage = 5.45m;
+            Assert.Empty(Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
+
+            var again = Open<StatePayrollTaxContext>(companyFile, UIViewType.StatePayrollTax);
+            var loaded = Facade(again, new UIStatePayrollTax(again.GetStatePayrollTaxContainer().StatePayrollTaxes.First(s => s.State == StateAndTerritory.NSW)));
+            Assert.Equal(5.45m, loaded.PayrollTaxRatePercentage);
+            Assert.Equal("PT-1234", loaded.RegistrationNumber);
+            Assert.Equal(new[] { true, false }, loaded.TaxablePayrollCategories.Select(t => t.Selected));
+        }
+
+        [Fact]
+        public void SuperannuationFundNeedsANameAndASelfManagedFundItsAbnAndTheListShowsSavedFunds()
+        {
+            var companyFile = Start.SignIn("Funds");
+            var context = Open<SuperannuationFundContext>(companyFile, UIViewType.SuperannuationFund);
+            var fund = Facade(context, new UISuperannuationFund(context.GetNewContainerObject().SuperannuationFund));
+            Assert.True(context.FailedToLoadSuperProductsList);
+            fund.FundType = SuperannuationFundType.SELF_MANAGED;
+            Assert.Contains(fund.ValidationResults(null, false), r => r.PrimaryCode == (int)UIValidationCode.InvalidSuperFundAbn);
+
+            Assert.Equal(new[] { PayrollRules.Required }, Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
+            fund.Description = "Family Super Fund";
+            fund.SuperProductAbn = "51824753556";
+            Assert.Empty(Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
+
+            var list = Open<SuperannuationFundListContext>(companyFile, UIViewType.SuperannuationFundList);
+            var funds = new UISuperannuationFundList(list.GetContainerObject().SuperannuationFunds);
+            Assert.Equal(new[] { "Family Super Fund" }, funds.Select(f => f.Description));
+            var again = Open<SuperannuationFundContext>(companyFile, UIViewType.SuperannuationFund);
+            Assert.Equal("51824753556", again.GetContainerObject(fund.Id).SuperannuationFund.SuperProductAbn);
+        }
+
+        [Fact]
+        public void EmploymentClassificationListShowsTheStoredClassifications()
+        {
+            var companyFile = Start.SignIn("Classifications");
+            var context = Open<EmploymentClassificationListContext>(companyFile, UIViewType.EmploymentClassificationList);
+            var classifications = new UIEmploymentClassificationList(context.GetContainerObject().EmploymentClassifications);
+            Assert.Empty(classifications);
+        }
+
+        [Fact]
+        public void ClosingAPayrollYearMovesThePayrollToTheNextYearOnly()
+        {
+            var companyFile = Start.SignIn("CloseYear");
+            var context = Open<CloseAPayrollYearContext>(companyFile, UIViewType.CloseAPayrollYear);
+            var year = context.GetContainerObject().PayrollSettings.CurrentYear;
+            var form = Facade(context, new UICloseAPayrollYear(new ICloseAPayrollYear()));
+            form.NewYear = (year + 1) % 100;
+            Assert.Equal(year + 1, form.NewYear);
+            Assert.Equal(new DateTime(year, 7, 1), form.DateFrom);
+            Assert.Equal(new DateTime(year + 1, 6, 30), form.DateTo);
+
+            Assert.Throws<InvalidOperationException>(() => context.CloseAPayrollYear(year + 2));
+            context.CloseAPayrollYear(form.NewYear);
+
+            Assert.True(((UI.Model.Caching.CompanyFileStore)companyFile.SessionStore).GetBoolean(StoreKeys.UserNotDismissCloseYearProcess, false));
+            var again = Open<CloseAPayrollYearContext>(companyFile, UIViewType.CloseAPayrollYear);
+            Assert.Equal(year + 1, again.GetContainerObject().PayrollSettings.CurrentYear);
+        }
+
+        [Fact]
+        public void SingleTouchPayrollChecksReadinessRegistersTheCompanyAndRefusesAReportWithoutAnAbn()
+        {
+            var companyFile = Start.SignIn("Stp");
+            var landing = Open<SingleTouchPayrollLandingContext>(companyFile, UIViewType.SingleTouchPayrollLanding);
+            Assert.False(landing.GetContainerObject().IsStpRegisteredCompany);
+            Assert.Equal(new[] { PayrollRules.CompanyAbnMissing }, landing.DoReadinessCheck().Select(r => r.PrimaryCode));
+
+            landing.ProcessStpOnboardingResult(true);
+            Assert.True(landing.GetContainerObject().IsStpRegisteredCompany);
+            var check = Open<SingleTouchPayrollReadinessCheckContext>(companyFile, UIViewType.SingleTouchPayrollReadinessCheck);
+            Assert.Equal(new[] { PayrollRules.CompanyAbnMissing }, check.DoFilteredReadinessCheck(StandIn.Record.Create<ISingleTouchPayrollReadinessCheckFilter>()).Select(r => r.PrimaryCode));
+
+            var stp = Open<SingleTouchPayrollContext>(companyFile, UIViewType.SingleTouchPayroll);
+            Assert.Throws<InvalidOperationException>(() => stp.SendToStp(DateTime.Today, "token"));
+        }
+
+        [Fact]
+        public void EasySetupPayrollRefusesAWorkWeekOutsideOneTo168HoursAndSavesTheSettings()
+        {
+            var companyFile = Start.SignIn("EsaPayroll");
+            var context = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
+            var settings = Facade(context, new UIPayrollSettings(context.GetNewContainerObject().PayrollSettings));
+            Assert.Equal(38m, settings.HoursInWorkWeek);
+            settings.HoursInWorkWeek = 0m;
+            Assert.Equal(new[] { PayrollRules.HoursOutOfRange }, Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+            settings.HoursInWorkWeek = 40m;
+            Assert.Empty(Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+
+            var again = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
+            Assert.Equal(40m, again.GetNewContainerObject().PayrollSettings.HoursInWorkWeek);
+            Assert.False(again.DeleteEmployeeCard(42));
+        }
+
+        [Fact]
+        public void ReviewOfReportableTransactionsLoadsForTheFilterAsked()
+        {
+            var companyFile = Start.SignIn("Reportable");
+            var context = Open<ReviewReportableTransactionsContext>(companyFile, UIViewType.ReviewReportableTransactions);
+            var filter = StandIn.Record.Create<IReviewReportableTransactionsFilter>();
+            Assert.Same(filter, context.GetReportableTransactionsContainer(filter).ReviewReportableTransactionsFilter);
+        }
+
+        [Fact]
+        public void EmployeePayrollDetailsWorkOutTheHourlyRateFromTheSalaryAndBack()
+        {
+            var companyFile = Start.SignIn("EmployeeDetails");
+            var context = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
+            var details = Facade(context, new UIEmployeePayrollDetails(context.CreateService<IEmployeePayrollDetailsService>().GetNewItem()));
+            Assert.Equal(EmployeePayBasis.Salary, details.PayBasis);
+            Assert.Equal("Base Salary", details.BaseSalaryWages.Description);
+
+            details.AnnSalary = 52000m;
+            Assert.Equal(Math.Round(52000m / 12m / details.HoursInWeeklyPayPeriod, 4), details.HourlyRate);
+            details.HourlyRate = 30m;
+            Assert.Equal(Math.Round(30m * 12m * details.HoursInWeeklyPayPeriod, 2), details.AnnSalary);
+        }
+    }
+}
