@@ -212,3 +212,6 @@ namespace VALNEVIK.Huxley.UI.Framework.EntityTypeConverters { }
 namespace VALNEVIK.Huxley.UI.Framework.FileProcessors { }
 namespace VALNEVIK.Huxley.Collaboration.Extensions { }
 namespace VALNEVIK.ARLive.Core.Framework.Logging { }
+namespace VALNEVIK.Huxley.Library.API.Model { }
+namespace VALNEVIK.Huxley.Library.API.RequestResponse { }
+namespace VALNEVIK.Huxley.UI.Framework.Decorators.Client { }

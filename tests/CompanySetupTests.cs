@@ -25,6 +25,10 @@ using VALNEVIK.Huxley.UI.Model.Facades.ToDoList;
 using VALNEVIK.Huxley.UI.Model.Facades.Users;
 using VALNEVIK.Huxley.UI.Model.Facades.Users.UAC;
 using VALNEVIK.Huxley.UI.Resources;
+using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
+using VALNEVIK.Huxley.UI.Framework.Utilities;
+using VALNEVIK.Huxley.UI.Model.Facades.EasySetupAssistant;
+using VALNEVIK.Huxley.UI.Model.Facades.Library;
 using Xunit;
 using Record = VALNEVIK.Huxley.StandIn.Record;
 
@@ -305,6 +309,82 @@ namespace VALNEVIK.Huxley.Tests
             date.TransactionDate = date.StartOfFinancialYear.AddMonths(1);
             Assert.Equal(UIValidationCode.TransactionInLockedPeriod, code());
             Assert.Equal(Severity.Blocking, date.ValidationResults().Single().Severity);
+        }
+
+        [Fact]
+        public void NewCompanyFileAssistantWorksOutTheFileNameAndTheFinancialYear()
+        {
+            Start.Open("NewFile", out var application);
+            var context = (NewCompanyFileContext)application.GetNewContext(UIViewType.NewCompanyFile);
+            Assert.Equal(1, context.ApplicationLicence.MaxConcurrentUsers);
+
+            var settings = Join(new UINewCompanyFileSettings(Record.Create<INewCompanyFileSettings>(new Dictionary<string, object>
+            {
+                { nameof(INewCompanyFileSettings.SchemaVersion), new Version(2026, 1) },
+            })), context);
+            settings.CompanyName = "Bayside/Traders";
+            Assert.Equal("BaysideTraders", settings.DatabaseFileName);
+            Assert.EndsWith("BaysideTraders.myox", settings.DatabaseFileNameWithPath);
+            settings.CompanyName = "Bayside Traders";
+            Assert.Equal("Bayside Traders", settings.DatabaseFileName);
+
+            settings.CurrentFinancialYear = 2027;
+            settings.EndOfYearMonth = 6;
+            settings.MonthToConvert = 9;
+            Assert.Equal(new DateTime(2026, 7, 1).ToString("d"), settings.StartOfFinancialYearText);
+            Assert.Equal(new DateTime(2027, 6, 30).ToString("d"), settings.EndOfFinancialYearText);
+            Assert.Equal(new DateTime(2026, 9, 1).ToString("d"), settings.ConversionDateTimeText);
+
+            settings.SerialNumber = "1234 5678 9012";
+            Assert.Equal("123456789012", settings.SerialNumber);
+            var online = NewCompanyFileContext.CreateOnlineFileInfo(settings.BusinessObject);
+            Assert.Equal("Bayside Traders", online.CompanyName);
+            Assert.Equal(2026, online.SchemaVersionMajor);
+        }
+
+        [Fact]
+        public void LibraryBrowserNamesItsItemsAndChecksANetworkLocation()
+        {
+            Start.Open("Library", out var application);
+            var context = (LibraryBrowserContext)application.GetNewContext(UIViewType.LibraryBrowser);
+
+            var item = new UILibraryItem(@"[OFFICE:4000]\Clients\Bayside.myox");
+            Assert.Equal("Bayside.myox", item.Name);
+            Assert.Equal("Clients", item.ParentPath);
+            Assert.False(item.IsOnlineFile);
+
+            var location = Join(new UINetworkLocation(new UILibraryServerAddress("office", 4000) { Name = "Office" }), context);
+            location.Name = string.Empty;
+            location.Port = 70000;
+            var codes = location.ValidationResults(location.GetPropertiesToValidate(null)).Select(r => (UIValidationCode)r.PrimaryCode).ToList();
+            Assert.Contains(UIValidationCode.LibraryServerNameBlank, codes);
+            Assert.Contains(UIValidationCode.LibraryServerPortInvalid, codes);
+            location.Name = "Office";
+            location.Port = 4000;
+            Assert.Empty(location.ValidationResults(location.GetPropertiesToValidate(null)));
+
+            var browser = Join(new UILibraryBrowser(), context);
+            browser.ScreenMode = LibraryBrowserActionParameter.FileOpen;
+            browser.SelectedServer = new UILibraryServerAddress("office", 4000) { Name = "Office" };
+            Assert.Equal("Company files in Office", browser.LibraryItemsTitle);
+        }
+
+        [Fact]
+        public void CommandCentreHandsOutServicesAndReportsPreferenceChanges()
+        {
+            var companyFile = Start.SignIn("CommandCentre");
+            var context = (CommandCenterContext)companyFile.GetNewContext(UIViewType.CommandCenter);
+            Assert.NotNull(context.InitializeService<VALNEVIK.Huxley.API.Services.Entities.IRoleService>());
+
+            var changes = 0;
+            context.PreferenceChanged += (sender, args) => changes++;
+            companyFile.ClearCache(SetType.Account);
+            Assert.Equal(0, changes);
+            companyFile.ClearCache(SetType.PreferenceSet);
+            Assert.Equal(1, changes);
+
+            context.Dispose();
+            Assert.True(context.IsDisposed);
         }
     }
 }

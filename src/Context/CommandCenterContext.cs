@@ -73,12 +73,12 @@ namespace VALNEVIK.Huxley.UI.Model.Context
         /// </summary>
         /// <param name="sender">Event sender</param>
         /// <param name="e">Event argument</param>
-        private void CompanyFile_OnCacheRefreshEvent(object sender, API.Base.CacheRefreshEventArgs e)
+        private void CompanyFile_OnCacheRefreshEvent(object sender, Huxley.API.Core.CacheRefreshEventArgs e)
         {
             // Cached objects are reset before the event is raised, so handlers read fresh data.
             ResetCachedObjects(e.ChangeSet);
             // PreferenceChanged is raised only when the change set includes the preference set.
-            if (e.ChangeSet.Contains(API.Enums.SetType.PreferenceSet))
+            if (e.ChangeSet.Contains(Huxley.API.Enums.SetType.PreferenceSet))
                 OnPreferenceChanged(EventArgs.Empty);
         }
 

@@ -1339,7 +1339,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
             return this.Application.GetLocalLibraryPortNumber();
 		}
 
-		public Library.API.ILibraryService CreateLibraryService(string serverName, int serverLocatorPort)
+		public Huxley.Library.API.ILibraryService CreateLibraryService(string serverName, int serverLocatorPort)
 		{
 			// The locator port is resolved to the library port before the service is created.
 			var commonLocalLibraryPortNumber = GetLibraryPortNumber(serverName, serverLocatorPort);

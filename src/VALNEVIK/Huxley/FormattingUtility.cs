@@ -77,5 +77,38 @@ namespace VALNEVIK.Huxley
             }
             return card.CompanyName;
         }
+
+        /// <summary>
+        /// Splits a server network path of the form "[address:port]\folder\file" into the
+        /// server's address, its port (0 when not given) and the path on the server. A path
+        /// without a server part is all path.
+        /// </summary>
+        public static void TokeniseServerNetworkPath(string networkPath, out string address, out int port, out string path)
+        {
+            address = null;
+            port = 0;
+            path = networkPath;
+            if (string.IsNullOrEmpty(networkPath) || networkPath[0] != '[')
+            {
+                return;
+            }
+
+            var end = networkPath.IndexOf(']');
+            if (end < 0)
+            {
+                return;
+            }
+
+            var server = networkPath.Substring(1, end - 1);
+            var colon = server.LastIndexOf(':');
+            if (colon >= 0 && int.TryParse(server.Substring(colon + 1), out var parsedPort))
+            {
+                port = parsedPort;
+                server = server.Substring(0, colon);
+            }
+
+            address = server;
+            path = networkPath.Substring(end + 1).TrimStart('\\', '/');
+        }
     }
 }

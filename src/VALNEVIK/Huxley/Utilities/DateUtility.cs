@@ -32,6 +32,15 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// The last day of the date's month; with endOfDay its last moment rather than its start.
+        /// </summary>
+        public static DateTime GetMonthEnd(this DateTime date, bool endOfDay)
+        {
+            var monthEnd = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month), 0, 0, 0, date.Kind);
+            return endOfDay ? monthEnd.AddDays(1).AddTicks(-1) : monthEnd;
+        }
+
+        /// <summary>
         /// A time span of <paramref name="days"/> days going back, for example -1 day for 1.
         /// </summary>
         public static TimeSpan GetNegativeTimeSpan(int days)

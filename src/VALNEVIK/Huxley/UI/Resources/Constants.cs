@@ -6,5 +6,7 @@ namespace VALNEVIK.Huxley.UI.Resources
     public static class Constants
     {
         public const string CompanyFile_LocalCache_FileName = "CompanyFileCache";
+
+        public const string Welcome_SampleFileName = "Sample company";
     }
 }

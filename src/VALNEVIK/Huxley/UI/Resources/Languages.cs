@@ -5,12 +5,51 @@ namespace VALNEVIK.Huxley.UI.Resources
     /// </summary>
     public static class Languages
     {
+        /// <summary>
+        /// Looks texts up by key.
+        /// </summary>
+        public static System.Resources.ResourceManager ResourceManager { get; } = new LanguagesResourceManager();
+
         public const string Application_Provider = "VALNEVIK";
 
         public const string ChangeProductLevel_Activated_NoticeMessage = "The company file is activated: changing the product level needs a new activation.";
 
         public const string ChangeProductLevel_NotActivated_NoticeMessage = "The company file is not activated: the new product level applies when it is activated.";
         public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
+
+        public const string Enum_ProductCode_NZPlat_Short = "Platinum";
+
+        public const string Enum_ProductCode_NZStd_Short = "Standard";
+
+        public const string Enum_ProductCode_PayrollSE_Short = "Payroll";
+
+        public const string LibraryBrowser_CompanyFilesOnline_LibraryItems_Header = "Company files online";
+
+        public const string LibraryBrowser_LoadingMessage = "Loading company files...";
+
+        public const string LibraryBrowser_LocalServerUnavailable = "The library on this computer is not available.";
+
+        public const string LibraryBrowser_OnlineFile_StatusActive = "Active";
+
+        public const string LibraryBrowser_OnlineFile_StatusInBackup = "Backing up";
+
+        public const string LibraryBrowser_OnlineFile_StatusRestoring = "Restoring";
+
+        public const string LibraryBrowser_OnlineFile_StatusUpgrading = "Upgrading";
+
+        public const string LibraryBrowser_SelectFile_FormCaption = "Open a company file";
+
+        public const string LibraryBrowser_SelectFile_LibraryItems_Header = "Company files in {0}";
+
+        public const string LibraryBrowser_SelectLocation_FormCaption = "Select a location";
+
+        public const string LibraryBrowser_SelectLocation_LibraryItems_Header_WithLibrary = "Select a location in the {0} library";
+
+        public const string LibraryBrowser_SelectLocation_LibraryItems_Header_WithoutLibrary = "Select a location in {0}";
+
+        public const string NetworkMode_NetworkLibraryNotFound = "The library on {0} could not be found.";
+
+        public const string OnDecoratorFault_VersionException = "This company file needs version {0}.{1} of the program.";
 
         public const string CompanyFileTypeDescription_Local = "Local";
 

@@ -68,5 +68,10 @@ namespace VALNEVIK.Huxley.Utilities.FileSystem
         {
             return Path.GetExtension(path);
         }
+
+        public bool IsPathRooted(string path)
+        {
+            return !string.IsNullOrEmpty(path) && Path.IsPathRooted(path);
+        }
     }
 }

@@ -10,6 +10,11 @@ namespace VALNEVIK.Huxley.Utilities.FileSystem
     {
         bool Exist(string path);
 
+        /// <summary>
+        /// True when the path names its drive or root rather than being relative.
+        /// </summary>
+        bool IsPathRooted(string path);
+
         void CopyFile(string sourcePath, string destinationPath, bool overwrite);
 
         /// <summary>

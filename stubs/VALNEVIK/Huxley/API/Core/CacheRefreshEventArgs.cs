@@ -13,10 +13,14 @@ namespace VALNEVIK.Huxley.API.Core
     {
         private CacheRefreshEventArgs(IEnumerable<SetType> changeSet)
         {
-            ChangeSet = changeSet.ToList();
+            ChangeSet = new CacheChanges();
+            foreach (var setType in changeSet)
+            {
+                ChangeSet.Add(setType);
+            }
         }
 
-        public IEnumerable<SetType> ChangeSet { get; }
+        public CacheChanges ChangeSet { get; }
 
         /// <summary>One set was added, replaced or cleared.</summary>
         public static CacheRefreshEventArgs ForUpdate(SetType setType)

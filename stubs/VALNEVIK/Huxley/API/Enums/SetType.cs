@@ -80,5 +80,6 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        PreferenceSet,
     }
 }

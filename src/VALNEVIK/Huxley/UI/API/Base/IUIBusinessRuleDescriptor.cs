@@ -7,5 +7,10 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUIBusinessRuleDescriptor
     {
         string PropertyName { get; }
+
+        /// <summary>
+        /// The name of the rule, e.g. "CommonBusinessRules.StringRequired".
+        /// </summary>
+        string RuleTag { get; }
     }
 }

@@ -47,6 +47,13 @@ namespace VALNEVIK.Huxley.UI.API.Base
         /// </summary>
         IUIUser CurrentUser { get; }
 
+        /// <summary>
+        /// True when company files are opened from a library on the network.
+        /// </summary>
+        bool InNetworkMode { get; }
+
+        string GetAllUsersDocumentsPath(bool create);
+
         ComplianceRegion ComplianceRegion { get; }
 
         bool IsMfaSmsEnabled { get; }

@@ -11,8 +11,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
             Port = port;
         }
 
-        public string Address { get; }
+        public string Name { get; set; }
 
-        public int Port { get; }
+        public string Address { get; set; }
+
+        public int Port { get; set; }
     }
 }
