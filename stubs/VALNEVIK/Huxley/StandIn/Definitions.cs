@@ -23,6 +23,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return;
             }
             _registered = true;
+            CardDefinitions.Register();
             CompanySetupDefinitions.Register();
 
             // The administrator holds every role; other users the role ids stored on them.
@@ -53,6 +54,10 @@ namespace VALNEVIK.Huxley.StandIn
 
             // Amounts hold their value in local currency.
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
+
+            AccountsDefinitions.Register();
+            InventoryDefinitions.Register();
+            BackupSyncDefinitions.Register();
         }
 
         private static IEnumerable<int> RoleIds(IUser user)

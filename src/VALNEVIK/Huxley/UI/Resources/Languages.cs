@@ -9,6 +9,15 @@ namespace VALNEVIK.Huxley.UI.Resources
         /// Looks texts up by key.
         /// </summary>
         public static System.Resources.ResourceManager ResourceManager { get; } = new LanguagesResourceManager();
+        public const string ActiitySlip_Perference_BillingUnits = "billing units";
+
+        public const string Activity_Chargeable = "Chargeable";
+
+        public const string Activity_Hourly = "Hourly";
+
+        public const string Activity_NonChargeable = "Non-chargeable";
+
+        public const string Activity_NonHourly = "Non-hourly";
 
         public const string Application_Provider = "VALNEVIK";
 
@@ -63,6 +72,8 @@ namespace VALNEVIK.Huxley.UI.Resources
 
         public const string DEFAULT_CARD_ID = "Default card ID";
 
+        public const string Enum_ActivityDetail_UnitDescription_Hour = "Hour";
+
         public const string Enum_PurchaseRegisterStatus_CloseBill = "Closed bill";
 
         public const string Enum_PurchaseRegisterStatus_OpenBill = "Open bill";
@@ -87,9 +98,30 @@ namespace VALNEVIK.Huxley.UI.Resources
 
         public const string TaxCode_Consolidated_ShortDescription = "Consolidated";
 
+        public const string StandardPay_Group_Default = "Standard pay";
+
+        public const string StandardPay_Group_Expenses = "Expenses";
+
+        public const string StandardPay_Group_Entitlements = "Entitlements";
+
+        public const string Enum_StatePayrollTaxPayrollCategoryType_Wages = "Wages";
+
+        public const string Enum_StatePayrollTaxPayrollCategoryType_Superannuation = "Superannuation";
+
+        public const string Enum_StatePayrollTaxPayrollCategoryType_Deductions = "Deductions";
         public const string PartPayment_FinalPaymentDueDate_ToolTip = "The due date of the final payment.";
 
         public const string Enum_UIValidationCode_PaymentSchedule_ReceivableAmountBelowMinimumPrecision = "The receivable amount is below the minimum precision.";
+
+        public const string CurrencyDetail_DefaultCurrencySymbol = "$";
+
+        public const string CurrencyDetail_DefaultDecimalSymbol = ".";
+
+        public const string EqualsString = "equals";
+
+        public const string Currency_LocalCurrencyDescription = "Local currency";
+
+        public const string TransferMoney_PrefixStatementText = "Transfer ";
         public const string RestoreOnlineFile_Failure = "The online company file could not be restored.";
 
         public const string RestoreOnlineFile_MustBeLoggedIntoCloud = "You must be signed in online to restore an online file.";

@@ -41,6 +41,15 @@ namespace VALNEVIK.Huxley.UI.Utilities
         }
 
         /// <summary>
+        /// The text of one wording variant of an enum value (for example the phase 2 wording of a
+        /// reporting category); every variant reads as the value's own text.
+        /// </summary>
+        public static string GetLocalisedText(this Enum value, IUIProductProfile profile, string variant)
+        {
+            return GetLocalisedText(value, profile);
+        }
+
+        /// <summary>
         /// Each value of the enum type with its number as TValue and its text, in declaration
         /// order.
         /// </summary>

@@ -31,6 +31,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIExceptionContainerNull,
         UIPresenterIsUndefinedForCurrentContext,
         UnableToRetrieveContainer,
+        BASInformationContainerUpdateMissing,
+        DataAccessContainerFailedTogetObject,
+        NullItemAndActivity,
         ReferToFrameworkDeveloper,
         HuxleyServiceUnavailable,
     }
