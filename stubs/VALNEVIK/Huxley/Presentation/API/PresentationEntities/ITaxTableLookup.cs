@@ -3,5 +3,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ITaxTableLookup : ILookupKey
     {
+        string Description { get; }
     }
 }
