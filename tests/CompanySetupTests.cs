@@ -9,6 +9,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -288,6 +289,26 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(due.AddMonths(1), schedule.NextDue);
                 Assert.Equal(DateTime.Today, schedule.LastPosted);
                 Assert.Null(schedule.Overdue);
+
+            }
+
+            // Recurring sales hand back the transactions made; contact alerts the logs cleared.
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                Fill(context, c =>
+                {
+                    if (context.ToDoContainerType == ToDoContainerType.RecurringSales)
+                        c.RecurringSchedules.Add(schedule);
+                    else
+                        c.ContactAlerts.Add(Record.Create<IContactAlertList>(new Dictionary<string, object> { { "Id", 7 } }));
+                });
+                context.ToDoContainerType = ToDoContainerType.RecurringSales;
+                context.ProcessContainerObject();
+                Assert.Equal("Rent", context.CreatedEvents.Single().Memo);
+                context.ToDoContainerType = ToDoContainerType.ContactsAlert;
+                context.ProcessContainerObject();
+                Assert.Equal(new[] { 7 }, context.RemovedContactLogIds);
             }
         }
 
