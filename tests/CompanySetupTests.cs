@@ -407,5 +407,28 @@ namespace VALNEVIK.Huxley.Tests
             context.Dispose();
             Assert.True(context.IsDisposed);
         }
+
+        [Fact]
+        public void BusinessCalendarListsTheDaysThatDifferFromTheWeekAndTheMonthNotes()
+        {
+            var companyFile = Start.SignIn("Calendar");
+            var context = companyFile.GetNewContext(UIViewType.Preferences);
+            var calendar = Join(new UIBusinessCalendar(), context);
+            calendar.DefaultMonday = true;
+            var monday = calendar.DatesSelected.First();
+            calendar.DatesSelected.Remove(monday);
+            calendar.DatesSelected.Add(monday.AddDays(5));
+
+            var days = calendar.GetCustomisedWorkingDays().ToList();
+            Assert.Equal(new[] { monday, monday.AddDays(5) }, days.Select(d => d.CalendarDate).OrderBy(d => d));
+            Assert.Equal(new KeyValuePair<DayOfWeek, bool>(DayOfWeek.Monday, false), calendar.GetChangedStandardDays().Single());
+
+            calendar.SelectedMonth = new DateTime(monday.Year, monday.Month, 1);
+            calendar.MonthData = "Stocktake  ";
+            var note = calendar.GetChangedCalendarEvents().Single();
+            Assert.Equal("Stocktake", note.Description);
+            Assert.False(note.IsDayOfMonthSpecific);
+            Assert.Empty(calendar.GetChangedToEmptyCalendarEvents());
+        }
     }
 }

@@ -113,6 +113,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
                 { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
                 { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(ICalendarDayService), f => new CalendarDayService(f) },
+                { typeof(ICalendarEventService), f => new CalendarEventService(f) },
                 { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 

@@ -93,5 +93,7 @@ namespace VALNEVIK.Huxley.API.Enums
         BASLinkOptionsSet,
         ContactLog,
         Tag,
+        CalendarDay,
+        CalendarEvent,
     }
 }
