@@ -97,10 +97,13 @@ namespace VALNEVIK.Huxley.API.Enums
         TaxTable,
         ElectronicReportingSpecificationDataTemplate,
         EmployeePayrollCategoryRegisters,
+        PreferenceSet,
         CategorySet,
         GeneralAccountingEventSet,
         BASLinkOptionsSet,
         ContactLog,
         Tag,
+        CalendarDay,
+        CalendarEvent,
     }
 }
