@@ -6,22 +6,15 @@ using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Core;
-using System.Collections.Generic;
-using System.Linq;
-using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Entities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The stored price levels. Their names break no business rule; the screens check them
-    /// against each other.
+    /// The selling price levels of the company file, in index order. Their names break no
+    /// business rule; the screens check them against each other.
     /// </summary>
-    public class PriceLevelService : StandInService, IIntPriceLevelService, IValidator
-    /// The selling price levels of the company file, in index order.
-    /// </summary>
-    public class PriceLevelService : StandInService, IPriceLevelService, IIntPriceLevelService
+    public class PriceLevelService : StandInService, IPriceLevelService, IIntPriceLevelService, IValidator
     {
         public PriceLevelService(StandInCompanyFile companyFile) : base(companyFile)
         {

@@ -51,7 +51,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IItemServiceLocal), f => new ItemService(f) },
                 { typeof(ILocationService), f => new LocationService(f) },
                 { typeof(IPriceLevelService), f => new PriceLevelService(f) },
-                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
                 { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
                 { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
                 { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },

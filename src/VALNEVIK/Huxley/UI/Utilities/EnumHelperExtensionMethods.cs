@@ -47,6 +47,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
         public static string GetLocalisedText(this Enum value, IUIProductProfile profile, string variant)
         {
             return GetLocalisedText(value, profile);
+        }
+
+        /// <summary>
         /// Each value of the enum type with its number as TValue and its text, in declaration
         /// order.
         /// </summary>

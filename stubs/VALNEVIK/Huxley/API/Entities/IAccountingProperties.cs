@@ -16,7 +16,6 @@ namespace VALNEVIK.Huxley.API.Entities
         int CurrentFiscalYear { get; }
         int LastFiscalMonth { get; }
         int NumberPeriods { get; }
-        DateTime StartOfFinancialYear { get; }
         DateTime? LastRolloverDate { get; }
     }
 }

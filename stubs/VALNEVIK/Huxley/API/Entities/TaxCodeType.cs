@@ -17,7 +17,5 @@ namespace VALNEVIK.Huxley.API.Entities
         GstCollectedTaxCode,
         GstPaidTaxCode,
         InputReverseCharge,
-        ConsolidatedPurchaseTruncated,
-        ConsolidatedPurchaseRounded,
     }
 }
