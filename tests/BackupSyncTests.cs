@@ -43,12 +43,13 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// A signed-in new company file in a folder of its own: a backup copies the file to the
-        /// temp folder under its own name, so it must not live there.
+        /// temp folder under its own name, so it must not live there and its name must be unique.
         /// </summary>
         private static IUICompanyFile Open(string name, out UIApplication application)
         {
             application = new UIApplication(new StandInApplication(), null);
-            var companyFile = application.GetCompanyFile(new StandInConnection(Path.Combine(NewFolder(), name + ".myox")));
+            var fileName = name + "-" + Guid.NewGuid().ToString("N") + ".myox";
+            var companyFile = application.GetCompanyFile(new StandInConnection(Path.Combine(NewFolder(), fileName)));
             Assert.True(companyFile.Login("Administrator", string.Empty));
             return companyFile;
         }

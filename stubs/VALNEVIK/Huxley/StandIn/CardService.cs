@@ -57,11 +57,6 @@ namespace VALNEVIK.Huxley.StandIn
             return Record.Create<IAddress>();
         }
 
-        public IEmployeePayAllocation GetNewEmployeePayAllocation()
-        {
-            return Record.Create<IEmployeePayAllocation>();
-        }
-
         public IEnumerable<IValidationResult> Validate(object entity)
         {
             return entity is ICard card ? CardRules.Validate(card) : Enumerable.Empty<IValidationResult>();

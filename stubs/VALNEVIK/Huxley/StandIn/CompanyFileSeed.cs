@@ -101,8 +101,16 @@ namespace VALNEVIK.Huxley.StandIn
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
             TaxCode(data, "ITS", "Input Taxed Sales", TaxCodeType.InputTaxed, 0, gstCollected, gstPaid);
 
-            // The primary location stock is kept at (the six selling price levels come with the
-            // card seed).
+            // Six selling price levels, and the primary location stock is kept at.
+            foreach (var index in new[] { 1, 2, 3, 4, 5, 6 })
+            {
+                Add<IPriceLevel>(data, SetType.PriceLevelItem, new Dictionary<string, object>
+                {
+                    { nameof(IPriceLevel.Name), "Level " + (char)('A' + index - 1) },
+                    { nameof(IPriceLevel.Index), index },
+                    { nameof(IPriceLevel.IsSystem), true },
+                });
+            }
             Add<ILocation>(data, SetType.Location, new Dictionary<string, object>
             {
                 { nameof(ILocation.Identifier), "PRIMARY" },
