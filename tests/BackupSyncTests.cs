@@ -5,10 +5,12 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.MPS.ImportAssist;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Helpers.ImportExportFormsService;
 using VALNEVIK.Huxley.API.Services.Helpers.ImportExportService;
 using VALNEVIK.Huxley.API.Services.Helpers.MigratorService;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.API.Services.Helpers.SendToAccountant;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities.MPS.ImportAssist;
 using VALNEVIK.Huxley.RF.API.FormTemplates;
 using VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts;
@@ -21,6 +23,8 @@ using VALNEVIK.Huxley.UI.Model.Core;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Company;
+using VALNEVIK.Huxley.UI.Model.Facades.CustomForms;
+using VALNEVIK.Huxley.UI.Model.Facades.ImportExportForms;
 using VALNEVIK.Huxley.UI.Model.Facades.ImportExport;
 using VALNEVIK.Huxley.UI.Model.Facades.Migrator;
 using VALNEVIK.Huxley.UI.Model.Facades.MPS.ImportAssist;
@@ -296,6 +300,36 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("books@example.com", settings.BusinessObject.EmailAddress);
             settings.Card = null;
             Assert.Equal(0, settings.LinkAccountantCardId);
+        }
+
+        [Fact]
+        public void FormExportOffersTheFormsOfTheCheckedCategoriesAndBothRunsCountTheirResults()
+        {
+            UICustomFormSummary Form(int category, bool isChecked) =>
+                new UICustomFormSummary(Record.Create<ICustomFormSummary>(new Dictionary<string, object> { { "FormCategory", (int?)category } })) { Checked = isChecked };
+            var invoice = Form(1, true);
+            var statement = Form(2, true);
+            var export = new UIExportFormsSettings(new ExportFormsSettings
+            {
+                AllForms = new[] { invoice, statement, Form(1, false) },
+                FormCategories = new[] { new UIFormCategory { Category = (FormCategories)1, Checked = true }, new UIFormCategory { Category = (FormCategories)2 } },
+                ExportResults = new[] { true, false, false }.Select(e => Record.Create<IExportFormResult>(new Dictionary<string, object> { { "IsExported", e } })).ToList(),
+            });
+
+            Assert.Equal(2, export.AvailableForms.Count);
+            Assert.DoesNotContain(statement, export.AvailableForms);
+            Assert.Equal(new[] { invoice, statement }, export.SelectedForms);
+            Assert.Equal(1, export.NumberOfExportedForms);
+            Assert.Equal(2, export.NumberOfSkippedForms);
+
+            var import = new UIImportFormsSettings(new ImportFormsSettings
+            {
+                ImportResults = new[] { ImportResultType.Success, ImportResultType.Success_with_warnings, ImportResultType.Skipped, ImportResultType.Skipped }
+                    .Select(r => Record.Create<IImportFormResult>(new Dictionary<string, object> { { "ResultType", r } })).ToList(),
+            });
+            Assert.Equal(1, import.NumberOfFormsImportedWithoutErrors);
+            Assert.Equal(1, import.NumberOfFormsImportedWithWarnings);
+            Assert.Equal(2, import.NumberOfSkippedForms);
         }
     }
 }

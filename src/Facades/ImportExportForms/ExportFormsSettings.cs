@@ -2,7 +2,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExportForms;
 
 using System.Collections.Generic;
 using System.Linq;
-using API.Services.Helpers.ImportExportFormsService;
+using VALNEVIK.Huxley.API.Services.Helpers.ImportExportFormsService;
 using CustomForms;
 
 public class ExportFormsSettings : IExportFormsSettings

@@ -1,8 +1,8 @@
 namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExportForms;
 
 using System.Collections.Generic;
-using API.Services.CompanyFile.ImportExport;
-using API.Services.Helpers.ImportExportFormsService;
+using VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport;
+using VALNEVIK.Huxley.API.Services.Helpers.ImportExportFormsService;
 using Base;
 
 /// <summary>
