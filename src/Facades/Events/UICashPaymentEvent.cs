@@ -201,7 +201,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             if (propertyName == null) { return; }
             // Cash reversals keep their statement text unchanged whenever Account or EventId
             // changes.
-            if (CreatedByScreen == ScreenCode.CashReversal) { return; }
+            if (CreatedByScreen == UIViewType.CashReversal) { return; }
 
             // Only "Account" and "EventId" change the statement text. When the account is not the
             // linked electronic account, the text is saved to _statementTextSave and then cleared.
@@ -622,7 +622,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         public bool UICheckState { get; set; }
         
         public string PaymentTypeText => 
-            ((ScreenCode) CreatedByScreen).GetLocalisedText(this.Context.ProductProfile);
+            ((UIViewType) CreatedByScreen).GetLocalisedText(this.Context.ProductProfile);
 
         public decimal TotalAllocated => Lines.Sum(line => line.Amount);
 

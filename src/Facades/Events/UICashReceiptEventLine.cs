@@ -356,7 +356,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 		}
 
 
-		[MultiCurrencyAmountMapping(typeof(UITaxTransaction), nameof(UITaxTransaction.EffectiveTaxAmount))]
+		[MultiCurrencyAmountMapping(typeof(UITaxTransaction), "EffectiveTaxAmount")]
 		public decimal TaxAmount 
 		{ 
 			get

@@ -13,6 +13,14 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// Rounds an amount to cents, halves away from zero.
+        /// </summary>
+        public static decimal RoundCurrency(decimal amount)
+        {
+            return Math.Round(amount, 2, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
         /// Rounds to the given number of decimal places (cents when not given), halves away from zero.
         /// </summary>
         public static decimal Round(decimal value, int decimals = 2)

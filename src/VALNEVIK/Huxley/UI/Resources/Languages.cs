@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string ChangeProductLevel_Activated_NoticeMessage = "The company file is activated: changing the product level needs a new activation.";
 
         public const string ChangeProductLevel_NotActivated_NoticeMessage = "The company file is not activated: the new product level applies when it is activated.";
-        public const string BankFeeds_Rule_ApplyToAllAccounts = "Rule apply to all accounts.";
+        public const string BankFeeds_Rule_ApplyToAllAccounts = "Apply to all accounts";
 
         public const string CompanyFileTypeDescription_Local = "Local";
 
@@ -41,6 +41,14 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string Enum_PurchaseRegisterStatus_OpenBill = "Open bill";
 
         public const string Enum_Transactions_AutoIncrement = "Auto increment";
+
+        public const string Enum_UIViewType_PayBills = "Pay bills";
+
+        public const string Enum_UIViewType_PayEmployees = "Pay employees";
+
+        public const string Enum_UIViewType_PayLiabilities = "Pay liabilities";
+
+        public const string Enum_UIViewType_SpendMoney = "Spend money";
 
         public const string FileLockedMessage = "The company file is locked.";
 

@@ -31,5 +31,6 @@ namespace VALNEVIK.Huxley.API.Core
         LiabilityAccountTrackingPayables,
         TaxDeducationsPayableAccount,
         WagesExpenseAccount,
+        Electronic,
     }
 }

@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.ValueObjects;
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
@@ -6,8 +8,13 @@ using VALNEVIK.Huxley.API.Entities.Lines;
 
 namespace VALNEVIK.Huxley.API.Entities
 {
-    public interface ICashReceiptEvent : IAggregateRoot
+    public interface ICashReceiptEvent : IAggregateRoot, IBaseTransferEvent
     {
-        IList<ICashReceiptEventLine> Lines { get; }
+        IList<ICashReceiptEventLineBase> Lines { get; }
+        decimal? AmountForeign { get; set; }
+        IPaymentDetails PaymentBankingDetails { get; set; }
+        bool DateOccurredIs13Period { get; }
+        DocumentAction DocumentActionIntended { get; set; }
+
     }
 }

@@ -8,7 +8,7 @@ namespace VALNEVIK.Huxley.API.Entities
     public interface IJournalTransaction : IBusinessObject
     {
         SourceJournalType JournalType { get; }
-        DateTime DateOccurred { get; set; }
+        DateTime? DateOccurred { get; set; }
         bool Is13Period { get; set; }
         DateTime? DatePosted { get; }
         bool IsPostedToAccounts { get; }

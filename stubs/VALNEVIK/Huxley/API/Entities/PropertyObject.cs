@@ -62,5 +62,9 @@ namespace VALNEVIK.Huxley.API.Entities
             }
             return DateTime.Parse(Convert.ToString(Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
         }
+        public bool ToBool()
+        {
+            return Convert.ToBoolean(Value, CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -9,6 +9,10 @@ namespace VALNEVIK.Huxley.UI.API.Base
     {
         int? GetInt(StoreKeys key);
 
+        void SetInt(StoreKeys key, int value);
+
+        void ClearKey(StoreKeys key);
+
         object GetObject(StoreKeys key);
 
         void SetObject(StoreKeys key, object value);

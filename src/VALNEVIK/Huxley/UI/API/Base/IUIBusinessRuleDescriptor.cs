@@ -7,5 +7,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUIBusinessRuleDescriptor
     {
         string PropertyName { get; }
+
+        string RuleTag { get; }
     }
 }

@@ -19,6 +19,10 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         bool DisplayPayee { get; }
 
+        bool UseMultiCurrency2 { get; }
+
+        bool ChangeableTransactions { get; }
+
         bool LockPeriods { get; }
 
         DateTime? LockDate { get; }

@@ -36,5 +36,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         NullItemAndActivity,
         ReferToFrameworkDeveloper,
         HuxleyServiceUnavailable,
+        CardIdNotFound,
     }
 }

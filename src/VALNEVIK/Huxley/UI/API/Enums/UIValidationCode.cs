@@ -64,5 +64,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Valid = NoError,
         OK = NoError,
         None = NoError,
+        NotValidTaxCodeForForeignTransaction,
+        InvolvesEffectiveForeignTax,
     }
 }

@@ -115,5 +115,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         BASInformation,
         ESAAccounts,
         AgedTransactionsAnalysis,
+        CashReversal,
+        Undefined,
     }
 }

@@ -36,6 +36,20 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             BusinessRule = businessRule;
         }
 
+        /// <summary>
+        /// The same rule as an existing descriptor, applied to another wrapper type and property.
+        /// </summary>
+        public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, IUIBusinessRuleDescriptor rule)
+        {
+            UIObjectType = uiObjectType;
+            PropertyName = propertyName;
+            var descriptor = rule as UIBusinessRuleDescriptor;
+            BusinessRule = descriptor?.BusinessRule;
+            RuleName = descriptor != null ? descriptor.RuleName : rule.RuleTag;
+            RuleDescription = descriptor?.RuleDescription;
+            Parameters = descriptor?.Parameters ?? new List<RuleParameter>();
+        }
+
         public Type UIObjectType { get; }
 
         public string PropertyName { get; }
@@ -50,6 +64,11 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         /// The business-layer rule this descriptor carries over, or null for a wrapper rule.
         /// </summary>
         public IBusinessRuleDescriptor BusinessRule { get; }
+
+        /// <summary>
+        /// The kind of rule: the business-layer rule's tag, or the wrapper rule's name.
+        /// </summary>
+        public string RuleTag => BusinessRule != null ? BusinessRule.RuleTag : RuleName;
 
         /// <summary>
         /// Gets the same rule for another wrapper type and property.

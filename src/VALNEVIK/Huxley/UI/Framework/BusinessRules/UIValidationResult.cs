@@ -33,14 +33,14 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             PropertyName = propertyName;
         }
 
-        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] parameters = null, UIViewType viewType = default(UIViewType))
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] messageTokens = null, UIViewType viewType = default(UIViewType))
         {
             UIObject = uiObject;
             PropertyName = propertyName;
             Severity = severity;
             Code = code;
             PrimaryCode = (int)code;
-            Parameters = parameters;
+            Parameters = messageTokens;
             ViewType = viewType;
         }
 

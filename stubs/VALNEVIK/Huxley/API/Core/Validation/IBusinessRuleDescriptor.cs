@@ -17,5 +17,6 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         /// True when the rule can be checked without asking the server.
         /// </summary>
         bool IsServerIndependent { get; }
+        string RuleTag { get; }
     }
 }

@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
-    public interface ICashPaymentEventElectronicPaymentLine : IBusinessObject
+    public interface ICashPaymentEventElectronicPaymentLine : ICashPaymentEventLineBase
     {
     }
 }

@@ -5,9 +5,9 @@ using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
-    public interface ICashReceiptEventLine : IBusinessObject
+    public interface ICashReceiptEventLine : ICashReceiptEventLineBase
     {
-        decimal Amount { get; }
+        new decimal Amount { get; }
         string PaymentDetails { get; }
     }
 }

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.ValueObjects;
 
@@ -10,5 +11,9 @@ namespace VALNEVIK.Huxley.API.Services.Accounting
         /// New empty payment details for a receipt.
         /// </summary>
         IPaymentDetails GetNewPaymentDetails();
+        /// <summary>
+        /// A new empty line for a receipt.
+        /// </summary>
+        ICashReceiptEventLine GetNewLine();
     }
 }

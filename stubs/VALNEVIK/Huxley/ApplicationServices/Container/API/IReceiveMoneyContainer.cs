@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.API.Core;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
@@ -8,5 +9,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IReceiveMoneyContainer : IObjectContainer
     {
         IEnumerable<IPaymentMethod> AllPaymentMethods { get; }
+        IPaymentDetails PaymentDetails { get; }
     }
 }

@@ -4,5 +4,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
     public interface ICashPaymentCardExtras : ILookupKey
     {
         bool? TaxablePaymentsReporting { get; }
+        int ExpenseAccountId { get; }
     }
 }

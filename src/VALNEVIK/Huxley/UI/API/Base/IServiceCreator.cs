@@ -1,7 +1,6 @@
-// Business-layer stand-in.
 using VALNEVIK.Huxley.API.Services.Core;
 
-namespace VALNEVIK.Huxley.API.Services.Entities
+namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
     /// Hands out the services of the company file (or the application) it belongs to.

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.API.Services.Accounting
+{
+    public interface ICashPaymentService : IServiceBase
+    {
+        /// <summary>
+        /// A new empty allocation line for a payment.
+        /// </summary>
+        ICashPaymentEventLineBase GetNewLine();
+    }
+}
