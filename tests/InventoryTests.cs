@@ -44,6 +44,11 @@ namespace VALNEVIK.Huxley.Tests
             Assert.True(companyFile.TryGetLookupData<IPriceLevelLookup>(out var levels));
             Assert.Equal("Level B", new UIPriceLevelLookup(levels.Single(l => l.Index == 2)).Name);
             Assert.Equal(0d, reloaded.OnHand);
+
+            // Saving an unchanged item stores nothing; an edited one is stored.
+            Assert.False(EditItem(companyFile, id, item => { }).HasBeenEdited);
+            Assert.True(EditItem(companyFile, id, item => item.ItemName = "Blue widget").HasBeenEdited);
+            Assert.Equal("Blue widget", LoadItem(companyFile, id).ItemName);
         }
 
         [Fact]
@@ -161,7 +166,7 @@ namespace VALNEVIK.Huxley.Tests
         public void ItemListAndRegisterShowTheStoredItemsAndTheirMovements()
         {
             var companyFile = Start.SignIn("Lists");
-            var widget = NewItem(companyFile, "W-1", "Widget");
+            var widget = NewItem(companyFile, "W-1", "Widget", item => item.CustomFieldValue1 = "Blue");
             NewItem(companyFile, "S-1", "Service", item => { item.IsInventory = false; item.IsBought = false; });
             Adjust(companyFile, widget, 5m, 2m);
             Adjust(companyFile, widget, -1m, null);
@@ -170,6 +175,7 @@ namespace VALNEVIK.Huxley.Tests
             var row = new UIItemSummary(list.ItemList.Single());
             Assert.Equal("W-1", row.ItemNumber);
             Assert.Equal(4d, row.OnHand);
+            Assert.Equal("Blue", row.CustomField1);
             Assert.Equal(2, ((ItemListContext)companyFile.GetNewContext(UIViewType.ItemList)).GetContainerObject().ItemList.Count);
 
             var register = ((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister))
@@ -301,6 +307,21 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((ItemContainer)args.Container).Item = item.BusinessObject;
             context.ProcessContainerObject();
             return item.BusinessObject.Id;
+        }
+
+        private static SaveResult EditItem(IUICompanyFile companyFile, int id, Action<UIItem> edit)
+        {
+            var context = (ItemContext)companyFile.GetNewContext(UIViewType.Item);
+            var loaded = context.GetContainerObject(id);
+            var item = new UIItem(loaded.Item);
+            item.SetContext(context);
+            edit(item);
+            context.SetContainerContents += args =>
+            {
+                ((ItemContainer)args.Container).Item = item.BusinessObject;
+                ((ItemContainer)args.Container).ItemRegisters = loaded.ItemRegisters;
+            };
+            return context.ProcessContainerObject();
         }
 
         internal static UIItem LoadItem(IUICompanyFile companyFile, int id)

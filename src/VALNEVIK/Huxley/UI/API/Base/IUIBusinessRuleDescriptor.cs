@@ -8,6 +8,9 @@ namespace VALNEVIK.Huxley.UI.API.Base
     {
         string PropertyName { get; }
 
+        /// <summary>
+        /// The name of the rule, e.g. "CommonBusinessRules.StringRequired".
+        /// </summary>
         string RuleTag { get; }
     }
 }
