@@ -129,5 +129,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         BASInformation,
         ESAAccounts,
         AgedTransactionsAnalysis,
+        CashReversal,
+        Undefined,
     }
 }
