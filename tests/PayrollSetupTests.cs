@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
@@ -20,6 +21,7 @@ using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
 using VALNEVIK.Huxley.UI.Model.Facades.ClosePayrollYear;
+using VALNEVIK.Huxley.UI.Model.Facades.FlareOnboarding;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
@@ -346,6 +348,31 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(Math.Round(52000m / 12m / details.HoursInWeeklyPayPeriod, 4), details.HourlyRate);
             details.HourlyRate = 30m;
             Assert.Equal(Math.Round(30m * 12m * details.HoursInWeeklyPayPeriod, 2), details.AnnSalary);
+        }
+
+        [Fact]
+        public void EmployeeSelfOnboardingChecksTheNamesEmailAndMobileAndTheEmailDrivesTheInvite()
+        {
+            var companyFile = Start.SignIn("Onboarding");
+            var context = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
+            var details = Facade(context, new UIEmployeeSelfOnboardingDetails(new EmployeeSelfOnboardingDetails()));
+            details.FirstName = " J0hn ";
+            details.FamilyName = "";
+            details.MobilePhone = "123";
+            var codes = details.ValidationResultsNoThread(new List<string> { "FirstName", "FamilyName", "MobilePhone" }).Select(r => r.PrimaryCode);
+            Assert.Equal(new[] { ValidationCodes.ValueError_Invalid_FirstName, ValidationCodes.ValueError_Empty_FamilyName, ValidationCodes.ValueError_Invalid_PhoneNumber }.Select(c => (int)c).OrderBy(c => c), codes.OrderBy(c => c));
+            Assert.Equal("J0hn", details.FirstName);
+
+            details.EmailAddress = "jo@example.com";
+            Assert.True(details.InvitationEmployeeEnabled);
+            Assert.True(details.IsBenefitEnabled);
+            details.InvitationEmployeeEnabled = false;
+            details.EmailAddress = "jo@";
+            Assert.False(details.InvitationEmployeeEnabled);
+            Assert.Contains(details.ValidationResultsNoThread(new List<string> { "EmailAddress" }), r => r.PrimaryCode == (int)ValidationCodes.ValueError_Invalid_Email);
+            details.EmailAddress = " ";
+            details.EmailAddress = "jo@example.com.au";
+            Assert.True(details.InvitationEmployeeEnabled);
         }
     }
 }

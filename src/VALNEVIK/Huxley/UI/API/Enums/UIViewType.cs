@@ -129,5 +129,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         BASInformation,
         ESAAccounts,
         AgedTransactionsAnalysis,
+        Invalid,
     }
 }

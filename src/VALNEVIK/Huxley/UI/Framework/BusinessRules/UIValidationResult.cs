@@ -45,6 +45,19 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         }
 
         /// <summary>
+        /// A result the wrapper raises itself with a business-layer code.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, Huxley.API.ValidationCodes code, object[] parameters = null, UIViewType viewType = default(UIViewType))
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            Severity = severity;
+            PrimaryCode = (int)code;
+            Parameters = parameters;
+            ViewType = viewType;
+        }
+
+        /// <summary>
         /// An error the wrapper raises itself.
         /// </summary>
         public UIValidationResult(IUIValidatable uiObject, string propertyName, UIValidationCode code)
