@@ -2,6 +2,7 @@
 using VALNEVIK.Huxley.API.Services.PayrollAU;
 using System;
 using System.Collections.Generic;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -34,6 +35,10 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IBankFeedsRuleContainerService), f => new BankFeedsRuleContainerService(f) },
+                { typeof(IBankFeedsRuleListContainerService), f => new BankFeedsRuleListContainerService(f) },
+                { typeof(IManageBankFeedsContainerService), f => new ManageBankFeedsContainerService(f) },
+                { typeof(IBankFeedsMatchTransactionContainerService), f => new BankFeedsMatchTransactionContainerService(f) },
                 { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IIntWagesGroupPayrollCategoryService), f => new PayrollCategoryService(f) },
@@ -100,7 +105,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
                 { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },
                 { typeof(IIntCustomListService), f => new CustomListService(f) },
-                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
                 { typeof(ICustomListFieldsAndNamesContainerService), f => new CustomListFieldsAndNamesContainerService(f) },
                 { typeof(ICustomListsValueContainerService), f => new CustomListsValueContainerService(f) },
                 { typeof(IIdentifierContainerService), f => new IdentifierContainerService(f) },
@@ -114,6 +118,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IItemServiceLocal), f => new ItemService(f) },
                 { typeof(ILocationService), f => new LocationService(f) },
                 { typeof(IPriceLevelService), f => new PriceLevelService(f) },
+                { typeof(IIntPriceLevelService), f => new PriceLevelService(f) },
                 { typeof(IPresentationLookupService), f => new PresentationLookupService(f) },
                 { typeof(IPresentationInventoryService), f => new PresentationInventoryService(f) },
                 { typeof(IInventoryAdjustmentEventService), f => new InventoryAdjustmentEventService(f) },
@@ -151,6 +156,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
                 { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
                 { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(ICalendarDayService), f => new CalendarDayService(f) },
+                { typeof(ICalendarEventService), f => new CalendarEventService(f) },
                 { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 
