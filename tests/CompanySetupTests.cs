@@ -19,6 +19,7 @@ using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades;
 using VALNEVIK.Huxley.UI.Model.Facades.ActivationAndConfirmation;
 using VALNEVIK.Huxley.UI.Model.Facades.Authorisation;
+using VALNEVIK.Huxley.UI.Model.Facades.Collaboration;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.InTray;
 using VALNEVIK.Huxley.UI.Model.Facades.Setup;
@@ -148,6 +149,13 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(UIValidationCode.ValueError_MaxLength, (UIValidationCode)result.PrimaryCode);
             credentials.UserName = "someone@bayside.example";
             Assert.DoesNotContain(credentials.ValidationResults(), r => r.PropertyName == "UserName");
+
+            var cloud = Join(new UICloudSignOn(), context);
+            Assert.Equal(new[] { UIValidationCode.StringRequired, UIValidationCode.PasswordNotVerified },
+                cloud.ValidationResults().Select(r => (UIValidationCode)r.PrimaryCode).OrderBy(c => c).ToArray());
+            cloud.UserName = "someone@bayside.example";
+            cloud.Password = "secret";
+            Assert.Empty(cloud.ValidationResults());
 
             Assert.IsType<ValnevikIdentityLoginContext>(companyFile.GetNewContext(UIViewType.ValnevikIdentityLogin));
             Assert.False(companyFile.Login("someone@bayside.example"));

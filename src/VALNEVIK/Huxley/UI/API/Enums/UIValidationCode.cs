@@ -5,12 +5,12 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        NoError,
         BankFeedRuleAdvancedTotalPercentageNot100,
         BankFeedRuleConditionAmountCriteriaIsInvalid,
         BankFeedRuleConditionCriteriaValueMissing,
         BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
         BankFeedsSelectedLedgerConnected,
-        NoError,
         BusinessRuleDateTodayOrEarlierValidationMessage,
         BusinessRuleUserDateValidationMessage,
         CantEnterDatesOverOneHundredYears,
