@@ -55,6 +55,7 @@ namespace VALNEVIK.Huxley.StandIn
             // Amounts hold their value in local currency.
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
 
+            PayrollDefinitions.Register();
             AccountsDefinitions.Register();
             InventoryDefinitions.Register();
             BackupSyncDefinitions.Register();
