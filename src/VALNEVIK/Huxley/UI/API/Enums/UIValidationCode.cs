@@ -6,6 +6,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     public enum UIValidationCode
     {
         NoError,
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         BusinessRuleDateTodayOrEarlierValidationMessage,
         BusinessRuleUserDateValidationMessage,
         CantEnterDatesOverOneHundredYears,
