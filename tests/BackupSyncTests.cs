@@ -21,6 +21,7 @@ using VALNEVIK.Huxley.UI.Framework.Utilities;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Core;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
+using VALNEVIK.Huxley.UI.Model.Facades.BackupRestore;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Company;
 using VALNEVIK.Huxley.UI.Model.Facades.CustomForms;
@@ -30,6 +31,8 @@ using VALNEVIK.Huxley.UI.Model.Facades.Migrator;
 using VALNEVIK.Huxley.UI.Model.Facades.MPS.ImportAssist;
 using VALNEVIK.Huxley.UI.Model.Facades.Reporting;
 using VALNEVIK.Huxley.UI.Model.Facades.SendToAccountant;
+using VALNEVIK.Huxley.UI.Model.Facades.Sync;
+using System.ComponentModel;
 using VALNEVIK.Huxley.UI.Resources;
 using Xunit;
 using Record = VALNEVIK.Huxley.StandIn.Record;
@@ -330,6 +333,29 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(1, import.NumberOfFormsImportedWithoutErrors);
             Assert.Equal(1, import.NumberOfFormsImportedWithWarnings);
             Assert.Equal(2, import.NumberOfSkippedForms);
+        }
+
+        [Fact]
+        public void SyncAndRestoreScreenModelsAllowContinuingOnlyWithANameAndReportProgressOnce()
+        {
+            var duplicate = new UIDuplicateSyncFile();
+            Assert.False(duplicate.AllowContinue);
+            duplicate.ProposedFileName = "Clearwater copy";
+            Assert.True(duplicate.AllowContinue);
+
+            var changed = new List<string>();
+            var upload = new UIUploadLocalCompanyFile();
+            ((INotifyPropertyChanged)upload).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            upload.PercentageDone = 40;
+            upload.PercentageDone = 40;
+            upload.UploadCompleted = true;
+            Assert.Equal(new[] { "PercentageDone", "UploadCompleted" }, changed);
+
+            var restore = new UIRestore { BackupInfo = new BackupInfo { FileName = "Clearwater.myox" }, OriginalCompanyFileName = "Clearwater", DataFileGuid = "id" };
+            restore.ResetToDefault();
+            Assert.Equal(string.Empty, restore.OriginalCompanyFileName);
+            Assert.Equal(string.Empty, restore.DataFileGuid);
+            Assert.Equal("Clearwater.myox", restore.BackupInfo.FileName);
         }
     }
 }
