@@ -3,8 +3,6 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum SetType
     {
-        ExtraCardInfo,
-        InvoiceTaxCode,
         None,
         Account,
         AccountSet,
@@ -75,6 +73,12 @@ namespace VALNEVIK.Huxley.API.Enums
         UserPreference,
         UserPreferences,
         WagesPayrollCategory,
+        ExtraCardInfo,
+        InvoiceTaxCode,
+        BankFeedRule,
+        BankFeedAccount,
+        BankFeedJournalLine,
+        BankFeedTransaction,
         ActivitySlip,
         ActivitySlipTransaction,
         JobBalance,
@@ -87,10 +91,19 @@ namespace VALNEVIK.Huxley.API.Enums
         SellingDetailsLookup,
         PaymentDetailsLookup,
         CustomersWithOrdersLookup,
+        SuperannuationFund,
+        StatePayrollTax,
+        PayrollSettings,
+        TaxTable,
+        ElectronicReportingSpecificationDataTemplate,
+        EmployeePayrollCategoryRegisters,
+        PreferenceSet,
         CategorySet,
         GeneralAccountingEventSet,
         BASLinkOptionsSet,
         ContactLog,
         Tag,
+        CalendarDay,
+        CalendarEvent,
     }
 }
