@@ -7,16 +7,20 @@ using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Context.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Jobs;
+using VALNEVIK.Huxley.UI.Model.Facades.Reimburse;
 using VALNEVIK.Huxley.UI.Model.Facades.TimeBilling;
 using VALNEVIK.Huxley.UI.Model.Facades.Timesheet;
 using Xunit;
@@ -186,6 +190,46 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void JournalExpensesOnAJobCountInItsBalancesAndAreReimbursedOnce()
+        {
+            var companyFile = Start.SignIn("Reimburse");
+            var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
+            var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
+            job.JobNumber = "400";
+            job.JobName = "Roof";
+            job.IsTrackingReimbursements = true;
+            Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
+
+            var journalContext = Open<RecordJournalContext>(companyFile, UIViewType.EnterGeneralAccountingEvents);
+            var journal = journalContext.GetNewContainerObject().GeneralAccountingEvent;
+            var accounts = Open<AccountListContext>(companyFile, UIViewType.AccountList).GetContainerObject().Accounts;
+            var lines = journalContext.CreateService<IGeneralAccountingService>();
+            foreach (var account in new[] { "5-1000", "1-1110" })
+            {
+                var line = lines.GetLine();
+                line.AccountId = accounts.Single(a => a.Identifier == account).Id;
+                line.Amount.Value = 300m;
+                line.IsCredit = account == "1-1110";
+                line.JobId = account == "5-1000" ? job.Id : (int?)null;
+                journal.Lines.Add(line);
+            }
+            Assert.Empty(Save(journalContext, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal));
+
+            var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
+            Assert.Equal(300m, summary.CurrentBalanceCosts);
+            Assert.Equal(-300m, summary.NetProfitLoss);
+
+            var reimburseContext = Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse);
+            var open = reimburseContext.GetContainerObject(job.Id, 0).JobReimburseSummaries.Select(s => Wrap<UIJobReimburseSummary>(reimburseContext, s)).ToList();
+            Assert.Equal(new decimal?[] { 300m }, open.Select(s => s.Cost));
+            Assert.Equal("400", open.Single().JobNumber);
+            open.Single().Checked = true;
+            Assert.Empty(Save(reimburseContext, c => ((JobReimburseContainer)c).JobReimburseSummaries = open.Where(s => s.Checked).Select(s => s.BusinessObject).ToList()));
+
+            Assert.Empty(Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse).GetContainerObject(job.Id, 0).JobReimburseSummaries);
+        }
+
+        [Fact]
         public void CreatesAnActivityThatTheActivityListShows()
         {
             var companyFile = Start.SignIn("Activities");
@@ -232,6 +276,82 @@ namespace VALNEVIK.Huxley.Tests
 
             activity.IsHourly = true;
             Assert.Equal("Hour", activity.UnitDescription);
+        }
+
+        [Fact]
+        public void ActivitySlipTakesTheActivityRateAndBillsRateTimesUnits()
+        {
+            var companyFile = Start.SignIn("ActivitySlip");
+            var activityId = NewActivity(companyFile, "SUP", 75m);
+            var context = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
+            var slip = Wrap<UIActivitySlip>(context, context.GetNewContainerObject().ActivitySlip, context.CreateService<IActivitySlipService>() as IValidator);
+            slip.Activity = Wrap<UIActivity>(context, context.CreateService<IActivityService>().GetItemById(activityId));
+            Assert.Equal(75m, slip.Rate);
+            slip.UnitCount = 2.5m;
+            slip.AdjustmentCount = 0.5m;
+            Assert.Equal(187.5m, slip.HourlyUnitCost);
+            Assert.Equal(225m, slip.UnitBillableCost);
+            slip.StartTime = new DateTime(2026, 9, 1, 22, 0, 0);
+            slip.EndTime = new DateTime(2026, 9, 1, 1, 30, 0);
+            Assert.Equal("03:30:00", slip.ElapsedTimeForDisplay);
+
+            Assert.Contains(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip.BusinessObject), m => m.PropertyName == "Card");
+            slip.BusinessObject.ProviderCardId = 7;
+            Assert.Empty(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip.BusinessObject));
+
+            var reloaded = Wrap<UIActivitySlip>(context, Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip).GetContainerObject(slip.Id).ActivitySlip);
+            Assert.Equal("000001", reloaded.EventId);
+            Assert.Equal(2.5m, reloaded.UnitCount);
+            Assert.Equal(225m, reloaded.UnitLeftBillCost);
+        }
+
+        [Fact]
+        public void SlipRateFollowsTheCustomersBillingRateForAnHourlyCustomerRateActivity()
+        {
+            var companyFile = Start.SignIn("CustomerRate");
+            var customerId = CardsTests.SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                card.CompanyName = "Harbour Traders";
+                ((UICustomer)card).SellingDetails.BillingRate = 95m;
+            });
+            var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
+            var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
+            activity.ActivityId = "ADV";
+            activity.ActivityName = "Advice";
+            activity.IsCustomerBillingRate = true;
+            Assert.Empty(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject));
+
+            var slipContext = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
+            var slip = Wrap<UIActivitySlip>(slipContext, slipContext.GetNewContainerObject().ActivitySlip);
+            slip.Activity = activity;
+            Assert.Equal(0m, slip.Rate);
+            slip.CustomerCard = new UICardLookup(slipContext.CreateService<IPresentationLookupService>().GetCardLookupById(customerId));
+            Assert.Equal(95m, slip.Rate);
+            slip.UnitCount = 2m;
+            Assert.Equal(190m, slip.UnitBillableCost);
+        }
+
+        [Fact]
+        public void MultipleActivitySlipsEnterSeveralSlipsForOneCardAndDay()
+        {
+            var companyFile = Start.SignIn("MultipleSlips");
+            var activityId = NewActivity(companyFile, "SIT", 50m);
+            var day = new DateTime(2026, 10, 5);
+            var context = Open<MultipleActivitySlipContext>(companyFile, UIViewType.MultipleActivitySlip);
+            var list = new UIActivitySlipList(context.GetContainerObject(7, day, day).ActivitySlips) { CardId = 7, SlipDate = day };
+            list.SetContext(context);
+            foreach (var units in new[] { 1m, 3m })
+            {
+                var slip = list.AddNew();
+                slip.Activity = Wrap<UIActivity>(context, context.CreateService<IActivityService>().GetItemById(activityId));
+                slip.UnitCount = units;
+            }
+            Assert.Equal(200m, list.Sum(s => s.HourlyUnitCost));
+            Assert.Empty(Save(context, c => ((MultipleActivitySlipContainer)c).ActivitySlips = list.Select(s => s.BusinessObject).ToList()));
+
+            var reloaded = Open<MultipleActivitySlipContext>(companyFile, UIViewType.MultipleActivitySlip).GetContainerObject(7, day, day).ActivitySlips.ToList();
+            Assert.Equal(new[] { 1m, 3m }, reloaded.Select(s => s.UnitCount));
+            Assert.All(reloaded, s => Assert.Equal(day, s.Date));
         }
 
         [Fact]
