@@ -18,6 +18,7 @@ using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Context.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Budgets;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Jobs;
 using VALNEVIK.Huxley.UI.Model.Facades.Reimburse;
@@ -155,27 +156,38 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void JobBalancesSaveAndTheJobsBalancesSumThemUpTheTree()
+        public void JobBudgetsAndBalancesSaveAndTheJobsBalancesSumThemUpTheTree()
         {
             var companyFile = Start.SignIn("JobBalances");
             var header = NewJob(companyFile, "300", "Projects", true);
             var job = NewJob(companyFile, "310", "Fence", false, header);
 
             var context = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances);
-            var balances = new UIJobBalanceList(context.GetContainerObject(job.Id).JobBalances);
+            var container = context.GetContainerObject(job.Id);
+            var balances = new UIJobBalanceList(container.JobBalances);
             balances.SetContext(context);
             var income = balances.First(b => b.AccountNumber.StartsWith("4"));
             var cost = balances.First(b => b.AccountNumber.StartsWith("5"));
             income.OpeningBalance = 5000m;
             cost.OpeningBalance = 1200m;
-            Assert.Empty(Save(context, c => ((JobBalancesContainer)c).JobBalances = balances.Select(b =>
+            var budget = Wrap<UIJobBudget>(context, container.JobBudgets.Single(b => b.AccountId == income.AccountId));
+            budget.Budget = 8000m;
+            Assert.Empty(Save(context, c =>
             {
-                b.BusinessObject.OpeningBalance = b.OpeningBalance;
-                return b.BusinessObject;
-            }).ToList()));
+                ((JobBalancesContainer)c).JobBalances = balances.Select(b =>
+                {
+                    b.BusinessObject.OpeningBalance = b.OpeningBalance;
+                    return b.BusinessObject;
+                }).ToList();
+                ((JobBalancesContainer)c).JobBudgets = new[] { budget.BusinessObject };
+            }));
 
-            var reloaded = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances).GetContainerObject(job.Id).JobBalances;
-            Assert.Equal(5000m, reloaded.Single(b => b.AccountId == income.AccountId).OpeningBalance);
+            var reloadContext = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances);
+            var reloaded = reloadContext.GetContainerObject(job.Id);
+            Assert.Equal(5000m, reloaded.JobBalances.Single(b => b.AccountId == income.AccountId).OpeningBalance);
+            var reloadedBudget = Wrap<UIJobBudget>(reloadContext, reloaded.JobBudgets.Single(b => b.AccountId == income.AccountId));
+            Assert.Equal(8000m, reloadedBudget.Budget);
+            Assert.Equal(income.AccountNumber, reloadedBudget.AccountNumber);
 
             var summary = Wrap<UIJobSummary>(context, Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(header.Id).JobSummary);
             Assert.Equal(5000m, summary.CurrentBalanceIncome);

@@ -12,7 +12,8 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// A job's opening balances, one for each profit and loss account; those never stored show 0.
+    /// A job's opening balances and budgets, one of each for every profit and loss account; those
+    /// never stored show 0.
     /// Only detail jobs take balances: a header job's come from the jobs below it (a balance on a
     /// header job is refused for the balance as a whole, as its wrapper maps no job property).
     /// </summary>
@@ -35,17 +36,22 @@ namespace VALNEVIK.Huxley.StandIn
                 return null;
             }
             var stored = Data.List<IJobBalance>(SetType.JobBalance).Where(b => b.JobId == id).ToList();
-            var balances = Data.List<IAccount>(SetType.AccountSet)
+            var storedBudgets = Data.List<IJobBudget>(SetType.JobBudget).Where(b => b.JobId == id).ToList();
+            var accounts = Data.List<IAccount>(SetType.AccountSet)
                 .Where(a => a.IsProfitAndLossAccount && !a.IsHeader)
                 .OrderBy(a => a.Identifier)
-                .Select(a => stored.FirstOrDefault(b => b.AccountId == a.Id) ?? NewBalance(id, a.Id))
                 .ToList();
-            return Build(objectSetVersions, new JobBalancesContainer { Job = job, JobBalances = balances });
+            return Build(objectSetVersions, new JobBalancesContainer
+            {
+                Job = job,
+                JobBalances = accounts.Select(a => stored.FirstOrDefault(b => b.AccountId == a.Id) ?? NewBalance(id, a.Id)).ToList(),
+                JobBudgets = accounts.Select(a => storedBudgets.FirstOrDefault(b => b.AccountId == a.Id) ?? NewBudget(id, a.Id)).ToList(),
+            });
         }
 
         public ICompositeObject<IJobBalancesContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
         {
-            return Build(objectSetVersions, new JobBalancesContainer { JobBalances = new List<IJobBalance>() });
+            return Build(objectSetVersions, new JobBalancesContainer { JobBalances = new List<IJobBalance>(), JobBudgets = new List<IJobBudget>() });
         }
 
         private ICompositeObject<IJobBalancesContainer> Build(IEnumerable<IObjectSetVersion> objectSetVersions, JobBalancesContainer container)
@@ -59,6 +65,16 @@ namespace VALNEVIK.Huxley.StandIn
             balance.JobId = jobId;
             balance.AccountId = accountId;
             return balance;
+        }
+
+        private static IJobBudget NewBudget(int jobId, int accountId)
+        {
+            return Record.Create<IJobBudget>(new Dictionary<string, object>
+            {
+                { "JobId", jobId },
+                { "AccountId", accountId },
+                { "Budget", Record.Create<IMutableAmount>() },
+            });
         }
 
         public bool ProcessContainer(IJobBalancesContainer container, out IEnumerable<IValidationResult> warnings)
@@ -83,17 +99,19 @@ namespace VALNEVIK.Huxley.StandIn
 
         private IEnumerable<IValidationResult> Validate(IJobBalancesContainer container)
         {
-            foreach (var balance in container.JobBalances ?? Enumerable.Empty<IJobBalance>())
+            var rows = (container.JobBalances ?? Enumerable.Empty<IJobBalance>()).Select(b => (Row: (object)b, b.JobId, b.AccountId))
+                .Concat((container.JobBudgets ?? Enumerable.Empty<IJobBudget>()).Select(b => (Row: (object)b, b.JobId, b.AccountId)));
+            foreach (var row in rows)
             {
-                var job = Data.Get<IJob>(SetType.JobItem, balance.JobId);
+                var job = Data.Get<IJob>(SetType.JobItem, row.JobId);
                 if (job == null || job.IsHeader)
                 {
-                    yield return JobsRecords.Result(balance, null, JobsRecords.NotAHeader);
+                    yield return JobsRecords.Result(row.Row, null, JobsRecords.NotAHeader);
                 }
-                var account = Data.Get<IAccount>(SetType.AccountSet, balance.AccountId);
+                var account = Data.Get<IAccount>(SetType.AccountSet, row.AccountId);
                 if (account == null || !account.IsProfitAndLossAccount)
                 {
-                    yield return JobsRecords.Result(balance, "AccountId", JobsRecords.OutOfRange);
+                    yield return JobsRecords.Result(row.Row, "AccountId", JobsRecords.OutOfRange);
                 }
             }
         }
@@ -105,6 +123,13 @@ namespace VALNEVIK.Huxley.StandIn
                 if (balance.Id != 0 || balance.OpeningBalance != 0)
                 {
                     Data.Save(SetType.JobBalance, balance);
+                }
+            }
+            foreach (var budget in container.JobBudgets ?? Enumerable.Empty<IJobBudget>())
+            {
+                if (budget.Id != 0 || budget.Budget?.Value != 0)
+                {
+                    Data.Save(SetType.JobBudget, budget);
                 }
             }
         }

@@ -78,6 +78,7 @@ namespace VALNEVIK.Huxley.API.Enums
         ActivitySlip,
         ActivitySlipTransaction,
         JobBalance,
+        JobBudget,
         TimesheetEntry,
         Role,
         InTrayDocument,

@@ -10,5 +10,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IJob Job { get; set; }
 
         public IEnumerable<IJobBalance> JobBalances { get; set; }
+
+        public IEnumerable<IJobBudget> JobBudgets { get; set; }
     }
 }

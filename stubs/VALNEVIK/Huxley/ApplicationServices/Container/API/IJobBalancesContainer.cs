@@ -10,5 +10,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         IJob Job { get; }
 
         IEnumerable<IJobBalance> JobBalances { get; }
+
+        IEnumerable<IJobBudget> JobBudgets { get; }
     }
 }
