@@ -166,6 +166,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IAccountingProperties.NumberPeriods), 12 },
                 { nameof(IAccountingProperties.ConvertDate), new DateTime(fiscalYear - 1, 7, 1) },
             });
+            PayrollSeed.Seed(data);
 
             CardSeed.Seed(data);
         }
