@@ -20,8 +20,6 @@ using VALNEVIK.Huxley.UI.Decorators.SupportClasses;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
-using VALNEVIK.Huxley.UI.Model.Framework;
-using VALNEVIK.Huxley.UI.Model.Framework.UIFramework;
 using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.UI.API.Badges;
 using VALNEVIK.Huxley.UI.Model.BusinessCommands.Commands.JournalBased.Sale;

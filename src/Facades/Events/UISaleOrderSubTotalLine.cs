@@ -33,8 +33,6 @@ using VALNEVIK.Huxley.UI.Model.Facades.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.Forms;
-using VALNEVIK.Huxley.UI.Model.Framework;
-using VALNEVIK.Huxley.UI.Model.Framework.UIFramework;
 using VALNEVIK.Huxley.UI.Model.Interfaces;
 using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.Framework.Localization.Common;

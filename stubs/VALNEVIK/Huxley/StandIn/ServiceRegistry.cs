@@ -101,6 +101,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICommentContainerService), f => new CommentContainerService(f) },
                 { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
                 { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
+                { typeof(ISalesNumberingContainerService), f => new SalesNumberingContainerService(f) },
+                { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
                 { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },

@@ -124,6 +124,11 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ESAAccounts, typeof(ESAAccountsContext) },
             { UIViewType.AgedTransactionsAnalysis, typeof(AgedTransactionsAnalysisContext) },
             { UIViewType.EnterGeneralAccountingEvents, typeof(RecordJournalContext) },
+            { UIViewType.SalesNumbering, typeof(SalesNumberingContext) },
+            { UIViewType.SalesAndPurchasesInfo, typeof(SalesAndPurchasesInfoContext) },
+            { UIViewType.EnterSale, typeof(EnterSaleContext) },
+            { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
+            { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
         };
 
         /// <summary>

@@ -6,5 +6,8 @@ namespace VALNEVIK.Huxley.API.Enums
     /// </summary>
     public enum IdentifierSequenceEventType
     {
+        Sale,
+        Order,
+        Quote,
     }
 }

@@ -106,5 +106,9 @@ namespace VALNEVIK.Huxley.API.Enums
         Tag,
         CalendarDay,
         CalendarEvent,
+        SalesNumbering,
+        SaleOrderItem,
+        SaleQuoteItem,
+        SalesAndPurchasesInfo,
     }
 }

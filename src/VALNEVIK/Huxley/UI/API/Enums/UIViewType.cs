@@ -132,5 +132,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CashReversal,
         Undefined,
         Invalid,
+        SalesNumbering,
+        SalesAndPurchasesInfo,
+        EnterSale,
+        ReceivePayment,
     }
 }

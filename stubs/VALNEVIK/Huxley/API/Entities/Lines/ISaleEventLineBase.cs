@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface ISaleEventLineBase : IBusinessObject
+    {
+    }
+}
