@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
@@ -17,6 +18,9 @@ using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Category;
+using VALNEVIK.Huxley.UI.Model.Facades.Currency;
+using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using Xunit;
@@ -165,6 +169,177 @@ namespace VALNEVIK.Huxley.Tests
                 var balances = context.GetBalancesAccountContainer(true).AccountBalances.ToDictionary(b => b.AccountId, b => b.CurrentBalance.Value);
                 Assert.Equal(1000m, balances[cheque.Id]);
                 Assert.Equal(1000m, balances[capital]);
+            }
+        }
+
+        [Fact]
+        public void ListsTheTaxCodesAndAddsOneRefusingAnEmptyCodeAndARateOverAHundred()
+        {
+            var companyFile = Start.SignIn("TaxCodes");
+            int id;
+            using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
+            {
+                var taxCode = Facade(context, new UITaxCode(context.GetNewContainerObject().TaxCode), null);
+                taxCode.Code = " ";
+                taxCode.Rate = 150;
+                Assert.Throws<HuxleyUIException>(() => Save<ITaxCodeContainer>(context, c => ((TaxCodeContainer)c).TaxCode = taxCode.BusinessObject));
+
+                taxCode.Code = " WET ";
+                taxCode.Description = "Wine Equalisation Tax";
+                taxCode.Rate = 29;
+                Save<ITaxCodeContainer>(context, c => ((TaxCodeContainer)c).TaxCode = taxCode.BusinessObject);
+            }
+
+            using (var context = (TaxCodeListContext)companyFile.GetNewContext(UIViewType.TaxCodeList))
+            {
+                var codes = context.GetContainerObject().TaxCodes.Select(c => new UITaxCodeSummary(c)).ToList();
+                Assert.Equal(new[] { "FRE", "GST", "ITS", "WET" }, codes.Select(c => c.Code));
+                id = codes.Single(c => c.Code == "WET").Id;
+            }
+
+            using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
+            {
+                var taxCode = Facade(context, new UITaxCode(context.GetContainerObject(id).TaxCode), null);
+                Assert.Equal("Wine Equalisation Tax", taxCode.Description);
+                Assert.Equal(29, taxCode.Rate);
+            }
+        }
+
+        [Fact]
+        public void AddsACategoryRefusingAnEmptyNumberAndListsIt()
+        {
+            var companyFile = Start.SignIn("Categories");
+            using (var context = (CategoryContext)companyFile.GetNewContext(UIViewType.Category))
+            {
+                var category = Facade(context, new UICategory(context.GetNewContainerObject().Category), null);
+                category.Name = "Northern branch";
+                category.CategoryNumber = "";
+                Assert.Throws<HuxleyUIException>(() => Save<ICategoryContainer>(context, c => ((CategoryContainer)c).Category = category.BusinessObject));
+
+                category.CategoryNumber = " NTH ";
+                Save<ICategoryContainer>(context, c => ((CategoryContainer)c).Category = category.BusinessObject);
+            }
+
+            using (var context = (CategoryListContext)companyFile.GetNewContext(UIViewType.CategoryList))
+            {
+                var category = new UICategorySummary(context.GetContainerObject().Categories.Single());
+                Assert.Equal("NTH", category.Identifier);
+                Assert.Equal("Northern branch", category.Name);
+                using (var categoryContext = (CategoryContext)companyFile.GetNewContext(UIViewType.Category))
+                {
+                    Assert.True(categoryContext.isCategoryExists(category.Id));
+                    Assert.False(categoryContext.isCategoryExists(category.Id + 1));
+                }
+            }
+        }
+
+        [Fact]
+        public void ChangesACurrencysExchangeRateAndConvertsATransactionTotalWithIt()
+        {
+            var companyFile = Start.SignIn("Currencies");
+            using (var context = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
+            {
+                var currencies = context.GetContainerObject().Currencies;
+                Assert.Equal(new[] { "NZD", "USD" }, currencies.Select(c => c.Code));
+                var usd = Facade(context, new UIForeignCurrency(currencies.Single(c => c.Code == "USD")), null);
+
+                // Tracking supplier deposits in the currency needs an asset account for them.
+                usd.IsSelectedPayableDepositsToSuppliers = true;
+                Assert.Contains(usd.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.MissingAssetAccountWhenTakingThemForARegion);
+                usd.IsSelectedPayableDepositsToSuppliers = false;
+
+                usd.ExchangeRate = 0;
+                Assert.Throws<HuxleyUIException>(() => Save<ICurrencyListContainer>(context, c => ((CurrencyListContainer)c).Currencies = currencies));
+                usd.ExchangeRate = 0.625m;
+                Save<ICurrencyListContainer>(context, c => ((CurrencyListContainer)c).Currencies = currencies);
+            }
+
+            companyFile.RefreshCache(new[] { SetType.CurrencyItem });
+            using (var context = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
+            {
+                var usd = context.GetContainerObject().Currencies.Single(c => c.Code == "USD");
+                Assert.Equal(0.625m, usd.ManualExchangeRate);
+
+                // A transaction of 100 and 25 US dollars is 200 local dollars at the new rate.
+                var rate = new UITransactionExchangeRate(context, usd.Id, 0.625m, new[] { 100m, 25m });
+                Assert.False(rate.UseCustomExchangeRate);
+                Assert.Equal("125.00 USD (200.00 AUD)", rate.LabelTransactionTotal);
+                rate.UseCustomExchangeRate = true;
+                rate.TransactionExchangeRate = 0.5m;
+                Assert.Equal("125.00 USD (250.00 AUD)", rate.LabelTransactionTotal);
+            }
+        }
+
+        [Fact]
+        public void SavesTheBasOptionsRefusingARateOverAHundred()
+        {
+            var companyFile = Start.SignIn("BAS");
+            using (var context = (BASInformationContext)companyFile.GetNewContext(UIViewType.BASInformation))
+            {
+                var options = Facade(context, new UIBASLinkOptions(context.GetNewBASInformationContainerObject().BASLinkOptions), null);
+                Assert.Equal(BASGSTReportinFreq.Monthly, options.GSTReportingFreq);
+                options.GSTFreeSalesRate = 120;
+                Assert.Throws<HuxleyUIException>(() => Save<IBASInformationContainer>(context, c => ((BASInformationContainer)c).BASLinkOptions = options.BusinessObject));
+                options.GSTFreeSalesRate = 12.5;
+                options.GSTInstalmentAmount = 1800m;
+                Save<IBASInformationContainer>(context, c => ((BASInformationContainer)c).BASLinkOptions = options.BusinessObject);
+            }
+
+            using (var context = (BASInformationContext)companyFile.GetNewContext(UIViewType.BASInformation))
+            {
+                var options = new UIBASLinkOptions(context.GetNewBASInformationContainerObject().BASLinkOptions);
+                Assert.Equal(12.5, options.GSTFreeSalesRate);
+                Assert.Equal(1800m, options.GSTInstalmentAmount);
+            }
+        }
+
+        [Fact]
+        public void LinksAnotherAccountAndGivesOpeningBalancesInTheEasySetupAccounts()
+        {
+            var companyFile = Start.SignIn("Linked");
+            var retained = Accounts(companyFile).Single(a => a.Identifier == "3-8000").Id;
+            using (var context = (LinkedAccountsContext)companyFile.GetNewContext(UIViewType.LinkedAccounts))
+            {
+                var linked = context.GetLinkedAccountContainerObject().LinkedAccounts;
+                linked.Single(l => l.SettingType == DefaultAccountSettingType.PurchaseFreight).AccountId = retained;
+                Save<ILinkedAccountsContainer>(context, c => ((LinkedAccountsContainer)c).LinkedAccounts = linked);
+            }
+            using (var context = (LinkedAccountsContext)companyFile.GetNewContext(UIViewType.LinkedAccounts))
+            {
+                Assert.Equal(retained, context.GetLinkedAccountContainerObject().LinkedAccounts.Single(l => l.SettingType == DefaultAccountSettingType.PurchaseFreight).AccountId);
+            }
+
+            using (var context = (ESAAccountsContext)companyFile.GetNewContext(UIViewType.ESAAccounts))
+            {
+                var accounts = context.GetContainerObject().Accounts;
+                var cheque = Facade(context, new UIAccount(accounts.Single(a => a.Identifier == "1-1110")), null);
+                cheque.OpeningBalance = 4200m;
+                Save<IESAAccountsContainer>(context, c => ((ESAAccountsContainer)c).Accounts = accounts);
+            }
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110").Id;
+                Assert.Equal(4200m, context.GetContainerObject(cheque).AccountBalance.CurrentBalance.Value);
+            }
+        }
+
+        [Fact]
+        public void BudgetsHaveARowAnAccountAMonthAndAgedAnalysisAgesNothingForANewCard()
+        {
+            var companyFile = Start.SignIn("Budgets");
+            using (var context = (AccountBudgetContext)companyFile.GetNewContext(UIViewType.AccountBudget))
+            {
+                var budgets = context.GetProfitAndLossContainer(2026, 11, 2027, 1).Budgets;
+                var accounts = Accounts(companyFile).Where(a => !a.IsHeader && a.IsProfitAndLossAccount).ToList();
+                Assert.Equal(accounts.Count * 3, budgets.Count);
+                Assert.Equal(new[] { 11, 12, 1 }, budgets.Where(b => b.AccountId == accounts[0].Id).Select(b => b.Month));
+            }
+
+            using (var context = (AgedTransactionsAnalysisContext)companyFile.GetNewContext(UIViewType.AgedTransactionsAnalysis))
+            {
+                var aged = context.GetCardAgedTransactionsAnalysis(1, CardType.Customer, true);
+                Assert.Equal(1, aged.CardId);
+                Assert.Equal(0m, aged.Total);
             }
         }
     }

@@ -31,13 +31,22 @@ namespace VALNEVIK.Huxley.StandIn
             });
         }
 
-        protected override IAccountContainer Load(int? id)
+        /// <summary>
+        /// The account with an opening balance to edit, zero when it has none yet.
+        /// </summary>
+        public static IAccount WithOpeningBalance(IAccount account)
         {
-            var account = id.HasValue && id.Value != 0 ? Data.Get<IAccount>(SetType.AccountSet, id.Value) : NewAccount();
             if (account != null && account.OpeningBalance == null)
             {
                 account.OpeningBalance = Record.Create<IMutableAmount>();
             }
+            return account;
+        }
+
+        protected override IAccountContainer Load(int? id)
+        {
+            var account = id.HasValue && id.Value != 0 ? Data.Get<IAccount>(SetType.AccountSet, id.Value) : NewAccount();
+            WithOpeningBalance(account);
             return new AccountContainer
             {
                 Account = account,

@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected override IAccountListContainer Load(int? id)
         {
-            return new AccountListContainer { Accounts = Data.List<IAccount>(SetType.AccountSet).OrderBy(a => a.Identifier).ToList() };
+            return new AccountListContainer { Accounts = Data.List<IAccount>(SetType.AccountSet).Select(AccountContainerService.WithOpeningBalance).OrderBy(a => a.Identifier).ToList() };
         }
     }
 }

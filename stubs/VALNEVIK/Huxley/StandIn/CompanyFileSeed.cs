@@ -97,6 +97,7 @@ namespace VALNEVIK.Huxley.StandIn
             Account(data, "1-1400", "Inventory", assets, false);
             Account(data, "5-3000", "Inventory Adjustments", costOfSales, false);
 
+            AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
             TaxCode(data, "ITS", "Input Taxed Sales", TaxCodeType.InputTaxed, 0, gstCollected, gstPaid);

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected override IESAAccountsContainer Load(int? id)
         {
-            return new ESAAccountsContainer { Accounts = Data.List<IAccount>(SetType.AccountSet).OrderBy(a => a.Identifier).ToList() };
+            return new ESAAccountsContainer { Accounts = Data.List<IAccount>(SetType.AccountSet).Select(AccountContainerService.WithOpeningBalance).OrderBy(a => a.Identifier).ToList() };
         }
 
         protected override IEnumerable<object> RecordsOf(IESAAccountsContainer container)
