@@ -6,6 +6,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     public enum UIValidationCode
     {
         NoError,
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         BusinessRuleDateTodayOrEarlierValidationMessage,
         BusinessRuleUserDateValidationMessage,
         CantEnterDatesOverOneHundredYears,
@@ -27,11 +32,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
         TransactionDateAfterCompanyToday,
-        BankFeedRuleAdvancedTotalPercentageNot100,
-        BankFeedRuleConditionAmountCriteriaIsInvalid,
-        BankFeedRuleConditionCriteriaValueMissing,
-        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
-        BankFeedsSelectedLedgerConnected,
         InvalidSuperFundAbn,
         SuperFundAbnAbrOnlineRequestFailed,
         SuperBasisNotSelected,
@@ -71,5 +71,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Valid = NoError,
         OK = NoError,
         None = NoError,
+        NotValidTaxCodeForForeignTransaction,
+        InvolvesEffectiveForeignTax,
     }
 }

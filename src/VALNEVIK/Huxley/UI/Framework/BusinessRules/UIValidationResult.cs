@@ -33,12 +33,25 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             PropertyName = propertyName;
         }
 
-        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] parameters = null, UIViewType viewType = default(UIViewType))
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] messageTokens = null, UIViewType viewType = default(UIViewType))
         {
             UIObject = uiObject;
             PropertyName = propertyName;
             Severity = severity;
             Code = code;
+            PrimaryCode = (int)code;
+            Parameters = messageTokens;
+            ViewType = viewType;
+        }
+
+        /// <summary>
+        /// A result the wrapper raises itself with a business-layer code.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, Huxley.API.ValidationCodes code, object[] parameters = null, UIViewType viewType = default(UIViewType))
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            Severity = severity;
             PrimaryCode = (int)code;
             Parameters = parameters;
             ViewType = viewType;
