@@ -284,8 +284,15 @@ namespace VALNEVIK.Huxley.UI.Framework.EntityTypeConverters { }
 namespace VALNEVIK.Huxley.UI.Framework.FileProcessors { }
 namespace VALNEVIK.Huxley.Collaboration.Extensions { }
 namespace VALNEVIK.ARLive.Core.Framework.Logging { }
+namespace VALNEVIK.Huxley.API.Audit { }
 namespace VALNEVIK.Huxley.Library.API.Model { }
 namespace VALNEVIK.Huxley.Library.API.RequestResponse { }
 namespace VALNEVIK.Huxley.UI.Framework.Decorators.Client { }
 namespace VALNEVIK.Huxley.API.Extensions { }
 namespace VALNEVIK.Huxley.API.Services.Helpers.ImportExportService.ExportCriteria { }
+namespace VALNEVIK.Huxley.Models.MYOBATO.WebControls.DhtmlCombo.Enums { }
+namespace VALNEVIK.Huxley.Presentation.API.Controllers { }
+namespace VALNEVIK.Huxley.Presentation.API.Enums { }
+namespace VALNEVIK.Huxley.UI.API.Base.ActionHandler { }
+namespace VALNEVIK.Huxley.UI.API.Base.UIActionMenu { }
+namespace VALNEVIK.Huxley.UI.Controls.Factories { }

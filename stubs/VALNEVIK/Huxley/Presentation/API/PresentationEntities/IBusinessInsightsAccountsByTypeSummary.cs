@@ -1,0 +1,15 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using System.Collections.Generic;
+using System;
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public interface IBusinessInsightsAccountsByTypeSummary
+    {
+        string AccountNumber { get; }
+        string AccountName { get; }
+        SubAccountType Type { get; }
+        decimal? CurrentBalance { get; }
+    }
+}

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using System.Collections.Generic;
+using System;
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public interface IBusinessInsightsBankAccountCreditCardSummary
+    {
+        string AccountName { get; }
+        SubAccountType Type { get; }
+        decimal? CurrentBalance { get; }
+    }
+}

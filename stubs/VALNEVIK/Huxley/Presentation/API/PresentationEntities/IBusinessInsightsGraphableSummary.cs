@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using System.Collections.Generic;
+using System;
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public interface IBusinessInsightsGraphableSummary
+    {
+        string Description { get; }
+        decimal Value { get; }
+    }
+}

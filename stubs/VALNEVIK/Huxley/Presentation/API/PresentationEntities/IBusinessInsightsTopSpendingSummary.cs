@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using System.Collections.Generic;
+using System;
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public interface IBusinessInsightsTopSpendingSummary
+    {
+        string Description { get; }
+        decimal Value { get; }
+        int? AccountRecordId { get; }
+    }
+}
