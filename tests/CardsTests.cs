@@ -86,6 +86,9 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal("Harbour Traders", loaded.CompanyName);
                 Assert.Equal("CUS001", loaded.Identifier);
                 Assert.NotNull(((ICustomer)loaded).SellingDetails);
+                var history = ((UICustomer)Facade(context, loaded)).History;
+                Assert.Null(history.LastTransactionDate);
+                Assert.Equal(0, history.AverageDaysToPay);
             }
         }
 

@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// What cards owe and are owed, worked out from the stored sales (invoices) of customers and
     /// purchases (bills) of suppliers. Such a record belongs to the card whose id it holds as
-    /// CardId and carries Number, Date, DueDate, BalanceDue and, once paid, DatePaid.
+    /// CardId and carries Number, Date, DueDate, Amount, BalanceDue and, once paid, DatePaid.
     /// </summary>
     public static class CardBalances
     {

@@ -70,6 +70,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICreatePersonalisedLettersAdvancedSearchContainerService), f => new CreatePersonalisedLettersAdvancedSearchContainerService(f) },
                 { typeof(IBalancesCustomerContainerService), f => new BalancesCustomerContainerService(f) },
                 { typeof(IBalancesSupplierContainerService), f => new BalancesSupplierContainerService(f) },
+                { typeof(IPresentationCardFileService), f => new PresentationCardFileService(f) },
                 { typeof(IItemService), f => new ItemService(f) },
                 { typeof(IIntItemService), f => new ItemService(f) },
                 { typeof(IItemServiceLocal), f => new ItemService(f) },
