@@ -1,6 +1,8 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.PayrollAU;
 using System;
 using System.Collections.Generic;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -33,6 +35,47 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPresentationLocationService), f => new PresentationLocationService(f) },
                 { typeof(IPostLoginContainerService), f => new PostLoginContainerService(f) },
                 { typeof(ICacheRefreshService), f => new CacheRefreshService(f) },
+                { typeof(IBankFeedsRuleContainerService), f => new BankFeedsRuleContainerService(f) },
+                { typeof(IBankFeedsRuleListContainerService), f => new BankFeedsRuleListContainerService(f) },
+                { typeof(IManageBankFeedsContainerService), f => new ManageBankFeedsContainerService(f) },
+                { typeof(IBankFeedsMatchTransactionContainerService), f => new BankFeedsMatchTransactionContainerService(f) },
+                { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntWagesGroupPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntHourlyGroupPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntDeductionPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntExpensePayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IEntitlementPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntEntitlementPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntSuperannuationExpensePayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntSuperannuationDeductionBeforeTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IIntSuperannuationDeductionAfterTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(ISuperannuationDeductionAfterTaxPayrollCategoryService), f => new PayrollCategoryService(f) },
+                { typeof(IDeductionPayrollCategoryContainerService), f => new DeductionPayrollCategoryContainerService(f) },
+                { typeof(IEntitlementPayrollCategoryContainerService), f => new EntitlementPayrollCategoryContainerService(f) },
+                { typeof(IExpensePayrollCategoryContainerService), f => new ExpensePayrollCategoryContainerService(f) },
+                { typeof(ISuperannuationPayrollCategoryContainerService), f => new SuperannuationPayrollCategoryContainerService(f) },
+                { typeof(IIntEmployeePayrollDetailsService), f => new EmployeePayrollDetailsService(f) },
+                { typeof(IEmployeePayrollDetailsService), f => new EmployeePayrollDetailsService(f) },
+                { typeof(IEmployeePayrollCategoryRegistersService), f => new EmployeePayrollDetailsService(f) },
+                { typeof(IPayrollSettingsService), f => new PayrollSettingsService(f) },
+                { typeof(ITaxTableService), f => new PayrollSettingsService(f) },
+                { typeof(ICloseAPayrollYearContainerService), f => new CloseAPayrollYearContainerService(f) },
+                { typeof(IIntEmploymentClassificationService), f => new EmploymentClassificationService(f) },
+                { typeof(IEmploymentClassificationListContainerService), f => new EmploymentClassificationService(f) },
+                { typeof(IIntSuperannuationFundService), f => new SuperannuationFundService(f) },
+                { typeof(ISuperannuationFundService), f => new SuperannuationFundService(f) },
+                { typeof(ISuperannuationFundListContainerService), f => new SuperannuationFundService(f) },
+                { typeof(ISuperannuationFundContainerService), f => new SuperannuationFundContainerService(f) },
+                { typeof(IIntStatePayrollTaxService), f => new StatePayrollTaxService(f) },
+                { typeof(IStatePayrollTaxService), f => new StatePayrollTaxService(f) },
+                { typeof(IStatePayrollTaxContainerService), f => new StatePayrollTaxService(f) },
+                { typeof(ISingleTouchPayrollContainerService), f => new SingleTouchPayrollService(f) },
+                { typeof(IProcessEmployeePaymentsContainerService), f => new SingleTouchPayrollService(f) },
+                { typeof(IESAPayrollContainerService), f => new ESAPayrollContainerService(f) },
+                { typeof(IReviewReportableTransactionsContainerService), f => new ReviewReportableTransactionsContainerService(f) },
+                { typeof(ILinkSuperannuationCategoriesContainerService), f => new LinkSuperannuationCategoriesContainerService(f) },
                 { typeof(IAccountContainerService), f => new AccountContainerService(f) },
                 { typeof(IAccountListContainerService), f => new AccountListContainerService(f) },
                 { typeof(IBalancesAccountContainerService), f => new BalancesAccountContainerService(f) },
@@ -114,6 +157,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
                 { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
                 { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(ICalendarDayService), f => new CalendarDayService(f) },
+                { typeof(ICalendarEventService), f => new CalendarEventService(f) },
                 { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
             };
 

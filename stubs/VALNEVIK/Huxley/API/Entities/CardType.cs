@@ -4,10 +4,10 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CardType
     {
         Bank,
-        ClientCash,
         Customer,
         Employee,
         Supplier,
+        ClientCash,
         B2BSupplier,
         Club,
     }
