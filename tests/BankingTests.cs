@@ -13,6 +13,7 @@ using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
 using VALNEVIK.Huxley.UI.Model.Facades.Banking;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -84,6 +85,46 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Coffee", saved.Name);
             Assert.Equal(2, saved.BankFeedRuleAllocationList.Count);
             Assert.Equal("coffee", saved.BankFeedRuleConditionContainsOneOfManyCriteriaValue);
+        }
+
+        private static UIAccount Account(IUIContext context, int id)
+        {
+            var lookup = new UIAccountLookup(null);
+            lookup.SetContext(context);
+            return (UIAccount)lookup.BuildLookup<UIAccountLookup, IAccountLookup>(id).GetUIEntityFromLookup();
+        }
+
+        [Fact]
+        public void SpendMoneyAllocatesTheAmountPaidAcrossLinesAndSaves()
+        {
+            var companyFile = Start.SignIn("Spend");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var payment = new UICashPaymentEvent(context.GetNewContainerObject(cheque).CashPaymentEvent);
+            payment.SetContext(context);
+
+            // A new line picks up what is still unallocated.
+            payment.PaidAmount = 150;
+            var purchases = payment.Lines.AddNew();
+            purchases.Account = Account(context, AccountId(companyFile, "Purchases"));
+            Assert.Equal(150, purchases.Amount);
+            purchases.Amount = 100;
+            Assert.Equal(50, payment.OutOfBalance);
+            var freight = payment.Lines.AddNew();
+            freight.Account = Account(context, AccountId(companyFile, "Freight Paid"));
+            Assert.Equal(50, freight.Amount);
+            Assert.Equal(0, payment.OutOfBalance);
+            Assert.Equal(150, payment.Amount.Value);
+
+            context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
+            context.ProcessContainerObject();
+
+            var reloaded = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var saved = new UICashPaymentEvent(reloaded.GetContainerObjectById(context.UpdatedId.Value).CashPaymentEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(context.SavedEventId, saved.BusinessObject.EventId);
+            Assert.Equal(new[] { 100m, 50m }, saved.Lines.Select(l => l.Amount));
+            Assert.Equal(150, saved.Amount.Value);
         }
     }
 }

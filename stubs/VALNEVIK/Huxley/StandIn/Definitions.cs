@@ -57,6 +57,7 @@ namespace VALNEVIK.Huxley.StandIn
 
             PayrollDefinitions.Register();
             AccountsDefinitions.Register();
+            BankingDefinitions.Register();
             InventoryDefinitions.Register();
             BackupSyncDefinitions.Register();
         }

@@ -105,5 +105,9 @@ namespace VALNEVIK.Huxley.API.Enums
         Tag,
         CalendarDay,
         CalendarEvent,
+        CashPaymentEvent,
+        CashReceiptEvent,
+        TransferMoneyEvent,
+        ReconciledJournalLine,
     }
 }

@@ -1,0 +1,25 @@
+// Business-layer stand-in.
+using System.Collections;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The computed members of the banking records.
+    /// </summary>
+    public static class BankingDefinitions
+    {
+        public static void Register()
+        {
+            // A payment's or receipt's amount is the sum of its lines' net amounts; a transfer
+            // holds the amount set on it.
+            Record.Define<IBaseTransferEvent>("Amount", (transfer, arguments) =>
+                Record.Values(transfer).TryGetValue("Lines", out var lines) && lines is IEnumerable list
+                    ? BankingEvents.Amount(list.OfType<object>().Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m))
+                    : Record.Get<IAmount>(transfer, "Amount"));
+        }
+    }
+}

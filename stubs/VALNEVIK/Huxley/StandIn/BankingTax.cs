@@ -1,0 +1,46 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Tax on a spend money or receive money line at its tax code's rate: on the stored net
+    /// amount, or split out of a tax-inclusive amount (which also sets the line's net amount).
+    /// </summary>
+    public static class BankingTax
+    {
+        public static void SetTax(object line, ITaxCode taxCode, bool isCollected, decimal? inclusiveAmount)
+        {
+            var amount = Record.Get<IMutableAmount>(line, "Amount");
+            if (amount == null)
+            {
+                amount = BankingEvents.Amount(0m);
+                Record.Set(line, "Amount", amount);
+            }
+
+            var rate = (decimal)(taxCode?.Rate ?? 0);
+            decimal tax;
+            if (inclusiveAmount.HasValue)
+            {
+                var net = Math.Round(inclusiveAmount.Value * 100m / (100m + rate), 2, MidpointRounding.AwayFromZero);
+                amount.Value = net;
+                tax = inclusiveAmount.Value - net;
+            }
+            else
+            {
+                tax = Math.Round(amount.Value * rate / 100m, 2, MidpointRounding.AwayFromZero);
+            }
+
+            Record.Set(line, "TaxTransaction", taxCode == null ? null : Record.Create<ITaxTransaction>(new Dictionary<string, object>
+            {
+                { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode.Id },
+                { nameof(ITaxTransaction.IsCollected), isCollected },
+                { nameof(ITaxTransaction.Date), DateTime.Today },
+                { nameof(ITaxTransaction.EffectiveTaxAmount), BankingEvents.Amount(tax) },
+            }));
+        }
+    }
+}
