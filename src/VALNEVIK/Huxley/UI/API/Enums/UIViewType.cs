@@ -131,5 +131,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         AgedTransactionsAnalysis,
         CashReversal,
         Undefined,
+        Invalid,
     }
 }
