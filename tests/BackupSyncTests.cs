@@ -5,10 +5,12 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.MPS.ImportAssist;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Helpers.ImportExportFormsService;
 using VALNEVIK.Huxley.API.Services.Helpers.ImportExportService;
 using VALNEVIK.Huxley.API.Services.Helpers.MigratorService;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.API.Services.Helpers.SendToAccountant;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities.MPS.ImportAssist;
 using VALNEVIK.Huxley.RF.API.FormTemplates;
 using VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts;
@@ -19,13 +21,18 @@ using VALNEVIK.Huxley.UI.Framework.Utilities;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Core;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
+using VALNEVIK.Huxley.UI.Model.Facades.BackupRestore;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Company;
+using VALNEVIK.Huxley.UI.Model.Facades.CustomForms;
+using VALNEVIK.Huxley.UI.Model.Facades.ImportExportForms;
 using VALNEVIK.Huxley.UI.Model.Facades.ImportExport;
 using VALNEVIK.Huxley.UI.Model.Facades.Migrator;
 using VALNEVIK.Huxley.UI.Model.Facades.MPS.ImportAssist;
 using VALNEVIK.Huxley.UI.Model.Facades.Reporting;
 using VALNEVIK.Huxley.UI.Model.Facades.SendToAccountant;
+using VALNEVIK.Huxley.UI.Model.Facades.Sync;
+using System.ComponentModel;
 using VALNEVIK.Huxley.UI.Resources;
 using Xunit;
 using Record = VALNEVIK.Huxley.StandIn.Record;
@@ -43,12 +50,13 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// A signed-in new company file in a folder of its own: a backup copies the file to the
-        /// temp folder under its own name, so it must not live there.
+        /// temp folder under its own name, so it must not live there and its name must be unique.
         /// </summary>
         private static IUICompanyFile Open(string name, out UIApplication application)
         {
             application = new UIApplication(new StandInApplication(), null);
-            var companyFile = application.GetCompanyFile(new StandInConnection(Path.Combine(NewFolder(), name + ".myox")));
+            var fileName = name + "-" + Guid.NewGuid().ToString("N") + ".myox";
+            var companyFile = application.GetCompanyFile(new StandInConnection(Path.Combine(NewFolder(), fileName)));
             Assert.True(companyFile.Login("Administrator", string.Empty));
             return companyFile;
         }
@@ -295,6 +303,59 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("books@example.com", settings.BusinessObject.EmailAddress);
             settings.Card = null;
             Assert.Equal(0, settings.LinkAccountantCardId);
+        }
+
+        [Fact]
+        public void FormExportOffersTheFormsOfTheCheckedCategoriesAndBothRunsCountTheirResults()
+        {
+            UICustomFormSummary Form(int category, bool isChecked) =>
+                new UICustomFormSummary(Record.Create<ICustomFormSummary>(new Dictionary<string, object> { { "FormCategory", (int?)category } })) { Checked = isChecked };
+            var invoice = Form(1, true);
+            var statement = Form(2, true);
+            var export = new UIExportFormsSettings(new ExportFormsSettings
+            {
+                AllForms = new[] { invoice, statement, Form(1, false) },
+                FormCategories = new[] { new UIFormCategory { Category = (FormCategories)1, Checked = true }, new UIFormCategory { Category = (FormCategories)2 } },
+                ExportResults = new[] { true, false, false }.Select(e => Record.Create<IExportFormResult>(new Dictionary<string, object> { { "IsExported", e } })).ToList(),
+            });
+
+            Assert.Equal(2, export.AvailableForms.Count);
+            Assert.DoesNotContain(statement, export.AvailableForms);
+            Assert.Equal(new[] { invoice, statement }, export.SelectedForms);
+            Assert.Equal(1, export.NumberOfExportedForms);
+            Assert.Equal(2, export.NumberOfSkippedForms);
+
+            var import = new UIImportFormsSettings(new ImportFormsSettings
+            {
+                ImportResults = new[] { ImportResultType.Success, ImportResultType.Success_with_warnings, ImportResultType.Skipped, ImportResultType.Skipped }
+                    .Select(r => Record.Create<IImportFormResult>(new Dictionary<string, object> { { "ResultType", r } })).ToList(),
+            });
+            Assert.Equal(1, import.NumberOfFormsImportedWithoutErrors);
+            Assert.Equal(1, import.NumberOfFormsImportedWithWarnings);
+            Assert.Equal(2, import.NumberOfSkippedForms);
+        }
+
+        [Fact]
+        public void SyncAndRestoreScreenModelsAllowContinuingOnlyWithANameAndReportProgressOnce()
+        {
+            var duplicate = new UIDuplicateSyncFile();
+            Assert.False(duplicate.AllowContinue);
+            duplicate.ProposedFileName = "Clearwater copy";
+            Assert.True(duplicate.AllowContinue);
+
+            var changed = new List<string>();
+            var upload = new UIUploadLocalCompanyFile();
+            ((INotifyPropertyChanged)upload).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            upload.PercentageDone = 40;
+            upload.PercentageDone = 40;
+            upload.UploadCompleted = true;
+            Assert.Equal(new[] { "PercentageDone", "UploadCompleted" }, changed);
+
+            var restore = new UIRestore { BackupInfo = new BackupInfo { FileName = "Clearwater.myox" }, OriginalCompanyFileName = "Clearwater", DataFileGuid = "id" };
+            restore.ResetToDefault();
+            Assert.Equal(string.Empty, restore.OriginalCompanyFileName);
+            Assert.Equal(string.Empty, restore.DataFileGuid);
+            Assert.Equal("Clearwater.myox", restore.BackupInfo.FileName);
         }
     }
 }

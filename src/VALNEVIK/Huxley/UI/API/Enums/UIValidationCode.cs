@@ -5,12 +5,12 @@ namespace VALNEVIK.Huxley.UI.API.Enums
     /// </summary>
     public enum UIValidationCode
     {
+        NoError,
         BankFeedRuleAdvancedTotalPercentageNot100,
         BankFeedRuleConditionAmountCriteriaIsInvalid,
         BankFeedRuleConditionCriteriaValueMissing,
         BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
         BankFeedsSelectedLedgerConnected,
-        NoError,
         BusinessRuleDateTodayOrEarlierValidationMessage,
         BusinessRuleUserDateValidationMessage,
         CantEnterDatesOverOneHundredYears,
@@ -32,6 +32,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         TaxCodeUnsupportedForForeignTransaction,
         TaxCreationNotAllowedOnForeignTransaction,
         TransactionDateAfterCompanyToday,
+        BankFeedRuleAdvancedTotalPercentageNot100,
+        BankFeedRuleConditionAmountCriteriaIsInvalid,
+        BankFeedRuleConditionCriteriaValueMissing,
+        BankFeedsNewLedgerCreatedAndLinkedToBankFeed,
+        BankFeedsSelectedLedgerConnected,
         InvalidSuperFundAbn,
         SuperFundAbnAbrOnlineRequestFailed,
         SuperBasisNotSelected,
@@ -64,8 +69,14 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         FixedValueUsed,
         Invalid,
         ValueChanged,
+        LibraryServerNameBlank,
+        LibraryServerNameDuplicate,
+        LibraryServerAddressBlank,
+        LibraryServerPortInvalid,
         Valid = NoError,
         OK = NoError,
         None = NoError,
+        NotValidTaxCodeForForeignTransaction,
+        InvolvesEffectiveForeignTax,
     }
 }
