@@ -315,6 +315,14 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("000001", reloaded.EventId);
             Assert.Equal(2.5m, reloaded.UnitCount);
             Assert.Equal(225m, reloaded.UnitLeftBillCost);
+
+            // Once wages were paid for the slip, its paid fields warn: changed ones as changed.
+            reloaded.PaidToEmployeeAmount = 150m;
+            reloaded.HourlySalaryPayrollCategoryId = 1;
+            reloaded.Rate = 80m;
+            var warnings = reloaded.ValidationResults(null, false);
+            Assert.Contains(warnings, w => w.PropertyName == "Rate" && w.Severity == Severity.Warning && w.PrimaryCode == (int)UIValidationCode.ValueChanged);
+            Assert.Contains(warnings, w => w.PropertyName == "UnitCount" && w.PrimaryCode == (int)UIValidationCode.Invalid);
         }
 
         [Fact]
