@@ -129,5 +129,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         BASInformation,
         ESAAccounts,
         AgedTransactionsAnalysis,
+        CashReversal,
+        Undefined,
+        Invalid,
     }
 }
