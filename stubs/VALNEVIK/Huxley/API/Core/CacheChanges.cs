@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using System.Collections;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Enums;
 
@@ -7,7 +8,7 @@ namespace VALNEVIK.Huxley.API.Core
     /// <summary>
     /// The object sets a save changed, so caches can reset just those.
     /// </summary>
-    public class CacheChanges
+    public class CacheChanges : IEnumerable<SetType>
     {
         private readonly HashSet<SetType> _setTypes = new HashSet<SetType>();
 
@@ -19,6 +20,16 @@ namespace VALNEVIK.Huxley.API.Core
         public bool Contains(SetType setType)
         {
             return _setTypes.Contains(setType);
+        }
+
+        public IEnumerator<SetType> GetEnumerator()
+        {
+            return _setTypes.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }
