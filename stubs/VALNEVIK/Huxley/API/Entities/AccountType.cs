@@ -15,13 +15,5 @@ namespace VALNEVIK.Huxley.API.Entities
         OtherIncome = 8,
         Header = 10,
         ControlAccounts = 11,
-        Header,
-        ControlAccounts,
-        Asset,
-        None,
-        Liability,
-        Equity,
-        Income,
-        OtherIncome,
     }
 }
