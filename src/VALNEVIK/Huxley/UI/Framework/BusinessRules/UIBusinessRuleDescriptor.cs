@@ -56,11 +56,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
 
         public string RuleName { get; }
 
-        /// <summary>
-        /// The rule's name: the wrapper rule's own, or the business-layer rule's type name.
-        /// </summary>
-        public string RuleTag => RuleName ?? BusinessRule?.GetType().Name;
-
         public string RuleDescription { get; }
 
         public List<RuleParameter> Parameters { get; }
