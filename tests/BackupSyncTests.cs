@@ -188,6 +188,12 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(companyFile.Id.ToString(), checkIn.GetLibraryService(new UILibraryServerAddress("OFFICE", 8085)).GetDataFileGuid(companyFile.Connection.LibraryPath));
             var fault = Assert.ThrowsAny<Exception>(() => syncDown.CheckOutCompanyFile());
             Assert.Equal(new[] { typeof(CompanyFileAlreadyCheckedOutFault) }, fault.GetType().GetGenericArguments());
+            var restore = (RestoreContext)application.GetNewContext(UIViewType.Restore);
+            var completed = false;
+            restore.RestoreManager.RestoreCompleted += (s, e) => completed = true;
+            var refused = Assert.Throws<Exception>(() => restore.RestoreManager.Restore(new RestoreInfo { CompanyFileId = companyFile.Id.ToString() }, zip, null));
+            Assert.Equal(Languages.Restore_InActiveOnlineFile_Content, refused.Message);
+            Assert.True(completed);
 
             syncDown.RemoveSyncLinkEntry();
 
