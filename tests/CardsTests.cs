@@ -175,6 +175,15 @@ namespace VALNEVIK.Huxley.Tests
                 var comment = new UIComment(((CommentContext)companyFile.GetNewContext(UIViewType.Comment)).GetContainerObject(summary.Id).Comment);
                 Assert.Equal(summary.Id, comment.Id);
             }
+
+            SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                var selling = ((UICustomer)card).SellingDetails;
+                selling.SaleCommentId = 1;
+                Assert.Equal("Thank you for your business", selling.SaleComment.Description);
+                Assert.Equal("Thank you for your business", ((UIComment)selling.SaleComment.GetUIEntityFromLookup()).Description);
+                card.CompanyName = "Harbour Traders";
+            });
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
         }
 
-        protected override SetType Set => SetType.PaymentMethodSet;
+        protected override SetType Set => SetType.PaymentMethod;
 
         protected override IPaymentMethodContainer NewContainer(IPaymentMethod record, IList<IPaymentMethodSummary> summaries)
         {
