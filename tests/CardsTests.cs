@@ -289,17 +289,21 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(new[] { 0, 0, (int)UIValidationCode.CustomListSame }, results.Select(r => r.PrimaryCode));
                 names.CustomerCustomList2 = "Industry";
                 names.PriceLevelA = "Retail";
+                names.SupplierCustomField1 = "Account Manager";
 
                 Process(context, c =>
                 {
                     ((CustomListFieldsAndNamesContainer)c).CustomLists = container.CustomLists;
                     ((CustomListFieldsAndNamesContainer)c).PriceLevels = container.PriceLevels;
+                    ((CustomListFieldsAndNamesContainer)c).CustomFields = container.CustomFields;
                 });
             }
 
             var lists = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomLists;
             Assert.Equal(new[] { "Region", "Industry", "Custom List #3" }, lists.Where(l => l.Type == CustomListType.Customer).OrderBy(l => l.ListIndex).Select(l => l.Name));
-            Assert.Equal("Retail", ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject().PriceLevels.Single(p => p.Index == 1).Name);
+            var saved = ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject();
+            Assert.Equal("Retail", saved.PriceLevels.Single(p => p.Index == 1).Name);
+            Assert.Equal("Account Manager", saved.CustomFields.Single(f => f.Type == CustomFieldType.Supplier && f.FieldIndex == 0).Name);
         }
 
         [Fact]
