@@ -43,6 +43,7 @@ namespace VALNEVIK.Huxley.Tests
                 case CardType.Customer: facade = new UICustomer((ICustomer)card); break;
                 case CardType.Supplier: facade = new UISupplier((ISupplier)card); break;
                 case CardType.Bank: facade = new UIPersonal((IPersonal)card); break;
+                case CardType.Employee: facade = new UIEmployee((IEmployee)card); break;
                 default: facade = new UICard(card); break;
             }
             facade.SetContext(context);
