@@ -106,5 +106,9 @@ namespace VALNEVIK.Huxley.API.Enums
         Tag,
         CalendarDay,
         CalendarEvent,
+        CashPaymentEvent,
+        CashReceiptEvent,
+        TransferMoneyEvent,
+        ReconciledJournalLine,
     }
 }
