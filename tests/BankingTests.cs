@@ -126,5 +126,35 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 100m, 50m }, saved.Lines.Select(l => l.Amount));
             Assert.Equal(150, saved.Amount.Value);
         }
+
+        [Fact]
+        public void ReceiveMoneyRefusesALineWithoutAnAccountAndSavesTheAllocatedReceipt()
+        {
+            var companyFile = Start.SignIn("Receive");
+            var context = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+            var receipt = new UICashReceiptEvent(context.GetNewContainerObject(AccountId(companyFile, "Cheque Account")).CashReceiptEvent);
+            receipt.SetContext(context);
+            context.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = receipt.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+
+            receipt.ReceivedAmount = 220;
+            var blank = receipt.Lines.AddNew();
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.Contains(refused.ValidationMessages, m => m.UIObject is UICashReceiptEventLine);
+
+            blank.Account = Account(context, AccountId(companyFile, "Sales"));
+            Assert.Equal(220, blank.Amount);
+            blank.Amount = 200;
+            receipt.Lines.AddNew().Account = Account(context, AccountId(companyFile, "Freight Collected"));
+            Assert.Equal(0, receipt.OutOfBalance);
+            context.ProcessContainerObject();
+
+            var reloaded = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+            var saved = new UICashReceiptEvent(reloaded.GetContainerObject(context.UpdatedId.Value).CashReceiptEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(new[] { 200m, 20m }, saved.Lines.Select(l => l.Amount));
+            Assert.Equal(220, saved.Amount.Value);
+        }
     }
 }

@@ -10,5 +10,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     {
         IEnumerable<IPaymentMethod> AllPaymentMethods { get; }
         IPaymentDetails PaymentDetails { get; }
+        ICashReceiptEvent CashReceiptEvent { get; set; }
     }
 }

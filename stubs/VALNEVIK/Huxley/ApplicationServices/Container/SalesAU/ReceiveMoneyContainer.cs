@@ -10,5 +10,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.SalesAU
     {
         public IEnumerable<IPaymentMethod> AllPaymentMethods { get; set; }
         public IPaymentDetails PaymentDetails { get; set; }
+        public ICashReceiptEvent CashReceiptEvent { get; set; }
     }
 }
