@@ -4,6 +4,7 @@ using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
+using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
@@ -155,6 +156,61 @@ namespace VALNEVIK.Huxley.Tests
             saved.SetContext(reloaded);
             Assert.Equal(new[] { 200m, 20m }, saved.Lines.Select(l => l.Amount));
             Assert.Equal(220, saved.Amount.Value);
+        }
+
+        /// <summary>
+        /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
+        /// account.
+        /// </summary>
+        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount)
+        {
+            if (spend)
+            {
+                var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+                var payment = new UICashPaymentEvent(context.GetNewContainerObject(bankAccountId).CashPaymentEvent);
+                payment.SetContext(context);
+                payment.PaidAmount = amount;
+                payment.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
+                context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
+                context.ProcessContainerObject();
+            }
+            else
+            {
+                var context = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+                var receipt = new UICashReceiptEvent(context.GetNewContainerObject(bankAccountId).CashReceiptEvent);
+                receipt.SetContext(context);
+                receipt.ReceivedAmount = amount;
+                receipt.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
+                context.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = receipt.BusinessObject;
+                context.ProcessContainerObject();
+            }
+        }
+
+        [Fact]
+        public void ReconcilingTicksOffStatementLinesAndWarnsOfLinesAfterTheStatementDate()
+        {
+            var companyFile = Start.SignIn("Reconcile");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            Enter(companyFile, false, cheque, "Sales", 220);
+
+            var context = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            var container = context.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today });
+            Assert.Equal(70, container.AccountBalance.CurrentBalance.Value);
+            var lines = new UIReconcileTransactionJournalLineSummaryList(container.JournalLines);
+            Assert.Equal(new decimal?[] { 150, null }, lines.Select(l => l.WithdrawalAmount));
+            Assert.Equal(new decimal?[] { null, 220 }, lines.Select(l => l.DepositAmount));
+
+            // A statement dated before the deposit: reconciling it is only a warning.
+            var deposit = lines.Single(l => l.DepositAmount.HasValue);
+            Assert.False(context.Reconcile(new[] { deposit.BusinessObject }, System.DateTime.Today.AddDays(-1), out var warnings, false));
+            Assert.Equal(VALNEVIK.Huxley.API.Core.Validation.Severity.Warning, warnings.Single().Severity);
+            Assert.True(context.Reconcile(new[] { deposit.BusinessObject }, System.DateTime.Today));
+
+            var reloaded = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            var left = reloaded.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today });
+            Assert.Equal(150, left.JournalLines.Single().Amount);
+            Assert.True(reloaded.UndoReconciliation(cheque, System.DateTime.Today));
         }
     }
 }

@@ -21,6 +21,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public const int NothingSelected = 1006;
 
+        public const int StatementDateBeforeTransaction = 1007;
+
         public static IValidationResult Error(object businessObject, string propertyName, int code)
         {
             return Result(businessObject, propertyName, Severity.Error, code);

@@ -43,7 +43,7 @@ namespace VALNEVIK.Huxley.StandIn
                     movement += line.IsCredit == account.IsCredit ? LineTotal(line) : -LineTotal(line);
                 }
             }
-            return movement;
+            return movement + BankingJournal.Movement(data, account, upTo);
         }
 
         /// <summary>

@@ -47,6 +47,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICashReceiptService), f => new CashReceiptService(f) },
                 { typeof(ICashReceiptServiceLocalTax), f => new CashReceiptService(f) },
                 { typeof(IIntCashReceiptEventService), f => new CashReceiptService(f) },
+                { typeof(IReconcileAccountsContainerService), f => new ReconcileAccountsContainerService(f) },
                 { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IIntWagesGroupPayrollCategoryService), f => new PayrollCategoryService(f) },

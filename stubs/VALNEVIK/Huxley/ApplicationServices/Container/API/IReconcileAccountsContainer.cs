@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
@@ -7,5 +9,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IReconcileAccountsContainer : IObjectContainer
     {
         IAccountBalance AccountBalance { get; }
+        IEnumerable<IReconcileTransactionJournalLineSummary> JournalLines { get; }
     }
 }
