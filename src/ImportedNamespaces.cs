@@ -289,3 +289,4 @@ namespace VALNEVIK.Huxley.Library.API.RequestResponse { }
 namespace VALNEVIK.Huxley.UI.Framework.Decorators.Client { }
 namespace VALNEVIK.Huxley.API.Extensions { }
 namespace VALNEVIK.Huxley.API.Services.Helpers.ImportExportService.ExportCriteria { }
+namespace VALNEVIK.Huxley.UI.API.Mapper { }

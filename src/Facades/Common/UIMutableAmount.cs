@@ -160,6 +160,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
       this.SetInitialValues(foreignCurrency, currencyExchangeRate, value, valueInLocalCurrency);
     }
 
+    /// <summary>
+    /// A local amount: its value in local currency is the value itself.
+    /// </summary>
+    public UISummaryAmount(IUIContext context, int? foreignCurrencyId,
+      decimal? currencyExchangeRate, decimal value)
+      : this(context, foreignCurrencyId, currencyExchangeRate, value, value)
+    {
+    }
+
     public IUICurrency ForeignCurrency
     {
       get { return _foreignCurrency; }

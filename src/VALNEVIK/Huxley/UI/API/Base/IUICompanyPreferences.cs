@@ -26,5 +26,9 @@ namespace VALNEVIK.Huxley.UI.API.Base
         bool LockPeriods { get; }
 
         DateTime? LockDate { get; }
+
+        string DefaultPaySlipEmailSubject { get; }
+
+        string DefaultPaySlipEmailBody { get; }
     }
 }

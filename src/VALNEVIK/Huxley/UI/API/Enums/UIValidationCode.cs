@@ -73,5 +73,13 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         None = NoError,
         NotValidTaxCodeForForeignTransaction,
         InvolvesEffectiveForeignTax,
+        EpicFrequency_DateRangeError,
+        Undefined,
+        PaySuperannuation_DirectEntryInfo,
+        EndDateMustBeGreaterThanOrEqualToEffectiveDate,
+        UIObjectIsValid,
+        ChequeRangeIsNotValid,
+        UIEntidyTypeForeignKeyRequired,
+        SelectedForeignKeyRequired,
     }
 }

@@ -10,5 +10,6 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         PromptUser,
         Blocking,
         Warn = Warning,
+        Info,
     }
 }

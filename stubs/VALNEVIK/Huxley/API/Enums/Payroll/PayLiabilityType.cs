@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.API.Enums.Payroll
         Deduction,
         Expense,
         SuperannuationAmount,
-        Tax
+        Tax,
+        None,
     }
 }
