@@ -374,5 +374,35 @@ namespace VALNEVIK.Huxley.Tests
             details.EmailAddress = "jo@example.com.au";
             Assert.True(details.InvitationEmployeeEnabled);
         }
+
+        [Fact]
+        public void EmployeePayrollDetailsSavedOnTheCardLockTheEmployeeToTheBaseWageOfTheirPayBasis()
+        {
+            var companyFile = Start.SignIn("EmployeeCard");
+            var employeeId = CardsTests.SaveNewCard(companyFile, CardType.Employee, c =>
+            {
+                c.IsIndividual = true;
+                c.LastName = "Nguyen";
+            });
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
+                var details = Facade(context, new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId)));
+                details.PayBasis = EmployeePayBasis.Hourly;
+                details.HourlyRate = 31.5m;
+                Assert.Empty(Save(context, c =>
+                {
+                    ((CardContainer)c).Card = card;
+                    ((CardContainer)c).EmployeePayrollDetails = details.BusinessObject;
+                }));
+            }
+
+            var categories = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
+            var wages = categories.CreateService<IIntWagesPayrollCategoryService>();
+            Assert.Equal(new[] { employeeId }, Facade(categories, new UIHourlyWagesPayrollCategory(wages.GetSystemHourlyWages())).LinkedEmployeesDisableList);
+            Assert.Empty(Facade(categories, new UIHourlyWagesPayrollCategory(wages.GetSystemSalaryWages())).LinkedEmployeesDisableList);
+            var stored = categories.CreateService<IEmployeePayrollDetailsService>().GetEmployeePayrollDetailsByEmployee(employeeId);
+            Assert.Equal(31.5m, stored.HourlyRate);
+        }
     }
 }

@@ -89,9 +89,9 @@ namespace VALNEVIK.Huxley.StandIn
         public IEnumerable<int> GetEmployeesWithTaxDetailLine(IBasicPayrollCategoryRef payrollCategoryRef) =>
             WithLine<IEmployeePayrollDetailsTaxLine>(l => l.TaxPayrollCategoryId == payrollCategoryRef.PayrollCategoryId);
 
-        public IEnumerable<int> GetEmployeesOnHourlyBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Hourly).Select(d => d.EmployeeId).ToList();
+        public IEnumerable<int> GetEmployeesOnHourlyBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Hourly).Select(EmployeeOf).ToList();
 
-        public IEnumerable<int> GetEmployeesOnSalaryBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Salary).Select(d => d.EmployeeId).ToList();
+        public IEnumerable<int> GetEmployeesOnSalaryBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Salary).Select(EmployeeOf).ToList();
 
         /// <summary>
         /// The stored register of the employee, year and category, or a new empty one for them.
@@ -114,13 +114,18 @@ namespace VALNEVIK.Huxley.StandIn
             return Registers().Where(r => r.EmployeePayrollDetailsId == employeePayrollDetailsId && r.Year == year).ToList();
         }
 
+        /// <summary>
+        /// The employee card the details belong to (the card screen keeps it as CardId).
+        /// </summary>
+        private static int EmployeeOf(IEmployeePayrollDetails details) => details.EmployeeId != 0 ? details.EmployeeId : Record.Get<int>(details, "CardId");
+
         private IEnumerable<IEmployeePayrollDetails> Details() => Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem);
 
         private IEnumerable<IEmployeePayrollCategoryRegisters> Registers() => Data.List<IEmployeePayrollCategoryRegisters>(SetType.EmployeePayrollCategoryRegisters);
 
         private IEnumerable<int> WithLine<TLine>(System.Func<TLine, bool> match) where TLine : class
         {
-            return Details().Where(d => d.StandardPay.OfType<TLine>().Any(match)).Select(d => d.EmployeeId).ToList();
+            return Details().Where(d => d.StandardPay.OfType<TLine>().Any(match)).Select(EmployeeOf).ToList();
         }
     }
 }
