@@ -296,3 +296,4 @@ namespace VALNEVIK.Huxley.Presentation.API.Enums { }
 namespace VALNEVIK.Huxley.UI.API.Base.ActionHandler { }
 namespace VALNEVIK.Huxley.UI.API.Base.UIActionMenu { }
 namespace VALNEVIK.Huxley.UI.Controls.Factories { }
+namespace VALNEVIK.Huxley.UI.API.Mapper { }
