@@ -110,5 +110,9 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        CashPaymentEvent,
+        CashReceiptEvent,
+        TransferMoneyEvent,
+        ReconciledJournalLine,
     }
 }
