@@ -28,6 +28,7 @@ using VALNEVIK.Huxley.UI.Model.Interfaces;
 using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Reflection;
+using SaleRegisterType = VALNEVIK.Huxley.Presentation.API.PresentationEntities.SaleRegisterType;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 {

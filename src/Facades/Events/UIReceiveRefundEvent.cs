@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using VALNEVIK.Huxley.UI.Model.Interfaces;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.Common.Library;
@@ -377,7 +378,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
         IIntReceiveRefundEventService ReceiveRefundService
         {
-            get { return CreateService<IIntReceiveRefundEventService>(); }
+            get { return Context.CreateService<IIntReceiveRefundEventService>(); }
         }
 
         [BusinessEntityPropertyMapping("PaymentBankingDetails")]

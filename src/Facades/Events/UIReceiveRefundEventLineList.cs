@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
         protected override IReceiveRefundForPurchaseEventLine GetNewBusinessObject()
         {
-            return CreateService<IReceiveRefundEventService>().GetNewEventLine();
+            return Context.CreateService<IReceiveRefundEventService>().GetNewEventLine();
         }
     }
 }

@@ -257,7 +257,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         return;
                     }
                     var newTimeBillingLine =
-                      BuildUIObject<ISaleEventTimeBillingLine, UISaleEventTimeBillingLine>(SaleEventService.GetNewTimeBillingLine());
+                      BuildUIObject<ISaleEventLineBase, UISaleEventTimeBillingLine>(SaleEventService.GetNewTimeBillingLine());
                     // This is the position of this line in the parent list, found by matching
                     // business objects. If no line matches, the count equals the list length.
                     var index = ParentSale.Lines.TakeWhile(item => !item.BusinessObject.Equals(BusinessObject)).Count();

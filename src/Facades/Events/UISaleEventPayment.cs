@@ -72,7 +72,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 // change of card on the sale gives a fresh customer.
                 if (Card.Type == CardType.Customer && _customer == null || _customer.Id != Card.Id)
                 {
-                    _customer = BuildUIObject(CardEntity.BusinessObject as ICustomer);
+                    _customer = (UICustomer)BuildUIObject(CardEntity.BusinessObject as ICustomer);
                 }
                 return _customer;
             }

@@ -161,7 +161,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         [DependsOn("CurrencyExchangeRate", "ForeignCurrencyCode")]
         public string DisplayRateString
         {
-            get { return GetFormatedDisplayRate(this, Context.CompanySettings.LocalCurrencyFormat.CurrencyCode); }
+            get { return this.GetFormatedDisplayRate(Context.CompanySettings.LocalCurrencyFormat.CurrencyCode); }
         }
 
         [DependsOn("LocalizedTaxLabel", "ForeignCurrencyCode")]

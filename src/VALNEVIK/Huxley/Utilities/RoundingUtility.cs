@@ -29,6 +29,14 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// Rounds a unit price to the six decimal places unit prices are kept in, halves away from zero.
+        /// </summary>
+        public static decimal RoundUnitAmount(decimal amount)
+        {
+            return Math.Round(amount, 6, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
         /// Cuts the value off after the given number of decimal places (cents when not given).
         /// </summary>
         public static decimal Truncate(decimal value, int decimals = 2)

@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// The rate a new slip takes: the activity's own rate when it bills at the activity rate
         /// (or is not hourly), otherwise the billing rate of the customer's or the employee's card.
         /// </summary>
-        public decimal GetDefaultRate(int activityId, int providerCardId, int? customerId)
+        public decimal GetDefaultRate(int activityId, int? providerCardId, int? customerId)
         {
             var activity = GetItemById(activityId);
             if (activity == null || !activity.Chargeable)
@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return activity.Rate ?? 0m;
             }
-            var cardId = activity.ActivityRateType == ActivityRateSource.CustomerRate ? customerId ?? 0 : providerCardId;
+            var cardId = activity.ActivityRateType == ActivityRateSource.CustomerRate ? customerId ?? 0 : providerCardId ?? 0;
             return JobsRecords.BillingRate(Data, cardId);
         }
 

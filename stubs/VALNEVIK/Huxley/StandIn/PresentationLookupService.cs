@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
@@ -105,6 +106,37 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A time billing activity as a row of the item-or-activity list of a time billing line.
+        /// </summary>
+        public IItemActivityLookup GetTimeBillingSaleActivityLookupById(int activityId)
+        {
+            var activity = Data.Get<object>(SetType.ActivityItem, activityId);
+            return activity == null ? null : ItemActivity(activityId, Record.Get<string>(activity, "Identifier"), Record.Get<string>(activity, "Name"), !Record.Get<bool>(activity, "IsInactive"), null, TimeBillingSaleType.Activity);
+        }
+
+        /// <summary>
+        /// An item as a row of the item-or-activity list of a time billing line, with its stock on hand.
+        /// </summary>
+        public IItemActivityLookup GetTimeBillingSaleItemLookupById(int itemId)
+        {
+            var item = Data.Get<IItem>(SetType.ItemItem, itemId);
+            return item == null ? null : ItemActivity(itemId, item.ItemNumber, item.ItemName, !item.IsInactive, (double)InventoryLedger.OnHand(Data, itemId), TimeBillingSaleType.Item);
+        }
+
+        private static IItemActivityLookup ItemActivity(int id, string identifier, string name, bool isActive, double? onHand, TimeBillingSaleType type)
+        {
+            return Record.Create<IItemActivityLookup>(new Dictionary<string, object>
+            {
+                { "Id", id },
+                { nameof(IItemActivityLookup.Identifier), identifier },
+                { nameof(IItemActivityLookup.Name), name },
+                { nameof(IItemActivityLookup.IsActive), isActive },
+                { nameof(IItemActivityLookup.OnHand), onHand },
+                { nameof(IItemActivityLookup.TimeBillingType), type },
+            });
+        }
+
+        /// <summary>
         /// The lookup row of an item: its names, flags, accounts and stock on hand.
         /// </summary>
         public static IItemLookup ItemLookup(CompanyFileData data, IItem item)
@@ -126,6 +158,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IItemLookup.ExpenseAccountId), item.ExpenseAccountId },
                 { nameof(IItemLookup.AssetAccountId), item.AssetAccountId },
                 { nameof(IItemLookup.DefaultReceiveLocationId), item.InventoriedItem?.DefaultReceiveLocationId },
+                { nameof(IItemLookup.DefaultSellLocationId), item.InventoriedItem?.DefaultSellLocationId },
             });
         }
 

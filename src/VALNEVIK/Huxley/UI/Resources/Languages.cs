@@ -135,5 +135,11 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string RestoreOnlineFile_MustBeLoggedIntoCloud = "You must be signed in online to restore an online file.";
 
         public const string Restore_InActiveOnlineFile_Content = "The online company file is in use and cannot be restored now.";
+
+        public const string Enum_SaleRegisterStatus_CloseInvoice = "Closed invoice";
+
+        public const string Enum_InvoiceStatus_Open = "Open";
+
+        public const string Enum_InvoiceStatus_Close = "Closed";
     }
 }

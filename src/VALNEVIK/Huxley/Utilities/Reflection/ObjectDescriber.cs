@@ -13,6 +13,14 @@ namespace VALNEVIK.Huxley.Utilities.Reflection
             return GetMemberName(expression?.Body);
         }
 
+        /// <summary>
+        /// The name of the member the expression reads; its parameter is not used.
+        /// </summary>
+        public static string GetName<TProperty>(Expression<Func<TProperty, object>> expression)
+        {
+            return GetMemberName(expression?.Body);
+        }
+
         public static string GetName<TObject, TProperty>(Expression<Func<TObject, TProperty>> expression)
         {
             return GetMemberName(expression?.Body);

@@ -3,5 +3,6 @@ namespace VALNEVIK.Huxley.API.Configuration
 {
     public interface IApplicationConfig
     {
+        bool ItemValueAsForeign { get; }
     }
 }

@@ -32,5 +32,10 @@ namespace VALNEVIK.Huxley.API.Core
         TaxDeducationsPayableAccount,
         WagesExpenseAccount,
         Electronic,
+        TradeDebitors,
+        SalesDefaultFreightAccount,
+        PurchasesFreightExpenseAccount,
+        Freight,
+        DepositsCollected,
     }
 }

@@ -6,6 +6,13 @@ namespace VALNEVIK.Huxley.API.Entities
         None,
         ItemsSelling,
         PriceLevel,
-        TaxInclusive
+        TaxInclusive,
+        TaxBasisPriceLevel,
+        SellingPrice,
+        OtherBasePrice,
+        Basisitempricelevel,
+        BaseSellingPrice,
+        BasePrice,
+        ActualPrice,
     }
 }

@@ -1,4 +1,10 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
@@ -19,5 +25,6 @@ namespace VALNEVIK.Huxley.API.Entities
         int? PaidAccountId { get; set; }
         double Rate { get; set; }
         decimal Threshold { get; set; }
+        IEnumerable<ITaxCode> ChildrenCalculationCollection { get; }
     }
 }

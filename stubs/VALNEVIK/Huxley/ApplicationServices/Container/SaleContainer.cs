@@ -7,5 +7,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class SaleContainer : ISaleContainer
     {
         public int? SelectedCardId { get; set; }
+        public decimal? SoldUnitPrice { get; set; }
+        public decimal? TaxBasicPrice { get; set; }
     }
 }

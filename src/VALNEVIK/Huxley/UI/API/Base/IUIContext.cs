@@ -103,5 +103,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         void RefreshCache(params SetType[] setTypes);
 
         bool FeatureIsEnabled(Features feature, bool allowNullCompanyFile = false);
+
+        IApplicationConfig Config { get; }
     }
 }

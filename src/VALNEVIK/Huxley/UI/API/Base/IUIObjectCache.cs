@@ -8,5 +8,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUIObjectCache
     {
         bool TryGetLookupObject<TLookupType>(int id, out TLookupType lookupObject) where TLookupType : class, ILookupKey;
+
+        bool TryGetLookupObjectWithRefresh<TLookupType>(int id, out TLookupType lookupObject) where TLookupType : class, ILookupKey;
     }
 }

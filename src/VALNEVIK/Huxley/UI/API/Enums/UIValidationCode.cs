@@ -81,5 +81,15 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ChequeRangeIsNotValid,
         UIEntidyTypeForeignKeyRequired,
         SelectedForeignKeyRequired,
+        TheTaxCodeCannotBeUsedForForeignCurrency,
+        TaxCodeNotAllowed,
+        TaxCodeIsNotAllowedForForeignTransaction,
+        TaxCodeForeignCurrencyInvalid,
+        PaymentScheduleDueDateInvalid,
+        InvalidTaxCalculationMethodNonContributingTaxForOnlineCardPayment,
+        InvalidTaxCalculationMethodForForeignTransaction,
+        FreightTaxCodeNotSupportedForSurcharge,
+        FreightTaxCodeNotSupportedForForeignTransaction,
+        CodeMustUseTaxRateForForeignTransactionMessage,
     }
 }

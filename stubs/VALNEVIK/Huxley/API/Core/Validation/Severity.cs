@@ -11,5 +11,8 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         Blocking,
         Warn = Warning,
         Info,
+        Medium = Warning,
+        High = Error,
+        FatalError = Blocking,
     }
 }

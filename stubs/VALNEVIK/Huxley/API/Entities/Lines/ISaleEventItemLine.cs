@@ -1,8 +1,29 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
     public interface ISaleEventItemLine : ISaleEventFinancialLine
     {
+        DateTime? Date { get; set; }
+        decimal UnitBackOrder { get; set; }
+        int? ItemId { get; set; }
+        int? LocationId { get; set; }
+        decimal PercentDiscount { get; set; }
+        IMutableAmount UnitAmount { get; }
+        decimal? UnitAmountForeign { get; set; }
+        decimal? UnitAmountInclusive { get; set; }
+        decimal? UnitAmountInclusiveForeign { get; set; }
+        decimal UnitCount { get; set; }
+
+        IMutableAmount TotalAmount { get; }
     }
 }

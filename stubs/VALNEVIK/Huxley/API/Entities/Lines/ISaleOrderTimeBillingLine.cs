@@ -1,8 +1,23 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
     public interface ISaleOrderTimeBillingLine : ISaleOrderFinancialLine
     {
+        int? ActivityId { get; set; }
+        decimal CostOfSales { get; set; }
+        DateTime? Date { get; set; }
+        IMutableAmount UnitAmount { get; }
+        decimal? UnitAmountInclusive { get; set; }
+        decimal UnitCount { get; set; }
     }
 }

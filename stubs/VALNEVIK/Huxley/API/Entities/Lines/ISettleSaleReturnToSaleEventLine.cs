@@ -1,8 +1,20 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
     public interface ISettleSaleReturnToSaleEventLine : ISettleSaleReturnEventLineBase
     {
+        int SaleEventId { get; set; }
+
+        int? AccountId { get; set; }
     }
 }

@@ -10,6 +10,10 @@ namespace VALNEVIK.Huxley.API.Entities.Lines
         Professional,
         Service,
         Services,
-        Items
+        Items,
+        TimeBilling,
+        Time,
+        NotSpecified,
+        ExtendedService,
     }
 }

@@ -12,6 +12,6 @@ namespace VALNEVIK.Huxley.API.Services.Accounting
         /// Works out the tax of a code on an amount at a date.
         /// </summary>
         ITaxTransaction CreateTaxTransaction(ITaxCode taxCode, DateTime date, decimal amount, bool isTaxExclusive,
-            bool isInvoiceReportingBasis, ForeignCurrencyDetails foreignCurrencyDetails = null);
+            bool isInvoiceReportingBasis = true, ForeignCurrencyDetails foreignCurrencyDetails = null);
     }
 }

@@ -1,9 +1,25 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
     public interface ISaleQuoteServiceLocalTax : IServiceBase
     {
+        ISaleQuoteItemLine GetNewItemLine();
+        ISaleQuoteLine GetNewLine();
+        ISaleQuoteMiscellaneousLine GetNewMiscellaneousLine();
+        ISaleQuoteProfessionalLine GetNewProfessionalLine();
+        ISaleQuoteTimeBillingLine GetNewTimeBillingLine();
+        ISaleQuote SetTaxLocally(ISaleQuote saleQuote, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes);
+        ISaleQuote SetTaxLocally(ISaleQuote saleQuote, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes);
     }
 }

@@ -6,6 +6,6 @@ namespace VALNEVIK.Huxley.API.Services.TimeBilling
 {
     public interface IActivityService : IBusinessObjectService<IActivity>
     {
-        decimal GetDefaultRate(int activityId, int providerCardId, int? customerId);
+        decimal GetDefaultRate(int activityId, int? providerCardId, int? customerId);
     }
 }

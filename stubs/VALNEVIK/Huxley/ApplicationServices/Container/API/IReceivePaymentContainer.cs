@@ -1,4 +1,10 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
@@ -22,5 +28,8 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         IBusinessEventBase financeCharge { get; }
 
         ICardSaleSummary CardSaleSummary { get; set; }
+        IPaymentDetails NewPaymentDetails { get; }
+        IDictionary<int, ISaleDiscountSummary> SaleEventDiscountSummaries { get; }
+        IDictionary<int, ISaleDiscountSummary> SaleOrderDiscountSummaries { get; }
     }
 }

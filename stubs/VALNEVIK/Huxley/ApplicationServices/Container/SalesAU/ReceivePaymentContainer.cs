@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.BusinessEventServices;
@@ -19,5 +21,11 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.SalesAU
         public IBusinessEventBase financeCharge { get; set; }
 
         public ICardSaleSummary CardSaleSummary { get; set; }
+
+        public IPaymentDetails NewPaymentDetails { get; set; }
+
+        public IDictionary<int, ISaleDiscountSummary> SaleEventDiscountSummaries { get; set; }
+
+        public IDictionary<int, ISaleDiscountSummary> SaleOrderDiscountSummaries { get; set; }
     }
 }

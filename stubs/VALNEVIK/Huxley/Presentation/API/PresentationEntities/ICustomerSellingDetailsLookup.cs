@@ -1,8 +1,19 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface ICustomerSellingDetailsLookup : ILookupKey
     {
         int? IncomeAccountId { get; }
+        int? PriceLevelId { get; }
+        double VolumeDiscount { get; }
     }
 }

@@ -1,4 +1,13 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface IItemLookup : ILookupKey
@@ -30,5 +39,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         int? AssetAccountId { get; }
 
         int? DefaultReceiveLocationId { get; }
+        int? DefaultSellLocationId { get; }
     }
 }

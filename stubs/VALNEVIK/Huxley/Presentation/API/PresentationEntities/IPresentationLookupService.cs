@@ -1,4 +1,13 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
@@ -36,5 +45,7 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         IEmploymentClassificationLookup GetEmploymentClassificationLookupById(int id);
 
         IJobLookup GetJobLookupById(int id);
+        IItemActivityLookup GetTimeBillingSaleActivityLookupById(int activityId);
+        IItemActivityLookup GetTimeBillingSaleItemLookupById(int itemId);
     }
 }

@@ -1,4 +1,12 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Core;
+using System.Collections.Generic;
+using System;
 using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
@@ -12,5 +20,7 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         CalculateSalesTaxOn CalculateSalesTaxOn { get; }
 
         int? TaxBasisPriceLevelId { get; }
+        bool IsInclusive { get; }
+        int? SellTaxCodeId { get; }
     }
 }
