@@ -62,7 +62,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Accounts
 			{
                 // A null cache is rebuilt on each read, so a null result is never cached.
                 if (_gstOutputTaxAdjustmentAccount == null)
-                    _gstOutputTaxAdjustmentAccount = BuildUIObject<API.Services.Entities.IAccountService, API.Entities.IAccount, UIAccount>(BusinessObject.GSTOutputTaxAdjustmentAccountId);
+                    _gstOutputTaxAdjustmentAccount = BuildUIObject<Huxley.API.Services.Entities.IAccountService, Huxley.API.Entities.IAccount, UIAccount>(BusinessObject.GSTOutputTaxAdjustmentAccountId);
 
                 return _gstOutputTaxAdjustmentAccount;
 			}
@@ -85,7 +85,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Accounts
 			{
                 // Same lazy build as the output tax account.
                 if (_gstInputTaxAdjustmentAccount == null)
-                    _gstInputTaxAdjustmentAccount = BuildUIObject<API.Services.Entities.IAccountService, API.Entities.IAccount, UIAccount>(BusinessObject.GSTInputTaxAdjustmentAccountId);
+                    _gstInputTaxAdjustmentAccount = BuildUIObject<Huxley.API.Services.Entities.IAccountService, Huxley.API.Entities.IAccount, UIAccount>(BusinessObject.GSTInputTaxAdjustmentAccountId);
 
                 return _gstInputTaxAdjustmentAccount;
 			}
@@ -135,15 +135,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Accounts
             // Any other period gets notifications on both fields.
             if (!((FromDate < new DateTime(2010, 10, 1) && ToDate >= new DateTime(2010, 10, 1))))
             {
-                uiValidationResults.Add(new UIValidationResult(this, nameof(LastReportingDate), API.Core.Validation.Severity.Notification, UIValidationCode.UndefindedErrorCode));
-                uiValidationResults.Add(new UIValidationResult(this, nameof(ReportingFrequency), API.Core.Validation.Severity.Notification, UIValidationCode.UndefindedErrorCode));
+                uiValidationResults.Add(new UIValidationResult(this, nameof(LastReportingDate), Huxley.API.Core.Validation.Severity.Notification, UIValidationCode.UndefindedErrorCode));
+                uiValidationResults.Add(new UIValidationResult(this, nameof(ReportingFrequency), Huxley.API.Core.Validation.Severity.Notification, UIValidationCode.UndefindedErrorCode));
             }
             else
 			{
 				// When no wrapped property name is given, the error is attached to
 				// LastReportingDate.
 				string propertyName = string.IsNullOrEmpty(wrappedPropertyName) ? nameof(LastReportingDate) : wrappedPropertyName;
-                uiValidationResults.Add(new UIValidationResult(this, propertyName, API.Core.Validation.Severity.Error, UIValidationCode.NZGSTReturnPeriodCannotbeValidinBothPeriods));
+                uiValidationResults.Add(new UIValidationResult(this, propertyName, Huxley.API.Core.Validation.Severity.Error, UIValidationCode.NZGSTReturnPeriodCannotbeValidinBothPeriods));
 			}
 
 			return uiValidationResults;

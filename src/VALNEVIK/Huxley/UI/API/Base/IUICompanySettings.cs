@@ -1,3 +1,4 @@
+using System;
 using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.UI.API.Base
@@ -10,5 +11,9 @@ namespace VALNEVIK.Huxley.UI.API.Base
         ICurrencyFormat LocalCurrencyFormat { get; }
 
         System.DateTime? BankFeedLastRequest { get; set; }
+
+        DateTime? LastBackupDate { get; }
+
+        DateTime? LastVerificationDate { get; }
     }
 }

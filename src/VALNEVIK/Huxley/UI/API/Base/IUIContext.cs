@@ -103,5 +103,10 @@ namespace VALNEVIK.Huxley.UI.API.Base
         void RefreshCache(params SetType[] setTypes);
 
         bool FeatureIsEnabled(Features feature, bool allowNullCompanyFile = false);
+
+        /// <summary>
+        /// Drops the cached company record, settings and preferences so they are read again.
+        /// </summary>
+        void ResetCachedObjects();
     }
 }

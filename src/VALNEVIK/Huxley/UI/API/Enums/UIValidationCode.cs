@@ -73,5 +73,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         None = NoError,
         NotValidTaxCodeForForeignTransaction,
         InvolvesEffectiveForeignTax,
+        UnacceptableRangeDate,
+        UndefindedErrorCode,
+        NZGSTReturnPeriodCannotbeValidinBothPeriods,
     }
 }

@@ -10,5 +10,7 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         PromptUser,
         Blocking,
         Warn = Warning,
+        Notification,
+        Valid,
     }
 }

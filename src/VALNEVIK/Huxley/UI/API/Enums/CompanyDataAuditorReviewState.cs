@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.API.Enums
+{
+    /// <summary>
+    /// The state of one company data auditor review.
+    /// </summary>
+    public enum CompanyDataAuditorReviewState
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Business-layer stand-in.
+namespace VALNEVIK.Huxley.API.Enums
+{
+    public enum NZGSTReportingPeriod
+    {
+    }
+}
