@@ -76,5 +76,13 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UnacceptableRangeDate,
         UndefindedErrorCode,
         NZGSTReturnPeriodCannotbeValidinBothPeriods,
+        EpicFrequency_DateRangeError,
+        Undefined,
+        PaySuperannuation_DirectEntryInfo,
+        EndDateMustBeGreaterThanOrEqualToEffectiveDate,
+        UIObjectIsValid,
+        ChequeRangeIsNotValid,
+        UIEntidyTypeForeignKeyRequired,
+        SelectedForeignKeyRequired,
     }
 }

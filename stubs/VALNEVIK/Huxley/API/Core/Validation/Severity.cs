@@ -12,5 +12,6 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         Warn = Warning,
         Notification,
         Valid,
+        Info,
     }
 }
