@@ -342,5 +342,58 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(0m, aged.Total);
             }
         }
+
+        [Fact]
+        public void RefusesADuplicateNumberAndAOneLineEntryPostsTaxToItsAccountAndReversesAnEntry()
+        {
+            var companyFile = Start.SignIn("JournalRules");
+            NewAccount(companyFile, AccountType.Asset, "1500", "Term Deposit", 0m);
+            Assert.Throws<HuxleyUIException>(() => NewAccount(companyFile, AccountType.Asset, "1500", "Second Deposit", 0m));
+
+            var accounts = Accounts(companyFile).ToDictionary(a => a.Identifier, a => a.Id);
+            companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
+            var gst = companyFile.GetCachedItemMap<ITaxCode>().Values.Single(t => t.Code == "GST");
+            int journalId;
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetNewContainerObject().GeneralAccountingEvent), context.CreateService<IGeneralAccountingService>() as IValidator);
+                var debit = journal.Lines.AddNew();
+                debit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == accounts["1-1110"])), null);
+                debit.Debit = 110m;
+                Assert.Throws<HuxleyUIException>(() => Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject));
+
+                // A sale of 100 plus 10% GST: the credit line's tax makes the entry balance.
+                journal.IsCollected = true;
+                var credit = journal.Lines.AddNew();
+                credit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == accounts["4-1000"])), null);
+                credit.Credit = 100m;
+                credit.TaxCode = Facade(context, new UITaxCode(gst), null);
+                Assert.Equal(10m, journal.TotalTax);
+                Assert.Equal(0m, journal.OutOfBalance);
+                Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject);
+                journalId = context.UpdatedId.Value;
+            }
+            Assert.Equal(new[] { 110m, 100m, 10m }, Balances(companyFile, accounts["1-1110"], accounts["4-1000"], accounts["2-1310"]));
+
+            // The reversal swaps each line's side and numbers itself next; saved, it undoes the entry.
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var reversal = context.GetReversalContainerObject(journalId).GeneralAccountingEvent;
+                Assert.Equal("GJ000002", reversal.EventId);
+                Assert.True(reversal.IsReversal);
+                Assert.Equal(new[] { true, false }, reversal.Lines.Select(l => l.IsCredit));
+                Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = reversal);
+            }
+            Assert.Equal(new[] { 0m, 0m, 0m }, Balances(companyFile, accounts["1-1110"], accounts["4-1000"], accounts["2-1310"]));
+        }
+
+        private static decimal[] Balances(IUICompanyFile companyFile, params int[] accountIds)
+        {
+            using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
+            {
+                var balances = context.GetBalancesAccountContainer(true).AccountBalances.ToDictionary(b => b.AccountId, b => b.CurrentBalance.Value);
+                return accountIds.Select(id => balances[id]).ToArray();
+            }
+        }
     }
 }

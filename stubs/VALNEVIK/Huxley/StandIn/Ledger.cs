@@ -36,11 +36,21 @@ namespace VALNEVIK.Huxley.StandIn
         public static decimal Movement(CompanyFileData data, IAccount account, DateTime? upTo = null)
         {
             var movement = 0m;
+            var taxCodes = data.List<ITaxCode>(SetType.TaxCodeSet).ToDictionary(t => t.Id);
             foreach (var journal in data.List<IGeneralAccountingEvent>(SetType.GeneralAccountingEventSet).Where(j => !upTo.HasValue || j.DateOccurred <= upTo.Value))
             {
-                foreach (var line in journal.Lines.Where(l => l.AccountId == account.Id))
+                foreach (var line in journal.Lines)
                 {
-                    movement += line.IsCredit == account.IsCredit ? LineTotal(line) : -LineTotal(line);
+                    // The net amount goes to the line's account, the tax to the tax code's
+                    // collected or paid account, both on the line's side.
+                    var posted = line.AccountId == account.Id ? line.Amount?.Value ?? 0m : 0m;
+                    var tax = line.TaxTransaction;
+                    if (tax?.TaxCodeId != null && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode)
+                        && (tax.IsCollected ? taxCode.CollectedAccountId : taxCode.PaidAccountId) == account.Id)
+                    {
+                        posted += tax.EffectiveTaxAmount?.Value ?? 0m;
+                    }
+                    movement += line.IsCredit == account.IsCredit ? posted : -posted;
                 }
             }
             return movement + BankingJournal.Movement(data, account, upTo);

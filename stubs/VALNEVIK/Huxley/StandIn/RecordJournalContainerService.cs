@@ -67,14 +67,14 @@ namespace VALNEVIK.Huxley.StandIn
         {
             UpdatedId = Data.Save(SetType.GeneralAccountingEventSet, container.GeneralAccountingEvent);
 
-            // The accounts the entry posts to carry their new movement, so their lookups show the
-            // new current balance.
-            foreach (var accountId in container.GeneralAccountingEvent.Lines.Select(l => l.AccountId).Where(a => a.HasValue).Distinct())
+            // The accounts the entry posts to (its lines' and its tax codes') carry their new
+            // movement, so their lookups show the new current balance.
+            foreach (var account in Data.List<IAccount>(SetType.AccountSet))
             {
-                var account = Data.Get<IAccount>(SetType.AccountSet, accountId.Value);
-                if (account != null)
+                var movement = Ledger.Movement(Data, account);
+                if (Record.Get<decimal>(account, "Movement") != movement)
                 {
-                    Record.Set(account, "Movement", Ledger.Movement(Data, account));
+                    Record.Set(account, "Movement", movement);
                     Data.Save(SetType.AccountSet, account);
                 }
             }
