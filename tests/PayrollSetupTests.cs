@@ -403,6 +403,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Facade(categories, new UIHourlyWagesPayrollCategory(wages.GetSystemSalaryWages())).LinkedEmployeesDisableList);
             var stored = categories.CreateService<IEmployeePayrollDetailsService>().GetEmployeePayrollDetailsByEmployee(employeeId);
             Assert.Equal(31.5m, stored.HourlyRate);
+
+            Assert.True(Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll).DeleteEmployeeCard(employeeId));
+            Assert.Null(categories.CreateService<IEmployeePayrollDetailsService>().GetEmployeePayrollDetailsByEmployee(employeeId));
+            Assert.Empty(Facade(categories, new UIHourlyWagesPayrollCategory(wages.GetSystemHourlyWages())).LinkedEmployeesDisableList);
         }
     }
 }

@@ -66,8 +66,8 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 Data.Delete(SetType.EmployeePayrollDetailsItem, details.Id);
             }
-            var card = Data.Get<ICard>(SetType.CardItemWithPriceLevels, cardId);
-            return card != null && card.Type == CardType.Employee && Data.Delete(SetType.CardItemWithPriceLevels, cardId);
+            var card = Data.Get<ICard>(CardService.Cards, cardId);
+            return card != null && card.Type == CardType.Employee && Data.Delete(CardService.Cards, cardId);
         }
 
         private IList<IValidationResult> Validate(IPayrollSettings settings)
