@@ -4,6 +4,7 @@ using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
+using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
@@ -13,6 +14,7 @@ using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
 using VALNEVIK.Huxley.UI.Model.Facades.Banking;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -84,6 +86,131 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Coffee", saved.Name);
             Assert.Equal(2, saved.BankFeedRuleAllocationList.Count);
             Assert.Equal("coffee", saved.BankFeedRuleConditionContainsOneOfManyCriteriaValue);
+        }
+
+        private static UIAccount Account(IUIContext context, int id)
+        {
+            var lookup = new UIAccountLookup(null);
+            lookup.SetContext(context);
+            return (UIAccount)lookup.BuildLookup<UIAccountLookup, IAccountLookup>(id).GetUIEntityFromLookup();
+        }
+
+        [Fact]
+        public void SpendMoneyAllocatesTheAmountPaidAcrossLinesAndSaves()
+        {
+            var companyFile = Start.SignIn("Spend");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var payment = new UICashPaymentEvent(context.GetNewContainerObject(cheque).CashPaymentEvent);
+            payment.SetContext(context);
+
+            // A new line picks up what is still unallocated.
+            payment.PaidAmount = 150;
+            var purchases = payment.Lines.AddNew();
+            purchases.Account = Account(context, AccountId(companyFile, "Purchases"));
+            Assert.Equal(150, purchases.Amount);
+            purchases.Amount = 100;
+            Assert.Equal(50, payment.OutOfBalance);
+            var freight = payment.Lines.AddNew();
+            freight.Account = Account(context, AccountId(companyFile, "Freight Paid"));
+            Assert.Equal(50, freight.Amount);
+            Assert.Equal(0, payment.OutOfBalance);
+            Assert.Equal(150, payment.Amount.Value);
+
+            context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
+            context.ProcessContainerObject();
+
+            var reloaded = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var saved = new UICashPaymentEvent(reloaded.GetContainerObjectById(context.UpdatedId.Value).CashPaymentEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(context.SavedEventId, saved.BusinessObject.EventId);
+            Assert.Equal(new[] { 100m, 50m }, saved.Lines.Select(l => l.Amount));
+            Assert.Equal(150, saved.Amount.Value);
+        }
+
+        [Fact]
+        public void ReceiveMoneyRefusesALineWithoutAnAccountAndSavesTheAllocatedReceipt()
+        {
+            var companyFile = Start.SignIn("Receive");
+            var context = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+            var receipt = new UICashReceiptEvent(context.GetNewContainerObject(AccountId(companyFile, "Cheque Account")).CashReceiptEvent);
+            receipt.SetContext(context);
+            context.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = receipt.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+
+            receipt.ReceivedAmount = 220;
+            var blank = receipt.Lines.AddNew();
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.Contains(refused.ValidationMessages, m => m.UIObject is UICashReceiptEventLine);
+
+            blank.Account = Account(context, AccountId(companyFile, "Sales"));
+            Assert.Equal(220, blank.Amount);
+            blank.Amount = 200;
+            receipt.Lines.AddNew().Account = Account(context, AccountId(companyFile, "Freight Collected"));
+            Assert.Equal(0, receipt.OutOfBalance);
+            context.ProcessContainerObject();
+
+            var reloaded = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+            var saved = new UICashReceiptEvent(reloaded.GetContainerObject(context.UpdatedId.Value).CashReceiptEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(new[] { 200m, 20m }, saved.Lines.Select(l => l.Amount));
+            Assert.Equal(220, saved.Amount.Value);
+        }
+
+        /// <summary>
+        /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
+        /// account.
+        /// </summary>
+        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount)
+        {
+            if (spend)
+            {
+                var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+                var payment = new UICashPaymentEvent(context.GetNewContainerObject(bankAccountId).CashPaymentEvent);
+                payment.SetContext(context);
+                payment.PaidAmount = amount;
+                payment.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
+                context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
+                context.ProcessContainerObject();
+            }
+            else
+            {
+                var context = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+                var receipt = new UICashReceiptEvent(context.GetNewContainerObject(bankAccountId).CashReceiptEvent);
+                receipt.SetContext(context);
+                receipt.ReceivedAmount = amount;
+                receipt.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
+                context.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = receipt.BusinessObject;
+                context.ProcessContainerObject();
+            }
+        }
+
+        [Fact]
+        public void ReconcilingTicksOffStatementLinesAndWarnsOfLinesAfterTheStatementDate()
+        {
+            var companyFile = Start.SignIn("Reconcile");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            Enter(companyFile, false, cheque, "Sales", 220);
+
+            var context = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            var container = context.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today });
+            Assert.Equal(70, container.AccountBalance.CurrentBalance.Value);
+            var lines = new UIReconcileTransactionJournalLineSummaryList(container.JournalLines);
+            Assert.Equal(new decimal?[] { 150, null }, lines.Select(l => l.WithdrawalAmount));
+            Assert.Equal(new decimal?[] { null, 220 }, lines.Select(l => l.DepositAmount));
+
+            // A statement dated before the deposit: reconciling it is only a warning.
+            var deposit = lines.Single(l => l.DepositAmount.HasValue);
+            Assert.False(context.Reconcile(new[] { deposit.BusinessObject }, System.DateTime.Today.AddDays(-1), out var warnings, false));
+            Assert.Equal(VALNEVIK.Huxley.API.Core.Validation.Severity.Warning, warnings.Single().Severity);
+            Assert.True(context.Reconcile(new[] { deposit.BusinessObject }, System.DateTime.Today));
+
+            var reloaded = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            var left = reloaded.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today });
+            Assert.Equal(150, left.JournalLines.Single().Amount);
+            Assert.True(reloaded.UndoReconciliation(cheque, System.DateTime.Today));
         }
     }
 }
