@@ -106,13 +106,13 @@ namespace VALNEVIK.Huxley.API.Enums
         Tag,
         CalendarDay,
         CalendarEvent,
-        CashPaymentEvent,
-        CashReceiptEvent,
-        TransferMoneyEvent,
-        ReconciledJournalLine,
         SalesNumbering,
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        CashPaymentEvent,
+        CashReceiptEvent,
+        TransferMoneyEvent,
+        ReconciledJournalLine,
     }
 }
