@@ -58,6 +58,7 @@ namespace VALNEVIK.Huxley.StandIn
             PayrollDefinitions.Register();
             AccountsDefinitions.Register();
             BankingDefinitions.Register();
+            PurchasesDefinitions.Register();
             InventoryDefinitions.Register();
             BackupSyncDefinitions.Register();
         }

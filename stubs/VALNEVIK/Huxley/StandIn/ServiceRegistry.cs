@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.OrderQuote;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -41,6 +42,16 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IBankFeedsMatchTransactionContainerService), f => new BankFeedsMatchTransactionContainerService(f) },
                 { typeof(ISpendMoneyContainerService), f => new SpendMoneyContainerService(f) },
                 { typeof(ICashPaymentService), f => new CashPaymentService(f) },
+                { typeof(IPurchaseContainerService), f => new PurchaseContainerService(f) },
+                { typeof(IPurchaseEventService), f => new PurchaseEventService(f) },
+                { typeof(IIntPurchaseEventService), f => new PurchaseEventService(f) },
+                { typeof(IPurchaseEventServiceLocalTax), f => new PurchaseEventService(f) },
+                { typeof(IPurchaseOrderService), f => new PurchaseOrderService(f) },
+                { typeof(IIntPurchaseOrderService), f => new PurchaseOrderService(f) },
+                { typeof(IPurchaseOrderServiceLocalTax), f => new PurchaseOrderService(f) },
+                { typeof(IPurchaseQuoteService), f => new PurchaseQuoteService(f) },
+                { typeof(IIntPurchaseQuoteService), f => new PurchaseQuoteService(f) },
+                { typeof(IPurchaseQuoteServiceLocalTax), f => new PurchaseQuoteService(f) },
                 { typeof(ICashPaymentServiceLocalTax), f => new CashPaymentService(f) },
                 { typeof(IIntCashPaymentEventService), f => new CashPaymentService(f) },
                 { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },

@@ -124,6 +124,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ESAAccounts, typeof(ESAAccountsContext) },
             { UIViewType.AgedTransactionsAnalysis, typeof(AgedTransactionsAnalysisContext) },
             { UIViewType.EnterGeneralAccountingEvents, typeof(RecordJournalContext) },
+            { UIViewType.EnterPurchase, typeof(EnterPurchaseContext) },
         };
 
         /// <summary>

@@ -110,5 +110,9 @@ namespace VALNEVIK.Huxley.API.Enums
         CashReceiptEvent,
         TransferMoneyEvent,
         ReconciledJournalLine,
+        PurchaseEvent,
+        PurchaseOrder,
+        PurchaseQuote,
+        PayBillEvent,
     }
 }

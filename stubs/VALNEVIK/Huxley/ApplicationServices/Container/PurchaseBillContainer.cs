@@ -16,5 +16,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IEnumerable<IBusinessRuleDescriptor> PurchaseEventFreightLineRules { get; set; }
 
         public IEnumerable<IBusinessRuleDescriptor> CashReceiptEventRules { get; set; }
+
+        public IPurchaseEvent PurchaseEvent { get; set; }
     }
 }

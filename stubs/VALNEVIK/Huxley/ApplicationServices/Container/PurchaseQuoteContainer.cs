@@ -10,5 +10,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class PurchaseQuoteContainer : PurchaseContainer, IPurchaseQuoteContainer
     {
         public IEnumerable<IBusinessRuleDescriptor> PurchaseQuoteRules { get; set; }
+
+        public IPurchaseQuote PurchaseQuote { get; set; }
     }
 }

@@ -16,5 +16,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IEnumerable<IBusinessRuleDescriptor> PurchaseOrderFreightLineRules { get; set; }
 
         public IEnumerable<IBusinessRuleDescriptor> CashReceiptEventLineRules { get; set; }
+
+        public IPurchaseOrder PurchaseOrder { get; set; }
     }
 }

@@ -132,5 +132,13 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CashReversal,
         Undefined,
         Invalid,
+        EnterPurchase,
+        ApplyToPurchase,
+        PayBill,
+        PurchaseRegister,
+        HistoricalPurchase,
+        ESAPurchase,
+        PrintPurchases,
+        LinkExistingBill,
     }
 }

@@ -15,5 +15,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         IEnumerable<IBusinessRuleDescriptor> PurchaseEventFreightLineRules { get; }
 
         IEnumerable<IBusinessRuleDescriptor> CashReceiptEventRules { get; }
+
+        IPurchaseEvent PurchaseEvent { get; set; }
     }
 }

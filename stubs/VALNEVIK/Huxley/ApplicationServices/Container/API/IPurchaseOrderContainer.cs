@@ -15,5 +15,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         IEnumerable<IBusinessRuleDescriptor> PurchaseOrderFreightLineRules { get; }
 
         IEnumerable<IBusinessRuleDescriptor> CashReceiptEventLineRules { get; }
+
+        IPurchaseOrder PurchaseOrder { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IPurchaseQuoteContainer : IPurchaseContainer
     {
         IEnumerable<IBusinessRuleDescriptor> PurchaseQuoteRules { get; }
+
+        IPurchaseQuote PurchaseQuote { get; set; }
     }
 }

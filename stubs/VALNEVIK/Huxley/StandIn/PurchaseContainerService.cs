@@ -1,0 +1,274 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.ApplicationServices.ResetParameters.API;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Loads and saves purchase quotes, orders and bills. A new one is numbered after the stored
+    /// ones; saving checks the purchase's rules and stores it.
+    /// </summary>
+    public class PurchaseContainerService : StandInService, IPurchaseContainerService
+    {
+        public PurchaseContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        private ICompositeObject<IPurchaseContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, IPurchaseContainer container)
+        {
+            return CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
+        }
+
+        private IPurchaseContainer WithSupplier(PurchaseContainer container, int? cardId)
+        {
+            if (cardId.HasValue && cardId != 0)
+            {
+                container.SelectedSupplier = Data.Get<ICard>(CardService.Cards, cardId.Value);
+            }
+            return container;
+        }
+
+        private static IEnumerable<IBusinessRuleDescriptor> NoRules => new List<IBusinessRuleDescriptor>();
+
+        public ICompositeObject<IPurchaseContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return GetCompositeObjectNewContainer(objectSetVersions);
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return GetCompositeObjectNewPurchaseBillContainer(objectSetVersions, null);
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        {
+            return GetPurchaseBillContainerById(objectSetVersions, id, false, false, 0);
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetCompositeObjectNewPurchaseQuoteContainer(IEnumerable<IObjectSetVersion> objectSetVersions, IPurchaseQuoteResetParameters resetParameters)
+        {
+            return Composite(objectSetVersions, QuoteContainer(PurchaseEvents.NewPurchase<IPurchaseQuote, IPurchaseQuoteLineBase>(Data, SetType.PurchaseQuote)));
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetPurchaseQuoteContainerByid(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isTemplate, int actionId)
+        {
+            var quote = Data.Get<IPurchaseQuote>(SetType.PurchaseQuote, id);
+            return quote == null ? null : Composite(objectSetVersions, QuoteContainer(quote));
+        }
+
+        private IPurchaseContainer QuoteContainer(IPurchaseQuote quote)
+        {
+            return WithSupplier(new PurchaseQuoteContainer { PurchaseQuote = quote, PurchaseQuoteRules = NoRules }, quote.CardId);
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetCompositeObjectNewPurchaseOrderContainer(IEnumerable<IObjectSetVersion> objectSetVersions, IPurchaseOrderResetParameters resetParameters)
+        {
+            return Composite(objectSetVersions, OrderContainer(new PurchaseOrderContainer(), PurchaseEvents.NewPurchase<IPurchaseOrder, IPurchaseOrderLineBase>(Data, SetType.PurchaseOrder)));
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetPurchaseOrderContainerByid(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isTemplate, int actionId)
+        {
+            var order = Data.Get<IPurchaseOrder>(SetType.PurchaseOrder, id);
+            return order == null ? null : Composite(objectSetVersions, OrderContainer(new PurchaseOrderContainer(), order));
+        }
+
+        private IPurchaseContainer OrderContainer(PurchaseOrderContainer container, IPurchaseOrder order)
+        {
+            container.PurchaseOrder = order;
+            container.PurchaseOrderRules = NoRules;
+            container.PurchaseOrderLineBaseRules = NoRules;
+            container.PurchaseOrderFreightLineRules = NoRules;
+            container.CashReceiptEventLineRules = NoRules;
+            return WithSupplier(container, order.CardId);
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetCompositeObjectNewPurchaseBillContainer(IEnumerable<IObjectSetVersion> objectSetVersions, IPurchaseEventResetParameters resetParameters)
+        {
+            return Composite(objectSetVersions, BillContainer(PurchaseEvents.NewPurchase<IPurchaseEvent, IPurchaseEventLineBase>(Data, SetType.PurchaseEvent)));
+        }
+
+        /// <summary>
+        /// A stored bill; as a reversal, a new bill with the same lines at the opposite amounts.
+        /// </summary>
+        public ICompositeObject<IPurchaseContainer> GetPurchaseBillContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isReversal, bool isTemplate, int actionId)
+        {
+            var bill = Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, id);
+            if (bill == null)
+            {
+                return null;
+            }
+            if (isReversal)
+            {
+                Record.Set(bill, "Id", 0);
+                Record.Set(bill, "EventId", BankingEvents.NextNumber(Data, SetType.PurchaseEvent));
+                Record.Set(bill, "IsReversal", true);
+                Record.Set(bill, "PaidToDate", BankingEvents.Amount(0m));
+                foreach (var line in bill.Lines.OfType<IPurchaseEventFinancialLine>())
+                {
+                    line.Amount.Value = -line.Amount.Value;
+                    if (line.TaxTransaction?.EffectiveTaxAmount is IMutableAmount tax)
+                    {
+                        tax.Value = -tax.Value;
+                    }
+                }
+            }
+            return Composite(objectSetVersions, BillContainer(bill));
+        }
+
+        private IPurchaseContainer BillContainer(IPurchaseEvent bill)
+        {
+            return WithSupplier(new PurchaseBillContainer
+            {
+                PurchaseEvent = bill,
+                PurchaseEventRules = NoRules,
+                PurchaseEventLineBaseRules = NoRules,
+                PurchaseEventFreightLineRules = NoRules,
+                CashReceiptEventRules = NoRules,
+            }, bill.CardId);
+        }
+
+        /// <summary>
+        /// Receiving items starts from a new order whose items are received as they are entered.
+        /// </summary>
+        public ICompositeObject<IPurchaseContainer> GetCompositeObjectNewReceiveItemsContainer(IEnumerable<IObjectSetVersion> objectSetVersions, IReceiveItemsResetParameters resetParameters)
+        {
+            return Composite(objectSetVersions, OrderContainer(new ReceiveItemsContainer(), PurchaseEvents.NewPurchase<IPurchaseOrder, IPurchaseOrderLineBase>(Data, SetType.PurchaseOrder)));
+        }
+
+        public ICompositeObject<IPurchaseContainer> GetReceiveItemsContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        {
+            var order = Data.Get<IPurchaseOrder>(SetType.PurchaseOrder, id);
+            return order == null ? null : Composite(objectSetVersions, OrderContainer(new ReceiveItemsContainer(), order));
+        }
+
+        private IPurchaseContainer OrderContainer(ReceiveItemsContainer container, IPurchaseOrder order)
+        {
+            container.PurchaseOrder = order;
+            container.PurchaseOrderRules = NoRules;
+            container.PurchaseOrderLineBaseRules = NoRules;
+            container.PurchaseOrderFreightLineRules = NoRules;
+            container.CashReceiptEventLineRules = NoRules;
+            return WithSupplier(container, order.CardId);
+        }
+
+        /// <summary>
+        /// The purchase the container carries and the set it is stored in.
+        /// </summary>
+        private static (object Purchase, SetType SetType) Purchase(IPurchaseContainer container)
+        {
+            switch (container)
+            {
+                case IPurchaseBillContainer bill: return (bill.PurchaseEvent, SetType.PurchaseEvent);
+                case IPurchaseOrderContainer order: return (order.PurchaseOrder, SetType.PurchaseOrder);
+                case IReceiveItemsContainer received: return (received.PurchaseOrder, SetType.PurchaseOrder);
+                case IPurchaseQuoteContainer quote: return (quote.PurchaseQuote, SetType.PurchaseQuote);
+                default: return (null, SetType.None);
+            }
+        }
+
+        public bool ProcessContainer(IPurchaseContainer container, out IEnumerable<IValidationResult> results, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
+        {
+            var (purchase, setType) = Purchase(container);
+            var found = purchase == null ? new List<IValidationResult>() : PurchaseEvents.Validate(purchase);
+            results = found;
+            savedId = 0;
+            savedCardId = 0;
+            savedEventId = null;
+            savedLifecycleUid = Guid.Empty;
+            savedPurchaseUid = Guid.Empty;
+            if (purchase == null || found.Any(r => r.Severity == Severity.Error))
+            {
+                return false;
+            }
+            var saved = PurchaseEvents.Save(Data, setType, purchase);
+            savedId = Record.Get<int>(saved, "Id");
+            savedCardId = Record.Get<int?>(saved, "CardId") ?? 0;
+            savedEventId = Record.Get<string>(saved, "EventId");
+            savedLifecycleUid = Record.Get<Guid?>(saved, "LifecycleUID") ?? Guid.Empty;
+            savedPurchaseUid = Record.Get<Guid?>(saved, "UID") ?? Guid.Empty;
+            return true;
+        }
+
+        public void ProcessContainer(IPurchaseContainer container, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
+        {
+            ProcessContainer(container, out IEnumerable<IValidationResult> _, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid);
+        }
+
+        public ICompositeObject<IPurchaseContainer> ProcessContainerWithReset(IPurchaseContainer container, IEnumerable<IObjectSetVersion> objectSetVersions, out IEnumerable<IValidationResult> results, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
+        {
+            if (!ProcessContainer(container, out results, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid))
+            {
+                return null;
+            }
+            switch (container)
+            {
+                case IPurchaseBillContainer _: return GetCompositeObjectNewPurchaseBillContainer(objectSetVersions, null);
+                case IPurchaseOrderContainer _: return GetCompositeObjectNewPurchaseOrderContainer(objectSetVersions, null);
+                case IReceiveItemsContainer _: return GetCompositeObjectNewReceiveItemsContainer(objectSetVersions, null);
+                default: return GetCompositeObjectNewPurchaseQuoteContainer(objectSetVersions, null);
+            }
+        }
+
+        public ICompositeObject<IPurchaseContainer> ProcessContainerWithReset(IPurchaseContainer container, IEnumerable<IObjectSetVersion> objectSetVersions, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
+        {
+            return ProcessContainerWithReset(container, objectSetVersions, out IEnumerable<IValidationResult> _, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid);
+        }
+
+        public bool ProcessContainer(IPurchaseContainer container, out IEnumerable<IValidationResult> warnings)
+        {
+            return ProcessContainer(container, out warnings, out _, out _, out _, out _, out _);
+        }
+
+        public void ProcessContainer(IPurchaseContainer container)
+        {
+            ProcessContainer(container, out IEnumerable<IValidationResult> _);
+        }
+
+        /// <summary>
+        /// The supplier and its open orders and quotes.
+        /// </summary>
+        public IPurchasesCardInfo GetPurchasesCardInfo(int cardId)
+        {
+            var summaries = Data.List<IPurchaseOrder>(SetType.PurchaseOrder).Where(o => o.CardId == cardId).Cast<IBusinessObject>()
+                .Concat(Data.List<IPurchaseQuote>(SetType.PurchaseQuote).Where(q => q.CardId == cardId).Cast<IBusinessObject>())
+                .ToList();
+            return Record.Create<IPurchasesCardInfo>(new Dictionary<string, object>
+            {
+                { nameof(IPurchasesCardInfo.SelectedCard), Data.Get<ICard>(CardService.Cards, cardId) },
+                { nameof(IPurchasesCardInfo.OrderAndQuoteSummaries), summaries },
+            });
+        }
+
+        /// <summary>
+        /// Linked documents are kept by the document library, which the stand-in does not hold.
+        /// </summary>
+        public IConveyLinkedDocumentsContainer AddBillAttachments(IPurchaseBillContainer container)
+        {
+            return Record.Create<IConveyLinkedDocumentsContainer>();
+        }
+
+        public IDocument GetDocumentMetadata(string documentId)
+        {
+            return null;
+        }
+
+        public IEnumerable<IValidationResult> LinkDocument(ILinkedDocument document)
+        {
+            return Enumerable.Empty<IValidationResult>();
+        }
+
+        public IEnumerable<IValidationResult> UnlinkDocument(ILinkedDocument document)
+        {
+            return Enumerable.Empty<IValidationResult>();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.OrderQuote;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// New lines of a purchase event by layout, and the tax on a line at its tax code's rate.
+    /// </summary>
+    public class PurchaseEventService : StandInService, IPurchaseEventService, IIntPurchaseEventService, IPurchaseEventServiceLocalTax
+    {
+        public PurchaseEventService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        public IPurchaseEventItemLine GetNewItemLine() => PurchaseEvents.NewLine<IPurchaseEventItemLine>();
+
+        public IPurchaseEventLine GetNewLine() => PurchaseEvents.NewLine<IPurchaseEventLine>();
+
+        public IPurchaseEventMiscellaneousLine GetNewMiscellaneousLine() => PurchaseEvents.NewLine<IPurchaseEventMiscellaneousLine>();
+
+        public IPurchaseEventProfessionalLine GetNewProfessionalLine() => PurchaseEvents.NewLine<IPurchaseEventProfessionalLine>();
+
+        public IPurchaseEventFreightLine GetNewFreightLine() => PurchaseEvents.NewLine<IPurchaseEventFreightLine>();
+
+        public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
+        {
+            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, null);
+            return purchaseEvent;
+        }
+
+        public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
+        {
+            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount);
+            return purchaseEvent;
+        }
+    }
+}

@@ -1,0 +1,126 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// New purchase quotes, orders and bills and their lines, the rules a purchase must meet to be
+    /// saved, and its total with tax.
+    /// </summary>
+    public static class PurchaseEvents
+    {
+        /// <summary>
+        /// A new purchase dated today, numbered after the highest number stored in the set.
+        /// </summary>
+        public static T NewPurchase<T, TLine>(CompanyFileData data, SetType setType) where T : class where TLine : class
+        {
+            return Record.Create<T>(new Dictionary<string, object>
+            {
+                { "DateOccurred", DateTime.Today },
+                { "EventId", BankingEvents.NextNumber(data, setType) },
+                { "UID", Guid.NewGuid() },
+                { "LifecycleUID", Guid.NewGuid() },
+                { "IsTaxInclusive", false },
+                { "AllocatedAmount", BankingEvents.Amount(0m) },
+                { "PaidToDate", BankingEvents.Amount(0m) },
+                { "DiscountAmount", BankingEvents.Amount(0m) },
+                { "Properties", new Dictionary<string, PropertyObject>() },
+                { "Lines", new List<TLine>() },
+            });
+        }
+
+        /// <summary>
+        /// A new line with zero amounts.
+        /// </summary>
+        public static T NewLine<T>() where T : class
+        {
+            return Record.Create<T>(new Dictionary<string, object>
+            {
+                { "Amount", BankingEvents.Amount(0m) },
+                { "UnitAmount", BankingEvents.Amount(0m) },
+                { "TotalAmount", BankingEvents.Amount(0m) },
+            });
+        }
+
+        /// <summary>
+        /// The sum of the lines' net amounts.
+        /// </summary>
+        public static decimal NetAmount(object purchase)
+        {
+            return Lines(purchase).Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m);
+        }
+
+        /// <summary>
+        /// The sum of the lines' net amounts and their tax.
+        /// </summary>
+        public static decimal TotalAmount(object purchase)
+        {
+            return NetAmount(purchase) + Lines(purchase).Sum(l => Record.Get<ITaxTransaction>(l, "TaxTransaction")?.EffectiveTaxAmount?.Value ?? 0m);
+        }
+
+        /// <summary>
+        /// What is still owed on a bill: its total less what has been paid on it.
+        /// </summary>
+        public static decimal BalanceDue(object purchase)
+        {
+            return TotalAmount(purchase) - (Record.Get<IMutableAmount>(purchase, "PaidToDate")?.Value ?? 0m);
+        }
+
+        public static IEnumerable<object> Lines(object purchase)
+        {
+            return Record.Values(purchase).TryGetValue("Lines", out var lines) && lines is System.Collections.IEnumerable list
+                ? list.OfType<object>()
+                : Enumerable.Empty<object>();
+        }
+
+        /// <summary>
+        /// A purchase is made with a supplier and has at least one line; every line with an amount
+        /// names an account (item lines name an item).
+        /// </summary>
+        public static IList<IValidationResult> Validate(object purchase)
+        {
+            var results = new List<IValidationResult>();
+            if ((Record.Get<int?>(purchase, "CardId") ?? 0) == 0)
+            {
+                results.Add(CardRules.Error(purchase, "CardId", CardRules.Required));
+            }
+            var lines = Lines(purchase).Where(l => !Is(l, "FreightLine")).ToList();
+            if (lines.Count == 0)
+            {
+                results.Add(CardRules.Error(purchase, "Lines", (int)RuleCode.TooFewLines));
+            }
+            foreach (var line in lines)
+            {
+                var amount = Record.Get<IMutableAmount>(line, "Amount")?.Value ?? 0m;
+                var name = Is(line, "ItemLine") ? "ItemId" : "AccountId";
+                if (amount != 0m && (Record.Get<int?>(line, name) ?? 0) == 0)
+                {
+                    results.Add(CardRules.Error(line, name, CardRules.Required));
+                }
+            }
+            return results;
+        }
+
+        /// <summary>
+        /// Whether the line is of a line type whose name ends so (FreightLine, ItemLine).
+        /// </summary>
+        public static bool Is(object line, string kind)
+        {
+            return line.GetType().GetInterfaces().Any(i => i.Name.EndsWith(kind));
+        }
+
+        /// <summary>
+        /// Stores the purchase, numbering it when it has no number, and returns it as stored.
+        /// </summary>
+        public static T Save<T>(CompanyFileData data, SetType setType, T purchase) where T : class
+        {
+            return BankingEvents.Save(data, setType, purchase);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The computed members of purchases: a quote's or order's amount is the sum of its lines' net
+    /// amounts (a bill's comes from the transfer event's definition); a bill is open while it is
+    /// not fully paid.
+    /// </summary>
+    public static class PurchasesDefinitions
+    {
+        public static void Register()
+        {
+            Record.Define<IPurchaseOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
+            Record.Define<IPurchaseQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));
+            Record.Define<IPurchaseEvent>("IsOpen", (bill, arguments) => PurchaseEvents.BalanceDue(bill) != 0m);
+            Record.Define<IPurchaseEvent>("IsOverpaid", (bill, arguments) => PurchaseEvents.BalanceDue(bill) < 0m);
+        }
+    }
+}
