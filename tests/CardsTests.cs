@@ -43,6 +43,7 @@ namespace VALNEVIK.Huxley.Tests
                 case CardType.Customer: facade = new UICustomer((ICustomer)card); break;
                 case CardType.Supplier: facade = new UISupplier((ISupplier)card); break;
                 case CardType.Bank: facade = new UIPersonal((IPersonal)card); break;
+                case CardType.Employee: facade = new UIEmployee((IEmployee)card); break;
                 default: facade = new UICard(card); break;
             }
             facade.SetContext(context);
@@ -175,6 +176,15 @@ namespace VALNEVIK.Huxley.Tests
                 var comment = new UIComment(((CommentContext)companyFile.GetNewContext(UIViewType.Comment)).GetContainerObject(summary.Id).Comment);
                 Assert.Equal(summary.Id, comment.Id);
             }
+
+            SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                var selling = ((UICustomer)card).SellingDetails;
+                selling.SaleCommentId = 1;
+                Assert.Equal("Thank you for your business", selling.SaleComment.Description);
+                Assert.Equal("Thank you for your business", ((UIComment)selling.SaleComment.GetUIEntityFromLookup()).Description);
+                card.CompanyName = "Harbour Traders";
+            });
         }
 
         [Fact]
@@ -280,17 +290,21 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(new[] { 0, 0, (int)UIValidationCode.CustomListSame }, results.Select(r => r.PrimaryCode));
                 names.CustomerCustomList2 = "Industry";
                 names.PriceLevelA = "Retail";
+                names.SupplierCustomField1 = "Account Manager";
 
                 Process(context, c =>
                 {
                     ((CustomListFieldsAndNamesContainer)c).CustomLists = container.CustomLists;
                     ((CustomListFieldsAndNamesContainer)c).PriceLevels = container.PriceLevels;
+                    ((CustomListFieldsAndNamesContainer)c).CustomFields = container.CustomFields;
                 });
             }
 
             var lists = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomLists;
             Assert.Equal(new[] { "Region", "Industry", "Custom List #3" }, lists.Where(l => l.Type == CustomListType.Customer).OrderBy(l => l.ListIndex).Select(l => l.Name));
-            Assert.Equal("Retail", ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject().PriceLevels.Single(p => p.Index == 1).Name);
+            var saved = ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject();
+            Assert.Equal("Retail", saved.PriceLevels.Single(p => p.Index == 1).Name);
+            Assert.Equal("Account Manager", saved.CustomFields.Single(f => f.Type == CustomFieldType.Supplier && f.FieldIndex == 0).Name);
         }
 
         [Fact]

@@ -114,5 +114,9 @@ namespace VALNEVIK.Huxley.API.Enums
         PurchaseOrder,
         PurchaseQuote,
         PayBillEvent,
+        SalesNumbering,
+        SaleOrderItem,
+        SaleQuoteItem,
+        SalesAndPurchasesInfo,
     }
 }

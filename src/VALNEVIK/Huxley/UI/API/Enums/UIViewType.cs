@@ -140,5 +140,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ESAPurchase,
         PrintPurchases,
         LinkExistingBill,
+        SalesNumbering,
+        SalesAndPurchasesInfo,
+        EnterSale,
+        ReceivePayment,
     }
 }
