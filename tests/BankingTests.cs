@@ -212,5 +212,35 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(150, left.JournalLines.Single().Amount);
             Assert.True(reloaded.UndoReconciliation(cheque, System.DateTime.Today));
         }
+
+        [Fact]
+        public void TransferMoneyRefusesOneAccountOnBothSidesAndMovesTheAmount()
+        {
+            var companyFile = Start.SignIn("Transfer");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var undeposited = AccountId(companyFile, "Undeposited Funds");
+            var context = (TransferMoneyEventContext)companyFile.GetNewContext(UIViewType.TransferMoneyEvent);
+            var transfer = new UITransferMoney(context.GetNewContainerObject().TransferMoneyEvent);
+            transfer.SetContext(context);
+            context.SetContainerContents += args => ((ITransferMoneyEventContainer)args.Container).TransferMoneyEvent = transfer.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+
+            transfer.AccountFrom = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(cheque);
+            transfer.AccountTo = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(cheque);
+            transfer.Amount = 300;
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.Equal("AccountTo", refused.ValidationMessages.Single().PropertyName);
+
+            transfer.AccountTo = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(undeposited);
+            context.ProcessContainerObject();
+
+            var reloaded = (TransferMoneyEventContext)companyFile.GetNewContext(UIViewType.TransferMoneyEvent);
+            var saved = new UITransferMoney(reloaded.GetContainerObject(context.SavedTransferMoneyId.Value).TransferMoneyEvent);
+            Assert.Equal(300, saved.Amount);
+            Assert.Equal(context.SavedTransferMoneyEventId, saved.Reference);
+            var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            Assert.Equal(-300, reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque }).AccountBalance.CurrentBalance.Value);
+        }
     }
 }

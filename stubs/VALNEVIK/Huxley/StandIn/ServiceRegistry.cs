@@ -48,6 +48,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICashReceiptServiceLocalTax), f => new CashReceiptService(f) },
                 { typeof(IIntCashReceiptEventService), f => new CashReceiptService(f) },
                 { typeof(IReconcileAccountsContainerService), f => new ReconcileAccountsContainerService(f) },
+                { typeof(ITransferMoneyEventContainerService), f => new TransferMoneyEventContainerService(f) },
+                { typeof(ITransferMoneyTemplateContainerService), f => new TransferMoneyTemplateContainerService(f) },
                 { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IIntWagesGroupPayrollCategoryService), f => new PayrollCategoryService(f) },

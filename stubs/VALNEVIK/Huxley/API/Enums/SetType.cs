@@ -110,5 +110,6 @@ namespace VALNEVIK.Huxley.API.Enums
         CashReceiptEvent,
         TransferMoneyEvent,
         ReconciledJournalLine,
+        TransferMoneyTemplate,
     }
 }

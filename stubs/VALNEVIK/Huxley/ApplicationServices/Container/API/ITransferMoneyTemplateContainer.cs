@@ -1,9 +1,12 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface ITransferMoneyTemplateContainer : IObjectContainer
     {
+        string TemplateName { get; set; }
+        ITransferMoneyEvent TransferMoneyEvent { get; set; }
     }
 }
