@@ -111,5 +111,9 @@ namespace VALNEVIK.Huxley.API.Enums
         TransferMoneyEvent,
         ReconciledJournalLine,
         TransferMoneyTemplate,
+        SalesNumbering,
+        SaleOrderItem,
+        SaleQuoteItem,
+        SalesAndPurchasesInfo,
     }
 }

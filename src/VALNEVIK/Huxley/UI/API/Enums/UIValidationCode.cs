@@ -73,5 +73,16 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         None = NoError,
         NotValidTaxCodeForForeignTransaction,
         InvolvesEffectiveForeignTax,
+        UnacceptableRangeDate,
+        UndefindedErrorCode,
+        NZGSTReturnPeriodCannotbeValidinBothPeriods,
+        EpicFrequency_DateRangeError,
+        Undefined,
+        PaySuperannuation_DirectEntryInfo,
+        EndDateMustBeGreaterThanOrEqualToEffectiveDate,
+        UIObjectIsValid,
+        ChequeRangeIsNotValid,
+        UIEntidyTypeForeignKeyRequired,
+        SelectedForeignKeyRequired,
     }
 }
