@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.API.Services.OrderQuote;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -41,6 +42,16 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IBankFeedsMatchTransactionContainerService), f => new BankFeedsMatchTransactionContainerService(f) },
                 { typeof(ISpendMoneyContainerService), f => new SpendMoneyContainerService(f) },
                 { typeof(ICashPaymentService), f => new CashPaymentService(f) },
+                { typeof(IPurchaseContainerService), f => new PurchaseContainerService(f) },
+                { typeof(IPurchaseEventService), f => new PurchaseEventService(f) },
+                { typeof(IIntPurchaseEventService), f => new PurchaseEventService(f) },
+                { typeof(IPurchaseEventServiceLocalTax), f => new PurchaseEventService(f) },
+                { typeof(IPurchaseOrderService), f => new PurchaseOrderService(f) },
+                { typeof(IIntPurchaseOrderService), f => new PurchaseOrderService(f) },
+                { typeof(IPurchaseOrderServiceLocalTax), f => new PurchaseOrderService(f) },
+                { typeof(IPurchaseQuoteService), f => new PurchaseQuoteService(f) },
+                { typeof(IIntPurchaseQuoteService), f => new PurchaseQuoteService(f) },
+                { typeof(IPurchaseQuoteServiceLocalTax), f => new PurchaseQuoteService(f) },
                 { typeof(ICashPaymentServiceLocalTax), f => new CashPaymentService(f) },
                 { typeof(IIntCashPaymentEventService), f => new CashPaymentService(f) },
                 { typeof(IReceiveMoneyContainerService), f => new ReceiveMoneyContainerService(f) },
@@ -48,6 +59,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICashReceiptServiceLocalTax), f => new CashReceiptService(f) },
                 { typeof(IIntCashReceiptEventService), f => new CashReceiptService(f) },
                 { typeof(IReconcileAccountsContainerService), f => new ReconcileAccountsContainerService(f) },
+                { typeof(ITransferMoneyEventContainerService), f => new TransferMoneyEventContainerService(f) },
+                { typeof(ITransferMoneyTemplateContainerService), f => new TransferMoneyTemplateContainerService(f) },
                 { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IWagesPayrollCategoryService), f => new PayrollCategoryService(f) },
                 { typeof(IIntWagesGroupPayrollCategoryService), f => new PayrollCategoryService(f) },
@@ -110,6 +123,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICommentContainerService), f => new CommentContainerService(f) },
                 { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
                 { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
+                { typeof(ISalesNumberingContainerService), f => new SalesNumberingContainerService(f) },
+                { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
                 { typeof(IContactLogListContainerService), f => new ContactLogListContainerService(f) },

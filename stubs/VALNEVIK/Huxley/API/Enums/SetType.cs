@@ -110,5 +110,18 @@ namespace VALNEVIK.Huxley.API.Enums
         CashReceiptEvent,
         TransferMoneyEvent,
         ReconciledJournalLine,
+        PurchaseEvent,
+        PurchaseOrder,
+        PurchaseQuote,
+        PayBillEvent,
+        TransferMoneyTemplate,
+        SalesNumbering,
+        SaleOrderItem,
+        SaleQuoteItem,
+        SalesAndPurchasesInfo,
+        CashPaymentEvent,
+        CashReceiptEvent,
+        TransferMoneyEvent,
+        ReconciledJournalLine,
     }
 }
