@@ -25,17 +25,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         }
 
         /// <summary>
-        /// A result of the given severity without a code; like a passing result it is not
-        /// reported.
-        /// </summary>
-        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity)
-        {
-            UIObject = uiObject;
-            PropertyName = propertyName;
-            Severity = severity;
-        }
-
-        /// <summary>
         /// A passing result for the property: no code.
         /// </summary>
         public UIValidationResult(IUIValidatable uiObject, string propertyName)
