@@ -4,6 +4,11 @@ using VALNEVIK.Huxley.API.Services.Base;
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
     public interface ITransferMoneyTemplateService : IService
+using VALNEVIK.Huxley.API.Services.Core;
+
+namespace VALNEVIK.Huxley.API.Services.EventTemplates
+{
+    public interface ITransferMoneyTemplateService : IServiceBase
     {
     }
 }
