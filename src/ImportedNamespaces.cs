@@ -297,3 +297,5 @@ namespace VALNEVIK.Huxley.UI.API.Base.ActionHandler { }
 namespace VALNEVIK.Huxley.UI.API.Base.UIActionMenu { }
 namespace VALNEVIK.Huxley.UI.Controls.Factories { }
 namespace VALNEVIK.Huxley.UI.API.Mapper { }
+namespace VALNEVIK.Huxley.API.Services.BusinessRules { }
+namespace VALNEVIK.Huxley.Presentation.API.Dispatcher { }

@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
 namespace VALNEVIK.Huxley.ApplicationServices.Container
 {
-    public class TransferMoneyTemplateContainer : ITransferMoneyTemplateContainer
+    public class TransferMoneyTemplateContainer : RecurringTransactionScheduleContainer, ITransferMoneyTemplateContainer
     {
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
@@ -6,6 +8,11 @@ namespace VALNEVIK.Huxley.UI.API.Base
     /// </summary>
     public interface IUIBusinessRuleDescriptor
     {
+        /// <summary>
+        /// The wrapper type the rule belongs to.
+        /// </summary>
+        Type ObjectType { get; }
+
         string PropertyName { get; }
 
         /// <summary>

@@ -81,5 +81,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ChequeRangeIsNotValid,
         UIEntidyTypeForeignKeyRequired,
         SelectedForeignKeyRequired,
+        NextDueDateInvalid,
+        NextDueDateCannotBeChangedToPrevious,
     }
 }

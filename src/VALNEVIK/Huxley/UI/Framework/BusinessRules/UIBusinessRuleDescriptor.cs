@@ -52,6 +52,8 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
 
         public Type UIObjectType { get; }
 
+        public Type ObjectType => UIObjectType;
+
         public string PropertyName { get; }
 
         public string RuleName { get; }

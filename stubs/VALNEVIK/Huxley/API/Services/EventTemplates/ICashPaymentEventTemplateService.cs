@@ -1,9 +1,11 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Base;
 
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
-    public interface ICashPaymentEventTemplateService : IService
+    public interface ICashPaymentEventTemplateService : IService, IBusinessObjectService<ICashPaymentEventTemplate>
     {
     }
 }

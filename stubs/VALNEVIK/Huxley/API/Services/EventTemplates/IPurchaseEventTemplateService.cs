@@ -1,9 +1,10 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
-    public interface IPurchaseEventTemplateService : IServiceBase
+    public interface IPurchaseEventTemplateService : IServiceBase, IBusinessObjectService<IPurchaseEventTemplate>
     {
     }
 }

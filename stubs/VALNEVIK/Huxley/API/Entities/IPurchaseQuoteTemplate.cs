@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IPurchaseQuoteTemplate : IAggregateRoot
+    {
+        int? CardId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ISaleQuoteLineTemplateBase : IBusinessObject
+    {
+    }
+}

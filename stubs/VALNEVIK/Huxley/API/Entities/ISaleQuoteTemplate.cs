@@ -1,0 +1,11 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ISaleQuoteTemplate : IAggregateRoot
+    {
+        int? CardId { get; set; }
+
+        string Address { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Entities;
+namespace VALNEVIK.Huxley.API.Services.RecurringTransaction
+{
+    public interface IPromptUserToCreatePurchaseQuoteFromTemplateActionService : IActionServiceBase<IPromptUserToCreatePurchaseQuoteFromTemplateAction>
+    {
+    }
+}

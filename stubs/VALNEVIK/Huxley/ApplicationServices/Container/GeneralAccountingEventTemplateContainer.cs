@@ -1,0 +1,8 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class GeneralAccountingEventTemplateContainer : RecurringTransactionScheduleContainer
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+namespace VALNEVIK.Huxley.ApplicationServices.Container
+{
+    public class RecurringTransactionsContainer : IRecurringTransactionsContainer
+    {
+        public List<IScheduleList> RecurringSchedules { get; set; } = new List<IScheduleList>();
+    }
+}
