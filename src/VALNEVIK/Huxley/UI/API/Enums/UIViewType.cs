@@ -132,5 +132,17 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CashReversal,
         Undefined,
         Invalid,
+        EnterPurchase,
+        ApplyToPurchase,
+        PayBill,
+        PurchaseRegister,
+        HistoricalPurchase,
+        ESAPurchase,
+        PrintPurchases,
+        LinkExistingBill,
+        SalesNumbering,
+        SalesAndPurchasesInfo,
+        EnterSale,
+        ReceivePayment,
     }
 }

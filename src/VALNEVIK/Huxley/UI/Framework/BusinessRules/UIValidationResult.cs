@@ -25,12 +25,33 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         }
 
         /// <summary>
+        /// A result of the given severity without a code; like a passing result it is not
+        /// reported.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity)
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            Severity = severity;
+        }
+
+        /// <summary>
         /// A passing result for the property: no code.
         /// </summary>
         public UIValidationResult(IUIValidatable uiObject, string propertyName)
         {
             UIObject = uiObject;
             PropertyName = propertyName;
+        }
+
+        /// <summary>
+        /// A result for the property with a severity and no code.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity)
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            Severity = severity;
         }
 
         public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] messageTokens = null, UIViewType viewType = default(UIViewType))
