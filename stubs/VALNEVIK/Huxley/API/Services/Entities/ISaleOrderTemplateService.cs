@@ -4,11 +4,6 @@ using VALNEVIK.Huxley.API.Services.Core;
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
     public interface ISaleOrderTemplateService : IBusinessObjectService<ISaleOrderTemplate>
-using VALNEVIK.Huxley.API.Services.Core;
-
-namespace VALNEVIK.Huxley.API.Services.Entities
-{
-    public interface ISaleOrderTemplateService : IServiceBase
     {
     }
 }

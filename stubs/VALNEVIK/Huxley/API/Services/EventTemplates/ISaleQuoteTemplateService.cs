@@ -4,11 +4,6 @@ using VALNEVIK.Huxley.API.Services.Core;
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
     public interface ISaleQuoteTemplateService : IBusinessObjectService<ISaleQuoteTemplate>
-using VALNEVIK.Huxley.API.Services.Core;
-
-namespace VALNEVIK.Huxley.API.Services.EventTemplates
-{
-    public interface ISaleQuoteTemplateService : IServiceBase
     {
     }
 }
