@@ -242,5 +242,60 @@ namespace VALNEVIK.Huxley.Tests
             var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
             Assert.Equal(-300, reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque }).AccountBalance.CurrentBalance.Value);
         }
+
+        [Fact]
+        public void BankFeedsLinkToLedgerAccountsAndRulesProposeMatchesForTheirLines()
+        {
+            var companyFile = Start.SignIn("Feeds");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var manage = (ManageBankFeedsContext)companyFile.GetNewContext(UIViewType.ManageBankFeeds);
+            var feeds = manage.GetContainerObject().BankFeedAccounts.Select(a => new UIBankFeedAccount(a)).ToList();
+            feeds.ForEach(f => f.SetContext(manage));
+            Assert.Equal("Commonwealth Bank", feeds[0].BankName);
+            Assert.Equal(VALNEVIK.Huxley.UI.Resources.Languages.ManageBankFeeds_NotAssociated, feeds[0].Status);
+
+            // A ledger account already linked to another feed is refused; a feed left without one
+            // is warned that a new account will be made for it.
+            feeds[0].Account = feeds[0].BuildLookup<UIAccountLookup, IAccountLookup>(cheque);
+            feeds[1].SetFullBankFeedAccountList(feeds.Select(f => f.BusinessObject));
+            Assert.Contains(UIValidationCode.BankFeedsNewLedgerCreatedAndLinkedToBankFeed, Codes(feeds[1].ValidationResults()));
+            feeds[1].Account = feeds[1].BuildLookup<UIAccountLookup, IAccountLookup>(cheque);
+            Assert.Contains(UIValidationCode.BankFeedsSelectedLedgerConnected, Codes(feeds[1].ValidationResults()));
+            feeds[1].Account = null;
+
+            manage.SetContainerContents += args => ((IManageBankFeedsContainer)args.Container).BankFeedAccounts = feeds.Select(f => f.BusinessObject).ToList();
+            manage.ProcessContainerObject();
+            var linked = ((ManageBankFeedsContext)companyFile.GetNewContext(UIViewType.ManageBankFeeds)).GetContainerObject().BankFeedAccounts.ToList();
+            Assert.Equal(cheque, linked[0].AccountId);
+            Assert.NotNull(linked[1].AccountId);
+            Assert.True(new UIBankFeedAccount(linked[0]).SavedAccountValue);
+
+            // A rule for coffee payments proposes itself for the two coffee lines of the feed.
+            var ruleContext = (BankFeedRuleDetailContext)companyFile.GetNewContext(UIViewType.BankFeedRuleDetail);
+            var rule = new UIBankFeedRule(ruleContext.GetNewContainerObject().BankFeedRule);
+            rule.SetContext(ruleContext);
+            rule.Name = "Coffee";
+            rule.BankFeedRuleConditionContainsOneOfManyCriteriaValue = "coffee";
+            rule.FirstRuleAllocationAccountLookup = rule.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Purchases"));
+            ruleContext.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
+            ruleContext.ProcessContainerObject();
+
+            var match = (BankFeedsMatchTransactionContext)companyFile.GetNewContext(UIViewType.BankFeedsMatchTransaction);
+            var statement = match.GetMatchTransactionsByAccountId(new BankFeedsMatchTransactionFilterDTO { AccountId = cheque })
+                .BankFeedTransactionLines.Select(l => new UIBankFeedStatementLine(new BankFeedStatementLine { BankTransactionLine = l })).ToList();
+            Assert.Equal(4, statement.Count);
+            Assert.All(statement, l => Assert.Equal(MatchStatus.Unmatched, l.MatchStatus));
+            var proposed = match.GetProposedTransactionsBasedOnRules(cheque, null).ToList();
+            Assert.Equal(new[] { 1, 4 }, proposed.Select(p => p.BankFeedTransactionId));
+            var coffee = statement.Single(l => l.BankFeedTransactionId == 1);
+            coffee.UpdateRuleInfo(proposed[0]);
+            Assert.Equal(MatchStatus.Matched, coffee.MatchStatus);
+            Assert.Equal(12.50m, coffee.MatchedWithdrawal);
+
+            match.HideTransactions(new[] { 3 });
+            var again = (BankFeedsMatchTransactionContext)companyFile.GetNewContext(UIViewType.BankFeedsMatchTransaction);
+            var rent = again.GetMatchTransactionsByAccountId(new BankFeedsMatchTransactionFilterDTO { AccountId = cheque }).BankFeedTransactionLines.Single(l => l.BankFeedTransactionId == 3);
+            Assert.Equal(MatchStatus.Hidden, new UIBankFeedStatementLine(new BankFeedStatementLine { BankTransactionLine = rent }).MatchStatus);
+        }
     }
 }
