@@ -73,6 +73,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         None = NoError,
         NotValidTaxCodeForForeignTransaction,
         InvolvesEffectiveForeignTax,
+        UnacceptableRangeDate,
+        UndefindedErrorCode,
+        NZGSTReturnPeriodCannotbeValidinBothPeriods,
         EpicFrequency_DateRangeError,
         Undefined,
         PaySuperannuation_DirectEntryInfo,
@@ -91,5 +94,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         FreightTaxCodeNotSupportedForSurcharge,
         FreightTaxCodeNotSupportedForForeignTransaction,
         CodeMustUseTaxRateForForeignTransactionMessage,
+        NextDueDateInvalid,
+        NextDueDateCannotBeChangedToPrevious,
     }
 }
