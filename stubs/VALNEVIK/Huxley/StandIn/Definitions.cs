@@ -59,6 +59,7 @@ namespace VALNEVIK.Huxley.StandIn
             AccountsDefinitions.Register();
             BankingDefinitions.Register();
             PurchasesDefinitions.Register();
+            SalesDefinitions.Register();
             InventoryDefinitions.Register();
             BackupSyncDefinitions.Register();
         }

@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
 {
     public class SaleEventContainer : SaleContainer, ISaleEventContainer
     {
+        public ISaleEvent SaleEvent { get; set; }
     }
 }

@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
 {
     public class SaleOrderContainer : SaleContainer, ISaleOrderContainer
     {
+        public ISaleOrder SaleOrder { get; set; }
         public IPaymentMethod PaymentMethod { get; set; }
     }
 }

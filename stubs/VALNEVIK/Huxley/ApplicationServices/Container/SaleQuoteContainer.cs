@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
 {
     public class SaleQuoteContainer : SaleContainer, ISaleQuoteContainer
     {
+        public ISaleQuote SaleQuote { get; set; }
     }
 }

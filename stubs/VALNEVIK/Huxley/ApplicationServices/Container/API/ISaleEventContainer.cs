@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface ISaleEventContainer : ISaleContainer
     {
+        ISaleEvent SaleEvent { get; }
     }
 }

@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface ISaleOrderContainer : ISaleContainer
     {
+        ISaleOrder SaleOrder { get; }
         IPaymentMethod PaymentMethod { get; }
     }
 }

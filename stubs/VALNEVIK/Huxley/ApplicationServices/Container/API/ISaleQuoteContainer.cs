@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface ISaleQuoteContainer : ISaleContainer
     {
+        ISaleQuote SaleQuote { get; }
     }
 }

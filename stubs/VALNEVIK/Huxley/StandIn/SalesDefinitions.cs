@@ -1,0 +1,26 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The computed members of sales: the amount is the sum of the lines' net amounts and the tax
+    /// the sum of their tax; an invoice is open while it is not fully paid.
+    /// </summary>
+    public static class SalesDefinitions
+    {
+        public static void Register()
+        {
+            Record.Define<ISaleEvent>("Amount", (sale, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(sale)));
+            Record.Define<ISaleEvent>("EffectiveTaxAmount", (sale, arguments) => BankingEvents.Amount(PurchaseEvents.TotalAmount(sale) - PurchaseEvents.NetAmount(sale)));
+            Record.Define<ISaleEvent>("IsOpen", (sale, arguments) => PurchaseEvents.BalanceDue(sale) != 0m);
+            Record.Define<ISaleEvent>("IsOverpaid", (sale, arguments) => PurchaseEvents.BalanceDue(sale) < 0m);
+            Record.Define<ISaleEvent>("IsForeignSale", (sale, arguments) => Record.Get<int?>(sale, "ForeignCurrencyId").HasValue);
+            Record.Define<ISaleOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
+            Record.Define<ISaleOrder>("IsForeignSale", (order, arguments) => Record.Get<int?>(order, "ForeignCurrencyId").HasValue);
+            Record.Define<ISaleQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));
+            Record.Define<ISaleQuote>("IsForeignSale", (quote, arguments) => Record.Get<int?>(quote, "ForeignCurrencyId").HasValue);
+        }
+    }
+}
