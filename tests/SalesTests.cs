@@ -100,6 +100,28 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Throws<HuxleyUIException>(() => Save(nextContext, next));
         }
         [Fact]
+        public void SalesRegisterListsTheCustomersSavedInvoicesWithTheirBalance()
+        {
+            var companyFile = Start.SignIn("SalesRegister");
+            var harbour = Customer(companyFile, "Harbour Traders");
+            var island = Customer(companyFile, "Island Foods");
+            foreach (var (customer, amount) in new[] { (harbour, 100m), (island, 30m), (harbour, 20m) })
+            {
+                var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(context, NewInvoice(companyFile, context, customer, (amount, "GST")));
+            }
+
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                var rows = register.GetAllSaleRegisterSummary(harbour, null, null).SaleRegisterSummaries.Select(r => new UISaleRegister(r)).ToList();
+                Assert.Equal(new[] { "00000001", "00000003" }, rows.Select(r => r.EventId));
+                Assert.Equal(new[] { 110m, 22m }, rows.Select(r => r.BalanceDue));
+                Assert.All(rows, r => Assert.Equal("Invoice", r.SaleType));
+                Assert.All(rows, r => Assert.Equal("Harbour Traders", r.CustomerName));
+            }
+        }
+
+        [Fact]
         public void SalesNumberingKeepsTheNextNumberSetButNotAnEmptyOne()
         {
             var companyFile = Start.SignIn("SalesNumbering");

@@ -134,6 +134,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IReferralSourceContainerService), f => new ReferralSourceContainerService(f) },
                 { typeof(IShippingMethodContainerService), f => new ShippingMethodContainerService(f) },
                 { typeof(ISalesNumberingContainerService), f => new SalesNumberingContainerService(f) },
+                { typeof(ISalesRegisterContainerService), f => new SalesRegisterContainerService(f) },
                 { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },

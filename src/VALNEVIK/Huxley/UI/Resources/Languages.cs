@@ -141,5 +141,11 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string Enum_InvoiceStatus_Open = "Open";
 
         public const string Enum_InvoiceStatus_Close = "Closed";
+
+        public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent1 = "Take the full amount now";
+
+        public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent2 = "Take a deposit now and the rest later";
+
+        public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent3 = "Split the amount into instalments";
     }
 }

@@ -144,5 +144,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         SalesAndPurchasesInfo,
         EnterSale,
         ReceivePayment,
+        SalesRegister,
     }
 }
