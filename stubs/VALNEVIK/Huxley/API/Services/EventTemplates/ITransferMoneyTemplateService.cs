@@ -4,11 +4,6 @@ using VALNEVIK.Huxley.API.Services.Base;
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
     public interface ITransferMoneyTemplateService : IService
-using VALNEVIK.Huxley.API.Services.Core;
-
-namespace VALNEVIK.Huxley.API.Services.EventTemplates
-{
-    public interface ITransferMoneyTemplateService : IServiceBase
     {
     }
 }
