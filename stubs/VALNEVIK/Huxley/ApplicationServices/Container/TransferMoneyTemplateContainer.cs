@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
 namespace VALNEVIK.Huxley.ApplicationServices.Container
 {
-    public class TransferMoneyTemplateContainer : ITransferMoneyTemplateContainer
+    public class TransferMoneyTemplateContainer : RecurringTransactionScheduleContainer, ITransferMoneyTemplateContainer
     {
         public string TemplateName { get; set; }
         public ITransferMoneyEvent TransferMoneyEvent { get; set; }

@@ -84,5 +84,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ChequeRangeIsNotValid,
         UIEntidyTypeForeignKeyRequired,
         SelectedForeignKeyRequired,
+        NextDueDateInvalid,
+        NextDueDateCannotBeChangedToPrevious,
     }
 }
