@@ -18,6 +18,7 @@ using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
+using VALNEVIK.Huxley.UI.Model.Facades.Budgets;
 using VALNEVIK.Huxley.UI.Model.Facades.Category;
 using VALNEVIK.Huxley.UI.Model.Facades.Currency;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
@@ -324,15 +325,35 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void BudgetsHaveARowAnAccountAMonthAndAgedAnalysisAgesNothingForANewCard()
+        public void BudgetsByPeriodAddUpUnderTheirHeaderAndAgedAnalysisAgesNothingForANewCard()
         {
             var companyFile = Start.SignIn("Budgets");
             using (var context = (AccountBudgetContext)companyFile.GetNewContext(UIViewType.AccountBudget))
             {
-                var budgets = context.GetProfitAndLossContainer(2026, 11, 2027, 1).Budgets;
-                var accounts = Accounts(companyFile).Where(a => !a.IsHeader && a.IsProfitAndLossAccount).ToList();
-                Assert.Equal(accounts.Count * 3, budgets.Count);
-                Assert.Equal(new[] { 11, 12, 1 }, budgets.Where(b => b.AccountId == accounts[0].Id).Select(b => b.Month));
+                var container = context.GetProfitAndLossContainer(2026, 7, 2027, 6);
+                Assert.Equal(container.Accounts.Count(a => !a.IsHeaderAccount) * 12, container.Budgets.Count);
+
+                // The Income header adds up the budgets of Sales and Freight Collected, period by period.
+                var list = new UIAccountBudgetList();
+                UIAccountBudget Leaf(string identifier)
+                {
+                    var summary = container.Accounts.Single(a => a.Identifier == identifier);
+                    var budget = Facade(context, new UIAccountBudget(summary), null);
+                    budget.SetBudget(container.Budgets.Where(b => b.AccountId == summary.Id).ToArray(), list, 2027);
+                    return budget;
+                }
+                var sales = Leaf("4-1000");
+                var freight = Leaf("4-2000");
+                var income = Facade(context, new UIAccountBudget(container.Accounts.Single(a => a.Identifier == "4-0000")), null);
+                income.SetHeaderBudget(new List<UIAccountBudget> { sales, freight }, list, 2027);
+
+                sales.SetPeriod(1, 1000m);
+                sales.Period2 = 1200m;
+                freight.Period1 = 250m;
+                Assert.Equal(1250m, income.Period1);
+                Assert.Equal(1200m, income.Period2);
+                Assert.Equal(2200m, sales.PeriodTotal);
+                Assert.Equal(new[] { 1000m, 1200m }, sales.GetDirtyAccountBudgets().Select(b => b.Amount));
             }
 
             using (var context = (AgedTransactionsAnalysisContext)companyFile.GetNewContext(UIViewType.AgedTransactionsAnalysis))

@@ -6,12 +6,14 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Budgets by month for the balance sheet or the profit and loss accounts: one row an account
-    /// a month in the range, holding the amount stored on the account for that month.
+    /// Budgets by month for the balance sheet or the profit and loss accounts: the accounts (headers
+    /// too) and one row a postable account a month in the range, holding the amount stored on the
+    /// account for that month.
     /// </summary>
     public class AccountBudgetContainerService : AccountsContainerService<IAccountBudgetContainer>, IAccountBudgetContainerService
     {
@@ -37,7 +39,12 @@ namespace VALNEVIK.Huxley.StandIn
         private IAccountBudgetContainer Budgets(System.Func<IAccount, bool> include, int fromYear, int fromMonth, int toYear, int toMonth)
         {
             var container = new AccountBudgetContainer();
-            foreach (var account in Data.List<IAccount>(SetType.AccountSet).Where(a => !a.IsHeader && include(a)).OrderBy(a => a.Identifier))
+            var accounts = Data.List<IAccount>(SetType.AccountSet).Where(include).OrderBy(a => a.Identifier).ToList();
+            foreach (var account in accounts)
+            {
+                container.Accounts.Add(Record.Project<IAccountsSummary>(account));
+            }
+            foreach (var account in accounts.Where(a => !a.IsHeader))
             {
                 var stored = Record.Get<IDictionary<string, decimal>>(account, "Budgets");
                 for (int year = fromYear, month = fromMonth; year < toYear || (year == toYear && month <= toMonth); month = month == 12 ? 1 : month + 1, year = month == 1 ? year + 1 : year)

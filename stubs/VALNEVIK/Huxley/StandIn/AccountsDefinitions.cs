@@ -15,6 +15,11 @@ namespace VALNEVIK.Huxley.StandIn
             // journal entries posted to it (stored on the account when an entry is saved).
             Record.Define<IAccountLookup>("CurrentBalance", (lookup, arguments) => lookup.OpeningBalance + Record.Get<decimal>(lookup, "Movement"));
 
+            // An account summary row reads the account's own values under the summary's names.
+            Record.Define<IAccountsSummary>("IsHeaderAccount", (summary, arguments) => Record.Get<bool>(summary, nameof(IAccount.IsHeader)));
+            Record.Define<IAccountsSummary>("AcctType", (summary, arguments) => Record.Get<AccountType>(summary, nameof(IAccount.AccountType)));
+            Record.Define<IAccountsSummary>("IsInactiveAccount", (summary, arguments) => !Record.Get<bool>(summary, nameof(IAccount.IsVisible)));
+
             // A register row's amounts are its own.
             Record.Define<IAccountRegister>("Register", (register, arguments) => register);
 

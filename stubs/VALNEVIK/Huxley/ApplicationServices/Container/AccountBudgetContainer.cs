@@ -10,5 +10,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class AccountBudgetContainer : IAccountBudgetContainer
     {
         public IList<IAccountBudget> Budgets { get; set; } = new List<IAccountBudget>();
+        public IList<IAccountsSummary> Accounts { get; set; } = new List<IAccountsSummary>();
     }
 }

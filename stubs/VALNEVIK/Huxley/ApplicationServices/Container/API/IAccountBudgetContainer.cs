@@ -9,5 +9,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IAccountBudgetContainer : IObjectContainer
     {
         IList<IAccountBudget> Budgets { get; }
+        IList<IAccountsSummary> Accounts { get; }
     }
 }
