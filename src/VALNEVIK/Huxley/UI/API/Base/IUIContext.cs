@@ -104,6 +104,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         bool FeatureIsEnabled(Features feature, bool allowNullCompanyFile = false);
 
+        IApplicationConfig Config { get; }
         /// <summary>
         /// Drops the cached company record, settings and preferences so they are read again.
         /// </summary>
