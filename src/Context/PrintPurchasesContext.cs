@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.UI.Framework.Decorators.Client;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Lines;
-using VALNEVIK.Huxley.UI.Presentation.Printing;
 
 namespace VALNEVIK.Huxley.UI.Model.Context
 {

@@ -24,6 +24,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
 
         public CardType Type => BusinessObject.Type;
 
+        public decimal CurrentBalance => BusinessObject.CurrentBalance;
+
         public override int? GetIdentity()
         {
             return Id;

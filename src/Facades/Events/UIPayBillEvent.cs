@@ -25,7 +25,7 @@ using VALNEVIK.Huxley.Utilities.Reflection;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 {
-    public class UIPayBillEvent : UIBaseTransferEvent, IUIPayBillEvent, IUICardAdressHelper
+    public class UIPayBillEvent : UIBaseTransferEvent, IUIPayBillEvent, IUIObject<IPayBillEvent>, IUICardAdressHelper
     {
         #region Constants & Fields
 

@@ -17,7 +17,7 @@ using VALNEVIK.Huxley.UI.Framework.BusinessRules;
 using VALNEVIK.Huxley.UI.Framework.ModelProperties;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
-using VALNEVIK.Huxley.UI.Resources.Languages;
+using static VALNEVIK.Huxley.UI.Resources.Languages;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Reflection;
 

@@ -158,7 +158,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         protected IPresentationPurchasesService PresentationService
         {
             // Creates a new service on every access; callers should not expect a shared instance.
-            get { return this.Context.CreateService<IPresentationPurchasesService>(isIntegrationComponentRequest: false); }
+            get { return this.Context.CreateService<IPresentationPurchasesService>(false); }
         }
 
         [MultiCurrencyAmountMapping("Amount")]

@@ -27,5 +27,13 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return items == null || !items.Any();
         }
+
+        /// <summary>
+        /// The items as a list; a null sequence gives an empty list.
+        /// </summary>
+        public static List<T> ToListWithCheck<T>(this IEnumerable<T> items)
+        {
+            return items == null ? new List<T>() : items.ToList();
+        }
     }
 }

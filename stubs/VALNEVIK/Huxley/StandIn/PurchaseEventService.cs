@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -17,6 +18,8 @@ namespace VALNEVIK.Huxley.StandIn
         {
         }
 
+        public IPurchaseEvent GetItemById(int id) => Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, id);
+
         public IPurchaseEventItemLine GetNewItemLine() => PurchaseEvents.NewLine<IPurchaseEventItemLine>();
 
         public IPurchaseEventLine GetNewLine() => PurchaseEvents.NewLine<IPurchaseEventLine>();
@@ -30,6 +33,15 @@ namespace VALNEVIK.Huxley.StandIn
         public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
             BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, null);
+            return purchaseEvent;
+        }
+
+        /// <summary>
+        /// Splits the tax out of the given tax-inclusive amount of the line.
+        /// </summary>
+        public IPurchaseEvent SetTax(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount)
+        {
+            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount);
             return purchaseEvent;
         }
 

@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -16,6 +17,8 @@ namespace VALNEVIK.Huxley.StandIn
         public PurchaseOrderService(StandInCompanyFile companyFile) : base(companyFile)
         {
         }
+
+        public IPurchaseOrder GetItemById(int id) => Data.Get<IPurchaseOrder>(SetType.PurchaseOrder, id);
 
         public IPurchaseOrderItemLine GetNewItemLine() => PurchaseEvents.NewLine<IPurchaseOrderItemLine>();
 

@@ -32,5 +32,10 @@ namespace VALNEVIK.Huxley.API.Core
         TaxDeducationsPayableAccount,
         WagesExpenseAccount,
         Electronic,
+        PurchaseDepositPartPayment,
+        CollectionAmount,
+        TradeCreditors,
+        DepositsTakenOnPurchaseOrders,
+        CurrencyGainsLossesAccount,
     }
 }

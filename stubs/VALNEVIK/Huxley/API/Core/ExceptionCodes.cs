@@ -6,5 +6,6 @@ namespace VALNEVIK.Huxley.API.Core
         None,
         UISomeError,
         CouldNotCreateCompanyFileFromCoh,
+        ModelAppServerOrPresentationEntityMismatch,
     }
 }

@@ -8,7 +8,7 @@ using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.API.Entities
 {
-    public interface IPurchaseEvent : IBaseTransferEvent
+    public interface IPurchaseEvent : IBaseTransferEvent, IAggregateRoot
     {
         string Address { get; set; }
         decimal? AmountForeign { get; }
@@ -34,5 +34,7 @@ namespace VALNEVIK.Huxley.API.Entities
         int? ShippingMethodId { get; set; }
         int? SourcePurchaseOrderId { get; }
         bool? TaxablePaymentsReporting { get; set; }
+
+        bool IsHistorical { get; }
     }
 }

@@ -18,5 +18,11 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface IReviewReportableTransactionsFilter
     {
+        int? CardId { get; }
+        DateTime? FromDate { get; }
+        DateTime? ToDate { get; }
+        ReportSupplierOptions ReportSupplierOptions { get; }
+        ReportableTransactionOptions ReportableTransactions { get; }
+        bool ShowUnpaidPurchases { get; }
     }
 }

@@ -30,5 +30,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         string DefaultPaySlipEmailSubject { get; }
 
         string DefaultPaySlipEmailBody { get; }
+
+        bool TrackCategories { get; }
     }
 }

@@ -37,5 +37,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ReferToFrameworkDeveloper,
         HuxleyServiceUnavailable,
         CardIdNotFound,
+        CannotFindContainerObject,
+        MissingSupplierBuyingDetails,
     }
 }

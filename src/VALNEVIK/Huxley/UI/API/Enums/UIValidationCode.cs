@@ -84,5 +84,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ChequeRangeIsNotValid,
         UIEntidyTypeForeignKeyRequired,
         SelectedForeignKeyRequired,
+        VALNEVIKIsLaterThanSalesDatedTo,
+        InvalidChequeNumbers,
+        CardIsBlank,
     }
 }

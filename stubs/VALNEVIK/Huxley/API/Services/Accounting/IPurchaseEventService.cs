@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Services.Core;
 
@@ -10,5 +11,7 @@ namespace VALNEVIK.Huxley.API.Services.Accounting
         IPurchaseEventLine GetNewLine();
         IPurchaseEventMiscellaneousLine GetNewMiscellaneousLine();
         IPurchaseEventProfessionalLine GetNewProfessionalLine();
+
+        IPurchaseEvent SetTax(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount);
     }
 }

@@ -1,10 +1,11 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
-    public interface IIntPurchaseOrderService : IServiceBase
+    public interface IIntPurchaseOrderService : IBusinessObjectService<IPurchaseOrder>
     {
         IPurchaseOrderFreightLine GetNewFreightLine();
     }

@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Compliance
+{
+    public enum ReportableTransactionType
+    {
+        ProgressPayment,
+    }
+}

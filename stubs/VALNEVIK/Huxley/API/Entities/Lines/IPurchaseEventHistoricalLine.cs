@@ -1,0 +1,10 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IPurchaseEventHistoricalLine : IPurchaseEventFinancialLine
+    {
+    }
+}

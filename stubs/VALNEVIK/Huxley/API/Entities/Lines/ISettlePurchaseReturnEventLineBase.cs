@@ -1,0 +1,13 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface ISettlePurchaseReturnEventLineBase : IBusinessObject
+    {
+        IMutableAmount Amount { get; set; }
+        decimal? AmountForeign { get; set; }
+    }
+}

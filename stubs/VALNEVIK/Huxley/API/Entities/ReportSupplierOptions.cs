@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum ReportSupplierOptions
+    {
+        OnlyThisSupplier,
+    }
+}

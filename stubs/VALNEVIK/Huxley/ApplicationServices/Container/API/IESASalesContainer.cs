@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core.Validation;
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IESASalesContainer : IObjectContainer
+    {
+        IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; }
+        IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; }
+    }
+}

@@ -1,0 +1,14 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IPrintPurchasesContainer : IObjectContainer
+    {
+        IEnumerable<IPrintPurchasesSummary> PrintPurchasesSummaries { get; set; }
+        IEnumerable<IPrintPurchasesEmailSummary> EmailPurchasesSummaries { get; set; }
+    }
+}

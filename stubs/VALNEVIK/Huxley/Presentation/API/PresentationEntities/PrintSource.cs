@@ -1,0 +1,8 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public enum PrintSource
+    {
+    }
+}
