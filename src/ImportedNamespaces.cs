@@ -290,13 +290,6 @@ namespace VALNEVIK.Huxley.Library.API.RequestResponse { }
 namespace VALNEVIK.Huxley.UI.Framework.Decorators.Client { }
 namespace VALNEVIK.Huxley.API.Extensions { }
 namespace VALNEVIK.Huxley.API.Services.Helpers.ImportExportService.ExportCriteria { }
-namespace VALNEVIK.Huxley.Models.MYOBATO.WebControls.DhtmlCombo.Enums { }
-namespace VALNEVIK.Huxley.Presentation.API.Controllers { }
-namespace VALNEVIK.Huxley.Presentation.API.Enums { }
-namespace VALNEVIK.Huxley.UI.API.Base.ActionHandler { }
-namespace VALNEVIK.Huxley.UI.API.Base.UIActionMenu { }
-namespace VALNEVIK.Huxley.UI.Controls.Factories { }
-namespace VALNEVIK.Huxley.UI.API.Mapper { }
 namespace VALNEVIK.Huxley.API.Core.Attachments { }
 namespace VALNEVIK.Huxley.API.Core.BC { }
 namespace VALNEVIK.Huxley.API.Core.EntityDescriptors { }
@@ -395,3 +388,12 @@ namespace VALNEVIK.Huxley.UI.Model.Services.OrderEvent { }
 namespace VALNEVIK.Huxley.UI.Resources.Localisation.Globalization.Model.PurchaseQuote { }
 namespace VALNEVIK.Huxley.UI.Resources.Localisation.Resources.Framework { }
 namespace VALNEVIK.Huxley.Utilities.Parameters { }
+namespace VALNEVIK.Huxley.Models.MYOBATO.WebControls.DhtmlCombo.Enums { }
+namespace VALNEVIK.Huxley.Presentation.API.Controllers { }
+namespace VALNEVIK.Huxley.Presentation.API.Enums { }
+namespace VALNEVIK.Huxley.UI.API.Base.ActionHandler { }
+namespace VALNEVIK.Huxley.UI.API.Base.UIActionMenu { }
+namespace VALNEVIK.Huxley.UI.Controls.Factories { }
+namespace VALNEVIK.Huxley.UI.API.Mapper { }
+namespace VALNEVIK.Huxley.API.Services.BusinessRules { }
+namespace VALNEVIK.Huxley.Presentation.API.Dispatcher { }

@@ -87,5 +87,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         VALNEVIKIsLaterThanSalesDatedTo,
         InvalidChequeNumbers,
         CardIsBlank,
+        NextDueDateInvalid,
+        NextDueDateCannotBeChangedToPrevious,
     }
 }
