@@ -37,5 +37,10 @@ namespace VALNEVIK.Huxley.API.Core
         PurchasesFreightExpenseAccount,
         Freight,
         DepositsCollected,
+        PurchaseDepositPartPayment,
+        CollectionAmount,
+        TradeCreditors,
+        DepositsTakenOnPurchaseOrders,
+        CurrencyGainsLossesAccount,
     }
 }

@@ -39,5 +39,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CardIdNotFound,
         LookupSyncSituationError,
         LookupDoesNotExist,
+        CannotFindContainerObject,
+        MissingSupplierBuyingDetails,
     }
 }
