@@ -4,6 +4,7 @@ using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
+using VALNEVIK.Huxley.ApplicationServices.Banking.Helpers;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
@@ -15,6 +16,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
 using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -296,6 +298,37 @@ namespace VALNEVIK.Huxley.Tests
             var again = (BankFeedsMatchTransactionContext)companyFile.GetNewContext(UIViewType.BankFeedsMatchTransaction);
             var rent = again.GetMatchTransactionsByAccountId(new BankFeedsMatchTransactionFilterDTO { AccountId = cheque }).BankFeedTransactionLines.Single(l => l.BankFeedTransactionId == 3);
             Assert.Equal(MatchStatus.Hidden, new UIBankFeedStatementLine(new BankFeedStatementLine { BankTransactionLine = rent }).MatchStatus);
+        }
+
+        [Fact]
+        public void BankRegisterRecordsQuickEntriesAndListsTheAccountWithItsRunningBalance()
+        {
+            var companyFile = Start.SignIn("Register");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+
+            var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            var receipt = new UIReceiveMoneyHelperObject(context.GetContainerObject().NewReceiveMoneyHelperObject);
+            receipt.SetContext(context);
+            context.RegisterType = BankRegisterType.ReceiveMoney;
+            context.SetContainerContents += args => ((BankRegisterContainer)args.Container).NewReceiveMoneyHelperObject = receipt.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+
+            // An amount with no account to allocate it to is refused.
+            receipt.EventAccountId = cheque;
+            receipt.EventAmount = 400;
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.NotNull(refused);
+            receipt.LineAccountId = AccountId(companyFile, "Sales");
+            context.ProcessContainerObject();
+
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            var rows = register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Select(s => new UIBankRegisterSummary(s)).ToList();
+            Assert.Equal(new decimal?[] { 150, null }, rows.Select(r => r.Withdrawal));
+            Assert.Equal(new decimal?[] { null, 400 }, rows.Select(r => r.Deposit));
+            Assert.Equal(new decimal?[] { -150, 250 }, rows.Select(r => r.Balance));
         }
     }
 }

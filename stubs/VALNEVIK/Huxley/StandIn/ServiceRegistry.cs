@@ -59,6 +59,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICashReceiptServiceLocalTax), f => new CashReceiptService(f) },
                 { typeof(IIntCashReceiptEventService), f => new CashReceiptService(f) },
                 { typeof(IReconcileAccountsContainerService), f => new ReconcileAccountsContainerService(f) },
+                { typeof(IBankRegisterContainerService), f => new BankRegisterContainerService(f) },
                 { typeof(ITransferMoneyEventContainerService), f => new TransferMoneyEventContainerService(f) },
                 { typeof(ITransferMoneyTemplateContainerService), f => new TransferMoneyTemplateContainerService(f) },
                 { typeof(IIntWagesPayrollCategoryService), f => new PayrollCategoryService(f) },

@@ -11,5 +11,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     {
         public IAccountBalance AccountBalance { get; set; }
         public IAccount Account { get; set; }
+        public IEnumerable<IBankRegisterSummary> BankRegisterSummaries { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Banking.Helpers
     {
         Sale,
         Purchase,
+        SpendMoney,
+        ReceiveMoney,
     }
 }

@@ -10,5 +10,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     {
         IAccountBalance AccountBalance { get; }
         IAccount Account { get; set; }
+        IEnumerable<IBankRegisterSummary> BankRegisterSummaries { get; }
     }
 }

@@ -1,0 +1,184 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Banking.Helpers;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The bank register: an account's entries in date order with the balance after each, and
+    /// the quick entry rows that record a spend money or receive money entry with one line.
+    /// </summary>
+    public class BankRegisterContainerService : StandInService, IBankRegisterContainerService
+    {
+        public BankRegisterContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        public ICompositeObject<IBankRegisterContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            var container = new BankRegisterContainer
+            {
+                NewSpendMoneyHelperObject = Helper<ISpendMoneyHelperObject>(),
+                NewReceiveMoneyHelperObject = Helper<IReceiveMoneyHelperObject>(),
+                NewPurchaseHelperObject = Record.Create<IPurchaseHelperObject>(),
+                NewSaleHelperObject = Record.Create<ISaleHelperObject>(),
+                SpendMoneyHelperRules = new List<IBusinessRuleDescriptor>(),
+                ReceiveMoneyHelperRules = new List<IBusinessRuleDescriptor>(),
+                SaleHelperRules = new List<IBusinessRuleDescriptor>(),
+                PurchaseHelperRules = new List<IBusinessRuleDescriptor>(),
+            };
+            return CompositeBuilder.Build<IBankRegisterContainer>(CompanyFile, objectSetVersions, container, false, out _);
+        }
+
+        /// <summary>
+        /// The account, its balance and its register rows: each banking entry that moved it, with
+        /// the other account (or "split" for several), and the running balance.
+        /// </summary>
+        public IAccountContainer SetupAccountContainerById(int accountId)
+        {
+            var account = Data.Get<IAccount>(SetType.AccountSet, accountId);
+            if (account == null)
+            {
+                return null;
+            }
+            var accounts = Data.List<IAccount>(SetType.AccountSet).ToDictionary(a => a.Id);
+            var balance = account.OpeningBalance?.Value ?? 0m;
+            var rows = new List<IBankRegisterSummary>();
+            foreach (var line in BankingJournal.Lines(Data).Where(l => l.AccountId == accountId).OrderBy(l => l.Date).ThenBy(l => l.Id))
+            {
+                balance += line.IsCredit == account.IsCredit ? line.Amount : -line.Amount;
+                accounts.TryGetValue(line.OtherAccountId, out var other);
+                rows.Add(Record.Create<IBankRegisterSummary>(new Dictionary<string, object>
+                {
+                    { nameof(IBankRegisterSummary.Date), line.Date },
+                    { nameof(IBankRegisterSummary.EventIdentifier), line.EventNumber },
+                    { nameof(IBankRegisterSummary.SourceJournal), line.SourceJournal },
+                    { nameof(IBankRegisterSummary.Memo), line.Memo },
+                    { nameof(IBankRegisterSummary.Account), other?.Identifier },
+                    { nameof(IBankRegisterSummary.AccountName), other?.AccountName },
+                    { nameof(IBankRegisterSummary.IsSplitAccount), line.IsSplit },
+                    { nameof(IBankRegisterSummary.Withdrawal), line.IsCredit ? line.Amount : (decimal?)null },
+                    { nameof(IBankRegisterSummary.Deposit), line.IsCredit ? (decimal?)null : line.Amount },
+                    { nameof(IBankRegisterSummary.Balance), (decimal?)balance },
+                }));
+            }
+            return new AccountContainer
+            {
+                Account = account,
+                AccountBalance = BalancesAccountContainerService.BalanceOf(Data, account),
+                BankRegisterSummaries = rows,
+            };
+        }
+
+        public IList<IValidationResult> ValidateSpendMoneyTemplate(ISpendMoneyHelperObject helperObject)
+        {
+            return Rules(helperObject, helperObject.EventAccountId, helperObject.LineAccountId, helperObject.EventAmount).ToList();
+        }
+
+        public IList<IValidationResult> ValidateReceiveMoneyTemplate(IReceiveMoneyHelperObject helperObject)
+        {
+            return Rules(helperObject, helperObject.EventAccountId, helperObject.LineAccountId, helperObject.EventAmount).ToList();
+        }
+
+        public Dictionary<string, int> GetCount(List<string> uids)
+        {
+            var payments = Data.List<ICashPaymentEvent>(SetType.CashPaymentEvent).ToList();
+            return uids.ToDictionary(u => u, u => payments.Count(p => p.UID.ToString() == u));
+        }
+
+        /// <summary>
+        /// Records the quick entry rows that were filled in (an amount or an account).
+        /// </summary>
+        public bool ProcessContainer(IBankRegisterContainer container, out IEnumerable<IValidationResult> warnings)
+        {
+            var spend = container.NewSpendMoneyHelperObject;
+            var receive = container.NewReceiveMoneyHelperObject;
+            var results = new List<IValidationResult>();
+            var spendEntered = spend != null && (spend.EventAmount != 0 || spend.LineAccountId != 0);
+            var receiveEntered = receive != null && (receive.EventAmount != 0 || receive.LineAccountId != 0);
+            if (spendEntered)
+            {
+                results.AddRange(ValidateSpendMoneyTemplate(spend));
+            }
+            if (receiveEntered)
+            {
+                results.AddRange(ValidateReceiveMoneyTemplate(receive));
+            }
+            warnings = results;
+            if (results.Any())
+            {
+                return false;
+            }
+            if (spendEntered)
+            {
+                RecordEntry(spend, SetType.CashPaymentEvent, spend.EventAccountId, spend.LineAccountId, spend.EventAmount, spend.TaxCodeId, spend.JobId);
+            }
+            if (receiveEntered)
+            {
+                RecordEntry(receive, SetType.CashReceiptEvent, receive.EventAccountId, receive.LineAccountId, receive.EventAmount, receive.TaxCodeId, receive.JobId);
+            }
+            return true;
+        }
+
+        public void ProcessContainer(IBankRegisterContainer container)
+        {
+            ProcessContainer(container, out _);
+        }
+
+        private static IEnumerable<IValidationResult> Rules(object helper, int eventAccountId, int lineAccountId, decimal amount)
+        {
+            if (eventAccountId == 0)
+            {
+                yield return BankingValidation.Error(helper, "EventAccountId", BankingValidation.RequiredFieldMissing);
+            }
+            if (lineAccountId == 0)
+            {
+                yield return BankingValidation.Error(helper, "LineAccountId", BankingValidation.RequiredFieldMissing);
+            }
+            if (amount <= 0)
+            {
+                yield return BankingValidation.Error(helper, "EventAmount", BankingValidation.AmountMustBePositive);
+            }
+        }
+
+        /// <summary>
+        /// A spend or receive money entry with one line for the whole (tax-inclusive) amount.
+        /// </summary>
+        private void RecordEntry(object helper, SetType setType, int eventAccountId, int lineAccountId, decimal amount, int? taxCodeId, int? jobId)
+        {
+            var entry = setType == SetType.CashPaymentEvent
+                ? (object)BankingEvents.NewEvent<ICashPaymentEvent, ICashPaymentEventLineBase>(Data, setType, eventAccountId)
+                : BankingEvents.NewEvent<ICashReceiptEvent, ICashReceiptEventLineBase>(Data, setType, eventAccountId);
+            foreach (var name in new[] { "CardId", "CategoryId", "DateOccurred", "Memo", "EventId" })
+            {
+                if (Record.Values(helper).TryGetValue(name, out var value) && value != null)
+                {
+                    Record.Set(entry, name, value);
+                }
+            }
+            var line = setType == SetType.CashPaymentEvent
+                ? (object)BankingEvents.NewLine<ICashPaymentEventLineBase>()
+                : BankingEvents.NewLine<ICashReceiptEventLineBase>();
+            Record.Set(line, "AccountId", lineAccountId);
+            Record.Set(line, "JobId", jobId);
+            BankingTax.SetTax(line, taxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, taxCodeId.Value) : null, setType == SetType.CashReceiptEvent, amount);
+            ((System.Collections.IList)Record.Get<object>(entry, "Lines")).Add(line);
+            BankingEvents.Save(Data, setType, entry);
+        }
+
+        private static T Helper<T>() where T : class
+        {
+            return Record.Create<T>(new Dictionary<string, object> { { "DateOccurred", DateTime.Today } });
+        }
+    }
+}
