@@ -119,5 +119,6 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        LinkedDocument,
     }
 }

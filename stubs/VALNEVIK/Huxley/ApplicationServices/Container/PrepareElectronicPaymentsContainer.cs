@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
@@ -10,5 +12,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public string FileExtension { get; set; }
         public bool IsReversalMode { get; set; }
         public bool SaveBankFile { get; set; }
+        public IEnumerable<IPrepareElectronicPaymentSummary> PrepareElectronicPaymentSummaries { get; set; }
     }
 }

@@ -3,5 +3,8 @@ namespace VALNEVIK.Huxley.API.ApplicationServices.Container
 {
     public interface IGetPaymentEventsFilter
     {
+        int? AccountId { get; }
+        int? CardId { get; }
+        decimal? Amount { get; }
     }
 }

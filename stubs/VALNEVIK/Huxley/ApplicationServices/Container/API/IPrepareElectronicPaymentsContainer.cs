@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
@@ -10,5 +12,6 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         string FileExtension { get; set; }
         bool IsReversalMode { get; set; }
         bool SaveBankFile { get; set; }
+        IEnumerable<IPrepareElectronicPaymentSummary> PrepareElectronicPaymentSummaries { get; set; }
     }
 }

@@ -1,9 +1,12 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {
     public interface IPrintingChequesContainer : IObjectContainer
     {
+        IEnumerable<IPrintingChequeSummary> PrintingChequeSummaries { get; set; }
     }
 }

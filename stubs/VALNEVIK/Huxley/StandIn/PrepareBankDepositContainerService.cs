@@ -1,0 +1,132 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Bank deposits: the receipts waiting in the undeposited funds account (each with the
+    /// deposit line that takes it out of there) and a new deposit; saving the deposit moves the
+    /// ticked receipts' money into the bank account.
+    /// </summary>
+    public class PrepareBankDepositContainerService : StandInService, IPrepareBankDepositContainerService
+    {
+        public const string UndepositedFunds = "Undeposited Funds";
+
+        private readonly List<int> _selected = new List<int>();
+
+        public PrepareBankDepositContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        public ICompositeObject<IPrepareBankDepositContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return GetCompositeObjectNewContainer(objectSetVersions);
+        }
+
+        public ICompositeObject<IPrepareBankDepositContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            var deposit = BankingEvents.NewEvent<ICashReceiptEvent, ICashReceiptEventLineBase>(Data, SetType.CashReceiptEvent, null);
+            return Composite(objectSetVersions, deposit, Waiting().ToList());
+        }
+
+        public ICompositeObject<IPrepareBankDepositContainer> GetCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        {
+            var deposit = Data.Get<ICashReceiptEvent>(SetType.CashReceiptEvent, id);
+            return deposit == null ? null : Composite(objectSetVersions, deposit, new List<IPrepareBankDepositSummary>());
+        }
+
+        public ICompositeObject<IPrepareBankDepositContainer> GetReversalCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        {
+            return GetCompositeObjectById(objectSetVersions, id);
+        }
+
+        /// <summary>
+        /// Remembers which receipts the user ticked.
+        /// </summary>
+        public void SavedSelectedItemIds(IList<int> list)
+        {
+            _selected.Clear();
+            _selected.AddRange(list);
+        }
+
+        /// <summary>
+        /// A deposit goes into an account and takes at least one receipt.
+        /// </summary>
+        public bool ProcessContainer(IPrepareBankDepositContainer container, out IEnumerable<IValidationResult> warnings)
+        {
+            var deposit = container.CashReceiptEvent;
+            var results = new List<IValidationResult>();
+            if (!deposit.AccountId.HasValue)
+            {
+                results.Add(BankingValidation.Error(deposit, nameof(ICashReceiptEvent.AccountId), BankingValidation.RequiredFieldMissing));
+            }
+            if (!deposit.Lines.Any())
+            {
+                results.Add(BankingValidation.Error(deposit, nameof(ICashReceiptEvent.Lines), BankingValidation.NothingSelected));
+            }
+            warnings = results;
+            if (results.Any())
+            {
+                return false;
+            }
+            BankingEvents.Save(Data, SetType.CashReceiptEvent, deposit);
+            return true;
+        }
+
+        public void ProcessContainer(IPrepareBankDepositContainer container)
+        {
+            ProcessContainer(container, out _);
+        }
+
+        /// <summary>
+        /// Receipts paid into undeposited funds that no deposit has taken yet.
+        /// </summary>
+        private IEnumerable<IPrepareBankDepositSummary> Waiting()
+        {
+            var undeposited = Data.Find<IAccount>(SetType.AccountSet, a => a.AccountName == UndepositedFunds);
+            if (undeposited == null)
+            {
+                yield break;
+            }
+            var receipts = Data.List<ICashReceiptEvent>(SetType.CashReceiptEvent).ToList();
+            var deposited = receipts.SelectMany(r => r.Lines.OfType<ICashReceiptEventBankDepositFromCashReceiptLine>()).Select(l => l.CashReceiptEventId).ToList();
+            foreach (var receipt in receipts.Where(r => r.AccountId == undeposited.Id && !deposited.Contains(r.Id)))
+            {
+                var amount = receipt.Lines.Sum(l => (l.Amount?.Value ?? 0m) + (l.TaxTransaction?.EffectiveTaxAmount?.Value ?? 0m));
+                var line = Record.Create<ICashReceiptEventBankDepositFromCashReceiptLine>(new Dictionary<string, object>
+                {
+                    { nameof(ICashReceiptEventBankDepositFromCashReceiptLine.CashReceiptEventId), (int?)receipt.Id },
+                    { "AccountId", undeposited.Id },
+                    { "Amount", BankingEvents.Amount(amount) },
+                    { "Description", receipt.Memo },
+                });
+                yield return Record.Create<IPrepareBankDepositSummary>(new Dictionary<string, object>
+                {
+                    { "Id", receipt.Id },
+                    { nameof(IPrepareBankDepositSummary.EventIdentifier), receipt.EventId },
+                    { nameof(IPrepareBankDepositSummary.Date), receipt.DateOccurred },
+                    { nameof(IPrepareBankDepositSummary.Memo), receipt.Memo },
+                    { nameof(IPrepareBankDepositSummary.Amount), amount },
+                    { nameof(IPrepareBankDepositSummary.Checked), _selected.Contains(receipt.Id) },
+                    { nameof(IPrepareBankDepositSummary.NewDepositLine), line },
+                });
+            }
+        }
+
+        private ICompositeObject<IPrepareBankDepositContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, ICashReceiptEvent deposit, List<IPrepareBankDepositSummary> summaries)
+        {
+            var container = new PrepareBankDepositContainer { CashReceiptEvent = deposit, PrepareBankDepositSummaries = summaries };
+            return CompositeBuilder.Build<IPrepareBankDepositContainer>(CompanyFile, objectSetVersions, container, false, out _);
+        }
+    }
+}
