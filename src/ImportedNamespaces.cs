@@ -297,3 +297,12 @@ namespace VALNEVIK.Huxley.UI.API.Base.ActionHandler { }
 namespace VALNEVIK.Huxley.UI.API.Base.UIActionMenu { }
 namespace VALNEVIK.Huxley.UI.Controls.Factories { }
 namespace VALNEVIK.Huxley.UI.API.Mapper { }
+namespace VALNEVIK.Huxley.Caching { }
+namespace VALNEVIK.Huxley.UI.Framework.Logging { }
+namespace VALNEVIK.Huxley.UI.Model.Dto.AdviceSummary { }
+namespace VALNEVIK.Huxley.UI.Model.Context.Events { }
+namespace VALNEVIK.Huxley.API.Events.Payroll { }
+namespace VALNEVIK.Huxley.API.Repositories.PayrollAU { }
+namespace VALNEVIK.Huxley.API.Rules.Payroll { }
+namespace VALNEVIK.Huxley.API.Services.ARLive.Payroll { }
+namespace VALNEVIK.Huxley.API.Services.Payroll { }

@@ -56,6 +56,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
 
             PayrollDefinitions.Register();
+            PayRunDefinitions.Register();
             AccountsDefinitions.Register();
             BankingDefinitions.Register();
             InventoryDefinitions.Register();

@@ -174,6 +174,15 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICalendarDayService), f => new CalendarDayService(f) },
                 { typeof(ICalendarEventService), f => new CalendarEventService(f) },
                 { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },
+                { typeof(IProcessPayrollContainerService), f => new ProcessPayrollContainerService(f) },
+                { typeof(IPayEmployeeContainerService), f => new PayEmployeeContainerService(f) },
+                { typeof(IPayEmployeeTemplateContainerService), f => new PayEmployeeTemplateContainerService(f) },
+                { typeof(IPrintPaySlipsAdvancedFiltersContainerService), f => new PrintPaySlipsAdvancedFiltersContainerService(f) },
+                { typeof(IPrintSuperannuationChoiceFormContainerService), f => new PrintSuperannuationChoiceFormContainerService(f) },
+                { typeof(IPrintAdvicesEmailContainerService), f => new PrintAdvicesEmailContainerService(f) },
+                { typeof(ISentEmailLogContainerService), f => new SentEmailLogContainerService(f) },
+                { typeof(IManagePaymentsContainerService), f => new ManagePaymentsContainerService(f) },
+                { typeof(IPayLiabilitiesContainerService), f => new PayLiabilitiesContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -124,6 +124,15 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ESAAccounts, typeof(ESAAccountsContext) },
             { UIViewType.AgedTransactionsAnalysis, typeof(AgedTransactionsAnalysisContext) },
             { UIViewType.EnterGeneralAccountingEvents, typeof(RecordJournalContext) },
+            { UIViewType.PayEmployee, typeof(PayEmployeeContext) },
+            { UIViewType.PayEmployeeTemplate, typeof(Context.PayEmployeeTemplateContext) },
+            { UIViewType.ProcessPayroll, typeof(Context.ProcessPayrollContext) },
+            { UIViewType.PayLiabilities, typeof(PayLiabilitiesContext) },
+            { UIViewType.PrintPaySlipsAdvancedFilters, typeof(PrintPaySlipsAdvancedFiltersContext) },
+            { UIViewType.PrintAdvicesEmail, typeof(PrintAdvicesEmailContext) },
+            { UIViewType.PrintSuperannuationChoice, typeof(PrintSuperannuationChoiceContext) },
+            { UIViewType.SendEmailLog, typeof(SendEmailLogContext) },
+            { UIViewType.ManagePayments, typeof(ManagePaymentsContext) },
         };
 
         /// <summary>

@@ -110,5 +110,10 @@ namespace VALNEVIK.Huxley.API.Enums
         CashReceiptEvent,
         TransferMoneyEvent,
         ReconciledJournalLine,
+        EmployeePaymentEvent,
+        PayRun,
+        PayLiabilityEvent,
+        SentEmail,
+        SuperBatchPayment,
     }
 }

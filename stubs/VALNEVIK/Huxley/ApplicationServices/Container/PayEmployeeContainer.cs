@@ -20,5 +20,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class PayEmployeeContainer : IPayEmployeeContainer
     {
         public IEmployeePayrollDetails EmployeePayrollDetails { get; set; }
+
+        public IEmployeePaymentEvent EmployeePaymentEvent { get; set; }
     }
 }

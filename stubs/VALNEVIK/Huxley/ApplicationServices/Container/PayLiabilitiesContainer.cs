@@ -13,5 +13,20 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public string NextEventId { get; set; }
 
         public IEnumerable<IBusinessRuleDescriptor> EventValidationRule { get; set; }
+
+        /// <summary>
+        /// The pay liability being paid.
+        /// </summary>
+        public VALNEVIK.Huxley.API.Entities.PayrollAU.IPayLiabilityEvent PayLiabilityEvent { get; set; }
+
+        /// <summary>
+        /// The amounts withheld from recorded pays and not paid yet.
+        /// </summary>
+        public IList<VALNEVIK.Huxley.Presentation.API.PresentationEntities.IPayLiabilitySummary> Liabilities { get; set; } = new List<VALNEVIK.Huxley.Presentation.API.PresentationEntities.IPayLiabilitySummary>();
+
+        /// <summary>
+        /// The liabilities the event pays.
+        /// </summary>
+        public IList<VALNEVIK.Huxley.Presentation.API.PresentationEntities.IPayLiabilitySummary> ToPay { get; set; } = new List<VALNEVIK.Huxley.Presentation.API.PresentationEntities.IPayLiabilitySummary>();
     }
 }

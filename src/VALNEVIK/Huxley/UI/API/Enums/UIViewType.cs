@@ -132,5 +132,14 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CashReversal,
         Undefined,
         Invalid,
+        PayEmployee,
+        PayEmployeeTemplate,
+        ProcessPayroll,
+        PayLiabilities,
+        PrintPaySlipsAdvancedFilters,
+        PrintAdvicesEmail,
+        PrintSuperannuationChoice,
+        SendEmailLog,
+        ManagePayments,
     }
 }

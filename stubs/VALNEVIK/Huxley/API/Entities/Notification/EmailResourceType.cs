@@ -16,5 +16,6 @@ namespace VALNEVIK.Huxley.API.Entities.Notification
         PurchaseOrder,
         MultipleActivity,
         PaySlip,
+        RemittanceAdvice,
     }
 }

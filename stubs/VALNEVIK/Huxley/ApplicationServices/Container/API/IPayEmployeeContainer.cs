@@ -19,5 +19,10 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IPayEmployeeContainer : VALNEVIK.Huxley.API.Core.IObjectContainer
     {
         IEmployeePayrollDetails EmployeePayrollDetails { get; }
+
+        /// <summary>
+        /// The recorded pay the screen shows.
+        /// </summary>
+        IEmployeePaymentEvent EmployeePaymentEvent { get; set; }
     }
 }

@@ -13,5 +13,20 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         string NextEventId { get; set; }
 
         IEnumerable<IBusinessRuleDescriptor> EventValidationRule { get; }
+
+        /// <summary>
+        /// The pay liability being paid.
+        /// </summary>
+        VALNEVIK.Huxley.API.Entities.PayrollAU.IPayLiabilityEvent PayLiabilityEvent { get; set; }
+
+        /// <summary>
+        /// The amounts withheld from recorded pays and not paid yet.
+        /// </summary>
+        IList<VALNEVIK.Huxley.Presentation.API.PresentationEntities.IPayLiabilitySummary> Liabilities { get; set; }
+
+        /// <summary>
+        /// The liabilities the event pays.
+        /// </summary>
+        IList<VALNEVIK.Huxley.Presentation.API.PresentationEntities.IPayLiabilitySummary> ToPay { get; set; }
     }
 }

@@ -1,0 +1,28 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    /// <summary>
+    /// One employee's pay: its lines, and the gross, deductions, tax and net worked out from them
+    /// (Amount is the net pay).
+    /// </summary>
+    public interface IEmployeePaymentEvent : IAggregateRoot, IBaseTransferEvent
+    {
+        new int? CardId { get; set; }
+        Guid PayRunId { get; set; }
+        DateTime PayPeriodStart { get; set; }
+        DateTime PayPeriodEnd { get; set; }
+        PayMethod PaymentMethod { get; set; }
+        bool ChequeAlreadyPrinted { get; set; }
+        string Address { get; set; }
+        IList<IEmployeePaymentEventLineBase> Lines { get; }
+        decimal GrossPay { get; }
+        decimal Deductions { get; }
+        decimal Tax { get; }
+        decimal NetPay { get; }
+    }
+}

@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePaymentEventLineBase : IBusinessObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePaymentEventTaxLine : IEmployeePaymentEventFinancialLine
+    {
+        int TaxPayrollCategoryId { get; set; }
+    }
+}

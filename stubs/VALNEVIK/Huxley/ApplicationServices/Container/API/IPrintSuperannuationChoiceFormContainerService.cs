@@ -1,0 +1,8 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.ApplicationServices.Container.API
+{
+    public interface IPrintSuperannuationChoiceFormContainerService : IObjectContainerBusinessService<IPrintSuperannuationChoiceFormContainer>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
+{
+    public enum PayrollEmploymentStatus
+    {
+        All,
+    }
+}

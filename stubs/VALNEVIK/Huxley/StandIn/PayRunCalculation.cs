@@ -1,0 +1,178 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Works out an employee's pay for one period from their standard pay: salary lines are the
+    /// period's share of the annual salary, hourly lines are hours times the rate, deductions
+    /// follow their category's basis and tax follows the employee's tax table (or withholding
+    /// variation rate). Deduction and tax lines hold negative amounts, so the pay's lines add up
+    /// to its net pay.
+    /// </summary>
+    public static class PayRunCalculation
+    {
+        public static int PeriodsPerYear(FrequencyOfPay frequency)
+        {
+            switch (frequency)
+            {
+                case FrequencyOfPay.Weekly: return 52;
+                case FrequencyOfPay.Fortnightly: return 26;
+                case FrequencyOfPay.TwiceAMonth: return 24;
+                default: return 12;
+            }
+        }
+
+        /// <summary>
+        /// A new pay for the employee whose details are given, with its lines worked out.
+        /// </summary>
+        public static IEmployeePaymentEvent NewPayment(CompanyFileData data, IEmployeePayrollDetails details, FrequencyOfPay frequency, DateTime paymentDate, DateTime start, DateTime end)
+        {
+            var employeeId = EmployeeOf(details);
+            var payment = Record.Create<IEmployeePaymentEvent>(new Dictionary<string, object>
+            {
+                { nameof(IEmployeePaymentEvent.CardId), (int?)employeeId },
+                { nameof(IEmployeePaymentEvent.DateOccurred), paymentDate },
+                { nameof(IEmployeePaymentEvent.PayPeriodStart), start },
+                { nameof(IEmployeePaymentEvent.PayPeriodEnd), end },
+                { nameof(IEmployeePaymentEvent.PaymentMethod), PayMethod.Cheque },
+                { nameof(IEmployeePaymentEvent.Memo), "Pay; " + data.Get<ICard>(CardService.Cards, employeeId)?.Name },
+                { "Frequency", frequency },
+            });
+            foreach (var standard in details.StandardPay)
+            {
+                var line = NewLine(data, details, standard, frequency);
+                if (line != null)
+                {
+                    payment.Lines.Add(line);
+                }
+            }
+            Recalculate(data, payment);
+            return payment;
+        }
+
+        /// <summary>
+        /// Works the amounts out again from the lines' hours and the employee's details: wages
+        /// first, then deductions and tax on the gross they give.
+        /// </summary>
+        public static void Recalculate(CompanyFileData data, IEmployeePaymentEvent payment)
+        {
+            var details = Details(data, payment.CardId ?? 0);
+            if (details == null)
+            {
+                return;
+            }
+            var frequency = Record.Get<FrequencyOfPay?>(payment, "Frequency") ?? details.PayFrequency;
+            var periods = PeriodsPerYear(frequency);
+            foreach (var hourly in payment.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>())
+            {
+                hourly.Amount.Value = Math.Round(hourly.Hours * hourly.Rate, 2);
+            }
+            var gross = Gross(payment);
+            foreach (var deduction in payment.Lines.OfType<IEmployeePaymentEventDeductionLine>())
+            {
+                var category = data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId);
+                if (category != null)
+                {
+                    deduction.Amount.Value = -(category.CalculationBasis == DeductionCalculationBasis.Amount
+                        ? category.CalculationBasisAmount
+                        : Math.Round(gross * category.CalculationBasisPercentage / 100m, 2));
+                }
+            }
+            foreach (var tax in payment.Lines.OfType<IEmployeePaymentEventTaxLine>())
+            {
+                tax.Amount.Value = -Tax(data, details, gross, periods);
+            }
+        }
+
+        public static decimal Gross(IEmployeePaymentEvent payment) => Sum(payment.Lines.Where(IsWage));
+
+        public static decimal Deductions(IEmployeePaymentEvent payment) => -Sum(payment.Lines.OfType<IEmployeePaymentEventDeductionLine>());
+
+        public static decimal Tax(IEmployeePaymentEvent payment) => -Sum(payment.Lines.OfType<IEmployeePaymentEventTaxLine>());
+
+        /// <summary>
+        /// The withholding for a period's gross: the variation rate when the employee has one,
+        /// else the tax table's line for the weekly equivalent of the gross (rate times the weekly
+        /// earnings less the line's amount), back to the period and rounded to whole dollars; the
+        /// employee's extra tax is added.
+        /// </summary>
+        public static decimal Tax(CompanyFileData data, IEmployeePayrollDetails details, decimal gross, int periods)
+        {
+            decimal tax = 0m;
+            if (details.WithholdingVariationRate > 0)
+            {
+                tax = gross * details.WithholdingVariationRate / 100m;
+            }
+            else
+            {
+                var table = details.TaxTableId.HasValue ? data.Get<ITaxTable>(SetType.TaxTable, details.TaxTableId.Value) : null;
+                var weekly = gross * periods / 52m;
+                var line = table?.TaxLines?.FirstOrDefault(l => weekly >= l.LowEnd && (l.HighEnd == 0 || weekly < l.HighEnd));
+                if (line != null)
+                {
+                    tax = Math.Max(0m, weekly * line.TaxRate / 100m - line.TaxAmount) * 52m / periods;
+                }
+            }
+            return Math.Round(tax, 0, MidpointRounding.AwayFromZero) + details.ExtraTax;
+        }
+
+        public static IEmployeePayrollDetails Details(CompanyFileData data, int employeeId)
+        {
+            return data.Find<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, d => EmployeeOf(d) == employeeId);
+        }
+
+        public static int EmployeeOf(IEmployeePayrollDetails details) => details.EmployeeId != 0 ? details.EmployeeId : Record.Get<int>(details, "CardId");
+
+        private static bool IsWage(IEmployeePaymentEventLineBase line) => line is IEmployeePaymentEventLine || line is IEmployeePaymentEventHourlyWagesLine;
+
+        private static decimal Sum(IEnumerable<IEmployeePaymentEventLineBase> lines) => lines.OfType<IEmployeePaymentEventFinancialLine>().Sum(l => l.Amount?.Value ?? 0m);
+
+        private static IEmployeePaymentEventLineBase NewLine(CompanyFileData data, IEmployeePayrollDetails details, IEmployeePayrollDetailsLineBase standard, FrequencyOfPay frequency)
+        {
+            switch (standard)
+            {
+                case IEmployeePayrollDetailsLine salary:
+                    var salaryCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, salary.SalaryWagesPayrollCategoryId);
+                    return Line<IEmployeePaymentEventLine>(AccountOf(salaryCategory, details), Math.Round(details.AnnualSalary / PeriodsPerYear(frequency), 2),
+                        nameof(IEmployeePaymentEventLine.PayrollCategoryId), salary.SalaryWagesPayrollCategoryId);
+                case IEmployeePayrollDetailsHourlyWagesLine hourly:
+                    var hourlyCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, hourly.HourlyWagesPayrollCategoryId);
+                    var line = Line<IEmployeePaymentEventHourlyWagesLine>(AccountOf(hourlyCategory, details), 0m,
+                        nameof(IEmployeePaymentEventHourlyWagesLine.HourlyWagesPayrollCategoryId), hourly.HourlyWagesPayrollCategoryId);
+                    line.Hours = hourly.Hours ?? details.WeeklyPayPeriodHours * 52m / PeriodsPerYear(frequency);
+                    line.Rate = hourlyCategory == null ? details.HourlyRate
+                        : hourlyCategory.FixedHourlyPayRate > 0 ? hourlyCategory.FixedHourlyPayRate
+                        : details.HourlyRate * (hourlyCategory.PayRateMultiplier == 0 ? 1m : hourlyCategory.PayRateMultiplier);
+                    return line;
+                case IEmployeePayrollDetailsDeductionLine deduction:
+                    return Line<IEmployeePaymentEventDeductionLine>(data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId)?.AccountId ?? 0, 0m,
+                        nameof(IEmployeePaymentEventDeductionLine.DeductionPayrollCategoryId), deduction.DeductionPayrollCategoryId);
+                case IEmployeePayrollDetailsTaxLine tax:
+                    return Line<IEmployeePaymentEventTaxLine>(data.Get<ITaxPayrollCategory>(SetType.TaxPayrollCategory, tax.TaxPayrollCategoryId)?.AccountId ?? 0, 0m,
+                        nameof(IEmployeePaymentEventTaxLine.TaxPayrollCategoryId), tax.TaxPayrollCategoryId);
+                default:
+                    return null;
+            }
+        }
+
+        private static int AccountOf(IWagesPayrollCategory category, IEmployeePayrollDetails details) => category?.AccountId ?? details.WagesExpenseAccountId;
+
+        private static TLine Line<TLine>(int accountId, decimal amount, string categoryMember, int categoryId) where TLine : class, IEmployeePaymentEventFinancialLine
+        {
+            return Record.Create<TLine>(new Dictionary<string, object>
+            {
+                { nameof(IEmployeePaymentEventFinancialLine.AccountId), accountId },
+                { nameof(IEmployeePaymentEventFinancialLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
+                { categoryMember, categoryId },
+            });
+        }
+    }
+}

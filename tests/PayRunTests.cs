@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Notification;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.Services.PayrollAU;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Context.ARLive;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class PayRunTests
+    {
+        private static readonly DateTime PayDay = new DateTime(2026, 3, 6);
+
+        /// <summary>
+        /// Saves the way a screen does: the emptied container is filled again and the validation
+        /// codes the save raises are collected (the user declines to proceed).
+        /// </summary>
+        private static List<int> Save<TContainer>(IUIContainerProcessContext<TContainer> context, Action<TContainer> fill)
+        {
+            var codes = new List<int>();
+            context.SetContainerContents += args => fill((TContainer)args.Container);
+            context.ProcessValidationMessages += args =>
+            {
+                codes.AddRange(args.ValidationMessages.Select(m => m.PrimaryCode));
+                args.Proceed = false;
+            };
+            try
+            {
+                context.ProcessContainerObject();
+            }
+            catch (HuxleyUIException)
+            {
+            }
+            return codes;
+        }
+
+        private static T Open<T>(IUICompanyFile companyFile, UIViewType viewType) => (T)companyFile.GetNewContext(viewType);
+
+        /// <summary>
+        /// A weekly employee paid 38 hours at $30 on the base hourly wages, with a 10% deduction
+        /// and PAYG withheld at a 20% variation rate, set up on the card screen.
+        /// </summary>
+        private static int Employee(IUICompanyFile companyFile, string name, string email)
+        {
+            var deductions = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
+            var deduction = new UIDeductionPayrollCategory(deductions.GetNewContainerObject().DeductionPayrollCategory);
+            deduction.SetContext(deductions);
+            deduction.CategoryName = "Union Fees " + name;
+            deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;
+            deduction.CalculationBasisPercentage = 10m;
+            Assert.Empty(Save(deductions, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
+            var deductionId = DeductionId(companyFile, "Union Fees " + name);
+
+            var employeeId = CardsTests.SaveNewCard(companyFile, CardType.Employee, c =>
+            {
+                c.IsIndividual = true;
+                c.LastName = name;
+            });
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
+                var details = new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId));
+                details.SetContext(context);
+                details.PayBasis = EmployeePayBasis.Hourly;
+                details.HourlyRate = 30m;
+                var record = details.BusinessObject;
+                record.PayFrequency = FrequencyOfPay.Weekly;
+                record.WithholdingVariationRate = 20m;
+                record.PaySlipEmail = email;
+                var hourlyWages = context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id;
+                record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", hourlyWages }, { "Hours", (decimal?)38m } }));
+                record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsDeductionLine>(new Dictionary<string, object> { { "DeductionPayrollCategoryId", deductionId } }));
+                record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsTaxLine>(new Dictionary<string, object> { { "TaxPayrollCategoryId", 1 } }));
+                Assert.Empty(Save(context, c =>
+                {
+                    ((CardContainer)c).Card = card;
+                    ((CardContainer)c).EmployeePayrollDetails = record;
+                }));
+            }
+            return employeeId;
+        }
+
+        /// <summary>
+        /// The id the deduction category with the name was stored under.
+        /// </summary>
+        private static int DeductionId(IUICompanyFile companyFile, string name)
+        {
+            var service = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory).CreateService<IIntDeductionPayrollCategoryService>();
+            return Enumerable.Range(1, 20).First(id => service.GetItemById(id)?.Description?.Trim() == name);
+        }
+
+        private static ProcessPayrollFilter Weekly(params int[] employees) => new ProcessPayrollFilter
+        {
+            PaymentFrequency = FrequencyOfPay.Weekly,
+            PaymentDate = PayDay,
+            PayPeriodStart = PayDay.AddDays(-6),
+            PayPeriodEnd = PayDay,
+            EmployeeIds = employees.ToList(),
+        };
+
+        /// <summary>
+        /// Runs a weekly pay run for the employee with the hours changed, and returns the id of
+        /// the recorded pay.
+        /// </summary>
+        private static int PayRun(IUICompanyFile companyFile, int employeeId, decimal hours)
+        {
+            var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
+            var loaded = context.GetContainerObjectByFilter(Weekly(employeeId));
+            loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = hours;
+            Assert.Empty(Save(context, c =>
+            {
+                c.Filter = loaded.Filter;
+                c.EmployeePayments = loaded.EmployeePayments;
+            }));
+            return context.ProcessPayrollResultContainer.EmployeePaymentEventIds.Single();
+        }
+
+        [Fact]
+        public void ProcessPayrollWorksThePayOutFromTheCategoriesAndHoursAndRecordsIt()
+        {
+            var companyFile = Start.SignIn("PayRun");
+            var employeeId = Employee(companyFile, "Nguyen", "nguyen@example.com");
+            Employee(companyFile, "Other", "other@example.com");
+
+            var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
+            var pay = context.GetContainerObjectByFilter(Weekly(employeeId)).EmployeePayments.Single();
+            Assert.Equal(38m, context.PayrollSettings.HoursInWorkWeek);
+            Assert.Equal(new[] { 1140m, 114m, 228m, 798m }, new[] { pay.GrossPay, pay.Deductions, pay.Tax, pay.NetPay });
+            Assert.Equal(2, Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll).GetContainerObjectByFilter(Weekly()).EmployeePayments.Count);
+
+            var id = PayRun(companyFile, employeeId, 40m);
+            var payEmployee = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee);
+            var stored = payEmployee.GetContainerObject(id).EmployeePaymentEvent;
+            Assert.Equal(new[] { 1200m, 120m, 240m, 840m, 840m }, new[] { stored.GrossPay, stored.Deductions, stored.Tax, stored.NetPay, stored.Amount.Value });
+            Assert.Equal(PayDay, stored.DateOccurred);
+            Assert.Equal(employeeId, stored.CardId);
+            Assert.Equal(StpPayRunStatus.None, payEmployee.GetStpPayRunStatus(id, null));
+
+            var reversal = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetReversalContainerObject(id).EmployeePaymentEvent;
+            Assert.True(reversal.IsReversal);
+            Assert.Equal(-840m, reversal.Amount.Value);
+        }
+
+        [Fact]
+        public void ProcessPayrollRefusesARunWithNobodyToPayNegativeHoursOrANegativeNetPay()
+        {
+            var companyFile = Start.SignIn("PayRunRules");
+            var employeeId = Employee(companyFile, "Rules", "rules@example.com");
+            var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
+            var nobody = context.GetContainerObjectByFilter(new ProcessPayrollFilter { PaymentFrequency = FrequencyOfPay.Monthly, PaymentDate = PayDay });
+            Assert.Empty(nobody.EmployeePayments);
+            Assert.Empty(Save(context, c => c.Filter = nobody.Filter));
+            Assert.Null(context.PayRun);
+
+            var service = context.CreateService<IProcessPayrollContainerService>();
+            IPayRun payRun = null;
+            IProcessPayrollResultContainer result = null;
+            Assert.False(service.ProcessContainer(nobody, out var results, ref payRun, ref result));
+            Assert.Equal(new[] { ProcessPayrollContainerService.NoEmployees }, results.Select(r => r.PrimaryCode));
+
+            var loaded = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll).GetContainerObjectByFilter(Weekly(employeeId));
+            loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = -1m;
+            Assert.False(service.ProcessContainer(loaded, out results, ref payRun, ref result));
+            Assert.Equal(new[] { PayrollRules.HoursOutOfRange, ProcessPayrollContainerService.NegativeNetPay }, results.Select(r => r.PrimaryCode));
+            Assert.Null(context.PayRun);
+        }
+
+        [Fact]
+        public void PayLiabilitiesPayWhatThePaysWithheldOnce()
+        {
+            var companyFile = Start.SignIn("PayLiabilities");
+            var employeeId = Employee(companyFile, "Liable", "liable@example.com");
+            PayRun(companyFile, employeeId, 40m);
+
+            var context = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            var loaded = context.GetNewContainerObject();
+            Assert.Equal(new[] { 120m, 240m }, loaded.Liabilities.Select(l => l.Amount).OrderBy(a => a));
+            var liability = new UIPayLiabilityEvent(loaded.PayLiabilityEvent);
+            liability.SetContext(context);
+            Assert.Contains(PayrollRules.Required, Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
+            Assert.Null(context.UpdatedId);
+
+            loaded.PayLiabilityEvent.AccountId = 1;
+            Assert.Empty(Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
+            Assert.NotNull(context.UpdatedId);
+
+            var again = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            Assert.Equal(360m, again.GetContainerObject(context.UpdatedId.Value).PayLiabilityEvent.Amount.Value);
+            Assert.Empty(again.GetNewContainerObject().Liabilities);
+            Assert.Equal(1, again.IsLinesToEventDeleted(new List<int> { 99 }));
+        }
+
+        [Fact]
+        public void PaySlipsAreEmailedToTheEmployeesAndShowInTheSentEmailLog()
+        {
+            var companyFile = Start.SignIn("PaySlips");
+            var employeeId = Employee(companyFile, "Slip", "slip@example.com");
+            PayRun(companyFile, employeeId, 38m);
+
+            var context = Open<PrintPaySlipsAdvancedFiltersContext>(companyFile, UIViewType.PrintPaySlipsAdvancedFilters);
+            var slip = context.GetContainerObject().EmployeePayments.Single();
+            Assert.Equal(798m, slip.Amount);
+            Assert.Equal("slip@example.com", slip.EmailAddress);
+            var noAddress = new PrintPaySlipsAdvancedFiltersContainer();
+            noAddress.ToEmail.Add(StandIn.Record.Create<Presentation.API.PresentationEntities.IEmployeePaymentEventSummary>());
+            Assert.False(context.CreateService<IPrintPaySlipsAdvancedFiltersContainerService>().ProcessContainer(noAddress, out var results));
+            Assert.Equal(new[] { PayrollRules.Required }, results.Select(r => r.PrimaryCode));
+            Assert.Empty(Save(context, c => { c.ToEmail.Add(slip); c.Subject = "Your pay slip"; }));
+
+            var log = Open<SendEmailLogContext>(companyFile, UIViewType.SendEmailLog);
+            var sent = log.GetEmailLogProjections(new SentEmailLogContainer { FromDate = DateTime.Today }).Single();
+            Assert.Equal("Your pay slip", sent.Subject);
+            Assert.Equal(EmailResourceType.PaySlip, sent.EmailType);
+            Assert.Equal("slip@example.com", sent.Recipients.Single().Email);
+            Assert.Empty(log.GetEmailLogProjections(new SentEmailLogContainer { ToDate = DateTime.Today.AddDays(-1) }));
+        }
+
+        [Fact]
+        public void PayTemplateShowsThePayOfTheStandardPayAndSuperChoiceListsTheEmployees()
+        {
+            var companyFile = Start.SignIn("PayTemplate");
+            var employeeId = Employee(companyFile, "Template", "template@example.com");
+
+            var context = Open<UI.Model.Context.PayEmployeeTemplateContext>(companyFile, UIViewType.PayEmployeeTemplate);
+            var loaded = context.GetContainerObject(employeeId);
+            Assert.Equal(798m, loaded.EmployeePaymentTemplate.NetPay);
+            loaded.EmployeePayrollDetails.HourlyRate = 40m;
+            Assert.Empty(Save(context, c => c.EmployeePayrollDetails = loaded.EmployeePayrollDetails));
+            var again = Open<UI.Model.Context.PayEmployeeTemplateContext>(companyFile, UIViewType.PayEmployeeTemplate);
+            Assert.Equal(1520m, again.GetContainerObject(employeeId).EmployeePaymentTemplate.GrossPay);
+
+            var choice = Open<PrintSuperannuationChoiceContext>(companyFile, UIViewType.PrintSuperannuationChoice);
+            Assert.Equal("Template", choice.GetContainerObject().Employees.Single().EmployeeName);
+            Assert.Empty(Open<ManagePaymentsContext>(companyFile, UIViewType.ManagePayments).GetContainerObject().BatchPayments);
+            Assert.Empty(Open<PrintAdvicesEmailContext>(companyFile, UIViewType.PrintAdvicesEmail).GetContainerObject().EmailSummaries);
+        }
+    }
+}
