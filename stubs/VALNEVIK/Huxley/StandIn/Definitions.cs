@@ -59,6 +59,7 @@ namespace VALNEVIK.Huxley.StandIn
             PayRunDefinitions.Register();
             AccountsDefinitions.Register();
             BankingDefinitions.Register();
+            PurchasesDefinitions.Register();
             InventoryDefinitions.Register();
             BackupSyncDefinitions.Register();
         }

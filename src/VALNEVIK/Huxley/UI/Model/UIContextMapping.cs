@@ -133,6 +133,12 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.PrintSuperannuationChoice, typeof(PrintSuperannuationChoiceContext) },
             { UIViewType.SendEmailLog, typeof(SendEmailLogContext) },
             { UIViewType.ManagePayments, typeof(ManagePaymentsContext) },
+            { UIViewType.EnterPurchase, typeof(EnterPurchaseContext) },
+            { UIViewType.SalesNumbering, typeof(SalesNumberingContext) },
+            { UIViewType.SalesAndPurchasesInfo, typeof(SalesAndPurchasesInfoContext) },
+            { UIViewType.EnterSale, typeof(EnterSaleContext) },
+            { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
+            { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
         };
 
         /// <summary>

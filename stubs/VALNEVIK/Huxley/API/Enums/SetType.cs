@@ -115,5 +115,14 @@ namespace VALNEVIK.Huxley.API.Enums
         PayLiabilityEvent,
         SentEmail,
         SuperBatchPayment,
+        PurchaseEvent,
+        PurchaseOrder,
+        PurchaseQuote,
+        PayBillEvent,
+        TransferMoneyTemplate,
+        SalesNumbering,
+        SaleOrderItem,
+        SaleQuoteItem,
+        SalesAndPurchasesInfo,
     }
 }

@@ -73,6 +73,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         None = NoError,
         NotValidTaxCodeForForeignTransaction,
         InvolvesEffectiveForeignTax,
+        UnacceptableRangeDate,
+        UndefindedErrorCode,
+        NZGSTReturnPeriodCannotbeValidinBothPeriods,
         EpicFrequency_DateRangeError,
         Undefined,
         PaySuperannuation_DirectEntryInfo,
@@ -81,5 +84,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ChequeRangeIsNotValid,
         UIEntidyTypeForeignKeyRequired,
         SelectedForeignKeyRequired,
+        NextDueDateInvalid,
+        NextDueDateCannotBeChangedToPrevious,
     }
 }

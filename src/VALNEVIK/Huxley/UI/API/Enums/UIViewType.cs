@@ -141,5 +141,17 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PrintSuperannuationChoice,
         SendEmailLog,
         ManagePayments,
+        EnterPurchase,
+        ApplyToPurchase,
+        PayBill,
+        PurchaseRegister,
+        HistoricalPurchase,
+        ESAPurchase,
+        PrintPurchases,
+        LinkExistingBill,
+        SalesNumbering,
+        SalesAndPurchasesInfo,
+        EnterSale,
+        ReceivePayment,
     }
 }

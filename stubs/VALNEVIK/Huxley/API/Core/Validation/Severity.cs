@@ -10,6 +10,8 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         PromptUser,
         Blocking,
         Warn = Warning,
+        Notification,
+        Valid,
         Info,
     }
 }
