@@ -109,6 +109,11 @@ namespace VALNEVIK.Huxley.App
             public IUIProductProfile ProductProfile => ActiveCompanyFile.ProductProfile;
 
             /// <summary>
+            /// A console has no animation to show: the handle does nothing.
+            /// </summary>
+            public IDisposable CreateWaitAnimation(string text) => new System.IO.MemoryStream();
+
+            /// <summary>
             /// A screen of the application alone (its context takes no company file) opens through the application.
             /// </summary>
             public IUIContext GetNewContext(UIViewType viewType)

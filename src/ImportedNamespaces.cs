@@ -372,3 +372,15 @@ namespace VALNEVIK.Huxley.API.Services.ARLive.Payroll { }
 namespace VALNEVIK.Huxley.API.Services.Payroll { }
 namespace VALNEVIK.Huxley.API.Services.BusinessRules { }
 namespace VALNEVIK.Huxley.Presentation.API.Dispatcher { }
+namespace VALNEVIK.Huxley.API.Entities.Builders.PayrollAU { }
+namespace VALNEVIK.Huxley.UI.Model.Payroll { }
+namespace VALNEVIK.Huxley.ServiceModel.DispatcherPlugin { }
+namespace VALNEVIK.Huxley.UI.API.Helpers { }
+namespace VALNEVIK.Huxley.UI.API.Infrastructure { }
+namespace VALNEVIK.Huxley.UI.Framework.DataProvider { }
+namespace VALNEVIK.Huxley.UI.Framework.Enums { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.Superannuation { }
+namespace VALNEVIK.Huxley.UI.Model.ObjectValueModels.Payroll.Superannuation { }
+namespace VALNEVIK.Huxley.Messaging.Localization.UI { }
+namespace VALNEVIK.Huxley.API.Security { }
+namespace VALNEVIK.Huxley.API.Repositories { }

@@ -56,7 +56,7 @@ namespace VALNEVIK.Huxley.Tests
         /// A weekly employee paid 38 hours at $30 on the base hourly wages, with a 10% deduction
         /// and PAYG withheld at a 20% variation rate, set up on the card screen.
         /// </summary>
-        private static int Employee(IUICompanyFile companyFile, string name, string email)
+        private static int Employee(IUICompanyFile companyFile, string name, string email, int? superCategoryId = null)
         {
             var deductions = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var deduction = new UIDeductionPayrollCategory(deductions.GetNewContainerObject().DeductionPayrollCategory);
@@ -87,6 +87,10 @@ namespace VALNEVIK.Huxley.Tests
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", hourlyWages }, { "Hours", (decimal?)38m } }));
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsDeductionLine>(new Dictionary<string, object> { { "DeductionPayrollCategoryId", deductionId } }));
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsTaxLine>(new Dictionary<string, object> { { "TaxPayrollCategoryId", 1 } }));
+                if (superCategoryId.HasValue)
+                {
+                    record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsSuperannuationExpenseLine>(new Dictionary<string, object> { { "SuperannuationExpensePayrollCategoryId", superCategoryId.Value } }));
+                }
                 Assert.Empty(Save(context, c =>
                 {
                     ((CardContainer)c).Card = card;
@@ -247,8 +251,44 @@ namespace VALNEVIK.Huxley.Tests
 
             var choice = Open<PrintSuperannuationChoiceContext>(companyFile, UIViewType.PrintSuperannuationChoice);
             Assert.Equal("Template", choice.GetContainerObject().Employees.Single().EmployeeName);
-            Assert.Empty(Open<ManagePaymentsContext>(companyFile, UIViewType.ManagePayments).GetContainerObject().BatchPayments);
             Assert.Empty(Open<PrintAdvicesEmailContext>(companyFile, UIViewType.PrintAdvicesEmail).GetContainerObject().EmailSummaries);
+        }
+
+        [Fact]
+        public void PaySuperannuationPaysTheSuperOwedOnThePaysAsABatchManagePaymentsLists()
+        {
+            var companyFile = Start.SignIn("PaySuper");
+            var categories = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
+            var super = new UISuperannuationExpensePayrollCategory(categories.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory);
+            super.SetContext(categories);
+            super.CategoryName = "Superannuation Guarantee";
+            super.BusinessObject.CalculationBasisPercentage = 12m;
+            Assert.Empty(Save(categories, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
+            var employeeId = Employee(companyFile, "Saver", "saver@example.com", super.Id);
+            PayRun(companyFile, employeeId, 40m);
+
+            var context = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);
+            context.SetPresenter(new StartTests.Presenter(companyFile));
+            var loaded = context.GetNewContainerObject();
+            Assert.Equal(new[] { 144m }, loaded.Liabilities.Select(l => l.Amount.Value));
+            Assert.Contains(PayrollRules.Required, Save(context, c => { c.PaySuperannuationEvent = loaded.PaySuperannuationEvent; c.ToPay = loaded.Liabilities.ToList(); }));
+
+            loaded.PaySuperannuationEvent.AccountId = 1;
+            var recap = context.RecapJournalTransaction(new PaySuperannuationContainer { PaySuperannuationEvent = loaded.PaySuperannuationEvent, ToPay = loaded.Liabilities });
+            Assert.Equal(144m, recap.JournalLines.Single(l => l.IsCredit).Amount.Value);
+            Assert.Empty(Save(context, c => { c.PaySuperannuationEvent = loaded.PaySuperannuationEvent; c.ToPay = loaded.Liabilities.ToList(); }));
+            Assert.Equal(144m, context.BatchPayment.Amount);
+            context.AuthorisePayment();
+            Assert.True(context.BatchPayment.IsAuthorised);
+
+            var again = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);
+            Assert.Equal(144m, again.GetContainerObject(context.BatchPayment.BusinessEventId).PaySuperannuationEvent.Amount.Value);
+            Assert.Empty(Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities);
+
+            var payments = Open<ManagePaymentsContext>(companyFile, UIViewType.ManagePayments);
+            var batch = payments.GetContainerObject().BatchPayments.Single();
+            Assert.Equal(144m, batch.Amount);
+            Assert.Equal("Authorised", payments.GetBatchPaymentStatus(new ManagePaymentsContainer { BatchPayments = { batch } }).Single().Status.DefaultMessage);
         }
     }
 }

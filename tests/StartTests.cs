@@ -80,7 +80,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Throws<HuxleyUIException>(() => companyFile.GetNewContext(UIViewType.None));
         }
 
-        private class Presenter : IUIViewPresenter
+        internal class Presenter : IUIViewPresenter
         {
             public Presenter(IUICompanyFile companyFile)
             {
@@ -92,6 +92,11 @@ namespace VALNEVIK.Huxley.Tests
             public IUICompanyFile ActiveCompanyFile { get; }
 
             public IUIProductProfile ProductProfile => ActiveCompanyFile.ProductProfile;
+
+            /// <summary>
+            /// A console has no animation to show: the handle does nothing.
+            /// </summary>
+            public IDisposable CreateWaitAnimation(string text) => new System.IO.MemoryStream();
 
             public IUIContext GetNewContext(UIViewType viewType)
             {

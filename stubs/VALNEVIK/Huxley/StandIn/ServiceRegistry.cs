@@ -198,6 +198,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ISentEmailLogContainerService), f => new SentEmailLogContainerService(f) },
                 { typeof(IManagePaymentsContainerService), f => new ManagePaymentsContainerService(f) },
                 { typeof(IPayLiabilitiesContainerService), f => new PayLiabilitiesContainerService(f) },
+                { typeof(IPaySuperannuationContainerService), f => new PaySuperannuationContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -139,6 +139,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.EnterSale, typeof(EnterSaleContext) },
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
+            { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
         };
 
         /// <summary>

@@ -115,6 +115,7 @@ namespace VALNEVIK.Huxley.API.Enums
         PayLiabilityEvent,
         SentEmail,
         SuperBatchPayment,
+        PaySuperannuationEvent,
         PurchaseEvent,
         PurchaseOrder,
         PurchaseQuote,

@@ -15,5 +15,10 @@ namespace VALNEVIK.Huxley.UI.API.Base
         IUIProductProfile ProductProfile { get; }
 
         IUIContext GetNewContext(UIViewType viewType);
+
+        /// <summary>
+        /// Shows a wait animation with the text until the returned handle is disposed.
+        /// </summary>
+        IDisposable CreateWaitAnimation(string text);
     }
 }

@@ -37,5 +37,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ReferToFrameworkDeveloper,
         HuxleyServiceUnavailable,
         CardIdNotFound,
+        ObjectContainerWasNull,
     }
 }

@@ -153,5 +153,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         SalesAndPurchasesInfo,
         EnterSale,
         ReceivePayment,
+        PaySuperannuation,
     }
 }
