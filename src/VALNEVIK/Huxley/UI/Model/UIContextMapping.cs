@@ -124,12 +124,22 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ESAAccounts, typeof(ESAAccountsContext) },
             { UIViewType.AgedTransactionsAnalysis, typeof(AgedTransactionsAnalysisContext) },
             { UIViewType.EnterGeneralAccountingEvents, typeof(RecordJournalContext) },
+            { UIViewType.PayEmployee, typeof(PayEmployeeContext) },
+            { UIViewType.PayEmployeeTemplate, typeof(Context.PayEmployeeTemplateContext) },
+            { UIViewType.ProcessPayroll, typeof(Context.ProcessPayrollContext) },
+            { UIViewType.PayLiabilities, typeof(PayLiabilitiesContext) },
+            { UIViewType.PrintPaySlipsAdvancedFilters, typeof(PrintPaySlipsAdvancedFiltersContext) },
+            { UIViewType.PrintAdvicesEmail, typeof(PrintAdvicesEmailContext) },
+            { UIViewType.PrintSuperannuationChoice, typeof(PrintSuperannuationChoiceContext) },
+            { UIViewType.SendEmailLog, typeof(SendEmailLogContext) },
+            { UIViewType.ManagePayments, typeof(ManagePaymentsContext) },
             { UIViewType.EnterPurchase, typeof(EnterPurchaseContext) },
             { UIViewType.SalesNumbering, typeof(SalesNumberingContext) },
             { UIViewType.SalesAndPurchasesInfo, typeof(SalesAndPurchasesInfoContext) },
             { UIViewType.EnterSale, typeof(EnterSaleContext) },
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
+            { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
         };
 
         /// <summary>

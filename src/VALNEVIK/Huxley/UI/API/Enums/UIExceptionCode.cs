@@ -41,5 +41,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         LookupDoesNotExist,
         CannotFindContainerObject,
         MissingSupplierBuyingDetails,
+        ObjectContainerWasNull,
     }
 }

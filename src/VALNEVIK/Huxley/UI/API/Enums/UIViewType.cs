@@ -132,6 +132,15 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CashReversal,
         Undefined,
         Invalid,
+        PayEmployee,
+        PayEmployeeTemplate,
+        ProcessPayroll,
+        PayLiabilities,
+        PrintPaySlipsAdvancedFilters,
+        PrintAdvicesEmail,
+        PrintSuperannuationChoice,
+        SendEmailLog,
+        ManagePayments,
         EnterPurchase,
         ApplyToPurchase,
         PayBill,
@@ -144,5 +153,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         SalesAndPurchasesInfo,
         EnterSale,
         ReceivePayment,
+        PaySuperannuation,
     }
 }
