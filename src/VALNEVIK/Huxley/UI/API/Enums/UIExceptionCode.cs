@@ -39,5 +39,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CardIdNotFound,
         LookupSyncSituationError,
         LookupDoesNotExist,
+        CannotFindContainerObject,
+        MissingSupplierBuyingDetails,
+        ObjectContainerWasNull,
     }
 }

@@ -94,6 +94,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         FreightTaxCodeNotSupportedForSurcharge,
         FreightTaxCodeNotSupportedForForeignTransaction,
         CodeMustUseTaxRateForForeignTransactionMessage,
+        VALNEVIKIsLaterThanSalesDatedTo,
+        InvalidChequeNumbers,
+        CardIsBlank,
         NextDueDateInvalid,
         NextDueDateCannotBeChangedToPrevious,
     }

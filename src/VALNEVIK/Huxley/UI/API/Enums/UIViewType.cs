@@ -132,6 +132,15 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CashReversal,
         Undefined,
         Invalid,
+        PayEmployee,
+        PayEmployeeTemplate,
+        ProcessPayroll,
+        PayLiabilities,
+        PrintPaySlipsAdvancedFilters,
+        PrintAdvicesEmail,
+        PrintSuperannuationChoice,
+        SendEmailLog,
+        ManagePayments,
         EnterPurchase,
         ApplyToPurchase,
         PayBill,
@@ -145,5 +154,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         EnterSale,
         ReceivePayment,
         SalesRegister,
+        PaySuperannuation,
     }
 }
