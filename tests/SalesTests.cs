@@ -3,6 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -119,6 +120,60 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.All(rows, r => Assert.Equal("Invoice", r.SaleType));
                 Assert.All(rows, r => Assert.Equal("Harbour Traders", r.CustomerName));
             }
+        }
+
+        private static ISaleRegisterSummary Row(IUICompanyFile companyFile, int customer, string number)
+        {
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                return register.GetAllSaleRegisterSummary(customer, null, null).SaleRegisterSummaries.Single(r => r.EventId == number);
+            }
+        }
+
+        private static UIReceivePaymentEvent NewPayment(IUICompanyFile companyFile, int customer, out ReceivePaymentContext context)
+        {
+            context = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+            var payment = new UIReceivePaymentEvent(context.GetNewContainerObjectForCard(customer).ReceivePayment);
+            payment.SetContext(context);
+            context.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = payment.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            return payment;
+        }
+
+        [Fact]
+        public void ReceivedPaymentPaysTheChosenInvoicesButNotBeyondWhatTheyOwe()
+        {
+            var companyFile = Start.SignIn("ReceivePayment");
+            var customer = Customer(companyFile, "Harbour Traders");
+            foreach (var amount in new[] { 100m, 50m })
+            {
+                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+            }
+
+            // The payment shows a line for each open invoice; paying the first in full closes it.
+            var payment = NewPayment(companyFile, customer, out var context);
+            Assert.Equal(new[] { "00000001", "00000002" }, payment.Lines.Select(l => l.LinkedInvoiceNumber));
+            payment.AmountReceived = 110m;
+            payment.Lines.First().AppliedAmount = 110m;
+            Assert.Equal(0m, payment.OutOfBalance);
+            context.ProcessContainerObject();
+            Assert.NotNull(context.SavedReceivePaymentId);
+            Assert.Equal(0m, Row(companyFile, customer, "00000001").BalanceDue);
+            Assert.Equal(SaleRegisterStatus.Closed, Row(companyFile, customer, "00000001").Status);
+
+            // Only the second invoice is still open; paying more than it owes, or no invoice at all, is
+            // refused by the service and saves nothing.
+            var overpaid = NewPayment(companyFile, customer, out var overpaidContext);
+            Assert.Equal(new[] { "00000002" }, overpaid.Lines.Select(l => l.LinkedInvoiceNumber));
+            overpaid.Lines.Single().AppliedAmount = 60m;
+            overpaidContext.ProcessContainerObject();
+            Assert.Null(overpaidContext.SavedReceivePaymentId);
+            var none = NewPayment(companyFile, customer, out var noneContext);
+            none.AmountReceived = 10m;
+            noneContext.ProcessContainerObject();
+            Assert.Null(noneContext.SavedReceivePaymentId);
+            Assert.Equal(55m, Row(companyFile, customer, "00000002").BalanceDue);
         }
 
         [Fact]

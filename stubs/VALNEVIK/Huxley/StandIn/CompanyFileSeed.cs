@@ -78,7 +78,7 @@ namespace VALNEVIK.Huxley.StandIn
             var assets = Account(data, "1-0000", "Assets", null, true);
             Account(data, "1-1110", "Cheque Account", assets, false);
             Account(data, "1-1210", "Undeposited Funds", assets, false);
-            Account(data, "1-1310", "Trade Debtors", assets, false);
+            var tradeDebtors = Account(data, "1-1310", "Trade Debtors", assets, false);
             var gstPaid = Account(data, "1-1330", "GST Paid", assets, false);
             var liabilities = Account(data, "2-0000", "Liabilities", null, true);
             Account(data, "2-1510", "Trade Creditors", liabilities, false);
@@ -124,6 +124,8 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.D_THD_CUSTOMER_FREIGHT, freightCollected);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreight, freightPaid);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreightDefaultAccount, freightPaid);
+            // What customers owe is kept in the trade debtors account.
+            DefaultAccount(data, DefaultAccountSettingType.TradeDebitors, tradeDebtors);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {

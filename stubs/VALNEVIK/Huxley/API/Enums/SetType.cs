@@ -125,6 +125,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        ReceivePayment,
         LinkedDocument,
     }
 }

@@ -1,0 +1,228 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.ApplicationServices.Container.API.Base;
+using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Receiving a customer's payment: a new payment for the card, checked (a customer, at least
+    /// one invoice paid, none paid beyond what it owes) and stored; what each line pays is added
+    /// to its invoice's paid-to-date, so the invoice's balance due drops.
+    /// </summary>
+    public class ReceivePaymentContainerService : StandInService, IReceivePaymentContainerService, IReceivePaymentEventService
+    {
+        public ReceivePaymentContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        private ICompositeObject<IReceivePaymentContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, IReceivePaymentContainer container)
+        {
+            return container == null ? null : CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
+        }
+
+        private IReceivePaymentEvent NewPayment(int? cardId)
+        {
+            return Record.Create<IReceivePaymentEvent>(new Dictionary<string, object>
+            {
+                { "CardId", cardId },
+                { "DateOccurred", DateTime.Today },
+                { "EventId", BankingEvents.NextNumber(Data, SetType.ReceivePayment) },
+                { "IsNew", true },
+                { "UID", Guid.NewGuid() },
+                { "AllocatedAmount", BankingEvents.Amount(0m) },
+                { "PaymentBankingDetails", GetNewPaymentDetails() },
+                { "Lines", new List<IReceivePaymentEventLineBase>() },
+            });
+        }
+
+        private ReceivePaymentContainer Container(IReceivePaymentEvent payment)
+        {
+            return new ReceivePaymentContainer
+            {
+                ReceivePayment = payment,
+                NewPaymentDetails = GetNewPaymentDetails(),
+                SettleSaleReturnEventList = new List<API.Services.BusinessEventServices.IBusinessEventBase>(),
+                SaleDiscount = new List<API.Services.BusinessEventServices.IBusinessEventBase>(),
+            };
+        }
+
+        public ICompositeObject<IReceivePaymentContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return GetCompositeObjectNewContainer(objectSetVersions);
+        }
+
+        public ICompositeObject<IReceivePaymentContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return Composite(objectSetVersions, Container(NewPayment(null)));
+        }
+
+        public ICompositeObject<IReceivePaymentContainer> GetNewContainerObjectForCard(IEnumerable<IObjectSetVersion> objectSetVersions, int cardId)
+        {
+            return Composite(objectSetVersions, Container(NewPayment(cardId)));
+        }
+
+        public ICompositeObject<IReceivePaymentContainer> GetCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        {
+            var payment = Data.Get<IReceivePaymentEvent>(SetType.ReceivePayment, id);
+            return payment == null ? null : Composite(objectSetVersions, Container(payment));
+        }
+
+        /// <summary>
+        /// A new payment undoing a stored one: the same lines at the opposite amounts.
+        /// </summary>
+        public ICompositeObject<IReceivePaymentContainer> GetReversalCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        {
+            var payment = Data.Get<IReceivePaymentEvent>(SetType.ReceivePayment, id);
+            if (payment == null)
+            {
+                return null;
+            }
+            Record.Set(payment, "Id", 0);
+            Record.Set(payment, "EventId", BankingEvents.NextNumber(Data, SetType.ReceivePayment));
+            Record.Set(payment, "IsReversal", true);
+            Record.Set(payment, "IsNew", true);
+            foreach (var line in payment.Lines)
+            {
+                line.Amount.Value = -line.Amount.Value;
+            }
+            return Composite(objectSetVersions, Container(payment));
+        }
+
+        public IList<IValidationResult> Validate(IReceivePaymentEvent payment)
+        {
+            var results = new List<IValidationResult>();
+            if ((payment.CardId ?? 0) == 0)
+            {
+                results.Add(CardRules.Error(payment, "CardId", CardRules.Required));
+            }
+            var lines = payment.Lines.Where(l => (l.Amount?.Value ?? 0m) != 0m).ToList();
+            if (lines.Count == 0)
+            {
+                results.Add(CardRules.Error(payment, "Lines", (int)RuleCode.TooFewLines));
+            }
+            foreach (var line in lines.OfType<IReceivePaymentToSaleEventLine>())
+            {
+                var sale = Data.Get<object>(SetType.InvoiceItem, line.SaleEventId);
+                if (sale == null)
+                {
+                    results.Add(CardRules.Error(line, "SaleEventId", (int)RuleCode.RecordMissing));
+                }
+                else if (line.Amount.Value > PurchaseEvents.BalanceDue(sale))
+                {
+                    results.Add(CardRules.Error(line, "Amount", (int)RuleCode.OutOfRange));
+                }
+            }
+            return results;
+        }
+
+        private bool Receive(IReceivePaymentContainer container, out IList<IValidationResult> results, out int? savedId, out string savedEventId, out List<int> paidSales)
+        {
+            var payment = container.ReceivePayment;
+            results = payment == null ? new List<IValidationResult>() : Validate(payment);
+            savedId = null;
+            savedEventId = null;
+            paidSales = new List<int>();
+            if (payment == null || results.Any(r => r.Severity == Severity.Error))
+            {
+                return false;
+            }
+            foreach (var line in payment.Lines.OfType<IReceivePaymentToSaleEventLine>().Where(l => l.Amount.Value != 0m))
+            {
+                var sale = Data.Get<object>(SetType.InvoiceItem, line.SaleEventId);
+                var paid = Record.Get<IMutableAmount>(sale, "PaidToDate") ?? BankingEvents.Amount(0m);
+                paid.Value += line.Amount.Value;
+                Record.Set(sale, "PaidToDate", paid);
+                Record.Set(sale, "BalanceDue", PurchaseEvents.BalanceDue(sale));
+                if (PurchaseEvents.BalanceDue(sale) == 0m)
+                {
+                    Record.Set(sale, "DatePaid", (DateTime?)payment.DateOccurred);
+                }
+                Data.Save(SetType.InvoiceItem, sale);
+                paidSales.Add(line.SaleEventId);
+            }
+            Record.Set(payment, "IsNew", false);
+            var saved = BankingEvents.Save(Data, SetType.ReceivePayment, payment);
+            savedId = Record.Get<int>(saved, "Id");
+            savedEventId = Record.Get<string>(saved, "EventId");
+            return true;
+        }
+
+        public bool ProcessContainerRecPayment(IReceivePaymentContainer container, out IReceivePaymentContainerResultWithValidation result)
+        {
+            var ok = Receive(container, out var results, out var id, out var eventId, out var paid);
+            result = Record.Create<IReceivePaymentContainerResultWithValidation>(new Dictionary<string, object>
+            {
+                { nameof(IReceivePaymentContainerResultWithValidation.ListOfSaleEventToPrint), paid },
+                { nameof(IReceivePaymentContainerResultWithValidation.ValidationResults), results },
+                { nameof(IReceivePaymentContainerResultWithValidation.SavedReceivePaymentId), id },
+                { nameof(IReceivePaymentContainerResultWithValidation.SavedReceivePaymentEventId), eventId },
+            });
+            return ok;
+        }
+
+        public void ProcessContainerRecPayment(IReceivePaymentContainer container, out IReceivePaymentContainerResult result)
+        {
+            Receive(container, out _, out var id, out var eventId, out var paid);
+            result = Record.Create<IReceivePaymentContainerResult>(new Dictionary<string, object>
+            {
+                { nameof(IReceivePaymentContainerResult.ListOfSaleEventToPrint), paid },
+                { nameof(IReceivePaymentContainerResult.SavedReceivePaymentId), id },
+                { nameof(IReceivePaymentContainerResult.SavedReceivePaymentEventId), eventId },
+            });
+        }
+
+        /// <summary>
+        /// Applying credits goes through the same checks and bookkeeping as a payment.
+        /// </summary>
+        public bool ProcessContainerApplyToSale(IReceivePaymentContainer container, out IEnumerable<IValidationResult> validationResults)
+        {
+            var ok = Receive(container, out var results, out _, out _, out _);
+            validationResults = results;
+            return ok;
+        }
+
+        public void ProcessContainerApplyToSale(IReceivePaymentContainer container)
+        {
+            Receive(container, out _, out _, out _, out _);
+        }
+
+        public bool ProcessContainer(IReceivePaymentContainer container, out IEnumerable<IValidationResult> warnings)
+        {
+            var ok = Receive(container, out var results, out _, out _, out _);
+            warnings = results;
+            return ok;
+        }
+
+        public void ProcessContainer(IReceivePaymentContainer container)
+        {
+            Receive(container, out _, out _, out _, out _);
+        }
+
+        public IPaymentDetails GetNewPaymentDetails()
+        {
+            return Record.Create<IPaymentDetails>();
+        }
+
+        public IReceivePaymentToSaleEventLine GetNewSaleEventLine()
+        {
+            return PurchaseEvents.NewLine<IReceivePaymentToSaleEventLine>();
+        }
+
+        public IReceivePaymentToSaleOrderLine GetNewSaleOrderLine()
+        {
+            return PurchaseEvents.NewLine<IReceivePaymentToSaleOrderLine>();
+        }
+    }
+}
