@@ -9,7 +9,6 @@ namespace VALNEVIK.Huxley.API.Entities
         int? FromAccountId { get; set; }
         int? ToAccountId { get; set; }
         DateTime DateOccurred { get; set; }
-        DateTime? DateOccurred { get; set; }
         string Memo { get; set; }
         string EventId { get; set; }
         string StatementText { get; set; }

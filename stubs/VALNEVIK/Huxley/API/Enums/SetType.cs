@@ -119,9 +119,5 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
-        CashPaymentEvent,
-        CashReceiptEvent,
-        TransferMoneyEvent,
-        ReconciledJournalLine,
     }
 }

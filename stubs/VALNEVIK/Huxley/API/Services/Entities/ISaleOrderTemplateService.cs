@@ -1,14 +1,10 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
-namespace VALNEVIK.Huxley.API.Services.Entities
-{
-    public interface ISaleOrderTemplateService : IBusinessObjectService<ISaleOrderTemplate>
-using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Entities
 {
-    public interface ISaleOrderTemplateService : IServiceBase
+    public interface ISaleOrderTemplateService : IBusinessObjectService<ISaleOrderTemplate>
     {
     }
 }

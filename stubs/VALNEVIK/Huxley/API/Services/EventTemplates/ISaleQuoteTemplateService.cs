@@ -1,14 +1,10 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
-namespace VALNEVIK.Huxley.API.Services.EventTemplates
-{
-    public interface ISaleQuoteTemplateService : IBusinessObjectService<ISaleQuoteTemplate>
-using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
-    public interface ISaleQuoteTemplateService : IServiceBase
+    public interface ISaleQuoteTemplateService : IBusinessObjectService<ISaleQuoteTemplate>
     {
     }
 }

@@ -1,19 +1,10 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Core;
-namespace VALNEVIK.Huxley.API.Services.EventTemplates
-{
-    public interface ITransferMoneyTemplateService : IBusinessObjectService<ITransferMoneyEventTemplate>
 using VALNEVIK.Huxley.API.Services.Base;
-
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
-    public interface ITransferMoneyTemplateService : IService
-using VALNEVIK.Huxley.API.Services.Core;
-
-namespace VALNEVIK.Huxley.API.Services.EventTemplates
-{
-    public interface ITransferMoneyTemplateService : IServiceBase
+    public interface ITransferMoneyTemplateService : IService, IBusinessObjectService<ITransferMoneyEventTemplate>
     {
     }
 }
