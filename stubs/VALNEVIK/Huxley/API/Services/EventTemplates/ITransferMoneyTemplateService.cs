@@ -5,6 +5,9 @@ using VALNEVIK.Huxley.API.Services.Base;
 namespace VALNEVIK.Huxley.API.Services.EventTemplates
 {
     public interface ITransferMoneyTemplateService : IService, IBusinessObjectService<ITransferMoneyEventTemplate>
+namespace VALNEVIK.Huxley.API.Services.EventTemplates
+{
+    public interface ITransferMoneyTemplateService : IBusinessObjectService<ITransferMoneyEventTemplate>
     {
     }
 }
