@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Services.RecurringTransaction;
+using VALNEVIK.Huxley.ApplicationServices.APIManagers.Interfaces;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.OrderQuote;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
@@ -186,6 +188,31 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(API.ApplicationServices.Container.IInTrayContainerService), f => new InTrayContainerService(f) },
                 { typeof(API.ApplicationServices.Container.IAttachmentContainerService), f => new AttachmentContainerService(f) },
                 { typeof(IToDoListContainerService), f => new ToDoListContainerService(f) },
+                { typeof(IRecurringTransactionScheduleContainerService), f => new RecurringTransactionScheduleContainerService(f) },
+                { typeof(IRecurringTransactionsContainerService), f => new RecurringTransactionsContainerService(f) },
+                { typeof(IPeriodicScheduleService), f => new PeriodicScheduleService(f) },
+                { typeof(ISubPeriodicScheduleService), f => new SubPeriodicScheduleService(f) },
+                { typeof(ICreateFromTemplateActionService), f => new CreateFromTemplateActionService(f) },
+                { typeof(ICreateCashPaymentEventFromTemplateActionService), f => new CreateCashPaymentEventFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateCashPaymentEventFromTemplateActionService), f => new PromptUserToCreateCashPaymentEventFromTemplateActionService(f) },
+                { typeof(ICreateCashReceiptEventFromTemplateActionService), f => new CreateCashReceiptEventFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateCashReceiptEventFromTemplateActionService), f => new PromptUserToCreateCashReceiptEventFromTemplateActionService(f) },
+                { typeof(ICreateGeneralAccountingEventFromTemplateActionService), f => new CreateGeneralAccountingEventFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateGeneralAccountingEventFromTemplateActionService), f => new PromptUserToCreateGeneralAccountingEventFromTemplateActionService(f) },
+                { typeof(ICreatePurchaseEventFromTemplateActionService), f => new CreatePurchaseEventFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreatePurchaseEventFromTemplateActionService), f => new PromptUserToCreatePurchaseEventFromTemplateActionService(f) },
+                { typeof(ICreatePurchaseOrderFromTemplateActionService), f => new CreatePurchaseOrderFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreatePurchaseOrderFromTemplateActionService), f => new PromptUserToCreatePurchaseOrderFromTemplateActionService(f) },
+                { typeof(ICreatePurchaseQuoteFromTemplateActionService), f => new CreatePurchaseQuoteFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreatePurchaseQuoteFromTemplateActionService), f => new PromptUserToCreatePurchaseQuoteFromTemplateActionService(f) },
+                { typeof(ICreateSaleEventFromTemplateActionService), f => new CreateSaleEventFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateSaleEventFromTemplateActionService), f => new PromptUserToCreateSaleEventFromTemplateActionService(f) },
+                { typeof(ICreateSaleOrderFromTemplateActionService), f => new CreateSaleOrderFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateSaleOrderFromTemplateActionService), f => new PromptUserToCreateSaleOrderFromTemplateActionService(f) },
+                { typeof(ICreateSaleQuoteFromTemplateActionService), f => new CreateSaleQuoteFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateSaleQuoteFromTemplateActionService), f => new PromptUserToCreateSaleQuoteFromTemplateActionService(f) },
+                { typeof(ICreateTransferMoneyFromTemplateActionService), f => new CreateTransferMoneyFromTemplateActionService(f) },
+                { typeof(IPromptUserToCreateTransferMoneyFromTemplateActionService), f => new PromptUserToCreateTransferMoneyFromTemplateActionService(f) },
                 { typeof(ICalendarDayService), f => new CalendarDayService(f) },
                 { typeof(ICalendarEventService), f => new CalendarEventService(f) },
                 { typeof(API.ApplicationServices.Container.IPdfViewerContainerService), f => new PdfViewerContainerService(f) },

@@ -16,7 +16,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The to-do list: the company's recurring schedules with what is due, and recording them.
-    /// Recording a schedule posts it today and moves its next due date on by its frequency.
+    /// Recording a schedule makes its transaction from the template, posts it today and moves its
+    /// next due date on by its frequency.
     /// </summary>
     public class ToDoListContainerService : StandInContainerService<IToDoListContainer>, IToDoListContainerService
     {
@@ -101,10 +102,11 @@ namespace VALNEVIK.Huxley.StandIn
                 }
 
                 var today = DateTime.Today;
-                var nextDue = StandIn.Record.Get<DateTime?>(schedule, "NextDue") ?? today;
-                StandIn.Record.Set(schedule, "LastPosted", (DateTime?)today);
-                StandIn.Record.Set(schedule, "NextDue", (DateTime?)NextAfter(nextDue, StandIn.Record.Get<ScheduleFrequency>(schedule, "Frequency")));
-                Data.Save(SetType.RecurringSchedule, schedule);
+                var made = RecurringSchedules.RecordDue(CompanyFile, schedule, results);
+                if (made == null)
+                {
+                    continue;
+                }
 
                 var template = Data.Get<IAggregateRoot>(SetType.RecurringTemplate, StandIn.Record.Get<int>(schedule, "TemplateId"));
                 recorded.Add(new KeyValuePair<int, IEventCreatedFromTemplate>(schedule.Id, StandIn.Record.Create<IEventCreatedFromTemplate>(new Dictionary<string, object>
@@ -114,16 +116,6 @@ namespace VALNEVIK.Huxley.StandIn
                 })));
             }
             return recorded;
-        }
-
-        private static DateTime NextAfter(DateTime due, ScheduleFrequency frequency)
-        {
-            switch (frequency)
-            {
-                case ScheduleFrequency.Monthly:
-                default:
-                    return due.AddMonths(1);
-            }
         }
     }
 }

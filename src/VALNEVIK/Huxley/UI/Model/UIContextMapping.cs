@@ -130,6 +130,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.EnterSale, typeof(EnterSaleContext) },
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
+            { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };
 
         /// <summary>

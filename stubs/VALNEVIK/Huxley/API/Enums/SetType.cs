@@ -88,6 +88,7 @@ namespace VALNEVIK.Huxley.API.Enums
         InTrayDocument,
         RecurringSchedule,
         RecurringTemplate,
+        RecurringAction,
         TermsLookup,
         SellingDetailsLookup,
         PaymentDetailsLookup,

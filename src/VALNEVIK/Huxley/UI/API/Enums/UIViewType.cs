@@ -144,5 +144,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         SalesAndPurchasesInfo,
         EnterSale,
         ReceivePayment,
+        RecurringTransactions,
+        RecurringTransactionSchedule,
     }
 }

@@ -33,6 +33,16 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             PropertyName = propertyName;
         }
 
+        /// <summary>
+        /// A result for the property with a severity and no code.
+        /// </summary>
+        public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity)
+        {
+            UIObject = uiObject;
+            PropertyName = propertyName;
+            Severity = severity;
+        }
+
         public UIValidationResult(IUIValidatable uiObject, string propertyName, Severity severity, UIValidationCode code, object[] messageTokens = null, UIViewType viewType = default(UIViewType))
         {
             UIObject = uiObject;

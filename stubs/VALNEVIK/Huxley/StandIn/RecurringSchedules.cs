@@ -1,0 +1,220 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Recurring transactions as stored: a schedule (RecurringSchedule set) runs one action
+    /// (RecurringAction) that records a saved template (RecurringTemplate). The schedule also
+    /// carries what the schedule lists show (NextDue, TemplateId, TemplateType, TemplateAmount,
+    /// ActionId, Type), kept in step with its own values when it is stored or recorded.
+    /// </summary>
+    public static class RecurringSchedules
+    {
+        /// <summary>
+        /// Per kind: the template, the action that records by itself, the action that reminds,
+        /// and the template type the lists show.
+        /// </summary>
+        public static readonly Dictionary<RecurringTransactionContainerType, Tuple<Type, Type, Type, TemplateType>> Kinds =
+            new Dictionary<RecurringTransactionContainerType, Tuple<Type, Type, Type, TemplateType>>
+            {
+                { RecurringTransactionContainerType.GeneralAccountingEvent, Kind<IGeneralAccountingEventTemplate, ICreateGeneralAccountingEventFromTemplateAction, IPromptUserToCreateGeneralAccountingEventFromTemplateAction>(TemplateType.JournalEntry) },
+                { RecurringTransactionContainerType.CashPaymentEvent, Kind<ICashPaymentEventTemplate, ICreateCashPaymentEventFromTemplateAction, IPromptUserToCreateCashPaymentEventFromTemplateAction>(TemplateType.SpendMoney) },
+                { RecurringTransactionContainerType.CashReceiptEvent, Kind<ICashReceiptEventTemplate, ICreateCashReceiptEventFromTemplateAction, IPromptUserToCreateCashReceiptEventFromTemplateAction>(TemplateType.ReceiveMoney) },
+                { RecurringTransactionContainerType.TransferMoney, Kind<ITransferMoneyEventTemplate, ICreateTransferMoneyFromTemplateAction, IPromptUserToCreateTransferMoneyFromTemplateAction>(TemplateType.TransferMoney) },
+                { RecurringTransactionContainerType.SaleEvent, Kind<ISaleEventTemplate, ICreateSaleEventFromTemplateAction, IPromptUserToCreateSaleEventFromTemplateAction>(TemplateType.Invoice) },
+                { RecurringTransactionContainerType.SaleOrder, Kind<ISaleOrderTemplate, ICreateSaleOrderFromTemplateAction, IPromptUserToCreateSaleOrderFromTemplateAction>(TemplateType.SalesOrder) },
+                { RecurringTransactionContainerType.SaleQuote, Kind<ISaleQuoteTemplate, ICreateSaleQuoteFromTemplateAction, IPromptUserToCreateSaleQuoteFromTemplateAction>(TemplateType.SalesQuote) },
+                { RecurringTransactionContainerType.PurchaseBill, Kind<IPurchaseEventTemplate, ICreatePurchaseEventFromTemplateAction, IPromptUserToCreatePurchaseEventFromTemplateAction>(TemplateType.Bill) },
+                { RecurringTransactionContainerType.PurchaseOrder, Kind<IPurchaseOrderTemplate, ICreatePurchaseOrderFromTemplateAction, IPromptUserToCreatePurchaseOrderFromTemplateAction>(TemplateType.PurchaseOrder) },
+                { RecurringTransactionContainerType.PurchaseQuote, Kind<IPurchaseQuoteTemplate, ICreatePurchaseQuoteFromTemplateAction, IPromptUserToCreatePurchaseQuoteFromTemplateAction>(TemplateType.PurchaseQuote) },
+            };
+
+        private static Tuple<Type, Type, Type, TemplateType> Kind<TTemplate, TCreate, TPrompt>(TemplateType type)
+        {
+            return Tuple.Create(typeof(TTemplate), typeof(TCreate), typeof(TPrompt), type);
+        }
+
+        /// <summary>
+        /// The due date one period of the frequency after the given one.
+        /// </summary>
+        public static DateTime NextAfter(DateTime due, ScheduleFrequency frequency)
+        {
+            switch (frequency)
+            {
+                case ScheduleFrequency.Monthly:
+                default:
+                    return due.AddMonths(1);
+            }
+        }
+
+        /// <summary>
+        /// A new record of the given interface (a template or an action kind).
+        /// </summary>
+        public static object New(Type type)
+        {
+            return typeof(Record).GetMethods().First(m => m.Name == nameof(Record.Create) && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Type[]))
+                .MakeGenericMethod(type).Invoke(null, new object[] { new Type[0] });
+        }
+
+        /// <summary>
+        /// The kind whose template the record is; null when it is no template.
+        /// </summary>
+        public static RecurringTransactionContainerType? KindOf(object template)
+        {
+            foreach (var kind in Kinds)
+            {
+                if (kind.Value.Item1.IsInstanceOfType(template))
+                {
+                    return kind.Key;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The schedule's name is required and unique among the stored schedules.
+        /// </summary>
+        public static IEnumerable<IValidationResult> Check(CompanyFileData data, IPeriodicSchedule schedule)
+        {
+            if (schedule == null)
+            {
+                yield break;
+            }
+            if (string.IsNullOrWhiteSpace(schedule.Name))
+            {
+                yield return Finding(schedule, nameof(IPeriodicSchedule.Name), RuleCode.StringRequired);
+            }
+            else if (data.List<IBusinessObject>(SetType.RecurringSchedule).Any(s => s.Id != schedule.Id
+                && string.Equals(Record.Get<string>(s, nameof(IPeriodicSchedule.Name)), schedule.Name.Trim(), StringComparison.OrdinalIgnoreCase)))
+            {
+                yield return Finding(schedule, nameof(IPeriodicSchedule.Name), RuleCode.NotUnique);
+            }
+        }
+
+        public static IValidationResult Finding(object entity, string propertyName, RuleCode code)
+        {
+            return Record.Create<IValidationResult>(new Dictionary<string, object>
+            {
+                { nameof(IValidationResult.BusinessObject), entity },
+                { nameof(IValidationResult.PropertyName), propertyName },
+                { nameof(IValidationResult.Severity), Severity.Error },
+                { nameof(IValidationResult.PrimaryCode), (int)code },
+            });
+        }
+
+        /// <summary>
+        /// Stores the template, the action pointing at it and the schedule running the action;
+        /// returns the schedule's id.
+        /// </summary>
+        public static int Store(CompanyFileData data, IRecurringTransactionScheduleContainerBase container)
+        {
+            var schedule = container.PeriodicSchedule ?? container.SubPeriodicSchedule;
+            var action = container.Action;
+            var templateId = data.Save(SetType.RecurringTemplate, container.Template);
+            Record.Set(container.Template, "Id", templateId);
+            action.TemplateId = templateId;
+            var actionId = data.Save(SetType.RecurringAction, action);
+            Record.Set(action, "Id", actionId);
+
+            schedule.Actions.Clear();
+            schedule.Actions.Add(actionId);
+            var kind = KindOf(container.Template);
+            Record.Set(schedule, "Name", schedule.Name?.Trim());
+            Record.Set(schedule, "NextDue", (DateTime?)schedule.NextDueDate);
+            Record.Set(schedule, "TemplateId", templateId);
+            Record.Set(schedule, "ActionId", actionId);
+            Record.Set(schedule, "Type", schedule is ISubPeriodicSchedule ? ScheduleType.SubPeriodicSchedule : ScheduleType.PeriodicSchedule);
+            Record.Set(schedule, "TemplateType", kind.HasValue ? Kinds[kind.Value].Item4 : default(TemplateType));
+            Record.Set(schedule, "TemplateAmount", Amount(container.Template));
+            var scheduleId = data.Save(SetType.RecurringSchedule, schedule);
+            Record.Set(schedule, "Id", scheduleId);
+            return scheduleId;
+        }
+
+        /// <summary>
+        /// A journal template's amount is its debits; other templates carry their amount.
+        /// </summary>
+        public static decimal Amount(object template)
+        {
+            var journal = template as IGeneralAccountingEventTemplate;
+            if (journal != null)
+            {
+                return journal.Lines.Where(l => !Record.Get<bool>(l, "IsCredit"))
+                    .Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m);
+            }
+            return Record.Get<decimal>(template, "Amount");
+        }
+
+        /// <summary>
+        /// Records the stored schedule once: makes its transaction from the template, dated the
+        /// due date, then posts the schedule today and moves it on one period; a schedule with a
+        /// count of times left counts one down. Gives the transaction made (or the template or
+        /// schedule for a kind not recorded yet); null when the transaction could not be made, with
+        /// the findings that stopped it.
+        /// </summary>
+        public static object RecordDue(StandInCompanyFile companyFile, IBusinessObject schedule, List<IValidationResult> results)
+        {
+            var data = companyFile.Data;
+            var today = DateTime.Today;
+            var due = Record.Get<DateTime?>(schedule, "NextDue") ?? today;
+            var template = data.Get<IAggregateRoot>(SetType.RecurringTemplate, Record.Get<int>(schedule, "TemplateId"));
+            var made = Make(companyFile, template, due, results);
+            if (made == null && template != null && KindOf(template).HasValue)
+            {
+                return null;
+            }
+
+            var next = NextAfter(due, Record.Get<ScheduleFrequency>(schedule, "Frequency"));
+            Record.Set(schedule, "LastPosted", (DateTime?)today);
+            Record.Set(schedule, "NextDue", (DateTime?)next);
+            Record.Set(schedule, "NextDueDate", next);
+            var remaining = Record.Get<int?>(schedule, "RemainingTimes");
+            if (remaining.HasValue)
+            {
+                Record.Set(schedule, "RemainingTimes", (int?)Math.Max(0, remaining.Value - 1));
+            }
+            data.Save(SetType.RecurringSchedule, schedule);
+            return made ?? (object)template ?? schedule;
+        }
+
+        /// <summary>
+        /// The transaction the template records, stored through its own screen's save; null for a
+        /// kind the stand-in does not record yet.
+        /// </summary>
+        private static object Make(StandInCompanyFile companyFile, IAggregateRoot template, DateTime due, List<IValidationResult> results)
+        {
+            var journalTemplate = template as IGeneralAccountingEventTemplate;
+            if (journalTemplate != null)
+            {
+                var journal = new GeneralAccountingService(companyFile).NewEvent();
+                journal.Memo = Record.Get<string>(template, "Memo");
+                journal.DateOccurred = due;
+                foreach (var line in journalTemplate.Lines)
+                {
+                    var copy = Record.Project<IGeneralAccountingEventLine>(Record.Copy(line));
+                    Record.Set(copy, "Id", 0);
+                    journal.Lines.Add(copy);
+                }
+                var service = new RecordJournalContainerService(companyFile);
+                IEnumerable<IValidationResult> findings;
+                if (!service.ProcessContainer(new RecordJournalContainer { GeneralAccountingEvent = journal }, out findings))
+                {
+                    results.AddRange(findings);
+                    return null;
+                }
+                return journal;
+            }
+            return null;
+        }
+    }
+}
