@@ -53,9 +53,13 @@ namespace VALNEVIK.Huxley.StandIn
             return Composite(objectSetVersions, new RecordJournalContainer { GeneralAccountingEvent = reversal });
         }
 
+        /// <summary>
+        /// A new entry made from the template a recurring transaction's action records.
+        /// </summary>
         public ICompositeObject<IRecordJournalContainer> GetCompositeObjectFromByActionId(IEnumerable<IObjectSetVersion> objectSetVersions, int actionId)
         {
-            return Composite(objectSetVersions, Load(actionId));
+            var template = RecurringSchedules.TemplateOfAction(Data, actionId);
+            return template == null ? null : Composite(objectSetVersions, new RecordJournalContainer { GeneralAccountingEvent = RecurringSchedules.Journal(CompanyFile, template, DateTime.Today) });
         }
 
         protected override IEnumerable<object> RecordsOf(IRecordJournalContainer container)

@@ -5,6 +5,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -188,33 +189,76 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// The template the stored action records; null when there is no such action.
+        /// </summary>
+        public static IAggregateRoot TemplateOfAction(CompanyFileData data, int actionId)
+        {
+            var action = data.Get<ICreateFromTemplateAction>(SetType.RecurringAction, actionId);
+            return action == null ? null : data.Get<IAggregateRoot>(SetType.RecurringTemplate, action.TemplateId);
+        }
+
+        /// <summary>
+        /// Fills a new entry from a template: the template's values except its identity, and a
+        /// copy of each template line as a line of the entry.
+        /// </summary>
+        public static T FromTemplate<T, TLine>(object template, T entry, DateTime date) where T : class where TLine : class
+        {
+            var skip = new HashSet<string> { "Id", "ChangeCtr", "EventId", "UID", "LifecycleUID", "DateOccurred", "Lines" };
+            foreach (var value in Record.Values(template).Where(v => !skip.Contains(v.Key)))
+            {
+                Record.Set(entry, value.Key, value.Value);
+            }
+            Record.Set(entry, "DateOccurred", date);
+            var lines = Record.Get<IList<TLine>>(entry, "Lines");
+            foreach (var line in Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0])
+            {
+                var copy = Record.Project<TLine>(Record.Copy(line));
+                Record.Set(copy, "Id", 0);
+                lines.Add(copy);
+            }
+            return entry;
+        }
+
+        /// <summary>
+        /// A new general journal entry from the template, numbered as the journal screen does.
+        /// </summary>
+        public static IGeneralAccountingEvent Journal(StandInCompanyFile companyFile, object template, DateTime date)
+        {
+            return FromTemplate<IGeneralAccountingEvent, IGeneralAccountingEventLine>(template, new GeneralAccountingService(companyFile).NewEvent(), date);
+        }
+
+        /// <summary>
+        /// A new spend money entry from the template, numbered as the spend money screen does.
+        /// </summary>
+        public static ICashPaymentEvent Payment(CompanyFileData data, object template, DateTime date)
+        {
+            var payment = BankingEvents.NewEvent<ICashPaymentEvent, ICashPaymentEventLineBase>(data, SetType.CashPaymentEvent, Record.Get<int?>(template, "AccountId"));
+            return FromTemplate<ICashPaymentEvent, ICashPaymentEventLineBase>(template, payment, date);
+        }
+
+        /// <summary>
         /// The transaction the template records, stored through its own screen's save; null for a
         /// kind the stand-in does not record yet.
         /// </summary>
         private static object Make(StandInCompanyFile companyFile, IAggregateRoot template, DateTime due, List<IValidationResult> results)
         {
-            var journalTemplate = template as IGeneralAccountingEventTemplate;
-            if (journalTemplate != null)
+            IEnumerable<IValidationResult> findings = null;
+            object made = null;
+            if (template is IGeneralAccountingEventTemplate)
             {
-                var journal = new GeneralAccountingService(companyFile).NewEvent();
-                journal.Memo = Record.Get<string>(template, "Memo");
-                journal.DateOccurred = due;
-                foreach (var line in journalTemplate.Lines)
-                {
-                    var copy = Record.Project<IGeneralAccountingEventLine>(Record.Copy(line));
-                    Record.Set(copy, "Id", 0);
-                    journal.Lines.Add(copy);
-                }
-                var service = new RecordJournalContainerService(companyFile);
-                IEnumerable<IValidationResult> findings;
-                if (!service.ProcessContainer(new RecordJournalContainer { GeneralAccountingEvent = journal }, out findings))
-                {
-                    results.AddRange(findings);
-                    return null;
-                }
-                return journal;
+                var journal = Journal(companyFile, template, due);
+                made = new RecordJournalContainerService(companyFile).ProcessContainer(new RecordJournalContainer { GeneralAccountingEvent = journal }, out findings) ? journal : null;
             }
-            return null;
+            else if (template is ICashPaymentEventTemplate)
+            {
+                var payment = Payment(companyFile.Data, template, due);
+                made = new SpendMoneyContainerService(companyFile).ProcessContainer(new SpendMoneyContainer { CashPaymentEvent = payment }, out findings) ? payment : null;
+            }
+            if (made == null && findings != null)
+            {
+                results.AddRange(findings);
+            }
+            return made;
         }
     }
 }

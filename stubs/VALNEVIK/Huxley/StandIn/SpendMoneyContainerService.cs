@@ -49,9 +49,13 @@ namespace VALNEVIK.Huxley.StandIn
             return GetCompositeObjectById(objectSetVersions, id);
         }
 
+        /// <summary>
+        /// A new entry made from the template a recurring transaction's action records.
+        /// </summary>
         public ICompositeObject<ISpendMoneyContainer> GetCompositeObjectFromByActionId(IEnumerable<IObjectSetVersion> objectSetVersions, int actionId, int? accountId)
         {
-            return GetCompositeObjectById(objectSetVersions, actionId);
+            var template = RecurringSchedules.TemplateOfAction(Data, actionId);
+            return template == null ? null : Composite(objectSetVersions, RecurringSchedules.Payment(Data, template, DateTime.Today));
         }
 
         /// <summary>
