@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.API.Services.EventTemplates;
 using VALNEVIK.Huxley.API.Services.RecurringTransaction;
 using VALNEVIK.Huxley.ApplicationServices.APIManagers.Interfaces;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -193,6 +194,16 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPeriodicScheduleService), f => new PeriodicScheduleService(f) },
                 { typeof(ISubPeriodicScheduleService), f => new SubPeriodicScheduleService(f) },
                 { typeof(ICreateFromTemplateActionService), f => new CreateFromTemplateActionService(f) },
+                { typeof(IGeneralAccountingEventTemplateService), f => new GeneralAccountingEventTemplateService(f) },
+                { typeof(ICashPaymentEventTemplateService), f => new CashPaymentEventTemplateService(f) },
+                { typeof(ICashReceiptEventTemplateService), f => new CashReceiptEventTemplateService(f) },
+                { typeof(IPurchaseEventTemplateService), f => new PurchaseEventTemplateService(f) },
+                { typeof(ISaleEventTemplateService), f => new SaleEventTemplateService(f) },
+                { typeof(ISaleQuoteTemplateService), f => new SaleQuoteTemplateService(f) },
+                { typeof(ITransferMoneyTemplateService), f => new TransferMoneyTemplateService(f) },
+                { typeof(ISaleOrderTemplateService), f => new SaleOrderTemplateService(f) },
+                { typeof(IPurchaseOrderTemplateService), f => new PurchaseOrderTemplateService(f) },
+                { typeof(IPurchaseQuoteTemplateService), f => new PurchaseQuoteTemplateService(f) },
                 { typeof(ICreateCashPaymentEventFromTemplateActionService), f => new CreateCashPaymentEventFromTemplateActionService(f) },
                 { typeof(IPromptUserToCreateCashPaymentEventFromTemplateActionService), f => new PromptUserToCreateCashPaymentEventFromTemplateActionService(f) },
                 { typeof(ICreateCashReceiptEventFromTemplateActionService), f => new CreateCashReceiptEventFromTemplateActionService(f) },
