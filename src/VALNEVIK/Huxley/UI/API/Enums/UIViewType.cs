@@ -154,5 +154,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         EnterSale,
         ReceivePayment,
         PaySuperannuation,
+        RecurringTransactions,
+        RecurringTransactionSchedule,
     }
 }
