@@ -155,5 +155,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ReceivePayment,
         SalesRegister,
         PaySuperannuation,
+        RecurringTransactions,
+        RecurringTransactionSchedule,
     }
 }
