@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
@@ -174,6 +176,56 @@ namespace VALNEVIK.Huxley.Tests
             noneContext.ProcessContainerObject();
             Assert.Null(noneContext.SavedReceivePaymentId);
             Assert.Equal(55m, Row(companyFile, customer, "00000002").BalanceDue);
+        }
+
+        [Fact]
+        public void CreditIsAppliedToAnOpenInvoiceButNotBeyondWhatIsLeftOfIt()
+        {
+            var companyFile = Start.SignIn("ApplyToSale");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var ids = new List<int>();
+            foreach (var amount in new[] { 100m, -20m })
+            {
+                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+                ids.Add(sale.SavedSaleId);
+            }
+            Assert.Equal(-22m, Row(companyFile, customer, "00000002").BalanceDue);
+
+            UISettleSaleReturnEvent Settle(out ApplyToSaleContext context)
+            {
+                var creditContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                var apply = (ApplyToSaleContext)companyFile.GetNewContext(UIViewType.ApplyToSale);
+                var settlement = new UISettleSaleReturnEvent(apply.GetContainerObject(ids[1]).SettleSaleReturnEvent);
+                settlement.SetContext(apply);
+                settlement.LinkedSale = creditContext.GetSaleEventContainerById(ids[1], false).SaleEvent;
+                apply.SetContainerContents += args => ((ApplyToSaleContainer)args.Container).SettleSaleReturnEvent = settlement.BusinessObject;
+                apply.ProcessValidationMessages += args => args.Proceed = false;
+                context = apply;
+                return settlement;
+            }
+
+            // The open invoice is listed; the screen joins it to the settlement and gives it a line before an
+            // amount is applied.
+            void Apply(decimal amount)
+            {
+                var settlement = Settle(out var context);
+                var row = settlement.Lines.Single();
+                Assert.Equal("00000001", row.LinkedInvoiceNumber);
+                var line = context.CreateService<ISettleSaleReturnEventService>().GetNewSaleEventLine();
+                line.SaleEventId = row.SaleId;
+                ((UISettleSaleReturnEventLineInput)row).InjectParentEvent(settlement);
+                ((UISettleSaleReturnEventLineInput)row).InjectNewSaleLine(line);
+                row.AppliedAmount = amount;
+                context.ProcessContainerObject();
+            }
+
+            // More than the credit holds is not applied.
+            Apply(30m);
+            Assert.Equal(110m, Row(companyFile, customer, "00000001").BalanceDue);
+            Apply(22m);
+            Assert.Equal(88m, Row(companyFile, customer, "00000001").BalanceDue);
+            Assert.Equal(0m, Row(companyFile, customer, "00000002").BalanceDue);
         }
 
         [Fact]

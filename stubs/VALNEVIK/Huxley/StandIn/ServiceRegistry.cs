@@ -148,6 +148,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IReceivePaymentContainerService), f => new ReceivePaymentContainerService(f) },
                 { typeof(IReceivePaymentEventService), f => new ReceivePaymentContainerService(f) },
                 { typeof(IPresentationSalesService), f => new SalesPresentationService(f) },
+                { typeof(IApplyToSaleContainerService), f => new ApplyToSaleContainerService(f) },
+                { typeof(ISettleSaleReturnEventService), f => new ApplyToSaleContainerService(f) },
                 { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },

@@ -140,6 +140,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
             { UIViewType.SalesRegister, typeof(SalesRegisterContext) },
+            { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };

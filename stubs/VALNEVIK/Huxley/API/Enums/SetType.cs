@@ -127,6 +127,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleQuoteItem,
         SalesAndPurchasesInfo,
         ReceivePayment,
+        SettleSaleReturn,
         LinkedDocument,
     }
 }

@@ -154,6 +154,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         EnterSale,
         ReceivePayment,
         SalesRegister,
+        ApplyToSale,
         PaySuperannuation,
         RecurringTransactions,
         RecurringTransactionSchedule,
