@@ -418,3 +418,4 @@ namespace VALNEVIK.Huxley.UI.Model.ObjectValueModels.Payroll.Superannuation { }
 namespace VALNEVIK.Huxley.Messaging.Localization.UI { }
 namespace VALNEVIK.Huxley.API.Security { }
 namespace VALNEVIK.Huxley.API.Repositories { }
+namespace VALNEVIK.Huxley.Shared.CrossCutting.ServiceModelExtensions.ClientProxy { }

@@ -229,6 +229,43 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void HistoricalSaleSplitsItsTaxOutOfTheTotalAndCountsInTheCustomersBalance()
+        {
+            var companyFile = Start.SignIn("HistoricalSale");
+            var customer = Customer(companyFile, "Harbour Traders");
+            UIHistoricalSale NewHistorical(out HistoricalSaleContext context)
+            {
+                context = (HistoricalSaleContext)companyFile.GetNewContext(UIViewType.HistoricalSale);
+                var sale = new UIHistoricalSale(context.GetNewContainerObject().HistoricalSale);
+                sale.SetContext(context);
+                var saving = sale;
+                context.SetContainerContents += args => ((HistoricalSaleContainer)args.Container).HistoricalSale = saving.BusinessObject;
+                context.ProcessValidationMessages += args => args.Proceed = false;
+                return sale;
+            }
+
+            // Without a customer the save is refused.
+            var orphan = NewHistorical(out var orphanContext);
+            orphan.TotalIncludingTax = 55m;
+            Assert.Throws<HuxleyUIException>(() => orphanContext.ProcessContainerObject());
+
+            var historical = NewHistorical(out var context);
+            historical.Card = historical.BuildLookup<UICardLookup, ICardLookup>(customer);
+            historical.TotalIncludingTax = 110m;
+            historical.TaxCode = TaxCode(companyFile, context, "GST");
+            Assert.Equal(10m, historical.TaxTotal);
+            context.ProcessContainerObject();
+
+            var row = Row(companyFile, customer, historical.EventId);
+            Assert.True(row.IsHistorical);
+            Assert.Equal(110m, row.BalanceDue);
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                Assert.Single(register.GetAllSaleRegisterSummary(null, null, null).SaleRegisterSummaries);
+            }
+        }
+
+        [Fact]
         public void SalesNumberingKeepsTheNextNumberSetButNotAnEmptyOne()
         {
             var companyFile = Start.SignIn("SalesNumbering");

@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
@@ -17,6 +19,12 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<ISaleEvent>("IsOpen", (sale, arguments) => PurchaseEvents.BalanceDue(sale) != 0m);
             Record.Define<ISaleEvent>("IsOverpaid", (sale, arguments) => PurchaseEvents.BalanceDue(sale) < 0m);
             Record.Define<ISaleEvent>("IsForeignSale", (sale, arguments) => Record.Get<int?>(sale, "ForeignCurrencyId").HasValue);
+            // A tax transaction worked out by the tax service is the sum of its components; one set
+            // straight on a line holds its amount.
+            Record.Define<ITaxTransaction>("EffectiveTaxAmount", (transaction, arguments) =>
+                Record.Values(transaction).TryGetValue("Component", out var components) && components is IEnumerable<ITaxTransactionComponent> list && list.Any()
+                    ? BankingEvents.Amount(list.Sum(c => c.Amount?.Value ?? 0m))
+                    : Record.Values(transaction).TryGetValue("EffectiveTaxAmount", out var stored) ? stored : null);
             Record.Define<ISaleOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
             Record.Define<ISaleOrder>("IsForeignSale", (order, arguments) => Record.Get<int?>(order, "ForeignCurrencyId").HasValue);
             Record.Define<ISaleQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));

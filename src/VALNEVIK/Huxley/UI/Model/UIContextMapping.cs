@@ -141,6 +141,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
             { UIViewType.SalesRegister, typeof(SalesRegisterContext) },
             { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
+            { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };

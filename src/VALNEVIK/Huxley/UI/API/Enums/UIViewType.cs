@@ -155,6 +155,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ReceivePayment,
         SalesRegister,
         ApplyToSale,
+        HistoricalSale,
         PaySuperannuation,
         RecurringTransactions,
         RecurringTransactionSchedule,
