@@ -13,6 +13,7 @@ using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using Xunit;
@@ -262,6 +263,24 @@ namespace VALNEVIK.Huxley.Tests
             using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
             {
                 Assert.Single(register.GetAllSaleRegisterSummary(null, null, null).SaleRegisterSummaries);
+            }
+        }
+
+        [Fact]
+        public void EasySetupSalesStepKeepsTheSalesPreferences()
+        {
+            var companyFile = Start.SignIn("ESASales");
+            using (var context = (ESASalesContext)companyFile.GetNewContext(UIViewType.ESASales))
+            {
+                var preferences = new UICompanyPreferences(context.GetEsaContainerObject().CompanyPreferences);
+                preferences.SetContext(context);
+                Assert.False(preferences.AutoLogForSales);
+                preferences.AutoLogForSales = true;
+                AccountsTests.Save<IESASalesContainer>(context, c => c.CompanyPreferences = preferences.BusinessObject);
+            }
+            using (var context = (ESASalesContext)companyFile.GetNewContext(UIViewType.ESASales))
+            {
+                Assert.True(context.GetEsaContainerObject().CompanyPreferences.AutoLogForSales);
             }
         }
 

@@ -142,6 +142,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.SalesRegister, typeof(SalesRegisterContext) },
             { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
             { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
+            { UIViewType.ESASales, typeof(ESASalesContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Core.Validation;
 using System;
 using System.Collections.Generic;
@@ -10,5 +11,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     {
         public IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; set; }
         public IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; set; }
+
+        public IIntCompanyPreferences CompanyPreferences { get; set; }
     }
 }

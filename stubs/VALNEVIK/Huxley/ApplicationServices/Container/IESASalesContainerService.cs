@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public interface IESASalesContainerService : IObjectContainerBusinessService<IESASalesContainer>
     {
         ICompositeObject<IESASalesContainer> GetEsaPurchaseContainerObject(IEnumerable<IObjectSetVersion> objectSetVersions);
+
+        ICompositeObject<IESASalesContainer> GetEsaSalesContainerObject(IEnumerable<IObjectSetVersion> objectSetVersions);
     }
 }

@@ -156,6 +156,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         SalesRegister,
         ApplyToSale,
         HistoricalSale,
+        ESASales,
         PaySuperannuation,
         RecurringTransactions,
         RecurringTransactionSchedule,

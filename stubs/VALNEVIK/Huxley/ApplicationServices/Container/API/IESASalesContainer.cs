@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Core.Validation;
 using System;
 using System.Collections.Generic;
@@ -10,5 +11,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     {
         IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; }
         IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; }
+
+        IIntCompanyPreferences CompanyPreferences { get; set; }
     }
 }
