@@ -139,6 +139,10 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.EnterSale, typeof(EnterSaleContext) },
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
+            { UIViewType.SalesRegister, typeof(SalesRegisterContext) },
+            { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
+            { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
+            { UIViewType.ESASales, typeof(ESASalesContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };

@@ -126,6 +126,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        ReceivePayment,
+        SettleSaleReturn,
         LinkedDocument,
     }
 }
