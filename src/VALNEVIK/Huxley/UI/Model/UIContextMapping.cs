@@ -130,6 +130,13 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.EnterSale, typeof(EnterSaleContext) },
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
+            { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
+            { UIViewType.PayBill, typeof(PayBillContext) },
+            { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },
+            { UIViewType.HistoricalPurchase, typeof(HistoricalPurchaseContext) },
+            { UIViewType.ESAPurchase, typeof(ESAPurchaseContext) },
+            { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
+            { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
         };
 
         /// <summary>

@@ -114,6 +114,7 @@ namespace VALNEVIK.Huxley.API.Enums
         PurchaseOrder,
         PurchaseQuote,
         PayBillEvent,
+        SettlePurchaseReturnEvent,
         TransferMoneyTemplate,
         SalesNumbering,
         SaleOrderItem,

@@ -1,0 +1,134 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The summaries the purchase screens list, projected from the stored quotes, orders and
+    /// bills: totals with tax, what is paid, what is still owed and the status that follows.
+    /// </summary>
+    public static class PurchaseSummaries
+    {
+        /// <summary>
+        /// The stored purchases of the three sets with their register type.
+        /// </summary>
+        public static IEnumerable<(object Purchase, PurchaseRegisterType Type)> Purchases(CompanyFileData data)
+        {
+            return data.List<IPurchaseEvent>(SetType.PurchaseEvent).Select(p => ((object)p, PurchaseRegisterType.Bill))
+                .Concat(data.List<IPurchaseOrder>(SetType.PurchaseOrder).Select(p => ((object)p, PurchaseRegisterType.Order)))
+                .Concat(data.List<IPurchaseQuote>(SetType.PurchaseQuote).Select(p => ((object)p, PurchaseRegisterType.Quote)));
+        }
+
+        public static decimal Paid(object purchase)
+        {
+            return Record.Get<IMutableAmount>(purchase, "PaidToDate")?.Value ?? 0m;
+        }
+
+        /// <summary>
+        /// A bill is closed once nothing is owed on it, part paid once something is paid;
+        /// orders and quotes stay open.
+        /// </summary>
+        public static PurchaseRegisterStatus Status(object purchase, PurchaseRegisterType type)
+        {
+            if (type != PurchaseRegisterType.Bill)
+            {
+                return PurchaseRegisterStatus.Open;
+            }
+            var due = PurchaseEvents.BalanceDue(purchase);
+            if (due == 0m)
+            {
+                return PurchaseRegisterStatus.Closed;
+            }
+            if (due < 0m)
+            {
+                return PurchaseRegisterStatus.DebitOrOverPaid;
+            }
+            return Paid(purchase) != 0m ? PurchaseRegisterStatus.PartPaid : PurchaseRegisterStatus.NotPaid;
+        }
+
+        public static string SupplierName(CompanyFileData data, int? cardId)
+        {
+            var card = cardId.HasValue ? data.Get<ICard>(CardService.Cards, cardId.Value) : null;
+            return card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName);
+        }
+
+        public static IPurchaseRegisterSummary Register(CompanyFileData data, object purchase, PurchaseRegisterType type)
+        {
+            var status = Status(purchase, type);
+            var date = Record.Get<DateTime>(purchase, "DateOccurred");
+            return Record.Create<IPurchaseRegisterSummary>(new Dictionary<string, object>
+            {
+                { "Id", Record.Get<int>(purchase, "Id") },
+                { "DateOccurred", date },
+                { "EventId", Record.Get<string>(purchase, "EventId") },
+                { "CustomerPurchaseOrderIdentifier", Record.Get<string>(purchase, "ReferenceForCard") },
+                { "SupplierName", SupplierName(data, Record.Get<int?>(purchase, "CardId")) },
+                { "Amount", PurchaseEvents.TotalAmount(purchase) },
+                { "AppliedAmount", Paid(purchase) },
+                { "BalanceDue", type == PurchaseRegisterType.Bill ? PurchaseEvents.BalanceDue(purchase) : PurchaseEvents.TotalAmount(purchase) - Paid(purchase) },
+                { "CardId", Record.Get<int?>(purchase, "CardId") },
+                { "DateClosed", status == PurchaseRegisterStatus.Closed ? (DateTime?)date : null },
+                { "Memo", Record.Get<string>(purchase, "Memo") },
+                { "PromisedDate", Record.Get<DateTime?>(purchase, "PromisedDate") },
+                { "PurchaseType", type },
+                { "Status", status },
+                { "HasAttachedDocuments", (bool?)false },
+            });
+        }
+
+        /// <summary>
+        /// What a payment or a settlement can be applied to on a bill or an order.
+        /// </summary>
+        public static IPurchaseDiscountSummary Discount(object purchase, PurchaseRegisterType type)
+        {
+            var due = PurchaseEvents.TotalAmount(purchase) - Paid(purchase);
+            return Record.Create<IPurchaseDiscountSummary>(new Dictionary<string, object>
+            {
+                { "Id", Record.Get<int>(purchase, "Id") },
+                { "EventId", Record.Get<string>(purchase, "EventId") },
+                { "DateOccurred", Record.Get<DateTime>(purchase, "DateOccurred") },
+                { "DiscountExpires", Record.Get<DateTime>(purchase, "DateOccurred") },
+                { "BalanceDue", due },
+                { "OriginalBalanceDue", due },
+                { "BalanceDueForeign", due },
+                { "DiscountAmount", 0m },
+                { "DiscountAmountForeign", 0m },
+                { "PurchaseType", type },
+                { "Status", Status(purchase, type) },
+                { "SupplierInvoiceNumber", Record.Get<string>(purchase, "ReferenceForCard") },
+            });
+        }
+
+        /// <summary>
+        /// The supplier's bills (still owing, or all) and orders as summaries to apply to.
+        /// </summary>
+        public static IEnumerable<IPurchaseDiscountSummary> OpenDiscounts(CompanyFileData data, int cardId, bool includeClosed)
+        {
+            return Purchases(data)
+                .Where(p => p.Type != PurchaseRegisterType.Quote && Record.Get<int?>(p.Purchase, "CardId") == cardId)
+                .Where(p => includeClosed || PurchaseEvents.TotalAmount(p.Purchase) - Paid(p.Purchase) > 0m)
+                .Select(p => Discount(p.Purchase, p.Type))
+                .ToList();
+        }
+
+        /// <summary>
+        /// Adds the amount to what is paid on the stored bill or order.
+        /// </summary>
+        public static void ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount)
+        {
+            var purchase = data.Get<object>(setType, id);
+            if (purchase == null)
+            {
+                return;
+            }
+            Record.Set(purchase, "PaidToDate", BankingEvents.Amount(Paid(purchase) + amount));
+            data.Save(setType, purchase);
+        }
+    }
+}
