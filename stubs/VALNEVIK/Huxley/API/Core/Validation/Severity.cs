@@ -13,5 +13,8 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         Notification,
         Valid,
         Info,
+        Medium = Warning,
+        High = Error,
+        FatalError = Blocking,
     }
 }
