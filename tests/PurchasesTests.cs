@@ -12,6 +12,7 @@ using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using Xunit;
 
@@ -88,6 +89,61 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 100m, 50m }, saved.Lines.OfType<UIPurchaseEventLine>().Select(l => l.Amount));
             Assert.Equal(165m, saved.Amount.Value);
             Assert.Equal(165m, saved.BalanceDue);
+        }
+
+        /// <summary>
+        /// Saves a new bill to the supplier with a line for each amount, taxed at GST.
+        /// </summary>
+        private static int SaveBill(IUICompanyFile companyFile, int supplierId, params decimal[] amounts)
+        {
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = NewBill(companyFile, context, supplierId, amounts);
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+            return context.SavedId;
+        }
+
+        private static UIPurchaseRegister Registered(IUICompanyFile companyFile, int purchaseId)
+        {
+            var context = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
+            var summary = context.GetAllPurchaseRegisterSummary(null, null, null).PurchaseRegisterSummaries.Single(s => s.Id == purchaseId);
+            var register = new UIPurchaseRegister(summary);
+            register.SetContext(context);
+            return register;
+        }
+
+        private static int AccountId(IUICompanyFile companyFile, string name)
+        {
+            companyFile.RefreshCache(new[] { SetType.Account });
+            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
+            return accounts.Single(a => a.AccountName == name).Id;
+        }
+
+        [Fact]
+        public void PayingABillLowersWhatIsOwedOnItInTheRegister()
+        {
+            var companyFile = Start.SignIn("PayBill");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var billId = SaveBill(companyFile, supplier, 100m, 50m);
+            Assert.Equal(165m, Registered(companyFile, billId).BalanceDue);
+
+            var context = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(context.GetNewPayBillContainerObject(AccountId(companyFile, "Cheque Account")).PayBill);
+            payment.SetContext(context);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var line = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
+            Assert.Equal(165m, line.TotalOwed);
+            line.AppliedAmount = 100m;
+            Assert.Equal(100m, payment.TotalApplied);
+
+            context.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            context.ProcessContainerObject();
+
+            var saved = context.GetPayBillContainerObjectById(context.SavedPayBillId.Value, null).PayBill;
+            Assert.Equal(100m, saved.Amount.Value);
+            var register = Registered(companyFile, billId);
+            Assert.Equal(65m, register.BalanceDue);
+            Assert.Equal(100m, register.DebitAmount);
         }
     }
 }

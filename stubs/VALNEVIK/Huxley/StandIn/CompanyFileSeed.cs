@@ -81,7 +81,7 @@ namespace VALNEVIK.Huxley.StandIn
             Account(data, "1-1310", "Trade Debtors", assets, false);
             var gstPaid = Account(data, "1-1330", "GST Paid", assets, false);
             var liabilities = Account(data, "2-0000", "Liabilities", null, true);
-            Account(data, "2-1510", "Trade Creditors", liabilities, false);
+            var tradeCreditors = Account(data, "2-1510", "Trade Creditors", liabilities, false);
             var gstCollected = Account(data, "2-1310", "GST Collected", liabilities, false);
             var equity = Account(data, "3-0000", "Equity", null, true);
             Account(data, "3-8000", "Retained Earnings", equity, false);
@@ -124,6 +124,7 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.D_THD_CUSTOMER_FREIGHT, freightCollected);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreight, freightPaid);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreightDefaultAccount, freightPaid);
+            DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {
