@@ -147,6 +147,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
             { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
+            { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };
 
         /// <summary>
