@@ -12,7 +12,10 @@ using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.UI.Model.Facades;
+using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using Xunit;
 
@@ -144,6 +147,140 @@ namespace VALNEVIK.Huxley.Tests
             var register = Registered(companyFile, billId);
             Assert.Equal(65m, register.BalanceDue);
             Assert.Equal(100m, register.DebitAmount);
+        }
+
+        [Fact]
+        public void OrderTotalsComeFromItsLinesAndTheRegisterListsIt()
+        {
+            var companyFile = Start.SignIn("Order");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            context.FormType = EnterPurchasesFormType.PurchaseOrder;
+            var order = new UIPurchaseOrderPayment(context.GetCompositeObjectNewPurchaseOrderContainer(null).PurchaseOrder);
+            order.SetContext(context);
+            order.Card = order.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            order.Lines.AddNew();
+            var line = (UIPurchaseOrderLine)order.Lines.Last();
+            line.Account = Account(companyFile, context, "Purchases");
+            line.Amount = 200m;
+            line.TaxCode = TaxCode(companyFile, context, "GST");
+            Assert.Equal(200m, order.SubTotal);
+            Assert.Equal(20m, order.TaxTotal);
+            Assert.Equal(220m, order.Amount.Value);
+
+            context.SetContainerContents += args => ((PurchaseOrderContainer)args.Container).PurchaseOrder = order.BusinessObject;
+            context.ProcessContainerObject();
+
+            var register = Registered(companyFile, context.SavedId);
+            Assert.Equal("Acme Supplies", register.SupplierName);
+            Assert.Equal(220m, register.Amount.Value);
+            Assert.Equal(PurchaseRegisterType.Order, register.BusinessObject.PurchaseType);
+        }
+
+        [Fact]
+        public void ADebitAppliedToABillSettlesBoth()
+        {
+            var companyFile = Start.SignIn("ApplyDebit");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var debitId = SaveBill(companyFile, supplier, -30m);
+            var billId = SaveBill(companyFile, supplier, 100m);
+
+            var context = (ApplyToPurchaseContext)companyFile.GetNewContext(UIViewType.ApplyToPurchase);
+            var settlement = new UISettlePurchaseReturnEvent(context.GetNewApplyToPurchaseContainerObject(debitId).SettlePurchaseReturnEvent);
+            settlement.SetContext(context);
+            settlement.LinkedPurchase = context.CreateService<IIntPurchaseEventService>().GetItemById(debitId);
+            var line = settlement.Lines.OfType<UISettlePurchaseReturnEventLineInput>().Single();
+            Assert.Equal(billId, line.PurchaseId);
+            var purchaseLine = context.CreateService<ISettlePurchaseReturnEventService>().GetNewPurchaseEventLine();
+            purchaseLine.PurchaseEventId = billId;
+            line.InjectNewPurchaseLine(purchaseLine);
+            context.SetContainerContents += args => ((ApplyToPurchaseContainer)args.Container).SettlePurchaseReturnEvent = settlement.BusinessObject;
+
+            // The debit holds 33.00 (30.00 and its tax): applying more is not saved.
+            line.AppliedAmount = 50m;
+            context.ProcessContainerObject();
+            Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
+
+            line.AppliedAmount = 33m;
+            context.ProcessContainerObject();
+            Assert.Equal(77m, Registered(companyFile, billId).BalanceDue);
+            Assert.Equal(0m, Registered(companyFile, debitId).BalanceDue);
+        }
+
+        [Fact]
+        public void HistoricalPurchaseSplitsTheTaxOutOfItsTotalAndIsSaved()
+        {
+            var companyFile = Start.SignIn("Historical");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var context = (HistoricalPurchaseContext)companyFile.GetNewContext(UIViewType.HistoricalPurchase);
+            var purchase = new UIHistoricalPurchase(context.GetNewContainerObject().PurchaseEvent);
+            purchase.SetContext(context);
+            purchase.Card = purchase.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            purchase.TaxCode = TaxCode(companyFile, context, "GST");
+            purchase.TotalIncludingTax = 110m;
+            Assert.Equal(10m, purchase.TaxTotal);
+
+            context.SetContainerContents += args => ((HistoricalPurchaseContainer)args.Container).PurchaseEvent = purchase.BusinessObject;
+            context.ProcessContainerObject();
+
+            var billId = companyFile.GetNewContext(UIViewType.LinkExistingBill) is LinkExistingBillContext link
+                ? link.GetPurchaseEvents(null).PurchaseEvents.Single().Id
+                : 0;
+            var reloaded = (HistoricalPurchaseContext)companyFile.GetNewContext(UIViewType.HistoricalPurchase);
+            var saved = new UIHistoricalPurchase(reloaded.GetContainerObjectById(billId).PurchaseEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(110m, saved.TotalIncludingTax);
+            Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
+        }
+
+        [Fact]
+        public void PrintPurchasesListsTheSuppliersOpenPurchases()
+        {
+            var companyFile = Start.SignIn("PrintPurchases");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var other = Supplier(companyFile, "Other Supplies");
+            var billId = SaveBill(companyFile, supplier, 100m);
+            SaveBill(companyFile, other, 40m);
+
+            var context = (PrintPurchasesContext)companyFile.GetNewContext(UIViewType.PrintPurchases);
+            var filter = new UIPrintPurchasesFilter();
+            filter.SetContext(context);
+            filter.Card = (UICard)filter.BuildLookup<UICardLookup, ICardLookup>(supplier).GetUIEntityFromLookup();
+            var printed = context.GetPrintPurchasesContainer(filter.ConvertToNewDto(), null).PrintPurchasesSummaries.Select(s => new UIPrintPurchasesSummary(s)).Single();
+            Assert.Equal(billId, printed.Id);
+            Assert.Equal("Acme Supplies", printed.Supplier);
+            Assert.Equal(110m, printed.Amount);
+        }
+
+        [Fact]
+        public void PurchaseAndPaymentRulesRefuseWhatCannotBeSaved()
+        {
+            var companyFile = Start.SignIn("PurchaseRules");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+
+            // A bill needs a supplier.
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = NewBill(companyFile, context, supplier, 100m);
+            bill.Card = null;
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.Contains("Card", refused.ValidationMessages.Select(m => m.PropertyName));
+
+            // A payment applies no more to a bill than is owed on it.
+            var billId = SaveBill(companyFile, supplier, 100m);
+            var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(AccountId(companyFile, "Cheque Account")).PayBill);
+            payment.SetContext(pay);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.PurchaseId == billId).AppliedAmount = 120m;
+            pay.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            refused = null;
+            pay.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+            Assert.ThrowsAny<System.Exception>(() => pay.ProcessContainerObject());
+            Assert.Contains("AppliedAmountMutable", refused.ValidationMessages.Select(m => m.PropertyName));
+            Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
         }
     }
 }

@@ -91,11 +91,13 @@ namespace VALNEVIK.Huxley.StandIn
                 results.Add(CardRules.Error(purchase, "CardId", CardRules.Required));
             }
             var lines = Lines(purchase).Where(l => !Is(l, "FreightLine")).ToList();
+            // A historical purchase's single line is posted to no account of its own.
+            var named = lines.Where(l => !Is(l, "HistoricalLine"));
             if (lines.Count == 0)
             {
                 results.Add(CardRules.Error(purchase, "Lines", (int)RuleCode.TooFewLines));
             }
-            foreach (var line in lines)
+            foreach (var line in named)
             {
                 var amount = Record.Get<IMutableAmount>(line, "Amount")?.Value ?? 0m;
                 var name = Is(line, "ItemLine") ? "ItemId" : "AccountId";
