@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -11,6 +12,7 @@ using VALNEVIK.Huxley.UI.Framework.EventArgs;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -281,6 +283,50 @@ namespace VALNEVIK.Huxley.Tests
             Assert.ThrowsAny<System.Exception>(() => pay.ProcessContainerObject());
             Assert.Contains("AppliedAmountMutable", refused.ValidationMessages.Select(m => m.PropertyName));
             Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
+        }
+
+        [Fact]
+        public void ItemsReceivedOnAnOrderAreStoredAgainstItsLines()
+        {
+            var companyFile = Start.SignIn("ReceiveItems");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var itemId = InventoryTests.NewItem(companyFile, "W-1", "Widget");
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            context.FormType = EnterPurchasesFormType.PurchaseOrder;
+            var order = new UIPurchaseOrderPayment(context.GetCompositeObjectNewPurchaseOrderContainer(null).PurchaseOrder);
+            order.SetContext(context);
+            order.Card = order.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            order.Lines.LayoutType = LayoutType.Items;
+            order.Lines.AddNew();
+            var ordered = (UIPurchaseOrderItemLine)order.Lines.Last();
+            companyFile.RefreshCache(new[] { SetType.PurchasedItem });
+            ordered.Item = ordered.BuildLookup<UIItemLookup, IItemLookup>(itemId);
+            ordered.UnitCount = 5m;
+            context.SetContainerContents += args => ((PurchaseOrderContainer)args.Container).PurchaseOrder = order.BusinessObject;
+            context.ProcessContainerObject();
+            var orderId = context.SavedId;
+
+            for (var receipt = 1; receipt <= 2; receipt++)
+            {
+                var receiving = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+                receiving.FormType = EnterPurchasesFormType.ReceiveItems;
+                var container = receiving.GetReceiveItemsContainerById(orderId);
+                var receive = new UIPurchaseOrderReceiveItemEvent(container.PurchaseOrder) { ReceiveItemEvent = container.ReceiveItemEvent };
+                receive.SetContext(receiving);
+                receive.GeneratePurchaseOrderLines(container.NewReceiveItemEventLines.ToList());
+                var line = receive.Lines.OfType<UIPurchaseOrderReceiveItemEventLine>().Single();
+                // The second receipt sees the units the first one stored.
+                Assert.Equal(receipt == 1 ? 0m : 2m, line.UnitReceived);
+                line.ReceiveUnitCount = 2m;
+                Assert.Equal(receipt * 2m, line.Quantity);
+                receiving.SetContainerContents += args =>
+                {
+                    var received = (ReceiveItemsContainer)args.Container;
+                    received.PurchaseOrder = receive.BusinessObject;
+                    received.NewReceiveItemEventLines = new List<IReceiveItemEventLine> { line.ReceiveItemEventLine };
+                };
+                receiving.ProcessContainerObject();
+            }
         }
     }
 }

@@ -42,6 +42,8 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.CurrencyItem, SetType.CurrencySetSet, typeof(ICurrencyLookup), Kind.Lookup, null),
             (SetType.Location, SetType.Location, typeof(ILocationLookup), Kind.Lookup, null),
             (SetType.PriceLevelItem, SetType.PriceLevelItem, typeof(IPriceLevelLookup), Kind.Lookup, null),
+            (SetType.PurchasedItem, SetType.ItemItem, typeof(IPurchasedItemLookup), Kind.Lookup, null),
+            (SetType.SupplierBuyingDetail, SetType.CardItemWithPriceLevels, typeof(ISupplierBuyingDetailsLookup), Kind.Lookup, null),
         };
 
         /// <summary>

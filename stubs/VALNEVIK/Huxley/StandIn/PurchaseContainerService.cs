@@ -144,10 +144,57 @@ namespace VALNEVIK.Huxley.StandIn
             return Composite(objectSetVersions, OrderContainer(new ReceiveItemsContainer(), PurchaseEvents.NewPurchase<IPurchaseOrder, IPurchaseOrderLineBase>(Data, SetType.PurchaseOrder)));
         }
 
+        /// <summary>
+        /// A stored order to receive items on: what its item lines have received so far, and a new
+        /// receipt line for each of them.
+        /// </summary>
         public ICompositeObject<IPurchaseContainer> GetReceiveItemsContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
         {
             var order = Data.Get<IPurchaseOrder>(SetType.PurchaseOrder, id);
-            return order == null ? null : Composite(objectSetVersions, OrderContainer(new ReceiveItemsContainer(), order));
+            if (order == null)
+            {
+                return null;
+            }
+            var itemLines = order.Lines.OfType<IPurchaseOrderItemLine>().ToList();
+            var received = Data.List<IReceiveItemEvent>(SetType.ReceiveItemEvent).Where(r => Record.Get<int>(r, "PurchaseOrderId") == id)
+                .SelectMany(r => r.Lines).ToList();
+            var container = new ReceiveItemsContainer
+            {
+                ReceiveItemEvent = ReceiveItemEvent(id, itemLines.Select(l => ReceiveLine(l.Id, received.Where(r => r.PurchaseOrderItemLineId == l.Id).Sum(r => r.UnitCount)))),
+                NewReceiveItemEventLines = itemLines.Select(l => ReceiveLine(l.Id, 0m)).ToList(),
+            };
+            return Composite(objectSetVersions, OrderContainer(container, order));
+        }
+
+        private static IReceiveItemEventLine ReceiveLine(int orderLineId, decimal unitCount)
+        {
+            return Record.Create<IReceiveItemEventLine>(new Dictionary<string, object>
+            {
+                { nameof(IReceiveItemEventLine.PurchaseOrderItemLineId), orderLineId },
+                { nameof(IReceiveItemEventLine.UnitCount), unitCount },
+            });
+        }
+
+        private static IReceiveItemEvent ReceiveItemEvent(int orderId, IEnumerable<IReceiveItemEventLine> lines)
+        {
+            return Record.Create<IReceiveItemEvent>(new Dictionary<string, object>
+            {
+                { "PurchaseOrderId", orderId },
+                { "DateOccurred", DateTime.Today },
+                { nameof(IReceiveItemEvent.Lines), lines.ToList() },
+            });
+        }
+
+        /// <summary>
+        /// Stores the receipt of the units received now on the order's item lines.
+        /// </summary>
+        private void SaveReceipt(IReceiveItemsContainer container, int orderId)
+        {
+            var lines = (container.NewReceiveItemEventLines ?? new List<IReceiveItemEventLine>()).Where(l => l.UnitCount != 0m).ToList();
+            if (lines.Count > 0)
+            {
+                Data.Save(SetType.ReceiveItemEvent, ReceiveItemEvent(orderId, lines));
+            }
         }
 
         private IPurchaseContainer OrderContainer(ReceiveItemsContainer container, IPurchaseOrder order)
@@ -191,6 +238,10 @@ namespace VALNEVIK.Huxley.StandIn
             }
             var saved = PurchaseEvents.Save(Data, setType, purchase);
             savedId = Record.Get<int>(saved, "Id");
+            if (container is IReceiveItemsContainer receipt)
+            {
+                SaveReceipt(receipt, savedId);
+            }
             savedCardId = Record.Get<int?>(saved, "CardId") ?? 0;
             savedEventId = Record.Get<string>(saved, "EventId");
             savedLifecycleUid = Record.Get<Guid?>(saved, "LifecycleUID") ?? Guid.Empty;

@@ -122,6 +122,12 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static T Save<T>(CompanyFileData data, SetType setType, T purchase) where T : class
         {
+            // Lines are numbered within the purchase so receipts and payments can name them.
+            var lines = Lines(purchase).ToList();
+            foreach (var line in lines.Where(l => Record.Get<int>(l, "Id") == 0))
+            {
+                Record.Set(line, "Id", lines.Max(l => Record.Get<int>(l, "Id")) + 1);
+            }
             return BankingEvents.Save(data, setType, purchase);
         }
     }

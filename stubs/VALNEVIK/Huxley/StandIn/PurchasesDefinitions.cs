@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -16,6 +17,10 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IPurchaseOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
             Record.Define<IPurchaseQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));
             Record.Define<IPurchaseEvent>("IsOpen", (bill, arguments) => PurchaseEvents.BalanceDue(bill) != 0m);
+            // A purchased item's lookup row is projected from the item: its id and its buying
+            // details.
+            Record.Define<IPurchasedItemLookup>("ItemId", (lookup, arguments) => Record.Get<int>(lookup, "Id"));
+            Record.Define<IPurchasedItemLookup>("BuyTaxCodeId", (lookup, arguments) => Record.Get<IPurchasedItem>(lookup, "PurchasedItem")?.BuyTaxCodeId);
             Record.Define<IPurchaseEvent>("IsOverpaid", (bill, arguments) => PurchaseEvents.BalanceDue(bill) < 0m);
         }
     }

@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.API.Services.RecurringTransaction;
 using VALNEVIK.Huxley.ApplicationServices.APIManagers.Interfaces;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.OrderQuote;
+using VALNEVIK.Huxley.API.Services.OrderPurchase;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -56,6 +57,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IIntPurchaseQuoteService), f => new PurchaseQuoteService(f) },
                 { typeof(IPurchaseQuoteServiceLocalTax), f => new PurchaseQuoteService(f) },
                 { typeof(IPurchaseRegisterContainerService), f => new PurchaseRegisterContainerService(f) },
+                { typeof(IReceiveItemEventService), f => new ReceiveItemEventService(f) },
                 { typeof(IPayBillContainerService), f => new PayBillContainerService(f) },
                 { typeof(IApplyToPurchaseContainerService), f => new ApplyToPurchaseContainerService(f) },
                 { typeof(IHistoricalPurchaseContainerService), f => new HistoricalPurchaseContainerService(f) },

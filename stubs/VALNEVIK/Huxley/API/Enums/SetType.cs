@@ -122,6 +122,7 @@ namespace VALNEVIK.Huxley.API.Enums
         PurchaseQuote,
         PayBillEvent,
         SettlePurchaseReturnEvent,
+        ReceiveItemEvent,
         TransferMoneyTemplate,
         SalesNumbering,
         SaleOrderItem,

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.Lines;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -18,5 +19,9 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
         public IEnumerable<IBusinessRuleDescriptor> CashReceiptEventLineRules { get; set; }
 
         public IPurchaseOrder PurchaseOrder { get; set; }
+
+        public IReceiveItemEvent ReceiveItemEvent { get; set; }
+
+        public IList<IReceiveItemEventLine> NewReceiveItemEventLines { get; set; }
     }
 }

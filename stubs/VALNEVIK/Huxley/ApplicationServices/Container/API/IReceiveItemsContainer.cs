@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.Lines;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -17,5 +18,9 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
         IEnumerable<IBusinessRuleDescriptor> CashReceiptEventLineRules { get; }
 
         IPurchaseOrder PurchaseOrder { get; set; }
+
+        IReceiveItemEvent ReceiveItemEvent { get; set; }
+
+        IList<IReceiveItemEventLine> NewReceiveItemEventLines { get; set; }
     }
 }
