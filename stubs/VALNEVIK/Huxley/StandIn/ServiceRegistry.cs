@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.API.Services.RecurringTransaction;
 using VALNEVIK.Huxley.ApplicationServices.APIManagers.Interfaces;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.OrderQuote;
+using VALNEVIK.Huxley.API.Services.OrderPurchase;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -55,6 +56,18 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPurchaseQuoteService), f => new PurchaseQuoteService(f) },
                 { typeof(IIntPurchaseQuoteService), f => new PurchaseQuoteService(f) },
                 { typeof(IPurchaseQuoteServiceLocalTax), f => new PurchaseQuoteService(f) },
+                { typeof(IPurchaseRegisterContainerService), f => new PurchaseRegisterContainerService(f) },
+                { typeof(IReceiveItemEventService), f => new ReceiveItemEventService(f) },
+                { typeof(IPayBillContainerService), f => new PayBillContainerService(f) },
+                { typeof(IApplyToPurchaseContainerService), f => new ApplyToPurchaseContainerService(f) },
+                { typeof(IHistoricalPurchaseContainerService), f => new HistoricalPurchaseContainerService(f) },
+                { typeof(ILinkExistingBillContainerService), f => new LinkExistingBillContainerService(f) },
+                { typeof(IPrintPurchasesContainerService), f => new PrintPurchasesContainerService(f) },
+                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
+                { typeof(IPresentationPurchasesService), f => new PurchasesPresentationService(f) },
+                { typeof(IPayBillEventService), f => new PurchasesPresentationService(f) },
+                { typeof(ISettlePurchaseReturnEventService), f => new PurchasesPresentationService(f) },
+                { typeof(IPresentationPrintEmailService), f => new PurchasesPresentationService(f) },
                 { typeof(ISaleContainerService), f => new SaleContainerService(f) },
                 { typeof(ISaleEventService), f => new SaleEventService(f) },
                 { typeof(IIntSaleEventService), f => new SaleEventService(f) },

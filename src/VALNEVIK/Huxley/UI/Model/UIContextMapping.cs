@@ -143,6 +143,13 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
             { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
             { UIViewType.ESASales, typeof(ESASalesContext) },
+            { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
+            { UIViewType.PayBill, typeof(PayBillContext) },
+            { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },
+            { UIViewType.HistoricalPurchase, typeof(HistoricalPurchaseContext) },
+            { UIViewType.ESAPurchase, typeof(ESAPurchaseContext) },
+            { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
+            { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };

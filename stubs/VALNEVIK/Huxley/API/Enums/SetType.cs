@@ -121,6 +121,8 @@ namespace VALNEVIK.Huxley.API.Enums
         PurchaseOrder,
         PurchaseQuote,
         PayBillEvent,
+        SettlePurchaseReturnEvent,
+        ReceiveItemEvent,
         TransferMoneyTemplate,
         SalesNumbering,
         SaleOrderItem,
