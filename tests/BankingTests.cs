@@ -241,8 +241,8 @@ namespace VALNEVIK.Huxley.Tests
             var saved = new UITransferMoney(reloaded.GetContainerObject(context.SavedTransferMoneyId.Value).TransferMoneyEvent);
             Assert.Equal(300, saved.Amount);
             Assert.Equal(context.SavedTransferMoneyEventId, saved.Reference);
-            var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
-            Assert.Equal(-300, reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque }).AccountBalance.CurrentBalance.Value);
+            Assert.Equal(-300, Balance(companyFile, cheque));
+            Assert.Equal(300, Balance(companyFile, undeposited));
         }
 
         [Fact]
@@ -329,6 +329,65 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new decimal?[] { 150, null }, rows.Select(r => r.Withdrawal));
             Assert.Equal(new decimal?[] { null, 400 }, rows.Select(r => r.Deposit));
             Assert.Equal(new decimal?[] { -150, 250 }, rows.Select(r => r.Balance));
+        }
+
+        private static decimal Balance(IUICompanyFile companyFile, int accountId)
+        {
+            var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            return reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = accountId }).AccountBalance.CurrentBalance.Value;
+        }
+
+        [Fact]
+        public void BankDepositTakesTheTickedUndepositedReceiptsIntoTheBankAccount()
+        {
+            var companyFile = Start.SignIn("Deposit");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var undeposited = AccountId(companyFile, "Undeposited Funds");
+            Enter(companyFile, false, undeposited, "Sales", 220);
+
+            var context = (PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit);
+            var container = context.GetNewContainerObject();
+            var waiting = container.PrepareBankDepositSummaries.Select(s => new UIPrepareBankDepositSummary(s)).Single();
+            Assert.Equal(220, waiting.Amount.Value);
+            waiting.DepositCheckState = true;
+            var deposit = container.CashReceiptEvent;
+            deposit.Lines.Add(waiting.LinkedCashReceiptLine.BusinessObject);
+            context.SetContainerContents += args => ((PrepareBankDepositContainer)args.Container).CashReceiptEvent = deposit;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.NotNull(refused);
+
+            deposit.AccountId = cheque;
+            Assert.Equal(undeposited, deposit.Lines.Single().AccountId);
+            context.ProcessContainerObject();
+
+            var reloaded = (PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit);
+            Assert.Empty(reloaded.GetNewContainerObject().PrepareBankDepositSummaries);
+            Assert.Equal(220, Balance(companyFile, cheque));
+            Assert.Equal(0, Balance(companyFile, undeposited));
+        }
+
+        [Fact]
+        public void PrintingChequesNumbersThemAndLeavesOnlyUnprintedOnesToPrint()
+        {
+            var companyFile = Start.SignIn("Cheques");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            Enter(companyFile, true, cheque, "Freight Paid", 30);
+
+            var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
+            var cheques = context.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Select(s => new UIPrintingChequesSummary(s)).ToList();
+            Assert.Equal(new[] { 150m, 30m }, cheques.Select(c => c.Amount.Value));
+            cheques[0].ChequeNumber = "100";
+            Assert.Equal("     100", cheques[0].ChequeNumberPadded);
+            context.SetContainerContents += args => ((IPrintingChequesContainer)args.Container).PrintingChequeSummaries = new[] { cheques[0].BusinessObject };
+            context.ProcessContainerObject();
+
+            var reloaded = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
+            Assert.Equal(30, reloaded.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Single().Amount);
+            var printed = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, "100", "100", ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries.Single();
+            Assert.True(printed.ChequeAlreadyPrinted);
         }
     }
 }

@@ -14,7 +14,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The spend money entries of an account to print cheques for, filtered by cheque number,
-    /// date and whether printed; saving marks the given ones printed with their cheque numbers.
+    /// date and whether printed; saving marks the cheques handed back printed, each with the
+    /// cheque number it was printed under.
     /// </summary>
     public class PrintingChequesContainerService : StandInService, IPrintingChequesContainerService
     {
@@ -74,7 +75,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
-            foreach (var summary in summaries.Where(s => s.ChequeAlreadyPrinted))
+            foreach (var summary in summaries)
             {
                 var payment = Data.Get<ICashPaymentEvent>(SetType.CashPaymentEvent, summary.Id);
                 payment.ChequeAlreadyPrinted = true;
