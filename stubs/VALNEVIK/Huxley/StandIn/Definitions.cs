@@ -56,9 +56,11 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IAmount>("ValueInLocalCurrency", (amount, arguments) => amount.Value);
 
             PayrollDefinitions.Register();
+            PayRunDefinitions.Register();
             AccountsDefinitions.Register();
             BankingDefinitions.Register();
             PurchasesDefinitions.Register();
+            SalesDefinitions.Register();
             InventoryDefinitions.Register();
             BackupSyncDefinitions.Register();
         }
