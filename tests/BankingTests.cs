@@ -164,13 +164,14 @@ namespace VALNEVIK.Huxley.Tests
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
-        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount)
+        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
         {
             if (spend)
             {
                 var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
                 var payment = new UICashPaymentEvent(context.GetNewContainerObject(bankAccountId).CashPaymentEvent);
                 payment.SetContext(context);
+                payment.GroupWithElectronicPayments = electronic;
                 payment.PaidAmount = amount;
                 payment.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
                 context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
@@ -388,6 +389,33 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(30, reloaded.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Single().Amount);
             var printed = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, "100", "100", ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries.Single();
             Assert.True(printed.ChequeAlreadyPrinted);
+        }
+
+        [Fact]
+        public void ElectronicPaymentSendsTheTickedPaymentsOnceAndWritesTheBankFile()
+        {
+            var companyFile = Start.SignIn("Electronic");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 80, electronic: true);
+            Enter(companyFile, true, cheque, "Freight Paid", 30);
+
+            var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var container = context.GetNewContainerObject();
+            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Single();
+            Assert.Equal(80, waiting.Amount);
+            waiting.RemittanceCheckState = true;
+            var line = context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+            {
+                System.Tuple.Create(VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes.SpendMoney, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount),
+            }).Values.Single();
+            container.CashPayment.Lines.Add(line);
+            container.CashPayment.AccountId = cheque;
+            context.SetContainerContents += args => ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
+            context.ProcessContainerObject();
+            Assert.EndsWith(",80.00", System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Trim());
+
+            var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
         }
     }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.Services.Banking;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.EventTemplates;
 using VALNEVIK.Huxley.API.Services.RecurringTransaction;
@@ -73,6 +74,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IIntCashReceiptEventService), f => new CashReceiptService(f) },
                 { typeof(IReconcileAccountsContainerService), f => new ReconcileAccountsContainerService(f) },
                 { typeof(IBankRegisterContainerService), f => new BankRegisterContainerService(f) },
+                { typeof(IPrepareElectronicPaymentsContainerService), f => new PrepareElectronicPaymentsContainerService(f) },
+                { typeof(IPaymentsService), f => new PaymentsService(f) },
                 { typeof(IBankDepositAdjustmentsContainerService), f => new BankDepositAdjustmentsContainerService(f) },
                 { typeof(IBankDepositAdjustmentsService), f => new BankDepositAdjustmentsContainerService(f) },
                 { typeof(IPrepareBankDepositContainerService), f => new PrepareBankDepositContainerService(f) },

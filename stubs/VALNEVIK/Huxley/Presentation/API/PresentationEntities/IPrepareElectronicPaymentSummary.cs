@@ -4,6 +4,7 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
 {
     public interface IPrepareElectronicPaymentSummary
     {
+        int Id { get; }
         int CardId { get; }
         string EventIdentifier { get; }
         DateTime Date { get; }
