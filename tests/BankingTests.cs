@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
@@ -416,6 +417,54 @@ namespace VALNEVIK.Huxley.Tests
 
             var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
+        }
+
+        [Fact]
+        public void DepositAdjustmentsRecordTheFeeAndTheAdjustmentAgainstTheirAccounts()
+        {
+            var companyFile = Start.SignIn("Adjust");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var context = (BankDepositAdjustmentsContext)companyFile.GetNewContext(UIViewType.BankDepositAdjustments);
+            var adjustments = new UIBankDepositAdjustments(context.GetNewContainerObjectByAccountId(cheque).BankDepositAdjustments);
+            adjustments.SetContext(context);
+            context.SetContainerContents += args => ((IBankDepositAdjustmentsContainer)args.Container).BankDepositAdjustments = adjustments.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+
+            // A fee with no expense account to charge it to is refused.
+            adjustments.FeeAmount = 5.50m;
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.Equal("ExpenseAccount", refused.ValidationMessages.Single().PropertyName);
+
+            adjustments.ExpenseAccount = Account(context, AccountId(companyFile, "Purchases"));
+            adjustments.IncomeAccount = Account(context, AccountId(companyFile, "Sales"));
+            adjustments.AdjustmentAmount = 2;
+            context.ProcessContainerObject();
+
+            Assert.Equal(-3.50m, Balance(companyFile, cheque));
+            Assert.Equal(5.50m, Balance(companyFile, AccountId(companyFile, "Purchases")));
+        }
+
+        [Fact]
+        public void FindTransactionAndLinkExistingSpendMoneyListTheEntriesThatFitTheFilter()
+        {
+            var companyFile = Start.SignIn("Find");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            Enter(companyFile, true, cheque, "Freight Paid", 30);
+            Enter(companyFile, false, cheque, "Sales", 220);
+
+            var find = (BankFeedsFindTransactionContext)companyFile.GetNewContext(UIViewType.BankFeedsFindTransaction);
+            // A feed line of 150.05 paid out today finds the 150.00 payment (within 0.10).
+            var filter = new UIBankFeedsFindTransactionFilter();
+            filter.UpdateFilter(cheque, null, 150.05m, System.DateTime.Today, true);
+            var found = find.GetUnreconciledJournalTransactions(filter.ConvertToDTO()).JournalLineSummaries.Select(s => new UIBankFeedsFindTransactionJournalLineSummary(s)).ToList();
+            Assert.Equal(150m, found.Single().Amount);
+
+            var link = (LinkExistingSpendMoneyContext)companyFile.GetNewContext(UIViewType.LinkExistingSpendMoney);
+            var payments = link.GetPaymentEvents(new GetPaymentEventsFilter { AccountId = cheque, Amount = 30 }).PaymentEvents.ToList();
+            Assert.Equal("Freight Paid", Account(link, payments.Single().Lines.Single().AccountId).AccountName);
+            Assert.False(link.LinkDocument(null));
         }
     }
 }
