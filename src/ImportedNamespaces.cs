@@ -19,6 +19,7 @@ namespace VALNEVIK.Huxley.API.Core.Validation.Bound { }
 namespace VALNEVIK.Huxley.API.CustomAttributes { }
 namespace VALNEVIK.Huxley.API.DTO { }
 namespace VALNEVIK.Huxley.API.Descriptors { }
+namespace VALNEVIK.Huxley.API.Entities.Constants { }
 namespace VALNEVIK.Huxley.API.Entities.DocumentLinks { }
 namespace VALNEVIK.Huxley.API.Entities.Events { }
 namespace VALNEVIK.Huxley.API.Entities.Preferences { }
@@ -123,6 +124,7 @@ namespace VALNEVIK.Huxley.UI.Framework.TaxSorting { }
 namespace VALNEVIK.Huxley.UI.Framework.Utilities.Extensions { }
 namespace VALNEVIK.Huxley.UI.Framework.Validation.Engines { }
 namespace VALNEVIK.Huxley.UI.Model.Adapters.Reports { }
+namespace VALNEVIK.Huxley.UI.Model.Caches { }
 namespace VALNEVIK.Huxley.UI.Model.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Core { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators { }
@@ -138,6 +140,7 @@ namespace VALNEVIK.Huxley.API.Core.Services { }
 namespace VALNEVIK.Huxley.API.Core.Validation.Bound.Constraints { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions.String_Formats { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Common.Base { }
+namespace VALNEVIK.Huxley.UI.Model.Facades.Conditions { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Connection { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.ContractRelated { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CustomFields { }
@@ -180,6 +183,7 @@ namespace VALNEVIK.Huxley.Utilities.CollectionExtensions { }
 namespace VALNEVIK.Huxley.Utilities.Collections { }
 namespace VALNEVIK.Huxley.Utilities.Search { }
 namespace VALNEVIK.Huxley.Utilities.ErrorInspection { }
+namespace VALNEVIK.Huxley.Utilities.Validation { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }

@@ -99,5 +99,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CardIsBlank,
         NextDueDateInvalid,
         NextDueDateCannotBeChangedToPrevious,
+        ProperyValueMustBeGreaterThanZero,
+        FromDateCannotBeGreaterThanToDate,
+        CheckNoToIsLessThanCheckNoFrom,
     }
 }

@@ -156,5 +156,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PaySuperannuation,
         RecurringTransactions,
         RecurringTransactionSchedule,
+        Unspecified,
     }
 }
