@@ -102,5 +102,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ProperyValueMustBeGreaterThanZero,
         FromDateCannotBeGreaterThanToDate,
         CheckNoToIsLessThanCheckNoFrom,
+        ToDateEarlierThanFromDate,
+        ToIdPrecedesFromId,
+        ForeignKeyRequired,
+        AdvanceUTCToDateCannotBeLessThanFromDate,
+        Validated,
+        AdvanceUTCToIdCannotBeLessThanFromId,
     }
 }

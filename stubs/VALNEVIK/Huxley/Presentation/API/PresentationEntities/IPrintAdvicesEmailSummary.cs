@@ -19,5 +19,11 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         decimal? AmountForeign { get; set; }
         string ForeignCurrencyCode { get; set; }
         string EmailAddress { get; set; }
+        string EmailAddress1 { get; set; }
+        string EmailAddress2 { get; set; }
+        string EmailAddress3 { get; set; }
+        string EmailAddress4 { get; set; }
+        string EmailAddress5 { get; set; }
+        string RemittanceStatusEmail { get; set; }
     }
 }
