@@ -99,5 +99,14 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         CardIsBlank,
         NextDueDateInvalid,
         NextDueDateCannotBeChangedToPrevious,
+        ProperyValueMustBeGreaterThanZero,
+        FromDateCannotBeGreaterThanToDate,
+        CheckNoToIsLessThanCheckNoFrom,
+        ToDateEarlierThanFromDate,
+        ToIdPrecedesFromId,
+        ForeignKeyRequired,
+        AdvanceUTCToDateCannotBeLessThanFromDate,
+        Validated,
+        AdvanceUTCToIdCannotBeLessThanFromId,
     }
 }

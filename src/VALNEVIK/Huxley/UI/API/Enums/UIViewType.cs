@@ -160,5 +160,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PaySuperannuation,
         RecurringTransactions,
         RecurringTransactionSchedule,
+        Unspecified,
     }
 }
