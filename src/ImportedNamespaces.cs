@@ -384,3 +384,5 @@ namespace VALNEVIK.Huxley.UI.Model.ObjectValueModels.Payroll.Superannuation { }
 namespace VALNEVIK.Huxley.Messaging.Localization.UI { }
 namespace VALNEVIK.Huxley.API.Security { }
 namespace VALNEVIK.Huxley.API.Repositories { }
+namespace VALNEVIK.Huxley.UI.Model.Base.StpServices { }
+namespace VALNEVIK.Huxley.API.ClientContext.Payroll { }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.ARLive.Dynamic;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.DTO;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
@@ -289,6 +291,56 @@ namespace VALNEVIK.Huxley.Tests
             var batch = payments.GetContainerObject().BatchPayments.Single();
             Assert.Equal(144m, batch.Amount);
             Assert.Equal("Authorised", payments.GetBatchPaymentStatus(new ManagePaymentsContainer { BatchPayments = { batch } }).Single().Status.DefaultMessage);
+        }
+
+        [Fact]
+        public void ARLivePayRunBuildsTemplatesRecalculatesThemKeepsADraftAndRecordsThePays()
+        {
+            var companyFile = Start.SignIn("ARLivePayRun");
+            var employeeId = Employee(companyFile, "Live", "live@example.com");
+            var banking = Open<BankingDetailsTemplateContext>(companyFile, UIViewType.BankingDetailsTemplate);
+            var allocation = ARLiveDynamicType<IEmployeePaymentTemplateAllocation>.NewInstance();
+            allocation.BankAccountNumber = "12345678";
+            banking.UpdateEmployeePaymentDetails(employeeId, PayMethod.ElectronicFunds, new Dictionary<int, IEmployeePaymentTemplateAllocation> { { 1, allocation } });
+
+            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            parameters.Filter.PaymentFrequency = FrequencyOfPay.Weekly;
+            parameters.PaymentDate = PayDay;
+            parameters.PayPeriodStart = PayDay.AddDays(-6);
+            parameters.PayPeriodEnd = PayDay;
+            var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());
+            context.RebuildEmployeePayrollTemplates();
+            Assert.True(context.HasActivePayRun);
+            var container = context.GetContainerObject();
+            var template = container.EmployeePaymentTemplates.Single();
+            Assert.Equal(798m, template.NetPay);
+            Assert.Equal(PaymentMethodEmployee.ElectronicPayment, template.PaymentMethod);
+            Assert.Equal("12345678", template.EmployeePaymentTemplateAllocations[1].BankAccountNumber);
+
+            var hourly = template.Lines.OfType<IEmployeePaymentTemplateHourlyLine>().Single();
+            hourly.Hours = 40m;
+            var templates = Open<UI.Model.Context.ARLive.PayEmployeeTemplateContext>(companyFile, UIViewType.ARLivePayEmployeeTemplate);
+            Assert.Equal(840m, templates.CalculateHours(container.PayRun, container.ReferenceDataContainer, template, hourly).NetPay);
+
+            context.SavePayRunDocument(new[] { employeeId });
+            var resumed = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            resumed.LoadPayRunDocument();
+            Assert.True(resumed.HasActivePayRun);
+            Assert.Equal(new[] { employeeId }, resumed.GetContainerObject().PayRunUIOnlyData.CheckedEmployeeIds);
+            var stp = resumed.PayrunDataValidationForStp(container.EmployeePaymentTemplates, resumed.GetContainerObject(), PayDay, null, Guid.NewGuid()).Single();
+            Assert.Equal("Live - Payee Tax File Number Error: The employee has no tax file number (ATO error code: 907)", stp.Text);
+
+            Assert.Empty(resumed.ExecutePayRun(resumed.GetContainerObject().EmployeePaymentTemplates, PayDay, null, Guid.NewGuid()));
+            var summary = resumed.PayRunSummary.Single();
+            Assert.Equal(new object[] { PaymentMethodEmployee.ElectronicPayment, 1, 840m }, new object[] { summary.PaymentMethod, summary.TotalCount, summary.TotalAmount });
+            Assert.Equal(840m, Open<PrintPaySlipsAdvancedFiltersContext>(companyFile, UIViewType.PrintPaySlipsAdvancedFilters).GetContainerObject().EmployeePayments.Single().Amount);
+            resumed.DeletePayRunDocument();
+            var fresh = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            fresh.LoadPayRunDocument();
+            Assert.False(fresh.HasActivePayRun);
+            Assert.Throws<InvalidOperationException>(() => fresh.ExecutePayRun(new List<IEmployeePaymentTemplate>(), PayDay, null, Guid.NewGuid()));
         }
     }
 }

@@ -33,6 +33,16 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// True when <paramref name="date"/> is before <paramref name="today"/> but in the same
+        /// Australian financial year (1 July to 30 June).
+        /// </summary>
+        public static bool IsPastDateInCurrentFinancialYearAU(this DateTime date, DateTime today)
+        {
+            var financialYear = today.Month >= 7 ? today.Year + 1 : today.Year;
+            return date.Date < today.Date && date.Date >= PayrollYearStartDate(financialYear);
+        }
+
+        /// <summary>
         /// The first day of the month <paramref name="date"/> falls in, at midnight.
         /// </summary>
         public static DateTime GetFirstDayOfThisMonth(DateTime date)

@@ -1,5 +1,9 @@
 // Business-layer stand-in.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -17,6 +21,52 @@ namespace VALNEVIK.Huxley.StandIn
         {
         }
 
+        /// <summary>
+        /// The journal of the templated pay: the wages debited to their accounts, the deductions
+        /// and tax credited to theirs and the net pay credited to the account paid from (the
+        /// company's first bank account).
+        /// </summary>
+        public IJournalTransaction GetEmployeePaymentJournalTransaction(IPayEmployeeTemplateContainer container)
+        {
+            var payment = container.EmployeePaymentTemplate;
+            var lines = payment.Lines.OfType<IEmployeePaymentEventFinancialLine>()
+                .Select(l => JournalLine(l.AccountId, Math.Abs(l.Amount.Value), l.Amount.Value < 0))
+                .ToList();
+            lines.Add(JournalLine(payment.AccountId ?? 0, payment.NetPay, true));
+            return Record.Create<IJournalTransaction>(new Dictionary<string, object>
+            {
+                { nameof(IJournalTransaction.DateOccurred), (DateTime?)payment.DateOccurred },
+                { nameof(IJournalTransaction.Description), payment.Memo },
+                { nameof(IJournalTransaction.JournalLines), lines },
+            });
+        }
+
+        /// <summary>
+        /// Keeps how the employee is paid and into which accounts; their next templates use it.
+        /// </summary>
+        public void UpdateEmployeePaymentDetails(int employeeId, PayMethod payMethod, IDictionary<int, IEmployeePaymentTemplateAllocation> employeePaymentTemplateAllocations)
+        {
+            var stored = Data.Find<object>(SetType.EmployeePaymentDetails, d => Record.Get<int>(d, "EmployeeId") == employeeId);
+            var details = Record.Create<IEntity>(new Dictionary<string, object>
+            {
+                { "Id", stored == null ? 0 : Record.Get<int>(stored, "Id") },
+                { "EmployeeId", employeeId },
+                { "PayMethod", payMethod },
+                { "Allocations", new Dictionary<int, IEmployeePaymentTemplateAllocation>(employeePaymentTemplateAllocations) },
+            });
+            Data.Save(SetType.EmployeePaymentDetails, details);
+        }
+
+        private static IJournalLine JournalLine(int accountId, decimal amount, bool isCredit)
+        {
+            return Record.Create<IJournalLine>(new Dictionary<string, object>
+            {
+                { nameof(IJournalLine.AccountId), (int?)accountId },
+                { nameof(IJournalLine.IsCredit), isCredit },
+                { nameof(IJournalLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
+            });
+        }
+
         protected override IPayEmployeeTemplateContainer Load(int? id)
         {
             var details = id.HasValue ? PayRunCalculation.Details(Data, id.Value) : null;
@@ -28,7 +78,7 @@ namespace VALNEVIK.Huxley.StandIn
             return new PayEmployeeTemplateContainer
             {
                 EmployeePayrollDetails = details,
-                EmployeePaymentTemplate = details == null ? null : PayRunCalculation.NewPayment(Data, details, details.PayFrequency, today, today, today),
+                EmployeePaymentTemplate = details == null ? null : PayRunCalculation.NewPayment(Data, details, details.PayFrequency, today, today, today, true),
             };
         }
 
@@ -36,7 +86,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             Data.Save(SetType.EmployeePayrollDetailsItem, container.EmployeePayrollDetails);
             var details = container.EmployeePayrollDetails;
-            container.EmployeePaymentTemplate = PayRunCalculation.NewPayment(Data, details, details.PayFrequency, DateTime.Today, DateTime.Today, DateTime.Today);
+            container.EmployeePaymentTemplate = PayRunCalculation.NewPayment(Data, details, details.PayFrequency, DateTime.Today, DateTime.Today, DateTime.Today, true);
         }
     }
 }

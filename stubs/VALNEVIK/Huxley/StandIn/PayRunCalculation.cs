@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// A new pay for the employee whose details are given, with its lines worked out.
         /// </summary>
-        public static IEmployeePaymentEvent NewPayment(CompanyFileData data, IEmployeePayrollDetails details, FrequencyOfPay frequency, DateTime paymentDate, DateTime start, DateTime end)
+        public static IEmployeePaymentEvent NewPayment(CompanyFileData data, IEmployeePayrollDetails details, FrequencyOfPay frequency, DateTime paymentDate, DateTime start, DateTime end, bool template = false)
         {
             var employeeId = EmployeeOf(details);
             var payment = Record.Create<IEmployeePaymentEvent>(new Dictionary<string, object>
@@ -42,16 +42,29 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePaymentEvent.DateOccurred), paymentDate },
                 { nameof(IEmployeePaymentEvent.PayPeriodStart), start },
                 { nameof(IEmployeePaymentEvent.PayPeriodEnd), end },
-                { nameof(IEmployeePaymentEvent.PaymentMethod), PayMethod.Cheque },
+                { nameof(IEmployeePaymentEvent.PaymentMethod), PaymentMethodEmployee.Cheque },
                 { nameof(IEmployeePaymentEvent.Memo), "Pay; " + data.Get<ICard>(CardService.Cards, employeeId)?.Name },
                 { "Frequency", frequency },
-            });
+                { nameof(IEmployeePaymentTemplate.EmployeePaymentTemplateAllocations), new Dictionary<int, IEmployeePaymentTemplateAllocation>() },
+            }, template ? new[] { typeof(IEmployeePaymentTemplate) } : new Type[0]);
             foreach (var standard in details.StandardPay)
             {
-                var line = NewLine(data, details, standard, frequency);
+                var line = NewLine(data, details, standard, frequency, template);
                 if (line != null)
                 {
                     payment.Lines.Add(line);
+                }
+            }
+            var paymentDetails = data.Find<object>(SetType.EmployeePaymentDetails, d => Record.Get<int>(d, "EmployeeId") == employeeId);
+            if (paymentDetails != null)
+            {
+                payment.PaymentMethod = Record.Get<PayMethod>(paymentDetails, "PayMethod") == PayMethod.ElectronicFunds ? PaymentMethodEmployee.ElectronicPayment : PaymentMethodEmployee.Cheque;
+                if (payment is IEmployeePaymentTemplate paymentTemplate)
+                {
+                    foreach (var allocation in Record.Get<IDictionary<int, IEmployeePaymentTemplateAllocation>>(paymentDetails, "Allocations") ?? new Dictionary<int, IEmployeePaymentTemplateAllocation>())
+                    {
+                        paymentTemplate.EmployeePaymentTemplateAllocations[allocation.Key] = allocation.Value;
+                    }
                 }
             }
             Recalculate(data, payment);
@@ -135,17 +148,17 @@ namespace VALNEVIK.Huxley.StandIn
 
         private static decimal Sum(IEnumerable<IEmployeePaymentEventLineBase> lines) => lines.OfType<IEmployeePaymentEventFinancialLine>().Sum(l => l.Amount?.Value ?? 0m);
 
-        private static IEmployeePaymentEventLineBase NewLine(CompanyFileData data, IEmployeePayrollDetails details, IEmployeePayrollDetailsLineBase standard, FrequencyOfPay frequency)
+        private static IEmployeePaymentEventLineBase NewLine(CompanyFileData data, IEmployeePayrollDetails details, IEmployeePayrollDetailsLineBase standard, FrequencyOfPay frequency, bool template)
         {
             switch (standard)
             {
                 case IEmployeePayrollDetailsLine salary:
                     var salaryCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, salary.SalaryWagesPayrollCategoryId);
-                    return Line<IEmployeePaymentEventLine>(AccountOf(salaryCategory, details), Math.Round(details.AnnualSalary / PeriodsPerYear(frequency), 2),
+                    return Line<IEmployeePaymentEventLine>(template, AccountOf(salaryCategory, details), Math.Round(details.AnnualSalary / PeriodsPerYear(frequency), 2),
                         nameof(IEmployeePaymentEventLine.PayrollCategoryId), salary.SalaryWagesPayrollCategoryId);
                 case IEmployeePayrollDetailsHourlyWagesLine hourly:
                     var hourlyCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, hourly.HourlyWagesPayrollCategoryId);
-                    var line = Line<IEmployeePaymentEventHourlyWagesLine>(AccountOf(hourlyCategory, details), 0m,
+                    var line = Line<IEmployeePaymentEventHourlyWagesLine>(template, AccountOf(hourlyCategory, details), 0m,
                         nameof(IEmployeePaymentEventHourlyWagesLine.HourlyWagesPayrollCategoryId), hourly.HourlyWagesPayrollCategoryId);
                     line.Hours = hourly.Hours ?? details.WeeklyPayPeriodHours * 52m / PeriodsPerYear(frequency);
                     line.Rate = hourlyCategory == null ? details.HourlyRate
@@ -153,10 +166,10 @@ namespace VALNEVIK.Huxley.StandIn
                         : details.HourlyRate * (hourlyCategory.PayRateMultiplier == 0 ? 1m : hourlyCategory.PayRateMultiplier);
                     return line;
                 case IEmployeePayrollDetailsDeductionLine deduction:
-                    return Line<IEmployeePaymentEventDeductionLine>(data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId)?.AccountId ?? 0, 0m,
+                    return Line<IEmployeePaymentEventDeductionLine>(template, data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId)?.AccountId ?? 0, 0m,
                         nameof(IEmployeePaymentEventDeductionLine.DeductionPayrollCategoryId), deduction.DeductionPayrollCategoryId);
                 case IEmployeePayrollDetailsTaxLine tax:
-                    return Line<IEmployeePaymentEventTaxLine>(data.Get<ITaxPayrollCategory>(SetType.TaxPayrollCategory, tax.TaxPayrollCategoryId)?.AccountId ?? 0, 0m,
+                    return Line<IEmployeePaymentEventTaxLine>(template, data.Get<ITaxPayrollCategory>(SetType.TaxPayrollCategory, tax.TaxPayrollCategoryId)?.AccountId ?? 0, 0m,
                         nameof(IEmployeePaymentEventTaxLine.TaxPayrollCategoryId), tax.TaxPayrollCategoryId);
                 default:
                     return null;
@@ -165,14 +178,14 @@ namespace VALNEVIK.Huxley.StandIn
 
         private static int AccountOf(IWagesPayrollCategory category, IEmployeePayrollDetails details) => category?.AccountId ?? details.WagesExpenseAccountId;
 
-        private static TLine Line<TLine>(int accountId, decimal amount, string categoryMember, int categoryId) where TLine : class, IEmployeePaymentEventFinancialLine
+        private static TLine Line<TLine>(bool template, int accountId, decimal amount, string categoryMember, int categoryId) where TLine : class, IEmployeePaymentEventFinancialLine
         {
             return Record.Create<TLine>(new Dictionary<string, object>
             {
                 { nameof(IEmployeePaymentEventFinancialLine.AccountId), accountId },
                 { nameof(IEmployeePaymentEventFinancialLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
                 { categoryMember, categoryId },
-            });
+            }, !template ? new Type[0] : typeof(TLine) == typeof(IEmployeePaymentEventHourlyWagesLine) ? new[] { typeof(IEmployeePaymentTemplateHourlyLine) } : new[] { typeof(IEmployeePaymentTemplateFinancialLine) });
         }
     }
 }

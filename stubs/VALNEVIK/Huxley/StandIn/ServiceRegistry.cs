@@ -199,6 +199,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IManagePaymentsContainerService), f => new ManagePaymentsContainerService(f) },
                 { typeof(IPayLiabilitiesContainerService), f => new PayLiabilitiesContainerService(f) },
                 { typeof(IPaySuperannuationContainerService), f => new PaySuperannuationContainerService(f) },
+                { typeof(IPayRunContainerService), f => new PayRunContainerService(f) },
+                { typeof(IPayRunTemplateContainerService), f => new PayRunContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

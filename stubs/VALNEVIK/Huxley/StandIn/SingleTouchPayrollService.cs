@@ -92,6 +92,10 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// Sends every pay event not yet reported, as one report dated today.
         /// </summary>
+        public API.ApplicationServices.Container.IProcessEmployeePaymentsResult ProcessEmployeePayments(API.ApplicationServices.Container.ProcessEmployeePaymentsContainer container) => PayRunProcessing.ProcessEmployeePayments(Data, container);
+
+        public API.DTO.ISingleTouchPayrollDataValidationResult ProcessPayRunDataValidation(API.ApplicationServices.Container.ProcessEmployeePaymentsContainer container) => PayRunProcessing.ProcessPayRunDataValidation(Data, container);
+
         public ISendAllPayEventsContainerResult ProcessSendAllPayEvents(SendAllPayEventsContainer container)
         {
             var sent = ProcessContainer(new SingleTouchPayrollContainer { DateOccurred = DateTime.Today, AuthToken = container.AuthToken }, out _);

@@ -140,6 +140,9 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
+            { UIViewType.ARLiveProcessPayroll, typeof(Context.ARLive.ProcessPayrollContext) },
+            { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
+            { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
         };
 
         /// <summary>

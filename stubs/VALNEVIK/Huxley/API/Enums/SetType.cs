@@ -116,6 +116,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SentEmail,
         SuperBatchPayment,
         PaySuperannuationEvent,
+        PayRunDocument,
+        EmployeePaymentDetails,
         PurchaseEvent,
         PurchaseOrder,
         PurchaseQuote,

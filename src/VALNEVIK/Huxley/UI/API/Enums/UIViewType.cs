@@ -154,5 +154,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         EnterSale,
         ReceivePayment,
         PaySuperannuation,
+        ARLiveProcessPayroll,
+        ARLivePayEmployeeTemplate,
+        BankingDetailsTemplate,
     }
 }

@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
         Guid PayRunId { get; set; }
         DateTime PayPeriodStart { get; set; }
         DateTime PayPeriodEnd { get; set; }
-        PayMethod PaymentMethod { get; set; }
+        VALNEVIK.Huxley.API.Enums.Payroll.PaymentMethodEmployee PaymentMethod { get; set; }
         bool ChequeAlreadyPrinted { get; set; }
         string Address { get; set; }
         IList<IEmployeePaymentEventLineBase> Lines { get; }

@@ -19,5 +19,15 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IProcessEmployeePaymentsContainerService : IServiceBase
     {
         ISendAllPayEventsContainerResult ProcessSendAllPayEvents(SendAllPayEventsContainer container);
+
+        /// <summary>
+        /// Records the pays of a pay run and sums them up by payment method.
+        /// </summary>
+        VALNEVIK.Huxley.API.ApplicationServices.Container.IProcessEmployeePaymentsResult ProcessEmployeePayments(VALNEVIK.Huxley.API.ApplicationServices.Container.ProcessEmployeePaymentsContainer container);
+
+        /// <summary>
+        /// Checks a pay run's data for single touch payroll reporting.
+        /// </summary>
+        VALNEVIK.Huxley.API.DTO.ISingleTouchPayrollDataValidationResult ProcessPayRunDataValidation(VALNEVIK.Huxley.API.ApplicationServices.Container.ProcessEmployeePaymentsContainer container);
     }
 }

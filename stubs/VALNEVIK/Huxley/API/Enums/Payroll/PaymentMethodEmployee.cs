@@ -1,0 +1,11 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum PaymentMethodEmployee
+    {
+        Cash,
+        Cheque,
+        ElectronicPayment,
+    }
+}

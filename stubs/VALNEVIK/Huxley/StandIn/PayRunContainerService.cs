@@ -1,0 +1,132 @@
+// Business-layer stand-in.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.DTO;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.Projections;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// The pay run screen: a pay run for its parameters with the payroll details of the employees
+    /// it pays (the chosen ones, or every current employee paid at the frequency), its templates
+    /// built from their standard pay (IPayRunTemplateContainerService), and one saved draft per
+    /// company file. No timesheet hours are waiting to be paid in the stand-in.
+    /// </summary>
+    public class PayRunContainerService : StandInService, IPayRunContainerService, IPayRunTemplateContainerService
+    {
+        public PayRunContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        {
+        }
+
+        public ICompositeObject<IPayRunContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return CompositeBuilder.Build(CompanyFile, objectSetVersions, (IPayRunContainer)new PayRunContainer(), false, out _);
+        }
+
+        public IList<IPayrollTimesheetSummaryProjection> LoadTimeSheets(StartPayRunContainer startPayRunContainer) => new List<IPayrollTimesheetSummaryProjection>();
+
+        /// <summary>
+        /// Adds the wages categories to the employee's standard pay: hourly ones as hourly lines,
+        /// the others as salary lines.
+        /// </summary>
+        public void AddPayrollCategories(int employeePayrollDetailId, int[] addedPayrollCategories)
+        {
+            var details = Data.Get<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, employeePayrollDetailId);
+            foreach (var category in addedPayrollCategories.Select(id => Data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, id)).Where(c => c != null))
+            {
+                details.StandardPay.Add(category.WageType == WagePayrollCategoryType.Hourly
+                    ? (IEmployeePayrollDetailsLineBase)Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { nameof(IEmployeePayrollDetailsHourlyWagesLine.HourlyWagesPayrollCategoryId), category.Id } })
+                    : Record.Create<IEmployeePayrollDetailsLine>(new Dictionary<string, object> { { nameof(IEmployeePayrollDetailsLine.SalaryWagesPayrollCategoryId), category.Id } }));
+            }
+            Data.Save(SetType.EmployeePayrollDetailsItem, details);
+        }
+
+        public ICompositeObject<IPayRunContainer> InitiatePayRun(IEnumerable<IObjectSetVersion> objectSetVersions, StartPayRunContainer startPayRunContainer)
+        {
+            return StartPayRun(objectSetVersions, startPayRunContainer);
+        }
+
+        public ICompositeObject<IPayRunContainer> StartPayRun(IEnumerable<IObjectSetVersion> objectSetVersions, StartPayRunContainer startPayRunContainer)
+        {
+            var parameters = startPayRunContainer.PayRunParameters;
+            var filter = parameters.Filter;
+            var chosen = filter.EmployeeIds ?? new List<int>();
+            var reference = Record.Create<IPayRunReferenceDataContainer>();
+            reference.EmployeePayrollDetails = Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem)
+                .Where(d => chosen.Count > 0 ? chosen.Contains(PayRunCalculation.EmployeeOf(d)) : d.PayFrequency == filter.PaymentFrequency && d.TerminationDate == null)
+                .ToList();
+            var container = new PayRunContainer
+            {
+                PayRunParameters = parameters,
+                PayRun = Record.Create<IPayRun>(new Dictionary<string, object>
+                {
+                    { nameof(IPayRun.Uid), Guid.NewGuid() },
+                    { nameof(IPayRun.PaymentDate), parameters.PaymentDate },
+                    { nameof(IPayRun.PayPeriodStart), parameters.PayPeriodStart },
+                    { nameof(IPayRun.PayPeriodEnd), parameters.PayPeriodEnd },
+                    { nameof(IPayRun.PaymentFrequency), filter.PaymentFrequency },
+                }),
+                ReferenceDataContainer = reference,
+            };
+            return CompositeBuilder.Build(CompanyFile, objectSetVersions, (IPayRunContainer)container, false, out _);
+        }
+
+        public IPayRunDocument LoadPayRunDocument() => Data.List<IPayRunDocument>(SetType.PayRunDocument).FirstOrDefault();
+
+        public void SavePayRunDocument(IPayRunContainer payRunContainer)
+        {
+            DeletePayRunDocument();
+            var document = Record.Create<IPayRunDocument>();
+            document.PayRunParameters = payRunContainer.PayRunParameters;
+            document.PayRun = payRunContainer.PayRun;
+            document.ReferenceDataContainer = payRunContainer.ReferenceDataContainer;
+            document.EmployeePaymentTemplates = payRunContainer.EmployeePaymentTemplates;
+            document.PayRunUIOnlyData = payRunContainer.PayRunUIOnlyData;
+            Data.Save(SetType.PayRunDocument, document);
+        }
+
+        public void DeletePayRunDocument()
+        {
+            foreach (var document in Data.List<IPayRunDocument>(SetType.PayRunDocument).ToList())
+            {
+                Data.Delete(SetType.PayRunDocument, Record.Get<int>(document, "Id"));
+            }
+        }
+
+        public IPayRunTemplateContainer CreateEmployeeTemplates(PayRunTemplateReferenceDataContainer referenceDataContainer)
+        {
+            var payRun = referenceDataContainer.PayRun;
+            var templates = referenceDataContainer.ReferenceDataContainer.EmployeePayrollDetails
+                .Select(d => (IEmployeePaymentTemplate)PayRunCalculation.NewPayment(Data, d, payRun.PaymentFrequency, payRun.PaymentDate, payRun.PayPeriodStart, payRun.PayPeriodEnd, true))
+                .ToList();
+            return Record.Create<IPayRunTemplateContainer>(new Dictionary<string, object>
+            {
+                { nameof(IPayRunTemplateContainer.EmployeePaymentTemplates), templates },
+                { nameof(IPayRunTemplateContainer.NeedCheckSGAmountForUnderEighteenEmployee), false },
+            });
+        }
+
+        public IEmployeePaymentTemplate RecalculateHours(PayRunTemplateReferenceDataContainer referenceDataContainer, IEmployeePaymentTemplate employeePaymentTemplate, IEmployeePaymentTemplateFinancialLine editedLine) => Recalculate(employeePaymentTemplate);
+
+        public IEmployeePaymentTemplate RecalculateAmount(PayRunTemplateReferenceDataContainer referenceDataContainer, IEmployeePaymentTemplate employeePaymentTemplate, IEmployeePaymentTemplateFinancialLine editedLine) => Recalculate(employeePaymentTemplate);
+
+        public IEmployeePaymentTemplate CalculateHours(PayRunTemplateReferenceDataContainer referenceDataContainer, IEmployeePaymentTemplate employeePaymentTemplate, IEmployeePaymentTemplateHourlyLine editedLine) => Recalculate(employeePaymentTemplate);
+
+        public IEmployeePaymentTemplate CalculateAmount(PayRunTemplateReferenceDataContainer referenceDataContainer, IEmployeePaymentTemplate employeePaymentTemplate, IEmployeePaymentTemplateFinancialLine editedLine) => Recalculate(employeePaymentTemplate);
+
+        private IEmployeePaymentTemplate Recalculate(IEmployeePaymentTemplate template)
+        {
+            PayRunCalculation.Recalculate(Data, template);
+            return template;
+        }
+    }
+}

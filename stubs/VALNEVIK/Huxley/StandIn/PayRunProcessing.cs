@@ -1,0 +1,76 @@
+// Business-layer stand-in.
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.DTO;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Projections;
+
+namespace VALNEVIK.Huxley.StandIn
+{
+    /// <summary>
+    /// Records a pay run's pays (worked out again from their hours) and checks its data for
+    /// single touch payroll: an employee without a tax file number is a finding.
+    /// </summary>
+    public static class PayRunProcessing
+    {
+        public static IProcessEmployeePaymentsResult ProcessEmployeePayments(CompanyFileData data, ProcessEmployeePaymentsContainer container)
+        {
+            var results = new List<IValidationResult>();
+            var templates = container.EmployeePaymentTemplates.ToList();
+            foreach (var template in templates)
+            {
+                PayRunCalculation.Recalculate(data, template);
+                if (template.NetPay < 0)
+                {
+                    results.Add(PayrollRules.Error(template, nameof(IEmployeePaymentEvent.Amount), ProcessPayrollContainerService.NegativeNetPay));
+                }
+            }
+            var summary = new List<IPayRunSummaryProjection>();
+            if (results.Count == 0)
+            {
+                foreach (var template in templates)
+                {
+                    var payment = Record.Copy<IEmployeePaymentEvent>(template);
+                    payment.PayRunId = container.PayrunId;
+                    payment.DateOccurred = container.DateOccurred;
+                    BankingEvents.Save(data, SetType.EmployeePaymentEvent, payment);
+                }
+                summary = templates.GroupBy(t => t.PaymentMethod).Select(g => Record.Create<IPayRunSummaryProjection>(new Dictionary<string, object>
+                {
+                    { nameof(IPayRunSummaryProjection.PaymentMethod), g.Key },
+                    { nameof(IPayRunSummaryProjection.TotalCount), g.Count() },
+                    { nameof(IPayRunSummaryProjection.TotalAmount), g.Sum(t => t.NetPay) },
+                    { nameof(IPayRunSummaryProjection.AccountId), g.First().AccountId },
+                })).ToList();
+            }
+            return Record.Create<IProcessEmployeePaymentsResult>(new Dictionary<string, object>
+            {
+                { nameof(IProcessEmployeePaymentsResult.PayRunSummary), results.Count == 0 ? summary : null },
+                { nameof(IProcessEmployeePaymentsResult.ValidationResults), results },
+            });
+        }
+
+        public static ISingleTouchPayrollDataValidationResult ProcessPayRunDataValidation(CompanyFileData data, ProcessEmployeePaymentsContainer container)
+        {
+            var result = Record.Create<ISingleTouchPayrollDataValidationResult>();
+            result.EmployeeErrors = container.EmployeePaymentTemplates
+                .Where(t => string.IsNullOrWhiteSpace(PayRunCalculation.Details(data, t.CardId ?? 0)?.TaxFileNumber))
+                .Select(t =>
+                {
+                    var errors = Record.Create<IEmployeePayrunValidationErrors>();
+                    errors.Name = data.Get<API.Entities.ICard>(CardService.Cards, t.CardId ?? 0)?.Name;
+                    var error = Record.Create<IPayrunValidationError>();
+                    error.Concept = "Payee Tax File Number";
+                    error.Text = "The employee has no tax file number";
+                    error.ErrorCode = PayrollRules.EmployeeTaxFileNumberMissing.ToString();
+                    errors.Errors = new List<IPayrunValidationError> { error };
+                    return errors;
+                })
+                .ToList();
+            return result;
+        }
+    }
+}
