@@ -143,6 +143,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ARLiveProcessPayroll, typeof(Context.ARLive.ProcessPayrollContext) },
             { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
             { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
+            { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };
 
         /// <summary>

@@ -32,5 +32,15 @@ namespace VALNEVIK.Huxley.API.Core
         TaxDeducationsPayableAccount,
         WagesExpenseAccount,
         Electronic,
+        TradeDebitors,
+        SalesDefaultFreightAccount,
+        PurchasesFreightExpenseAccount,
+        Freight,
+        DepositsCollected,
+        PurchaseDepositPartPayment,
+        CollectionAmount,
+        TradeCreditors,
+        DepositsTakenOnPurchaseOrders,
+        CurrencyGainsLossesAccount,
     }
 }

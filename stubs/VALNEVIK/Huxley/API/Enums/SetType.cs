@@ -88,6 +88,7 @@ namespace VALNEVIK.Huxley.API.Enums
         InTrayDocument,
         RecurringSchedule,
         RecurringTemplate,
+        RecurringAction,
         TermsLookup,
         SellingDetailsLookup,
         PaymentDetailsLookup,
@@ -127,5 +128,6 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        LinkedDocument,
     }
 }

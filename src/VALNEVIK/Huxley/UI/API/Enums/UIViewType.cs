@@ -157,5 +157,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ARLiveProcessPayroll,
         ARLivePayEmployeeTemplate,
         BankingDetailsTemplate,
+        RecurringTransactions,
+        RecurringTransactionSchedule,
     }
 }
