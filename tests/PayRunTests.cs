@@ -197,19 +197,28 @@ namespace VALNEVIK.Huxley.Tests
             var context = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             var loaded = context.GetNewContainerObject();
             Assert.Equal(new[] { 120m, 240m }, loaded.Liabilities.Select(l => l.Amount).OrderBy(a => a));
-            var liability = new UIPayLiabilityEvent(loaded.PayLiabilityEvent);
-            liability.SetContext(context);
             Assert.Contains(PayrollRules.Required, Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.Null(context.UpdatedId);
 
             loaded.PayLiabilityEvent.AccountId = 1;
+            Assert.False(context.CreateService<IPayLiabilitiesContainerService>().ProcessContainer(new PayLiabilitiesContainer { PayLiabilityEvent = loaded.PayLiabilityEvent }, out var nothingToPay, out _));
+            Assert.Equal(new[] { PayrollRules.Required }, nothingToPay.Select(r => r.PrimaryCode));
             Assert.Empty(Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.NotNull(context.UpdatedId);
 
             var again = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
-            Assert.Equal(360m, again.GetContainerObject(context.UpdatedId.Value).PayLiabilityEvent.Amount.Value);
+            var paid = new UIPayLiabilityEvent(again.GetContainerObject(context.UpdatedId.Value).PayLiabilityEvent);
+            paid.SetContext(again);
+            Assert.Equal(360m, paid.Amount.Value);
+            Assert.Equal(PayLiabilityType.Deduction, paid.LinesType);
             Assert.Empty(again.GetNewContainerObject().Liabilities);
             Assert.Equal(1, again.IsLinesToEventDeleted(new List<int> { 99 }));
+
+            var reversal = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetReversalContainerObjectById(context.UpdatedId.Value);
+            Assert.Equal(-360m, reversal.PayLiabilityEvent.Amount.Value);
+            var reverse = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            Assert.Empty(Save(reverse, c => c.PayLiabilityEvent = reversal.PayLiabilityEvent));
+            Assert.Equal(2, Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetNewContainerObject().Liabilities.Count);
         }
 
         [Fact]

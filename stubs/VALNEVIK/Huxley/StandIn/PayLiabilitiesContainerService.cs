@@ -15,7 +15,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The pay liabilities screen: a stored pay liability (or a new one) and the deductions and
-    /// tax withheld from recorded pays that no pay liability has paid yet. Saving turns the
+    /// tax withheld from recorded pays that no pay liability has paid yet (a reversed one pays
+    /// nothing). Saving turns the
     /// liabilities in ToPay into the event's lines (its amount is their sum) and stores it; it
     /// needs an account to pay from and something to pay.
     /// </summary>
@@ -94,9 +95,9 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 yield return PayrollRules.Error(container.PayLiabilityEvent, nameof(IPayLiabilityEvent.AccountId), PayrollRules.Required);
             }
-            if (container.PayLiabilityEvent.IsNew && container.ToPay.Count == 0)
+            if (!container.PayLiabilityEvent.Lines.Any() && container.ToPay.Count == 0)
             {
-                yield return PayrollRules.Error(container.PayLiabilityEvent, nameof(IPayLiabilityEvent.Lines), PayrollRules.Required);
+                yield return PayrollRules.Error(container.PayLiabilityEvent, string.Empty, PayrollRules.Required);
             }
         }
 
@@ -124,8 +125,10 @@ namespace VALNEVIK.Huxley.StandIn
         private IList<IPayLiabilitySummary> Unpaid()
         {
             var paid = new HashSet<(int, int)>(Data.List<IPayLiabilityEvent>(SetType.PayLiabilityEvent)
-                .SelectMany(e => e.Lines)
-                .Select(l => (Record.Get<int>(l, "EmployeePaymentEventId"), Record.Get<int>(l, "PayrollCategoryId"))));
+                .SelectMany(e => e.Lines.Select(l => (Key: (Record.Get<int>(l, "EmployeePaymentEventId"), Record.Get<int>(l, "PayrollCategoryId")), Count: e.IsReversal ? -1 : 1)))
+                .GroupBy(p => p.Key)
+                .Where(g => g.Sum(p => p.Count) > 0)
+                .Select(g => g.Key));
             var liabilities = new List<IPayLiabilitySummary>();
             foreach (var payment in Data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent).Where(p => !p.IsReversal))
             {

@@ -123,9 +123,10 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 yield return PayrollRules.Error(container.PaySuperannuationEvent, nameof(IPaySuperannuationEvent.AccountId), PayrollRules.Required);
             }
-            if (container.ToPay.Count == 0)
+            var lines = Record.Get<IList<IPaySuperannuationEventLine>>(container.PaySuperannuationEvent, "Lines");
+            if ((lines == null || lines.Count == 0) && container.ToPay.Count == 0)
             {
-                yield return PayrollRules.Error(container.PaySuperannuationEvent, "Lines", PayrollRules.Required);
+                yield return PayrollRules.Error(container.PaySuperannuationEvent, string.Empty, PayrollRules.Required);
             }
         }
 
