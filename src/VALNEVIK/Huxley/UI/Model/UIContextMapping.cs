@@ -151,6 +151,9 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
             { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
+            { UIViewType.ARLiveProcessPayroll, typeof(Context.ARLive.ProcessPayrollContext) },
+            { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
+            { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };
 
