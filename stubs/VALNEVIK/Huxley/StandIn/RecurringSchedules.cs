@@ -209,7 +209,8 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(entry, value.Key, value.Value);
             }
             Record.Set(entry, "DateOccurred", date);
-            var lines = Record.Get<IList<TLine>>(entry, "Lines");
+            var lines = Record.Get<IList<TLine>>(entry, "Lines") ?? new List<TLine>();
+            Record.Set(entry, "Lines", lines);
             foreach (var line in Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0])
             {
                 var copy = Record.Project<TLine>(Record.Copy(line));

@@ -131,6 +131,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
+            { UIViewType.RecurringTransactionSchedule, typeof(RecurringTransactionScheduleContext) },
         };
 
         /// <summary>

@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions;
+using Xunit;
+using Record = VALNEVIK.Huxley.StandIn.Record;
+using static VALNEVIK.Huxley.Tests.AccountsTests;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class RecurringTests
+    {
+        /// <summary>
+        /// Saves a general journal entry as a recurring transaction through the schedule screen:
+        /// the journal's lines become the template, the schedule facade edits the schedule.
+        /// </summary>
+        private static int SaveRecurringJournal(IUICompanyFile companyFile, string name, DateTime due, Action<UIRecurringTransactionScheduleGeneralAccountingEvent> edit = null)
+        {
+            var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110");
+            var other = Accounts(companyFile).First(a => a.Id != cheque.Id && !a.IsHeader);
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var container = context.GetNewContainerObject();
+                var template = (IGeneralAccountingEventTemplate)container.Template;
+                Record.Set(template, "Memo", "Monthly rent");
+                var entry = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents);
+                var journal = Facade(entry, new UIGeneralAccountingEvent(entry.GetNewContainerObject().GeneralAccountingEvent), null);
+                journal.Lines.AddNew().Account = Facade(entry, new UIAccount(other), null);
+                journal.Lines[0].Debit = 500m;
+                journal.Lines.AddNew().Account = Facade(entry, new UIAccount(cheque), null);
+                journal.Lines[1].Credit = 500m;
+                foreach (var line in journal.BusinessObject.Lines)
+                {
+                    template.Lines.Add(Record.Project<IGeneralAccountingEventLineTemplate>(line));
+                }
+
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(container);
+                schedule.Name = name;
+                schedule.NextDueDate = due;
+                edit?.Invoke(schedule);
+                Save<IRecurringTransactionScheduleContainerBase>(context, c =>
+                {
+                    c.PeriodicSchedule = schedule.IsPeriodicSchedule() ? schedule.UIPeriodicSchedule.BusinessObject : null;
+                    c.SubPeriodicSchedule = schedule.IsPeriodicSchedule() ? null : schedule.UISubPeriodicSchedule.BusinessObject;
+                    c.Action = schedule.IsAutomaticallyRecorded() ? (ICreateFromTemplateAction)schedule.UICreateFromTemplateAction.BusinessObject : schedule.UIPromptUserToCreateFromTemplateAction.BusinessObject;
+                    c.Template = template;
+                });
+            }
+            return List(companyFile).SingleOrDefault(r => r.Name == name)?.Id ?? 0;
+        }
+
+        private static UIRecurringTransactions[] List(IUICompanyFile companyFile)
+        {
+            using (var context = (RecurringTransactionsContext)companyFile.GetNewContext(UIViewType.RecurringTransactions))
+            {
+                return context.GetContainerObject().RecurringSchedules.Select(s => Facade(context, new UIRecurringTransactions(s), null)).ToArray();
+            }
+        }
+
+        [Fact]
+        public void SavesAJournalAsARecurringTransactionListsItAndLoadsItAgain()
+        {
+            var companyFile = Start.SignIn("Recurring");
+            var due = DateTime.Today.AddDays(10);
+            // A schedule needs a name: the service refuses the save and nothing is stored.
+            Assert.Equal(0, SaveRecurringJournal(companyFile, " ", due));
+            Assert.Empty(List(companyFile));
+            var id = SaveRecurringJournal(companyFile, "Rent", due);
+
+            var row = List(companyFile).Single();
+            Assert.Equal("Journal Entry", row.FirstTemplateTypeText);
+            Assert.Equal(500m, row.Amount);
+            Assert.Equal(due, row.NextDue);
+            Assert.Equal(due.ToShortDateString(), row.NextDueText);
+
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var container = context.GetContainerObject(id);
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(container);
+                Assert.Equal("Rent", schedule.Name);
+                Assert.Equal(due, schedule.NextDueDate);
+                Assert.Equal(RecurringScheduleAlertType.RemindMeToRecord, schedule.RecurringScheduleAlertType);
+                Assert.Equal(2, ((IGeneralAccountingEventTemplate)container.Template).Lines.Count);
+            }
+
+            // A second schedule may not take the same name.
+            Assert.Equal(0, SaveRecurringJournal(companyFile, "rent", due));
+            Assert.Single(List(companyFile));
+        }
+
+        [Fact]
+        public void RecordingADueJournalPostsItFromTheTemplateAndMovesTheScheduleOn()
+        {
+            var companyFile = Start.SignIn("RecordRecurring");
+            var due = DateTime.Today.AddDays(-2);
+            SaveRecurringJournal(companyFile, "Rent", due);
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                Assert.Equal(2, schedule.Overdue);
+                context.ToDoContainerType = ToDoContainerType.RecurringTransactions;
+                Save<IToDoListContainer>(context, c => c.RecurringSchedules.Add(schedule));
+            }
+
+            var row = List(companyFile).Single();
+            Assert.Equal(due.AddMonths(1), row.NextDue);
+            Assert.Equal(DateTime.Today, row.LastPosted);
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetContainerObject(1).GeneralAccountingEvent), null);
+                Assert.Equal("Monthly rent", journal.Memo);
+                Assert.Equal(due, journal.DateOccurred);
+                Assert.Equal(500m, journal.TotalDebit);
+                Assert.Equal(500m, journal.TotalCredit);
+            }
+        }
+
+        [Fact]
+        public void AlertChoicesSwitchTheScheduleAndActionKinds()
+        {
+            var companyFile = Start.SignIn("RecurringAlerts");
+            var id = SaveRecurringJournal(companyFile, "Wages", DateTime.Today.AddDays(-1), schedule =>
+            {
+                schedule.CheckCustomNumber = "  101 ";
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RecordAutomatically;
+                Assert.True(schedule.IsAutomaticallyRecorded());
+                Assert.Equal("101", schedule.CheckCustomNumber);
+                Assert.Contains(schedule.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.NextDueDateInvalid && r.Severity == Severity.Warning);
+
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RemindMeToRecord;
+                schedule.RecurringScheduleAlertOptions = RecurringScheduleAlertOptions.OverdueAlert;
+                Assert.False(schedule.IsPeriodicSchedule());
+                Assert.Equal("Wages", schedule.Name);
+                Assert.Equal(ScheduleFrequency.Monthly, schedule.SubPeriodFrequency);
+                schedule.AdvancedDaysReminder = 3;
+            });
+
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(context.GetContainerObject(id));
+                Assert.False(schedule.IsPeriodicSchedule());
+                Assert.Equal(3, schedule.AdvancedDaysReminder);
+                Assert.Equal(RecurringScheduleAlertOptions.OverdueAlert, schedule.RecurringScheduleAlertOptions);
+                Assert.Equal("101", schedule.CheckCustomNumber);
+            }
+        }
+    }
+}
