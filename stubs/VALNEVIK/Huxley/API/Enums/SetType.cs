@@ -111,6 +111,12 @@ namespace VALNEVIK.Huxley.API.Enums
         CashReceiptEvent,
         TransferMoneyEvent,
         ReconciledJournalLine,
+        EmployeePaymentEvent,
+        PayRun,
+        PayLiabilityEvent,
+        SentEmail,
+        SuperBatchPayment,
+        PaySuperannuationEvent,
         PurchaseEvent,
         PurchaseOrder,
         PurchaseQuote,
@@ -120,5 +126,6 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        LinkedDocument,
     }
 }

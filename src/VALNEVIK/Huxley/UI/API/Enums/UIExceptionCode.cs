@@ -37,5 +37,10 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ReferToFrameworkDeveloper,
         HuxleyServiceUnavailable,
         CardIdNotFound,
+        LookupSyncSituationError,
+        LookupDoesNotExist,
+        CannotFindContainerObject,
+        MissingSupplierBuyingDetails,
+        ObjectContainerWasNull,
     }
 }
