@@ -162,5 +162,51 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal("101", schedule.CheckCustomNumber);
             }
         }
+
+        [Fact]
+        public void RecordsADueSpendMoneyThroughTheSpendMoneyScreenFromItsTemplate()
+        {
+            var companyFile = Start.SignIn("RecurringSpend");
+            var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110");
+            var purchases = Accounts(companyFile).First(a => a.Id != cheque.Id && !a.IsHeader);
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UICashPaymentEvent);
+                var container = context.GetNewContainerObject();
+                Assert.IsType<CashPaymentTemplateContainer>(container);
+
+                // The spend money entry the user saves as recurring becomes the template.
+                var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+                var payment = Facade(spend, new UICashPaymentEvent(spend.GetNewContainerObject(cheque.Id).CashPaymentEvent), null);
+                payment.Memo = "Office rent";
+                payment.PaidAmount = 150;
+                payment.Lines.AddNew().Account = Facade(spend, new UIAccount(purchases), null);
+                var template = Record.Project<ICashPaymentEventTemplate>(payment.BusinessObject);
+
+                var schedule = Facade(context, new UIRecurringTransactionScheduleCashPaymentEvent(), null);
+                schedule.InjectBusinessObject(container);
+                schedule.Name = "Office rent";
+                schedule.NextDueDate = DateTime.Today;
+                Save<IRecurringTransactionScheduleContainerBase>(context, c =>
+                {
+                    c.PeriodicSchedule = container.PeriodicSchedule;
+                    c.Action = container.Action;
+                    c.Template = template;
+                });
+            }
+
+            var row = List(companyFile).Single();
+            Assert.Equal("Spend Money", row.FirstTemplateTypeText);
+            Assert.Equal(150m, row.Amount);
+
+            var screen = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var made = Facade(screen, new UICashPaymentEvent(screen.GetContainerObjectByActionId(row.ActionId).CashPaymentEvent), null);
+            Assert.Equal("Office rent", made.Memo);
+            Assert.Equal(new[] { 150m }, made.Lines.Select(l => l.Amount));
+            Save<ISpendMoneyContainer>(screen, c => c.CashPaymentEvent = made.BusinessObject);
+
+            var reloaded = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            Assert.Equal("Office rent", reloaded.GetContainerObjectById(screen.UpdatedId.Value).CashPaymentEvent.Memo);
+        }
     }
 }

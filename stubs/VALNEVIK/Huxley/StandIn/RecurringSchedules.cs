@@ -143,17 +143,22 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A journal template's amount is its debits; other templates carry their amount.
+        /// A journal template's amount is its debits; another template's is the sum of its lines.
         /// </summary>
         public static decimal Amount(object template)
         {
-            var journal = template as IGeneralAccountingEventTemplate;
-            if (journal != null)
+            var lines = (Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0]).Cast<object>();
+            if (template is IGeneralAccountingEventTemplate)
             {
-                return journal.Lines.Where(l => !Record.Get<bool>(l, "IsCredit"))
-                    .Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m);
+                lines = lines.Where(l => !Record.Get<bool>(l, "IsCredit"));
             }
-            return Record.Get<decimal>(template, "Amount");
+            return lines.Sum(l => ValueOf(Record.Values(l).TryGetValue("Amount", out var amount) ? amount : null));
+        }
+
+        private static decimal ValueOf(object amount)
+        {
+            var value = amount as IAmount;
+            return value != null ? value.Value : amount is decimal ? (decimal)amount : 0m;
         }
 
         /// <summary>
