@@ -1,16 +1,20 @@
 using System;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions;
 using Xunit;
@@ -207,6 +211,89 @@ namespace VALNEVIK.Huxley.Tests
 
             var reloaded = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
             Assert.Equal("Office rent", reloaded.GetContainerObjectById(screen.UpdatedId.Value).CashPaymentEvent.Memo);
+        }
+
+        /// <summary>
+        /// Saves the template on a new schedule of the entity's kind due today; the schedule
+        /// facade of the kind is edited by the caller, which gives back the action it runs.
+        /// </summary>
+        private static void SaveRecurring(IUICompanyFile companyFile, Type entityType, string name, IAggregateRoot template,
+            Func<RecurringTransactionScheduleContext, IRecurringTransactionScheduleContainerBase, ICreateFromTemplateAction> edit)
+        {
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = entityType;
+                var container = context.GetNewContainerObject();
+                var action = edit(context, container);
+                container.PeriodicSchedule.Name = name;
+                Save<IRecurringTransactionScheduleContainerBase>(context, c =>
+                {
+                    c.PeriodicSchedule = container.PeriodicSchedule;
+                    c.Action = action;
+                    c.Template = template;
+                });
+            }
+        }
+
+        [Fact]
+        public void RecordsADueSaleByItselfFromItsTemplate()
+        {
+            var companyFile = Start.SignIn("RecurringSale");
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var invoice = SalesTests.NewInvoice(companyFile, (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale), customer, (100m, "GST"));
+            SaveRecurring(companyFile, typeof(UISaleEvent), "Cleaning contract", Record.Project<ISaleEventTemplate>(invoice.BusinessObject), (context, container) =>
+            {
+                var schedule = Facade(context, new UIRecurringTransactionScheduleSaleEvent(), null);
+                schedule.InjectBusinessObject(container);
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RecordAutomatically;
+                return schedule.UICreateFromTemplateAction.BusinessObject;
+            });
+            Assert.Equal("Invoice", List(companyFile).Single().FirstTemplateTypeText);
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                context.ToDoContainerType = ToDoContainerType.RecurringSales;
+                Save<IToDoListContainer>(context, c => c.RecurringSchedules.Add(schedule));
+                Assert.Equal(new[] { schedule.Id }, context.ProcessedRecurringTransScheduleIds);
+            }
+
+            var sales = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var made = Facade(sales, new UISaleEvent(sales.GetSaleEventContainerById(1, false).SaleEvent), null);
+            Assert.Equal(customer, made.BusinessObject.CardId);
+            Assert.Equal(new[] { 100m }, made.Lines.OfType<UISaleEventLine>().Select(l => l.Amount));
+            Assert.Equal(DateTime.Today.AddMonths(1), List(companyFile).Single().NextDue);
+        }
+
+        [Fact]
+        public void OpensADueBillOnThePurchasesScreenFromItsTemplate()
+        {
+            var companyFile = Start.SignIn("RecurringBill");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            var purchases = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            purchases.FormType = EnterPurchasesFormType.PurchaseBill;
+            var bill = Facade(purchases, new UIPurchaseEventPayment(purchases.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent), null);
+            bill.Card = bill.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            bill.Lines.AddNew();
+            var line = (UIPurchaseEventLine)bill.Lines.Last();
+            line.Account = Facade(purchases, new UIAccount(Accounts(companyFile).First(a => !a.IsHeader)), null);
+            line.Amount = 80m;
+            SaveRecurring(companyFile, typeof(UIPurchaseEvent), "Stationery", Record.Project<IPurchaseEventTemplate>(bill.BusinessObject), (context, container) =>
+            {
+                var schedule = Facade(context, new UIRecurringTransactionSchedulePurchaseEvent(), null);
+                schedule.InjectBusinessObject(container);
+                Assert.Equal(RecurringScheduleAlertType.RemindMeToRecord, schedule.RecurringScheduleAlertType);
+                return schedule.UIPromptUserToCreateFromTemplateAction.BusinessObject;
+            });
+
+            var row = List(companyFile).Single();
+            Assert.Equal("Bill", row.FirstTemplateTypeText);
+            var screen = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var made = screen.GetPurchaseBillContainerById(0, false, true, row.ActionId).PurchaseEvent;
+            Assert.Equal(supplier, made.CardId);
+            Assert.Equal(DateTime.Today, made.DateOccurred);
+            Assert.Equal(0, made.Id);
+            Assert.Single(made.Lines);
         }
     }
 }

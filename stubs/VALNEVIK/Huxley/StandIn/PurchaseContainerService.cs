@@ -97,10 +97,16 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A stored bill; as a reversal, a new bill with the same lines at the opposite amounts.
+        /// A stored bill; as a reversal, a new bill with the same lines at the opposite amounts; from
+        /// a template (by its id or its recurring action's), a new bill made from the template.
         /// </summary>
         public ICompositeObject<IPurchaseContainer> GetPurchaseBillContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isReversal, bool isTemplate, int actionId)
         {
+            if (isTemplate)
+            {
+                var template = Data.Get<IPurchaseEventTemplate>(SetType.RecurringTemplate, id) ?? RecurringSchedules.TemplateOfAction(Data, actionId);
+                return template == null ? null : Composite(objectSetVersions, BillContainer(RecurringSchedules.Bill(Data, template, DateTime.Today)));
+            }
             var bill = Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, id);
             if (bill == null)
             {

@@ -218,7 +218,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(entry, "Lines", lines);
             foreach (var line in Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0])
             {
-                var copy = Record.Project<TLine>(Record.Copy(line));
+                var copy = Record.Copy(line) as TLine ?? Record.Project<TLine>(Record.Copy(line));
                 Record.Set(copy, "Id", 0);
                 lines.Add(copy);
             }
@@ -243,6 +243,24 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A new invoice from the template, numbered as the sales screen does.
+        /// </summary>
+        public static ISaleEvent Sale(CompanyFileData data, object template, DateTime date)
+        {
+            var sale = SaleContainerService.NewSale<ISaleEvent, ISaleEventLineBase>(data, IdentifierSequenceEventType.Sale);
+            return FromTemplate<ISaleEvent, ISaleEventLineBase>(template, sale, date);
+        }
+
+        /// <summary>
+        /// A new bill from the template, numbered as the purchases screen does.
+        /// </summary>
+        public static IPurchaseEvent Bill(CompanyFileData data, object template, DateTime date)
+        {
+            var bill = PurchaseEvents.NewPurchase<IPurchaseEvent, IPurchaseEventLineBase>(data, SetType.PurchaseEvent);
+            return FromTemplate<IPurchaseEvent, IPurchaseEventLineBase>(template, bill, date);
+        }
+
+        /// <summary>
         /// The transaction the template records, stored through its own screen's save; null for a
         /// kind the stand-in does not record yet.
         /// </summary>
@@ -259,6 +277,16 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var payment = Payment(companyFile.Data, template, due);
                 made = new SpendMoneyContainerService(companyFile).ProcessContainer(new SpendMoneyContainer { CashPaymentEvent = payment }, out findings) ? payment : null;
+            }
+            else if (template is ISaleEventTemplate)
+            {
+                var sale = Sale(companyFile.Data, template, due);
+                made = new SaleContainerService(companyFile).ProcessContainer(new SaleEventContainer { SaleEvent = sale, SelectedCardId = sale.CardId }, out findings) ? sale : null;
+            }
+            else if (template is IPurchaseEventTemplate)
+            {
+                var bill = Bill(companyFile.Data, template, due);
+                made = new PurchaseContainerService(companyFile).ProcessContainer(new PurchaseBillContainer { PurchaseEvent = bill }, out findings) ? bill : null;
             }
             if (made == null && findings != null)
             {

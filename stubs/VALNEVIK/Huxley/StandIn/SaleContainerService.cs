@@ -104,11 +104,12 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The stand-in keeps no recurring templates.
+        /// A new invoice made from the template a recurring transaction's action records.
         /// </summary>
         public ICompositeObject<ISaleContainer> GetSaleEventContainerFromTemplateByActionId(IEnumerable<IObjectSetVersion> objectSetVersions, int actionId)
         {
-            return null;
+            var template = RecurringSchedules.TemplateOfAction(Data, actionId);
+            return template == null ? null : Composite(objectSetVersions, EventContainer(RecurringSchedules.Sale(Data, template, DateTime.Today)));
         }
 
         public ICompositeObject<ISaleContainer> GetSaleQuoteContainerByid(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isTemplate, int actionId)
