@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.Tests
                     c.Template = template;
                 });
             }
-            return List(companyFile).SingleOrDefault(r => r.Name == name)?.Id ?? 0;
+            return List(companyFile).Single(r => r.Name == name).Id;
         }
 
         private static UIRecurringTransactions[] List(IUICompanyFile companyFile)
@@ -79,8 +79,9 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("Recurring");
             var due = DateTime.Today.AddDays(10);
-            // A schedule needs a name: the service refuses the save and nothing is stored.
-            Assert.Equal(0, SaveRecurringJournal(companyFile, " ", due));
+            // A schedule needs a name: the screen reports it and the save is refused.
+            Assert.Throws<HuxleyUIException>(() => SaveRecurringJournal(companyFile, " ", due, schedule =>
+                Assert.Contains(schedule.ValidationResults(), r => r.PropertyName == "Name" && r.PrimaryCode == (int)RuleCode.StringRequired)));
             Assert.Empty(List(companyFile));
             var id = SaveRecurringJournal(companyFile, "Rent", due);
 
@@ -103,7 +104,8 @@ namespace VALNEVIK.Huxley.Tests
             }
 
             // A second schedule may not take the same name.
-            Assert.Equal(0, SaveRecurringJournal(companyFile, "rent", due));
+            Assert.Throws<HuxleyUIException>(() => SaveRecurringJournal(companyFile, "rent", due, schedule =>
+                Assert.Contains(schedule.ValidationResults(), r => r.PropertyName == "Name" && r.PrimaryCode == (int)RuleCode.NotUnique)));
             Assert.Single(List(companyFile));
         }
 

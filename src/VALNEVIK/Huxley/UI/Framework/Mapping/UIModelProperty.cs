@@ -99,6 +99,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
         private static TypeMappings BuildMappings(Type uiModelType)
         {
             var mappings = new TypeMappings { BusinessObjectType = GetBusinessObjectType(uiModelType) };
+            var declaresMappings = GetMostDerivedProperties(uiModelType).Any(p => p.IsDefined(typeof(BusinessEntityPropertyMappingAttribute), true));
 
             foreach (var property in GetMostDerivedProperties(uiModelType))
             {
@@ -117,6 +118,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                         Summary = summary,
                         IsOverwrite = attribute.IsOverwriteExistingMapping
                     });
+                }
+
+                // A property without a mapping of its own stands for the wrapped object's property
+                // of the same name, where the wrapper declares nothing mapped at all.
+                if (!summaries.Any() && !declaresMappings && HasProperty(mappings.BusinessObjectType, property.Name))
+                {
+                    var summary = new UIPropertyMappingSummary(property.Name, null, null, false);
+                    summaries.Add(summary);
+                    mappings.Entries.Add(new MappingEntry { UIPropertyName = property.Name, Summary = summary });
                 }
 
                 if (summaries.Any())
@@ -149,6 +159,16 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                         yield return property;
                 }
             }
+        }
+
+        /// <summary>
+        /// Whether the business type or one of the interfaces it extends has the property.
+        /// </summary>
+        private static bool HasProperty(Type businessObjectType, string name)
+        {
+            if (businessObjectType == null)
+                return false;
+            return new[] { businessObjectType }.Concat(businessObjectType.GetInterfaces()).Any(t => t.GetProperty(name) != null);
         }
 
         /// <summary>
