@@ -143,17 +143,22 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A journal template's amount is its debits; other templates carry their amount.
+        /// A journal template's amount is its debits; another template's is the sum of its lines.
         /// </summary>
         public static decimal Amount(object template)
         {
-            var journal = template as IGeneralAccountingEventTemplate;
-            if (journal != null)
+            var lines = (Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0]).Cast<object>();
+            if (template is IGeneralAccountingEventTemplate)
             {
-                return journal.Lines.Where(l => !Record.Get<bool>(l, "IsCredit"))
-                    .Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m);
+                lines = lines.Where(l => !Record.Get<bool>(l, "IsCredit"));
             }
-            return Record.Get<decimal>(template, "Amount");
+            return lines.Sum(l => ValueOf(Record.Values(l).TryGetValue("Amount", out var amount) ? amount : null));
+        }
+
+        private static decimal ValueOf(object amount)
+        {
+            var value = amount as IAmount;
+            return value != null ? value.Value : amount is decimal ? (decimal)amount : 0m;
         }
 
         /// <summary>
@@ -209,10 +214,11 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(entry, value.Key, value.Value);
             }
             Record.Set(entry, "DateOccurred", date);
-            var lines = Record.Get<IList<TLine>>(entry, "Lines");
+            var lines = Record.Get<IList<TLine>>(entry, "Lines") ?? new List<TLine>();
+            Record.Set(entry, "Lines", lines);
             foreach (var line in Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0])
             {
-                var copy = Record.Project<TLine>(Record.Copy(line));
+                var copy = Record.Copy(line) as TLine ?? Record.Project<TLine>(Record.Copy(line));
                 Record.Set(copy, "Id", 0);
                 lines.Add(copy);
             }
@@ -237,6 +243,24 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A new invoice from the template, numbered as the sales screen does.
+        /// </summary>
+        public static ISaleEvent Sale(CompanyFileData data, object template, DateTime date)
+        {
+            var sale = SaleContainerService.NewSale<ISaleEvent, ISaleEventLineBase>(data, IdentifierSequenceEventType.Sale);
+            return FromTemplate<ISaleEvent, ISaleEventLineBase>(template, sale, date);
+        }
+
+        /// <summary>
+        /// A new bill from the template, numbered as the purchases screen does.
+        /// </summary>
+        public static IPurchaseEvent Bill(CompanyFileData data, object template, DateTime date)
+        {
+            var bill = PurchaseEvents.NewPurchase<IPurchaseEvent, IPurchaseEventLineBase>(data, SetType.PurchaseEvent);
+            return FromTemplate<IPurchaseEvent, IPurchaseEventLineBase>(template, bill, date);
+        }
+
+        /// <summary>
         /// The transaction the template records, stored through its own screen's save; null for a
         /// kind the stand-in does not record yet.
         /// </summary>
@@ -253,6 +277,16 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var payment = Payment(companyFile.Data, template, due);
                 made = new SpendMoneyContainerService(companyFile).ProcessContainer(new SpendMoneyContainer { CashPaymentEvent = payment }, out findings) ? payment : null;
+            }
+            else if (template is ISaleEventTemplate)
+            {
+                var sale = Sale(companyFile.Data, template, due);
+                made = new SaleContainerService(companyFile).ProcessContainer(new SaleEventContainer { SaleEvent = sale, SelectedCardId = sale.CardId }, out findings) ? sale : null;
+            }
+            else if (template is IPurchaseEventTemplate)
+            {
+                var bill = Bill(companyFile.Data, template, due);
+                made = new PurchaseContainerService(companyFile).ProcessContainer(new PurchaseBillContainer { PurchaseEvent = bill }, out findings) ? bill : null;
             }
             if (made == null && findings != null)
             {

@@ -155,6 +155,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
             { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
+            { UIViewType.RecurringTransactionSchedule, typeof(RecurringTransactionScheduleContext) },
         };
 
         /// <summary>
