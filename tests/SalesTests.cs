@@ -285,6 +285,45 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void RefundOfASupplierDebitSettlesItButNotBeyondIt()
+        {
+            var companyFile = Start.SignIn("SettleDebits");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            var purchase = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            purchase.FormType = EnterPurchasesFormType.PurchaseBill;
+            var debit = new UIPurchaseEventPayment(purchase.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
+            debit.SetContext(purchase);
+            debit.Card = debit.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            debit.Lines.AddNew();
+            var line = (UIPurchaseEventLine)debit.Lines.Last();
+            line.Account = Account(companyFile, purchase, "Purchases");
+            line.Amount = -50m;
+            line.TaxCode = TaxCode(companyFile, purchase, "GST");
+            purchase.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = debit.BusinessObject;
+            purchase.ProcessContainerObject();
+
+            void Refund(decimal amount)
+            {
+                var context = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
+                var refund = new UIReceiveRefundEvent(context.GetNewContainerObjectByPurchaseEventId(purchase.SavedId).ReceiveRefundEvent);
+                refund.SetContext(context);
+                Assert.Equal(55m, refund.ReceivedAmount);
+                refund.ReceivedAmount = amount;
+                context.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = refund.BusinessObject;
+                context.ProcessValidationMessages += args => args.Proceed = false;
+                context.ProcessContainerObject();
+            }
+
+            // More than the debit is refused with the service's finding on the line.
+            Assert.Throws<HuxleyUIException>(() => Refund(80m));
+            Refund(55m);
+            var reloaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var settled = new UIPurchaseEventPayment(reloaded.GetPurchaseBillContainerById(purchase.SavedId, false, false, 0).PurchaseEvent);
+            settled.SetContext(reloaded);
+            Assert.Equal(0m, settled.BalanceDue);
+        }
+
+        [Fact]
         public void SalesNumberingKeepsTheNextNumberSetButNotAnEmptyOne()
         {
             var companyFile = Start.SignIn("SalesNumbering");

@@ -143,6 +143,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
             { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
             { UIViewType.ESASales, typeof(ESASalesContext) },
+            { UIViewType.SettleReturnsAndDebits, typeof(SettleReturnsAndDebitsContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
         };

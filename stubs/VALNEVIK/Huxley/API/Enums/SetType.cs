@@ -128,6 +128,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SalesAndPurchasesInfo,
         ReceivePayment,
         SettleSaleReturn,
+        ReceiveRefund,
         LinkedDocument,
     }
 }

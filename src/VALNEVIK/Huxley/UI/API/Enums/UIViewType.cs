@@ -157,6 +157,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ApplyToSale,
         HistoricalSale,
         ESASales,
+        SettleReturnsAndDebits,
         PaySuperannuation,
         RecurringTransactions,
         RecurringTransactionSchedule,
