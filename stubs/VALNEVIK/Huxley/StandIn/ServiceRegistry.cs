@@ -4,12 +4,14 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.Services.Banking;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.EventTemplates;
 using VALNEVIK.Huxley.API.Services.RecurringTransaction;
 using VALNEVIK.Huxley.ApplicationServices.APIManagers.Interfaces;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.OrderQuote;
+using VALNEVIK.Huxley.API.Services.OrderPurchase;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -55,6 +57,18 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPurchaseQuoteService), f => new PurchaseQuoteService(f) },
                 { typeof(IIntPurchaseQuoteService), f => new PurchaseQuoteService(f) },
                 { typeof(IPurchaseQuoteServiceLocalTax), f => new PurchaseQuoteService(f) },
+                { typeof(IPurchaseRegisterContainerService), f => new PurchaseRegisterContainerService(f) },
+                { typeof(IReceiveItemEventService), f => new ReceiveItemEventService(f) },
+                { typeof(IPayBillContainerService), f => new PayBillContainerService(f) },
+                { typeof(IApplyToPurchaseContainerService), f => new ApplyToPurchaseContainerService(f) },
+                { typeof(IHistoricalPurchaseContainerService), f => new HistoricalPurchaseContainerService(f) },
+                { typeof(ILinkExistingBillContainerService), f => new LinkExistingBillContainerService(f) },
+                { typeof(IPrintPurchasesContainerService), f => new PrintPurchasesContainerService(f) },
+                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
+                { typeof(IPresentationPurchasesService), f => new PurchasesPresentationService(f) },
+                { typeof(IPayBillEventService), f => new PurchasesPresentationService(f) },
+                { typeof(ISettlePurchaseReturnEventService), f => new PurchasesPresentationService(f) },
+                { typeof(IPresentationPrintEmailService), f => new PurchasesPresentationService(f) },
                 { typeof(ISaleContainerService), f => new SaleContainerService(f) },
                 { typeof(ISaleEventService), f => new SaleEventService(f) },
                 { typeof(IIntSaleEventService), f => new SaleEventService(f) },
@@ -73,6 +87,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IIntCashReceiptEventService), f => new CashReceiptService(f) },
                 { typeof(IReconcileAccountsContainerService), f => new ReconcileAccountsContainerService(f) },
                 { typeof(IBankRegisterContainerService), f => new BankRegisterContainerService(f) },
+                { typeof(IPrepareElectronicPaymentsContainerService), f => new PrepareElectronicPaymentsContainerService(f) },
+                { typeof(IPaymentsService), f => new PaymentsService(f) },
                 { typeof(IBankDepositAdjustmentsContainerService), f => new BankDepositAdjustmentsContainerService(f) },
                 { typeof(IBankDepositAdjustmentsService), f => new BankDepositAdjustmentsContainerService(f) },
                 { typeof(IPrepareBankDepositContainerService), f => new PrepareBankDepositContainerService(f) },
@@ -268,6 +284,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IManagePaymentsContainerService), f => new ManagePaymentsContainerService(f) },
                 { typeof(IPayLiabilitiesContainerService), f => new PayLiabilitiesContainerService(f) },
                 { typeof(IPaySuperannuationContainerService), f => new PaySuperannuationContainerService(f) },
+                { typeof(IPayRunContainerService), f => new PayRunContainerService(f) },
+                { typeof(IPayRunTemplateContainerService), f => new PayRunContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

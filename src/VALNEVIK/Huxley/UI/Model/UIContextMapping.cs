@@ -144,8 +144,19 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
             { UIViewType.ESASales, typeof(ESASalesContext) },
             { UIViewType.SettleReturnsAndDebits, typeof(SettleReturnsAndDebitsContext) },
+            { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
+            { UIViewType.PayBill, typeof(PayBillContext) },
+            { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },
+            { UIViewType.HistoricalPurchase, typeof(HistoricalPurchaseContext) },
+            { UIViewType.ESAPurchase, typeof(ESAPurchaseContext) },
+            { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
+            { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
+            { UIViewType.ARLiveProcessPayroll, typeof(Context.ARLive.ProcessPayrollContext) },
+            { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
+            { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
+            { UIViewType.RecurringTransactionSchedule, typeof(RecurringTransactionScheduleContext) },
         };
 
         /// <summary>

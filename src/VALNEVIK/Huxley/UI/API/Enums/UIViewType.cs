@@ -159,7 +159,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ESASales,
         SettleReturnsAndDebits,
         PaySuperannuation,
+        ARLiveProcessPayroll,
+        ARLivePayEmployeeTemplate,
+        BankingDetailsTemplate,
         RecurringTransactions,
         RecurringTransactionSchedule,
+        Unspecified,
     }
 }

@@ -1,0 +1,301 @@
+using System;
+using System.Linq;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Entities;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.StandIn;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.Exception;
+using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions;
+using Xunit;
+using Record = VALNEVIK.Huxley.StandIn.Record;
+using static VALNEVIK.Huxley.Tests.AccountsTests;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    public class RecurringTests
+    {
+        /// <summary>
+        /// Saves a general journal entry as a recurring transaction through the schedule screen:
+        /// the journal's lines become the template, the schedule facade edits the schedule.
+        /// </summary>
+        private static int SaveRecurringJournal(IUICompanyFile companyFile, string name, DateTime due, Action<UIRecurringTransactionScheduleGeneralAccountingEvent> edit = null)
+        {
+            var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110");
+            var other = Accounts(companyFile).First(a => a.Id != cheque.Id && !a.IsHeader);
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var container = context.GetNewContainerObject();
+                var template = (IGeneralAccountingEventTemplate)container.Template;
+                Record.Set(template, "Memo", "Monthly rent");
+                var entry = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents);
+                var journal = Facade(entry, new UIGeneralAccountingEvent(entry.GetNewContainerObject().GeneralAccountingEvent), null);
+                journal.Lines.AddNew().Account = Facade(entry, new UIAccount(other), null);
+                journal.Lines[0].Debit = 500m;
+                journal.Lines.AddNew().Account = Facade(entry, new UIAccount(cheque), null);
+                journal.Lines[1].Credit = 500m;
+                foreach (var line in journal.BusinessObject.Lines)
+                {
+                    template.Lines.Add(Record.Project<IGeneralAccountingEventLineTemplate>(line));
+                }
+
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(container);
+                schedule.Name = name;
+                schedule.NextDueDate = due;
+                edit?.Invoke(schedule);
+                Save<IRecurringTransactionScheduleContainerBase>(context, c =>
+                {
+                    c.PeriodicSchedule = schedule.IsPeriodicSchedule() ? schedule.UIPeriodicSchedule.BusinessObject : null;
+                    c.SubPeriodicSchedule = schedule.IsPeriodicSchedule() ? null : schedule.UISubPeriodicSchedule.BusinessObject;
+                    c.Action = schedule.IsAutomaticallyRecorded() ? (ICreateFromTemplateAction)schedule.UICreateFromTemplateAction.BusinessObject : schedule.UIPromptUserToCreateFromTemplateAction.BusinessObject;
+                    c.Template = template;
+                });
+            }
+            return List(companyFile).Single(r => r.Name == name).Id;
+        }
+
+        private static UIRecurringTransactions[] List(IUICompanyFile companyFile)
+        {
+            using (var context = (RecurringTransactionsContext)companyFile.GetNewContext(UIViewType.RecurringTransactions))
+            {
+                return context.GetContainerObject().RecurringSchedules.Select(s => Facade(context, new UIRecurringTransactions(s), null)).ToArray();
+            }
+        }
+
+        [Fact]
+        public void SavesAJournalAsARecurringTransactionListsItAndLoadsItAgain()
+        {
+            var companyFile = Start.SignIn("Recurring");
+            var due = DateTime.Today.AddDays(10);
+            // A schedule needs a name: the screen reports it and the save is refused.
+            Assert.Throws<HuxleyUIException>(() => SaveRecurringJournal(companyFile, " ", due, schedule =>
+                Assert.Contains(schedule.ValidationResults(), r => r.PropertyName == "Name" && r.PrimaryCode == (int)RuleCode.StringRequired)));
+            Assert.Empty(List(companyFile));
+            var id = SaveRecurringJournal(companyFile, "Rent", due);
+
+            var row = List(companyFile).Single();
+            Assert.Equal("Journal Entry", row.FirstTemplateTypeText);
+            Assert.Equal(500m, row.Amount);
+            Assert.Equal(due, row.NextDue);
+            Assert.Equal(due.ToShortDateString(), row.NextDueText);
+
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var container = context.GetContainerObject(id);
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(container);
+                Assert.Equal("Rent", schedule.Name);
+                Assert.Equal(due, schedule.NextDueDate);
+                Assert.Equal(RecurringScheduleAlertType.RemindMeToRecord, schedule.RecurringScheduleAlertType);
+                Assert.Equal(2, ((IGeneralAccountingEventTemplate)container.Template).Lines.Count);
+            }
+
+            // A second schedule may not take the same name.
+            Assert.Throws<HuxleyUIException>(() => SaveRecurringJournal(companyFile, "rent", due, schedule =>
+                Assert.Contains(schedule.ValidationResults(), r => r.PropertyName == "Name" && r.PrimaryCode == (int)RuleCode.NotUnique)));
+            Assert.Single(List(companyFile));
+        }
+
+        [Fact]
+        public void RecordingADueJournalPostsItFromTheTemplateAndMovesTheScheduleOn()
+        {
+            var companyFile = Start.SignIn("RecordRecurring");
+            var due = DateTime.Today.AddDays(-2);
+            SaveRecurringJournal(companyFile, "Rent", due);
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                Assert.Equal(2, schedule.Overdue);
+                context.ToDoContainerType = ToDoContainerType.RecurringTransactions;
+                Save<IToDoListContainer>(context, c => c.RecurringSchedules.Add(schedule));
+            }
+
+            var row = List(companyFile).Single();
+            Assert.Equal(due.AddMonths(1), row.NextDue);
+            Assert.Equal(DateTime.Today, row.LastPosted);
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetContainerObject(1).GeneralAccountingEvent), null);
+                Assert.Equal("Monthly rent", journal.Memo);
+                Assert.Equal(due, journal.DateOccurred);
+                Assert.Equal(500m, journal.TotalDebit);
+                Assert.Equal(500m, journal.TotalCredit);
+            }
+        }
+
+        [Fact]
+        public void AlertChoicesSwitchTheScheduleAndActionKinds()
+        {
+            var companyFile = Start.SignIn("RecurringAlerts");
+            var id = SaveRecurringJournal(companyFile, "Wages", DateTime.Today.AddDays(-1), schedule =>
+            {
+                schedule.CheckCustomNumber = "  101 ";
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RecordAutomatically;
+                Assert.True(schedule.IsAutomaticallyRecorded());
+                Assert.Equal("101", schedule.CheckCustomNumber);
+                Assert.Contains(schedule.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.NextDueDateInvalid && r.Severity == Severity.Warning);
+
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RemindMeToRecord;
+                schedule.RecurringScheduleAlertOptions = RecurringScheduleAlertOptions.OverdueAlert;
+                Assert.False(schedule.IsPeriodicSchedule());
+                Assert.Equal("Wages", schedule.Name);
+                Assert.Equal(ScheduleFrequency.Monthly, schedule.SubPeriodFrequency);
+                schedule.AdvancedDaysReminder = 3;
+            });
+
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(context.GetContainerObject(id));
+                Assert.False(schedule.IsPeriodicSchedule());
+                Assert.Equal(3, schedule.AdvancedDaysReminder);
+                Assert.Equal(RecurringScheduleAlertOptions.OverdueAlert, schedule.RecurringScheduleAlertOptions);
+                Assert.Equal("101", schedule.CheckCustomNumber);
+            }
+        }
+
+        [Fact]
+        public void RecordsADueSpendMoneyThroughTheSpendMoneyScreenFromItsTemplate()
+        {
+            var companyFile = Start.SignIn("RecurringSpend");
+            var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110");
+            var purchases = Accounts(companyFile).First(a => a.Id != cheque.Id && !a.IsHeader);
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UICashPaymentEvent);
+                var container = context.GetNewContainerObject();
+                Assert.IsType<CashPaymentTemplateContainer>(container);
+
+                // The spend money entry the user saves as recurring becomes the template.
+                var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+                var payment = Facade(spend, new UICashPaymentEvent(spend.GetNewContainerObject(cheque.Id).CashPaymentEvent), null);
+                payment.Memo = "Office rent";
+                payment.PaidAmount = 150;
+                payment.Lines.AddNew().Account = Facade(spend, new UIAccount(purchases), null);
+                var template = Record.Project<ICashPaymentEventTemplate>(payment.BusinessObject);
+
+                var schedule = Facade(context, new UIRecurringTransactionScheduleCashPaymentEvent(), null);
+                schedule.InjectBusinessObject(container);
+                schedule.Name = "Office rent";
+                schedule.NextDueDate = DateTime.Today;
+                Save<IRecurringTransactionScheduleContainerBase>(context, c =>
+                {
+                    c.PeriodicSchedule = container.PeriodicSchedule;
+                    c.Action = container.Action;
+                    c.Template = template;
+                });
+            }
+
+            var row = List(companyFile).Single();
+            Assert.Equal("Spend Money", row.FirstTemplateTypeText);
+            Assert.Equal(150m, row.Amount);
+
+            var screen = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var made = Facade(screen, new UICashPaymentEvent(screen.GetContainerObjectByActionId(row.ActionId).CashPaymentEvent), null);
+            Assert.Equal("Office rent", made.Memo);
+            Assert.Equal(new[] { 150m }, made.Lines.Select(l => l.Amount));
+            Save<ISpendMoneyContainer>(screen, c => c.CashPaymentEvent = made.BusinessObject);
+
+            var reloaded = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            Assert.Equal("Office rent", reloaded.GetContainerObjectById(screen.UpdatedId.Value).CashPaymentEvent.Memo);
+        }
+
+        /// <summary>
+        /// Saves the template on a new schedule of the entity's kind due today; the schedule
+        /// facade of the kind is edited by the caller, which gives back the action it runs.
+        /// </summary>
+        private static void SaveRecurring(IUICompanyFile companyFile, Type entityType, string name, IAggregateRoot template,
+            Func<RecurringTransactionScheduleContext, IRecurringTransactionScheduleContainerBase, ICreateFromTemplateAction> edit)
+        {
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = entityType;
+                var container = context.GetNewContainerObject();
+                var action = edit(context, container);
+                container.PeriodicSchedule.Name = name;
+                Save<IRecurringTransactionScheduleContainerBase>(context, c =>
+                {
+                    c.PeriodicSchedule = container.PeriodicSchedule;
+                    c.Action = action;
+                    c.Template = template;
+                });
+            }
+        }
+
+        [Fact]
+        public void RecordsADueSaleByItselfFromItsTemplate()
+        {
+            var companyFile = Start.SignIn("RecurringSale");
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var invoice = SalesTests.NewInvoice(companyFile, (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale), customer, (100m, "GST"));
+            SaveRecurring(companyFile, typeof(UISaleEvent), "Cleaning contract", Record.Project<ISaleEventTemplate>(invoice.BusinessObject), (context, container) =>
+            {
+                var schedule = Facade(context, new UIRecurringTransactionScheduleSaleEvent(), null);
+                schedule.InjectBusinessObject(container);
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RecordAutomatically;
+                return schedule.UICreateFromTemplateAction.BusinessObject;
+            });
+            Assert.Equal("Invoice", List(companyFile).Single().FirstTemplateTypeText);
+
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedule = context.GetContainerObject().RecurringSchedules.Single();
+                context.ToDoContainerType = ToDoContainerType.RecurringSales;
+                Save<IToDoListContainer>(context, c => c.RecurringSchedules.Add(schedule));
+                Assert.Equal(new[] { schedule.Id }, context.ProcessedRecurringTransScheduleIds);
+            }
+
+            var sales = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var made = Facade(sales, new UISaleEvent(sales.GetSaleEventContainerById(1, false).SaleEvent), null);
+            Assert.Equal(customer, made.BusinessObject.CardId);
+            Assert.Equal(new[] { 100m }, made.Lines.OfType<UISaleEventLine>().Select(l => l.Amount));
+            Assert.Equal(DateTime.Today.AddMonths(1), List(companyFile).Single().NextDue);
+        }
+
+        [Fact]
+        public void OpensADueBillOnThePurchasesScreenFromItsTemplate()
+        {
+            var companyFile = Start.SignIn("RecurringBill");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            var purchases = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            purchases.FormType = EnterPurchasesFormType.PurchaseBill;
+            var bill = Facade(purchases, new UIPurchaseEventPayment(purchases.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent), null);
+            bill.Card = bill.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            bill.Lines.AddNew();
+            var line = (UIPurchaseEventLine)bill.Lines.Last();
+            line.Account = Facade(purchases, new UIAccount(Accounts(companyFile).First(a => !a.IsHeader)), null);
+            line.Amount = 80m;
+            SaveRecurring(companyFile, typeof(UIPurchaseEvent), "Stationery", Record.Project<IPurchaseEventTemplate>(bill.BusinessObject), (context, container) =>
+            {
+                var schedule = Facade(context, new UIRecurringTransactionSchedulePurchaseEvent(), null);
+                schedule.InjectBusinessObject(container);
+                Assert.Equal(RecurringScheduleAlertType.RemindMeToRecord, schedule.RecurringScheduleAlertType);
+                return schedule.UIPromptUserToCreateFromTemplateAction.BusinessObject;
+            });
+
+            var row = List(companyFile).Single();
+            Assert.Equal("Bill", row.FirstTemplateTypeText);
+            var screen = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var made = screen.GetPurchaseBillContainerById(0, false, true, row.ActionId).PurchaseEvent;
+            Assert.Equal(supplier, made.CardId);
+            Assert.Equal(DateTime.Today, made.DateOccurred);
+            Assert.Equal(0, made.Id);
+            Assert.Single(made.Lines);
+        }
+    }
+}
