@@ -170,7 +170,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ITaxService), f => new TaxService(f) },
                 { typeof(ITaxCodeService), f => new TaxService(f) },
                 { typeof(IHistoricalSaleContainerService), f => new HistoricalSaleContainerService(f) },
-                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
                 { typeof(ISettleReturnsAndDebitsContainerService), f => new SettleReturnsAndDebitsContainerService(f) },
                 { typeof(IReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
                 { typeof(IIntReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
