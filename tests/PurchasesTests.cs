@@ -225,9 +225,8 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((HistoricalPurchaseContainer)args.Container).PurchaseEvent = purchase.BusinessObject;
             context.ProcessContainerObject();
 
-            var billId = companyFile.GetNewContext(UIViewType.LinkExistingBill) is LinkExistingBillContext link
-                ? link.GetPurchaseEvents(null).PurchaseEvents.Single().Id
-                : 0;
+            var register = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
+            var billId = register.GetAllPurchaseRegisterSummary(supplier, null, null).PurchaseRegisterSummaries.Single().Id;
             var reloaded = (HistoricalPurchaseContext)companyFile.GetNewContext(UIViewType.HistoricalPurchase);
             var saved = new UIHistoricalPurchase(reloaded.GetContainerObjectById(billId).PurchaseEvent);
             saved.SetContext(reloaded);
@@ -327,6 +326,20 @@ namespace VALNEVIK.Huxley.Tests
                 };
                 receiving.ProcessContainerObject();
             }
+        }
+
+        [Fact]
+        public void EasySetupAndLinkingADocumentOpenOnTheStoredPurchases()
+        {
+            var companyFile = Start.SignIn("LinkBill");
+            var billId = SaveBill(companyFile, Supplier(companyFile, "Acme Supplies"), 100m);
+
+            var esa = (ESAPurchaseContext)companyFile.GetNewContext(UIViewType.ESAPurchase);
+            Assert.Empty(esa.GetEsaContainerObject().CompanyPreferenceRules);
+
+            var link = (LinkExistingBillContext)companyFile.GetNewContext(UIViewType.LinkExistingBill);
+            Assert.Equal(new[] { billId }, link.GetPurchaseEvents(null).PurchaseEvents.Select(b => b.Id));
+            Assert.False(link.LinkDocument(null));
         }
     }
 }
