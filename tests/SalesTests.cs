@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -10,6 +13,7 @@ using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using Xunit;
@@ -99,6 +103,187 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("00000002", next.EventId);
             Assert.Throws<HuxleyUIException>(() => Save(nextContext, next));
         }
+        [Fact]
+        public void SalesRegisterListsTheCustomersSavedInvoicesWithTheirBalance()
+        {
+            var companyFile = Start.SignIn("SalesRegister");
+            var harbour = Customer(companyFile, "Harbour Traders");
+            var island = Customer(companyFile, "Island Foods");
+            foreach (var (customer, amount) in new[] { (harbour, 100m), (island, 30m), (harbour, 20m) })
+            {
+                var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(context, NewInvoice(companyFile, context, customer, (amount, "GST")));
+            }
+
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                var rows = register.GetAllSaleRegisterSummary(harbour, null, null).SaleRegisterSummaries.Select(r => new UISaleRegister(r)).ToList();
+                Assert.Equal(new[] { "00000001", "00000003" }, rows.Select(r => r.EventId));
+                Assert.Equal(new[] { 110m, 22m }, rows.Select(r => r.BalanceDue));
+                Assert.All(rows, r => Assert.Equal("Invoice", r.SaleType));
+                Assert.All(rows, r => Assert.Equal("Harbour Traders", r.CustomerName));
+            }
+        }
+
+        private static ISaleRegisterSummary Row(IUICompanyFile companyFile, int customer, string number)
+        {
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                return register.GetAllSaleRegisterSummary(customer, null, null).SaleRegisterSummaries.Single(r => r.EventId == number);
+            }
+        }
+
+        private static UIReceivePaymentEvent NewPayment(IUICompanyFile companyFile, int customer, out ReceivePaymentContext context)
+        {
+            context = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+            var payment = new UIReceivePaymentEvent(context.GetNewContainerObjectForCard(customer).ReceivePayment);
+            payment.SetContext(context);
+            context.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = payment.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            return payment;
+        }
+
+        [Fact]
+        public void ReceivedPaymentPaysTheChosenInvoicesButNotBeyondWhatTheyOwe()
+        {
+            var companyFile = Start.SignIn("ReceivePayment");
+            var customer = Customer(companyFile, "Harbour Traders");
+            foreach (var amount in new[] { 100m, 50m })
+            {
+                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+            }
+
+            // The payment shows a line for each open invoice; paying the first in full closes it.
+            var payment = NewPayment(companyFile, customer, out var context);
+            Assert.Equal(new[] { "00000001", "00000002" }, payment.Lines.Select(l => l.LinkedInvoiceNumber));
+            payment.AmountReceived = 110m;
+            payment.Lines.First().AppliedAmount = 110m;
+            Assert.Equal(0m, payment.OutOfBalance);
+            context.ProcessContainerObject();
+            Assert.NotNull(context.SavedReceivePaymentId);
+            Assert.Equal(0m, Row(companyFile, customer, "00000001").BalanceDue);
+            Assert.Equal(SaleRegisterStatus.Closed, Row(companyFile, customer, "00000001").Status);
+
+            // Only the second invoice is still open; paying more than it owes, or no invoice at all, is
+            // refused by the service and saves nothing.
+            var overpaid = NewPayment(companyFile, customer, out var overpaidContext);
+            Assert.Equal(new[] { "00000002" }, overpaid.Lines.Select(l => l.LinkedInvoiceNumber));
+            overpaid.Lines.Single().AppliedAmount = 60m;
+            overpaidContext.ProcessContainerObject();
+            Assert.Null(overpaidContext.SavedReceivePaymentId);
+            var none = NewPayment(companyFile, customer, out var noneContext);
+            none.AmountReceived = 10m;
+            noneContext.ProcessContainerObject();
+            Assert.Null(noneContext.SavedReceivePaymentId);
+            Assert.Equal(55m, Row(companyFile, customer, "00000002").BalanceDue);
+        }
+
+        [Fact]
+        public void CreditIsAppliedToAnOpenInvoiceButNotBeyondWhatIsLeftOfIt()
+        {
+            var companyFile = Start.SignIn("ApplyToSale");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var ids = new List<int>();
+            foreach (var amount in new[] { 100m, -20m })
+            {
+                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+                ids.Add(sale.SavedSaleId);
+            }
+            Assert.Equal(-22m, Row(companyFile, customer, "00000002").BalanceDue);
+
+            UISettleSaleReturnEvent Settle(out ApplyToSaleContext context)
+            {
+                var creditContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                var apply = (ApplyToSaleContext)companyFile.GetNewContext(UIViewType.ApplyToSale);
+                var settlement = new UISettleSaleReturnEvent(apply.GetContainerObject(ids[1]).SettleSaleReturnEvent);
+                settlement.SetContext(apply);
+                settlement.LinkedSale = creditContext.GetSaleEventContainerById(ids[1], false).SaleEvent;
+                apply.SetContainerContents += args => ((ApplyToSaleContainer)args.Container).SettleSaleReturnEvent = settlement.BusinessObject;
+                apply.ProcessValidationMessages += args => args.Proceed = false;
+                context = apply;
+                return settlement;
+            }
+
+            // The open invoice is listed; the screen joins it to the settlement and gives it a line before an
+            // amount is applied.
+            void Apply(decimal amount)
+            {
+                var settlement = Settle(out var context);
+                var row = settlement.Lines.Single();
+                Assert.Equal("00000001", row.LinkedInvoiceNumber);
+                var line = context.CreateService<ISettleSaleReturnEventService>().GetNewSaleEventLine();
+                line.SaleEventId = row.SaleId;
+                ((UISettleSaleReturnEventLineInput)row).InjectParentEvent(settlement);
+                ((UISettleSaleReturnEventLineInput)row).InjectNewSaleLine(line);
+                row.AppliedAmount = amount;
+                context.ProcessContainerObject();
+            }
+
+            // More than the credit holds is not applied.
+            Apply(30m);
+            Assert.Equal(110m, Row(companyFile, customer, "00000001").BalanceDue);
+            Apply(22m);
+            Assert.Equal(88m, Row(companyFile, customer, "00000001").BalanceDue);
+            Assert.Equal(0m, Row(companyFile, customer, "00000002").BalanceDue);
+        }
+
+        [Fact]
+        public void HistoricalSaleSplitsItsTaxOutOfTheTotalAndCountsInTheCustomersBalance()
+        {
+            var companyFile = Start.SignIn("HistoricalSale");
+            var customer = Customer(companyFile, "Harbour Traders");
+            UIHistoricalSale NewHistorical(out HistoricalSaleContext context)
+            {
+                context = (HistoricalSaleContext)companyFile.GetNewContext(UIViewType.HistoricalSale);
+                var sale = new UIHistoricalSale(context.GetNewContainerObject().HistoricalSale);
+                sale.SetContext(context);
+                var saving = sale;
+                context.SetContainerContents += args => ((HistoricalSaleContainer)args.Container).HistoricalSale = saving.BusinessObject;
+                context.ProcessValidationMessages += args => args.Proceed = false;
+                return sale;
+            }
+
+            // Without a customer the save is refused.
+            var orphan = NewHistorical(out var orphanContext);
+            orphan.TotalIncludingTax = 55m;
+            Assert.Throws<HuxleyUIException>(() => orphanContext.ProcessContainerObject());
+
+            var historical = NewHistorical(out var context);
+            historical.Card = historical.BuildLookup<UICardLookup, ICardLookup>(customer);
+            historical.TotalIncludingTax = 110m;
+            historical.TaxCode = TaxCode(companyFile, context, "GST");
+            Assert.Equal(10m, historical.TaxTotal);
+            context.ProcessContainerObject();
+
+            var row = Row(companyFile, customer, historical.EventId);
+            Assert.True(row.IsHistorical);
+            Assert.Equal(110m, row.BalanceDue);
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                Assert.Single(register.GetAllSaleRegisterSummary(null, null, null).SaleRegisterSummaries);
+            }
+        }
+
+        [Fact]
+        public void EasySetupSalesStepKeepsTheSalesPreferences()
+        {
+            var companyFile = Start.SignIn("ESASales");
+            using (var context = (ESASalesContext)companyFile.GetNewContext(UIViewType.ESASales))
+            {
+                var preferences = new UICompanyPreferences(context.GetEsaContainerObject().CompanyPreferences);
+                preferences.SetContext(context);
+                Assert.False(preferences.AutoLogForSales);
+                preferences.AutoLogForSales = true;
+                AccountsTests.Save<IESASalesContainer>(context, c => c.CompanyPreferences = preferences.BusinessObject);
+            }
+            using (var context = (ESASalesContext)companyFile.GetNewContext(UIViewType.ESASales))
+            {
+                Assert.True(context.GetEsaContainerObject().CompanyPreferences.AutoLogForSales);
+            }
+        }
+
         [Fact]
         public void SalesNumberingKeepsTheNextNumberSetButNotAnEmptyOne()
         {

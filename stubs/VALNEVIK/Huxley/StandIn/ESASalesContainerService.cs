@@ -1,5 +1,9 @@
 // Business-layer stand-in.
 using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -9,6 +13,9 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
+    /// The sales and purchases steps of the easy set-up assistant load and stores the company's preferences.
+    /// </summary>
+    public class ESASalesContainerService : StandInContainerService<IESASalesContainer>, IESASalesContainerService
     /// The easy-setup pages for sales and purchases: they edit the company preferences and
     /// default accounts, which the screen saves through their own services; the container holds
     /// their rules, so saving it stores nothing more.
@@ -19,6 +26,32 @@ namespace VALNEVIK.Huxley.StandIn
         {
         }
 
+        public ICompositeObject<IESASalesContainer> GetEsaSalesContainerObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return GetCompositeObject(objectSetVersions);
+        }
+
+        public ICompositeObject<IESASalesContainer> GetEsaPurchaseContainerObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        {
+            return GetCompositeObject(objectSetVersions);
+        }
+
+        protected override IESASalesContainer Load(int? id)
+        {
+            return new ESASalesContainer
+            {
+                CompanyPreferences = Data.Single<IIntCompanyPreferences>(SetType.CompanyPreference),
+                CompanyPreferenceRules = new List<IBusinessRuleDescriptor>(),
+                DefaultAccountsRules = new List<IBusinessRuleDescriptor>(),
+            };
+        }
+
+        protected override void Save(IESASalesContainer container)
+        {
+            if (container.CompanyPreferences != null)
+            {
+                Data.Save(SetType.CompanyPreference, container.CompanyPreferences);
+            }
         public ICompositeObject<IESASalesContainer> GetEsaPurchaseContainerObject(IEnumerable<IObjectSetVersion> objectSetVersions)
         {
             var container = new ESASalesContainer

@@ -139,6 +139,10 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.EnterSale, typeof(EnterSaleContext) },
             { UIViewType.SaleInvoice, typeof(EnterSaleContext) },
             { UIViewType.ReceivePayment, typeof(ReceivePaymentContext) },
+            { UIViewType.SalesRegister, typeof(SalesRegisterContext) },
+            { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
+            { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
+            { UIViewType.ESASales, typeof(ESASalesContext) },
             { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
             { UIViewType.PayBill, typeof(PayBillContext) },
             { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },
@@ -147,7 +151,11 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
             { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
+            { UIViewType.ARLiveProcessPayroll, typeof(Context.ARLive.ProcessPayrollContext) },
+            { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
+            { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
+            { UIViewType.RecurringTransactionSchedule, typeof(RecurringTransactionScheduleContext) },
         };
 
         /// <summary>

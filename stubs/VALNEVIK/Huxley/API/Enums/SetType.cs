@@ -117,6 +117,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SentEmail,
         SuperBatchPayment,
         PaySuperannuationEvent,
+        PayRunDocument,
+        EmployeePaymentDetails,
         PurchaseEvent,
         PurchaseOrder,
         PurchaseQuote,
@@ -128,6 +130,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        ReceivePayment,
+        SettleSaleReturn,
         LinkedDocument,
     }
 }

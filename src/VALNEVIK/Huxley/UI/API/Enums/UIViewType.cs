@@ -153,8 +153,16 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         SalesAndPurchasesInfo,
         EnterSale,
         ReceivePayment,
+        SalesRegister,
+        ApplyToSale,
+        HistoricalSale,
+        ESASales,
         PaySuperannuation,
+        ARLiveProcessPayroll,
+        ARLivePayEmployeeTemplate,
+        BankingDetailsTemplate,
         RecurringTransactions,
         RecurringTransactionSchedule,
+        Unspecified,
     }
 }
