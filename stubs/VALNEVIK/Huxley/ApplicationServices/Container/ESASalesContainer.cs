@@ -10,6 +10,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container
     public class ESASalesContainer : IESASalesContainer
     {
         public IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; set; }
+
         public IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; set; }
 
         public IIntCompanyPreferences CompanyPreferences { get; set; }

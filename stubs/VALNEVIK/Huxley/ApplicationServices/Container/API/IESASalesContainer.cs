@@ -10,6 +10,7 @@ namespace VALNEVIK.Huxley.ApplicationServices.Container.API
     public interface IESASalesContainer : IObjectContainer
     {
         IEnumerable<IBusinessRuleDescriptor> CompanyPreferenceRules { get; }
+
         IEnumerable<IBusinessRuleDescriptor> DefaultAccountsRules { get; }
 
         IIntCompanyPreferences CompanyPreferences { get; set; }
