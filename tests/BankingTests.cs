@@ -466,5 +466,31 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Freight Paid", Account(link, payments.Single().Lines.Single().AccountId).AccountName);
             Assert.False(link.LinkDocument(null));
         }
+
+        [Fact]
+        public void TransferTemplateNeedsANameAndKeepsTheTransferToRecordAgain()
+        {
+            var companyFile = Start.SignIn("Template");
+            var context = (TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate);
+            var container = context.GetNewContainerObject();
+            var transfer = new UITransferMoney(container.TransferMoneyEvent);
+            transfer.SetContext(context);
+            transfer.AccountFrom = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Cheque Account"));
+            transfer.AccountTo = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Undeposited Funds"));
+            string name = null;
+            context.SetContainerContents += args =>
+            {
+                ((ITransferMoneyTemplateContainer)args.Container).TransferMoneyEvent = transfer.BusinessObject;
+                ((ITransferMoneyTemplateContainer)args.Container).TemplateName = name;
+            };
+            context.ProcessContainerObject();
+            Assert.Null(((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1).TemplateName);
+
+            name = "Weekly float";
+            context.ProcessContainerObject();
+            var saved = ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1);
+            Assert.Equal("Weekly float", saved.TemplateName);
+            Assert.Equal(AccountId(companyFile, "Undeposited Funds"), saved.TransferMoneyEvent.ToAccountId);
+        }
     }
 }
