@@ -121,11 +121,15 @@ namespace VALNEVIK.Huxley.API.Enums
         PurchaseOrder,
         PurchaseQuote,
         PayBillEvent,
+        SettlePurchaseReturnEvent,
+        ReceiveItemEvent,
         TransferMoneyTemplate,
         SalesNumbering,
         SaleOrderItem,
         SaleQuoteItem,
         SalesAndPurchasesInfo,
+        ReceivePayment,
+        SettleSaleReturn,
         LinkedDocument,
     }
 }
