@@ -297,5 +297,39 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(0, made.Id);
             Assert.Single(made.Lines);
         }
+
+        [Fact]
+        public void CopiesARecurringTransactionOntoANewNamedSchedule()
+        {
+            var companyFile = Start.SignIn("RecurringCopy");
+            var id = SaveRecurringJournal(companyFile, "Rent", DateTime.Today);
+            int copyId;
+            using (var context = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
+            {
+                var container = context.GetContainerObject(id);
+                var copy = Facade(context, new UICreateCopyGeneralAccounting(), null);
+                copy.InjectScheduleBusinessObject((IPeriodicSchedule)container.Schedule);
+                copy.InjectTemplateBusinessObject(container.Template);
+                Assert.Throws<ArgumentException>(() => copy.InjectTemplateBusinessObject(Record.Create<ISaleEventTemplate>()));
+                Assert.Equal("Rent", copy.Name);
+
+                // The copy is a new schedule and may not take a stored schedule's name.
+                Action<ICreateCopyContainer> fill = c => { c.Schedule = copy.GetScheduleBusinessObject(); c.Template = copy.GetTemplateBusinessObject(); };
+                Assert.Throws<HuxleyUIException>(() => Save(context, fill));
+                copy.Name = "Rent - shop";
+                Save(context, fill);
+                copyId = context.LastSavedScheduleId;
+            }
+
+            Assert.Equal(new[] { "Rent", "Rent - shop" }, List(companyFile).Select(r => r.Name));
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var copied = context.GetContainerObject(copyId);
+                Assert.Equal("Rent - shop", copied.PeriodicSchedule.Name);
+                Assert.Equal(2, ((IGeneralAccountingEventTemplate)copied.Template).Lines.Count);
+                Assert.NotEqual(id, copyId);
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -67,6 +68,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 yield return Error(container.Schedule, "Name", RuleCode.StringRequired);
             }
+            else if (Data.List<API.Core.IBusinessObject>(SetType.RecurringSchedule).Any(s => string.Equals(Record.Get<string>(s, "Name"), Record.Get<string>(container.Schedule, "Name").Trim(), System.StringComparison.OrdinalIgnoreCase)))
+            {
+                // The copy is a new schedule, so it may not take the name of any stored one.
+                yield return Error(container.Schedule, "Name", RuleCode.NotUnique);
+            }
         }
 
         protected override void Save(ICreateCopyContainer container)
@@ -79,6 +85,21 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         private int Store(ICreateCopyContainer container)
         {
+            // A recurring transaction's schedule is copied whole: a new schedule running a copy of
+            // its action on the copied template.
+            var schedule = container.Schedule as IPeriodicSchedule;
+            var action = schedule != null && schedule.Actions.Any() ? Data.Get<ICreateFromTemplateAction>(SetType.RecurringAction, schedule.Actions.First()) : null;
+            if (action != null)
+            {
+                var copy = Record.Copy(schedule);
+                Record.Set(copy, "Id", 0);
+                Record.Set(action, "Id", 0);
+                var copiedTemplate = Record.Copy(container.Template);
+                Record.Set(copiedTemplate, "Id", 0);
+                container.Schedule = copy;
+                return RecurringSchedules.Store(Data, copy, action, copiedTemplate);
+            }
+
             var template = Record.Copy(container.Template);
             Record.Set(template, "Id", 0);
             var templateId = Data.Save(SetType.RecurringTemplate, template);

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
@@ -50,9 +51,13 @@ namespace VALNEVIK.Huxley.StandIn
             return receipt == null ? null : Composite(objectSetVersions, receipt);
         }
 
+        /// <summary>
+        /// A new entry made from the template a recurring transaction's action records.
+        /// </summary>
         public ICompositeObject<IReceiveMoneyContainer> GetCompositeObjectFromByActionId(IEnumerable<IObjectSetVersion> objectSetVersions, int actionId)
         {
-            return GetCompositeObjectById(objectSetVersions, actionId);
+            var template = RecurringSchedules.TemplateOfAction(Data, actionId);
+            return template == null ? null : Composite(objectSetVersions, RecurringSchedules.Receipt(Data, template, DateTime.Today));
         }
 
         /// <summary>

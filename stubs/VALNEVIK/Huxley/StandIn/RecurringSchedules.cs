@@ -119,24 +119,27 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static int Store(CompanyFileData data, IRecurringTransactionScheduleContainerBase container)
         {
-            var schedule = container.PeriodicSchedule ?? container.SubPeriodicSchedule;
-            var action = container.Action;
-            var templateId = data.Save(SetType.RecurringTemplate, container.Template);
-            Record.Set(container.Template, "Id", templateId);
+            return Store(data, container.PeriodicSchedule ?? container.SubPeriodicSchedule, container.Action, container.Template);
+        }
+
+        public static int Store(CompanyFileData data, IPeriodicSchedule schedule, ICreateFromTemplateAction action, IAggregateRoot template)
+        {
+            var templateId = data.Save(SetType.RecurringTemplate, template);
+            Record.Set(template, "Id", templateId);
             action.TemplateId = templateId;
             var actionId = data.Save(SetType.RecurringAction, action);
             Record.Set(action, "Id", actionId);
 
             schedule.Actions.Clear();
             schedule.Actions.Add(actionId);
-            var kind = KindOf(container.Template);
+            var kind = KindOf(template);
             Record.Set(schedule, "Name", schedule.Name?.Trim());
             Record.Set(schedule, "NextDue", (DateTime?)schedule.NextDueDate);
             Record.Set(schedule, "TemplateId", templateId);
             Record.Set(schedule, "ActionId", actionId);
             Record.Set(schedule, "Type", schedule is ISubPeriodicSchedule ? ScheduleType.SubPeriodicSchedule : ScheduleType.PeriodicSchedule);
             Record.Set(schedule, "TemplateType", kind.HasValue ? Kinds[kind.Value].Item4 : default(TemplateType));
-            Record.Set(schedule, "TemplateAmount", Amount(container.Template));
+            Record.Set(schedule, "TemplateAmount", Amount(template));
             var scheduleId = data.Save(SetType.RecurringSchedule, schedule);
             Record.Set(schedule, "Id", scheduleId);
             return scheduleId;
@@ -243,6 +246,15 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A new receive money entry from the template, numbered as the receive money screen does.
+        /// </summary>
+        public static ICashReceiptEvent Receipt(CompanyFileData data, object template, DateTime date)
+        {
+            var receipt = BankingEvents.NewEvent<ICashReceiptEvent, ICashReceiptEventLineBase>(data, SetType.CashReceiptEvent, Record.Get<int?>(template, "AccountId"));
+            return FromTemplate<ICashReceiptEvent, ICashReceiptEventLineBase>(template, receipt, date);
+        }
+
+        /// <summary>
         /// A new invoice from the template, numbered as the sales screen does.
         /// </summary>
         public static ISaleEvent Sale(CompanyFileData data, object template, DateTime date)
@@ -277,6 +289,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var payment = Payment(companyFile.Data, template, due);
                 made = new SpendMoneyContainerService(companyFile).ProcessContainer(new SpendMoneyContainer { CashPaymentEvent = payment }, out findings) ? payment : null;
+            }
+            else if (template is ICashReceiptEventTemplate)
+            {
+                var receipt = Receipt(companyFile.Data, template, due);
+                made = new ReceiveMoneyContainerService(companyFile).ProcessContainer(new ApplicationServices.Container.SalesAU.ReceiveMoneyContainer { CashReceiptEvent = receipt }, out findings) ? receipt : null;
             }
             else if (template is ISaleEventTemplate)
             {
