@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
@@ -164,13 +165,14 @@ namespace VALNEVIK.Huxley.Tests
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
-        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount)
+        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
         {
             if (spend)
             {
                 var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
                 var payment = new UICashPaymentEvent(context.GetNewContainerObject(bankAccountId).CashPaymentEvent);
                 payment.SetContext(context);
+                payment.GroupWithElectronicPayments = electronic;
                 payment.PaidAmount = amount;
                 payment.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
                 context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
@@ -241,8 +243,8 @@ namespace VALNEVIK.Huxley.Tests
             var saved = new UITransferMoney(reloaded.GetContainerObject(context.SavedTransferMoneyId.Value).TransferMoneyEvent);
             Assert.Equal(300, saved.Amount);
             Assert.Equal(context.SavedTransferMoneyEventId, saved.Reference);
-            var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
-            Assert.Equal(-300, reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque }).AccountBalance.CurrentBalance.Value);
+            Assert.Equal(-300, Balance(companyFile, cheque));
+            Assert.Equal(300, Balance(companyFile, undeposited));
         }
 
         [Fact]
@@ -329,6 +331,140 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new decimal?[] { 150, null }, rows.Select(r => r.Withdrawal));
             Assert.Equal(new decimal?[] { null, 400 }, rows.Select(r => r.Deposit));
             Assert.Equal(new decimal?[] { -150, 250 }, rows.Select(r => r.Balance));
+        }
+
+        private static decimal Balance(IUICompanyFile companyFile, int accountId)
+        {
+            var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+            return reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = accountId }).AccountBalance.CurrentBalance.Value;
+        }
+
+        [Fact]
+        public void BankDepositTakesTheTickedUndepositedReceiptsIntoTheBankAccount()
+        {
+            var companyFile = Start.SignIn("Deposit");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var undeposited = AccountId(companyFile, "Undeposited Funds");
+            Enter(companyFile, false, undeposited, "Sales", 220);
+
+            var context = (PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit);
+            var container = context.GetNewContainerObject();
+            var waiting = container.PrepareBankDepositSummaries.Select(s => new UIPrepareBankDepositSummary(s)).Single();
+            Assert.Equal(220, waiting.Amount.Value);
+            waiting.DepositCheckState = true;
+            var deposit = container.CashReceiptEvent;
+            deposit.Lines.Add(waiting.LinkedCashReceiptLine.BusinessObject);
+            context.SetContainerContents += args => ((PrepareBankDepositContainer)args.Container).CashReceiptEvent = deposit;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.NotNull(refused);
+
+            deposit.AccountId = cheque;
+            Assert.Equal(undeposited, deposit.Lines.Single().AccountId);
+            context.ProcessContainerObject();
+
+            var reloaded = (PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit);
+            Assert.Empty(reloaded.GetNewContainerObject().PrepareBankDepositSummaries);
+            Assert.Equal(220, Balance(companyFile, cheque));
+            Assert.Equal(0, Balance(companyFile, undeposited));
+        }
+
+        [Fact]
+        public void PrintingChequesNumbersThemAndLeavesOnlyUnprintedOnesToPrint()
+        {
+            var companyFile = Start.SignIn("Cheques");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            Enter(companyFile, true, cheque, "Freight Paid", 30);
+
+            var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
+            var cheques = context.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Select(s => new UIPrintingChequesSummary(s)).ToList();
+            Assert.Equal(new[] { 150m, 30m }, cheques.Select(c => c.Amount.Value));
+            cheques[0].ChequeNumber = "100";
+            Assert.Equal("     100", cheques[0].ChequeNumberPadded);
+            context.SetContainerContents += args => ((IPrintingChequesContainer)args.Container).PrintingChequeSummaries = new[] { cheques[0].BusinessObject };
+            context.ProcessContainerObject();
+
+            var reloaded = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
+            Assert.Equal(30, reloaded.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Single().Amount);
+            var printed = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, "100", "100", ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries.Single();
+            Assert.True(printed.ChequeAlreadyPrinted);
+        }
+
+        [Fact]
+        public void ElectronicPaymentSendsTheTickedPaymentsOnceAndWritesTheBankFile()
+        {
+            var companyFile = Start.SignIn("Electronic");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 80, electronic: true);
+            Enter(companyFile, true, cheque, "Freight Paid", 30);
+
+            var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var container = context.GetNewContainerObject();
+            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Single();
+            Assert.Equal(80, waiting.Amount);
+            waiting.RemittanceCheckState = true;
+            var line = context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+            {
+                System.Tuple.Create(VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes.SpendMoney, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount),
+            }).Values.Single();
+            container.CashPayment.Lines.Add(line);
+            container.CashPayment.AccountId = cheque;
+            context.SetContainerContents += args => ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
+            context.ProcessContainerObject();
+            Assert.EndsWith(",80.00", System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Trim());
+
+            var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
+        }
+
+        [Fact]
+        public void DepositAdjustmentsRecordTheFeeAndTheAdjustmentAgainstTheirAccounts()
+        {
+            var companyFile = Start.SignIn("Adjust");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var context = (BankDepositAdjustmentsContext)companyFile.GetNewContext(UIViewType.BankDepositAdjustments);
+            var adjustments = new UIBankDepositAdjustments(context.GetNewContainerObjectByAccountId(cheque).BankDepositAdjustments);
+            adjustments.SetContext(context);
+            context.SetContainerContents += args => ((IBankDepositAdjustmentsContainer)args.Container).BankDepositAdjustments = adjustments.BusinessObject;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
+
+            // A fee with no expense account to charge it to is refused.
+            adjustments.FeeAmount = 5.50m;
+            Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
+            Assert.Equal("ExpenseAccount", refused.ValidationMessages.Single().PropertyName);
+
+            adjustments.ExpenseAccount = Account(context, AccountId(companyFile, "Purchases"));
+            adjustments.IncomeAccount = Account(context, AccountId(companyFile, "Sales"));
+            adjustments.AdjustmentAmount = 2;
+            context.ProcessContainerObject();
+
+            Assert.Equal(-3.50m, Balance(companyFile, cheque));
+            Assert.Equal(5.50m, Balance(companyFile, AccountId(companyFile, "Purchases")));
+        }
+
+        [Fact]
+        public void FindTransactionAndLinkExistingSpendMoneyListTheEntriesThatFitTheFilter()
+        {
+            var companyFile = Start.SignIn("Find");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            Enter(companyFile, true, cheque, "Freight Paid", 30);
+            Enter(companyFile, false, cheque, "Sales", 220);
+
+            var find = (BankFeedsFindTransactionContext)companyFile.GetNewContext(UIViewType.BankFeedsFindTransaction);
+            // A feed line of 150.05 paid out today finds the 150.00 payment (within 0.10).
+            var filter = new UIBankFeedsFindTransactionFilter();
+            filter.UpdateFilter(cheque, null, 150.05m, System.DateTime.Today, true);
+            var found = find.GetUnreconciledJournalTransactions(filter.ConvertToDTO()).JournalLineSummaries.Select(s => new UIBankFeedsFindTransactionJournalLineSummary(s)).ToList();
+            Assert.Equal(150m, found.Single().Amount);
+
+            var link = (LinkExistingSpendMoneyContext)companyFile.GetNewContext(UIViewType.LinkExistingSpendMoney);
+            var payments = link.GetPaymentEvents(new GetPaymentEventsFilter { AccountId = cheque, Amount = 30 }).PaymentEvents.ToList();
+            Assert.Equal("Freight Paid", Account(link, payments.Single().Lines.Single().AccountId).AccountName);
+            Assert.False(link.LinkDocument(null));
         }
     }
 }
