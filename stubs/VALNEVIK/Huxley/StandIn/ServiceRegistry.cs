@@ -170,7 +170,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ITaxService), f => new TaxService(f) },
                 { typeof(ITaxCodeService), f => new TaxService(f) },
                 { typeof(IHistoricalSaleContainerService), f => new HistoricalSaleContainerService(f) },
-                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
                 { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
