@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
     /// Screen model for a deduction line, which keeps its amount with the opposite sign to how it
     /// is shown.
     /// </summary>
-    public class UIEmployeePaymentEventDeductionLine : UIEmployeePaymentEventFinancialLine
+    public class UIEmployeePaymentEventDeductionLine : UIEmployeePaymentEventFinancialLine, IUIEntity<IEmployeePaymentEventDeductionLine>
     {
         #region Fields
 

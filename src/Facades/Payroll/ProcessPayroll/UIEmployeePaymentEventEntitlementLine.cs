@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
     /// Screen model for a leave entitlement line, built on the hourly line so entitlements are
     /// entered as hours.
     /// </summary>
-    public class UIEmployeePaymentEventEntitlementLine : UIEmployeePaymentEventHourlyLine
+    public class UIEmployeePaymentEventEntitlementLine : UIEmployeePaymentEventHourlyLine, IUIEntity<IEmployeePaymentEventEntitlementLine>
     {
         #region Fields
 

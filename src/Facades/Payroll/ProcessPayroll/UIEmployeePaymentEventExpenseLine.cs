@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
     /// Screen model for an expense line; unlike the base financial line it takes its account from
     /// the expense account rather than the line account.
     /// </summary>
-    public class UIEmployeePaymentEventExpenseLine : UIEmployeePaymentEventFinancialLine
+    public class UIEmployeePaymentEventExpenseLine : UIEmployeePaymentEventFinancialLine, IUIEntity<IEmployeePaymentEventExpenseLine>
     {
         #region Fields
 

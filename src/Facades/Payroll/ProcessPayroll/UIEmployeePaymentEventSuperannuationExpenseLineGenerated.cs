@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
     /// Screen model for a generated superannuation expense line, shown in the expenses group beside
     /// ordinary expense lines.
     /// </summary>
-    public class UIEmployeePaymentEventSuperannuationExpenseLineGenerated : UIEmployeePaymentEventFinancialLine
+    public class UIEmployeePaymentEventSuperannuationExpenseLineGenerated : UIEmployeePaymentEventFinancialLine, IUIEntity<IEmployeePaymentEventSuperannuationExpenseLine>
     {
         private UIPayrollCategory _payrollCategory;
 

@@ -3,12 +3,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     using System.Collections.Generic;
     using System.Linq;
     using API.Base;
-    using API.Entities.PayrollAU;
-    using API.Projections;
-    using API.Services.Entities;
+    using Huxley.API.Entities.PayrollAU;
+    using Huxley.API.Projections;
+    using Huxley.API.Services.Entities;
     using Base;
     using Resources;
-    using Utilities.Reflection;
+    using Huxley.Utilities.Reflection;
 
     /// <summary>
     /// Entitlement line shown under the entitlements group; only the hours column takes focus, as

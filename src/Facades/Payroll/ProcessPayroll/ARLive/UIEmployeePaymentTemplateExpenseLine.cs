@@ -4,15 +4,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     using System.Linq;
     using API.Base;
     using API.Entities;
-    using API.Entities.PayrollAU;
-    using API.Entities.PayrollAU.AType;
-    using API.Projections;
-    using API.Services.Entities;
+    using Huxley.API.Entities.PayrollAU;
+    using Huxley.API.Entities.PayrollAU.AType;
+    using Huxley.API.Projections;
+    using Huxley.API.Services.Entities;
     using Base;
     using Facades.Accounts;
     using Framework.Attributes;
     using Resources;
-    using Utilities.Reflection;
+    using Huxley.Utilities.Reflection;
 
     /// <summary>
     /// Expense line with its own expense account; the amount is shown as stored, and focus is

@@ -1,10 +1,10 @@
 namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
 {
     using API.Base;
-    using API.Entities.PayrollAU;
-    using API.Entities.PayrollAU.AType;
-    using API.Projections;
-    using API.Services.Entities;
+    using Huxley.API.Entities.PayrollAU;
+    using Huxley.API.Entities.PayrollAU.AType;
+    using Huxley.API.Projections;
+    using Huxley.API.Services.Entities;
     using Base;
     using Framework.Attributes;
     using Resources;

@@ -3,8 +3,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     using System;
     using System.Collections.Generic;
     using API.Base;
-    using API.Core.Validation;
-    using API.Entities.PayrollAU;
+    using Huxley.API.Core.Validation;
+    using Huxley.API.Entities.PayrollAU;
     using API.Enums;
     using Framework.BusinessRules;
     using Utilities;

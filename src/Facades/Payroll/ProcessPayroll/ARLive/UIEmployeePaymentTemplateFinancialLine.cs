@@ -5,18 +5,18 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     using System.Linq;
     using API.Base;
     using API.Core;
-    using API.Entities.PayrollAU;
-    using API.Projections;
-    using API.Services.Entities;
-    using API.ValueObjects;
+    using Huxley.API.Entities.PayrollAU;
+    using Huxley.API.Projections;
+    using Huxley.API.Services.Entities;
+    using Huxley.API.ValueObjects;
     using Common;
     using Facades.Jobs;
     using Framework.Attributes;
     using Framework.BusinessRules;
-    using Model.API.Enums;
+    using API.Enums;
     using Presentation.API.PresentationEntities;
-    using Utilities.Reflection;
-    using Utilities.Transforms;
+    using Huxley.Utilities.Reflection;
+    using Huxley.Utilities.Transforms;
 
     /// <summary>
     /// Base for money lines: keeps the amount and a single job allocation equal, and shows one job

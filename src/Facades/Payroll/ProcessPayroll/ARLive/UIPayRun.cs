@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using VALNEVIK.Huxley.API.DTO;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Framework.BusinessRules;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;

@@ -108,5 +108,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         AdvanceUTCToDateCannotBeLessThanFromDate,
         Validated,
         AdvanceUTCToIdCannotBeLessThanFromId,
+        PaymentEventAllocationTotalPercentagesExceed100,
     }
 }

@@ -14,8 +14,8 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
     {
         new int? CardId { get; set; }
         Guid PayRunId { get; set; }
-        DateTime PayPeriodStart { get; set; }
-        DateTime PayPeriodEnd { get; set; }
+        DateTime? PayPeriodStart { get; set; }
+        DateTime? PayPeriodEnd { get; set; }
         VALNEVIK.Huxley.API.Enums.Payroll.PaymentMethodEmployee PaymentMethod { get; set; }
         bool ChequeAlreadyPrinted { get; set; }
         string Address { get; set; }
@@ -24,5 +24,13 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
         decimal Deductions { get; }
         decimal Tax { get; }
         decimal NetPay { get; }
+        int? PayPeriodCount { get; }
+        bool? IsElectronicallyProcessed { get; }
+        decimal NumberOfPayPeriods { get; }
+        int? ReversedEmployeePaymentEventId { get; }
+        VALNEVIK.Huxley.API.Enums.DocumentAction DeliveryIntention { get; set; }
+        IDictionary<int, IEmployeePaymentEventAllocation> EmployeePaymentEventAllocations { get; }
+        IList<IPayRunTimeAllocationData> TimeAllocationData { get; }
+        VALNEVIK.Huxley.API.Enums.Payroll.StpPayRunStatus OriginalEventStpPayRunStatus { get; }
     }
 }
