@@ -15,6 +15,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using Xunit;
 
@@ -321,6 +322,40 @@ namespace VALNEVIK.Huxley.Tests
             var settled = new UIPurchaseEventPayment(reloaded.GetPurchaseBillContainerById(purchase.SavedId, false, false, 0).PurchaseEvent);
             settled.SetContext(reloaded);
             Assert.Equal(0m, settled.BalanceDue);
+        }
+
+        [Fact]
+        public void PrintReceiptsListsTheReceivedPaymentsInTheDatesChosen()
+        {
+            var companyFile = Start.SignIn("PrintReceipts");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            var payment = NewPayment(companyFile, customer, out var paymentContext);
+            payment.AmountReceived = 110m;
+            payment.Lines.Single().AppliedAmount = 110m;
+            paymentContext.ProcessContainerObject();
+
+            // A context loads its list once, so each choice of dates is shown by a new one.
+            IList<UIPrintReceiptsSummary> Receipts(UIPrintReceiptsFilter chosen)
+            {
+                using (var context = (PrintReceiptContext)companyFile.GetNewContext(UIViewType.PrintReceipt))
+                {
+                    return context.GetPrintReceiptContainer(chosen.ConvertToDTO(), null).PrintReceiptsSummaries.Select(r => new UIPrintReceiptsSummary(r)).ToList();
+                }
+            }
+
+            var filter = new UIPrintReceiptsFilter();
+            filter.SetContext(paymentContext);
+            filter.ReceiptsDatedFrom = System.DateTime.Today.AddDays(1);
+            filter.ReceiptsDatedTo = System.DateTime.Today;
+            Assert.Contains(filter.ValidationResults(), r => ((VALNEVIK.Huxley.UI.Framework.BusinessRules.UIValidationResult)r).Code == UIValidationCode.InvalidRangeOfDates);
+            Assert.Empty(Receipts(filter));
+
+            filter.ReceiptsDatedFrom = System.DateTime.Today;
+            var row = Receipts(filter).Single();
+            Assert.Equal("Harbour Traders", row.Payor);
+            Assert.Equal(110m, row.Amount.Value);
         }
 
         [Fact]

@@ -144,6 +144,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
             { UIViewType.ESASales, typeof(ESASalesContext) },
             { UIViewType.SettleReturnsAndDebits, typeof(SettleReturnsAndDebitsContext) },
+            { UIViewType.PrintReceipt, typeof(PrintReceiptContext) },
             { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
             { UIViewType.PayBill, typeof(PayBillContext) },
             { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },

@@ -108,5 +108,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         AdvanceUTCToDateCannotBeLessThanFromDate,
         Validated,
         AdvanceUTCToIdCannotBeLessThanFromId,
+        InvalidRangeOfDates,
+        InvalidIdentifiersRangeWithGap,
     }
 }

@@ -158,6 +158,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         HistoricalSale,
         ESASales,
         SettleReturnsAndDebits,
+        PrintReceipt,
         PaySuperannuation,
         ARLiveProcessPayroll,
         ARLivePayEmployeeTemplate,
