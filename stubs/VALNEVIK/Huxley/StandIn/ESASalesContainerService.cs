@@ -10,7 +10,9 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The sales and purchases steps of the easy set-up assistant load and stores the company's preferences.
+    /// The easy-setup pages for sales and purchases: the container holds the rules of the company
+    /// preferences and default accounts and the company preferences themselves; saving it stores
+    /// the preferences it carries (the purchases page saves them through their own service).
     /// </summary>
     public class ESASalesContainerService : StandInContainerService<IESASalesContainer>, IESASalesContainerService
     {

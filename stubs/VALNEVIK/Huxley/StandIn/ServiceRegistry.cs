@@ -170,6 +170,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ITaxService), f => new TaxService(f) },
                 { typeof(ITaxCodeService), f => new TaxService(f) },
                 { typeof(IHistoricalSaleContainerService), f => new HistoricalSaleContainerService(f) },
+                { typeof(ISettleReturnsAndDebitsContainerService), f => new SettleReturnsAndDebitsContainerService(f) },
+                { typeof(IReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
+                { typeof(IIntReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
                 { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
@@ -282,6 +285,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPaySuperannuationContainerService), f => new PaySuperannuationContainerService(f) },
                 { typeof(IPayRunContainerService), f => new PayRunContainerService(f) },
                 { typeof(IPayRunTemplateContainerService), f => new PayRunContainerService(f) },
+                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -132,6 +132,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SalesAndPurchasesInfo,
         ReceivePayment,
         SettleSaleReturn,
+        ReceiveRefund,
         LinkedDocument,
     }
 }
