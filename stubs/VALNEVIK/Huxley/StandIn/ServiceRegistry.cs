@@ -64,7 +64,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IHistoricalPurchaseContainerService), f => new HistoricalPurchaseContainerService(f) },
                 { typeof(ILinkExistingBillContainerService), f => new LinkExistingBillContainerService(f) },
                 { typeof(IPrintPurchasesContainerService), f => new PrintPurchasesContainerService(f) },
-                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
                 { typeof(IPresentationPurchasesService), f => new PurchasesPresentationService(f) },
                 { typeof(IPayBillEventService), f => new PurchasesPresentationService(f) },
                 { typeof(ISettlePurchaseReturnEventService), f => new PurchasesPresentationService(f) },
