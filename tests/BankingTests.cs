@@ -379,6 +379,22 @@ namespace VALNEVIK.Huxley.Tests
             Enter(companyFile, true, cheque, "Freight Paid", 30);
 
             var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
+
+            // The filter wants at least one copy, dates in order and a cheque range that is not backwards.
+            var filter = new UIPrintChequesFilter();
+            filter.SetContext(context);
+            filter.PrintNCopiesOfEach = 0;
+            filter.FromDate = System.DateTime.Today;
+            filter.ToDate = System.DateTime.Today.AddDays(-1);
+            filter.ChequeFromId = "200";
+            filter.ChequeToId = "100";
+            Assert.Equal(new[] { UIValidationCode.ProperyValueMustBeGreaterThanZero, UIValidationCode.FromDateCannotBeGreaterThanToDate, UIValidationCode.CheckNoToIsLessThanCheckNoFrom },
+                Codes(filter.ValidationResults()).OrderBy(c => c).ToArray());
+            filter.PrintNCopiesOfEach = 1;
+            filter.ToDate = filter.FromDate;
+            filter.ChequeToId = "300";
+            Assert.Empty(filter.ValidationResults());
+
             var cheques = context.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Select(s => new UIPrintingChequesSummary(s)).ToList();
             Assert.Equal(new[] { 150m, 30m }, cheques.Select(c => c.Amount.Value));
             cheques[0].ChequeNumber = "100";
