@@ -423,3 +423,5 @@ namespace VALNEVIK.Huxley.Messaging.Localization.UI { }
 namespace VALNEVIK.Huxley.API.Security { }
 namespace VALNEVIK.Huxley.API.Repositories { }
 namespace VALNEVIK.Huxley.Shared.CrossCutting.ServiceModelExtensions.ClientProxy { }
+namespace VALNEVIK.Huxley.UI.Model.Base.StpServices { }
+namespace VALNEVIK.Huxley.API.ClientContext.Payroll { }

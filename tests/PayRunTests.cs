@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.ARLive.Dynamic;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
+using VALNEVIK.Huxley.API.DTO;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
@@ -195,19 +197,28 @@ namespace VALNEVIK.Huxley.Tests
             var context = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             var loaded = context.GetNewContainerObject();
             Assert.Equal(new[] { 120m, 240m }, loaded.Liabilities.Select(l => l.Amount).OrderBy(a => a));
-            var liability = new UIPayLiabilityEvent(loaded.PayLiabilityEvent);
-            liability.SetContext(context);
             Assert.Contains(PayrollRules.Required, Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.Null(context.UpdatedId);
 
             loaded.PayLiabilityEvent.AccountId = 1;
+            Assert.False(context.CreateService<IPayLiabilitiesContainerService>().ProcessContainer(new PayLiabilitiesContainer { PayLiabilityEvent = loaded.PayLiabilityEvent }, out var nothingToPay, out _));
+            Assert.Equal(new[] { PayrollRules.Required }, nothingToPay.Select(r => r.PrimaryCode));
             Assert.Empty(Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.NotNull(context.UpdatedId);
 
             var again = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
-            Assert.Equal(360m, again.GetContainerObject(context.UpdatedId.Value).PayLiabilityEvent.Amount.Value);
+            var paid = new UIPayLiabilityEvent(again.GetContainerObject(context.UpdatedId.Value).PayLiabilityEvent);
+            paid.SetContext(again);
+            Assert.Equal(360m, paid.Amount.Value);
+            Assert.Equal(PayLiabilityType.Deduction, paid.LinesType);
             Assert.Empty(again.GetNewContainerObject().Liabilities);
             Assert.Equal(1, again.IsLinesToEventDeleted(new List<int> { 99 }));
+
+            var reversal = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetReversalContainerObjectById(context.UpdatedId.Value);
+            Assert.Equal(-360m, reversal.PayLiabilityEvent.Amount.Value);
+            var reverse = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            Assert.Empty(Save(reverse, c => c.PayLiabilityEvent = reversal.PayLiabilityEvent));
+            Assert.Equal(2, Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetNewContainerObject().Liabilities.Count);
         }
 
         [Fact]
@@ -289,6 +300,56 @@ namespace VALNEVIK.Huxley.Tests
             var batch = payments.GetContainerObject().BatchPayments.Single();
             Assert.Equal(144m, batch.Amount);
             Assert.Equal("Authorised", payments.GetBatchPaymentStatus(new ManagePaymentsContainer { BatchPayments = { batch } }).Single().Status.DefaultMessage);
+        }
+
+        [Fact]
+        public void ARLivePayRunBuildsTemplatesRecalculatesThemKeepsADraftAndRecordsThePays()
+        {
+            var companyFile = Start.SignIn("ARLivePayRun");
+            var employeeId = Employee(companyFile, "Live", "live@example.com");
+            var banking = Open<BankingDetailsTemplateContext>(companyFile, UIViewType.BankingDetailsTemplate);
+            var allocation = ARLiveDynamicType<IEmployeePaymentTemplateAllocation>.NewInstance();
+            allocation.BankAccountNumber = "12345678";
+            banking.UpdateEmployeePaymentDetails(employeeId, PayMethod.ElectronicFunds, new Dictionary<int, IEmployeePaymentTemplateAllocation> { { 1, allocation } });
+
+            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            parameters.Filter.PaymentFrequency = FrequencyOfPay.Weekly;
+            parameters.PaymentDate = PayDay;
+            parameters.PayPeriodStart = PayDay.AddDays(-6);
+            parameters.PayPeriodEnd = PayDay;
+            var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());
+            context.RebuildEmployeePayrollTemplates();
+            Assert.True(context.HasActivePayRun);
+            var container = context.GetContainerObject();
+            var template = container.EmployeePaymentTemplates.Single();
+            Assert.Equal(798m, template.NetPay);
+            Assert.Equal(PaymentMethodEmployee.ElectronicPayment, template.PaymentMethod);
+            Assert.Equal("12345678", template.EmployeePaymentTemplateAllocations[1].BankAccountNumber);
+
+            var hourly = template.Lines.OfType<IEmployeePaymentTemplateHourlyLine>().Single();
+            hourly.Hours = 40m;
+            var templates = Open<UI.Model.Context.ARLive.PayEmployeeTemplateContext>(companyFile, UIViewType.ARLivePayEmployeeTemplate);
+            Assert.Equal(840m, templates.CalculateHours(container.PayRun, container.ReferenceDataContainer, template, hourly).NetPay);
+
+            context.SavePayRunDocument(new[] { employeeId });
+            var resumed = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            resumed.LoadPayRunDocument();
+            Assert.True(resumed.HasActivePayRun);
+            Assert.Equal(new[] { employeeId }, resumed.GetContainerObject().PayRunUIOnlyData.CheckedEmployeeIds);
+            var stp = resumed.PayrunDataValidationForStp(container.EmployeePaymentTemplates, resumed.GetContainerObject(), PayDay, null, Guid.NewGuid()).Single();
+            Assert.Equal("Live - Payee Tax File Number Error: The employee has no tax file number (ATO error code: 907)", stp.Text);
+
+            Assert.Empty(resumed.ExecutePayRun(resumed.GetContainerObject().EmployeePaymentTemplates, PayDay, null, Guid.NewGuid()));
+            var summary = resumed.PayRunSummary.Single();
+            Assert.Equal(new object[] { PaymentMethodEmployee.ElectronicPayment, 1, 840m }, new object[] { summary.PaymentMethod, summary.TotalCount, summary.TotalAmount });
+            Assert.Equal(840m, Open<PrintPaySlipsAdvancedFiltersContext>(companyFile, UIViewType.PrintPaySlipsAdvancedFilters).GetContainerObject().EmployeePayments.Single().Amount);
+            resumed.DeletePayRunDocument();
+            var fresh = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            fresh.LoadPayRunDocument();
+            Assert.False(fresh.HasActivePayRun);
+            Assert.Throws<InvalidOperationException>(() => fresh.ExecutePayRun(new List<IEmployeePaymentTemplate>(), PayDay, null, Guid.NewGuid()));
         }
     }
 }

@@ -119,41 +119,49 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static int Store(CompanyFileData data, IRecurringTransactionScheduleContainerBase container)
         {
-            var schedule = container.PeriodicSchedule ?? container.SubPeriodicSchedule;
-            var action = container.Action;
-            var templateId = data.Save(SetType.RecurringTemplate, container.Template);
-            Record.Set(container.Template, "Id", templateId);
+            return Store(data, container.PeriodicSchedule ?? container.SubPeriodicSchedule, container.Action, container.Template);
+        }
+
+        public static int Store(CompanyFileData data, IPeriodicSchedule schedule, ICreateFromTemplateAction action, IAggregateRoot template)
+        {
+            var templateId = data.Save(SetType.RecurringTemplate, template);
+            Record.Set(template, "Id", templateId);
             action.TemplateId = templateId;
             var actionId = data.Save(SetType.RecurringAction, action);
             Record.Set(action, "Id", actionId);
 
             schedule.Actions.Clear();
             schedule.Actions.Add(actionId);
-            var kind = KindOf(container.Template);
+            var kind = KindOf(template);
             Record.Set(schedule, "Name", schedule.Name?.Trim());
             Record.Set(schedule, "NextDue", (DateTime?)schedule.NextDueDate);
             Record.Set(schedule, "TemplateId", templateId);
             Record.Set(schedule, "ActionId", actionId);
             Record.Set(schedule, "Type", schedule is ISubPeriodicSchedule ? ScheduleType.SubPeriodicSchedule : ScheduleType.PeriodicSchedule);
             Record.Set(schedule, "TemplateType", kind.HasValue ? Kinds[kind.Value].Item4 : default(TemplateType));
-            Record.Set(schedule, "TemplateAmount", Amount(container.Template));
+            Record.Set(schedule, "TemplateAmount", Amount(template));
             var scheduleId = data.Save(SetType.RecurringSchedule, schedule);
             Record.Set(schedule, "Id", scheduleId);
             return scheduleId;
         }
 
         /// <summary>
-        /// A journal template's amount is its debits; other templates carry their amount.
+        /// A journal template's amount is its debits; another template's is the sum of its lines.
         /// </summary>
         public static decimal Amount(object template)
         {
-            var journal = template as IGeneralAccountingEventTemplate;
-            if (journal != null)
+            var lines = (Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0]).Cast<object>();
+            if (template is IGeneralAccountingEventTemplate)
             {
-                return journal.Lines.Where(l => !Record.Get<bool>(l, "IsCredit"))
-                    .Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m);
+                lines = lines.Where(l => !Record.Get<bool>(l, "IsCredit"));
             }
-            return Record.Get<decimal>(template, "Amount");
+            return lines.Sum(l => ValueOf(Record.Values(l).TryGetValue("Amount", out var amount) ? amount : null));
+        }
+
+        private static decimal ValueOf(object amount)
+        {
+            var value = amount as IAmount;
+            return value != null ? value.Value : amount is decimal ? (decimal)amount : 0m;
         }
 
         /// <summary>
@@ -209,10 +217,11 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(entry, value.Key, value.Value);
             }
             Record.Set(entry, "DateOccurred", date);
-            var lines = Record.Get<IList<TLine>>(entry, "Lines");
+            var lines = Record.Get<IList<TLine>>(entry, "Lines") ?? new List<TLine>();
+            Record.Set(entry, "Lines", lines);
             foreach (var line in Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0])
             {
-                var copy = Record.Project<TLine>(Record.Copy(line));
+                var copy = Record.Copy(line) as TLine ?? Record.Project<TLine>(Record.Copy(line));
                 Record.Set(copy, "Id", 0);
                 lines.Add(copy);
             }
@@ -237,6 +246,33 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A new receive money entry from the template, numbered as the receive money screen does.
+        /// </summary>
+        public static ICashReceiptEvent Receipt(CompanyFileData data, object template, DateTime date)
+        {
+            var receipt = BankingEvents.NewEvent<ICashReceiptEvent, ICashReceiptEventLineBase>(data, SetType.CashReceiptEvent, Record.Get<int?>(template, "AccountId"));
+            return FromTemplate<ICashReceiptEvent, ICashReceiptEventLineBase>(template, receipt, date);
+        }
+
+        /// <summary>
+        /// A new invoice from the template, numbered as the sales screen does.
+        /// </summary>
+        public static ISaleEvent Sale(CompanyFileData data, object template, DateTime date)
+        {
+            var sale = SaleContainerService.NewSale<ISaleEvent, ISaleEventLineBase>(data, IdentifierSequenceEventType.Sale);
+            return FromTemplate<ISaleEvent, ISaleEventLineBase>(template, sale, date);
+        }
+
+        /// <summary>
+        /// A new bill from the template, numbered as the purchases screen does.
+        /// </summary>
+        public static IPurchaseEvent Bill(CompanyFileData data, object template, DateTime date)
+        {
+            var bill = PurchaseEvents.NewPurchase<IPurchaseEvent, IPurchaseEventLineBase>(data, SetType.PurchaseEvent);
+            return FromTemplate<IPurchaseEvent, IPurchaseEventLineBase>(template, bill, date);
+        }
+
+        /// <summary>
         /// The transaction the template records, stored through its own screen's save; null for a
         /// kind the stand-in does not record yet.
         /// </summary>
@@ -253,6 +289,21 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var payment = Payment(companyFile.Data, template, due);
                 made = new SpendMoneyContainerService(companyFile).ProcessContainer(new SpendMoneyContainer { CashPaymentEvent = payment }, out findings) ? payment : null;
+            }
+            else if (template is ICashReceiptEventTemplate)
+            {
+                var receipt = Receipt(companyFile.Data, template, due);
+                made = new ReceiveMoneyContainerService(companyFile).ProcessContainer(new ApplicationServices.Container.SalesAU.ReceiveMoneyContainer { CashReceiptEvent = receipt }, out findings) ? receipt : null;
+            }
+            else if (template is ISaleEventTemplate)
+            {
+                var sale = Sale(companyFile.Data, template, due);
+                made = new SaleContainerService(companyFile).ProcessContainer(new SaleEventContainer { SaleEvent = sale, SelectedCardId = sale.CardId }, out findings) ? sale : null;
+            }
+            else if (template is IPurchaseEventTemplate)
+            {
+                var bill = Bill(companyFile.Data, template, due);
+                made = new PurchaseContainerService(companyFile).ProcessContainer(new PurchaseBillContainer { PurchaseEvent = bill }, out findings) ? bill : null;
             }
             if (made == null && findings != null)
             {

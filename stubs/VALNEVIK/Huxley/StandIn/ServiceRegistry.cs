@@ -64,7 +64,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IHistoricalPurchaseContainerService), f => new HistoricalPurchaseContainerService(f) },
                 { typeof(ILinkExistingBillContainerService), f => new LinkExistingBillContainerService(f) },
                 { typeof(IPrintPurchasesContainerService), f => new PrintPurchasesContainerService(f) },
-                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
                 { typeof(IPresentationPurchasesService), f => new PurchasesPresentationService(f) },
                 { typeof(IPayBillEventService), f => new PurchasesPresentationService(f) },
                 { typeof(ISettlePurchaseReturnEventService), f => new PurchasesPresentationService(f) },
@@ -170,6 +169,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ITaxService), f => new TaxService(f) },
                 { typeof(ITaxCodeService), f => new TaxService(f) },
                 { typeof(IHistoricalSaleContainerService), f => new HistoricalSaleContainerService(f) },
+                { typeof(ISettleReturnsAndDebitsContainerService), f => new SettleReturnsAndDebitsContainerService(f) },
+                { typeof(IReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
+                { typeof(IIntReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
                 { typeof(ISalesAndPurchasesInfoContainerService), f => new SalesAndPurchasesInfoContainerService(f) },
                 { typeof(IPaymentMethodContainerService), f => new PaymentMethodContainerService(f) },
                 { typeof(IContactLogContainerService), f => new ContactLogContainerService(f) },
@@ -280,6 +282,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IManagePaymentsContainerService), f => new ManagePaymentsContainerService(f) },
                 { typeof(IPayLiabilitiesContainerService), f => new PayLiabilitiesContainerService(f) },
                 { typeof(IPaySuperannuationContainerService), f => new PaySuperannuationContainerService(f) },
+                { typeof(IPayRunContainerService), f => new PayRunContainerService(f) },
+                { typeof(IPayRunTemplateContainerService), f => new PayRunContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =

@@ -143,6 +143,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ApplyToSale, typeof(ApplyToSaleContext) },
             { UIViewType.HistoricalSale, typeof(HistoricalSaleContext) },
             { UIViewType.ESASales, typeof(ESASalesContext) },
+            { UIViewType.SettleReturnsAndDebits, typeof(SettleReturnsAndDebitsContext) },
             { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
             { UIViewType.PayBill, typeof(PayBillContext) },
             { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },
@@ -151,7 +152,11 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.PrintPurchases, typeof(PrintPurchasesContext) },
             { UIViewType.LinkExistingBill, typeof(LinkExistingBillContext) },
             { UIViewType.PaySuperannuation, typeof(PaySuperannuationContext) },
+            { UIViewType.ARLiveProcessPayroll, typeof(Context.ARLive.ProcessPayrollContext) },
+            { UIViewType.ARLivePayEmployeeTemplate, typeof(Context.ARLive.PayEmployeeTemplateContext) },
+            { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
+            { UIViewType.RecurringTransactionSchedule, typeof(RecurringTransactionScheduleContext) },
         };
 
         /// <summary>

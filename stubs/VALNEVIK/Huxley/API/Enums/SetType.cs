@@ -117,6 +117,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SentEmail,
         SuperBatchPayment,
         PaySuperannuationEvent,
+        PayRunDocument,
+        EmployeePaymentDetails,
         PurchaseEvent,
         PurchaseOrder,
         PurchaseQuote,
@@ -130,6 +132,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SalesAndPurchasesInfo,
         ReceivePayment,
         SettleSaleReturn,
+        ReceiveRefund,
         LinkedDocument,
     }
 }
