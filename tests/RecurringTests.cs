@@ -115,18 +115,22 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("RecordRecurring");
             var due = DateTime.Today.AddDays(-2);
             SaveRecurringJournal(companyFile, "Rent", due);
+            SaveRecurringJournal(companyFile, "Insurance", due, schedule => schedule.Times = 1);
 
             using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
             {
-                var schedule = context.GetContainerObject().RecurringSchedules.Single();
-                Assert.Equal(2, schedule.Overdue);
+                var schedules = context.GetContainerObject().RecurringSchedules;
+                Assert.Equal(new int?[] { 2, 2 }, schedules.Select(s => s.Overdue));
                 context.ToDoContainerType = ToDoContainerType.RecurringTransactions;
-                Save<IToDoListContainer>(context, c => c.RecurringSchedules.Add(schedule));
+                Save<IToDoListContainer>(context, c => c.RecurringSchedules.AddRange(schedules.OrderByDescending(s => s.Name)));
             }
 
-            var row = List(companyFile).Single();
+            var row = List(companyFile).Single(r => r.Name == "Rent");
             Assert.Equal(due.AddMonths(1), row.NextDue);
             Assert.Equal(DateTime.Today, row.LastPosted);
+
+            // A schedule recorded as many times as it was set to run is no longer due.
+            Assert.Equal(string.Empty, List(companyFile).Single(r => r.Name == "Insurance").NextDueText);
             using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
             {
                 var journal = Facade(context, new UIGeneralAccountingEvent(context.GetContainerObject(1).GeneralAccountingEvent), null);

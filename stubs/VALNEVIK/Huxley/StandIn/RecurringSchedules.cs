@@ -167,7 +167,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// Records the stored schedule once: makes its transaction from the template, dated the
         /// due date, then posts the schedule today and moves it on one period; a schedule with a
-        /// count of times left counts one down. Gives the transaction made (or the template or
+        /// count of times left counts one down, and one that has run out is no longer due. Gives the transaction made (or the template or
         /// schedule for a kind not recorded yet); null when the transaction could not be made, with
         /// the findings that stopped it.
         /// </summary>
@@ -183,15 +183,20 @@ namespace VALNEVIK.Huxley.StandIn
                 return null;
             }
 
+            // A schedule whose times have run out or whose next date is past its end date is no
+            // longer due.
             var next = NextAfter(due, Record.Get<ScheduleFrequency>(schedule, "Frequency"));
-            Record.Set(schedule, "LastPosted", (DateTime?)today);
-            Record.Set(schedule, "NextDue", (DateTime?)next);
-            Record.Set(schedule, "NextDueDate", next);
             var remaining = Record.Get<int?>(schedule, "RemainingTimes");
             if (remaining.HasValue)
             {
-                Record.Set(schedule, "RemainingTimes", (int?)Math.Max(0, remaining.Value - 1));
+                remaining = Math.Max(0, remaining.Value - 1);
+                Record.Set(schedule, "RemainingTimes", remaining);
             }
+            var endDate = Record.Get<DateTime?>(schedule, "EndDate");
+            var finished = remaining == 0 || (endDate.HasValue && next > endDate.Value);
+            Record.Set(schedule, "LastPosted", (DateTime?)today);
+            Record.Set(schedule, "NextDue", finished ? null : (DateTime?)next);
+            Record.Set(schedule, "NextDueDate", next);
             data.Save(SetType.RecurringSchedule, schedule);
             return made ?? (object)template ?? schedule;
         }
