@@ -284,6 +284,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPaySuperannuationContainerService), f => new PaySuperannuationContainerService(f) },
                 { typeof(IPayRunContainerService), f => new PayRunContainerService(f) },
                 { typeof(IPayRunTemplateContainerService), f => new PayRunContainerService(f) },
+                { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
