@@ -99,7 +99,7 @@ namespace VALNEVIK.Huxley.Tests
         /// <summary>
         /// Saves a new bill to the supplier with a line for each amount, taxed at GST.
         /// </summary>
-        private static int SaveBill(IUICompanyFile companyFile, int supplierId, params decimal[] amounts)
+        internal static int SaveBill(IUICompanyFile companyFile, int supplierId, params decimal[] amounts)
         {
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var bill = NewBill(companyFile, context, supplierId, amounts);

@@ -11,7 +11,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// What cards owe and are owed, worked out from the stored sales (invoices) of customers and
     /// purchases (bills) of suppliers. Such a record belongs to the card whose id it holds as
-    /// CardId and carries Number, Date, DueDate, Amount, BalanceDue and, once paid, DatePaid.
+    /// CardId and carries Number, Date, DueDate, Amount, BalanceDue and, once paid, DatePaid; a
+    /// bill as the purchases store it carries its EventId, DateOccurred and what is paid on it.
     /// </summary>
     public static class CardBalances
     {
@@ -20,15 +21,15 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static IList<object> Transactions(CompanyFileData data, ICard card)
         {
-            var setType = card.Type == CardType.Customer ? SetType.InvoiceItem : card.Type == CardType.Supplier ? SetType.BillItem : SetType.None;
+            var setType = card.Type == CardType.Customer ? SetType.InvoiceItem : card.Type == CardType.Supplier ? SetType.PurchaseEvent : SetType.None;
             return setType == SetType.None
                 ? new List<object>()
-                : data.List<object>(setType).Where(r => Record.Get<int>(r, "CardId") == card.Id).OrderBy(r => Record.Get<DateTime>(r, "Date")).ToList();
+                : data.List<object>(setType).Where(r => Record.Get<int>(r, "CardId") == card.Id).OrderBy(Date).ToList();
         }
 
         public static decimal CurrentBalance(CompanyFileData data, ICard card)
         {
-            return Transactions(data, card).Sum(r => Record.Get<decimal>(r, "BalanceDue"));
+            return Transactions(data, card).Sum(r => BalanceDue(r));
         }
 
         /// <summary>
@@ -50,13 +51,13 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var all = Transactions(data, card);
             var paid = all.Where(r => Record.Get<DateTime?>(r, "DatePaid").HasValue).ToList();
-            var items = all.Where(r => includePaid || Record.Get<decimal>(r, "BalanceDue") != 0m).Select(Item).ToList();
+            var items = all.Where(r => includePaid || BalanceDue(r) != 0m).Select(Item).ToList();
             var analysis = Record.Create<T>(new Dictionary<string, object>
             {
                 { nameof(IAgedAnalysis.CardName), CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
                 { nameof(IAgedAnalysis.CardIdentifier), card.Identifier },
-                { nameof(IAgedAnalysis.CurrentBalance), all.Sum(r => Record.Get<decimal>(r, "BalanceDue")) },
-                { nameof(IAgedAnalysis.AverageDaysToPay), paid.Count == 0 ? 0 : (int)Math.Round(paid.Average(r => (Record.Get<DateTime?>(r, "DatePaid").Value - Record.Get<DateTime>(r, "Date")).TotalDays)) },
+                { nameof(IAgedAnalysis.CurrentBalance), all.Sum(r => BalanceDue(r)) },
+                { nameof(IAgedAnalysis.AverageDaysToPay), paid.Count == 0 ? 0 : (int)Math.Round(paid.Average(r => (Record.Get<DateTime?>(r, "DatePaid").Value - Date(r)).TotalDays)) },
                 { nameof(IAgedAnalysis.Transactions), items },
             });
             if (card is ICustomer customer)
@@ -66,17 +67,27 @@ namespace VALNEVIK.Huxley.StandIn
             return analysis;
         }
 
+        private static DateTime Date(object record)
+        {
+            return Record.Get<DateTime?>(record, "Date") ?? Record.Get<DateTime>(record, "DateOccurred");
+        }
+
+        private static decimal BalanceDue(object record)
+        {
+            return Record.Get<decimal?>(record, "BalanceDue") ?? PurchaseEvents.BalanceDue(record);
+        }
+
         private static IAgedTransactionItem Item(object record)
         {
-            var balance = Record.Get<decimal>(record, "BalanceDue");
+            var balance = BalanceDue(record);
             var dueDate = Record.Get<DateTime?>(record, "DueDate");
             var daysOverdue = dueDate.HasValue ? (DateTime.Today - dueDate.Value.Date).Days : 0;
             var period = daysOverdue <= 0 ? 1 : daysOverdue <= 30 ? 2 : daysOverdue <= 60 ? 3 : 4;
             return Record.Create<IAgedTransactionItem>(new Dictionary<string, object>
             {
                 { nameof(IAgedTransactionItem.RecordId), Record.Get<int>(record, "Id") },
-                { nameof(IAgedTransactionItem.Number), Record.Get<string>(record, "Number") },
-                { nameof(IAgedTransactionItem.DateOccurred), Record.Get<DateTime>(record, "Date") },
+                { nameof(IAgedTransactionItem.Number), Record.Get<string>(record, "Number") ?? Record.Get<string>(record, "EventId") },
+                { nameof(IAgedTransactionItem.DateOccurred), Date(record) },
                 { nameof(IAgedTransactionItem.DueDate), dueDate },
                 { nameof(IAgedTransactionItem.BalanceDue), balance },
                 { nameof(IAgedTransactionItem.Period1), period == 1 ? balance : 0m },
