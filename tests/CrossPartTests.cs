@@ -1,9 +1,12 @@
+using System;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -38,6 +41,34 @@ namespace VALNEVIK.Huxley.Tests
             {
                 Assert.Equal(new[] { 55m, 110m }, context.GetContainerObject().Cards.Select(c => new UICardBalance(c).CurrentBalance));
             }
+        }
+
+        [Fact]
+        public void TimeBillingInvoiceStoresASaleThatShowsInTheSalesRegister()
+        {
+            var companyFile = Start.SignIn("CrossTimeBilling");
+            var activityId = JobsTests.NewActivity(companyFile, "LAB", 60m);
+            JobsTests.NewSlip(companyFile, activityId, 7, 8, 2m, new DateTime(2026, 9, 1));
+            var context = JobsTests.Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice);
+            var summaries = context.GetFilteredActivitySummaries(8, null, null, true, true).ActivitySlipSummaries.ToList();
+            Assert.Empty(JobsTests.Save(context, c =>
+            {
+                ((TimeBillingInvoiceContainer)c).CustomerId = 8;
+                ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = summaries;
+            }));
+
+            int saleId;
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                var row = new UISaleRegister(register.GetAllSaleRegisterSummary(8, null, null).SaleRegisterSummaries.Single());
+                Assert.Equal(120m, row.BalanceDue);
+                saleId = row.BusinessObject.Id;
+            }
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = new UISaleEvent(sale.GetSaleEventContainerById(saleId, false).SaleEvent);
+            invoice.SetContext(sale);
+            Assert.Equal(context.ReturnActivitySlipTransaction.Id, invoice.ActivitySlipTransactionId);
+            Assert.Equal(2m, invoice.BusinessObject.Lines.OfType<API.Entities.Lines.ISaleEventTimeBillingLine>().Single().UnitCount);
         }
     }
 }

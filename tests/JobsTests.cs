@@ -33,12 +33,12 @@ namespace VALNEVIK.Huxley.Tests
     /// </summary>
     public class JobsTests
     {
-        private static T Open<T>(IUICompanyFile companyFile, UIViewType viewType) where T : class
+        internal static T Open<T>(IUICompanyFile companyFile, UIViewType viewType) where T : class
         {
             return Assert.IsType<T>(companyFile.GetNewContext(viewType));
         }
 
-        private static TUI Wrap<TUI>(IUIContext context, object businessObject, IValidator validator = null) where TUI : UIObject
+        internal static TUI Wrap<TUI>(IUIContext context, object businessObject, IValidator validator = null) where TUI : UIObject
         {
             var wrapper = (TUI)Activator.CreateInstance(typeof(TUI), businessObject);
             wrapper.SetContext(context);
@@ -50,7 +50,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Saves what <paramref name="fill"/> puts in the fresh container; validation messages
         /// stop the save and are handed back.
         /// </summary>
-        private static IList<IUIValidationResult> Save<TContainer, TContainerService>(UIContextProcessContainer<TContainer, TContainerService> context, Action<TContainer> fill)
+        internal static IList<IUIValidationResult> Save<TContainer, TContainerService>(UIContextProcessContainer<TContainer, TContainerService> context, Action<TContainer> fill)
             where TContainer : class, API.Core.IObjectContainer
             where TContainerService : class, ApplicationServices.Container.API.IObjectContainerProcessService<TContainer>
         {
@@ -83,7 +83,7 @@ namespace VALNEVIK.Huxley.Tests
             return job;
         }
 
-        private static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate)
+        internal static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate)
         {
             var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
             var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
@@ -94,7 +94,7 @@ namespace VALNEVIK.Huxley.Tests
             return activity.Id;
         }
 
-        private static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date)
+        internal static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date)
         {
             var context = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
             var slip = context.GetNewContainerObject().ActivitySlip;

@@ -5,6 +5,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -15,8 +16,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// A customer's open slips (chargeable, with something left to bill), and billing them: each
-    /// billed amount is added to its slip's billed amount and units, and one slip transaction
-    /// records the lines billed.
+    /// billed amount is added to its slip's billed amount and units, one slip transaction records
+    /// the lines billed, and an invoice to the customer sells them on a time-billing line each.
     /// </summary>
     public class TimeBillingInvoiceContainerService : StandInService, ITimeBillingInvoiceContainerService
     {
@@ -143,6 +144,7 @@ namespace VALNEVIK.Huxley.StandIn
             transaction.CustomerId = container.CustomerId;
             transaction.ActivitySlipTransactionDate = DateTime.Today;
             var lines = new List<IActivitySlipTransactionLine>();
+            var saleLines = new List<ISaleEventLineBase>();
             foreach (var summary in container.ActivitySlipSummaries.Where(s => s.BillInDollar != 0))
             {
                 var slip = Data.Get<IActivitySlip>(SetType.ActivitySlip, summary.Id);
@@ -156,6 +158,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { "Amount", summary.BillInDollar },
                     { "Units", units },
                 }));
+                saleLines.Add(SaleLine(slip, summary.BillInDollar, units));
             }
             Record.Set(transaction, "Lines", lines);
             var id = Data.Save(SetType.ActivitySlipTransaction, transaction);
@@ -165,7 +168,45 @@ namespace VALNEVIK.Huxley.StandIn
                 line.ActivitySlipTransactionId = id;
             }
             Data.Save(SetType.ActivitySlipTransaction, transaction);
+            SaveInvoice(container.CustomerId, id, saleLines);
             return transaction;
+        }
+
+        /// <summary>
+        /// A time-billing line selling the billed part of a slip: its activity, to the activity's
+        /// income account, taxed at the activity's sold tax code.
+        /// </summary>
+        private ISaleEventTimeBillingLine SaleLine(IActivitySlip slip, decimal amount, decimal units)
+        {
+            var activity = Data.Get<IActivity>(SetType.ActivityItem, slip.ActivityId);
+            var line = PurchaseEvents.NewLine<ISaleEventTimeBillingLine>();
+            line.ActivityId = slip.ActivityId;
+            line.AccountId = activity.IncomeAccountId;
+            line.JobId = slip.JobId;
+            line.Date = slip.Date;
+            line.Description = activity.Name;
+            line.UnitCount = units;
+            line.UnitAmount.Value = slip.Rate;
+            line.Amount.Value = amount;
+            BankingTax.SetTax(line, activity.SoldTaxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, activity.SoldTaxCodeId.Value) : null, true, null);
+            return line;
+        }
+
+        /// <summary>
+        /// Stores the invoice as the sales store theirs, with the figures the customer's balance
+        /// is worked out from.
+        /// </summary>
+        private void SaveInvoice(int customerId, int transactionId, List<ISaleEventLineBase> lines)
+        {
+            var sale = SaleContainerService.NewSale<ISaleEvent, ISaleEventLineBase>(Data, IdentifierSequenceEventType.Sale);
+            sale.CardId = customerId;
+            sale.ActivitySlipTransactionId = transactionId;
+            Record.Set(sale, "Lines", lines);
+            Record.Set(sale, "Number", Record.Get<string>(sale, "EventId"));
+            Record.Set(sale, "Date", Record.Get<DateTime>(sale, "DateOccurred"));
+            Record.Set(sale, "DueDate", Record.Get<DateTime>(sale, "DateOccurred"));
+            Record.Set(sale, "BalanceDue", PurchaseEvents.BalanceDue(sale));
+            Data.Save(SetType.InvoiceItem, sale);
         }
     }
 }
