@@ -109,5 +109,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Validated,
         AdvanceUTCToIdCannotBeLessThanFromId,
         PaymentEventAllocationTotalPercentagesExceed100,
+        InvalidRangeOfDates,
+        InvalidIdentifiersRangeWithGap,
     }
 }
