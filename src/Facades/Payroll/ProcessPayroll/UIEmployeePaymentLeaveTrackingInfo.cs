@@ -1,4 +1,5 @@
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
 {

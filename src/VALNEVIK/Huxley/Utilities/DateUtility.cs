@@ -33,6 +33,14 @@ namespace VALNEVIK.Huxley.Utilities
         }
 
         /// <summary>
+        /// The payroll year <paramref name="date"/> falls in, named after the year it ends in.
+        /// </summary>
+        public static int GetPayrollYear(DateTime date)
+        {
+            return date.Month >= 7 ? date.Year + 1 : date.Year;
+        }
+
+        /// <summary>
         /// True when <paramref name="date"/> is before <paramref name="today"/> but in the same
         /// Australian financial year (1 July to 30 June).
         /// </summary>

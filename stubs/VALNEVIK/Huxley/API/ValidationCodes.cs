@@ -14,5 +14,7 @@ namespace VALNEVIK.Huxley.API
         ValueError_Invalid_FamilyName,
         ValueError_Invalid_FirstName,
         ValueError_Invalid_PhoneNumber,
+        PayrunTaxTableYearMismatch,
+        PayDateIsIccVersion7RatesActiveDate,
     }
 }

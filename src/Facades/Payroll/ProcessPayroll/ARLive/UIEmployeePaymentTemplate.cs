@@ -9,7 +9,7 @@ using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.API.Extensions;
 using VALNEVIK.Huxley.API.Projections;
 using VALNEVIK.Huxley.API.Resources;
-using VALNEVIK.Huxley.API.ValidationCodes;
+using static VALNEVIK.Huxley.API.ValidationCodes;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.Presentation.API.Constants;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;

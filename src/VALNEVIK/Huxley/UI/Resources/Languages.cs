@@ -147,5 +147,15 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent2 = "Take a deposit now and the rest later";
 
         public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent3 = "Split the amount into instalments";
+
+        public const string SelectPayPeriod_Weeks = "Weeks";
+
+        public const string SelectPayPeriod_Fortnights = "Fortnights";
+
+        public const string SelectPayPeriod_TwiceMonthlyPeriods = "Twice Monthly Periods";
+
+        public const string SelectPayPeriod_Months = "Months";
+
+        public const string SelectPayPeriod_Quarters = "Quarters";
     }
 }

@@ -1,4 +1,6 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using System;
 
 namespace VALNEVIK.Huxley.API.Projections
 {
@@ -9,5 +11,11 @@ namespace VALNEVIK.Huxley.API.Projections
     {
         int EmployeeId { get; set; }
         decimal Hours { get; set; }
+        DateTime StartDate { get; }
+        DateTime EndDate { get; }
+        string EmployeeName { get; }
+        EmployeePayBasis WageType { get; }
+        decimal Weekly { get; }
+        decimal TimesheetHours { get; }
     }
 }

@@ -109,6 +109,11 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Validated,
         AdvanceUTCToIdCannotBeLessThanFromId,
         PaymentEventAllocationTotalPercentagesExceed100,
+        PayRunLeaveInAdvance_InvalidNumberExceedsWeeklyPayPeriod,
+        PayRunLeaveInAdvance_InvalidNumberExceedsFortnightlyPayPeriod,
+        PayRunLeaveInAdvance_InvalidNumberExceedsTwiceMonthlyPayPeriod,
+        PayRunLeaveInAdvance_InvalidNumberExceedsMonthlyPayPeriod,
+        PayRunLeaveInAdvance_InvalidNumberExceedsQuarterlyPayPeriod,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
     }

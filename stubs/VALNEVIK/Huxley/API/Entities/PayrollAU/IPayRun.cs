@@ -14,5 +14,9 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
         DateTime PayPeriodStart { get; set; }
         DateTime PayPeriodEnd { get; set; }
         FrequencyOfPay PaymentFrequency { get; set; }
+        decimal LeaveInAdvancePeriod { get; set; }
+        decimal StandardPayPeriod { get; set; }
+        bool IncludeStandardPay { get; set; }
+        DateTime? TaxTableRevisionDate { get; set; }
     }
 }

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
 
-namespace VALNEVIK.Huxley.API.DTO
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     /// <summary>
     /// What a pay run's templates are built from: the payroll details of the employees it pays.

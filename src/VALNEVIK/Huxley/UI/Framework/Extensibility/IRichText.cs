@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.Framework.Extensibility
+{
+    /// <summary>
+    /// A piece of formatted message text.
+    /// </summary>
+    public interface IRichText
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePaymentTemplateHourlyWagesLine : IEmployeePaymentTemplateFinancialAndHourlyLine, IEmployeePaymentTemplateHourlyLine
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum DeathBenefitType
+    {
+        None,
+    }
+}

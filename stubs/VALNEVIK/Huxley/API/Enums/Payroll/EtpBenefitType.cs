@@ -1,0 +1,12 @@
+// Business-layer stand-in.
+
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum EtpBenefitType
+    {
+        NotSet,
+        Life,
+        Disability,
+        Multiple,
+    }
+}
