@@ -29,12 +29,12 @@ namespace VALNEVIK.Huxley.StandIn
         public ICompositeObject<IAgedTransactionsAnalysisContainer> GetCardAgedTransactionsAnalysis(IEnumerable<IObjectSetVersion> objectSetVersions, int cardId, CardType cardType, DateTime today, bool isUseTransactionTerms)
         {
             var container = new AgedTransactionsAnalysisContainer { CardId = cardId, CardType = cardType, AsOf = today };
-            var set = cardType == CardType.Supplier ? SetType.BillItem : SetType.InvoiceItem;
+            var set = cardType == CardType.Supplier ? SetType.PurchaseEvent : SetType.InvoiceItem;
             foreach (var open in Data.List<object>(set).Where(r => Record.Get<int>(r, "CardId") == cardId))
             {
-                var balance = Record.Get<decimal>(open, "BalanceDue");
+                var balance = CardBalances.BalanceDue(open);
                 var date = isUseTransactionTerms ? Record.Get<DateTime?>(open, "DueDate") : null;
-                var days = (today.Date - (date ?? Record.Get<DateTime>(open, "Date")).Date).TotalDays;
+                var days = (today.Date - (date ?? CardBalances.Date(open)).Date).TotalDays;
                 if (days < 30) container.Current += balance;
                 else if (days < 60) container.Days30 += balance;
                 else if (days < 90) container.Days60 += balance;

@@ -67,12 +67,12 @@ namespace VALNEVIK.Huxley.StandIn
             return analysis;
         }
 
-        private static DateTime Date(object record)
+        public static DateTime Date(object record)
         {
             return Record.Get<DateTime?>(record, "Date") ?? Record.Get<DateTime>(record, "DateOccurred");
         }
 
-        private static decimal BalanceDue(object record)
+        public static decimal BalanceDue(object record)
         {
             return Record.Get<decimal?>(record, "BalanceDue") ?? PurchaseEvents.BalanceDue(record);
         }

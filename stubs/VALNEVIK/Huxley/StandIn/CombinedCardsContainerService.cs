@@ -65,7 +65,7 @@ namespace VALNEVIK.Huxley.StandIn
                 log.CardId = primary.Id;
                 Data.Save(SetType.ContactLog, log);
             }
-            foreach (var setType in new[] { SetType.InvoiceItem, SetType.BillItem })
+            foreach (var setType in new[] { SetType.InvoiceItem, SetType.PurchaseEvent })
             {
                 foreach (var transaction in Data.List<object>(setType).Where(r => Record.Get<int>(r, "CardId") == secondary.Id))
                 {

@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.StandIn
             return new SalesAndPurchasesInfoContainer
             {
                 SalesBalanceDue = Data.List<object>(SetType.InvoiceItem).Sum(r => Record.Get<decimal>(r, "BalanceDue")),
-                PurchasesBalanceDue = Data.List<object>(SetType.BillItem).Sum(r => Record.Get<decimal>(r, "BalanceDue")),
+                PurchasesBalanceDue = Data.List<object>(SetType.PurchaseEvent).Sum(PurchaseEvents.BalanceDue),
             };
         }
 
