@@ -359,6 +359,35 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void StatementsShowWhatEachCustomerStillOwes()
+        {
+            var companyFile = Start.SignIn("PrintStatements");
+            var harbour = Customer(companyFile, "Harbour Traders");
+            var island = Customer(companyFile, "Island Foods");
+            foreach (var (customer, amount) in new[] { (harbour, 100m), (harbour, 50m) })
+            {
+                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+            }
+
+            using (var context = (PrintStatementContext)companyFile.GetNewContext(UIViewType.PrintStatement))
+            {
+                var filter = new UIPrintStatementsFilter();
+                filter.SetContext(context);
+                filter.FromDate = System.DateTime.Today.AddDays(1);
+                filter.ToDate = System.DateTime.Today;
+                Assert.Contains(filter.ValidationResults(), r => ((VALNEVIK.Huxley.UI.Framework.BusinessRules.UIValidationResult)r).Code == UIValidationCode.StartDateIsGreaterThanEndDate);
+
+                // Customers owing nothing get no statement unless asked for.
+                filter.FromDate = System.DateTime.Today.AddDays(-30);
+                var statements = context.GetPrintEmailStatement(filter.ConvertToDTO(), null).PrintStatementsSummaries.Select(s => new UIPrintStatementsSummary(s)).ToList();
+                Assert.Equal("Harbour Traders", statements.Single().Payee);
+                Assert.Equal(165m, statements.Single().Balance);
+                Assert.Equal(2, statements.Single().BusinessEventIds.Count());
+            }
+        }
+
+        [Fact]
         public void SalesNumberingKeepsTheNextNumberSetButNotAnEmptyOne()
         {
             var companyFile = Start.SignIn("SalesNumbering");

@@ -145,6 +145,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.ESASales, typeof(ESASalesContext) },
             { UIViewType.SettleReturnsAndDebits, typeof(SettleReturnsAndDebitsContext) },
             { UIViewType.PrintReceipt, typeof(PrintReceiptContext) },
+            { UIViewType.PrintStatement, typeof(PrintStatementContext) },
             { UIViewType.ApplyToPurchase, typeof(ApplyToPurchaseContext) },
             { UIViewType.PayBill, typeof(PayBillContext) },
             { UIViewType.PurchaseRegister, typeof(PurchaseRegisterContext) },

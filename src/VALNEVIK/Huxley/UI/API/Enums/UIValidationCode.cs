@@ -110,5 +110,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         AdvanceUTCToIdCannotBeLessThanFromId,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
+        StartDateIsGreaterThanEndDate,
     }
 }

@@ -159,6 +159,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         ESASales,
         SettleReturnsAndDebits,
         PrintReceipt,
+        PrintStatement,
         PaySuperannuation,
         ARLiveProcessPayroll,
         ARLivePayEmployeeTemplate,
