@@ -149,6 +149,10 @@ namespace VALNEVIK.Huxley.Tests
             var register = Registered(companyFile, billId);
             Assert.Equal(65m, register.BalanceDue);
             Assert.Equal(100m, register.DebitAmount);
+
+            // The supplier's balance follows what is owed on its bills.
+            var cards = (CardListContext)companyFile.GetNewContext(UIViewType.CardList);
+            Assert.Equal(65m, cards.GetContainerObject().Cards.Single(c => c.Id == supplier).CurrentBalance);
         }
 
         [Fact]

@@ -69,7 +69,8 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
-            PurchaseEvents.Save(Data, SetType.PurchaseEvent, container.PurchaseEvent);
+            var saved = PurchaseEvents.Save(Data, SetType.PurchaseEvent, container.PurchaseEvent);
+            PurchaseSummaries.MirrorBill(Data, saved.Id);
             return true;
         }
 
