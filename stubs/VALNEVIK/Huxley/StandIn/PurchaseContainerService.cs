@@ -59,8 +59,17 @@ namespace VALNEVIK.Huxley.StandIn
             return Composite(objectSetVersions, QuoteContainer(PurchaseEvents.NewPurchase<IPurchaseQuote, IPurchaseQuoteLineBase>(Data, SetType.PurchaseQuote)));
         }
 
+        /// <summary>
+        /// A stored quote; from a template (by its id or its recurring action's), a new quote made
+        /// from the template.
+        /// </summary>
         public ICompositeObject<IPurchaseContainer> GetPurchaseQuoteContainerByid(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isTemplate, int actionId)
         {
+            if (isTemplate)
+            {
+                var template = RecurringSchedules.Template(Data, id, actionId);
+                return template == null ? null : Composite(objectSetVersions, QuoteContainer(RecurringSchedules.Purchase<IPurchaseQuote, IPurchaseQuoteLineBase>(Data, SetType.PurchaseQuote, template, DateTime.Today)));
+            }
             var quote = Data.Get<IPurchaseQuote>(SetType.PurchaseQuote, id);
             return quote == null ? null : Composite(objectSetVersions, QuoteContainer(quote));
         }
@@ -75,8 +84,17 @@ namespace VALNEVIK.Huxley.StandIn
             return Composite(objectSetVersions, OrderContainer(new PurchaseOrderContainer(), PurchaseEvents.NewPurchase<IPurchaseOrder, IPurchaseOrderLineBase>(Data, SetType.PurchaseOrder)));
         }
 
+        /// <summary>
+        /// A stored order; from a template (by its id or its recurring action's), a new order made
+        /// from the template.
+        /// </summary>
         public ICompositeObject<IPurchaseContainer> GetPurchaseOrderContainerByid(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isTemplate, int actionId)
         {
+            if (isTemplate)
+            {
+                var template = RecurringSchedules.Template(Data, id, actionId);
+                return template == null ? null : Composite(objectSetVersions, OrderContainer(new PurchaseOrderContainer(), RecurringSchedules.Purchase<IPurchaseOrder, IPurchaseOrderLineBase>(Data, SetType.PurchaseOrder, template, DateTime.Today)));
+            }
             var order = Data.Get<IPurchaseOrder>(SetType.PurchaseOrder, id);
             return order == null ? null : Composite(objectSetVersions, OrderContainer(new PurchaseOrderContainer(), order));
         }
@@ -104,7 +122,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (isTemplate)
             {
-                var template = Data.Get<IPurchaseEventTemplate>(SetType.RecurringTemplate, id) ?? RecurringSchedules.TemplateOfAction(Data, actionId);
+                var template = RecurringSchedules.Template(Data, id, actionId);
                 return template == null ? null : Composite(objectSetVersions, BillContainer(RecurringSchedules.Bill(Data, template, DateTime.Today)));
             }
             var bill = Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, id);

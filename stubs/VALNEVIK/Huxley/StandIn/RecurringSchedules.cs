@@ -269,6 +269,30 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A new sale order or quote from the template, numbered as the sales screen does.
+        /// </summary>
+        public static T Sale<T, TLine>(CompanyFileData data, IdentifierSequenceEventType type, object template, DateTime date) where T : class where TLine : class
+        {
+            return FromTemplate<T, TLine>(template, SaleContainerService.NewSale<T, TLine>(data, type), date);
+        }
+
+        /// <summary>
+        /// A new purchase order or quote from the template, numbered as the purchases screen does.
+        /// </summary>
+        public static T Purchase<T, TLine>(CompanyFileData data, SetType setType, object template, DateTime date) where T : class where TLine : class
+        {
+            return FromTemplate<T, TLine>(template, PurchaseEvents.NewPurchase<T, TLine>(data, setType), date);
+        }
+
+        /// <summary>
+        /// The template with the id, or the one the recurring action records.
+        /// </summary>
+        public static IAggregateRoot Template(CompanyFileData data, int templateId, int actionId)
+        {
+            return data.Get<IAggregateRoot>(SetType.RecurringTemplate, templateId) ?? TemplateOfAction(data, actionId);
+        }
+
+        /// <summary>
         /// A new bill from the template, numbered as the purchases screen does.
         /// </summary>
         public static IPurchaseEvent Bill(CompanyFileData data, object template, DateTime date)
@@ -309,6 +333,26 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var bill = Bill(companyFile.Data, template, due);
                 made = new PurchaseContainerService(companyFile).ProcessContainer(new PurchaseBillContainer { PurchaseEvent = bill }, out findings) ? bill : null;
+            }
+            else if (template is ISaleOrderTemplate)
+            {
+                var order = Sale<ISaleOrder, ISaleOrderLineBase>(companyFile.Data, IdentifierSequenceEventType.Order, template, due);
+                made = new SaleContainerService(companyFile).ProcessContainer(new SaleOrderContainer { SaleOrder = order, SelectedCardId = order.CardId }, out findings) ? order : null;
+            }
+            else if (template is ISaleQuoteTemplate)
+            {
+                var quote = Sale<ISaleQuote, ISaleQuoteLineBase>(companyFile.Data, IdentifierSequenceEventType.Quote, template, due);
+                made = new SaleContainerService(companyFile).ProcessContainer(new SaleQuoteContainer { SaleQuote = quote, SelectedCardId = quote.CardId }, out findings) ? quote : null;
+            }
+            else if (template is IPurchaseOrderTemplate)
+            {
+                var order = Purchase<IPurchaseOrder, IPurchaseOrderLineBase>(companyFile.Data, SetType.PurchaseOrder, template, due);
+                made = new PurchaseContainerService(companyFile).ProcessContainer(new PurchaseOrderContainer { PurchaseOrder = order }, out findings) ? order : null;
+            }
+            else if (template is IPurchaseQuoteTemplate)
+            {
+                var quote = Purchase<IPurchaseQuote, IPurchaseQuoteLineBase>(companyFile.Data, SetType.PurchaseQuote, template, due);
+                made = new PurchaseContainerService(companyFile).ProcessContainer(new PurchaseQuoteContainer { PurchaseQuote = quote }, out findings) ? quote : null;
             }
             if (made == null && findings != null)
             {

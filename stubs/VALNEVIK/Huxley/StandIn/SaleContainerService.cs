@@ -112,8 +112,17 @@ namespace VALNEVIK.Huxley.StandIn
             return template == null ? null : Composite(objectSetVersions, EventContainer(RecurringSchedules.Sale(Data, template, DateTime.Today)));
         }
 
+        /// <summary>
+        /// A stored quote; from a template (by its id or its recurring action's), a new quote made
+        /// from the template.
+        /// </summary>
         public ICompositeObject<ISaleContainer> GetSaleQuoteContainerByid(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isTemplate, int actionId)
         {
+            if (isTemplate)
+            {
+                var template = RecurringSchedules.Template(Data, id, actionId);
+                return template == null ? null : Composite(objectSetVersions, QuoteContainer(RecurringSchedules.Sale<ISaleQuote, ISaleQuoteLineBase>(Data, IdentifierSequenceEventType.Quote, template, DateTime.Today)));
+            }
             var sale = Data.Get<ISaleQuote>(SetType.SaleQuoteItem, id);
             return sale == null ? null : Composite(objectSetVersions, QuoteContainer(sale));
         }
@@ -128,8 +137,17 @@ namespace VALNEVIK.Huxley.StandIn
             return Composite(objectSetVersions, OrderContainer(NewSale<ISaleOrder, ISaleOrderLineBase>(Data, IdentifierSequenceEventType.Order)));
         }
 
+        /// <summary>
+        /// A stored order; from a template (by its id or its recurring action's), a new order made
+        /// from the template.
+        /// </summary>
         public ICompositeObject<ISaleContainer> GetSaleOrderContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int saleOrderId, bool isTemplate, int actionId)
         {
+            if (isTemplate)
+            {
+                var template = RecurringSchedules.Template(Data, saleOrderId, actionId);
+                return template == null ? null : Composite(objectSetVersions, OrderContainer(RecurringSchedules.Sale<ISaleOrder, ISaleOrderLineBase>(Data, IdentifierSequenceEventType.Order, template, DateTime.Today)));
+            }
             var sale = Data.Get<ISaleOrder>(SetType.SaleOrderItem, saleOrderId);
             return sale == null ? null : Composite(objectSetVersions, OrderContainer(sale));
         }
