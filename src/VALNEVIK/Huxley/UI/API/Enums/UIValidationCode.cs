@@ -108,6 +108,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         AdvanceUTCToDateCannotBeLessThanFromDate,
         Validated,
         AdvanceUTCToIdCannotBeLessThanFromId,
+        PaymentEventAllocationTotalPercentagesExceed100,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
         StartDateIsGreaterThanEndDate,
