@@ -116,5 +116,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PayRunLeaveInAdvance_InvalidNumberExceedsQuarterlyPayPeriod,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
+        StartDateIsGreaterThanEndDate,
     }
 }
