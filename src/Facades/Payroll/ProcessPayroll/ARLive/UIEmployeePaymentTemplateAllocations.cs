@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
                     return;
                 }
                 _numberOfAllocationAccounts = value;
-                InvokeBindingPropertyChanged(Utilities.Reflection.ObjectDescriber.GetName(() => NumberOfAllocationAccounts));
+                InvokeBindingPropertyChanged(Huxley.Utilities.Reflection.ObjectDescriber.GetName(() => NumberOfAllocationAccounts));
             }
         }
 
@@ -208,7 +208,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
             decimal sum = getAmount(1) + getAmount(2) + getAmount(3);
 
             // If the total sum of allocated percentage exceeds 100%, we will need to change the error message.
-            var propertyName = Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateAllocation allocation) => allocation.AllocationAmount);
+            var propertyName = Huxley.Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateAllocation allocation) => allocation.AllocationAmount);
             // The error is raised only when both of the first two allocations are percentages; the
             // third is summed but never flagged.
             if (sum > 100 && PaymentAllocation1.AllocationType == AllocationType.Percentage && PaymentAllocation2.AllocationType == AllocationType.Percentage)

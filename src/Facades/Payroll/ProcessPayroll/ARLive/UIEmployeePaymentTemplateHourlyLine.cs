@@ -7,7 +7,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     using Huxley.API.Entities.PayrollAU;
     using API.Enums;
     using Framework.BusinessRules;
-    using Utilities;
+    using Huxley.Utilities;
 
     /// <summary>
     /// Base for hour-based lines; it sorts first within its group and warns when the start date is

@@ -114,6 +114,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PayRunLeaveInAdvance_InvalidNumberExceedsTwiceMonthlyPayPeriod,
         PayRunLeaveInAdvance_InvalidNumberExceedsMonthlyPayPeriod,
         PayRunLeaveInAdvance_InvalidNumberExceedsQuarterlyPayPeriod,
+        ConfirmPostDated,
+        ErrorMessageForPercentageAllocationsPayment,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
         StartDateIsGreaterThanEndDate,

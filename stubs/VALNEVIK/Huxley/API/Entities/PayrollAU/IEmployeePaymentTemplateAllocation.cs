@@ -1,5 +1,6 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
@@ -12,5 +13,8 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
         string BankAccountNumber { get; set; }
         string BankAccountName { get; set; }
         decimal Amount { get; set; }
+        AllocationType AllocationType { get; set; }
+        decimal AllocationAmount { get; set; }
+        IBankingDetails BankingDetails { get; set; }
     }
 }
