@@ -181,6 +181,16 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Acme Supplies", register.SupplierName);
             Assert.Equal(220m, register.Amount.Value);
             Assert.Equal(PurchaseRegisterType.Order, register.BusinessObject.PurchaseType);
+
+            // A deposit paid on the order is taken off what is still to pay on it.
+            var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(AccountId(companyFile, "Cheque Account")).PayBill);
+            payment.SetContext(pay);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.LineType == PurchaseRegisterType.Order).AppliedAmount = 50m;
+            pay.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            pay.ProcessContainerObject();
+            Assert.Equal(170m, Registered(companyFile, context.SavedId).BalanceDue);
         }
 
         [Fact]

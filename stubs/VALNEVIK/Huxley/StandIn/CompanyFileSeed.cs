@@ -80,6 +80,7 @@ namespace VALNEVIK.Huxley.StandIn
             Account(data, "1-1210", "Undeposited Funds", assets, false);
             var tradeDebtors = Account(data, "1-1310", "Trade Debtors", assets, false);
             var gstPaid = Account(data, "1-1330", "GST Paid", assets, false);
+            var depositsPaid = Account(data, "1-1600", "Deposits Paid", assets, false);
             var liabilities = Account(data, "2-0000", "Liabilities", null, true);
             var tradeCreditors = Account(data, "2-1510", "Trade Creditors", liabilities, false);
             var gstCollected = Account(data, "2-1310", "GST Collected", liabilities, false);
@@ -127,6 +128,7 @@ namespace VALNEVIK.Huxley.StandIn
             // What customers owe is kept in the trade debtors account.
             DefaultAccount(data, DefaultAccountSettingType.TradeDebitors, tradeDebtors);
             DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
+            DefaultAccount(data, DefaultAccountSettingType.DepositsTakenOnPurchaseOrders, depositsPaid);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {
