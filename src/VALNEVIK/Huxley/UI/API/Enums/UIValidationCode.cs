@@ -108,7 +108,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         AdvanceUTCToDateCannotBeLessThanFromDate,
         Validated,
         AdvanceUTCToIdCannotBeLessThanFromId,
+        PaymentEventAllocationTotalPercentagesExceed100,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
+        StartDateIsGreaterThanEndDate,
     }
 }
