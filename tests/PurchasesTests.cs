@@ -340,6 +340,7 @@ namespace VALNEVIK.Huxley.Tests
                 };
                 receiving.ProcessContainerObject();
             }
+            Assert.Equal(4d, InventoryTests.LoadItem(companyFile, itemId).OnHand);
         }
 
         [Fact]

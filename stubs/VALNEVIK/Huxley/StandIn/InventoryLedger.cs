@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
@@ -31,6 +32,20 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     yield return Make(build.Id, build.EventId, build.DateOccurred, build.Memo, InventorySourceType.BuildItem,
                         line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount);
+                }
+            }
+            // Items received on a purchase order come in at the order line's unit price.
+            foreach (var receipt in data.List<IReceiveItemEvent>(SetType.ReceiveItemEvent))
+            {
+                var order = data.Get<IPurchaseOrder>(SetType.PurchaseOrder, Record.Get<int>(receipt, "PurchaseOrderId"));
+                foreach (var line in receipt.Lines)
+                {
+                    var ordered = order?.Lines.OfType<IPurchaseOrderItemLine>().FirstOrDefault(l => l.Id == line.PurchaseOrderItemLineId);
+                    if (ordered?.ItemId != null)
+                    {
+                        yield return Make(order.Id, order.EventId, Record.Get<DateTime>(receipt, "DateOccurred"), order.Memo, InventorySourceType.ReceiveItems,
+                            ordered.ItemId.Value, ordered.LocationId, line.UnitCount, line.UnitCount * (ordered.UnitAmount?.Value ?? 0m));
+                    }
                 }
             }
         }

@@ -8,5 +8,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
     {
         InventoryAdjustment,
         BuildItem,
+        ReceiveItems,
     }
 }
