@@ -146,10 +146,16 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A journal template's amount is its debits; another template's is the sum of its lines.
+        /// A journal template's amount is its debits; another template's is the sum of its lines, or
+        /// its own amount when it has no lines (a transfer).
         /// </summary>
         public static decimal Amount(object template)
         {
+            var values = Record.Values(template);
+            if (!values.ContainsKey("Lines"))
+            {
+                return ValueOf(values.TryGetValue("Amount", out var own) ? own : null);
+            }
             var lines = (Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0]).Cast<object>();
             if (template is IGeneralAccountingEventTemplate)
             {
@@ -222,9 +228,14 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(entry, value.Key, value.Value);
             }
             Record.Set(entry, "DateOccurred", date);
+            var templateLines = Record.Get<System.Collections.IEnumerable>(template, "Lines");
+            if (templateLines == null)
+            {
+                return entry;
+            }
             var lines = Record.Get<IList<TLine>>(entry, "Lines") ?? new List<TLine>();
             Record.Set(entry, "Lines", lines);
-            foreach (var line in Record.Get<System.Collections.IEnumerable>(template, "Lines") ?? new object[0])
+            foreach (var line in templateLines)
             {
                 var copy = Record.Copy(line) as TLine ?? Record.Project<TLine>(Record.Copy(line));
                 Record.Set(copy, "Id", 0);
@@ -257,6 +268,14 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var receipt = BankingEvents.NewEvent<ICashReceiptEvent, ICashReceiptEventLineBase>(data, SetType.CashReceiptEvent, Record.Get<int?>(template, "AccountId"));
             return FromTemplate<ICashReceiptEvent, ICashReceiptEventLineBase>(template, receipt, date);
+        }
+
+        /// <summary>
+        /// A new transfer from the template, numbered as the transfer money screen does.
+        /// </summary>
+        public static ITransferMoneyEvent Transfer(CompanyFileData data, object template, DateTime date)
+        {
+            return FromTemplate<ITransferMoneyEvent, object>(template, TransferMoneyEventContainerService.NewTransfer(data), date);
         }
 
         /// <summary>
@@ -323,6 +342,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var receipt = Receipt(companyFile.Data, template, due);
                 made = new ReceiveMoneyContainerService(companyFile).ProcessContainer(new ApplicationServices.Container.SalesAU.ReceiveMoneyContainer { CashReceiptEvent = receipt }, out findings) ? receipt : null;
+            }
+            else if (template is ITransferMoneyEventTemplate)
+            {
+                var transfer = Transfer(companyFile.Data, template, due);
+                made = new TransferMoneyEventContainerService(companyFile).ProcessContainer(new TransferMoneyEventContainer { TransferMoneyEvent = transfer }, out findings) ? transfer : null;
             }
             else if (template is ISaleEventTemplate)
             {

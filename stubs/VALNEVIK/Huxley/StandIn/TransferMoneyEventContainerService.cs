@@ -66,9 +66,13 @@ namespace VALNEVIK.Huxley.StandIn
             return transfer == null ? null : Composite(objectSetVersions, transfer);
         }
 
+        /// <summary>
+        /// A new transfer made from the template a recurring transaction's action records.
+        /// </summary>
         public ICompositeObject<ITransferMoneyEventContainer> GetCompositeObjectFromByActionId(IEnumerable<IObjectSetVersion> objectSetVersions, int actionId)
         {
-            return GetCompositeObjectById(objectSetVersions, actionId);
+            var template = RecurringSchedules.TemplateOfAction(Data, actionId);
+            return template == null ? null : Composite(objectSetVersions, RecurringSchedules.Transfer(Data, template, DateTime.Today));
         }
 
         /// <summary>
