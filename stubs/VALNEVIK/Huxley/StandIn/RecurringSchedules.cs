@@ -173,9 +173,9 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// Records the stored schedule once: makes its transaction from the template, dated the
         /// due date, then posts the schedule today and moves it on one period; a schedule with a
-        /// count of times left counts one down, and one that has run out is no longer due. Gives the transaction made (or the template or
-        /// schedule for a kind not recorded yet); null when the transaction could not be made, with
-        /// the findings that stopped it.
+        /// count of times left counts one down, and one that has run out is no longer due. Gives
+        /// the transaction made (the schedule itself when it has no template to record); null when
+        /// the transaction could not be made, with the findings that stopped it.
         /// </summary>
         public static object RecordDue(StandInCompanyFile companyFile, IBusinessObject schedule, List<IValidationResult> results)
         {
@@ -321,8 +321,8 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The transaction the template records, stored through its own screen's save; null for a
-        /// kind the stand-in does not record yet.
+        /// The transaction the template records, stored through its own screen's save; null when
+        /// that save refused it (with its findings) or the record is no template.
         /// </summary>
         private static object Make(StandInCompanyFile companyFile, IAggregateRoot template, DateTime due, List<IValidationResult> results)
         {
