@@ -314,7 +314,7 @@ namespace VALNEVIK.Huxley.Tests
 
             var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
             parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
-            parameters.Filter.PaymentFrequency = FrequencyOfPay.Weekly;
+            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
             parameters.PaymentDate = PayDay;
             parameters.PayPeriodStart = PayDay.AddDays(-6);
             parameters.PayPeriodEnd = PayDay;

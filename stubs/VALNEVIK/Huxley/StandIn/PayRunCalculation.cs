@@ -19,6 +19,22 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public static class PayRunCalculation
     {
+        /// <summary>
+        /// The employee pay frequency a pay run's payment frequency pays; a one-time or quarterly
+        /// run matches none.
+        /// </summary>
+        public static FrequencyOfPay ToFrequencyOfPay(EmployeePaymentFrequency frequency)
+        {
+            switch (frequency)
+            {
+                case EmployeePaymentFrequency.Weekly: return FrequencyOfPay.Weekly;
+                case EmployeePaymentFrequency.Fortnightly: return FrequencyOfPay.Fortnightly;
+                case EmployeePaymentFrequency.TwiceMonthly: return FrequencyOfPay.TwiceAMonth;
+                case EmployeePaymentFrequency.Monthly: return FrequencyOfPay.Monthly;
+                default: return FrequencyOfPay.None;
+            }
+        }
+
         public static int PeriodsPerYear(FrequencyOfPay frequency)
         {
             switch (frequency)

@@ -62,7 +62,7 @@ namespace VALNEVIK.Huxley.StandIn
             var chosen = filter.EmployeeIds ?? new List<int>();
             var reference = Record.Create<IPayRunReferenceDataContainer>();
             reference.EmployeePayrollDetails = Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem)
-                .Where(d => chosen.Count > 0 ? chosen.Contains(PayRunCalculation.EmployeeOf(d)) : d.PayFrequency == filter.PaymentFrequency && d.TerminationDate == null)
+                .Where(d => chosen.Count > 0 ? chosen.Contains(PayRunCalculation.EmployeeOf(d)) : d.PayFrequency == PayRunCalculation.ToFrequencyOfPay(filter.PaymentFrequency) && d.TerminationDate == null)
                 .ToList();
             var container = new PayRunContainer
             {
@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(IPayRun.PaymentDate), parameters.PaymentDate },
                     { nameof(IPayRun.PayPeriodStart), parameters.PayPeriodStart },
                     { nameof(IPayRun.PayPeriodEnd), parameters.PayPeriodEnd },
-                    { nameof(IPayRun.PaymentFrequency), filter.PaymentFrequency },
+                    { nameof(IPayRun.PaymentFrequency), PayRunCalculation.ToFrequencyOfPay(filter.PaymentFrequency) },
                 }),
                 ReferenceDataContainer = reference,
             };

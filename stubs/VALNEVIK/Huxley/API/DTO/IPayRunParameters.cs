@@ -12,5 +12,7 @@ namespace VALNEVIK.Huxley.API.DTO
         DateTime PaymentDate { get; set; }
         DateTime PayPeriodStart { get; set; }
         DateTime PayPeriodEnd { get; set; }
+        IPayRunLeaveInAdvance LeaveInAdvance { get; set; }
+        DateTime? TaxTableRevisionDate { get; set; }
     }
 }

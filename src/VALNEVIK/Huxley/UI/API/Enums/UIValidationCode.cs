@@ -116,6 +116,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         PayRunLeaveInAdvance_InvalidNumberExceedsQuarterlyPayPeriod,
         ConfirmPostDated,
         ErrorMessageForPercentageAllocationsPayment,
+        NoEmployeeIdentifier,
+        OneTimePayFrequencyWarning,
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
         StartDateIsGreaterThanEndDate,

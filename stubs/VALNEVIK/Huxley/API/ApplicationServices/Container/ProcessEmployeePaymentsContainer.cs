@@ -14,7 +14,7 @@ namespace VALNEVIK.Huxley.API.ApplicationServices.Container
         public IEnumerable<IEmployeePaymentTemplate> EmployeePaymentTemplates { get; set; }
         public bool IsAdjustment { get; set; }
         public IPayRun PayRun { get; set; }
-        public FrequencyOfPay PaymentFrequency { get; set; }
+        public VALNEVIK.Huxley.API.Enums.Payroll.EmployeePaymentFrequency PaymentFrequency { get; set; }
         public bool MultipleEmployees { get; set; }
         public bool IgnoreWarnings { get; set; }
         public DateTime DateOccurred { get; set; }
