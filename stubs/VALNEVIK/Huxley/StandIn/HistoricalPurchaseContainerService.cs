@@ -69,8 +69,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
-            var saved = PurchaseEvents.Save(Data, SetType.PurchaseEvent, container.PurchaseEvent);
-            PurchaseSummaries.MirrorBill(Data, saved.Id);
+            PurchaseEvents.Save(Data, SetType.PurchaseEvent, container.PurchaseEvent);
             return true;
         }
 

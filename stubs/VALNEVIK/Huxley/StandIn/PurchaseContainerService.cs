@@ -266,10 +266,6 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 SaveReceipt(receipt, savedId);
             }
-            if (setType == SetType.PurchaseEvent)
-            {
-                PurchaseSummaries.MirrorBill(Data, savedId);
-            }
             savedCardId = Record.Get<int?>(saved, "CardId") ?? 0;
             savedEventId = Record.Get<string>(saved, "EventId");
             savedLifecycleUid = Record.Get<Guid?>(saved, "LifecycleUID") ?? Guid.Empty;

@@ -129,36 +129,6 @@ namespace VALNEVIK.Huxley.StandIn
             }
             Record.Set(purchase, "PaidToDate", BankingEvents.Amount(Paid(purchase) + amount));
             data.Save(setType, purchase);
-            if (setType == SetType.PurchaseEvent)
-            {
-                MirrorBill(data, id);
-            }
-        }
-
-        /// <summary>
-        /// Keeps the stored bill's figures (number, dates, total, what is owed and when it was
-        /// paid off) in the bills set the supplier's balance and aged analysis are worked out from,
-        /// under the bill's id.
-        /// </summary>
-        public static void MirrorBill(CompanyFileData data, int billId)
-        {
-            var bill = data.Get<IPurchaseEvent>(SetType.PurchaseEvent, billId);
-            if (bill == null)
-            {
-                return;
-            }
-            var due = PurchaseEvents.BalanceDue(bill);
-            data.Save(SetType.BillItem, Record.Create<IBusinessObject>(new Dictionary<string, object>
-            {
-                { "Id", billId },
-                { "CardId", bill.CardId ?? 0 },
-                { "Number", bill.EventId },
-                { "Date", bill.DateOccurred },
-                { "DueDate", Record.Get<DateTime?>(bill, "DueDate") ?? bill.DateOccurred },
-                { "Amount", PurchaseEvents.TotalAmount(bill) },
-                { "BalanceDue", due },
-                { "DatePaid", due == 0m ? (DateTime?)DateTime.Today : null },
-            }));
         }
     }
 }
