@@ -444,3 +444,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.TaxTables { }
 namespace VALNEVIK.Huxley.Utilities.Enums { }
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU.AType { }
 namespace VALNEVIK.Huxley.Utilities.Transforms { }
+namespace VALNEVIK.Huxley.UI.Framework.Behavior { }
+namespace VALNEVIK.Huxley.UI.Framework.WindowManagement { }
+namespace VALNEVIK.Huxley.UI.Messages.ManageCards { }
+namespace VALNEVIK.Huxley.UI.Messages.SecuritySpecificMessages { }
+namespace VALNEVIK.Huxley.UI.Model.Services.Interfaces { }
+namespace VALNEVIK.Huxley.Presentation.API.Interfaces { }
+namespace VALNEVIK.Huxley.API.Core.Resource { }

@@ -359,6 +359,36 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void PrintInvoicesListsTheInvoicesInTheNumbersChosen()
+        {
+            var companyFile = Start.SignIn("PrintInvoices");
+            var harbour = Customer(companyFile, "Harbour Traders");
+            var island = Customer(companyFile, "Island Foods");
+            foreach (var (customer, amount) in new[] { (harbour, 100m), (island, 50m) })
+            {
+                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+            }
+
+            using (var context = (PrintInvoicesContext)companyFile.GetNewContext(UIViewType.PrintInvoices))
+            {
+                var filter = new UIPrintInvoicesFilter();
+                filter.SetContext(context);
+                filter.InvoiceNumbersFrom = "00000002";
+                filter.InvoiceNumbersTo = "00000001";
+                Assert.Contains(filter.ValidationResults(), r => ((VALNEVIK.Huxley.UI.Framework.BusinessRules.UIValidationResult)r).Code == UIValidationCode.UIFilterInventorySummaryInvalidInviceNumberRange);
+
+                filter.InvoiceNumbersTo = null;
+                var container = context.GetPrintInvoicesBothContainer(filter.ConvertToDTO(), filter.ConvertToDTO());
+                var row = new UIPrintInvoicesSummary(container.PrintInvoicesSummaries.Single());
+                Assert.Equal("Island Foods", row.Payee);
+                Assert.Equal(55m, row.Amount.Value);
+                Assert.Equal("00000002", new UIPrintInvoicesEmailSummary(container.EmailInvoicesSummaries.Single()).InvoiceNumber);
+                Assert.False(context.IsSecureInvoicingNotificationEnabled());
+            }
+        }
+
+        [Fact]
         public void StatementsShowWhatEachCustomerStillOwes()
         {
             var companyFile = Start.SignIn("PrintStatements");

@@ -10,7 +10,6 @@ using VALNEVIK.Huxley.UI.Framework.WindowManagement;
 using VALNEVIK.Huxley.UI.Messages.ManageCards;
 using VALNEVIK.Huxley.UI.Messages.SecuritySpecificMessages;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
-using VALNEVIK.Huxley.UI.Model.Facades.Resources;
 using VALNEVIK.Huxley.UI.Model.Services.Interfaces;
 using VALNEVIK.Huxley.UI.Framework;
 using VALNEVIK.Huxley.UI.Framework.BusinessRules;

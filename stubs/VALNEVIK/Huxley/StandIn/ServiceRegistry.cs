@@ -171,6 +171,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IHistoricalSaleContainerService), f => new HistoricalSaleContainerService(f) },
                 { typeof(ISettleReturnsAndDebitsContainerService), f => new SettleReturnsAndDebitsContainerService(f) },
                 { typeof(IPrintReceiptContainerService), f => new PrintReceiptContainerService(f) },
+                { typeof(IPrintInvoicesContainerService), f => new PrintInvoicesContainerService(f) },
                 { typeof(IPrintStatementContainerService), f => new PrintStatementContainerService(f) },
                 { typeof(IReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },
                 { typeof(IIntReceiveRefundEventService), f => new SettleReturnsAndDebitsContainerService(f) },

@@ -159,6 +159,7 @@ namespace VALNEVIK.Huxley.UI.Model
             { UIViewType.BankingDetailsTemplate, typeof(BankingDetailsTemplateContext) },
             { UIViewType.RecurringTransactions, typeof(RecurringTransactionsContext) },
             { UIViewType.RecurringTransactionSchedule, typeof(RecurringTransactionScheduleContext) },
+            { UIViewType.PrintInvoices, typeof(PrintInvoicesContext) },
         };
 
         /// <summary>

@@ -147,5 +147,27 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent2 = "Take a deposit now and the rest later";
 
         public const string SplitPayments_FakeDoorTesting_RadioGroupOptionContent3 = "Split the amount into instalments";
+
+        public const string EmailInvoices_SecureInvoicing_RestrictedNotificationDialog_Title = "Secure invoicing is restricted";
+
+        public const string EmailInvoices_SecureInvoicing_NonRestrictedNotificationDialog_Title = "{0} days left to set up secure invoicing";
+
+        public const string EmailInvoices_SecureInvoicing_NonRestrictedNotificationDialog_Paragraph_1 = "Set up secure invoicing to keep e-mailing invoices.";
+
+        public const string EmailInvoices_SecureInvoicing_NonRestrictedNotificationDialog_LinkText = "Find out more about secure invoicing.";
+
+        public const string EmailInvoices_SecureInvoicing_NonRestrictedNotificationDialog_IngoreButtonText = "Ignore";
+
+        public const string EmailInvoices_SecureInvoicing_RestrictedNotificationDialog_CancelButtonText = "Cancel";
+
+        public const string SecureInvoicingMessageBox_HelpLinkText = "Help";
+
+        public const string SecureInvoicingMessageBox_MyAccountLinkText = "My account";
+
+        public const string SecureInvoicingMessageBox_Expired_Content_Paragraph_1 = "Secure invoicing has expired.";
+
+        public const string SecureInvoicingMessageBox_Expired_Content_Paragraph_2 = "Upgrade to e-mail invoices again.";
+
+        public const string SecureInvoicingMessageBox_UpgradeNow = "Upgrade now";
     }
 }

@@ -112,5 +112,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
         StartDateIsGreaterThanEndDate,
+        UIFilterInvoiceSummaryDateFromDateToRangeInvalidFrom,
+        UIFilterInventorySummaryInvalidInviceNumberRange,
+        UICardNoCardSelected,
+        ErrorFieldIsEmpty,
     }
 }

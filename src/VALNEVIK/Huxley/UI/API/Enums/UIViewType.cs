@@ -167,5 +167,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         RecurringTransactions,
         RecurringTransactionSchedule,
         Unspecified,
+        PrintInvoices,
     }
 }

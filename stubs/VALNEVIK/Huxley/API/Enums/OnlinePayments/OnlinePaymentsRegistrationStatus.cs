@@ -5,6 +5,9 @@ namespace VALNEVIK.Huxley.API.Enums.OnlinePayments
     {
         NotRegistered,
         Applied,
-        Approved
+        Approved,
+        AchCompleted,
+        Restricted,
+        Expired,
     }
 }
