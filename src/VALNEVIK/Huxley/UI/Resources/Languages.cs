@@ -169,5 +169,14 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string SecureInvoicingMessageBox_Expired_Content_Paragraph_2 = "Upgrade to e-mail invoices again.";
 
         public const string SecureInvoicingMessageBox_UpgradeNow = "Upgrade now";
+        public const string SelectPayPeriod_Weeks = "Weeks";
+
+        public const string SelectPayPeriod_Fortnights = "Fortnights";
+
+        public const string SelectPayPeriod_TwiceMonthlyPeriods = "Twice Monthly Periods";
+
+        public const string SelectPayPeriod_Months = "Months";
+
+        public const string SelectPayPeriod_Quarters = "Quarters";
     }
 }
