@@ -121,5 +121,9 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         InvalidRangeOfDates,
         InvalidIdentifiersRangeWithGap,
         StartDateIsGreaterThanEndDate,
+        UIFilterInvoiceSummaryDateFromDateToRangeInvalidFrom,
+        UIFilterInventorySummaryInvalidInviceNumberRange,
+        UICardNoCardSelected,
+        ErrorFieldIsEmpty,
     }
 }
