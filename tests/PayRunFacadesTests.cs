@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.ARLive.Dynamic;
+using VALNEVIK.Huxley.API;
+using VALNEVIK.Huxley.API.DTO;
+using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Model.Context.ARLive;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive;
+using Xunit;
+
+namespace VALNEVIK.Huxley.Tests
+{
+    /// <summary>
+    /// The pay-run screen's own facades over the pay run a process payroll context starts.
+    /// </summary>
+    public class PayRunFacadesTests
+    {
+        [Fact]
+        public void PayRunWarnsOnTaxTableYearAndLeaveInAdvanceIsCappedByFrequency()
+        {
+            var companyFile = Start.SignIn("PayRunFacades");
+            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
+            parameters.PaymentDate = new DateTime(2026, 3, 6);
+            parameters.PayPeriodStart = parameters.PaymentDate.AddDays(-6);
+            parameters.PayPeriodEnd = parameters.PaymentDate;
+            parameters.LeaveInAdvance = ARLiveDynamicType<IPayRunLeaveInAdvance>.NewInstance();
+            var context = (ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ARLiveProcessPayroll);
+            context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());
+
+            var payRun = new UIPayRun(context.GetContainerObject().PayRun);
+            payRun.TaxTableRevisionDate = new DateTime(2026, 6, 30);
+            Assert.Empty(payRun.ValidationResults());
+            payRun.TaxTableRevisionDate = new DateTime(2026, 7, 1);
+            Assert.Contains(payRun.ValidationResults(), r => r.PrimaryCode == (int)ValidationCodes.PayrunTaxTableYearMismatch);
+
+            var leave = new UIPayRunParameters(parameters).LeaveInAdvance;
+            Assert.Equal("Weeks of leave in advance:", leave.LeaveInAdvanceText);
+            leave.LeaveInAdvancePeriod = 52;
+            Assert.Empty(leave.ValidationResults());
+            leave.LeaveInAdvancePeriod = 53;
+            Assert.Contains(leave.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.PayRunLeaveInAdvance_InvalidNumberExceedsWeeklyPayPeriod);
+        }
+    }
+}
