@@ -22,6 +22,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
 
         public string CardName => BusinessObject.CardName;
 
+        public string Identifier => BusinessObject.Identifier;
+
         public CardType Type => BusinessObject.Type;
 
         public decimal CurrentBalance => BusinessObject.CurrentBalance;

@@ -16,5 +16,7 @@ namespace VALNEVIK.Huxley.API
         ValueError_Invalid_PhoneNumber,
         PayrunTaxTableYearMismatch,
         PayDateIsIccVersion7RatesActiveDate,
+        NetAmountIsLessThanZeroForChequeGeneration,
+        NetAmountIsZeroForChequeGeneration,
     }
 }

@@ -114,7 +114,9 @@ namespace VALNEVIK.Huxley.StandIn
                 var id = Record.Get<int>(stored, "Id");
                 if (id == 0)
                 {
-                    id = rows.Count == 0 ? 1 : rows.Max(r => Record.Get<int>(r, "Id")) + 1;
+                    // Payroll categories of every kind share one run of ids, as a pay run reads them by id.
+                    var taken = PayrollCategorySets.Contains(setType) ? PayrollCategorySets.SelectMany(Rows).ToList() : rows;
+                    id = taken.Count == 0 ? 1 : taken.Max(r => Record.Get<int>(r, "Id")) + 1;
                     Record.Set(stored, "Id", id);
                 }
                 Record.Set(stored, "ChangeCtr", RowVersion.Next());
@@ -202,6 +204,16 @@ namespace VALNEVIK.Huxley.StandIn
                 WriteToFile();
             }
         }
+
+        /// <summary>
+        /// The sets of payroll categories, one a kind.
+        /// </summary>
+        public static readonly SetType[] PayrollCategorySets =
+        {
+            SetType.WagesPayrollCategory, SetType.DeductionPayrollCategory, SetType.EntitlementPayrollCategory, SetType.ExpensePayrollCategory,
+            SetType.SuperannuationDeductionAfterTaxPayrollCategory, SetType.SuperannuationDeductionBeforeTaxPayrollCategory,
+            SetType.SuperannuationExpensePayrollCategory, SetType.TaxPayrollCategory,
+        };
 
         private List<object> Rows(SetType setType)
         {

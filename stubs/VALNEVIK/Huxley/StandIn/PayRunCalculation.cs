@@ -61,6 +61,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePaymentEvent.PaymentMethod), PaymentMethodEmployee.Cheque },
                 { nameof(IEmployeePaymentEvent.Memo), "Pay; " + data.Get<ICard>(CardService.Cards, employeeId)?.Name },
                 { "Frequency", frequency },
+                { nameof(IEmployeePaymentTemplate.EmployeeId), employeeId },
                 { nameof(IEmployeePaymentTemplate.EmployeePaymentTemplateAllocations), new Dictionary<int, IEmployeePaymentTemplateAllocation>() },
             }, template ? new[] { typeof(IEmployeePaymentTemplate) } : new Type[0]);
             foreach (var standard in details.StandardPay)

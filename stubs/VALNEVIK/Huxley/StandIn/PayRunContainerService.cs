@@ -63,7 +63,17 @@ namespace VALNEVIK.Huxley.StandIn
             var reference = Record.Create<IPayRunReferenceDataContainer>();
             reference.EmployeePayrollDetails = Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem)
                 .Where(d => chosen.Count > 0 ? chosen.Contains(PayRunCalculation.EmployeeOf(d)) : d.PayFrequency == PayRunCalculation.ToFrequencyOfPay(filter.PaymentFrequency) && d.TerminationDate == null)
-                .ToList();
+                .ToDictionary(d => d.Id, d => { d.EmployeeId = PayRunCalculation.EmployeeOf(d); return d; });
+            reference.PayrollCategories = CompanyFileData.PayrollCategorySets
+                .SelectMany(set => Data.List<IPayrollCategoryBase>(set).Select(c => (IPayrollCategoryBase)Record.Create<IPayrollCategoryValidationProjection>(new Dictionary<string, object>
+                {
+                    { nameof(IPayrollCategoryBase.Id), c.Id },
+                    { nameof(IPayrollCategoryBase.Description), c.Description },
+                    { nameof(IPayrollCategoryBase.StpCategory), c.StpCategory },
+                    { nameof(IPayrollCategoryBase.Stp2Category), c.Stp2Category },
+                    { nameof(IPayrollCategoryValidationProjection.LinkedHourlyWagesPayrollCategoryIds), (c as IEntitlementPayrollCategory)?.LinkedWagesCategoryIds ?? new List<int>() },
+                })))
+                .ToDictionary(c => c.Id);
             var container = new PayRunContainer
             {
                 PayRunParameters = parameters,
@@ -105,7 +115,7 @@ namespace VALNEVIK.Huxley.StandIn
         public IPayRunTemplateContainer CreateEmployeeTemplates(PayRunTemplateReferenceDataContainer referenceDataContainer)
         {
             var payRun = referenceDataContainer.PayRun;
-            var templates = referenceDataContainer.ReferenceDataContainer.EmployeePayrollDetails
+            var templates = referenceDataContainer.ReferenceDataContainer.EmployeePayrollDetails.Values
                 .Select(d => (IEmployeePaymentTemplate)PayRunCalculation.NewPayment(Data, d, payRun.PaymentFrequency, payRun.PaymentDate, payRun.PayPeriodStart, payRun.PayPeriodEnd, true))
                 .ToList();
             return Record.Create<IPayRunTemplateContainer>(new Dictionary<string, object>

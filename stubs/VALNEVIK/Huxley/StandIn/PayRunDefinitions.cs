@@ -15,6 +15,10 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IEmployeePaymentEvent>(nameof(IEmployeePaymentEvent.Tax), (payment, arguments) => PayRunCalculation.Tax(payment));
             Record.Define<IEmployeePaymentEvent>(nameof(IEmployeePaymentEvent.NetPay), (payment, arguments) =>
                 PayRunCalculation.Gross(payment) - PayRunCalculation.Deductions(payment) - PayRunCalculation.Tax(payment));
+            Record.Define<IEmployeePaymentTemplate>(nameof(IEmployeePaymentTemplate.Lines), (template, arguments) =>
+                new ListView<IEmployeePaymentEventLineBase, IEmployeePaymentTemplateLineBase>(((IEmployeePaymentEvent)template).Lines));
+            Record.Define<IEmployeePaymentTemplateFinancialLine>(nameof(IEmployeePaymentTemplateFinancialLine.JobAllocationList), (line, arguments) =>
+                new ListView<IEmployeePaymentEventFinancialLineJobAllocation, IEmployeePaymentTemplateFinancialLineJobAllocation>(((IEmployeePaymentEventFinancialLine)line).JobAllocationList));
         }
     }
 }

@@ -125,7 +125,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
                 // cache, so the account text can trail the id.
                 return _expenseAccount ??
                        (_expenseAccount =
-                        BuildUIObject<IAccountService, IAccount, UIAccount>(BusinessObject.ExpenseAccountId));
+                        BuildUIObject<IAccountService, Huxley.API.Entities.IAccount, UIAccount>(BusinessObject.ExpenseAccountId));
             }
 
             set

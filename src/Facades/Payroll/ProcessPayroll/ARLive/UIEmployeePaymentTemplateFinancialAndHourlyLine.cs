@@ -7,7 +7,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     using Huxley.API.Entities.PayrollAU;
     using API.Enums;
     using Framework.BusinessRules;
-    using Utilities;
+    using Huxley.Utilities;
 
     /// <summary>
     /// Financial line that also carries hours and leave dates, with both dates required and a

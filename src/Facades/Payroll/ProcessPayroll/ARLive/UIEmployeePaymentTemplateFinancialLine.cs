@@ -71,7 +71,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
             get
             {
                 // A new wrapper over the same stored amount is built on each read.
-                return this.BuildUIObject<IMutableAmount, UIMutableAmount>(BusinessObject.Amount);
+                return this.BuildUIObject<Huxley.API.Core.IMutableAmount, UIMutableAmount>(BusinessObject.Amount);
             }
         }
         [MultiCurrencyAmountMapping("AmountMutable")]

@@ -85,8 +85,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
         {
             // Names are taken from the deduction line type, so grid columns must use the same
             // property names.
-            yield return Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Amount);
-            yield return Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Job);
+            yield return Huxley.Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Amount);
+            yield return Huxley.Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Job);
         }
     }
 }

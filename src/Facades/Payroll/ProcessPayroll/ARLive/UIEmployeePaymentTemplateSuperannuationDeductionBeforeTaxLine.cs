@@ -88,8 +88,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
         private static IEnumerable<string> GetFocusablePropertyNames()
         {
             // Only Amount and Job can take focus; every other column is skipped.
-            yield return Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Amount);
-            yield return Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Job);
+            yield return Huxley.Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Amount);
+            yield return Huxley.Utilities.Reflection.ObjectDescriber.GetName((UIEmployeePaymentTemplateDeductionLine _) => _.Job);
         }
 
     }

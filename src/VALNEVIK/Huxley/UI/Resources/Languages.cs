@@ -178,5 +178,7 @@ namespace VALNEVIK.Huxley.UI.Resources
         public const string SelectPayPeriod_Months = "Months";
 
         public const string SelectPayPeriod_Quarters = "Quarters";
+
+        public const string SelectEditEmployeesPay_NotExistCardName = "Not exist card name";
     }
 }

@@ -42,5 +42,8 @@ namespace VALNEVIK.Huxley.API.Core
         TradeCreditors,
         DepositsTakenOnPurchaseOrders,
         CurrencyGainsLossesAccount,
+        CashStatementAccount,
+        ChequeOutstandingAccount,
+        PayrollPaymentAccount,
     }
 }

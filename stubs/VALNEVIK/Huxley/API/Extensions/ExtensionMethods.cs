@@ -25,5 +25,13 @@ namespace VALNEVIK.Huxley.API.Extensions
             { EmailResourceType.MultipleActivity, "Multiple activity slips" },
             { EmailResourceType.PaySlip, "Pay slip" },
         };
+
+        /// <summary>
+        /// The net pay of a pay-run template as its lines give it now.
+        /// </summary>
+        public static decimal CalculatedNetAmount(this VALNEVIK.Huxley.API.Entities.PayrollAU.IEmployeePaymentTemplate template)
+        {
+            return template.NetPay;
+        }
     }
 }

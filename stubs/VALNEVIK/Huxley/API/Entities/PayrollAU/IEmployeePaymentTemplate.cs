@@ -10,5 +10,10 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
     public interface IEmployeePaymentTemplate : IEmployeePaymentEvent
     {
         IDictionary<int, IEmployeePaymentTemplateAllocation> EmployeePaymentTemplateAllocations { get; }
+        new IList<IEmployeePaymentTemplateLineBase> Lines { get; }
+        int EmployeeId { get; set; }
+        string TransactionNumber { get; set; }
+        VALNEVIK.Huxley.API.Enums.DocumentAction DeliveryStatus { get; set; }
+        VALNEVIK.Huxley.API.Enums.Payroll.EtpCodeType? EtpReason { get; set; }
     }
 }

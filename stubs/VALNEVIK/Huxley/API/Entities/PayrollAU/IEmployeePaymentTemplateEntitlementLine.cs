@@ -4,5 +4,6 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     public interface IEmployeePaymentTemplateEntitlementLine : IEmployeePaymentTemplateHourlyLine, IEmployeePaymentEventEntitlementLine
     {
+        new int EntitlementPayrollCategoryId { get; set; }
     }
 }

@@ -4,5 +4,6 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     public interface IEmployeePaymentTemplateFinancialLine : IEmployeePaymentTemplateLineBase, IEmployeePaymentEventFinancialLine
     {
+        new System.Collections.Generic.IList<IEmployeePaymentTemplateFinancialLineJobAllocation> JobAllocationList { get; }
     }
 }

@@ -5,10 +5,12 @@ using VALNEVIK.Huxley.API.Entities;
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     /// <summary>
-    /// What a pay run's templates are built from: the payroll details of the employees it pays.
+    /// What a pay run's templates are built from: the payroll details of the employees it pays and
+    /// the payroll categories their lines use, each by id.
     /// </summary>
     public interface IPayRunReferenceDataContainer
     {
-        IList<IEmployeePayrollDetails> EmployeePayrollDetails { get; set; }
+        IDictionary<int, IEmployeePayrollDetails> EmployeePayrollDetails { get; set; }
+        IDictionary<int, IPayrollCategoryBase> PayrollCategories { get; set; }
     }
 }
