@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace VALNEVIK.Huxley.Utilities
 {
@@ -28,6 +29,19 @@ namespace VALNEVIK.Huxley.Utilities
         public static string PrefixIntWithZeros(int value, int digits)
         {
             return value.ToString(CultureInfo.InvariantCulture).PadLeft(digits, '0');
+        }
+
+        /// <summary>
+        /// The text trimmed, with each run of spaces, tabs or line breaks inside it written as one
+        /// space, for example "  12   Main  St " gives "12 Main St". Null stays null.
+        /// </summary>
+        public static string RemoveExtraSpaces(string text)
+        {
+            if (text == null)
+            {
+                return null;
+            }
+            return Regex.Replace(text.Trim(), @"\s+", " ");
         }
     }
 }

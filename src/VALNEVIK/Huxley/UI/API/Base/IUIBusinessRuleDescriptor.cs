@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core.Validation;
 
 namespace VALNEVIK.Huxley.UI.API.Base
 {
@@ -19,5 +21,15 @@ namespace VALNEVIK.Huxley.UI.API.Base
         /// The name of the rule, e.g. "CommonBusinessRules.StringRequired".
         /// </summary>
         string RuleTag { get; }
+
+        /// <summary>
+        /// The name of a rule written for the wrapper, e.g. "CommonBusinessRules.StringMaxLength".
+        /// </summary>
+        string RuleName { get; }
+
+        /// <summary>
+        /// The rule's parameters (a length, a bound, a pattern).
+        /// </summary>
+        List<RuleParameter> Parameters { get; }
     }
 }

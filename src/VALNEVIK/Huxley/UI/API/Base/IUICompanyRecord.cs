@@ -5,5 +5,21 @@ namespace VALNEVIK.Huxley.UI.API.Base
     /// </summary>
     public interface IUICompanyRecord
     {
+        string CompanyName { get; }
+
+        /// <summary>
+        /// The company's address as one block of lines.
+        /// </summary>
+        string Address { get; }
+
+        string PhoneNumber { get; }
+
+        string FaxNumber { get; }
+
+        string Email { get; }
+
+        string ABN { get; }
+
+        string ABNBranch { get; }
     }
 }

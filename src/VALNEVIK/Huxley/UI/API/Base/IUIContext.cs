@@ -66,6 +66,11 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         IUICompanySettings CompanySettings { get; }
 
+        /// <summary>
+        /// The company record of the open company file, or null without one.
+        /// </summary>
+        IUICompanyRecord Company { get; }
+
         IUIUserPreferences UserPreferences { get; }
 
         IAccountingProperties AccountingProperties { get; }

@@ -125,5 +125,15 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         UIFilterInventorySummaryInvalidInviceNumberRange,
         UICardNoCardSelected,
         ErrorFieldIsEmpty,
+        ValueRequired,
+        StateNotValid,
+        PointerPayeePostcodeRangetNotValid,
+        PointerPayeePostcodeNotValid,
+        PointerPayeeCountryNotValid,
+        PointerEmailAddressNotValid,
+        FringeBenefitsPhoneNoStdError,
+        FringeBenefitsPhoneNoFormatError,
+        FringeBenefitsFaxNoFormatError,
+        FringeBenefitsEmployeeReturnInvalidAbn,
     }
 }

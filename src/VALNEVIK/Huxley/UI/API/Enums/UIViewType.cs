@@ -168,5 +168,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         RecurringTransactionSchedule,
         Unspecified,
         PrintInvoices,
+        All,
     }
 }

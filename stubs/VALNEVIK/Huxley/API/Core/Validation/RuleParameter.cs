@@ -9,5 +9,10 @@ namespace VALNEVIK.Huxley.API.Core.Validation
         public string Name { get; set; }
 
         public string Value { get; set; }
+
+        /// <summary>
+        /// The kind of parameter, e.g. "ValidChars" for a pattern of the characters allowed.
+        /// </summary>
+        public string Type { get; set; }
     }
 }
