@@ -169,5 +169,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Unspecified,
         PrintInvoices,
         Unknown,
+        All,
     }
 }
