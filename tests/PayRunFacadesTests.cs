@@ -4,6 +4,7 @@ using System.Linq;
 using VALNEVIK.ARLive.Dynamic;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.DTO;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model.Context.ARLive;
@@ -43,6 +44,40 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(leave.ValidationResults());
             leave.LeaveInAdvancePeriod = 53;
             Assert.Contains(leave.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.PayRunLeaveInAdvance_InvalidNumberExceedsWeeklyPayPeriod);
+        }
+
+        [Fact]
+        public void PayTemplateNamesItsLinesByCategoryTakesEditedHoursAndWantsStatementTextForElectronicPay()
+        {
+            var companyFile = Start.SignIn("PayTemplateFacade");
+            var employeeId = PayRunTests.Employee(companyFile, "Template", "template@example.com");
+            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            parameters.Filter.EmployeeIds = new List<int> { employeeId };
+            parameters.PaymentDate = new DateTime(2026, 3, 6);
+            parameters.PayPeriodStart = parameters.PaymentDate.AddDays(-6);
+            parameters.PayPeriodEnd = parameters.PaymentDate;
+            var context = (ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ARLiveProcessPayroll);
+            context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());
+            context.RebuildEmployeePayrollTemplates();
+            var container = context.GetContainerObject();
+            var templates = (PayEmployeeTemplateContext)companyFile.GetNewContext(UIViewType.ARLivePayEmployeeTemplate);
+            var template = new UIEmployeePaymentTemplate(container.EmployeePaymentTemplates.Single());
+            template.SetContext(templates);
+            template.SetReferenceDataContainer(container.ReferenceDataContainer);
+
+            var lines = template.PaymentTemplateLines;
+            Assert.Equal("PAYG Withholding", lines.OfType<UIEmployeePaymentTemplateTaxLine>().Single().Description);
+            Assert.Equal(798m, template.NetAmount);
+            var hourly = lines.OfType<UIEmployeePaymentTemplateHourlyWagesLine>().Single();
+            hourly.Hours = 40m;
+            templates.CalculateHours(container.PayRun, container.ReferenceDataContainer, template.BusinessObject, (IEmployeePaymentTemplateHourlyLine)hourly.BusinessObject);
+            Assert.Equal(840m, template.NetAmount);
+
+            template.PaymentMethod = PaymentMethodEmployee.ElectronicPayment;
+            Assert.Contains(template.ValidationResults(), r => r.PrimaryCode == (int)ValidationCodePayroll.PayrollPaymentTemplateMissingStatementText);
+            template.StatementText = "Pay 1";
+            Assert.DoesNotContain(template.ValidationResults(), r => r.PropertyName == "StatementText");
         }
     }
 }

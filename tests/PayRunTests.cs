@@ -58,7 +58,7 @@ namespace VALNEVIK.Huxley.Tests
         /// A weekly employee paid 38 hours at $30 on the base hourly wages, with a 10% deduction
         /// and PAYG withheld at a 20% variation rate, set up on the card screen.
         /// </summary>
-        private static int Employee(IUICompanyFile companyFile, string name, string email, int? superCategoryId = null)
+        internal static int Employee(IUICompanyFile companyFile, string name, string email, int? superCategoryId = null)
         {
             var deductions = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var deduction = new UIDeductionPayrollCategory(deductions.GetNewContainerObject().DeductionPayrollCategory);
@@ -88,7 +88,8 @@ namespace VALNEVIK.Huxley.Tests
                 var hourlyWages = context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id;
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", hourlyWages }, { "Hours", (decimal?)38m } }));
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsDeductionLine>(new Dictionary<string, object> { { "DeductionPayrollCategoryId", deductionId } }));
-                record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsTaxLine>(new Dictionary<string, object> { { "TaxPayrollCategoryId", 1 } }));
+                // The seeded PAYG Withholding category: id 3, after the two seeded wage categories (payroll categories share one run of ids).
+                record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsTaxLine>(new Dictionary<string, object> { { "TaxPayrollCategoryId", 3 } }));
                 if (superCategoryId.HasValue)
                 {
                     record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsSuperannuationExpenseLine>(new Dictionary<string, object> { { "SuperannuationExpensePayrollCategoryId", superCategoryId.Value } }));

@@ -202,7 +202,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePaymentEventFinancialLine.AccountId), accountId },
                 { nameof(IEmployeePaymentEventFinancialLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
                 { categoryMember, categoryId },
-            }, !template ? new Type[0] : typeof(TLine) == typeof(IEmployeePaymentEventHourlyWagesLine) ? new[] { typeof(IEmployeePaymentTemplateHourlyLine) } : new[] { typeof(IEmployeePaymentTemplateFinancialLine) });
+            }, !template ? new Type[0] : new[] { Type.GetType(typeof(TLine).FullName.Replace("IEmployeePaymentEvent", "IEmployeePaymentTemplate"), true) });
         }
     }
 }

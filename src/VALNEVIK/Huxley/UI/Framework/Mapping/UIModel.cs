@@ -17,7 +17,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
         private static readonly ConcurrentDictionary<Type, Type[]> TypesByBusinessType = new ConcurrentDictionary<Type, Type[]>();
 
         /// <summary>
-        /// Gets the wrapper types for <paramref name="businessObject"/>: null for no record, empty
+        /// Gets the wrapper types for <paramref name="businessObject"/> (a record or a business type): null for no record, empty
         /// when no wrapper is registered for it.
         /// </summary>
         public static IEnumerable<Type> GetUIModelTypeForBusinessObjectType(object businessObject)
@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
             if (businessObject == null)
                 return null;
 
-            return TypesByBusinessType.GetOrAdd(businessObject.GetType(), FindUIModelTypes);
+            return TypesByBusinessType.GetOrAdd(businessObject as Type ?? businessObject.GetType(), FindUIModelTypes);
         }
 
         /// <summary>
