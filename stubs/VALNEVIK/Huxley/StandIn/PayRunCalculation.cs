@@ -61,6 +61,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePaymentEvent.PaymentMethod), PaymentMethodEmployee.Cheque },
                 { nameof(IEmployeePaymentEvent.Memo), "Pay; " + data.Get<ICard>(CardService.Cards, employeeId)?.Name },
                 { "Frequency", frequency },
+                { nameof(IEmployeePaymentTemplate.EmployeeId), employeeId },
                 { nameof(IEmployeePaymentTemplate.EmployeePaymentTemplateAllocations), new Dictionary<int, IEmployeePaymentTemplateAllocation>() },
             }, template ? new[] { typeof(IEmployeePaymentTemplate) } : new Type[0]);
             foreach (var standard in details.StandardPay)
@@ -201,7 +202,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePaymentEventFinancialLine.AccountId), accountId },
                 { nameof(IEmployeePaymentEventFinancialLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
                 { categoryMember, categoryId },
-            }, !template ? new Type[0] : typeof(TLine) == typeof(IEmployeePaymentEventHourlyWagesLine) ? new[] { typeof(IEmployeePaymentTemplateHourlyLine) } : new[] { typeof(IEmployeePaymentTemplateFinancialLine) });
+            }, !template ? new Type[0] : new[] { Type.GetType(typeof(TLine).FullName.Replace("IEmployeePaymentEvent", "IEmployeePaymentTemplate"), true) });
         }
     }
 }

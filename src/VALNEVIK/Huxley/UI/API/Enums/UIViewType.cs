@@ -168,6 +168,7 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         RecurringTransactionSchedule,
         Unspecified,
         PrintInvoices,
+        Unknown,
         All,
     }
 }
