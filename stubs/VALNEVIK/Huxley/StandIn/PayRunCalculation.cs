@@ -35,6 +35,17 @@ namespace VALNEVIK.Huxley.StandIn
             }
         }
 
+        /// <summary>
+        /// The payroll details of the employees a run pays: the chosen ones, or with none chosen
+        /// every current employee paid at the frequency.
+        /// </summary>
+        public static IEnumerable<IEmployeePayrollDetails> EmployeesToPay(CompanyFileData data, IList<int> employeeIds, FrequencyOfPay frequency)
+        {
+            var chosen = employeeIds ?? new List<int>();
+            return data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem)
+                .Where(d => chosen.Count > 0 ? chosen.Contains(EmployeeOf(d)) : d.PayFrequency == frequency && d.TerminationDate == null);
+        }
+
         public static int PeriodsPerYear(FrequencyOfPay frequency)
         {
             switch (frequency)
@@ -200,7 +211,7 @@ namespace VALNEVIK.Huxley.StandIn
             return Record.Create<TLine>(new Dictionary<string, object>
             {
                 { nameof(IEmployeePaymentEventFinancialLine.AccountId), accountId },
-                { nameof(IEmployeePaymentEventFinancialLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
+                { nameof(IEmployeePaymentEventFinancialLine.Amount), BankingEvents.Amount(amount) },
                 { categoryMember, categoryId },
             }, !template ? new Type[0] : new[] { Type.GetType(typeof(TLine).FullName.Replace("IEmployeePaymentEvent", "IEmployeePaymentTemplate"), true) });
         }

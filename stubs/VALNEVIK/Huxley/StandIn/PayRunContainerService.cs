@@ -19,7 +19,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// The pay run screen: a pay run for its parameters with the payroll details of the employees
     /// it pays (the chosen ones, or every current employee paid at the frequency), its templates
     /// built from their standard pay (IPayRunTemplateContainerService), and one saved draft per
-    /// company file. No timesheet hours are waiting to be paid in the stand-in.
+    /// company file. Timesheet hours waiting to be paid are summed per employee from the stored
+    /// timesheet entries in the pay period.
     /// </summary>
     public class PayRunContainerService : StandInService, IPayRunContainerService, IPayRunTemplateContainerService
     {
@@ -32,7 +33,29 @@ namespace VALNEVIK.Huxley.StandIn
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, (IPayRunContainer)new PayRunContainer(), false, out _);
         }
 
-        public IList<IPayrollTimesheetSummaryProjection> LoadTimeSheets(StartPayRunContainer startPayRunContainer) => new List<IPayrollTimesheetSummaryProjection>();
+        /// <summary>
+        /// One row per employee with timesheet hours in the pay period not yet paid (hours less
+        /// hours paid, summed).
+        /// </summary>
+        public IList<IPayrollTimesheetSummaryProjection> LoadTimeSheets(StartPayRunContainer startPayRunContainer)
+        {
+            var parameters = startPayRunContainer.PayRunParameters;
+            return Data.List<ITimesheetEntry>(SetType.TimesheetEntry)
+                .Where(e => e.Date.Date >= parameters.PayPeriodStart.Date && e.Date.Date <= parameters.PayPeriodEnd.Date)
+                .GroupBy(e => e.EmployeeId)
+                .Select(g => new { EmployeeId = g.Key, Hours = g.Sum(e => e.Hours - e.HoursPaid) })
+                .Where(s => s.Hours > 0)
+                .Select(s => Record.Create<IPayrollTimesheetSummaryProjection>(new Dictionary<string, object>
+                {
+                    { nameof(IPayrollTimesheetSummaryProjection.EmployeeId), s.EmployeeId },
+                    { nameof(IPayrollTimesheetSummaryProjection.EmployeeName), Data.Get<ICard>(CardService.Cards, s.EmployeeId)?.Name },
+                    { nameof(IPayrollTimesheetSummaryProjection.StartDate), parameters.PayPeriodStart },
+                    { nameof(IPayrollTimesheetSummaryProjection.EndDate), parameters.PayPeriodEnd },
+                    { nameof(IPayrollTimesheetSummaryProjection.Hours), s.Hours },
+                    { nameof(IPayrollTimesheetSummaryProjection.TimesheetHours), s.Hours },
+                }))
+                .ToList();
+        }
 
         /// <summary>
         /// Adds the wages categories to the employee's standard pay: hourly ones as hourly lines,
@@ -59,10 +82,8 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var parameters = startPayRunContainer.PayRunParameters;
             var filter = parameters.Filter;
-            var chosen = filter.EmployeeIds ?? new List<int>();
             var reference = Record.Create<IPayRunReferenceDataContainer>();
-            reference.EmployeePayrollDetails = Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem)
-                .Where(d => chosen.Count > 0 ? chosen.Contains(PayRunCalculation.EmployeeOf(d)) : d.PayFrequency == PayRunCalculation.ToFrequencyOfPay(filter.PaymentFrequency) && d.TerminationDate == null)
+            reference.EmployeePayrollDetails = PayRunCalculation.EmployeesToPay(Data, filter.EmployeeIds, PayRunCalculation.ToFrequencyOfPay(filter.PaymentFrequency))
                 .ToDictionary(d => d.Id, d => { d.EmployeeId = PayRunCalculation.EmployeeOf(d); return d; });
             reference.PayrollCategories = CompanyFileData.PayrollCategorySets
                 .SelectMany(set => Data.List<IPayrollCategoryBase>(set).Select(c => (IPayrollCategoryBase)Record.Create<IPayrollCategoryValidationProjection>(new Dictionary<string, object>

@@ -57,21 +57,14 @@ namespace VALNEVIK.Huxley.StandIn
             return Lookup<IPaymentMethodLookup>(SetType.PaymentMethod, id);
         }
 
-        /// <summary>
-        /// The stand-in keeps no tax tables, so there is no row to show.
-        /// </summary>
         public ITaxTableLookup GetTaxTableLookupById(int id)
         {
-            return null;
+            return Lookup<ITaxTableLookup>(SetType.TaxTable, id);
         }
 
-        /// <summary>
-        /// The stand-in keeps no superannuation funds under a lookup set, so there is no row to
-        /// show.
-        /// </summary>
         public ISuperannuationFundLookup GetSuperannuationFundLookupById(int id)
         {
-            return null;
+            return Lookup<ISuperannuationFundLookup>(SetType.SuperannuationFund, id);
         }
 
         public IItemLookup GetItemLookupById(int id)

@@ -37,9 +37,7 @@ namespace VALNEVIK.Huxley.StandIn
         public ICompositeObject<IProcessPayrollContainer> GetContainerObjectByFilter(IEnumerable<IObjectSetVersion> objectSetVersions, IProcessPayrollFilter filter)
         {
             var container = new ProcessPayrollContainer { Filter = filter, PayrollSettings = Data.Single<IPayrollSettings>(SetType.PayrollSettings) };
-            var chosen = filter.EmployeeIds ?? new List<int>();
-            foreach (var details in Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem)
-                         .Where(d => chosen.Count > 0 ? chosen.Contains(PayRunCalculation.EmployeeOf(d)) : d.PayFrequency == filter.PaymentFrequency && d.TerminationDate == null))
+            foreach (var details in PayRunCalculation.EmployeesToPay(Data, filter.EmployeeIds, filter.PaymentFrequency))
             {
                 container.EmployeePayments.Add(PayRunCalculation.NewPayment(Data, details, filter.PaymentFrequency, filter.PaymentDate, filter.PayPeriodStart, filter.PayPeriodEnd));
             }
