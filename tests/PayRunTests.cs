@@ -352,5 +352,22 @@ namespace VALNEVIK.Huxley.Tests
             Assert.False(fresh.HasActivePayRun);
             Assert.Throws<InvalidOperationException>(() => fresh.ExecutePayRun(new List<IEmployeePaymentTemplate>(), PayDay, null, Guid.NewGuid()));
         }
+
+        [Fact]
+        public void ARLivePayRunListsEachEmployeesUnpaidTimesheetHoursInThePayPeriod()
+        {
+            var companyFile = Start.SignIn("PayRunTimesheets");
+            ITimesheetEntry Entry(int employeeId, int day, decimal hours, decimal paid) => StandIn.Record.Create<ITimesheetEntry>(new Dictionary<string, object>
+                { { "EmployeeId", employeeId }, { "Date", PayDay.AddDays(day) }, { "Hours", hours }, { "HoursPaid", paid }, { "HourlyWagesPayrollCategoryId", 1 } });
+            var timesheets = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry);
+            timesheets.GetTimesheetContainer(5, PayDay.AddDays(-6), PayDay);
+            Assert.Empty(Save(timesheets, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { Entry(5, -2, 8m, 3m), Entry(5, 0, 7.5m, 0m), Entry(5, -9, 6m, 0m), Entry(6, -1, 4m, 4m) }));
+
+            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.PayPeriodStart = PayDay.AddDays(-6);
+            parameters.PayPeriodEnd = PayDay;
+            var summary = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll).LoadTimeSheets(parameters).PayrollTimesheetSummaries.Single();
+            Assert.Equal(new object[] { 5, 12.5m }, new object[] { summary.EmployeeId, summary.Hours });
+        }
     }
 }
