@@ -95,10 +95,10 @@ namespace VALNEVIK.Huxley.UI.Framework
                     continue;
                 }
 
-                var marker = type.GetInterfaces().LastOrDefault(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IUIObject<>));
-                if (marker != null)
+                var businessObjectType = UIModelProperty.GetBusinessObjectType(type);
+                if (businessObjectType != null)
                 {
-                    result.Add(new KeyValuePair<Type, Type>(type, marker.GetGenericArguments()[0]));
+                    result.Add(new KeyValuePair<Type, Type>(type, businessObjectType));
                 }
             }
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Resources;
 
@@ -15,8 +14,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         public static string GetLocalisedText(string key, IUIProductProfile profile)
         {
-            var field = typeof(Languages).GetField(key ?? string.Empty, BindingFlags.Public | BindingFlags.Static);
-            return field?.GetValue(null) as string ?? key;
+            return Languages.ResourceManager.GetString(key ?? string.Empty) ?? key;
         }
     }
 }

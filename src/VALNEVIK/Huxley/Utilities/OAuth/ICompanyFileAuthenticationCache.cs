@@ -3,10 +3,7 @@ namespace VALNEVIK.Huxley.Utilities.OAuth
     /// <summary>
     /// The OAuth sign-in results held for one company file.
     /// </summary>
-    public interface ICompanyFileAuthenticationCache
+    public interface ICompanyFileAuthenticationCache : IOAuthResultProvider
     {
-        AuthenticationResult GetOAuthResult(OAuthResource resource);
-
-        void SetOAuthResult(OAuthResource resource, AuthenticationResult authenticationResult);
     }
 }
