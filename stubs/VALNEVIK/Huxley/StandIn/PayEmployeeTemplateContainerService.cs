@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 { nameof(IJournalLine.AccountId), (int?)accountId },
                 { nameof(IJournalLine.IsCredit), isCredit },
-                { nameof(IJournalLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
+                { nameof(IJournalLine.Amount), BankingEvents.Amount(amount) },
             });
         }
 

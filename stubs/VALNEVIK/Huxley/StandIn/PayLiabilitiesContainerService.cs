@@ -110,7 +110,7 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     { "EmployeePaymentEventId", liability.Id },
                     { "PayrollCategoryId", liability.PayrollCategoryId },
-                    { "Amount", Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), liability.Amount } }) },
+                    { "Amount", BankingEvents.Amount(liability.Amount) },
                 };
                 lines.Add(liability.LiabilityType == PayLiabilityType.Tax ? (IBusinessObject)Record.Create<IPayLiabilityEventTaxLine>(values) : Record.Create<IPayLiabilityEventDeductionLine>(values));
             }

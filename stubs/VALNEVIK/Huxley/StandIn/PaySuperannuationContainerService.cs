@@ -191,7 +191,7 @@ namespace VALNEVIK.Huxley.StandIn
                         { "PayrollCategoryId", category.Id },
                         { "CardId", payment.CardId ?? 0 },
                         { "DateOccurred", payment.DateOccurred },
-                        { nameof(IPaySuperannuationEventLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), Math.Round(payment.GrossPay * category.CalculationBasisPercentage / 100m, 2) } }) },
+                        { nameof(IPaySuperannuationEventLine.Amount), BankingEvents.Amount(Math.Round(payment.GrossPay * category.CalculationBasisPercentage / 100m, 2)) },
                     }));
                 }
             }
@@ -204,7 +204,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 { nameof(IJournalLine.AccountId), accountId },
                 { nameof(IJournalLine.IsCredit), isCredit },
-                { nameof(IJournalLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
+                { nameof(IJournalLine.Amount), BankingEvents.Amount(amount) },
             });
         }
     }

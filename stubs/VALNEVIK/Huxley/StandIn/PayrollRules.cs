@@ -28,11 +28,6 @@ namespace VALNEVIK.Huxley.StandIn
         public const int PercentageOutOfRange = 903;
 
         /// <summary>
-        /// A year to close is not the payroll year after the current one.
-        /// </summary>
-        public const int YearNotNext = 904;
-
-        /// <summary>
         /// The company is not registered for single touch payroll reporting.
         /// </summary>
         public const int NotRegisteredForStp = 905;
@@ -91,12 +86,12 @@ namespace VALNEVIK.Huxley.StandIn
 
         public static IValidationResult Error(object record, string propertyName, int code)
         {
-            return new PayrollValidationResult(record, propertyName, Severity.Error, code);
+            return new ValidationFinding(record, propertyName, Severity.Error, (RuleCode)code);
         }
 
         public static IValidationResult Warning(object record, string propertyName, int code)
         {
-            return new PayrollValidationResult(record, propertyName, Severity.Warning, code);
+            return new ValidationFinding(record, propertyName, Severity.Warning, (RuleCode)code);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace VALNEVIK.Huxley.StandIn
             var deposited = receipts.SelectMany(r => r.Lines.OfType<ICashReceiptEventBankDepositFromCashReceiptLine>()).Select(l => l.CashReceiptEventId).ToList();
             foreach (var receipt in receipts.Where(r => r.AccountId == undeposited.Id && !deposited.Contains(r.Id)))
             {
-                var amount = receipt.Lines.Sum(l => (l.Amount?.Value ?? 0m) + (l.TaxTransaction?.EffectiveTaxAmount?.Value ?? 0m));
+                var amount = PurchaseEvents.TotalAmount(receipt);
                 var line = Record.Create<ICashReceiptEventBankDepositFromCashReceiptLine>(new Dictionary<string, object>
                 {
                     { nameof(ICashReceiptEventBankDepositFromCashReceiptLine.CashReceiptEventId), (int?)receipt.Id },

@@ -153,7 +153,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(IPrepareElectronicPaymentSummary.CardId), payment.CardId ?? 0 },
                     { nameof(IPrepareElectronicPaymentSummary.CardName), payment.Memo },
                     { nameof(IPrepareElectronicPaymentSummary.ElectronicPaymentType), ElectronicPaymentTypes.SpendMoney },
-                    { nameof(IPrepareElectronicPaymentSummary.Amount), payment.Lines.Sum(l => (l.Amount?.Value ?? 0m) + (l.TaxTransaction?.EffectiveTaxAmount?.Value ?? 0m)) },
+                    { nameof(IPrepareElectronicPaymentSummary.Amount), PurchaseEvents.TotalAmount(payment) },
                 });
             }
         }

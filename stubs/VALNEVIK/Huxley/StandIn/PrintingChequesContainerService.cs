@@ -38,7 +38,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(IPrintingChequeSummary.ChequeNumber), p.EventId },
                     { nameof(IPrintingChequeSummary.DateOccurred), p.DateOccurred },
                     { nameof(IPrintingChequeSummary.Payee), p.Memo },
-                    { nameof(IPrintingChequeSummary.Amount), p.Lines.Sum(l => (l.Amount?.Value ?? 0m) + (l.TaxTransaction?.EffectiveTaxAmount?.Value ?? 0m)) },
+                    { nameof(IPrintingChequeSummary.Amount), PurchaseEvents.TotalAmount(p) },
                     { nameof(IPrintingChequeSummary.ChequeAlreadyPrinted), p.ChequeAlreadyPrinted },
                     { nameof(IPrintingChequeSummary.AccountId), p.AccountId ?? 0 },
                     { nameof(IPrintingChequeSummary.ChequeType), PrintingChequeType.CashPayment },
