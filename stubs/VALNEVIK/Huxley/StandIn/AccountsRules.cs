@@ -116,13 +116,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public static IValidationResult Result(object record, string property, RuleCode code)
         {
-            return Record.Create<IValidationResult>(new Dictionary<string, object>
-            {
-                { nameof(IValidationResult.BusinessObject), record },
-                { nameof(IValidationResult.PropertyName), property },
-                { nameof(IValidationResult.Severity), Severity.Error },
-                { nameof(IValidationResult.PrimaryCode), (int)code },
-            });
+            return new ValidationFinding(record, property, Severity.Error, code);
         }
     }
 }

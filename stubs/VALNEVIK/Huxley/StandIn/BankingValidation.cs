@@ -35,13 +35,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         private static IValidationResult Result(object businessObject, string propertyName, Severity severity, int code)
         {
-            return Record.Create<IValidationResult>(new Dictionary<string, object>
-            {
-                { nameof(IValidationResult.BusinessObject), businessObject },
-                { nameof(IValidationResult.PropertyName), propertyName },
-                { nameof(IValidationResult.Severity), severity },
-                { nameof(IValidationResult.PrimaryCode), code },
-            });
+            return new ValidationFinding(businessObject, propertyName, severity, (RuleCode)code);
         }
     }
 }

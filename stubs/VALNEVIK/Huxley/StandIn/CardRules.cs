@@ -62,13 +62,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public static IValidationResult Error(object record, string propertyName, int code)
         {
-            return Record.Create<IValidationResult>(new Dictionary<string, object>
-            {
-                { nameof(IValidationResult.BusinessObject), record },
-                { nameof(IValidationResult.PropertyName), propertyName },
-                { nameof(IValidationResult.Severity), Severity.Error },
-                { nameof(IValidationResult.PrimaryCode), code },
-            });
+            return new ValidationFinding(record, propertyName, Severity.Error, (RuleCode)code);
         }
     }
 }

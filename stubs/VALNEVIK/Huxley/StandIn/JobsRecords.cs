@@ -27,13 +27,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public static IValidationResult Result(object businessObject, string propertyName, int code, Severity severity = Severity.Error)
         {
-            return Record.Create<IValidationResult>(new Dictionary<string, object>
-            {
-                { "BusinessObject", businessObject },
-                { "PropertyName", propertyName },
-                { "Severity", severity },
-                { "PrimaryCode", code },
-            });
+            return new ValidationFinding(businessObject, propertyName, severity, (RuleCode)code);
         }
 
         public static IBusinessRuleDescriptor Rule(string propertyName)

@@ -57,11 +57,11 @@ namespace VALNEVIK.Huxley.StandIn
             Data.Save(SetType.EmployeePaymentDetails, details);
         }
 
-        private static IJournalLine JournalLine(int accountId, decimal amount, bool isCredit)
+        internal static IJournalLine JournalLine(int? accountId, decimal amount, bool isCredit)
         {
             return Record.Create<IJournalLine>(new Dictionary<string, object>
             {
-                { nameof(IJournalLine.AccountId), (int?)accountId },
+                { nameof(IJournalLine.AccountId), accountId },
                 { nameof(IJournalLine.IsCredit), isCredit },
                 { nameof(IJournalLine.Amount), BankingEvents.Amount(amount) },
             });

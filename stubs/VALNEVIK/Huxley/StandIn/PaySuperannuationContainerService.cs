@@ -66,8 +66,8 @@ namespace VALNEVIK.Huxley.StandIn
         public IJournalTransaction RecapJournalTransaction(IPaySuperannuationContainer container)
         {
             var payment = container.PaySuperannuationEvent;
-            var lines = container.ToPay.Select(l => JournalLine(l.AccountId, l.Amount.Value, false)).ToList();
-            lines.Add(JournalLine(payment.AccountId, container.ToPay.Sum(l => l.Amount.Value), true));
+            var lines = container.ToPay.Select(l => PayEmployeeTemplateContainerService.JournalLine(l.AccountId, l.Amount.Value, false)).ToList();
+            lines.Add(PayEmployeeTemplateContainerService.JournalLine(payment.AccountId, container.ToPay.Sum(l => l.Amount.Value), true));
             return Record.Create<IJournalTransaction>(new Dictionary<string, object>
             {
                 { nameof(IJournalTransaction.DateOccurred), (DateTime?)payment.DateOccurred },
@@ -196,16 +196,6 @@ namespace VALNEVIK.Huxley.StandIn
                 }
             }
             return owed;
-        }
-
-        private static IJournalLine JournalLine(int? accountId, decimal amount, bool isCredit)
-        {
-            return Record.Create<IJournalLine>(new Dictionary<string, object>
-            {
-                { nameof(IJournalLine.AccountId), accountId },
-                { nameof(IJournalLine.IsCredit), isCredit },
-                { nameof(IJournalLine.Amount), BankingEvents.Amount(amount) },
-            });
         }
     }
 }

@@ -93,24 +93,13 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (string.IsNullOrWhiteSpace(schedule.Name))
             {
-                yield return Finding(schedule, nameof(IPeriodicSchedule.Name), RuleCode.StringRequired);
+                yield return AccountsRules.Result(schedule, nameof(IPeriodicSchedule.Name), RuleCode.StringRequired);
             }
             else if (data.List<IBusinessObject>(SetType.RecurringSchedule).Any(s => s.Id != schedule.Id
                 && string.Equals(Record.Get<string>(s, nameof(IPeriodicSchedule.Name)), schedule.Name.Trim(), StringComparison.OrdinalIgnoreCase)))
             {
-                yield return Finding(schedule, nameof(IPeriodicSchedule.Name), RuleCode.NotUnique);
+                yield return AccountsRules.Result(schedule, nameof(IPeriodicSchedule.Name), RuleCode.NotUnique);
             }
-        }
-
-        public static IValidationResult Finding(object entity, string propertyName, RuleCode code)
-        {
-            return Record.Create<IValidationResult>(new Dictionary<string, object>
-            {
-                { nameof(IValidationResult.BusinessObject), entity },
-                { nameof(IValidationResult.PropertyName), propertyName },
-                { nameof(IValidationResult.Severity), Severity.Error },
-                { nameof(IValidationResult.PrimaryCode), (int)code },
-            });
         }
 
         /// <summary>
