@@ -61,10 +61,17 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected override void Save(IAccountContainer container)
         {
-            var account = container.Account;
+            Store(Data, container.Account);
+        }
+
+        /// <summary>
+        /// Stores an account with its credit/debit flag set from its number.
+        /// </summary>
+        public static void Store(CompanyFileData data, IAccount account)
+        {
             // The first character of the number gives the class: 2, 3 and 4 carry credit balances.
             Record.Set(account, nameof(IAccount.IsCredit), !string.IsNullOrEmpty(account.Identifier) && "234".IndexOf(account.Identifier[0]) >= 0);
-            Data.Save(SetType.AccountSet, account);
+            data.Save(SetType.AccountSet, account);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var account in container.Accounts ?? new List<IAccount>())
             {
-                Data.Save(SetType.AccountSet, account);
+                AccountContainerService.Store(Data, account);
             }
         }
     }

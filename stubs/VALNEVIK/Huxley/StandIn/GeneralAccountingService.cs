@@ -64,8 +64,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public IGeneralAccountingEvent SetTaxLocally(IGeneralAccountingEvent generalAccountingEvent, int lineIndex, ITaxCode taxCode, bool isCollected, IDictionary<int, ITaxCode> taxCodes)
         {
-            var line = generalAccountingEvent.Lines[lineIndex];
-            SetTax(line, taxCode, isCollected, line.Amount.Value);
+            BankingTax.SetTax(generalAccountingEvent.Lines[lineIndex], taxCode, isCollected, null);
             return generalAccountingEvent;
         }
 
@@ -74,29 +73,8 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public IGeneralAccountingEvent SetTaxLocally(IGeneralAccountingEvent generalAccountingEvent, int lineIndex, ITaxCode taxCode, bool isCollected, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            var line = generalAccountingEvent.Lines[lineIndex];
-            var rate = (decimal)(taxCode?.Rate ?? 0);
-            var net = Math.Round(amount * 100m / (100m + rate), 2, MidpointRounding.AwayFromZero);
-            line.Amount.Value = net;
-            SetTax(line, taxCode, isCollected, net, amount - net);
+            BankingTax.SetTax(generalAccountingEvent.Lines[lineIndex], taxCode, isCollected, amount);
             return generalAccountingEvent;
-        }
-
-        private static void SetTax(IGeneralAccountingEventLine line, ITaxCode taxCode, bool isCollected, decimal net, decimal? tax = null)
-        {
-            if (taxCode == null)
-            {
-                line.TaxTransaction = null;
-                return;
-            }
-            var amount = tax ?? Math.Round(net * (decimal)taxCode.Rate / 100m, 2, MidpointRounding.AwayFromZero);
-            line.TaxTransaction = Record.Create<ITaxTransaction>(new Dictionary<string, object>
-            {
-                { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode.Id },
-                { nameof(ITaxTransaction.IsCollected), isCollected },
-                { nameof(ITaxTransaction.Date), DateTime.Today },
-                { nameof(ITaxTransaction.EffectiveTaxAmount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
-            });
         }
 
         /// <summary>

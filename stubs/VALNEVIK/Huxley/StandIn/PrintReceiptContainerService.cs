@@ -60,14 +60,13 @@ namespace VALNEVIK.Huxley.StandIn
         private T Summary<T>(object payment) where T : class
         {
             var cardId = Record.Get<int?>(payment, "CardId") ?? 0;
-            var card = cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId);
             return Record.Create<T>(new Dictionary<string, object>
             {
                 { "Id", Record.Get<int>(payment, "Id") },
                 { "Uid", Record.Get<Guid?>(payment, "UID") ?? Guid.Empty },
                 { "ReceiptNumber", Record.Get<string>(payment, "EventId") },
                 { "ReceiptDate", Record.Get<DateTime>(payment, "DateOccurred") },
-                { "Payor", card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
+                { "Payor", PurchaseSummaries.SupplierName(Data, cardId) },
                 { "Amount", PurchaseEvents.NetAmount(payment) },
                 { "CardId", cardId },
                 { "ReceiptType", PrintingReceiptType.CustomerPayment },
