@@ -57,13 +57,13 @@ namespace VALNEVIK.Huxley.StandIn
             Data.Save(SetType.EmployeePaymentDetails, details);
         }
 
-        private static IJournalLine JournalLine(int accountId, decimal amount, bool isCredit)
+        internal static IJournalLine JournalLine(int? accountId, decimal amount, bool isCredit)
         {
             return Record.Create<IJournalLine>(new Dictionary<string, object>
             {
-                { nameof(IJournalLine.AccountId), (int?)accountId },
+                { nameof(IJournalLine.AccountId), accountId },
                 { nameof(IJournalLine.IsCredit), isCredit },
-                { nameof(IJournalLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
+                { nameof(IJournalLine.Amount), BankingEvents.Amount(amount) },
             });
         }
 

@@ -66,8 +66,8 @@ namespace VALNEVIK.Huxley.StandIn
         public IJournalTransaction RecapJournalTransaction(IPaySuperannuationContainer container)
         {
             var payment = container.PaySuperannuationEvent;
-            var lines = container.ToPay.Select(l => JournalLine(l.AccountId, l.Amount.Value, false)).ToList();
-            lines.Add(JournalLine(payment.AccountId, container.ToPay.Sum(l => l.Amount.Value), true));
+            var lines = container.ToPay.Select(l => PayEmployeeTemplateContainerService.JournalLine(l.AccountId, l.Amount.Value, false)).ToList();
+            lines.Add(PayEmployeeTemplateContainerService.JournalLine(payment.AccountId, container.ToPay.Sum(l => l.Amount.Value), true));
             return Record.Create<IJournalTransaction>(new Dictionary<string, object>
             {
                 { nameof(IJournalTransaction.DateOccurred), (DateTime?)payment.DateOccurred },
@@ -191,21 +191,11 @@ namespace VALNEVIK.Huxley.StandIn
                         { "PayrollCategoryId", category.Id },
                         { "CardId", payment.CardId ?? 0 },
                         { "DateOccurred", payment.DateOccurred },
-                        { nameof(IPaySuperannuationEventLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), Math.Round(payment.GrossPay * category.CalculationBasisPercentage / 100m, 2) } }) },
+                        { nameof(IPaySuperannuationEventLine.Amount), BankingEvents.Amount(Math.Round(payment.GrossPay * category.CalculationBasisPercentage / 100m, 2)) },
                     }));
                 }
             }
             return owed;
-        }
-
-        private static IJournalLine JournalLine(int? accountId, decimal amount, bool isCredit)
-        {
-            return Record.Create<IJournalLine>(new Dictionary<string, object>
-            {
-                { nameof(IJournalLine.AccountId), accountId },
-                { nameof(IJournalLine.IsCredit), isCredit },
-                { nameof(IJournalLine.Amount), Record.Create<IMutableAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), amount } }) },
-            });
         }
     }
 }
