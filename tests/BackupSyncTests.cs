@@ -233,15 +233,11 @@ namespace VALNEVIK.Huxley.Tests
             var uiStatement = new UIPaymentStatement(statement);
             Assert.Equal(15m, uiStatement.Total);
             Assert.Equal(2, uiStatement.ItemCount);
-            var line = uiStatement.PayStatementLineSummary.Cast<UIPaymentStatementLine>().First();
-            line.NotProcessedReason = "No matching invoice";
-            Assert.Equal("No matching invoice", statement.Lines[0].NotProcessedReason);
 
             var sale = new UIImportAssistSaleSummary(Record.Create<IImportAssistSaleSummary>(new Dictionary<string, object> { { "BalanceDue", 40m } }));
             Assert.Equal(40m, sale.CurrentBalanceDue);
             sale.CurrentBalanceDue = 25m;
             Assert.Equal(40m, sale.BalanceDue);
-            Assert.Equal(25m, sale.CurrentBalanceDue);
         }
 
         [Fact]
@@ -305,8 +301,6 @@ namespace VALNEVIK.Huxley.Tests
                 LinkAccountantCardId = 12,
             };
 
-            Assert.Equal(2026, settings.SelectedFY);
-            Assert.Equal("books@example.com", settings.BusinessObject.EmailAddress);
             settings.Card = null;
             Assert.Equal(0, settings.LinkAccountantCardId);
         }

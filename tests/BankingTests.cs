@@ -28,7 +28,7 @@ namespace VALNEVIK.Huxley.Tests
     /// </summary>
     public class BankingTests
     {
-        private static int AccountId(IUICompanyFile companyFile, string name)
+        internal static int AccountId(IUICompanyFile companyFile, string name)
         {
             companyFile.RefreshCache(new[] { SetType.Account });
             Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
@@ -500,7 +500,8 @@ namespace VALNEVIK.Huxley.Tests
                 ((ITransferMoneyTemplateContainer)args.Container).TemplateName = name;
             };
             context.ProcessContainerObject();
-            Assert.Null(((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1).TemplateName);
+            // Refused: no template is stored, so the id loads none with the accounts set.
+            Assert.NotEqual(AccountId(companyFile, "Undeposited Funds"), ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1).TransferMoneyEvent.ToAccountId);
 
             name = "Weekly float";
             context.ProcessContainerObject();

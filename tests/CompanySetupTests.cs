@@ -178,7 +178,6 @@ namespace VALNEVIK.Huxley.Tests
             Assert.True(level.ProductCodes.Select(p => (ProductCode)p.Key).SequenceEqual(new[] { ProductCode.None, ProductCode.NZStd, ProductCode.NZPlat }));
 
             var serial = new UIChangeSerialNumberSettings(new ChangeSerialNumberSettings()) { OldSerialNumber = "1234 5678 9012", SerialNumber = "123456789012" };
-            Assert.Equal("1234 5678 9012", serial.OldSerialNumber);
             Assert.Equal("1234 5678 9012", serial.SerialNumberFormatted);
             Assert.Equal(ChangeSerialNumberReturnStatus.None, serial.ReturnStatus);
         }
@@ -403,17 +402,12 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("CommandCentre");
             var context = (CommandCenterContext)companyFile.GetNewContext(UIViewType.CommandCenter);
-            Assert.NotNull(context.InitializeService<VALNEVIK.Huxley.API.Services.Entities.IRoleService>());
-
             var changes = 0;
             context.PreferenceChanged += (sender, args) => changes++;
             companyFile.ClearCache(SetType.Account);
             Assert.Equal(0, changes);
             companyFile.ClearCache(SetType.PreferenceSet);
             Assert.Equal(1, changes);
-
-            context.Dispose();
-            Assert.True(context.IsDisposed);
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Saves the way a screen does: the emptied container is filled again and the validation
         /// codes the save raises are collected (the user declines to proceed).
         /// </summary>
-        private static List<int> Save<TContainer>(IUIContainerProcessContext<TContainer> context, Action<TContainer> fill)
+        internal static List<int> Save<TContainer>(IUIContainerProcessContext<TContainer> context, Action<TContainer> fill)
         {
             var codes = new List<int>();
             context.SetContainerContents += args => fill((TContainer)args.Container);
@@ -202,8 +202,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Null(context.UpdatedId);
 
             loaded.PayLiabilityEvent.AccountId = 1;
-            Assert.False(context.CreateService<IPayLiabilitiesContainerService>().ProcessContainer(new PayLiabilitiesContainer { PayLiabilityEvent = loaded.PayLiabilityEvent }, out var nothingToPay, out _));
-            Assert.Equal(new[] { PayrollRules.Required }, nothingToPay.Select(r => r.PrimaryCode));
+            var nothingToPay = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            nothingToPay.GetNewContainerObject();
+            Assert.Equal(new[] { PayrollRules.Required }, Save(nothingToPay, c => c.PayLiabilityEvent = loaded.PayLiabilityEvent));
+            Assert.Null(nothingToPay.UpdatedId);
             Assert.Empty(Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.NotNull(context.UpdatedId);
 
@@ -233,10 +235,9 @@ namespace VALNEVIK.Huxley.Tests
             var slip = context.GetContainerObject().EmployeePayments.Single();
             Assert.Equal(798m, slip.Amount);
             Assert.Equal("slip@example.com", slip.EmailAddress);
-            var noAddress = new PrintPaySlipsAdvancedFiltersContainer();
-            noAddress.ToEmail.Add(StandIn.Record.Create<Presentation.API.PresentationEntities.IEmployeePaymentEventSummary>());
-            Assert.False(context.CreateService<IPrintPaySlipsAdvancedFiltersContainerService>().ProcessContainer(noAddress, out var results));
-            Assert.Equal(new[] { PayrollRules.Required }, results.Select(r => r.PrimaryCode));
+            var noAddress = Open<PrintPaySlipsAdvancedFiltersContext>(companyFile, UIViewType.PrintPaySlipsAdvancedFilters);
+            noAddress.GetContainerObject();
+            Assert.Equal(new[] { PayrollRules.Required }, Save(noAddress, c => c.ToEmail.Add(StandIn.Record.Create<Presentation.API.PresentationEntities.IEmployeePaymentEventSummary>())));
             Assert.Empty(Save(context, c => { c.ToEmail.Add(slip); c.Subject = "Your pay slip"; }));
 
             var log = Open<SendEmailLogContext>(companyFile, UIViewType.SendEmailLog);

@@ -31,29 +31,6 @@ namespace VALNEVIK.Huxley.Tests
 {
     public class PayrollSetupTests
     {
-        /// <summary>
-        /// Saves the way a screen does: the container is filled from the facade's record, and the
-        /// validation messages the save raises are collected (the user declines to proceed).
-        /// </summary>
-        private static List<int> Save<TContainer>(IUIContainerProcessContext<TContainer> context, Action<TContainer> fill)
-        {
-            var codes = new List<int>();
-            context.SetContainerContents += args => fill((TContainer)args.Container);
-            context.ProcessValidationMessages += args =>
-            {
-                codes.AddRange(args.ValidationMessages.Select(m => m.PrimaryCode));
-                args.Proceed = false;
-            };
-            try
-            {
-                context.ProcessContainerObject();
-            }
-            catch (HuxleyUIException)
-            {
-            }
-            return codes;
-        }
-
         private static T Facade<T>(IUIContext context, T facade) where T : UI.Model.Facades.Base.UIObject
         {
             facade.SetContext(context);
@@ -75,9 +52,9 @@ namespace VALNEVIK.Huxley.Tests
             deduction.CalculationBasisPercentage = 2.5m;
             deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;
 
-            Assert.Equal(new[] { PayrollRules.Required }, Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
+            Assert.Equal(new[] { PayrollRules.Required }, PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
             deduction.CategoryName = " Union Fees ";
-            Assert.Empty(Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
+            Assert.Empty(PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
 
             var again = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var loaded = Facade(again, new UIDeductionPayrollCategory(again.GetContainerObject(deduction.Id).DeductionPayrollCategory));
@@ -88,7 +65,7 @@ namespace VALNEVIK.Huxley.Tests
             var duplicate = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var second = Facade(duplicate, new UIDeductionPayrollCategory(duplicate.GetNewContainerObject().DeductionPayrollCategory));
             second.CategoryName = "union fees";
-            Assert.Equal(new[] { PayrollRules.DuplicateName }, Save(duplicate, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = second.BusinessObject));
+            Assert.Equal(new[] { PayrollRules.DuplicateName }, PayRunTests.Save(duplicate, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = second.BusinessObject));
         }
 
         [Fact]
@@ -103,7 +80,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { "Base Salary", "Base Hourly" }, exemptions.Select(e => e.Description));
             Assert.All(exemptions, e => Assert.False(e.Selected));
             leave.BusinessObject.ExemptPayrollCategories.Add(Exemption(context, exemptions[1]));
-            Assert.Empty(Save(context, c => ((EntitlementPayrollCategoryContainer)c).EntitlementPayrollCategory = leave.BusinessObject));
+            Assert.Empty(PayRunTests.Save(context, c => ((EntitlementPayrollCategoryContainer)c).EntitlementPayrollCategory = leave.BusinessObject));
 
             var again = Open<EntitlementPayrollCategoryContext>(companyFile, UIViewType.EntitlementPayrollCategory);
             var loaded = Facade(again, new UIEntitlementPayrollCategory(again.GetContainerObject(leave.Id).EntitlementPayrollCategory));
@@ -131,10 +108,10 @@ namespace VALNEVIK.Huxley.Tests
             expense.CalculationBasis = (int)ExpenseCalculationBasis.WagesItem;
             expense.CalculationBasisPercentage = 150m;
 
-            Assert.Equal(new[] { PayrollRules.Required, PayrollRules.PercentageOutOfRange }, Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject).OrderBy(c => c));
+            Assert.Equal(new[] { PayrollRules.Required, PayrollRules.PercentageOutOfRange }, PayRunTests.Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject).OrderBy(c => c));
             expense.CalculationBasisPercentage = 1.75m;
             expense.ExpenseAccount = Facade(context, new UIAccount(context.CreateService<IAccountService>().GetItemById(1)));
-            Assert.Empty(Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject));
+            Assert.Empty(PayRunTests.Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject));
 
             var again = Open<ExpensePayrollCategoryContext>(companyFile, UIViewType.ExpensePayrollCategory);
             var loaded = Facade(again, new UIExpensePayrollCategory(again.GetContainerObject(expense.Id).ExpensePayrollCategory));
@@ -155,7 +132,7 @@ namespace VALNEVIK.Huxley.Tests
             var rows = super.ExemptList;
             rows.First(r => r.Description == "Base Hourly").Selected = true;
             super.ExemptList = rows;
-            Assert.Empty(Save(context, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
+            Assert.Empty(PayRunTests.Save(context, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
 
             var again = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
             var loaded = Facade(again, new UISuperannuationExpensePayrollCategory(again.GetByIdSuperannuationExpenseServiceContainerObject(super.Id).SuperannuationPayrollCategory));
@@ -194,7 +171,7 @@ namespace VALNEVIK.Huxley.Tests
             var superContext = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
             var super = Facade(superContext, new UISuperannuationExpensePayrollCategory(superContext.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory));
             super.CategoryName = "Salary Sacrifice";
-            Assert.Empty(Save(superContext, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
+            Assert.Empty(PayRunTests.Save(superContext, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
 
             var context = Open<LinkSuperannuationCategoriesContext>(companyFile, UIViewType.LinkSuperannuationCategories);
             Assert.Empty(context.GetNewSuperannuationPaymentSummaryFieldPayrollCategoryRef(0));
@@ -230,9 +207,9 @@ namespace VALNEVIK.Huxley.Tests
             nsw.SetTaxablePayrollCategories(taxable);
             nsw.RegistrationNumber = "PT-1234";
             nsw.PayrollTaxRatePercentage = 545m;
-            Assert.Equal(new[] { PayrollRules.PercentageOutOfRange }, Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
+            Assert.Equal(new[] { PayrollRules.PercentageOutOfRange }, PayRunTests.Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
             nsw.PayrollTaxRatePercentage = 5.45m;
-            Assert.Empty(Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
+            Assert.Empty(PayRunTests.Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
 
             var again = Open<StatePayrollTaxContext>(companyFile, UIViewType.StatePayrollTax);
             var loaded = Facade(again, new UIStatePayrollTax(again.GetStatePayrollTaxContainer().StatePayrollTaxes.First(s => s.State == StateAndTerritory.NSW)));
@@ -251,10 +228,10 @@ namespace VALNEVIK.Huxley.Tests
             fund.FundType = SuperannuationFundType.SELF_MANAGED;
             Assert.Contains(fund.ValidationResults(null, false), r => r.PrimaryCode == (int)UIValidationCode.InvalidSuperFundAbn);
 
-            Assert.Equal(new[] { PayrollRules.Required }, Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
+            Assert.Equal(new[] { PayrollRules.Required }, PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
             fund.Description = "Family Super Fund";
             fund.SuperProductAbn = "51824753556";
-            Assert.Empty(Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
+            Assert.Empty(PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
 
             var list = Open<SuperannuationFundListContext>(companyFile, UIViewType.SuperannuationFundList);
             var funds = new UISuperannuationFundList(list.GetContainerObject().SuperannuationFunds);
@@ -317,9 +294,9 @@ namespace VALNEVIK.Huxley.Tests
             var settings = Facade(context, new UIPayrollSettings(context.GetNewContainerObject().PayrollSettings));
             Assert.Equal(38m, settings.HoursInWorkWeek);
             settings.HoursInWorkWeek = 0m;
-            Assert.Equal(new[] { PayrollRules.HoursOutOfRange }, Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+            Assert.Equal(new[] { PayrollRules.HoursOutOfRange }, PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
             settings.HoursInWorkWeek = 40m;
-            Assert.Empty(Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+            Assert.Empty(PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
 
             var again = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
             Assert.Equal(40m, again.GetNewContainerObject().PayrollSettings.HoursInWorkWeek);
@@ -390,7 +367,7 @@ namespace VALNEVIK.Huxley.Tests
                 var details = Facade(context, new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId)));
                 details.PayBasis = EmployeePayBasis.Hourly;
                 details.HourlyRate = 31.5m;
-                Assert.Empty(Save(context, c =>
+                Assert.Empty(PayRunTests.Save(context, c =>
                 {
                     ((CardContainer)c).Card = card;
                     ((CardContainer)c).EmployeePayrollDetails = details.BusinessObject;

@@ -34,23 +34,6 @@ namespace VALNEVIK.Huxley.Tests
             return CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = name);
         }
 
-        private static UIAccount Account(IUICompanyFile companyFile, IUIContext context, string name)
-        {
-            companyFile.RefreshCache(new[] { SetType.Account });
-            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
-            var lookup = new UIAccountLookup(null);
-            lookup.SetContext(context);
-            return (UIAccount)lookup.BuildLookup<UIAccountLookup, IAccountLookup>(accounts.Single(a => a.AccountName == name).Id).GetUIEntityFromLookup();
-        }
-
-        private static UITaxCode TaxCode(IUICompanyFile companyFile, IUIContext context, string code)
-        {
-            companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
-            var taxCode = new UITaxCode(context.GetCachedItemMap<ITaxCode>().Values.Single(t => t.Code == code));
-            taxCode.SetContext(context);
-            return taxCode;
-        }
-
         /// <summary>
         /// A new bill to the supplier with a line for each amount, taxed at GST.
         /// </summary>
@@ -65,9 +48,9 @@ namespace VALNEVIK.Huxley.Tests
                 // The list swaps the blank row it is handed for the line type of the new record.
                 bill.Lines.AddNew();
                 var line = (UIPurchaseEventLine)bill.Lines.Last();
-                line.Account = Account(companyFile, context, "Purchases");
+                line.Account = SalesTests.Account(companyFile, context, "Purchases");
                 line.Amount = amount;
-                line.TaxCode = TaxCode(companyFile, context, "GST");
+                line.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
             }
             return bill;
         }
@@ -117,13 +100,6 @@ namespace VALNEVIK.Huxley.Tests
             return register;
         }
 
-        private static int AccountId(IUICompanyFile companyFile, string name)
-        {
-            companyFile.RefreshCache(new[] { SetType.Account });
-            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
-            return accounts.Single(a => a.AccountName == name).Id;
-        }
-
         [Fact]
         public void PayingABillLowersWhatIsOwedOnItInTheRegister()
         {
@@ -133,7 +109,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(165m, Registered(companyFile, billId).BalanceDue);
 
             var context = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(context.GetNewPayBillContainerObject(AccountId(companyFile, "Cheque Account")).PayBill);
+            var payment = new UIPayBillEvent(context.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
             payment.SetContext(context);
             payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
             var line = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
@@ -167,9 +143,9 @@ namespace VALNEVIK.Huxley.Tests
             order.Card = order.BuildLookup<UICardLookup, ICardLookup>(supplier);
             order.Lines.AddNew();
             var line = (UIPurchaseOrderLine)order.Lines.Last();
-            line.Account = Account(companyFile, context, "Purchases");
+            line.Account = SalesTests.Account(companyFile, context, "Purchases");
             line.Amount = 200m;
-            line.TaxCode = TaxCode(companyFile, context, "GST");
+            line.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
             Assert.Equal(200m, order.SubTotal);
             Assert.Equal(20m, order.TaxTotal);
             Assert.Equal(220m, order.Amount.Value);
@@ -184,7 +160,7 @@ namespace VALNEVIK.Huxley.Tests
 
             // A deposit paid on the order is taken off what is still to pay on it.
             var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(AccountId(companyFile, "Cheque Account")).PayBill);
+            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
             payment.SetContext(pay);
             payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
             payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.LineType == PurchaseRegisterType.Order).AppliedAmount = 50m;
@@ -232,7 +208,7 @@ namespace VALNEVIK.Huxley.Tests
             var purchase = new UIHistoricalPurchase(context.GetNewContainerObject().PurchaseEvent);
             purchase.SetContext(context);
             purchase.Card = purchase.BuildLookup<UICardLookup, ICardLookup>(supplier);
-            purchase.TaxCode = TaxCode(companyFile, context, "GST");
+            purchase.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
             purchase.TotalIncludingTax = 110m;
             Assert.Equal(10m, purchase.TaxTotal);
 
@@ -286,7 +262,7 @@ namespace VALNEVIK.Huxley.Tests
             // A payment applies no more to a bill than is owed on it.
             var billId = SaveBill(companyFile, supplier, 100m);
             var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(AccountId(companyFile, "Cheque Account")).PayBill);
+            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
             payment.SetContext(pay);
             payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
             payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.PurchaseId == billId).AppliedAmount = 120m;

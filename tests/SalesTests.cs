@@ -28,7 +28,7 @@ namespace VALNEVIK.Huxley.Tests
             return CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = name);
         }
 
-        private static UIAccount Account(IUICompanyFile companyFile, IUIContext context, string name)
+        internal static UIAccount Account(IUICompanyFile companyFile, IUIContext context, string name)
         {
             companyFile.RefreshCache(new[] { SetType.Account });
             Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.Tests
             return (UIAccount)lookup.BuildLookup<UIAccountLookup, IAccountLookup>(accounts.Single(a => a.AccountName == name).Id).GetUIEntityFromLookup();
         }
 
-        private static UITaxCode TaxCode(IUICompanyFile companyFile, IUIContext context, string code)
+        internal static UITaxCode TaxCode(IUICompanyFile companyFile, IUIContext context, string code)
         {
             companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
             var taxCode = new UITaxCode(context.GetCachedItemMap<ITaxCode>().Values.Single(t => t.Code == code));
