@@ -265,6 +265,21 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void DocumentLinkedToAnEntryIsCountedOnIt()
+        {
+            var companyFile = Start.SignIn("Linked");
+            var inTray = (InTrayContext)companyFile.GetNewContext(UIViewType.InTray);
+            var key = Record.Get<string>(inTray.BeginS3Upload(), "Key");
+            inTray.EndS3Upload("receipt.pdf", key);
+            var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var uid = Guid.NewGuid().ToString();
+            Assert.Empty(spend.LinkDocument(Record.Create<ILinkedDocument>(new Dictionary<string, object> { { "DocumentId", key }, { "EventUid", uid } })));
+            Assert.Equal("Linked", spend.GetDocumentMetadata(key).Status);
+            Assert.Equal(1, spend.GetCount(uid)[uid]);
+            Assert.NotEmpty(spend.LinkDocument(Record.Create<ILinkedDocument>(new Dictionary<string, object> { { "DocumentId", "none" } })));
+        }
+
+        [Fact]
         public void ToDoListShowsOverdueSchedulesAndRecordingMovesThemOn()
         {
             var companyFile = Start.SignIn("ToDo");
@@ -301,6 +316,13 @@ namespace VALNEVIK.Huxley.Tests
             }
 
             // Recurring sales hand back the transactions made; contact alerts the logs cleared.
+            using (var logs = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
+            {
+                var log = logs.GetNewContainerObject(CardsTests.SaveNewCard(companyFile, CardType.Customer, card => card.CompanyName = "Harbour Traders")).ContactLog;
+                log.NextContactDate = DateTime.Today;
+                Fill(logs, c => ((ContactLogContainer)c).ContactLog = log);
+                logs.ProcessContainerObject();
+            }
             using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
             {
                 var schedule = context.GetContainerObject().RecurringSchedules.Single();
@@ -309,14 +331,15 @@ namespace VALNEVIK.Huxley.Tests
                     if (context.ToDoContainerType == ToDoContainerType.RecurringSales)
                         c.RecurringSchedules.Add(schedule);
                     else
-                        c.ContactAlerts.Add(Record.Create<IContactAlertList>(new Dictionary<string, object> { { "Id", 7 } }));
+                        c.ContactAlerts.Add(Record.Create<IContactAlertList>(new Dictionary<string, object> { { "Id", 1 } }));
                 });
                 context.ToDoContainerType = ToDoContainerType.RecurringSales;
                 context.ProcessContainerObject();
                 Assert.Equal("Rent", context.CreatedEvents.Single().Memo);
                 context.ToDoContainerType = ToDoContainerType.ContactsAlert;
                 context.ProcessContainerObject();
-                Assert.Equal(new[] { 7 }, context.RemovedContactLogIds);
+                Assert.Equal(new[] { 1 }, context.RemovedContactLogIds);
+                Assert.Null(((ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog)).GetContainerObject(1).ContactLog.NextContactDate);
             }
         }
 

@@ -90,10 +90,12 @@ namespace VALNEVIK.Huxley.StandIn
             return Rules(helperObject, helperObject.EventAccountId, helperObject.LineAccountId, helperObject.EventAmount).ToList();
         }
 
+        /// <summary>
+        /// The number of documents attached or linked to each entry.
+        /// </summary>
         public Dictionary<string, int> GetCount(List<string> uids)
         {
-            var payments = Data.List<ICashPaymentEvent>(SetType.CashPaymentEvent).ToList();
-            return uids.ToDictionary(u => u, u => payments.Count(p => p.UID.ToString() == u));
+            return InTrayContainerService.CountDocuments(Data, null, uids);
         }
 
         /// <summary>

@@ -63,13 +63,11 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// How many stored cards carry each value of the field (the card uid for "CardUID").
+        /// The number of documents attached (under the key, e.g. "CardUID") or linked to each card.
         /// </summary>
         public Dictionary<string, int> GetCount(string fieldName, List<string> values)
         {
-            var property = fieldName == "CardUID" ? nameof(ICard.UID) : fieldName;
-            var cards = Data.List<ICard>(CardService.Cards);
-            return values.Distinct().ToDictionary(v => v, v => cards.Count(c => string.Equals(Convert.ToString(Record.Values(c).TryGetValue(property, out var value) ? value : null), v, StringComparison.OrdinalIgnoreCase)));
+            return InTrayContainerService.CountDocuments(Data, fieldName, values);
         }
 
         public bool ProcessContainer(ICardContainer container, out IEnumerable<IValidationResult> warnings, out int savedCardId)

@@ -28,11 +28,11 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The stand-in links no documents to cards, so every card counts none.
+        /// The number of documents attached or linked to each card.
         /// </summary>
         public Dictionary<string, int> GetCount(List<string> cardUids)
         {
-            return cardUids.Distinct().ToDictionary(uid => uid, uid => 0);
+            return InTrayContainerService.CountDocuments(Data, "CardUID", cardUids);
         }
     }
 }

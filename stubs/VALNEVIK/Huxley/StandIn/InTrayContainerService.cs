@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -61,15 +62,62 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public void LinkDocument(ILinkedDocument linkedDocument)
         {
-            var documentId = Convert.ToString(Record.Get<object>(linkedDocument, "DocumentId"));
-            var document = Documents(d => string.Equals(d.DocumentId, documentId, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+            LinkDocument(Data, linkedDocument);
+        }
+
+        /// <summary>
+        /// Marks the stored document the linked document names as linked to its record (its
+        /// EventUid); a finding when no such document is stored.
+        /// </summary>
+        public static IList<IValidationResult> LinkDocument(CompanyFileData data, ILinkedDocument linkedDocument)
+        {
+            return Mark(data, linkedDocument, Linked, Record.Get<object>(linkedDocument, "EventUid"));
+        }
+
+        /// <summary>
+        /// Takes the stored document the linked document names off its record: it is unlinked again.
+        /// </summary>
+        public static IList<IValidationResult> UnlinkDocument(CompanyFileData data, ILinkedDocument linkedDocument)
+        {
+            return Mark(data, linkedDocument, Unlinked, null);
+        }
+
+        private static IList<IValidationResult> Mark(CompanyFileData data, ILinkedDocument linkedDocument, string status, object linkedTo)
+        {
+            var document = Document(data, Convert.ToString(Record.Get<object>(linkedDocument, "DocumentId")));
             if (document == null)
             {
-                return;
+                return new List<IValidationResult> { CardRules.Error(linkedDocument, "DocumentId", (int)RuleCode.RecordMissing) };
             }
-            document.Status = Linked;
-            Record.Set(document, "LinkedTo", Record.Get<object>(linkedDocument, "EventUid"));
-            Data.Save(SetType.InTrayDocument, document);
+            document.Status = status;
+            Record.Set(document, "LinkedTo", linkedTo);
+            data.Save(SetType.InTrayDocument, document);
+            return new List<IValidationResult>();
+        }
+
+        /// <summary>
+        /// The stored document with the id, or null.
+        /// </summary>
+        public static IDocument Document(CompanyFileData data, string documentId)
+        {
+            return Stored(data, d => string.Equals(d.DocumentId, documentId, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// How many stored documents belong to each uid: attached under the relationship key (any
+        /// key when none is given) or linked to the record with the uid.
+        /// </summary>
+        public static Dictionary<string, int> CountDocuments(CompanyFileData data, string relationshipKey, IEnumerable<string> uids)
+        {
+            var documents = Stored(data, d => true).ToList();
+            return (uids ?? Enumerable.Empty<string>()).Where(u => u != null).Distinct().ToDictionary(u => u, u => documents.Count(d =>
+                (Same(Record.Get<object>(d, "RelationshipUid"), u) && (relationshipKey == null || Record.Get<string>(d, "RelationshipKey") == relationshipKey))
+                || Same(Record.Get<object>(d, "LinkedTo"), u)));
+        }
+
+        private static bool Same(object uid, string value)
+        {
+            return uid != null && string.Equals(Convert.ToString(uid), value, StringComparison.OrdinalIgnoreCase);
         }
 
         public void DeleteDocument(string documentId)
@@ -112,7 +160,12 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         protected IEnumerable<IDocument> Documents(Func<IDocument, bool> match)
         {
-            return Data.List<IDocument>(SetType.InTrayDocument).Where(match).OrderBy(d => d.ReceivedOn).ThenBy(d => d.Id);
+            return Stored(Data, match);
+        }
+
+        private static IEnumerable<IDocument> Stored(CompanyFileData data, Func<IDocument, bool> match)
+        {
+            return data.List<IDocument>(SetType.InTrayDocument).Where(match).OrderBy(d => d.ReceivedOn).ThenBy(d => d.Id);
         }
 
         /// <summary>

@@ -12,8 +12,8 @@ using VALNEVIK.Huxley.ApplicationServices.Container.API;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Linking a document to an existing bill: the stored bills to choose from. Documents are
-    /// kept by the document library outside, so linking is accepted and stores nothing here.
+    /// Linking a document to an existing bill: the stored bills to choose from; linking marks the
+    /// in tray's document as linked to the bill.
     /// </summary>
     public class LinkExistingBillContainerService : StandInService, ILinkExistingBillContainerService
     {
@@ -34,7 +34,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public bool LinkDocument(ILinkedDocument document)
         {
-            return document != null;
+            return !InTrayContainerService.LinkDocument(Data, document).Any();
         }
 
         public ICompositeObject<ILinkExistingBillContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions) => GetPurchaseEvents(objectSetVersions, null);

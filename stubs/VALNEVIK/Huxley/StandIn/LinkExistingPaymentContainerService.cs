@@ -25,15 +25,14 @@ namespace VALNEVIK.Huxley.StandIn
             var payments = Data.List<ICashPaymentEvent>(SetType.CashPaymentEvent)
                 .Where(p => filter?.AccountId == null || p.AccountId == filter.AccountId)
                 .Where(p => filter?.CardId == null || p.CardId == filter.CardId)
-                .Where(p => filter?.Amount == null || p.Lines.Sum(l => (l.Amount?.Value ?? 0m) + (l.TaxTransaction?.EffectiveTaxAmount?.Value ?? 0m)) == filter.Amount)
+                .Where(p => filter?.Amount == null || PurchaseEvents.TotalAmount(p) == filter.Amount)
                 .ToList();
             return CompositeBuilder.Build<ILinkExistingPaymentContainer>(CompanyFile, objectSetVersions, new LinkExistingPaymentContainer { PaymentEvents = payments }, false, out _);
         }
 
         public bool LinkDocument(ILinkedDocument document)
         {
-            Data.Save(SetType.LinkedDocument, document);
-            return true;
+            return !InTrayContainerService.LinkDocument(Data, document).Any();
         }
 
         public ICompositeObject<ILinkExistingPaymentContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)

@@ -323,9 +323,6 @@ namespace VALNEVIK.Huxley.StandIn
             });
         }
 
-        /// <summary>
-        /// Linked documents are kept by the document library, which the stand-in does not hold.
-        /// </summary>
         public IConveyLinkedDocumentsContainer AddBillAttachments(IPurchaseBillContainer container)
         {
             return Record.Create<IConveyLinkedDocumentsContainer>();
@@ -333,17 +330,17 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IDocument GetDocumentMetadata(string documentId)
         {
-            return null;
+            return InTrayContainerService.Document(Data, documentId);
         }
 
         public IEnumerable<IValidationResult> LinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.LinkDocument(Data, document);
         }
 
         public IEnumerable<IValidationResult> UnlinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.UnlinkDocument(Data, document);
         }
     }
 }

@@ -31,11 +31,11 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Attachments are kept by the document library, which the stand-in does not hold.
+        /// The number of documents attached or linked to each quote, order and bill.
         /// </summary>
         public IDictionary<string, int> GetAttachmentCounts(IEnumerable<string> purchaseUids)
         {
-            return (purchaseUids ?? Enumerable.Empty<string>()).Where(u => u != null).Distinct().ToDictionary(u => u, u => 0);
+            return InTrayContainerService.CountDocuments(Data, null, purchaseUids);
         }
 
         public ICompositeObject<IPurchaseRegisterContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions) => GetAllPurchaseRegisterSummary(objectSetVersions, null, null, null);

@@ -99,9 +99,6 @@ namespace VALNEVIK.Huxley.StandIn
             return saved;
         }
 
-        /// <summary>
-        /// Linked documents are kept by the document library, which the stand-in does not hold.
-        /// </summary>
         public IConveyLinkedDocumentsContainer GetLinkedDocuments(int? id, Guid? uid, Guid? lifecycleUid)
         {
             return Record.Create<IConveyLinkedDocumentsContainer>();
@@ -109,22 +106,22 @@ namespace VALNEVIK.Huxley.StandIn
 
         public Dictionary<string, int> GetCount(string relationshipKey, List<string> uids)
         {
-            return (uids ?? new List<string>()).Where(u => u != null).Distinct().ToDictionary(u => u, u => 0);
+            return InTrayContainerService.CountDocuments(Data, relationshipKey, uids);
         }
 
         public IEnumerable<IValidationResult> LinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.LinkDocument(Data, document);
         }
 
         public IEnumerable<IValidationResult> UnlinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.UnlinkDocument(Data, document);
         }
 
         public IDocument GetDocumentMetadata(string documentId)
         {
-            return null;
+            return InTrayContainerService.Document(Data, documentId);
         }
     }
 }

@@ -253,22 +253,19 @@ namespace VALNEVIK.Huxley.StandIn
                 ? Reset(container, objectSetVersions) : null;
         }
 
-        /// <summary>
-        /// Linked documents are kept by the document library, which the stand-in does not hold.
-        /// </summary>
         public IEnumerable<IValidationResult> LinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.LinkDocument(Data, document);
         }
 
         public IEnumerable<IValidationResult> UnlinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.UnlinkDocument(Data, document);
         }
 
         public IDocument GetDocumentMetadata(string documentId)
         {
-            return null;
+            return InTrayContainerService.Document(Data, documentId);
         }
 
         public IConveyLinkedDocumentsContainer AddAttachments(ISaleContainer container)

@@ -43,9 +43,12 @@ namespace VALNEVIK.Huxley.StandIn
             return CompositeBuilder.Build(CompanyFile, null, Register(cardId, null, null, SaleRegisterStatus.Open, credits: true), false, out _);
         }
 
+        /// <summary>
+        /// The number of documents attached (under the sale type's key) or linked to each sale.
+        /// </summary>
         public IDictionary<string, int> GetAttachmentCounts(string saleTypeKey, IEnumerable<string> saleUids)
         {
-            return new Dictionary<string, int>();
+            return InTrayContainerService.CountDocuments(Data, saleTypeKey, saleUids);
         }
 
         private ISalesRegisterContainer Register(int? cardId, DateTime? from, DateTime? to, SaleRegisterStatus? status, bool credits = false)
@@ -70,7 +73,6 @@ namespace VALNEVIK.Huxley.StandIn
                 var total = PurchaseEvents.TotalAmount(sale);
                 var balance = type == SaleRegisterType.Invoice ? PurchaseEvents.BalanceDue(sale) : total;
                 var cardId = Record.Get<int?>(sale, "CardId") ?? 0;
-                var card = cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId);
                 yield return Record.Create<ISaleRegisterSummary>(new Dictionary<string, object>
                 {
                     { nameof(ISaleRegisterSummary.Id), Record.Get<int>(sale, "Id") },
@@ -79,7 +81,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(ISaleRegisterSummary.EventId), Record.Get<string>(sale, "EventId") },
                     { nameof(ISaleRegisterSummary.DateOccurred), Record.Get<DateTime>(sale, "DateOccurred") },
                     { nameof(ISaleRegisterSummary.CardId), cardId },
-                    { nameof(ISaleRegisterSummary.CustomerName), card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
+                    { nameof(ISaleRegisterSummary.CustomerName), PurchaseSummaries.SupplierName(Data, cardId) },
                     { nameof(ISaleRegisterSummary.CustomerPurchaseOrderIdentifier), Record.Get<string>(sale, "ReferenceForCard") },
                     { nameof(ISaleRegisterSummary.Memo), Record.Get<string>(sale, "Memo") },
                     { nameof(ISaleRegisterSummary.PromisedDate), Record.Get<DateTime?>(sale, "PromisedDate") },

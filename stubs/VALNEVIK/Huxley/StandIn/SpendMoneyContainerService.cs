@@ -143,12 +143,11 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The number of stored entries carrying each of the given uids.
+        /// The number of documents attached (under the key) or linked to each entry.
         /// </summary>
         public Dictionary<string, int> GetCount(string uidName, List<string> uids)
         {
-            var payments = Data.List<ICashPaymentEvent>(SetType.CashPaymentEvent).ToList();
-            return uids.ToDictionary(u => u, u => payments.Count(p => p.UID.ToString() == u));
+            return InTrayContainerService.CountDocuments(Data, uidName, uids);
         }
 
         public IConveyLinkedDocumentsContainer GetLinkedDocuments(int? id, Guid? uid, Guid? lifecycleUid)
@@ -158,17 +157,17 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IEnumerable<IValidationResult> LinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.LinkDocument(Data, document);
         }
 
         public IEnumerable<IValidationResult> UnlinkDocument(ILinkedDocument document)
         {
-            return Enumerable.Empty<IValidationResult>();
+            return InTrayContainerService.UnlinkDocument(Data, document);
         }
 
         public IDocument GetDocumentMetadata(string documentId)
         {
-            return null;
+            return InTrayContainerService.Document(Data, documentId);
         }
 
         private ICompositeObject<ISpendMoneyContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, ICashPaymentEvent payment)

@@ -53,11 +53,22 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The stand-in keeps no contact log follow-ups, so the alerts chosen are cleared as given.
+        /// Clears the follow-up date of each chosen alert's stored contact log; gives the ids found.
         /// </summary>
         public void RemoveContactAlerts(IToDoListContainer container, out IEnumerable<int> removedContactLogIds)
         {
-            removedContactLogIds = (container.ContactAlerts ?? new List<IContactAlertList>()).Select(a => a.Id).ToList();
+            var removed = new List<int>();
+            foreach (var alert in container.ContactAlerts ?? new List<IContactAlertList>())
+            {
+                var log = Data.Get<IContactLog>(SetType.ContactLog, alert.Id);
+                if (log != null)
+                {
+                    log.NextContactDate = null;
+                    Data.Save(SetType.ContactLog, log);
+                    removed.Add(alert.Id);
+                }
+            }
+            removedContactLogIds = removed;
         }
 
         public bool RemoveContactAlerts(IToDoListContainer container, out IEnumerable<int> removedContactLogIds, out IEnumerable<IValidationResult> validationResults)

@@ -56,7 +56,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IDictionary<string, int> GetAttachmentCount(string relationshipKey, IEnumerable<string> transactionUids)
         {
-            return (transactionUids ?? Enumerable.Empty<string>()).Where(u => u != null).Distinct().ToDictionary(u => u, u => 0);
+            return InTrayContainerService.CountDocuments(Data, relationshipKey, transactionUids);
         }
     }
 }
