@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.Framework.Mapping;
 
 namespace VALNEVIK.Huxley.UI.Framework
 {
