@@ -17,7 +17,6 @@ namespace VALNEVIK.Huxley.API.Core.Extensions.Reflection.Dynamic { }
 namespace VALNEVIK.Huxley.API.Core.Extensions.String { }
 namespace VALNEVIK.Huxley.API.Core.Validation.Bound { }
 namespace VALNEVIK.Huxley.API.CustomAttributes { }
-namespace VALNEVIK.Huxley.API.DTO { }
 namespace VALNEVIK.Huxley.API.Descriptors { }
 namespace VALNEVIK.Huxley.API.Entities.Constants { }
 namespace VALNEVIK.Huxley.API.Entities.DocumentLinks { }
@@ -30,7 +29,6 @@ namespace VALNEVIK.Huxley.API.EntityData { }
 namespace VALNEVIK.Huxley.API.Enums.Entities { }
 namespace VALNEVIK.Huxley.API.Katana.Events { }
 namespace VALNEVIK.Huxley.API.LocalLibrary { }
-namespace VALNEVIK.Huxley.API.Presentation.PresentationEntities { }
 namespace VALNEVIK.Huxley.API.Purchasing.Entities { }
 namespace VALNEVIK.Huxley.API.Repository.ARLive.Infrastructure { }
 namespace VALNEVIK.Huxley.API.Security.Cache { }
@@ -41,7 +39,6 @@ namespace VALNEVIK.Huxley.API.Services.Core.ServiceLocation { }
 namespace VALNEVIK.Huxley.API.Services.Entities.Common { }
 namespace VALNEVIK.Huxley.API.Services.Events { }
 namespace VALNEVIK.Huxley.API.Services.Logging { }
-namespace VALNEVIK.Huxley.API.Services.PayrollAU { }
 namespace VALNEVIK.Huxley.API.Services.Reporting { }
 namespace VALNEVIK.Huxley.API.Services.Sales { }
 namespace VALNEVIK.Huxley.API.Services.Security { }
@@ -49,7 +46,6 @@ namespace VALNEVIK.Huxley.API.Services.Tax { }
 namespace VALNEVIK.Huxley.API.Specialised { }
 namespace VALNEVIK.Huxley.API.Utils.MessageSets { }
 namespace VALNEVIK.Huxley.API.ValueObjects.SalesAU { }
-namespace VALNEVIK.Huxley.ApplicationServices.APIManagers.Interfaces { }
 namespace VALNEVIK.Huxley.ApplicationServices.Container.Concrete { }
 namespace VALNEVIK.Huxley.ApplicationServices.Container.DataSets { }
 namespace VALNEVIK.Huxley.ApplicationServices.Container.Engines { }
@@ -67,7 +63,6 @@ namespace VALNEVIK.Huxley.Domain.Licence { }
 namespace VALNEVIK.Huxley.IAPI { }
 namespace VALNEVIK.Huxley.IAPI.TaxCalculation { }
 namespace VALNEVIK.Huxley.Library.API.Control { }
-namespace VALNEVIK.Huxley.IAPI.Entities { }
 namespace VALNEVIK.Huxley.Library.API.Account { }
 namespace VALNEVIK.Huxley.Library.API.Framework { }
 namespace VALNEVIK.Huxley.Library.API.Validation { }
@@ -93,7 +88,6 @@ namespace VALNEVIK.Huxley.UI.API.Interfaces { }
 namespace VALNEVIK.Huxley.UI.API.Metadata { }
 namespace VALNEVIK.Huxley.UI.API.Resources { }
 namespace VALNEVIK.Huxley.UI.API.SharedConstants { }
-namespace VALNEVIK.Huxley.UI.API.Utilities { }
 namespace VALNEVIK.Huxley.UI.API.Validation.Enums { }
 namespace VALNEVIK.Huxley.UI.Core { }
 namespace VALNEVIK.Huxley.UI.Decorators.Diagnostics { }
@@ -126,16 +120,13 @@ namespace VALNEVIK.Huxley.UI.Framework.Validation.Engines { }
 namespace VALNEVIK.Huxley.UI.Model.Adapters.Reports { }
 namespace VALNEVIK.Huxley.UI.Model.Caches { }
 namespace VALNEVIK.Huxley.UI.Model.Common { }
-namespace VALNEVIK.Huxley.UI.Model.Core { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators.Application.Cards { }
 namespace VALNEVIK.Huxley.UI.Model.Decorators.Application.Common { }
 namespace VALNEVIK.Huxley.UI.Model.Dto { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.AccountGroups { }
-namespace VALNEVIK.Huxley.UI.Model.Facades.BankFeeds { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Base.Support { }
 namespace AR.Common.Diagnostics.ExceptionLogging { }
-namespace VALNEVIK.Brivodex.Utilities { }
 namespace VALNEVIK.Huxley.API.Core.Services { }
 namespace VALNEVIK.Huxley.API.Core.Validation.Bound.Constraints { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions.String_Formats { }
@@ -163,7 +154,6 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.PurchaseOrders.Validation { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Sales { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Settings { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Tax { }
-namespace VALNEVIK.Huxley.UI.Model.Facades.Update { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.ValidationExtensions { }
 namespace VALNEVIK.Huxley.UI.Model.GUI.Purchase { }
 namespace VALNEVIK.Huxley.UI.Model.Interfaces.Cards { }
@@ -187,7 +177,6 @@ namespace VALNEVIK.Huxley.Utilities.Validation { }
 namespace VALNEVIK.Huxley.VersionIndependent.Utilities.VersionManagement { }
 namespace VALNEVIK.Huxley.UI.Model.Exceptions { }
 namespace VALNEVIK.Huxley.API.Data.Base.DataTransfer { }
-namespace VALNEVIK.Huxley.API.Services.Banking { }
 namespace VALNEVIK.Huxley.API.Services.Core.EncryptionKey { }
 namespace VALNEVIK.Huxley.API.Utils.Security.Dialog { }
 namespace VALNEVIK.Huxley.Common.PersonalisedPreferences { }
@@ -205,7 +194,6 @@ namespace VALNEVIK.Huxley.API.Entities.CardRegisterWork { }
 namespace VALNEVIK.Huxley.API.Entities.DataMapper { }
 namespace VALNEVIK.Huxley.API.Entities.Enums { }
 namespace VALNEVIK.Huxley.API.Entities.General { }
-namespace VALNEVIK.Huxley.API.Services.Helpers.SendToAccountant { }
 namespace VALNEVIK.Huxley.API.Services.System { }
 namespace VALNEVIK.Huxley.ApplicationServices.Containers.Interfaces { }
 namespace VALNEVIK.Huxley.ApplicationServices.Utilities { }
@@ -232,7 +220,6 @@ namespace VALNEVIK.Huxley.UI.Framework.Constriction { }
 namespace VALNEVIK.Huxley.UI.API.Layout { }
 namespace VALNEVIK.Huxley.API.Enums.CashPayments { }
 namespace VALNEVIK.Huxley.Configuration { }
-namespace VALNEVIK.Huxley.UI.Model.Core { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Data.Cards.PayrollAU { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.PayrollAU { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.JobManager { }
@@ -253,7 +240,6 @@ namespace VALNEVIK.Huxley.Utilities.ExceptionHelpers { }
 namespace VALNEVIK.Huxley.UI.API.Managers { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Users.UAC.PrivilegeSetting.Managers { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.CompanyFile { }
-namespace VALNEVIK.Huxley.Utilities.Reflection { }
 namespace VALNEVIK.Huxley.UI.Model.CollectionOperations { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Activities { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.BusinessEvents { }
@@ -283,7 +269,6 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.PriceLevel { }
 namespace VALNEVIK.Huxley.Utilities.Search { }
 namespace VALNEVIK.Huxley.ApplicationServices.Services.CardRegisterWorkCatalogCommands { }
 namespace VALNEVIK.Huxley.ApplicationServices.Services.GeneralCommands { }
-namespace VALNEVIK.Huxley.API.Services.CompanyFile.ImportExport { }
 namespace VALNEVIK.Huxley.UI.Framework.EntityTypeConverters { }
 namespace VALNEVIK.Huxley.UI.Framework.FileProcessors { }
 namespace VALNEVIK.Huxley.Collaboration.Extensions { }
@@ -292,7 +277,6 @@ namespace VALNEVIK.Huxley.API.Audit { }
 namespace VALNEVIK.Huxley.Library.API.Model { }
 namespace VALNEVIK.Huxley.Library.API.RequestResponse { }
 namespace VALNEVIK.Huxley.UI.Framework.Decorators.Client { }
-namespace VALNEVIK.Huxley.API.Extensions { }
 namespace VALNEVIK.Huxley.API.Services.Helpers.ImportExportService.ExportCriteria { }
 namespace VALNEVIK.Huxley.API.Core.Attachments { }
 namespace VALNEVIK.Huxley.API.Core.BC { }
@@ -359,7 +343,6 @@ namespace VALNEVIK.Huxley.UI.Resources.Forms.Accounting.SaleEventLine { }
 namespace VALNEVIK.Huxley.UI.Resources.Forms.Shared { }
 namespace VALNEVIK.Huxley.API.Util72 { }
 namespace VALNEVIK.Huxley.API.Blades.Constants { }
-namespace VALNEVIK.Huxley.API.Compliance { }
 namespace VALNEVIK.Huxley.API.Entities.BAS { }
 namespace VALNEVIK.Huxley.API.Entities.Common { }
 namespace VALNEVIK.Huxley.API.Entities.Core { }
@@ -428,13 +411,11 @@ namespace VALNEVIK.Huxley.API.ClientContext.Payroll { }
 namespace VALNEVIK.Huxley.API.Database { }
 namespace VALNEVIK.Huxley.API.Enums.Validation { }
 namespace VALNEVIK.Huxley.API.Resources { }
-namespace VALNEVIK.Huxley.API.SingleTouchPayroll { }
 namespace VALNEVIK.Huxley.API.Validation.PayrollAU.EmployeePaymentEventPayLines { }
 namespace VALNEVIK.Huxley.Presentation.API.Constants { }
 namespace VALNEVIK.Huxley.UI.API.Extensions { }
 namespace VALNEVIK.Huxley.UI.API.Model.Payroll { }
 namespace VALNEVIK.Huxley.UI.API.Services.PackageData { }
-namespace VALNEVIK.Huxley.UI.Framework.Extensibility { }
 namespace VALNEVIK.Huxley.UI.Framework.ServiceInteractions { }
 namespace VALNEVIK.Huxley.UI.Framework.ServiceInteractions.Payroll { }
 namespace VALNEVIK.Huxley.UI.Model.Facades.Employees { }

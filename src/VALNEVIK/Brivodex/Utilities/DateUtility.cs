@@ -18,22 +18,12 @@ namespace VALNEVIK.Brivodex.Utilities
             return HuxleyDates.GetFirstDayOfThisMonth(date);
         }
 
-        public static DateTime GetEndOfDay(DateTime date)
-        {
-            return HuxleyDates.GetEndOfDay(date);
-        }
-
         public static DateTime? GetEndOfDay(DateTime? date)
         {
             return date.HasValue ? HuxleyDates.GetEndOfDay(date.Value) : (DateTime?)null;
         }
 
         public static DateTime ToKind(DateTime value, DateTimeKind kind)
-        {
-            return HuxleyDates.ToKind(value, kind);
-        }
-
-        public static DateTime? ToKind(DateTime? value, DateTimeKind kind)
         {
             return HuxleyDates.ToKind(value, kind);
         }

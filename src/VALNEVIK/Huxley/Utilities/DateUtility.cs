@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.Utilities
         /// </summary>
         public static bool IsPastDateInCurrentFinancialYearAU(this DateTime date, DateTime today)
         {
-            var financialYear = today.Month >= 7 ? today.Year + 1 : today.Year;
+            var financialYear = GetPayrollYear(today);
             return date.Date < today.Date && date.Date >= PayrollYearStartDate(financialYear);
         }
 
@@ -56,14 +56,6 @@ namespace VALNEVIK.Huxley.Utilities
         public static DateTime GetFirstDayOfThisMonth(DateTime date)
         {
             return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
-        }
-
-        /// <summary>
-        /// As above for a date that may be missing; no date stays no date.
-        /// </summary>
-        public static DateTime? GetFirstDayOfThisMonth(DateTime? date)
-        {
-            return date.HasValue ? GetFirstDayOfThisMonth(date.Value) : (DateTime?)null;
         }
 
         /// <summary>

@@ -17,20 +17,6 @@ namespace VALNEVIK.Huxley.UI.Decorators
         private static readonly object BehavioursLock = new object();
 
         /// <summary>
-        /// The behaviours currently switched on.
-        /// </summary>
-        public static IEnumerable<IDecoratorBehaviour> ActiveBehaviours
-        {
-            get
-            {
-                lock (BehavioursLock)
-                {
-                    return Behaviours.ToList();
-                }
-            }
-        }
-
-        /// <summary>
         /// Switches a behaviour on; one of the same name already on is kept.
         /// </summary>
         public static void AddBehaviour(IDecoratorBehaviour behaviour)

@@ -14,7 +14,7 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
     {
         public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, string ruleName, string ruleDescription, List<RuleParameter> parameters)
         {
-            UIObjectType = uiObjectType;
+            ObjectType = uiObjectType;
             PropertyName = propertyName;
             RuleName = ruleName;
             RuleDescription = ruleDescription;
@@ -31,7 +31,7 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
 
         public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, IBusinessRuleDescriptor businessRule)
         {
-            UIObjectType = uiObjectType;
+            ObjectType = uiObjectType;
             PropertyName = propertyName;
             BusinessRule = businessRule;
         }
@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         /// </summary>
         public UIBusinessRuleDescriptor(Type uiObjectType, string propertyName, IUIBusinessRuleDescriptor rule)
         {
-            UIObjectType = uiObjectType;
+            ObjectType = uiObjectType;
             PropertyName = propertyName;
             var descriptor = rule as UIBusinessRuleDescriptor;
             BusinessRule = descriptor?.BusinessRule;
@@ -50,9 +50,7 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             Parameters = descriptor?.Parameters ?? new List<RuleParameter>();
         }
 
-        public Type UIObjectType { get; }
-
-        public Type ObjectType => UIObjectType;
+        public Type ObjectType { get; }
 
         public string PropertyName { get; }
 

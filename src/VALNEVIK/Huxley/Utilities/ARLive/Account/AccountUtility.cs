@@ -14,13 +14,7 @@ namespace VALNEVIK.Huxley.Utilities.ARLive.Account
         /// </summary>
         public static string GetAccountNumberFromIdentifier(string identifier)
         {
-            if (string.IsNullOrEmpty(identifier))
-            {
-                return identifier;
-            }
-
-            var separatorIndex = identifier.IndexOf(Separator);
-            return separatorIndex < 0 ? identifier : identifier.Substring(separatorIndex + 1);
+            return StringUtility.GetEndOfStringAfterDelimiter(identifier, Separator);
         }
 
         /// <summary>
