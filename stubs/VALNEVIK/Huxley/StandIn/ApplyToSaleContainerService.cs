@@ -98,16 +98,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         private void Pay(int saleId, decimal amount, DateTime date)
         {
-            var sale = Data.Get<object>(SetType.InvoiceItem, saleId);
-            var paid = Record.Get<IMutableAmount>(sale, "PaidToDate") ?? BankingEvents.Amount(0m);
-            paid.Value += amount;
-            Record.Set(sale, "PaidToDate", paid);
-            Record.Set(sale, "BalanceDue", PurchaseEvents.BalanceDue(sale));
-            if (PurchaseEvents.BalanceDue(sale) == 0m)
-            {
-                Record.Set(sale, "DatePaid", (DateTime?)date);
-            }
-            Data.Save(SetType.InvoiceItem, sale);
+            PurchaseSummaries.ApplyPayment(Data, SetType.InvoiceItem, saleId, amount, date);
         }
 
         public ISettleSaleReturnToSaleEventLine GetNewSaleEventLine()

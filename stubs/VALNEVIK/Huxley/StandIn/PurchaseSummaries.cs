@@ -120,7 +120,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// Adds the amount to what is paid on the stored bill or order.
         /// </summary>
-        public static void ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount)
+        public static void ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null)
         {
             var purchase = data.Get<object>(setType, id);
             if (purchase == null)
@@ -128,6 +128,14 @@ namespace VALNEVIK.Huxley.StandIn
                 return;
             }
             Record.Set(purchase, "PaidToDate", BankingEvents.Amount(Paid(purchase) + amount));
+            if (datePaid.HasValue)
+            {
+                Record.Set(purchase, "BalanceDue", PurchaseEvents.BalanceDue(purchase));
+                if (PurchaseEvents.BalanceDue(purchase) == 0m)
+                {
+                    Record.Set(purchase, "DatePaid", datePaid);
+                }
+            }
             data.Save(setType, purchase);
         }
     }

@@ -140,16 +140,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var line in payment.Lines.OfType<IReceivePaymentToSaleEventLine>().Where(l => l.Amount.Value != 0m))
             {
-                var sale = Data.Get<object>(SetType.InvoiceItem, line.SaleEventId);
-                var paid = Record.Get<IMutableAmount>(sale, "PaidToDate") ?? BankingEvents.Amount(0m);
-                paid.Value += line.Amount.Value;
-                Record.Set(sale, "PaidToDate", paid);
-                Record.Set(sale, "BalanceDue", PurchaseEvents.BalanceDue(sale));
-                if (PurchaseEvents.BalanceDue(sale) == 0m)
-                {
-                    Record.Set(sale, "DatePaid", (DateTime?)payment.DateOccurred);
-                }
-                Data.Save(SetType.InvoiceItem, sale);
+                PurchaseSummaries.ApplyPayment(Data, SetType.InvoiceItem, line.SaleEventId, line.Amount.Value, payment.DateOccurred);
                 paidSales.Add(line.SaleEventId);
             }
             Record.Set(payment, "IsNew", false);
