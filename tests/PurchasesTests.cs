@@ -170,6 +170,39 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void QuoteTotalsComeFromItsLinesAndItIsSavedAndLoaded()
+        {
+            var companyFile = Start.SignIn("Quote");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            context.FormType = EnterPurchasesFormType.PurchaseQuote;
+            var quote = new UIPurchaseQuote(context.GetCompositeObjectNewPurchaseQuoteContainer(null).PurchaseQuote);
+            quote.SetContext(context);
+            quote.Card = quote.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            foreach (var (amount, code) in new[] { (512.30m, "GST"), (75.25m, "FRE") })
+            {
+                quote.Lines.AddNew();
+                var line = (UIPurchaseQuoteLine)quote.Lines.Last();
+                line.Account = SalesTests.Account(companyFile, context, "Purchases");
+                line.Amount = amount;
+                line.TaxCode = SalesTests.TaxCode(companyFile, context, code);
+            }
+            Assert.Equal(587.55m, quote.SubTotal);
+            Assert.Equal(51.23m, quote.TaxTotal);
+            Assert.Equal(638.78m, quote.Amount.Value);
+
+            context.SetContainerContents += args => ((PurchaseQuoteContainer)args.Container).PurchaseQuote = quote.BusinessObject;
+            context.ProcessContainerObject();
+
+            var reloaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            reloaded.FormType = EnterPurchasesFormType.PurchaseQuote;
+            var saved = new UIPurchaseQuote(reloaded.GetPurchaseQuoteContainerById(context.SavedId, false, 0).PurchaseQuote);
+            saved.SetContext(reloaded);
+            Assert.Equal(new[] { 512.30m, 75.25m }, saved.Lines.OfType<UIPurchaseQuoteLine>().Select(l => l.Amount));
+            Assert.Equal(638.78m, saved.Amount.Value);
+        }
+
+        [Fact]
         public void ADebitAppliedToABillSettlesBoth()
         {
             var companyFile = Start.SignIn("ApplyDebit");

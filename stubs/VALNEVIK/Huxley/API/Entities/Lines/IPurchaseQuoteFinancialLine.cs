@@ -6,7 +6,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
-    public interface IPurchaseQuoteFinancialLine : IPurchaseQuoteLineBase
+    public interface IPurchaseQuoteFinancialLine : IPurchaseQuoteLineBase, IFinancialLineBase
     {
         int? AccountId { get; set; }
         IMutableAmount Amount { get; set; }
