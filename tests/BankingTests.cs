@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.BankFeeds;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
@@ -15,6 +16,7 @@ using VALNEVIK.Huxley.UI.Framework.EventArgs;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
@@ -76,6 +78,15 @@ namespace VALNEVIK.Huxley.Tests
 
             Assert.Equal(new[] { "AccountLookup", "AccountLookup" }, refused.ValidationMessages.Select(m => m.PropertyName));
 
+            // A payment rule for a supplier takes its taxable payments reporting.
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c =>
+            {
+                c.CompanyName = "Bean Traders";
+                ((UISupplier)c).BuyingDetails.TaxablePaymentsReporting = true;
+            });
+            rule.Card = rule.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            Assert.True(rule.TaxablePaymentsReporting);
+
             rule.Name = "Coffee";
             var cheque = AccountId(companyFile, "Cheque Account");
             foreach (var allocation in rule.BankFeedRuleAllocationList)
@@ -129,6 +140,36 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(context.SavedEventId, saved.BusinessObject.EventId);
             Assert.Equal(new[] { 100m, 50m }, saved.Lines.Select(l => l.Amount));
             Assert.Equal(150, saved.Amount.Value);
+        }
+
+        [Fact]
+        public void SpendMoneyToASupplierStartsItsLinesOnTheSuppliersExpenseAccount()
+        {
+            var companyFile = Start.SignIn("SpendSupplier");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var purchasesId = AccountId(companyFile, "Purchases");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c =>
+            {
+                c.CompanyName = "Acme Supplies";
+                ((UISupplier)c).BuyingDetails.ExpenseAccountId = purchasesId;
+            });
+            var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var payment = new UICashPaymentEvent(context.GetNewContainerObject(cheque).CashPaymentEvent);
+            payment.SetContext(context);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var line = payment.Lines.AddNew();
+            Assert.Equal(purchasesId, line.Account.Id);
+            line.Amount = 80;
+            Assert.Equal(80, payment.Amount.Value);
+
+            context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
+            context.ProcessContainerObject();
+
+            var reloaded = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var saved = new UICashPaymentEvent(reloaded.GetContainerObjectById(context.UpdatedId.Value).CashPaymentEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(supplier, saved.Card.Id);
+            Assert.Equal(new[] { (purchasesId, 80m) }, saved.Lines.Select(l => (l.Account.Id, l.Amount)));
         }
 
         [Fact]

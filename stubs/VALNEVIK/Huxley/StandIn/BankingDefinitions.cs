@@ -4,6 +4,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -20,6 +21,10 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Values(transfer).TryGetValue("Lines", out var lines) && lines is IEnumerable list
                     ? BankingEvents.Amount(list.OfType<object>().Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m))
                     : Record.Get<IAmount>(transfer, "Amount"));
+
+            // What a payment to a card starts from: the supplier's buying details.
+            Record.Define<ICashPaymentCardExtras>("ExpenseAccountId", (extras, arguments) => Record.Get<ISupplierBuyingDetails>(extras, "BuyingDetails")?.ExpenseAccountId ?? 0);
+            Record.Define<ICashPaymentCardExtras>("TaxablePaymentsReporting", (extras, arguments) => Record.Get<ISupplierBuyingDetails>(extras, "BuyingDetails")?.TaxablePaymentsReporting);
         }
     }
 }

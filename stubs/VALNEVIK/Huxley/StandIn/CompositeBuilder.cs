@@ -44,6 +44,7 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.PriceLevelItem, SetType.PriceLevelItem, typeof(IPriceLevelLookup), Kind.Lookup, null),
             (SetType.PurchasedItem, SetType.ItemItem, typeof(IPurchasedItemLookup), Kind.Lookup, null),
             (SetType.SupplierBuyingDetail, SetType.CardItemWithPriceLevels, typeof(ISupplierBuyingDetailsLookup), Kind.Lookup, null),
+            (SetType.CashPaymentItem, SetType.CardItemWithPriceLevels, typeof(ICashPaymentCardExtras), Kind.Lookup, null),
         };
 
         /// <summary>
