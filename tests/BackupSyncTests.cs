@@ -290,6 +290,29 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ExportSettingsChooseTheirCriteriaFromTheHelperAndKeepThem()
+        {
+            var companyFile = Start.SignIn("ExportCriteria");
+            using (var context = companyFile.GetNewContext(UIViewType.PostLogin))
+            {
+                var settings = AccountsTests.Facade(context, new UIImportExportSettings(Record.Create<IImportExportSettings>())
+                {
+                    ImportExportType = ImportExportTypes.SalesInvoice,
+                    ImportExportSubType = ImportExportSubTypes.Sales,
+                }, null);
+                var dates = new UIExportDateCriteria(null);
+                settings.DateCriteria = dates;
+                dates.ToDate = new DateTime(2026, 6, 30);
+                settings.StatusCriteria = new UIExportStatusCriteria(null);
+
+                Assert.Equal(new DateTime(2026, 6, 30), settings.DateCriteria.ToDate);
+                Assert.Same(settings.ExportCriteria, settings.StatusCriteria.BusinessObject);
+                settings.DateCriteria = null;
+                Assert.Null(settings.ExportCriteria);
+            }
+        }
+
+        [Fact]
         public void SendToAccountantSettingsHoldWhatIsSentAndClearTheAccountantWithTheCard()
         {
             var settings = new UISendToAccountantSettings(Record.Create<ISendToAccountantSettings>())

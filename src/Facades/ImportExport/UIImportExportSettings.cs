@@ -165,10 +165,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExport
                         var service = Context.CreateService<IImportExportHelperService>();
                         BusinessObject.ExportCriteria = service.GetNewExportCriterias();
                     }
-                    // This assigns the property to itself, so the setter runs again; because
-                    // ExportCriteria is no longer null it only re-wraps it, but each pass recurses
-                    // again while the condition holds.
-                    DateCriteria = new UIExportDateCriteria(BusinessObject.ExportCriteria as IExportDateCriteria);
+                    value.InjectBusinessObject(BusinessObject.ExportCriteria as IExportDateCriteria);
                 }
                 else
                     BusinessObject.ExportCriteria = null;
@@ -200,8 +197,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExport
                         var service = Context.CreateService<IImportExportHelperService>();
                         BusinessObject.ExportCriteria = service.GetNewExportCriterias();
                     }
-                    JournalCriteria =
-                        new UIExportJournalCriteria(BusinessObject.ExportCriteria as IExportJournalCriteria);
+                    value.InjectBusinessObject(BusinessObject.ExportCriteria as IExportJournalCriteria);
                 }
                 else
                     BusinessObject.ExportCriteria = null;
@@ -232,8 +228,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExport
                         var service = Context.CreateService<IImportExportHelperService>();
                         BusinessObject.ExportCriteria = service.GetNewExportCriterias();
                     }
-                    StatusCriteria =
-                        new UIExportStatusCriteria(BusinessObject.ExportCriteria as IExportStatusCriteria);
+                    value.InjectBusinessObject(BusinessObject.ExportCriteria as IExportStatusCriteria);
                 }
                 else
                     BusinessObject.ExportCriteria = null;
@@ -264,8 +259,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExport
                         var service = Context.CreateService<IImportExportHelperService>();
                         BusinessObject.ExportCriteria = service.GetNewExportCriterias();
                     }
-                    CardCriteria =
-                        new UIExportCardCriteria(BusinessObject.ExportCriteria as IExportCardCriteria);
+                    value.InjectBusinessObject(BusinessObject.ExportCriteria as IExportCardCriteria);
                 }
                 else
                     BusinessObject.ExportCriteria = null;
@@ -298,8 +292,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExport
                         var service = Context.CreateService<IImportExportHelperService>();
                         BusinessObject.ExportCriteria = service.GetNewExportCriterias();
                     }
-                    IdentifierCriteria =
-                        new UIExportIdentifierCriteria(BusinessObject.ExportCriteria as IExportIdentifierCriteria);
+                    value.InjectBusinessObject(BusinessObject.ExportCriteria as IExportIdentifierCriteria);
                 }
                 else
                     BusinessObject.ExportCriteria = null;
@@ -330,8 +323,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.ImportExport
                         var service = Context.CreateService<IImportExportHelperService>();
                         BusinessObject.ExportCriteria = service.GetNewExportCriterias();
                     }
-                    AccountCriteria =
-                        new UIExportAccountCriteria(BusinessObject.ExportCriteria as IExportAccountCriteria);
+                    value.InjectBusinessObject(BusinessObject.ExportCriteria as IExportAccountCriteria);
                 }
                 else
                     BusinessObject.ExportCriteria = null;

@@ -14,6 +14,7 @@ using VALNEVIK.Huxley.API.Services.OrderQuote;
 using VALNEVIK.Huxley.API.Services.OrderPurchase;
 using VALNEVIK.Huxley.API.Services.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
+using VALNEVIK.Huxley.API.Services.Helpers.ImportExportService;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API;
@@ -288,6 +289,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IPayRunContainerService), f => new PayRunContainerService(f) },
                 { typeof(IPayRunTemplateContainerService), f => new PayRunContainerService(f) },
                 { typeof(IESASalesContainerService), f => new ESASalesContainerService(f) },
+                { typeof(IImportExportHelperService), f => new ImportExportHelperService(f) },
             };
 
         private static readonly Dictionary<Type, Func<StandInApplication, IServiceBase>> ApplicationFactories =
