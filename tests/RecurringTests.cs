@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Framework.EventArgs;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
@@ -138,6 +139,42 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(due, journal.DateOccurred);
                 Assert.Equal(500m, journal.TotalDebit);
                 Assert.Equal(500m, journal.TotalCredit);
+            }
+        }
+
+        [Fact]
+        public void ABatchWithARefusedScheduleRecordsTheOthersOnceAndTheRefusedOneNotAtAll()
+        {
+            var companyFile = Start.SignIn("RecurringBatch");
+            var due = DateTime.Today.AddDays(-2);
+            SaveRecurringJournal(companyFile, "Rent", due);
+            // A journal template without lines: the journal screen refuses what it makes.
+            SaveRecurring(companyFile, typeof(UIGeneralAccountingEvent), "Empty", Record.Create<IGeneralAccountingEventTemplate>(), (context, container) =>
+            {
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(container);
+                return schedule.UIPromptUserToCreateFromTemplateAction.BusinessObject;
+            });
+
+            UIProcessValidationMessageArgs refused = null;
+            using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
+            {
+                var schedules = context.GetContainerObject().RecurringSchedules;
+                context.ToDoContainerType = ToDoContainerType.RecurringTransactions;
+                context.SetContainerContents += args => ((IToDoListContainer)args.Container).RecurringSchedules.AddRange(schedules);
+                // The user is told of the refused schedule and records the others.
+                context.ProcessValidationMessages += args => { refused = args; args.Proceed = true; };
+                context.ProcessContainerObject();
+            }
+
+            Assert.Contains(refused.ValidationMessages, m => m.PrimaryCode == (int)RuleCode.TooFewLines);
+            var rows = List(companyFile);
+            Assert.Equal(due.AddMonths(1), rows.Single(r => r.Name == "Rent").NextDue);
+            Assert.Equal(DateTime.Today, rows.Single(r => r.Name == "Empty").NextDue);
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110").Id;
+                Assert.Equal(-500m, context.GetContainerObject(cheque).AccountBalance.CurrentBalance.Value);
             }
         }
 

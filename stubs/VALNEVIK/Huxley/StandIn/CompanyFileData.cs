@@ -197,6 +197,35 @@ namespace VALNEVIK.Huxley.StandIn
             }
         }
 
+        /// <summary>
+        /// Runs the work; when it answers false, every record and property is put back as it was
+        /// before it, so a refused batch stores nothing.
+        /// </summary>
+        public bool Attempt(Func<bool> work)
+        {
+            lock (_mutex)
+            {
+                var sets = _sets.ToDictionary(set => set.Key, set => set.Value.ToList());
+                var properties = _properties.ToList();
+                if (work())
+                {
+                    return true;
+                }
+                _sets.Clear();
+                foreach (var set in sets)
+                {
+                    _sets[set.Key] = set.Value;
+                }
+                _properties.Clear();
+                foreach (var property in properties)
+                {
+                    _properties[property.Key] = property.Value;
+                }
+                Changed();
+                return false;
+            }
+        }
+
         private void Changed()
         {
             if (IsWrittenToFile)

@@ -32,9 +32,10 @@ namespace VALNEVIK.Huxley.StandIn
 
         public bool ProcessRecurringTransactions(IToDoListContainer container, out IEnumerable<int> processedScheduleIds, out IEnumerable<IValidationResult> validationResults)
         {
-            processedScheduleIds = Record(container, out var results).Select(e => e.Key).ToList();
+            var saved = RecordAll(container, out var recorded, out var results);
+            processedScheduleIds = recorded.Select(e => e.Key).ToList();
             validationResults = results;
-            return !results.Any();
+            return saved;
         }
 
         public void ProcessRecurringSales(IToDoListContainer container, out IEnumerable<int> processedScheduleIds, out IEnumerable<IEventCreatedFromTemplate> createdEvents, out IDictionary<string, ICustomEmailContent> customEmailContents)
@@ -44,12 +45,12 @@ namespace VALNEVIK.Huxley.StandIn
 
         public bool ProcessRecurringSales(IToDoListContainer container, out IEnumerable<int> processedScheduleIds, out IEnumerable<IValidationResult> validationResults, out IEnumerable<IEventCreatedFromTemplate> createdEvents, out IDictionary<string, ICustomEmailContent> customEmailContents)
         {
-            var recorded = Record(container, out var results);
+            var saved = RecordAll(container, out var recorded, out var results);
             processedScheduleIds = recorded.Select(e => e.Key).ToList();
             createdEvents = recorded.Select(e => e.Value).ToList();
             customEmailContents = new Dictionary<string, ICustomEmailContent>();
             validationResults = results;
-            return !results.Any();
+            return saved;
         }
 
         /// <summary>
@@ -93,6 +94,24 @@ namespace VALNEVIK.Huxley.StandIn
         protected override void Save(IToDoListContainer container)
         {
             Record(container, out _);
+        }
+
+        /// <summary>
+        /// Records the chosen schedules when none of them is refused; records none otherwise, and
+        /// gives the findings.
+        /// </summary>
+        private bool RecordAll(IToDoListContainer container, out List<KeyValuePair<int, IEventCreatedFromTemplate>> recorded, out List<IValidationResult> results)
+        {
+            List<KeyValuePair<int, IEventCreatedFromTemplate>> made = null;
+            List<IValidationResult> found = null;
+            var saved = Data.Attempt(() =>
+            {
+                made = Record(container, out found);
+                return !found.Any();
+            });
+            recorded = saved ? made : new List<KeyValuePair<int, IEventCreatedFromTemplate>>();
+            results = found;
+            return saved;
         }
 
         /// <summary>
