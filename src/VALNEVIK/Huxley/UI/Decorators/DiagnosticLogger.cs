@@ -43,6 +43,17 @@ namespace VALNEVIK.Huxley.UI.Decorators
         }
 
         /// <summary>
+        /// Writes a line to the diagnostics log, if one is open.
+        /// </summary>
+        public static void WriteLine(string text)
+        {
+            lock (Lock)
+            {
+                _writer?.WriteLine("{0:u} {1}", DateTime.UtcNow, text);
+            }
+        }
+
+        /// <summary>
         /// Closes the diagnostics log, if one is open.
         /// </summary>
         public static void SuspendDiagnostics()

@@ -1,3 +1,5 @@
+using System;
+
 namespace VALNEVIK.Huxley.UI.Framework.Behaviour
 {
     /// <summary>
@@ -6,5 +8,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Behaviour
     public interface IDecoratorBehaviour
     {
         string Name { get; }
+
+        /// <summary>
+        /// Runs before each call of <paramref name="methodName"/> on a service of <paramref name="serviceType"/>.
+        /// </summary>
+        void OnServiceCall(Type serviceType, string methodName);
     }
 }
