@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
-using Castle.DynamicProxy;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Security.Licensing;
@@ -36,7 +35,7 @@ namespace VALNEVIK.Huxley.StandIn
             using (var stream = File.Create(data.Path))
             {
                 WriteHeader(stream, data.Id);
-                Formatter().Serialize(stream, state);
+                new BinaryFormatter().Serialize(stream, state);
             }
         }
 
@@ -48,7 +47,7 @@ namespace VALNEVIK.Huxley.StandIn
             using (var stream = File.OpenRead(path))
             {
                 var id = ReadHeader(stream, path);
-                var state = (Dictionary<string, object>)Formatter().Deserialize(stream);
+                var state = (Dictionary<string, object>)new BinaryFormatter().Deserialize(stream);
                 var data = new CompanyFileData(path, id);
                 foreach (var set in (Dictionary<SetType, List<object>>)state["Sets"])
                 {
@@ -96,11 +95,6 @@ namespace VALNEVIK.Huxley.StandIn
             return new Guid(header.Skip(Signature.Length).ToArray());
         }
 
-        private static BinaryFormatter Formatter()
-        {
-            return new BinaryFormatter { SurrogateSelector = new RecordSelector() };
-        }
-
         /// <summary>
         /// Values the file can hold: records, and serializable values whose items are storable
         /// too. Others (delegates, queries, plain classes) stay in memory only.
@@ -123,69 +117,32 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Hands records to the record surrogate; everything else is written as it is.
-        /// </summary>
-        private sealed class RecordSelector : ISurrogateSelector
-        {
-            private static readonly RecordSurrogate Surrogate = new RecordSurrogate();
-
-            public void ChainSelector(ISurrogateSelector selector)
-            {
-            }
-
-            public ISurrogateSelector GetNextSelector()
-            {
-                return null;
-            }
-
-            public ISerializationSurrogate GetSurrogate(Type type, StreamingContext context, out ISurrogateSelector selector)
-            {
-                selector = this;
-                return typeof(IProxyTargetAccessor).IsAssignableFrom(type) ? Surrogate : null;
-            }
-        }
-
-        /// <summary>
-        /// Writes a record as a <see cref="StoredRecord"/>: its interfaces and values.
-        /// </summary>
-        private sealed class RecordSurrogate : ISerializationSurrogate
-        {
-            public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
-            {
-                var interfaces = obj.GetType().GetInterfaces()
-                    .Where(i => i != typeof(IProxyTargetAccessor) && i.Namespace != null && !i.Namespace.StartsWith("System") && !i.Namespace.StartsWith("Castle"))
-                    .Select(i => i.AssemblyQualifiedName)
-                    .ToArray();
-                var values = Record.Values(obj).Where(p => !p.Key.StartsWith("event:") && Storable(p.Value)).ToList();
-                info.SetType(typeof(StoredRecord));
-                info.AddValue("Interfaces", interfaces);
-                info.AddValue("Names", values.Select(p => p.Key).ToArray());
-                info.AddValue("Values", values.Select(p => p.Value).ToArray());
-            }
-
-            public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
-            {
-                throw new NotSupportedException();
-            }
-        }
-
-        /// <summary>
-        /// A record as written; reading it gives the record back.
+        /// A record as written: its interfaces and the values it holds that the file can hold.
+        /// Reading it gives the record back over the values read, which the reader fills in once
+        /// every object they refer to is read.
         /// </summary>
         [Serializable]
-        private sealed class StoredRecord : ISerializable, IObjectReference
+        internal sealed class StoredRecord : ISerializable, IObjectReference
         {
             private readonly string[] _interfaces;
-            private readonly string[] _names;
-            private readonly object[] _values;
+            private readonly Dictionary<string, object> _values;
             [NonSerialized]
             private object _record;
 
             private StoredRecord(SerializationInfo info, StreamingContext context)
             {
                 _interfaces = (string[])info.GetValue("Interfaces", typeof(string[]));
-                _names = (string[])info.GetValue("Names", typeof(string[]));
-                _values = (object[])info.GetValue("Values", typeof(object[]));
+                _values = (Dictionary<string, object>)info.GetValue("Values", typeof(Dictionary<string, object>));
+            }
+
+            /// <summary>
+            /// Writes the record in this form.
+            /// </summary>
+            public static void Write(object record, SerializationInfo info)
+            {
+                info.SetType(typeof(StoredRecord));
+                info.AddValue("Interfaces", Record.Interfaces(record).Select(i => i.AssemblyQualifiedName).ToArray());
+                info.AddValue("Values", Record.Values(record).Where(p => !p.Key.StartsWith("event:") && Storable(p.Value)).ToDictionary(p => p.Key, p => p.Value));
             }
 
             public void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -195,20 +152,11 @@ namespace VALNEVIK.Huxley.StandIn
 
             public object GetRealObject(StreamingContext context)
             {
-                if (_record != null)
+                if (_record == null)
                 {
-                    return _record;
+                    var types = _interfaces.Select(Type.GetType).Where(t => t != null).ToArray();
+                    _record = Record.Create(types[0], types.Skip(1).ToArray(), _values);
                 }
-                var types = _interfaces.Select(Type.GetType).Where(t => t != null).ToArray();
-                var values = new Dictionary<string, object>();
-                for (var i = 0; i < _names.Length; i++)
-                {
-                    values[_names[i]] = _values[i] is StoredRecord stored ? stored.GetRealObject(context) : _values[i];
-                }
-                var create = typeof(Record).GetMethods()
-                    .Single(m => m.Name == nameof(Record.Create) && m.GetParameters().Length == 2)
-                    .MakeGenericMethod(types[0]);
-                _record = create.Invoke(null, new object[] { values, types.Skip(1).ToArray() });
                 return _record;
             }
         }

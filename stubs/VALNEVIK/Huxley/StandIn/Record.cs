@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using Castle.DynamicProxy;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -12,7 +13,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// The one mechanism for entities and containers that only hold what is set on them: an
     /// interface proxy whose properties read and write a dictionary. Members whose value is
     /// computed get a definition here (<see cref="Define{T}"/>), so they are worked out from the
-    /// record's own values each time they are read.
+    /// record's own values each time they are read. A record is serialized as its interfaces and
+    /// values (<see cref="CompanyFileStore.StoredRecord"/>), which give the record back when read.
     /// </summary>
     public static class Record
     {
@@ -37,9 +39,12 @@ namespace VALNEVIK.Huxley.StandIn
             return (T)Create(typeof(T), alsoImplements, new Dictionary<string, object>(values));
         }
 
-        private static object Create(Type type, Type[] alsoImplements, IDictionary<string, object> values)
+        /// <summary>
+        /// A record over the given values themselves, not a copy of them.
+        /// </summary>
+        internal static object Create(Type type, Type[] alsoImplements, IDictionary<string, object> values)
         {
-            var others = alsoImplements.Where(t => t != type && t.IsInterface).Distinct().ToArray();
+            var others = alsoImplements.Where(t => t != type && t.IsInterface).Concat(new[] { typeof(ISerializable) }).Distinct().ToArray();
             return Generator.CreateInterfaceProxyWithoutTarget(type, others, new RecordInterceptor(values));
         }
 
@@ -104,12 +109,20 @@ namespace VALNEVIK.Huxley.StandIn
                 return null;
             }
 
-            var interfaces = record.GetType().GetInterfaces()
-                .Where(i => i != typeof(IProxyTargetAccessor) && i.Namespace != null && !i.Namespace.StartsWith("System") && !i.Namespace.StartsWith("Castle"))
-                .ToArray();
+            var interfaces = Interfaces(record);
             var values = CopyValues(Values(record));
             var main = typeof(T).IsInterface ? typeof(T) : interfaces[0];
             return (T)Create(main, interfaces, values);
+        }
+
+        /// <summary>
+        /// The interfaces of the business layer that a record implements.
+        /// </summary>
+        internal static Type[] Interfaces(object record)
+        {
+            return record.GetType().GetInterfaces()
+                .Where(i => i != typeof(IProxyTargetAccessor) && i.Namespace != null && !i.Namespace.StartsWith("System") && !i.Namespace.StartsWith("Castle"))
+                .ToArray();
         }
 
         /// <summary>

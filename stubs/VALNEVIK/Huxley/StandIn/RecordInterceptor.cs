@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using Castle.DynamicProxy;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -9,7 +10,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// Backs a record made by <see cref="Record"/>: property values live in a dictionary by name,
     /// event handlers are kept per event, and members with a definition in <see cref="Record"/> are
-    /// computed by it. Any other method is not part of the stand-in and throws.
+    /// computed by it. A record is serialized as a <see cref="CompanyFileStore.StoredRecord"/>. Any
+    /// other method is not part of the stand-in and throws.
     /// </summary>
     [Serializable]
     public class RecordInterceptor : IInterceptor
@@ -29,6 +31,12 @@ namespace VALNEVIK.Huxley.StandIn
             var name = method.IsSpecialName && method.Name.IndexOf('_') > 0
                 ? method.Name.Substring(method.Name.IndexOf('_') + 1)
                 : method.Name;
+
+            if (method.DeclaringType == typeof(ISerializable))
+            {
+                CompanyFileStore.StoredRecord.Write(invocation.Proxy, (SerializationInfo)invocation.Arguments[0]);
+                return;
+            }
 
             var definition = Record.FindDefinition(method.DeclaringType, name);
             if (definition != null && !method.Name.StartsWith("set_"))
