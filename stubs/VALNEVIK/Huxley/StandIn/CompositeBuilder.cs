@@ -74,7 +74,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
 
                 var rows = Rows(companyFile, set.Source);
-                if (isRequested && version.Count != -1 && IsCurrent(version, rows, set.RowType, set.Kind != Kind.Section || set.SetType == SetType.DefaultAccount))
+                if (isRequested && version.Count != -1 && IsCurrent(version, rows, set.RowType, set.Kind != Kind.Section))
                 {
                     continue;
                 }
@@ -123,7 +123,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// The client takes the highest ChangeCtr of rows that carry one, the row count and (for
-        /// lists) the highest id.
+        /// lookup and reference sets, not sections such as the default accounts) the highest id.
         /// </summary>
         private static bool IsCurrent(IObjectSetVersion version, List<object> rows, Type rowType, bool isList)
         {
