@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using Xunit;
@@ -69,6 +75,129 @@ namespace VALNEVIK.Huxley.Tests
             invoice.SetContext(sale);
             Assert.Equal(context.ReturnActivitySlipTransaction.Id, invoice.ActivitySlipTransactionId);
             Assert.Equal(2m, invoice.BusinessObject.Lines.OfType<API.Entities.Lines.ISaleEventTimeBillingLine>().Single().UnitCount);
+        }
+        [Fact]
+        public void EachKindOfEntryPostsToTheLedgerAndTheJournalRowsNetToTheBalances()
+        {
+            var companyFile = Start.SignIn("CrossLedger");
+            var accounts = AccountsTests.Accounts(companyFile).ToDictionary(a => a.Identifier, a => a.Id);
+            var cheque = accounts["1-1110"];
+
+            // A journal: 1000 into the cheque account from retained earnings.
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = AccountsTests.Facade(context, new UIGeneralAccountingEvent(context.GetNewContainerObject().GeneralAccountingEvent), null);
+                var debit = journal.Lines.AddNew();
+                debit.Account = SalesTests.Account(companyFile, context, "Cheque Account");
+                debit.Debit = 1000m;
+                var credit = journal.Lines.AddNew();
+                credit.Account = SalesTests.Account(companyFile, context, "Retained Earnings");
+                credit.Credit = 1000m;
+                AccountsTests.Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject);
+            }
+
+            // An invoice of 500 + 50 GST, 330 of it paid into the cheque account.
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            SalesTests.Save(sale, SalesTests.NewInvoice(companyFile, sale, customer, (500m, "GST")));
+            var receive = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+            var payment = new UIReceivePaymentEvent(receive.GetNewContainerObjectForCard(customer).ReceivePayment);
+            payment.SetContext(receive);
+            payment.Account = SalesTests.Account(companyFile, receive, "Cheque Account");
+            payment.AmountReceived = 330m;
+            payment.Lines.Single().AppliedAmount = 330m;
+            receive.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = payment.BusinessObject;
+            receive.ProcessContainerObject();
+
+            // A bill of 300 + 30 GST, 165 of it paid from the cheque account.
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Coastal Supplies");
+            PurchasesTests.SaveBill(companyFile, supplier, 300m);
+            var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var billPayment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(cheque).PayBill);
+            billPayment.SetContext(pay);
+            billPayment.Card = billPayment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            billPayment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 165m;
+            pay.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = billPayment.BusinessObject;
+            pay.ProcessContainerObject();
+
+            // Spend 220 and receive 440, both tax inclusive at GST; transfer 100 to undeposited funds.
+            var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var spent = new UICashPaymentEvent(spend.GetNewContainerObject(cheque).CashPaymentEvent);
+            spent.SetContext(spend);
+            spent.IsTaxInclusive = true;
+            spent.PaidAmount = 220m;
+            var spentLine = spent.Lines.AddNew();
+            spentLine.Account = SalesTests.Account(companyFile, spend, "Purchases");
+            spentLine.TaxCode = SalesTests.TaxCode(companyFile, spend, "GST");
+            spend.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = spent.BusinessObject;
+            spend.ProcessContainerObject();
+            var receiveMoney = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+            var received = new UICashReceiptEvent(receiveMoney.GetNewContainerObject(cheque).CashReceiptEvent);
+            received.SetContext(receiveMoney);
+            received.IsTaxInclusive = true;
+            received.ReceivedAmount = 440m;
+            var receivedLine = received.Lines.AddNew();
+            receivedLine.Account = SalesTests.Account(companyFile, receiveMoney, "Sales");
+            receivedLine.TaxCode = SalesTests.TaxCode(companyFile, receiveMoney, "GST");
+            receiveMoney.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = received.BusinessObject;
+            receiveMoney.ProcessContainerObject();
+            var transferContext = (TransferMoneyEventContext)companyFile.GetNewContext(UIViewType.TransferMoneyEvent);
+            var transfer = new UITransferMoney(transferContext.GetNewContainerObject().TransferMoneyEvent);
+            transfer.SetContext(transferContext);
+            transfer.AccountFrom = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(cheque);
+            transfer.AccountTo = transfer.BuildLookup<UIAccountLookup, IAccountLookup>(accounts["1-1210"]);
+            transfer.Amount = 100;
+            transferContext.SetContainerContents += args => ((ITransferMoneyEventContainer)args.Container).TransferMoneyEvent = transfer.BusinessObject;
+            transferContext.ProcessContainerObject();
+
+            // A time-billing invoice of 2 hours at 95 + GST on a job, to the sales account.
+            var job = JobsTests.NewJob(companyFile, "500", "Fit-out", false);
+            var activityId = JobsTests.NewActivity(companyFile, "LAB", 95m, (a, context) =>
+            {
+                a.IncomeAccount = SalesTests.Account(companyFile, context, "Sales");
+                a.SoldTaxCode = SalesTests.TaxCode(companyFile, context, "GST");
+            });
+            JobsTests.NewSlip(companyFile, activityId, 7, 8, 2m, DateTime.Today, job.Id);
+            var billing = JobsTests.Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice);
+            var slips = billing.GetFilteredActivitySummaries(8, null, null, true, true).ActivitySlipSummaries.ToList();
+            Assert.Empty(JobsTests.Save(billing, c =>
+            {
+                ((TimeBillingInvoiceContainer)c).CustomerId = 8;
+                ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = slips;
+            }));
+
+            // Worked out by hand: cheque 1000 + 330 - 165 - 220 + 440 - 100; debtors 550 - 330 + 209;
+            // GST paid 30 + 20; creditors 330 - 165; GST collected 50 + 40 + 19; sales 500 + 400 + 190.
+            var expected = new Dictionary<string, decimal>
+            {
+                { "1-1110", 1285m }, { "1-1210", 100m }, { "1-1310", 429m }, { "1-1330", 50m }, { "2-1510", 165m },
+                { "2-1310", 109m }, { "3-8000", 1000m }, { "4-1000", 1090m }, { "5-1000", 500m },
+            };
+            Dictionary<int, decimal> balances;
+            using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
+            {
+                balances = context.GetBalancesAccountContainer(true).AccountBalances.ToDictionary(b => b.AccountId, b => b.CurrentBalance.Value);
+            }
+            Assert.Equal(expected.Values, expected.Keys.Select(k => balances[accounts[k]]));
+
+            // The transaction journal's rows net to each account's balance.
+            var credits = AccountsTests.Accounts(companyFile).Where(a => !a.IsHeader).ToDictionary(a => a.Identifier, a => a.IsCredit);
+            using (var context = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = context.GetTransactionsByAccount(null, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions;
+                var net = credits.Keys.Select(k => rows.Where(r => r.Account == k).Sum(r => ((r.Debit ?? 0m) - (r.Credit ?? 0m)) * (credits[k] ? -1 : 1))).ToList();
+                Assert.Equal(credits.Keys.Select(k => balances[accounts[k]]), net);
+            }
+
+            // The bank register runs to the cheque account's balance; the job earned the billed 190.
+            using (var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister))
+            {
+                var rows = context.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Select(s => new UIBankRegisterSummary(s)).ToList();
+                Assert.Equal(6, rows.Count);
+                Assert.Equal(1285m, rows.Last().Balance);
+            }
+            var summary = JobsTests.Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
+            Assert.Equal(190m, summary.CurrentBalanceIncome);
         }
     }
 }

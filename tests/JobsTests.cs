@@ -71,7 +71,7 @@ namespace VALNEVIK.Huxley.Tests
             return messages;
         }
 
-        private static UIJob NewJob(IUICompanyFile companyFile, string number, string name, bool header, UIJob parent = null)
+        internal static UIJob NewJob(IUICompanyFile companyFile, string number, string name, bool header, UIJob parent = null)
         {
             var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
             var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
@@ -83,18 +83,19 @@ namespace VALNEVIK.Huxley.Tests
             return job;
         }
 
-        internal static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate)
+        internal static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate, Action<UIActivity, ActivityDetailContext> edit = null)
         {
             var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
             var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
             activity.ActivityId = identifier;
             activity.ActivityName = identifier + " work";
             activity.Rate = rate;
+            edit?.Invoke(activity, context);
             Assert.Empty(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject));
             return activity.Id;
         }
 
-        internal static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date)
+        internal static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date, int? jobId = null)
         {
             var context = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
             var slip = context.GetNewContainerObject().ActivitySlip;
@@ -104,6 +105,7 @@ namespace VALNEVIK.Huxley.Tests
             slip.Rate = context.CreateService<IActivityService>().GetDefaultRate(activityId, providerId, customerId);
             slip.UnitCount = units;
             slip.Date = date;
+            slip.JobId = jobId;
             Assert.Empty(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip));
             return slip;
         }

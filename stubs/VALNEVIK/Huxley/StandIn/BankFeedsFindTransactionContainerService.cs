@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IBankFeedsFindTransactionContainer> GetUnreconciledJournalTransactions(IEnumerable<IObjectSetVersion> objectSetVersions, IBankFeedsFindTransactionFilter filter)
         {
-            var lines = BankingJournal.Lines(Data)
+            var lines = Ledger.Lines(Data)
                 .Where(l => !l.ReconciledDate.HasValue && l.EventNumber != null)
                 .Where(l => filter?.AccountId == null || l.AccountId == filter.AccountId)
                 .Where(l => filter?.FromAmount == null || l.Amount >= filter.FromAmount)

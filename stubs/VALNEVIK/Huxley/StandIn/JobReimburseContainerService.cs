@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
@@ -42,15 +43,15 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var reimbursed = ReimbursedIds();
             return JobsRecords.JobLines(Data)
-                .Where(l => !l.Line.IsCredit && "569".IndexOf(l.Account.Identifier?.FirstOrDefault() ?? ' ') >= 0)
+                .Where(l => l.Line.SourceJournal == SourceJournalType.General && !l.Line.IsCredit && "569".IndexOf(l.Account.Identifier?.FirstOrDefault() ?? ' ') >= 0)
                 .Where(l => jobs.TryGetValue(l.Line.JobId.Value, out var job) && job.IsTrackingReimbursements)
                 .Select(l => Record.Create<ICustomerReimburseSummary>(new Dictionary<string, object>
                 {
-                    { "Id", l.Journal.Id * 1000 + l.Index + 1 },
-                    { "EventId", l.Journal.Id },
-                    { "LineId", l.Index },
-                    { "Description", string.IsNullOrEmpty(l.Line.Description) ? l.Journal.Memo : l.Line.Description },
-                    { "DateOccurred", l.Journal.DateOccurred },
+                    { "Id", l.Line.Id },
+                    { "EventId", l.Line.EventId },
+                    { "LineId", l.Line.Id % 1000 },
+                    { "Description", string.IsNullOrEmpty(l.Line.Description) ? l.Line.Memo : l.Line.Description },
+                    { "DateOccurred", l.Line.Date },
                     { "JobId", l.Line.JobId.Value },
                     { "JobNumber", jobs[l.Line.JobId.Value].Identifier },
                     { "Cost", (decimal?)l.Amount },

@@ -96,23 +96,17 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The posted journal lines assigned to a job, with their journal, each line's total
-        /// counted on the natural side of its account (so an expense debit and an income credit
-        /// both count up).
+        /// The posted ledger lines assigned to a job, each counted on the natural side of its
+        /// account (so an expense debit and an income credit both count up).
         /// </summary>
-        public static IEnumerable<(IGeneralAccountingEvent Journal, int Index, IGeneralAccountingEventLine Line, IAccount Account, decimal Amount)> JobLines(CompanyFileData data)
+        public static IEnumerable<(Ledger.Line Line, IAccount Account, decimal Amount)> JobLines(CompanyFileData data)
         {
             var accounts = data.List<IAccount>(SetType.AccountSet).ToDictionary(a => a.Id);
-            foreach (var journal in data.List<IGeneralAccountingEvent>(SetType.GeneralAccountingEventSet))
+            foreach (var line in Ledger.Lines(data).Where(l => l.JobId.HasValue))
             {
-                for (var index = 0; index < journal.Lines.Count; index++)
+                if (accounts.TryGetValue(line.AccountId, out var account))
                 {
-                    var line = journal.Lines[index];
-                    if (line.JobId.HasValue && line.AccountId.HasValue && accounts.TryGetValue(line.AccountId.Value, out var account))
-                    {
-                        var total = Ledger.LineTotal(line);
-                        yield return (journal, index, line, account, line.IsCredit == account.IsCredit ? total : -total);
-                    }
+                    yield return (line, account, line.IsCredit == account.IsCredit ? line.Amount : -line.Amount);
                 }
             }
         }

@@ -2,17 +2,46 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// What the recorded journal entries post to the accounts: each line debits or credits its
-    /// account with its amount plus its tax.
+    /// The one posting path: the ledger lines every kind of stored entry posts, each entry's once.
+    /// A line's net amount goes to its account and its tax to the tax code's collected or paid
+    /// account, on the line's side; the entry's own account (bank, trade debtors, trade
+    /// creditors) takes the balancing line, which comes first. Balances, the transaction journal,
+    /// find transactions, the bank register, reconciling and job balances all read these lines.
+    /// Each line has a fixed id (entry kind, entry id, line number), so its reconciled state can be
+    /// kept with it. A new kind of entry adds its entries to <see cref="Lines"/> through
+    /// <see cref="Entry"/>.
     /// </summary>
     public static class Ledger
     {
+        public class Line
+        {
+            public int Id { get; set; }
+            public int EventId { get; set; }
+            public string EventNumber { get; set; }
+            public SourceJournalType SourceJournal { get; set; }
+            public DateTime Date { get; set; }
+            public string Memo { get; set; }
+            public string Description { get; set; }
+            public int AccountId { get; set; }
+            public int OtherAccountId { get; set; }
+            public bool IsSplit { get; set; }
+            public bool IsCredit { get; set; }
+            public decimal Amount { get; set; }
+            public int? JobId { get; set; }
+            public bool IsTax { get; set; }
+            public bool IsReversal { get; set; }
+            public bool IsPeriod13 { get; set; }
+            public DateTime? ReconciledDate { get; set; }
+        }
+
         public static decimal LineTotal(IGeneralAccountingEventLine line)
         {
             var tax = line.TaxTransaction?.EffectiveTaxAmount?.Value ?? 0m;
@@ -30,30 +59,139 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The movement of an account from the recorded journal entries up to a date: debits less
-        /// credits for a debit account, credits less debits for a credit account.
+        /// The lines of every stored entry, in date order: general journals, spend and receive
+        /// money, transfers, sales and customer payments, bills and bill payments.
+        /// </summary>
+        public static IEnumerable<Line> Lines(CompanyFileData data)
+        {
+            var reconciled = data.List<object>(SetType.ReconciledJournalLine).ToDictionary(r => Record.Get<int>(r, "Id"), r => Record.Get<DateTime?>(r, "ReconciledDate"));
+            var taxCodes = data.List<ITaxCode>(SetType.TaxCodeSet).ToDictionary(t => t.Id);
+            var debtors = DefaultAccount(data, DefaultAccountSettingType.TradeDebitors);
+            var creditors = DefaultAccount(data, DefaultAccountSettingType.TradeCreditors);
+            var lines = new List<Line>();
+            foreach (var payment in data.List<object>(SetType.CashPaymentEvent))
+            {
+                lines.AddRange(Entry(1, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
+            }
+            foreach (var receipt in data.List<object>(SetType.CashReceiptEvent))
+            {
+                lines.AddRange(Entry(2, receipt, SourceJournalType.CashReceipt, Balanced(Record.Get<int?>(receipt, "AccountId") ?? 0, false, Allocations(receipt, taxCodes, true, 0))));
+            }
+            foreach (var transfer in data.List<object>(SetType.TransferMoneyEvent))
+            {
+                var amount = Record.Get<decimal>(transfer, "Amount");
+                lines.AddRange(Entry(3, transfer, SourceJournalType.General, new[]
+                {
+                    new Line { AccountId = Record.Get<int?>(transfer, "FromAccountId") ?? 0, IsCredit = true, Amount = amount },
+                    new Line { AccountId = Record.Get<int?>(transfer, "ToAccountId") ?? 0, Amount = amount },
+                }));
+            }
+            foreach (var journal in data.List<object>(SetType.GeneralAccountingEventSet))
+            {
+                lines.AddRange(Entry(4, journal, SourceJournalType.General, Allocations(journal, taxCodes, null, 0)));
+            }
+            // A historical sale or bill is part of its card's opening balance and posts nothing.
+            foreach (var sale in data.List<object>(SetType.InvoiceItem).Where(s => !Record.Get<bool>(s, "IsHistorical")))
+            {
+                lines.AddRange(Entry(5, sale, SourceJournalType.Sales, Balanced(debtors, false, Allocations(sale, taxCodes, true, 0))));
+            }
+            foreach (var payment in data.List<object>(SetType.ReceivePayment))
+            {
+                lines.AddRange(Entry(6, payment, SourceJournalType.CashReceipt, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, false, Allocations(payment, taxCodes, true, debtors))));
+            }
+            foreach (var bill in data.List<object>(SetType.PurchaseEvent).Where(p => !Record.Get<bool>(p, "IsHistorical")))
+            {
+                lines.AddRange(Entry(7, bill, SourceJournalType.Purchases, Balanced(creditors, true, Allocations(bill, taxCodes, false, 0))));
+            }
+            foreach (var payment in data.List<object>(SetType.PayBillEvent))
+            {
+                lines.AddRange(Entry(8, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
+            }
+            foreach (var line in lines)
+            {
+                line.ReconciledDate = reconciled.TryGetValue(line.Id, out var date) ? date ?? line.Date : (DateTime?)null;
+            }
+            return lines.OrderBy(l => l.Date).ThenBy(l => l.Id).ToList();
+        }
+
+        /// <summary>
+        /// The account a company file uses by default for the purpose; 0 when none is set.
+        /// </summary>
+        public static int DefaultAccount(CompanyFileData data, DefaultAccountSettingType settingType)
+        {
+            return data.List<IDefaultAccountSetting>(SetType.DefaultAccount).FirstOrDefault(s => s.SettingType == settingType)?.AccountId ?? 0;
+        }
+
+        /// <summary>
+        /// A line per stored line with an amount, to its account (or the given one when it names
+        /// none), on the given side or, for a journal, its own; and a line for its tax to the tax
+        /// code's account.
+        /// </summary>
+        private static IEnumerable<Line> Allocations(object entry, IDictionary<int, ITaxCode> taxCodes, bool? isCredit, int otherwiseAccountId)
+        {
+            foreach (var stored in PurchaseEvents.Lines(entry))
+            {
+                var side = isCredit ?? Record.Get<bool>(stored, "IsCredit");
+                var amount = Record.Get<IAmount>(stored, "Amount")?.Value ?? 0m;
+                var tax = Record.Get<ITaxTransaction>(stored, "TaxTransaction");
+                var taxAmount = tax?.EffectiveTaxAmount?.Value ?? 0m;
+                var accountId = Record.Get<int?>(stored, "AccountId") ?? 0;
+                if (amount != 0m)
+                {
+                    yield return new Line { AccountId = accountId == 0 ? otherwiseAccountId : accountId, IsCredit = side, Amount = amount, JobId = Record.Get<int?>(stored, "JobId"), Description = Record.Get<string>(stored, "Description") };
+                }
+                if (taxAmount != 0m && tax.TaxCodeId.HasValue && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode))
+                {
+                    yield return new Line { AccountId = (tax.IsCollected ? taxCode.CollectedAccountId : taxCode.PaidAccountId) ?? 0, IsCredit = side, Amount = taxAmount, IsTax = true };
+                }
+            }
+        }
+
+        /// <summary>
+        /// The allocations with the entry's own account first, on the given side, for what
+        /// balances them.
+        /// </summary>
+        public static IEnumerable<Line> Balanced(int accountId, bool isCredit, IEnumerable<Line> allocations)
+        {
+            var list = allocations.ToList();
+            return new[] { new Line { AccountId = accountId, IsCredit = isCredit, Amount = list.Sum(a => a.IsCredit == isCredit ? -a.Amount : a.Amount) } }.Concat(list);
+        }
+
+        /// <summary>
+        /// The entry's lines numbered, with its number, date and memo; each line names the other
+        /// account of the entry, or is split when there are several (tax lines aside).
+        /// </summary>
+        public static IEnumerable<Line> Entry(int kind, object entry, SourceJournalType source, IEnumerable<Line> postings)
+        {
+            var list = postings.ToList();
+            var id = Record.Get<int>(entry, "Id");
+            for (var i = 0; i < list.Count; i++)
+            {
+                var line = list[i];
+                var others = list.Where(l => !l.IsTax && l.AccountId != line.AccountId).Select(l => l.AccountId).Distinct().ToList();
+                line.Id = kind * 10000000 + id * 1000 + i;
+                line.EventId = id;
+                line.EventNumber = Record.Get<string>(entry, "EventId");
+                line.SourceJournal = source;
+                line.Date = Record.Get<DateTime>(entry, "DateOccurred");
+                line.Memo = Record.Get<string>(entry, "Memo");
+                line.IsReversal = Record.Get<bool>(entry, "IsReversal");
+                line.IsPeriod13 = Record.Get<bool>(entry, "DateOccurredIs13Period");
+                line.OtherAccountId = others.Count == 1 ? others[0] : 0;
+                line.IsSplit = others.Count > 1;
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The movement of an account from the posted lines up to a date: debits less credits for
+        /// a debit account, credits less debits for a credit account.
         /// </summary>
         public static decimal Movement(CompanyFileData data, IAccount account, DateTime? upTo = null)
         {
-            var movement = 0m;
-            var taxCodes = data.List<ITaxCode>(SetType.TaxCodeSet).ToDictionary(t => t.Id);
-            foreach (var journal in data.List<IGeneralAccountingEvent>(SetType.GeneralAccountingEventSet).Where(j => !upTo.HasValue || j.DateOccurred <= upTo.Value))
-            {
-                foreach (var line in journal.Lines)
-                {
-                    // The net amount goes to the line's account, the tax to the tax code's
-                    // collected or paid account, both on the line's side.
-                    var posted = line.AccountId == account.Id ? line.Amount?.Value ?? 0m : 0m;
-                    var tax = line.TaxTransaction;
-                    if (tax?.TaxCodeId != null && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode)
-                        && (tax.IsCollected ? taxCode.CollectedAccountId : taxCode.PaidAccountId) == account.Id)
-                    {
-                        posted += tax.EffectiveTaxAmount?.Value ?? 0m;
-                    }
-                    movement += line.IsCredit == account.IsCredit ? posted : -posted;
-                }
-            }
-            return movement + BankingJournal.Movement(data, account, upTo);
+            return Lines(data)
+                .Where(l => l.AccountId == account.Id && (!upTo.HasValue || l.Date <= upTo.Value))
+                .Sum(l => l.IsCredit == account.IsCredit ? l.Amount : -l.Amount);
         }
 
         /// <summary>

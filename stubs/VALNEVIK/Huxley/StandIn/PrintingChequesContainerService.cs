@@ -13,7 +13,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The spend money entries of an account to print cheques for, filtered by cheque number,
+    /// The spend money entries and bill payments of an account to print cheques for, filtered by cheque number,
     /// date and whether printed; saving marks the cheques handed back printed, each with the
     /// cheque number it was printed under.
     /// </summary>
@@ -25,23 +25,25 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IPrintingChequesContainer> GetPrintingChequeSummaries(IEnumerable<IObjectSetVersion> objectSetVersions, int? accountId, string chequeFromId, string chequeToId, ChequeTypeFilter chequeTypeFilter, DateTime? fromDate, DateTime? toDate, bool selectUnprintedOnly)
         {
-            var summaries = Data.List<ICashPaymentEvent>(SetType.CashPaymentEvent)
+            var summaries = Data.List<object>(SetType.CashPaymentEvent).Select(p => (Payment: p, Type: PrintingChequeType.CashPayment))
+                .Concat(Data.List<object>(SetType.PayBillEvent).Select(p => (Payment: p, Type: PrintingChequeType.PayBill)))
+                .Select(p => (p.Payment, p.Type, AccountId: Record.Get<int?>(p.Payment, "AccountId"), Number: Record.Get<string>(p.Payment, "EventId"), Date: Record.Get<DateTime>(p.Payment, "DateOccurred"), Printed: Record.Get<bool>(p.Payment, "ChequeAlreadyPrinted")))
                 .Where(p => !accountId.HasValue || p.AccountId == accountId)
-                .Where(p => string.IsNullOrEmpty(chequeFromId) || string.CompareOrdinal(p.EventId, chequeFromId) >= 0)
-                .Where(p => string.IsNullOrEmpty(chequeToId) || string.CompareOrdinal(p.EventId, chequeToId) <= 0)
-                .Where(p => (!fromDate.HasValue || p.DateOccurred >= fromDate) && (!toDate.HasValue || p.DateOccurred <= toDate))
-                .Where(p => !selectUnprintedOnly || !p.ChequeAlreadyPrinted)
-                .OrderBy(p => p.EventId)
+                .Where(p => string.IsNullOrEmpty(chequeFromId) || string.CompareOrdinal(p.Number, chequeFromId) >= 0)
+                .Where(p => string.IsNullOrEmpty(chequeToId) || string.CompareOrdinal(p.Number, chequeToId) <= 0)
+                .Where(p => (!fromDate.HasValue || p.Date >= fromDate) && (!toDate.HasValue || p.Date <= toDate))
+                .Where(p => !selectUnprintedOnly || !p.Printed)
+                .OrderBy(p => p.Number)
                 .Select(p => Record.Create<IPrintingChequeSummary>(new Dictionary<string, object>
                 {
-                    { nameof(IPrintingChequeSummary.Id), p.Id },
-                    { nameof(IPrintingChequeSummary.ChequeNumber), p.EventId },
-                    { nameof(IPrintingChequeSummary.DateOccurred), p.DateOccurred },
-                    { nameof(IPrintingChequeSummary.Payee), p.Memo },
-                    { nameof(IPrintingChequeSummary.Amount), PurchaseEvents.TotalAmount(p) },
-                    { nameof(IPrintingChequeSummary.ChequeAlreadyPrinted), p.ChequeAlreadyPrinted },
+                    { nameof(IPrintingChequeSummary.Id), Record.Get<int>(p.Payment, "Id") },
+                    { nameof(IPrintingChequeSummary.ChequeNumber), p.Number },
+                    { nameof(IPrintingChequeSummary.DateOccurred), p.Date },
+                    { nameof(IPrintingChequeSummary.Payee), Record.Get<string>(p.Payment, "Memo") },
+                    { nameof(IPrintingChequeSummary.Amount), PurchaseEvents.TotalAmount(p.Payment) },
+                    { nameof(IPrintingChequeSummary.ChequeAlreadyPrinted), p.Printed },
                     { nameof(IPrintingChequeSummary.AccountId), p.AccountId ?? 0 },
-                    { nameof(IPrintingChequeSummary.ChequeType), PrintingChequeType.CashPayment },
+                    { nameof(IPrintingChequeSummary.ChequeType), p.Type },
                 }))
                 .ToList();
             return CompositeBuilder.Build<IPrintingChequesContainer>(CompanyFile, objectSetVersions, new PrintingChequesContainer { PrintingChequeSummaries = summaries }, false, out _);
@@ -77,10 +79,11 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var summary in summaries)
             {
-                var payment = Data.Get<ICashPaymentEvent>(SetType.CashPaymentEvent, summary.Id);
-                payment.ChequeAlreadyPrinted = true;
-                payment.EventId = summary.ChequeNumber;
-                Data.Save(SetType.CashPaymentEvent, payment);
+                var setType = summary.ChequeType == PrintingChequeType.PayBill ? SetType.PayBillEvent : SetType.CashPaymentEvent;
+                var payment = Data.Get<object>(setType, summary.Id);
+                Record.Set(payment, "ChequeAlreadyPrinted", true);
+                Record.Set(payment, "EventId", summary.ChequeNumber);
+                Data.Save(setType, payment);
             }
             return true;
         }

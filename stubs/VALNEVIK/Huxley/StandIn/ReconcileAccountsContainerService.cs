@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return null;
             }
             var upTo = findFilter.StatementDate;
-            var lines = BankingJournal.Lines(Data)
+            var lines = Ledger.Lines(Data)
                 .Where(l => l.AccountId == account.Id && !l.ReconciledDate.HasValue && (!upTo.HasValue || l.Date <= upTo.Value))
                 .OrderBy(l => l.Date).ThenBy(l => l.Id)
                 .Select(Summary)
@@ -100,7 +100,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public bool UndoReconciliation(int id, DateTime? statementDate)
         {
-            var lines = BankingJournal.Lines(Data).Where(l => l.AccountId == id && l.ReconciledDate.HasValue && (!statementDate.HasValue || l.ReconciledDate == statementDate)).ToList();
+            var lines = Ledger.Lines(Data).Where(l => l.AccountId == id && l.ReconciledDate.HasValue && (!statementDate.HasValue || l.ReconciledDate == statementDate)).ToList();
             foreach (var line in lines)
             {
                 Data.Delete(SetType.ReconciledJournalLine, line.Id);
@@ -118,7 +118,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
         }
 
-        private static IReconcileTransactionJournalLineSummary Summary(BankingJournal.Line line)
+        private static IReconcileTransactionJournalLineSummary Summary(Ledger.Line line)
         {
             return Record.Create<IReconcileTransactionJournalLineSummary>(new Dictionary<string, object>
             {
