@@ -2,19 +2,23 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.CustomLists;
 using VALNEVIK.Huxley.UI.Model.Facades.Identifiers;
 using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using Xunit;
+using Record = VALNEVIK.Huxley.StandIn.Record;
 
 namespace VALNEVIK.Huxley.Tests
 {
@@ -305,6 +309,32 @@ namespace VALNEVIK.Huxley.Tests
             var saved = ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject();
             Assert.Equal("Retail", saved.PriceLevels.Single(p => p.Index == 1).Name);
             Assert.Equal("Account Manager", saved.CustomFields.Single(f => f.Type == CustomFieldType.Supplier && f.FieldIndex == 0).Name);
+        }
+
+        [Fact]
+        public void ACardShowsItsCustomListLabelsAndTheListValueStoredOnIt()
+        {
+            var companyFile = Start.SignIn("CustomListValues");
+            // No screen adds a value to a custom list: it comes with the file.
+            var data = ((StandInCompanyFile)((UICompanyFile)companyFile).BusinessObject).Data;
+            var list = data.List<ICustomList>(SetType.CustomListItem).Single(l => l.Type == CustomListType.Customer && l.ListIndex == 0);
+            data.Save(SetType.CustomListValue, Record.Create<ICustomListValue>(new Dictionary<string, object> { { "CustomListId", list.Id }, { "Value", "North" } }));
+
+            var values = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomListValues;
+            var cardId = SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                card.CompanyName = "Harbour Traders";
+                card.CustomListValue1 = card.BuildLookup<UICustomListValueLookup, ICustomListValueLookup>(values.Single().Id);
+            });
+
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = Facade(context, context.GetContainerObjectByType(CardType.Customer, cardId).Card);
+                card.InjectCustomListValues(new ICustomListValue[0]);
+                Assert.Equal(new[] { "Custom List #1:", "Custom List #2:", "Custom List #3:" }, new[] { card.CustomList1, card.CustomList2, card.CustomList3 });
+                Assert.Equal(new[] { "Custom Field #1:", "Custom Field #2:", "Custom Field #3:" }, new[] { card.CustomField1, card.CustomField2, card.CustomField3 });
+                Assert.Equal("North", card.CustomListValue1.Value);
+            }
         }
 
         [Fact]

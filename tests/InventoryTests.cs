@@ -40,6 +40,8 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(12.5m, reloaded.SoldItem.BaseSellingPrice);
             Assert.Equal(11m, reloaded.BusinessObject.SoldItem.PriceMatrix.Single(l => l.PriceLevelId == 2).PriceForQuantity);
             Assert.Equal("Level B:", reloaded.SoldItem.PriceLevelLabel2);
+            Assert.Equal(new[] { "Custom List #1:", "Custom List #3:" }, new[] { reloaded.CustomListLabel1, reloaded.CustomListLabel3 });
+            Assert.Equal(new[] { "Custom Field #1:", "Custom Field #3:" }, new[] { reloaded.CustomFieldLabel1, reloaded.CustomFieldLabel3 });
             companyFile.RefreshCache(new[] { SetType.PriceLevelItem });
             Assert.True(companyFile.TryGetLookupData<IPriceLevelLookup>(out var levels));
             Assert.Equal("Level B", new UIPriceLevelLookup(levels.Single(l => l.Index == 2)).Name);

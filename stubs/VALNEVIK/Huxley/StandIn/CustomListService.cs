@@ -11,10 +11,10 @@ using VALNEVIK.Huxley.API.Services.Entities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The stored custom lists. Their names, and those of the custom fields, break no business
-    /// rule; the screens check them against each other.
+    /// The stored custom lists and custom fields. Their names break no business rule; the screens
+    /// check them against each other.
     /// </summary>
-    public class CustomListService : StandInService, IIntCustomListService, IValidator
+    public class CustomListService : StandInService, IIntCustomListService, ICustomListService, ICustomFieldService, IValidator
     {
         public CustomListService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -23,6 +23,16 @@ namespace VALNEVIK.Huxley.StandIn
         public ICustomList GetItemById(int id)
         {
             return Data.Get<ICustomList>(SetType.CustomListItem, id);
+        }
+
+        public IEnumerable<ICustomList> GetAllCustomLists()
+        {
+            return Data.List<ICustomList>(SetType.CustomListItem).ToList();
+        }
+
+        public IEnumerable<ICustomField> GetAllCustomFields()
+        {
+            return Data.List<ICustomField>(SetType.CustomFieldItem).ToList();
         }
 
         public IEnumerable<IValidationResult> Validate(object entity)
