@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -243,6 +245,18 @@ namespace VALNEVIK.Huxley.Tests
                 var currencies = context.GetContainerObject().Currencies;
                 Assert.Equal(new[] { "NZD", "USD" }, currencies.Select(c => c.Code));
                 var usd = Facade(context, new UIForeignCurrency(currencies.Single(c => c.Code == "USD")), null);
+
+                // A US dollar amount shows in its currency's format, not in the user's.
+                var userCulture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Assert.Equal("$123,456,789.00", usd.PositiveAmountHint);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = userCulture;
+                }
 
                 // Tracking supplier deposits in the currency needs an asset account for them.
                 usd.IsSelectedPayableDepositsToSuppliers = true;
