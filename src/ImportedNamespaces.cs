@@ -33,6 +33,7 @@ namespace VALNEVIK.Huxley.API.Purchasing.Entities { }
 namespace VALNEVIK.Huxley.API.Repository.ARLive.Infrastructure { }
 namespace VALNEVIK.Huxley.API.Security.Cache { }
 namespace VALNEVIK.Huxley.API.Services.Accounting.ItemTracking { }
+namespace VALNEVIK.Huxley.API.Services.BusinessEventServices { }
 namespace VALNEVIK.Huxley.API.Services.CompanyFile.CompanyFileUpgrade { }
 namespace VALNEVIK.Huxley.API.Services.Core.ListServices { }
 namespace VALNEVIK.Huxley.API.Services.Core.ServiceLocation { }

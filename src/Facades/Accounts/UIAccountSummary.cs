@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Accounts
 		/// <summary>
 		/// Creates a new amount object on every read.
 		/// </summary>
-		public IAmount CurrentBalance => new UISummaryAmount(Context, null, null, BusinessObject.CurrentBalance, BusinessObject.CurrentBalance);
+		public IAmount CurrentBalance => new UISummaryAmount(Context, null, null, BusinessObject.CurrentBalance);
 
 		/// <summary>
 		/// Shows this single character for linked accounts, otherwise an empty string.

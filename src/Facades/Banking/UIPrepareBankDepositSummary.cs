@@ -80,7 +80,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         {
             get
             {
-                return new UISummaryAmount(this.Context, null, null, this.BusinessObject.Amount, this.BusinessObject.Amount);
+                return new UISummaryAmount(this.Context, null, null, this.BusinessObject.Amount);
             }
         }
 

@@ -170,7 +170,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
                     // Context must implement IServiceCreator; otherwise this cast throws
                     // InvalidCastException.
                     var _service = ((IServiceCreator)this.Context).CreateService<CoreServices.Accounting.IJournalService>(false);
-                    var item = _service.GetBusinessEvent(this.BusinessObject);
+                    CoreEntities.IBusinessEventBase item = _service.GetBusinessEvent(this.BusinessObject);
 
                     this._businessEvent = this.BuildUIObject(item) as UIBusinessEvent;
                 }

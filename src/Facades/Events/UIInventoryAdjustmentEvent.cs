@@ -13,7 +13,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Presentation.API;
 using VALNEVIK.Huxley.API.Services.Entities;
-using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 using VALNEVIK.Huxley.UI.Framework.BusinessRules.Rules;
 using VALNEVIK.Huxley.UI.Model.Facades.Buyers;
 using VALNEVIK.Huxley.UI.Model.Facades.Category;

@@ -323,7 +323,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         /// Gets the tax total.
         /// </summary>
         /// <value>The tax total.</value>
-        [MultiCurrencyAmountMappingAttribute(typeof(UIPurchaseEventFinancialLine), nameof(UIPurchaseEventFinancialLine.TaxAmount))]
+        [MultiCurrencyAmountMappingAttribute(typeof(UIPurchaseEventFinancialLine), "EffectiveTaxAmount")]
         public decimal TaxTotal
         {
             get

@@ -31,7 +31,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
     /// <summary>
     /// Represents a UI level object instance of an item line (ISaleEventItemLine extension)
     /// </summary>
-    public class UISaleEventItemLine : UISaleEventFinancialLine, IUIItemLine
+    public class UISaleEventItemLine : UISaleEventFinancialLine, IUIItemLine, IUIObject<ISaleEventItemLine>
     {
         #region Fields
 
@@ -257,7 +257,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         return;
                     }
                     var newTimeBillingLine =
-                      BuildUIObject<ISaleEventLineBase, UISaleEventTimeBillingLine>(SaleEventService.GetNewTimeBillingLine());
+                      BuildUIObject<ISaleEventTimeBillingLine, UISaleEventTimeBillingLine>(SaleEventService.GetNewTimeBillingLine());
                     // This is the position of this line in the parent list, found by matching
                     // business objects. If no line matches, the count equals the list length.
                     var index = ParentSale.Lines.TakeWhile(item => !item.BusinessObject.Equals(BusinessObject)).Count();

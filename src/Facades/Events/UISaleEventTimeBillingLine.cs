@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
     }
 
-    public class UISaleEventTimeBillingLine : UISaleEventFinancialLine, IUITimeBillingLine
+    public class UISaleEventTimeBillingLine : UISaleEventFinancialLine, IUITimeBillingLine, IUIObject<ISaleEventTimeBillingLine>
     {
         private UIItemActivityLookup _itemActivity;
         private UIActivity _activity;
@@ -190,7 +190,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     // for a new item line in the same slot of the parent sale.
                     if (_itemActivity.Id < 0)
                     {
-                        var saleEventItem = BuildUIObject<ISaleEventLineBase, UISaleEventItemLine>(SaleEventService.GetNewItemLine());
+                        var saleEventItem = BuildUIObject<ISaleEventItemLine, UISaleEventItemLine>(SaleEventService.GetNewItemLine());
                         var index = 0;
                         // Finds this line's position by business object equality. If nothing
                         // matches, index ends up equal to the line count.

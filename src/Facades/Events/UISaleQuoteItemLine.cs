@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
     /// <summary>
     /// Sales Quote Item Line
     /// </summary>
-    public class UISaleQuoteItemLine : UISaleQuoteFinancialLine, IUIItemLine
+    public class UISaleQuoteItemLine : UISaleQuoteFinancialLine, IUIItemLine, IUIObject<ISaleQuoteItemLine>
     {
         private UIItemLookup _itemLookup;
         private UIItemActivityLookup _itemActivity;
@@ -723,7 +723,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     // A positive id stands for a time-billing activity: this line is replaced in
                     // the parent's list, at the same position, by a time-billing line that copies
                     // its data.
-                    var uiSaleQuoteTimeBillingLine = BuildUIObject<ISaleQuoteLineBase, UISaleQuoteTimeBillingLine>(SaleQuoteService.GetNewTimeBillingLine());
+                    var uiSaleQuoteTimeBillingLine = BuildUIObject<ISaleQuoteTimeBillingLine, UISaleQuoteTimeBillingLine>(SaleQuoteService.GetNewTimeBillingLine());
                     // The position is counted up to the first line whose business object equals
                     // this one; if none matches, the count equals the list length.
                     var count = ParentSale.Lines.TakeWhile(item => !item.BusinessObject.Equals(BusinessObject)).Count();

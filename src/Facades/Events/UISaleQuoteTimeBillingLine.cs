@@ -18,7 +18,7 @@ using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 {
-    public class UISaleQuoteTimeBillingLine : UISaleQuoteFinancialLine, IUITimeBillingLine
+    public class UISaleQuoteTimeBillingLine : UISaleQuoteFinancialLine, IUITimeBillingLine, IUIObject<ISaleQuoteTimeBillingLine>
     {
         public UISaleQuoteTimeBillingLine()
         {
@@ -246,7 +246,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         // A negative id marks an entry that is not an activity, so this line is
                         // swapped for a new item line at the same position in the parent sale's
                         // lines.
-                        var itemLine = this.BuildUIObject<ISaleQuoteLineBase, UISaleQuoteItemLine>(SaleQuoteService.GetNewItemLine());
+                        var itemLine = this.BuildUIObject<ISaleQuoteItemLine, UISaleQuoteItemLine>(SaleQuoteService.GetNewItemLine());
                             
                         // Finds this line's index by matching business objects; the removed event
                         // is raised for the old line before the new item line replaces it in the

@@ -53,8 +53,8 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 ReceivePayment = payment,
                 NewPaymentDetails = GetNewPaymentDetails(),
-                SettleSaleReturnEventList = new List<API.Services.BusinessEventServices.IBusinessEventBase>(),
-                SaleDiscount = new List<API.Services.BusinessEventServices.IBusinessEventBase>(),
+                SettleSaleReturnEventList = new List<API.Entities.IBusinessEventBase>(),
+                SaleDiscount = new List<API.Entities.IBusinessEventBase>(),
             };
         }
 

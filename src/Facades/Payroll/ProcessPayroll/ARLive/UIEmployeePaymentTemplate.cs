@@ -345,7 +345,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
           var expenseLines = _uiLines.Where(a => a is UIEmployeePaymentTemplateExpenseLine).ToList();
           foreach (var line in expenseLines)
           {
-            var expenseLine = this.BuildUIObject<IEmployeePaymentTemplateLineBase, UIEmployeePaymentTemplateExpenseLineGenerated>(line.BusinessObject as IEmployeePaymentTemplateExpenseLine);
+            var expenseLine = this.BuildUIObject<IEmployeePaymentTemplateExpenseLine, UIEmployeePaymentTemplateExpenseLineGenerated>(line.BusinessObject as IEmployeePaymentTemplateExpenseLine);
             // AllowAdd is false on the added expense rows, so they do not offer adding new rows
             // from the grid.
             expenseLine.AllowAdd = false;

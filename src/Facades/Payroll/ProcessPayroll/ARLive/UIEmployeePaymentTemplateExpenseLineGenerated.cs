@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     /// <summary>
     /// Read-only expense line that is never focusable and shows no job.
     /// </summary>
-    public class UIEmployeePaymentTemplateExpenseLineGenerated : UIEmployeePaymentTemplateFinancialLine
+    public class UIEmployeePaymentTemplateExpenseLineGenerated : UIEmployeePaymentTemplateFinancialLine, IUIObject<IEmployeePaymentTemplateExpenseLine>
     {
         #region Fields
 

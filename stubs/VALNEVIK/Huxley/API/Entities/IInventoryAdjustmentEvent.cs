@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 
 namespace VALNEVIK.Huxley.API.Entities
 {

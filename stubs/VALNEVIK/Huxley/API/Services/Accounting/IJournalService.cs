@@ -1,6 +1,5 @@
 // Business-layer stand-in.
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.API.Services.Accounting

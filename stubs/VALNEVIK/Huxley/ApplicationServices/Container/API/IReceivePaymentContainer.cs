@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 
 namespace VALNEVIK.Huxley.ApplicationServices.Container.API
 {

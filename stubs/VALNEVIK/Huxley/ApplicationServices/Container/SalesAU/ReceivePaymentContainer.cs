@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Services.BusinessEventServices;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
 namespace VALNEVIK.Huxley.ApplicationServices.Container.SalesAU

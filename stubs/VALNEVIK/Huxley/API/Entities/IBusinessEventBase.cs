@@ -2,9 +2,8 @@
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Entities;
 
-namespace VALNEVIK.Huxley.API.Services.BusinessEventServices
+namespace VALNEVIK.Huxley.API.Entities
 {
     public interface IBusinessEventBase : IBusinessObject
     {
