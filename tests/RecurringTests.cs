@@ -179,6 +179,25 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AJournalUsedFromItsOwnScreenMovesItsScheduleOn()
+        {
+            var companyFile = Start.SignIn("RecurringUsed");
+            var due = DateTime.Today.AddDays(-2);
+            SaveRecurringJournal(companyFile, "Rent", due);
+            var row = List(companyFile).Single();
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetContainerObjectByActionId(row.ActionId).GeneralAccountingEvent), null);
+                Assert.Equal(500m, journal.TotalDebit);
+                Save<IRecordJournalContainer>(context, c => c.GeneralAccountingEvent = journal.BusinessObject);
+            }
+
+            row = List(companyFile).Single();
+            Assert.Equal(due.AddMonths(1), row.NextDue);
+            Assert.Equal(DateTime.Today, row.LastPosted);
+        }
+
+        [Fact]
         public void AlertChoicesSwitchTheScheduleAndActionKinds()
         {
             var companyFile = Start.SignIn("RecurringAlerts");

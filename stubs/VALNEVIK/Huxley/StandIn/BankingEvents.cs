@@ -67,6 +67,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 Record.Set(entry, "EventId", NextNumber(data, setType));
             }
+            RecurringSchedules.Used(data, entry);
             var id = data.Save(setType, entry);
             return data.Get<T>(setType, id);
         }

@@ -69,6 +69,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected override void Save(IRecordJournalContainer container)
         {
+            RecurringSchedules.Used(Data, container.GeneralAccountingEvent);
             UpdatedId = Data.Save(SetType.GeneralAccountingEventSet, container.GeneralAccountingEvent);
 
             // The accounts the entry posts to (its lines' and its tax codes') carry their new

@@ -161,22 +161,57 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Records the stored schedule once: makes its transaction from the template, dated the
-        /// due date, then posts the schedule today and moves it on one period; a schedule with a
-        /// count of times left counts one down, and one that has run out is no longer due. Gives
-        /// the transaction made (the schedule itself when it has no template to record); null when
-        /// the transaction could not be made, with the findings that stopped it.
+        /// due date, whose save moves the schedule on (see <see cref="Used"/>); a schedule with no
+        /// template to record is moved on here. Gives the transaction made (the schedule itself
+        /// when it has no template to record); null when the transaction could not be made, with
+        /// the findings that stopped it.
         /// </summary>
         public static object RecordDue(StandInCompanyFile companyFile, IBusinessObject schedule, List<IValidationResult> results)
         {
             var data = companyFile.Data;
-            var today = DateTime.Today;
-            var due = Record.Get<DateTime?>(schedule, "NextDue") ?? today;
+            var due = Record.Get<DateTime?>(schedule, "NextDue") ?? DateTime.Today;
             var template = data.Get<IAggregateRoot>(SetType.RecurringTemplate, Record.Get<int>(schedule, "TemplateId"));
             var made = Make(companyFile, template, due, results);
             if (made == null && template != null && KindOf(template).HasValue)
             {
                 return null;
             }
+            if (made == null)
+            {
+                MoveOn(data, schedule);
+            }
+            return made ?? (object)template ?? schedule;
+        }
+
+        /// <summary>
+        /// Before a new entry made from a template is stored: moves on the schedule that records
+        /// the template, once, whether the entry was made by the to-do list or on its own screen.
+        /// The stored entry keeps no mark of the template.
+        /// </summary>
+        public static void Used(CompanyFileData data, object entry)
+        {
+            var templateId = Record.Get<int?>(entry, "RecurringTemplateId");
+            if (!templateId.HasValue)
+            {
+                return;
+            }
+            Record.Values(entry).Remove("RecurringTemplateId");
+            var schedule = data.Find<IBusinessObject>(SetType.RecurringSchedule, s => Record.Get<int>(s, "TemplateId") == templateId.Value);
+            if (schedule != null)
+            {
+                MoveOn(data, schedule);
+            }
+        }
+
+        /// <summary>
+        /// Posts the stored schedule today and moves it on one period from its due date; a
+        /// schedule with a count of times left counts one down, and one that has run out is no
+        /// longer due.
+        /// </summary>
+        private static void MoveOn(CompanyFileData data, IBusinessObject schedule)
+        {
+            var today = DateTime.Today;
+            var due = Record.Get<DateTime?>(schedule, "NextDue") ?? today;
 
             // A schedule whose times have run out or whose next date is past its end date is no
             // longer due.
@@ -193,7 +228,6 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(schedule, "NextDue", finished ? null : (DateTime?)next);
             Record.Set(schedule, "NextDueDate", next);
             data.Save(SetType.RecurringSchedule, schedule);
-            return made ?? (object)template ?? schedule;
         }
 
         /// <summary>
@@ -207,7 +241,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Fills a new entry from a template: the template's values except its identity, and a
-        /// copy of each template line as a line of the entry.
+        /// copy of each template line as a line of the entry. The entry is marked with the
+        /// template, so its save moves the schedule on.
         /// </summary>
         public static T FromTemplate<T, TLine>(object template, T entry, DateTime date) where T : class where TLine : class
         {
@@ -217,6 +252,7 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(entry, value.Key, value.Value);
             }
             Record.Set(entry, "DateOccurred", date);
+            Record.Set(entry, "RecurringTemplateId", Record.Get<int>(template, "Id"));
             var templateLines = Record.Get<System.Collections.IEnumerable>(template, "Lines");
             if (templateLines == null)
             {

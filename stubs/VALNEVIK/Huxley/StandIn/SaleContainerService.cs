@@ -187,6 +187,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 Record.Set(sale, "EventId", SalesNumbering.Next(Data, setType == SetType.SaleOrderItem ? IdentifierSequenceEventType.Order : setType == SetType.SaleQuoteItem ? IdentifierSequenceEventType.Quote : IdentifierSequenceEventType.Sale));
             }
+            RecurringSchedules.Used(Data, sale);
             var id = Data.Save(setType, sale);
             var saved = Data.Get<object>(setType, id);
             savedSaleId = id;
