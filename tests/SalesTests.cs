@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -15,6 +16,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
 using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using Xunit;
@@ -104,6 +106,86 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("00000002", next.EventId);
             Assert.Throws<HuxleyUIException>(() => Save(nextContext, next));
         }
+        /// <summary>
+        /// A stocked item that sells at the price with the tax code, with the quantity on hand
+        /// taken in at the unit cost.
+        /// </summary>
+        internal static int StockedItem(IUICompanyFile companyFile, string number, decimal price, string taxCode, decimal onHand, decimal unitCost)
+        {
+            var codeContext = companyFile.GetNewContext(UIViewType.Item);
+            var itemId = InventoryTests.NewItem(companyFile, number, number, item =>
+            {
+                item.SoldItem.BaseSellingPrice = price;
+                item.SoldItem.SellTaxCode = TaxCode(companyFile, codeContext, taxCode);
+                item.PurchasedItem.BuyTaxCode = TaxCode(companyFile, codeContext, taxCode);
+            });
+            InventoryTests.Adjust(companyFile, itemId, onHand, unitCost);
+            // The company file's cache loader keeps the item lookups the item lines read.
+            companyFile.RefreshCache(new[] { SetType.SoldItem, SetType.SoldItemPriceMatrixLine, SetType.PurchasedItem });
+            return itemId;
+        }
+
+        /// <summary>
+        /// Adds an item line as a user does: the item first, then the quantity.
+        /// </summary>
+        internal static UISaleEventItemLine AddItem(UISaleEvent invoice, int itemId, decimal quantity)
+        {
+            invoice.Lines.AddNew();
+            var line = (UISaleEventItemLine)invoice.Lines.Last();
+            line.Item = line.BuildLookup<UIItemLookup, IItemLookup>(itemId);
+            line.UnitCount = quantity;
+            return line;
+        }
+
+        [Fact]
+        public void ItemInvoiceTakesTheItemsPriceAndTaxAndItsUnitsLeaveTheStock()
+        {
+            var companyFile = Start.SignIn("ItemInvoice");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var mug = StockedItem(companyFile, "MUG-12", 14.50m, "GST", 40m, 4.80m);
+            var jar = StockedItem(companyFile, "JAR-03", 7.25m, "FRE", 60m, 2.10m);
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            var mugLine = AddItem(invoice, mug, 6m);
+            var jarLine = AddItem(invoice, jar, 10m);
+
+            // 6 x 14.50 = 87.00 with 8.70 GST, 10 x 7.25 = 72.50 free of tax.
+            Assert.Equal(14.50m, mugLine.UnitAmount);
+            Assert.Equal("FRE", jarLine.TaxCode.Code);
+            Assert.Equal(159.50m, invoice.SubTotal);
+            Assert.Equal(8.70m, invoice.TaxTotal);
+            Assert.Equal(168.20m, invoice.Amount.Value);
+            context.IsCheckNegativeInventory = true;
+            Save(context, invoice);
+            Assert.Empty(context.BackOrderList);
+
+            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(new[] { 6m, 10m }, saved.Lines.OfType<UISaleEventItemLine>().Select(l => l.UnitCount));
+            Assert.Equal(168.20m, saved.Amount.Value);
+
+            // What is left is valued at the cost it came in at: 34 x 4.80 and 50 x 2.10.
+            var mugItem = InventoryTests.LoadItem(companyFile, mug);
+            Assert.Equal(34d, mugItem.OnHand);
+            Assert.Equal(string.Format("{0:c2}", 163.20m), mugItem.CurrentValue);
+            var jarItem = InventoryTests.LoadItem(companyFile, jar);
+            Assert.Equal(50d, jarItem.OnHand);
+            Assert.Equal(string.Format("{0:c2}", 105.00m), jarItem.CurrentValue);
+
+            // Selling more than is left names the item short of stock.
+            var shortContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var tooMany = NewInvoice(companyFile, shortContext, customer);
+            tooMany.EnterSalesLayoutType = LayoutType.Item;
+            AddItem(tooMany, mug, 40m);
+            shortContext.IsCheckNegativeInventory = true;
+            Save(shortContext, tooMany);
+            var backOrder = shortContext.BackOrderList.Single();
+            Assert.Equal("MUG-12", backOrder.ItemNumber);
+            Assert.Equal(6m, backOrder.Quantity);
+        }
+
         [Fact]
         public void SalesRegisterListsTheCustomersSavedInvoicesWithTheirBalance()
         {

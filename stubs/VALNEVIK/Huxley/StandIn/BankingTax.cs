@@ -33,7 +33,21 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 tax = Math.Round(amount.Value * rate / 100m, 2, MidpointRounding.AwayFromZero);
             }
+            SetTaxAmount(line, taxCode, isCollected, tax);
+        }
 
+        /// <summary>
+        /// Tax at the tax code's rate on a base price other than the line's amount (an item's
+        /// selling price or price level), leaving the line's amount as it is.
+        /// </summary>
+        public static void SetTaxOnBasePrice(object line, ITaxCode taxCode, bool isCollected, decimal taxBasePrice)
+        {
+            var rate = (decimal)(taxCode?.Rate ?? 0);
+            SetTaxAmount(line, taxCode, isCollected, Math.Round(taxBasePrice * rate / 100m, 2, MidpointRounding.AwayFromZero));
+        }
+
+        private static void SetTaxAmount(object line, ITaxCode taxCode, bool isCollected, decimal tax)
+        {
             Record.Set(line, "TaxTransaction", taxCode == null ? null : Record.Create<ITaxTransaction>(new Dictionary<string, object>
             {
                 { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode.Id },

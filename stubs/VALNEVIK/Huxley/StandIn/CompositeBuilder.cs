@@ -44,6 +44,9 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.PriceLevelItem, SetType.PriceLevelItem, typeof(IPriceLevelLookup), Kind.Lookup, null),
             (SetType.PurchasedItem, SetType.ItemItem, typeof(IPurchasedItemLookup), Kind.Lookup, null),
             (SetType.SupplierBuyingDetail, SetType.CardItemWithPriceLevels, typeof(ISupplierBuyingDetailsLookup), Kind.Lookup, null),
+            (SetType.SoldItem, SetType.ItemItem, typeof(ISoldItemLookup), Kind.Lookup, null),
+            (SetType.SoldItemPriceMatrixLine, SetType.SoldItemPriceMatrixLine, typeof(ISoldItemPriceMatrixLineLookup), Kind.Lookup, null),
+            (SetType.CustomerSellingDetail, SetType.CardItemWithPriceLevels, typeof(ICustomerSellingDetailsLookup), Kind.Lookup, null),
         };
 
         /// <summary>
@@ -106,6 +109,17 @@ namespace VALNEVIK.Huxley.StandIn
 
         private static List<object> Rows(StandInCompanyFile companyFile, SetType source)
         {
+            if (source == SetType.SoldItemPriceMatrixLine)
+            {
+                // The price matrix lines of every sold item, each naming the item it prices.
+                return companyFile.Data.List<IItem>(SetType.ItemItem).Where(i => i.SoldItem != null)
+                    .SelectMany(i => i.SoldItem.PriceMatrix.Select((line, index) => (object)Record.Create<ISoldItemPriceMatrixLine>(new Dictionary<string, object>(Record.Values(line))
+                    {
+                        ["Id"] = i.Id * 100 + index + 1,
+                        ["SoldItemId"] = i.Id,
+                    })))
+                    .ToList();
+            }
             var rows = companyFile.Data.List<object>(source);
             if (source == SetType.UserPreferences)
             {

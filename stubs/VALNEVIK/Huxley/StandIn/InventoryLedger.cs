@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
@@ -11,43 +12,78 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The stock movements of a company file, read from its stored inventory adjustments and
-    /// builds: what is on hand and what it is worth is always the sum of these.
+    /// The stock movements of a company file, read from its stored inventory adjustments, builds,
+    /// receipts, bills and sales: what is on hand and what it is worth is always the sum of these.
     /// </summary>
     public static class InventoryLedger
     {
         public static IEnumerable<InventoryMovement> Movements(CompanyFileData data)
         {
+            var movements = new List<InventoryMovement>();
             foreach (var adjustment in data.List<IInventoryAdjustmentEvent>(SetType.InventoryAdjustmentEvent))
             {
                 foreach (var line in adjustment.Lines.Where(l => l.ItemId.HasValue))
                 {
-                    yield return Make(adjustment.Id, adjustment.EventId, adjustment.DateOccurred, adjustment.Memo, InventorySourceType.InventoryAdjustment,
-                        line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount);
+                    movements.Add(Make(adjustment.Id, adjustment.EventId, adjustment.DateOccurred, adjustment.Memo, InventorySourceType.InventoryAdjustment,
+                        line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount));
                 }
             }
             foreach (var build in data.List<IBuildItemEvent>(SetType.BuildItemEvent))
             {
                 foreach (var line in build.Lines.Where(l => l.ItemId.HasValue))
                 {
-                    yield return Make(build.Id, build.EventId, build.DateOccurred, build.Memo, InventorySourceType.BuildItem,
-                        line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount);
+                    movements.Add(Make(build.Id, build.EventId, build.DateOccurred, build.Memo, InventorySourceType.BuildItem,
+                        line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount));
                 }
             }
-            // Items received on a purchase order come in at the order line's unit price.
-            foreach (var receipt in data.List<IReceiveItemEvent>(SetType.ReceiveItemEvent))
+            var bills = data.List<IPurchaseEvent>(SetType.PurchaseEvent).ToList();
+            var receipts = data.List<IReceiveItemEvent>(SetType.ReceiveItemEvent).ToList();
+            // Items received on a purchase order come in at the order line's unit price; an order
+            // made into a bill is read from the bill, whose lines keep the order's line ids.
+            foreach (var receipt in receipts)
             {
-                var order = data.Get<IPurchaseOrder>(SetType.PurchaseOrder, Record.Get<int>(receipt, "PurchaseOrderId"));
+                var orderId = Record.Get<int>(receipt, "PurchaseOrderId");
+                var order = (object)data.Get<IPurchaseOrder>(SetType.PurchaseOrder, orderId) ?? bills.FirstOrDefault(b => b.SourcePurchaseOrderId == orderId);
                 foreach (var line in receipt.Lines)
                 {
-                    var ordered = order?.Lines.OfType<IPurchaseOrderItemLine>().FirstOrDefault(l => l.Id == line.PurchaseOrderItemLineId);
-                    if (ordered?.ItemId != null)
+                    var ordered = PurchaseEvents.Lines(order).FirstOrDefault(l => Record.Get<int>(l, "Id") == line.PurchaseOrderItemLineId && PurchaseEvents.Is(l, "ItemLine"));
+                    var itemId = ordered == null ? null : Record.Get<int?>(ordered, "ItemId");
+                    if (itemId.HasValue)
                     {
-                        yield return Make(order.Id, order.EventId, Record.Get<DateTime>(receipt, "DateOccurred"), order.Memo, InventorySourceType.ReceiveItems,
-                            ordered.ItemId.Value, ordered.LocationId, line.UnitCount, line.UnitCount * (ordered.UnitAmount?.Value ?? 0m));
+                        movements.Add(Make(Record.Get<int>(order, "Id"), Record.Get<string>(order, "EventId"), Record.Get<DateTime>(receipt, "DateOccurred"), Record.Get<string>(order, "Memo"), InventorySourceType.ReceiveItems,
+                            itemId.Value, Record.Get<int?>(ordered, "LocationId"), line.UnitCount, line.UnitCount * (Record.Get<IMutableAmount>(ordered, "UnitAmount")?.Value ?? 0m)));
                     }
                 }
             }
+            // A bill brings in what it buys at its net amount, less what was already received on
+            // the order it was made from.
+            foreach (var bill in bills)
+            {
+                foreach (var line in bill.Lines.OfType<IPurchaseEventItemLine>().Where(l => l.ItemId.HasValue && l.UnitCount != 0m))
+                {
+                    var received = receipts.Where(r => bill.SourcePurchaseOrderId.HasValue && Record.Get<int>(r, "PurchaseOrderId") == bill.SourcePurchaseOrderId.Value)
+                        .SelectMany(r => r.Lines).Where(r => r.PurchaseOrderItemLineId == line.Id).Sum(r => r.UnitCount);
+                    var quantity = line.UnitCount - received;
+                    if (quantity != 0m)
+                    {
+                        movements.Add(Make(bill.Id, bill.EventId, bill.DateOccurred, bill.Memo, InventorySourceType.Purchase,
+                            line.ItemId.Value, line.LocationId, quantity, Math.Round((line.Amount?.Value ?? 0m) * quantity / line.UnitCount, 2, MidpointRounding.AwayFromZero)));
+                    }
+                }
+            }
+            // A sale takes its units out at the average cost of what is on hand on its date.
+            foreach (var sale in data.List<ISaleEvent>(SetType.InvoiceItem).OrderBy(s => s.DateOccurred).ThenBy(s => s.Id).ToList())
+            {
+                foreach (var line in sale.Lines.OfType<ISaleEventItemLine>().Where(l => l.ItemId.HasValue && l.UnitCount != 0m))
+                {
+                    var before = movements.Where(m => m.ItemId == line.ItemId.Value && m.Date.Date <= sale.DateOccurred.Date).ToList();
+                    var onHand = before.Sum(m => m.Quantity);
+                    var cost = onHand > 0m ? before.Sum(m => m.Value) / onHand : 0m;
+                    movements.Add(Make(sale.Id, sale.EventId, sale.DateOccurred, sale.Memo, InventorySourceType.Sale,
+                        line.ItemId.Value, line.LocationId, -line.UnitCount, -Math.Round(line.UnitCount * cost, 2, MidpointRounding.AwayFromZero)));
+                }
+            }
+            return movements;
         }
 
         public static decimal OnHand(CompanyFileData data, int itemId)

@@ -235,7 +235,8 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The stand-in sells without checking stock, so no line goes on back order.
+        /// Saves the sale and lists each item it sells more of than was on hand without it, with
+        /// the units short.
         /// </summary>
         public bool ProcessContainerWithNegativeInventoryCheck(ISaleContainer container, int saveEventId, bool dataRecordIsNew, List<SaleEventItemLineObject> saleItemLines, out IEnumerable<IValidationResult> results, out int savedSaleId, out Guid savedSaleUId, out int savedCardId, out string savedEventId, out IEnumerable<IBackOrderListSummary> backOrderList)
         {
@@ -243,7 +244,23 @@ namespace VALNEVIK.Huxley.StandIn
             savedSaleUId = Guid.Empty;
             savedCardId = 0;
             savedEventId = null;
-            backOrderList = new List<IBackOrderListSummary>();
+            var sale = (container as ISaleEventContainer)?.SaleEvent;
+            var movements = InventoryLedger.Movements(Data).Where(m => sale == null || m.Type != InventorySourceType.Sale || m.EventRecordId != sale.Id).ToList();
+            backOrderList = (sale?.Lines ?? new List<ISaleEventLineBase>()).OfType<ISaleEventItemLine>().Where(l => l.ItemId.HasValue)
+                .GroupBy(l => l.ItemId.Value)
+                .Select(g => (Item: Data.Get<IItem>(SetType.ItemItem, g.Key), Short: g.Sum(l => l.UnitCount) - movements.Where(m => m.ItemId == g.Key).Sum(m => m.Quantity), LocationId: g.First().LocationId))
+                .Where(s => s.Item?.InventoriedItem != null && s.Short > 0m)
+                .Select(s => Record.Create<IBackOrderListSummary>(new Dictionary<string, object>
+                {
+                    { nameof(IBackOrderListSummary.ItemId), s.Item.Id },
+                    { nameof(IBackOrderListSummary.ItemNumber), s.Item.ItemNumber },
+                    { nameof(IBackOrderListSummary.ItemName), s.Item.ItemName },
+                    { nameof(IBackOrderListSummary.LocationId), s.LocationId ?? 0 },
+                    { nameof(IBackOrderListSummary.Quantity), s.Short },
+                    { nameof(IBackOrderListSummary.CanBuy), s.Item.PurchasedItem != null },
+                    { nameof(IBackOrderListSummary.CanBackOrder), true },
+                }))
+                .ToList();
             return ProcessContainer(container, out results, ref savedSaleId, ref savedSaleUId, ref savedCardId, ref savedEventId);
         }
 

@@ -35,9 +35,13 @@ namespace VALNEVIK.Huxley.StandIn
         public ISaleEventFreightLine GetNewFreightLine() => PurchaseEvents.NewLine<ISaleEventFreightLine>();
 
         /// <summary>
-        /// The base price tax is worked out on is the line's own amount in the stand-in.
+        /// The line's tax worked out on the base price the item names instead of its amount.
         /// </summary>
-        public ISaleEvent SetTaxBasePrice(ISaleEvent sale, int lineIndex, ITaxCode taxCode, decimal taxBasePrice) => sale;
+        public ISaleEvent SetTaxBasePrice(ISaleEvent sale, int lineIndex, ITaxCode taxCode, decimal taxBasePrice)
+        {
+            BankingTax.SetTaxOnBasePrice(sale.Lines[lineIndex], taxCode, true, taxBasePrice);
+            return sale;
+        }
 
         public ISaleEvent SetTaxLocally(ISaleEvent sale, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {

@@ -33,9 +33,13 @@ namespace VALNEVIK.Huxley.StandIn
         public ISaleOrderFreightLine GetNewFreightLine() => PurchaseEvents.NewLine<ISaleOrderFreightLine>();
 
         /// <summary>
-        /// The base price tax is worked out on is the line's own amount in the stand-in.
+        /// The line's tax worked out on the base price the item names instead of its amount.
         /// </summary>
-        public ISaleOrder SetTaxBasePrice(ISaleOrder sale, int lineIndex, ITaxCode taxCode, decimal taxBasePrice) => sale;
+        public ISaleOrder SetTaxBasePrice(ISaleOrder sale, int lineIndex, ITaxCode taxCode, decimal taxBasePrice)
+        {
+            BankingTax.SetTaxOnBasePrice(sale.Lines[lineIndex], taxCode, true, taxBasePrice);
+            return sale;
+        }
 
         public ISaleOrder SetTaxLocally(ISaleOrder sale, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {

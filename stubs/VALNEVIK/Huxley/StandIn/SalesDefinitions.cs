@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -25,6 +26,17 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Values(transaction).TryGetValue("Component", out var components) && components is IEnumerable<ITaxTransactionComponent> list && list.Any()
                     ? BankingEvents.Amount(list.Sum(c => c.Amount?.Value ?? 0m))
                     : Record.Values(transaction).TryGetValue("EffectiveTaxAmount", out var stored) ? stored : null);
+            // A sold item's lookup row is projected from the item: its id and its selling details.
+            Record.Define<ISoldItemLookup>("ItemId", (lookup, arguments) => Record.Get<int>(lookup, "Id"));
+            Record.Define<ISoldItemLookup>("BaseSellingPrice", (lookup, arguments) => Record.Get<ISoldItem>(lookup, "SoldItem")?.BaseSellingPrice);
+            Record.Define<ISoldItemLookup>("CalculateSalesTaxOn", (lookup, arguments) => Record.Get<ISoldItem>(lookup, "SoldItem")?.CalcSalesTaxOn ?? CalculateSalesTaxOn.None);
+            Record.Define<ISoldItemLookup>("TaxBasisPriceLevelId", (lookup, arguments) => Record.Get<ISoldItem>(lookup, "SoldItem")?.TaxBasisPriceLevelId);
+            Record.Define<ISoldItemLookup>("IsInclusive", (lookup, arguments) => Record.Get<ISoldItem>(lookup, "SoldItem")?.IsInclusive ?? false);
+            Record.Define<ISoldItemLookup>("SellTaxCodeId", (lookup, arguments) => Record.Get<ISoldItem>(lookup, "SoldItem")?.SellTaxCodeId);
+            // A customer's selling details row is projected from the card's selling details.
+            Record.Define<ICustomerSellingDetailsLookup>("IncomeAccountId", (lookup, arguments) => Record.Get<ICustomerSellingDetails>(lookup, "SellingDetails")?.IncomeAccountId);
+            Record.Define<ICustomerSellingDetailsLookup>("PriceLevelId", (lookup, arguments) => Record.Get<ICustomerSellingDetails>(lookup, "SellingDetails")?.PriceLevelId);
+            Record.Define<ICustomerSellingDetailsLookup>("VolumeDiscount", (lookup, arguments) => Record.Get<ICustomerSellingDetails>(lookup, "SellingDetails")?.VolumeDiscountRate ?? 0d);
             Record.Define<ISaleOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
             Record.Define<ISaleOrder>("IsForeignSale", (order, arguments) => Record.Get<int?>(order, "ForeignCurrencyId").HasValue);
             Record.Define<ISaleQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));

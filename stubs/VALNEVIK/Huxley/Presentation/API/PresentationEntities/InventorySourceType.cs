@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         InventoryAdjustment,
         BuildItem,
         ReceiveItems,
+        Purchase,
+        Sale,
     }
 }
