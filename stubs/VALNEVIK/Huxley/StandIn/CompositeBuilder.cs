@@ -47,6 +47,7 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.SoldItem, SetType.ItemItem, typeof(ISoldItemLookup), Kind.Lookup, null),
             (SetType.SoldItemPriceMatrixLine, SetType.SoldItemPriceMatrixLine, typeof(ISoldItemPriceMatrixLineLookup), Kind.Lookup, null),
             (SetType.CustomerSellingDetail, SetType.CardItemWithPriceLevels, typeof(ICustomerSellingDetailsLookup), Kind.Lookup, null),
+            (SetType.CashPaymentItem, SetType.CardItemWithPriceLevels, typeof(ICashPaymentCardExtras), Kind.Lookup, null),
         };
 
         /// <summary>
