@@ -307,49 +307,102 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
         }
 
+        /// <summary>
+        /// Receives units of each item line of the stored order, as the receive items screen does.
+        /// </summary>
+        private static void Receive(IUICompanyFile companyFile, int orderId, params decimal[] units)
+        {
+            var receiving = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            receiving.FormType = EnterPurchasesFormType.ReceiveItems;
+            var container = receiving.GetReceiveItemsContainerById(orderId);
+            var receive = new UIPurchaseOrderReceiveItemEvent(container.PurchaseOrder) { ReceiveItemEvent = container.ReceiveItemEvent };
+            receive.SetContext(receiving);
+            var lines = receive.Lines.OfType<UIPurchaseOrderReceiveItemEventLine>().ToList();
+            for (var index = 0; index < units.Length; index++)
+            {
+                lines[index].ReceiveUnitCount = units[index];
+            }
+            receiving.SetContainerContents += args =>
+            {
+                var received = (ReceiveItemsContainer)args.Container;
+                received.PurchaseOrder = receive.BusinessObject;
+                received.NewReceiveItemEventLines = lines.Select(l => l.ReceiveItemEventLine).ToList();
+            };
+            receiving.ProcessContainerObject();
+        }
+
         [Fact]
-        public void ItemsReceivedOnAnOrderAreStoredAgainstItsLines()
+        public void ItemsReceivedOnAnOrderComeIntoStockAndTheOrderBecomesABill()
         {
             var companyFile = Start.SignIn("ReceiveItems");
             var supplier = Supplier(companyFile, "Acme Supplies");
-            var itemId = InventoryTests.NewItem(companyFile, "W-1", "Widget");
+            var mug = SalesTests.StockedItem(companyFile, "MUG-12", 14.50m, "GST", 40m, 4.80m);
+            var jar = SalesTests.StockedItem(companyFile, "JAR-03", 7.25m, "FRE", 60m, 2.10m);
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             context.FormType = EnterPurchasesFormType.PurchaseOrder;
             var order = new UIPurchaseOrderPayment(context.GetCompositeObjectNewPurchaseOrderContainer(null).PurchaseOrder);
             order.SetContext(context);
             order.Card = order.BuildLookup<UICardLookup, ICardLookup>(supplier);
             order.Lines.LayoutType = LayoutType.Items;
-            order.Lines.AddNew();
-            var ordered = (UIPurchaseOrderItemLine)order.Lines.Last();
-            companyFile.RefreshCache(new[] { SetType.PurchasedItem });
-            ordered.Item = ordered.BuildLookup<UIItemLookup, IItemLookup>(itemId);
-            ordered.UnitCount = 5m;
+            foreach (var (itemId, units, price) in new[] { (mug, 24m, 5.20m), (jar, 36m, 2.40m) })
+            {
+                order.Lines.AddNew();
+                var ordered = (UIPurchaseOrderItemLine)order.Lines.Last();
+                ordered.Item = ordered.BuildLookup<UIItemLookup, IItemLookup>(itemId);
+                ordered.UnitCount = units;
+                ordered.UnitAmount = price;
+            }
+            // 24 x 5.20 = 124.80 with 12.48 GST, 36 x 2.40 = 86.40 free of tax.
+            Assert.Equal(223.68m, order.Amount.Value);
             context.SetContainerContents += args => ((PurchaseOrderContainer)args.Container).PurchaseOrder = order.BusinessObject;
             context.ProcessContainerObject();
             var orderId = context.SavedId;
 
-            for (var receipt = 1; receipt <= 2; receipt++)
+            // Received in two lots; the second receipt sees what the first one stored.
+            Receive(companyFile, orderId, 10m, 36m);
+            Receive(companyFile, orderId, 14m);
+            Assert.Equal(64d, InventoryTests.LoadItem(companyFile, mug).OnHand);
+            Assert.Equal(96d, InventoryTests.LoadItem(companyFile, jar).OnHand);
+
+            // The order made into a bill owes the order's total and brings in no more stock.
+            var converting = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            converting.FormType = EnterPurchasesFormType.PurchaseOrder;
+            var toConvert = new UIPurchaseOrderPayment(converting.GetPurchaseOrderContainerById(orderId, false, 0).PurchaseOrder);
+            toConvert.SetContext(converting);
+            toConvert.IsConverted = true;
+            converting.SetContainerContents += args => ((PurchaseOrderContainer)args.Container).PurchaseOrder = toConvert.BusinessObject;
+            converting.ProcessContainerObject();
+            var billRow = Registered(companyFile, converting.SavedId);
+            Assert.Equal(PurchaseRegisterType.Bill, billRow.BusinessObject.PurchaseType);
+            Assert.Equal(223.68m, billRow.BalanceDue);
+            using (var register = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister))
             {
-                var receiving = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-                receiving.FormType = EnterPurchasesFormType.ReceiveItems;
-                var container = receiving.GetReceiveItemsContainerById(orderId);
-                var receive = new UIPurchaseOrderReceiveItemEvent(container.PurchaseOrder) { ReceiveItemEvent = container.ReceiveItemEvent };
-                receive.SetContext(receiving);
-                receive.GeneratePurchaseOrderLines(container.NewReceiveItemEventLines.ToList());
-                var line = receive.Lines.OfType<UIPurchaseOrderReceiveItemEventLine>().Single();
-                // The second receipt sees the units the first one stored.
-                Assert.Equal(receipt == 1 ? 0m : 2m, line.UnitReceived);
-                line.ReceiveUnitCount = 2m;
-                Assert.Equal(receipt * 2m, line.Quantity);
-                receiving.SetContainerContents += args =>
-                {
-                    var received = (ReceiveItemsContainer)args.Container;
-                    received.PurchaseOrder = receive.BusinessObject;
-                    received.NewReceiveItemEventLines = new List<IReceiveItemEventLine> { line.ReceiveItemEventLine };
-                };
-                receiving.ProcessContainerObject();
+                Assert.DoesNotContain(register.GetAllPurchaseRegisterSummary(null, null, null).PurchaseRegisterSummaries, s => s.PurchaseType == PurchaseRegisterType.Order);
             }
-            Assert.Equal(4d, InventoryTests.LoadItem(companyFile, itemId).OnHand);
+            var loaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = new UIPurchaseEventPayment(loaded.GetPurchaseBillContainerById(converting.SavedId, false, false, 0).PurchaseEvent);
+            bill.SetContext(loaded);
+            Assert.Equal(orderId, bill.SourcePurchaseOrderId);
+            Assert.Equal(64d, InventoryTests.LoadItem(companyFile, mug).OnHand);
+
+            // A bill of items not on an order brings them in at its net amount: 10 x 5.00.
+            var billing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            billing.FormType = EnterPurchasesFormType.PurchaseBill;
+            var itemBill = new UIPurchaseEventPayment(billing.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
+            itemBill.SetContext(billing);
+            itemBill.Card = itemBill.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            itemBill.EnterPurchasesLayoutType = LayoutType.Items;
+            itemBill.Lines.AddNew();
+            var billed = (UIPurchaseEventItemLine)itemBill.Lines.Last();
+            billed.Item = billed.BuildLookup<UIItemLookup, IItemLookup>(mug);
+            billed.UnitCount = 10m;
+            billed.UnitAmount = 5.00m;
+            billing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = itemBill.BusinessObject;
+            billing.ProcessContainerObject();
+            var mugItem = InventoryTests.LoadItem(companyFile, mug);
+            Assert.Equal(74d, mugItem.OnHand);
+            // 40 x 4.80 + 24 x 5.20 + 10 x 5.00 = 192.00 + 124.80 + 50.00.
+            Assert.Equal(string.Format("{0:c2}", 366.80m), mugItem.CurrentValue);
         }
 
         [Fact]

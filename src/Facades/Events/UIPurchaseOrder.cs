@@ -770,6 +770,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			set
 			{
 				_isConverted = value;
+				BusinessObject.IsConverted = value;
 				// Only setting true marks the order dirty. Clearing the flag leaves the dirty
 				// state unchanged.
 				if (_isConverted)

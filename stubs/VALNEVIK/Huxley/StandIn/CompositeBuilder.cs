@@ -96,7 +96,7 @@ namespace VALNEVIK.Huxley.StandIn
                         setDetails[set.SetType] = new ObjectSetDetails();
                         break;
                     case Kind.Lookup:
-                        lookupData[set.SetType] = rows.Select(r => (ILookupKey)Project(r, set.RowType)).ToList();
+                        lookupData[set.SetType] = rows.Select(r => (ILookupKey)Record.Project(r, set.RowType)).ToList();
                         setDetails[set.SetType] = new ObjectSetDetails();
                         break;
                 }
@@ -128,12 +128,6 @@ namespace VALNEVIK.Huxley.StandIn
                 rows = rows.Where(r => ((IUserPreferences)r).UserRecordId == companyFile.UserId);
             }
             return rows.ToList();
-        }
-
-        private static object Project(object row, Type lookupType)
-        {
-            var project = typeof(Record).GetMethod(nameof(Record.Project)).MakeGenericMethod(lookupType);
-            return project.Invoke(null, new[] { row });
         }
 
         /// <summary>

@@ -210,15 +210,50 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Stores the receipt of the units received now on the order's item lines.
+        /// Stores the receipt of the units received now on the order's item lines. A receipt line
+        /// the screen made itself names no order line; it is for the item line in its place.
         /// </summary>
-        private void SaveReceipt(IReceiveItemsContainer container, int orderId)
+        private void SaveReceipt(IReceiveItemsContainer container, IPurchaseOrder order)
         {
-            var lines = (container.NewReceiveItemEventLines ?? new List<IReceiveItemEventLine>()).Where(l => l.UnitCount != 0m).ToList();
+            var itemLines = order.Lines.OfType<IPurchaseOrderItemLine>().ToList();
+            var lines = (container.NewReceiveItemEventLines ?? new List<IReceiveItemEventLine>()).ToList();
+            for (var index = 0; index < lines.Count && index < itemLines.Count; index++)
+            {
+                if (lines[index].PurchaseOrderItemLineId == 0)
+                {
+                    Record.Set(lines[index], nameof(IReceiveItemEventLine.PurchaseOrderItemLineId), itemLines[index].Id);
+                }
+            }
+            lines = lines.Where(l => l.UnitCount != 0m).ToList();
             if (lines.Count > 0)
             {
-                Data.Save(SetType.ReceiveItemEvent, ReceiveItemEvent(orderId, lines));
+                Data.Save(SetType.ReceiveItemEvent, ReceiveItemEvent(order.Id, lines));
             }
+        }
+
+        /// <summary>
+        /// An order made into a bill: the bill takes the order's details, lines (keeping their ids,
+        /// so what was received on them stays with them) and what was paid on it, and names the
+        /// order it came from; the order itself is gone.
+        /// </summary>
+        private IPurchaseEvent BillFromOrder(IPurchaseOrder order)
+        {
+            var bill = Record.Project<IPurchaseEvent>(order);
+            Record.Set(bill, "Id", 0);
+            Record.Set(bill, "IsConverted", false);
+            Record.Set(bill, nameof(IPurchaseEvent.SourcePurchaseOrderId), (int?)order.Id);
+            Record.Set(bill, nameof(IPurchaseEvent.Lines), order.Lines.Select(l => (IPurchaseEventLineBase)Record.Project(l, BillLineType(l))).ToList());
+            Data.Delete(SetType.PurchaseOrder, order.Id);
+            return PurchaseEvents.Save(Data, SetType.PurchaseEvent, bill);
+        }
+
+        /// <summary>
+        /// The bill line type for an order line type (IPurchaseOrderItemLine to IPurchaseEventItemLine).
+        /// </summary>
+        private static Type BillLineType(object orderLine)
+        {
+            var lineType = orderLine.GetType().GetInterfaces().First(i => i.Name.StartsWith("IPurchaseOrder") && i.Name.EndsWith("Line") && !i.Name.EndsWith("FinancialLine") && !i.Name.EndsWith("LineBase"));
+            return lineType.Assembly.GetType(lineType.Namespace + "." + lineType.Name.Replace("IPurchaseOrder", "IPurchaseEvent"));
         }
 
         private IPurchaseContainer OrderContainer(ReceiveItemsContainer container, IPurchaseOrder order)
@@ -261,10 +296,14 @@ namespace VALNEVIK.Huxley.StandIn
                 return false;
             }
             var saved = PurchaseEvents.Save(Data, setType, purchase);
+            if (saved is IPurchaseOrder converted && converted.IsConverted)
+            {
+                saved = BillFromOrder(converted);
+            }
             savedId = Record.Get<int>(saved, "Id");
             if (container is IReceiveItemsContainer receipt)
             {
-                SaveReceipt(receipt, savedId);
+                SaveReceipt(receipt, (IPurchaseOrder)saved);
             }
             savedCardId = Record.Get<int?>(saved, "CardId") ?? 0;
             savedEventId = Record.Get<string>(saved, "EventId");

@@ -131,7 +131,12 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static TTarget Project<TTarget>(object record) where TTarget : class
         {
-            return (TTarget)Create(typeof(TTarget), new Type[0], CopyValues(Values(record)));
+            return (TTarget)Project(record, typeof(TTarget));
+        }
+
+        public static object Project(object record, Type targetType)
+        {
+            return Create(targetType, new Type[0], CopyValues(Values(record)));
         }
 
         private static IDictionary<string, object> CopyValues(IDictionary<string, object> source)

@@ -27,6 +27,7 @@ namespace VALNEVIK.Huxley.API.Entities
         string ForeignCurrencyCode { get; set; }
         int? ForeignCurrencyId { get; set; }
         bool IsForeignPurchase { get; }
+        bool IsConverted { get; set; }
         bool IsNew { get; }
         IList<IPurchaseOrderLineBase> Lines { get; }
         string Memo { get; set; }
