@@ -408,6 +408,30 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 0m, 0m, 0m }, Balances(companyFile, accounts["1-1110"], accounts["4-1000"], accounts["2-1310"]));
         }
 
+        [Fact]
+        public void ANewAccountGoesUnderItsHeaderWhoseBalanceSumsItsAccountsAndOtherIncomeIsACredit()
+        {
+            var companyFile = Start.SignIn("Headers");
+            var deposit = NewAccount(companyFile, AccountType.Asset, "1500", "Term Deposit", 400m);
+            var interest = NewAccount(companyFile, AccountType.OtherIncome, "1000", "Interest Income", 0m);
+            var accounts = Accounts(companyFile).ToDictionary(a => a.Identifier, a => a.Id);
+            Assert.Equal(accounts["1-0000"], Accounts(companyFile).Single(a => a.Id == deposit).ParentAccountId);
+
+            // 250 of interest paid into the cheque account.
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetNewContainerObject().GeneralAccountingEvent), null);
+                var debit = journal.Lines.AddNew();
+                debit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == accounts["1-1110"])), null);
+                debit.Debit = 250m;
+                var credit = journal.Lines.AddNew();
+                credit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == interest)), null);
+                credit.Credit = 250m;
+                Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject);
+            }
+            Assert.Equal(new[] { 250m, 650m, 250m }, Balances(companyFile, interest, accounts["1-0000"], accounts["1-1110"]));
+        }
+
         private static decimal[] Balances(IUICompanyFile companyFile, params int[] accountIds)
         {
             using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))

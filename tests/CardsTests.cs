@@ -437,5 +437,25 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal("COASTAL SUPPLIES", new UIAgedAnalysis(context.GetBalancesSupplierContainer().AgedAnalyses.Single()).CardName);
             }
         }
+
+        [Fact]
+        public void SupplierBalancesAgeEachBillByTheDaysItIsPastDue()
+        {
+            var companyFile = Start.SignIn("SupplierAgeing");
+            var supplier = SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = PurchasesTests.NewBill(companyFile, context, supplier, 100m);
+            bill.DateOccurred = System.DateTime.Today.AddDays(-45);
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+            PurchasesTests.SaveBill(companyFile, supplier, 20m);
+
+            // Due on its date, the 45-day-old bill of 110 is 31-60 days past due; today's 22 is current.
+            using (var balances = (BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier))
+            {
+                var analysis = new UIAgedAnalysis(balances.GetBalancesSupplierContainer().AgedAnalyses.Single());
+                Assert.Equal(new[] { 22m, 0m, 110m, 0m }, new[] { analysis.Period1Total, analysis.Period2Total, analysis.Period3Total, analysis.Period4Total });
+            }
+        }
     }
 }

@@ -189,6 +189,46 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ItemRegisterRunsAnItemsAdjustmentsAndBuildsOfOneDayInTheOrderRecorded()
+        {
+            var companyFile = Start.SignIn("RegisterOrder");
+            var part = NewItem(companyFile, "P-1", "Part");
+            var kit = NewItem(companyFile, "K-1", "Kit", item =>
+            {
+                var autoBuild = item.InventoriedItem.ItemAutoBuild;
+                autoBuild.QuantityBuilt = 1;
+                autoBuild.ItemAutoBuildLine.AddNew();
+                autoBuild.ItemAutoBuildLine.Single().ComponentInventoriedItemId = part;
+                autoBuild.ItemAutoBuildLine.Single().ComponentQuantity = 1;
+            });
+            // The kit's own adjustment comes first, so adjustments and builds are not numbered alike.
+            Adjust(companyFile, kit, 1m, 1m);
+            Adjust(companyFile, part, 20m, 1m);
+            Build(companyFile, 5);
+            Adjust(companyFile, part, 10m, 1m);
+            Build(companyFile, 6);
+
+            var register = ((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister))
+                .GetItemRegisterList(DateTime.Today, DateTime.Today, part).ItemRegisterList
+                .Select(r => new UIItemRegisterSummary(r)).ToList();
+            Assert.Equal(new double?[] { 20, 15, 25, 19 }, register.Select(r => r.OnHand));
+        }
+
+        /// <summary>
+        /// Builds the given number of each auto-build item through the build items screen.
+        /// </summary>
+        private static void Build(IUICompanyFile companyFile, int quantity)
+        {
+            var summaries = ((AutoBuildItemContext)companyFile.GetNewContext(UIViewType.AutoBuildItem)).GetAutoBuildItemSummary().Select(s => new UIAutoBuildItemSummary(s)).ToList();
+            summaries.ForEach(s => s.QuantityToBeBuilt = quantity);
+            var context = (BuildItemsContext)companyFile.GetNewContext(UIViewType.BuildItems);
+            var build = new UIBuildItem(context.GetAutoBuildItemNewContainerObject(summaries.Select(s => s.BusinessObject).ToList()).BuildItemEvent);
+            build.SetContext(context);
+            context.SetContainerContents += args => ((BuildItemsContainer)args.Container).BuildItemEvent = build.BusinessObject;
+            context.ProcessContainerObject();
+        }
+
+        [Fact]
         public void AutoBuildMakesItemsFromTheirComponents()
         {
             var companyFile = Start.SignIn("Build");

@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.Tests
         /// <summary>
         /// A new bill to the supplier with a line for each amount, taxed at GST.
         /// </summary>
-        private static UIPurchaseEventPayment NewBill(IUICompanyFile companyFile, EnterPurchaseContext context, int supplierId, params decimal[] amounts)
+        internal static UIPurchaseEventPayment NewBill(IUICompanyFile companyFile, EnterPurchaseContext context, int supplierId, params decimal[] amounts)
         {
             context.FormType = EnterPurchasesFormType.PurchaseBill;
             var bill = new UIPurchaseEventPayment(context.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);

@@ -292,6 +292,7 @@ namespace VALNEVIK.Huxley.Tests
                 return schedule.UICreateFromTemplateAction.BusinessObject;
             });
             Assert.Equal("Invoice", List(companyFile).Single().FirstTemplateTypeText);
+            Assert.Equal(110m, List(companyFile).Single().Amount);
 
             using (var context = (ToDoListContext)companyFile.GetNewContext(UIViewType.ToDoList))
             {

@@ -1,5 +1,7 @@
 // Business-layer stand-in.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
@@ -65,12 +67,19 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Stores an account with its credit/debit flag set from its number.
+        /// Stores an account with its credit/debit flag set from its number, under the header
+        /// before it in its class at a level above it when it has none.
         /// </summary>
         public static void Store(CompanyFileData data, IAccount account)
         {
-            // The first character of the number gives the class: 2, 3 and 4 carry credit balances.
-            Record.Set(account, nameof(IAccount.IsCredit), !string.IsNullOrEmpty(account.Identifier) && "234".IndexOf(account.Identifier[0]) >= 0);
+            // The first character of the number gives the class: 2, 3, 4 and 8 carry credit balances.
+            Record.Set(account, nameof(IAccount.IsCredit), !string.IsNullOrEmpty(account.Identifier) && "2348".IndexOf(account.Identifier[0]) >= 0);
+            if (!account.ParentAccountId.HasValue && !string.IsNullOrEmpty(account.Identifier))
+            {
+                account.ParentAccountId = data.List<IAccount>(SetType.AccountSet)
+                    .Where(a => a.IsHeader && a.Id != account.Id && a.Level < account.Level && a.Identifier?[0] == account.Identifier[0] && string.CompareOrdinal(a.Identifier, account.Identifier) < 0)
+                    .OrderBy(a => a.Identifier, StringComparer.Ordinal).LastOrDefault()?.Id;
+            }
             data.Save(SetType.AccountSet, account);
         }
     }

@@ -188,8 +188,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IAccount.IsPostable), !isHeader },
                 { nameof(IAccount.IsVisible), true },
                 { nameof(IAccount.Level), parentId.HasValue ? 2 : 1 },
-                // Assets and expenses carry debit balances; liabilities, equity and income credit.
-                { nameof(IAccount.IsCredit), identifier[0] == '2' || identifier[0] == '3' || identifier[0] == '4' },
+                // Assets and expenses carry debit balances; liabilities, equity, income and other income credit.
+                { nameof(IAccount.IsCredit), identifier[0] == '2' || identifier[0] == '3' || identifier[0] == '4' || identifier[0] == '8' },
             };
             if (isHeader)
             {

@@ -195,10 +195,16 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The opening balance of an account plus its movement.
+        /// The opening balance of an account plus its movement; a header's is the sum of the
+        /// balances of the accounts below it, on its side.
         /// </summary>
         public static decimal Balance(CompanyFileData data, IAccount account, DateTime? upTo = null)
         {
+            if (account.IsHeader)
+            {
+                return data.List<IAccount>(SetType.AccountSet).Where(a => a.ParentAccountId == account.Id)
+                    .Sum(a => a.IsCredit == account.IsCredit ? Balance(data, a, upTo) : -Balance(data, a, upTo));
+            }
             return (account.OpeningBalance?.Value ?? 0m) + Movement(data, account, upTo);
         }
     }

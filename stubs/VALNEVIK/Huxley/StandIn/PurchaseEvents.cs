@@ -122,6 +122,11 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static T Save<T>(CompanyFileData data, SetType setType, T purchase) where T : class
         {
+            // A bill falls due on its date unless it carries a due date, as an invoice does.
+            if (setType == SetType.PurchaseEvent)
+            {
+                Record.Set(purchase, "DueDate", Record.Get<DateTime?>(purchase, "DueDate") ?? Record.Get<DateTime>(purchase, "DateOccurred"));
+            }
             // Lines are numbered within the purchase so receipts and payments can name them.
             var lines = Lines(purchase).ToList();
             foreach (var line in lines.Where(l => Record.Get<int>(l, "Id") == 0))

@@ -135,8 +135,8 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A journal template's amount is its debits; another template's is the sum of its lines, or
-        /// its own amount when it has no lines (a transfer).
+        /// A journal template's amount is its debits; another template's is the sum of its lines, each
+        /// with its tax, or its own amount when it has no lines (a transfer).
         /// </summary>
         public static decimal Amount(object template)
         {
@@ -150,7 +150,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 lines = lines.Where(l => !Record.Get<bool>(l, "IsCredit"));
             }
-            return lines.Sum(l => ValueOf(Record.Values(l).TryGetValue("Amount", out var amount) ? amount : null));
+            return lines.Sum(l => ValueOf(Record.Values(l).TryGetValue("Amount", out var amount) ? amount : null) + (Record.Get<ITaxTransaction>(l, "TaxTransaction")?.EffectiveTaxAmount?.Value ?? 0m));
         }
 
         private static decimal ValueOf(object amount)
