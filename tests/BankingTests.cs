@@ -102,6 +102,24 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("coffee", saved.BankFeedRuleConditionContainsOneOfManyCriteriaValue);
         }
 
+        [Fact]
+        public void AnUnnamedBankFeedRuleIsRefusedEvenWhenTheUserGoesOn()
+        {
+            var companyFile = Start.SignIn("UnnamedRule");
+            var context = (BankFeedRuleDetailContext)companyFile.GetNewContext(UIViewType.BankFeedRuleDetail);
+            var rule = new UIBankFeedRule(context.GetNewContainerObject().BankFeedRule);
+            rule.SetContext(context);
+            rule.BankFeedRuleConditionContainsOneOfManyCriteriaValue = "coffee";
+            rule.BankFeedRuleAllocationList.Single().AccountLookup = rule.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Cheque Account"));
+
+            context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = true;
+            context.ProcessContainerObject();
+
+            var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
+            Assert.Empty(list.GetContainerObject().BankFeedRules);
+        }
+
         private static UIAccount Account(IUIContext context, int id)
         {
             var lookup = new UIAccountLookup(null);

@@ -51,9 +51,13 @@ namespace VALNEVIK.Huxley.StandIn
             return true;
         }
 
+        /// <summary>
+        /// Stores the rule once the caller has seen the findings; a rule that breaks a check is
+        /// still not stored.
+        /// </summary>
         public void ProcessContainer(IBankFeedsRuleContainer container, out IBankFeedRule bankFeedRule)
         {
-            bankFeedRule = Save(container.BankFeedRule);
+            ProcessContainer(container, out _, out bankFeedRule);
         }
 
         public bool ProcessContainer(IBankFeedsRuleContainer container, out IEnumerable<IValidationResult> warnings)
