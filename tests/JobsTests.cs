@@ -71,7 +71,7 @@ namespace VALNEVIK.Huxley.Tests
             return messages;
         }
 
-        private static UIJob NewJob(IUICompanyFile companyFile, string number, string name, bool header, UIJob parent = null)
+        internal static UIJob NewJob(IUICompanyFile companyFile, string number, string name, bool header, UIJob parent = null)
         {
             var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
             var job = Wrap<UIJob>(context, context.GetNewContainerObject().Job, context.CreateService<IJobService>() as IValidator);
@@ -81,6 +81,28 @@ namespace VALNEVIK.Huxley.Tests
             job.ParentJob = parent;
             Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
             return job;
+        }
+
+        /// <summary>
+        /// Records a general journal entry that pays the amount from the cheque account to
+        /// purchases (5-1000), the purchases line on the job.
+        /// </summary>
+        internal static void JournalExpense(IUICompanyFile companyFile, int jobId, decimal amount)
+        {
+            var journalContext = Open<RecordJournalContext>(companyFile, UIViewType.EnterGeneralAccountingEvents);
+            var journal = journalContext.GetNewContainerObject().GeneralAccountingEvent;
+            var accounts = Open<AccountListContext>(companyFile, UIViewType.AccountList).GetContainerObject().Accounts;
+            var lines = journalContext.CreateService<IGeneralAccountingService>();
+            foreach (var account in new[] { "5-1000", "1-1110" })
+            {
+                var line = lines.GetLine();
+                line.AccountId = accounts.Single(a => a.Identifier == account).Id;
+                line.Amount.Value = amount;
+                line.IsCredit = account == "1-1110";
+                line.JobId = account == "5-1000" ? jobId : (int?)null;
+                journal.Lines.Add(line);
+            }
+            Assert.Empty(Save(journalContext, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal));
         }
 
         internal static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate)
@@ -212,20 +234,7 @@ namespace VALNEVIK.Huxley.Tests
             job.IsTrackingReimbursements = true;
             Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
 
-            var journalContext = Open<RecordJournalContext>(companyFile, UIViewType.EnterGeneralAccountingEvents);
-            var journal = journalContext.GetNewContainerObject().GeneralAccountingEvent;
-            var accounts = Open<AccountListContext>(companyFile, UIViewType.AccountList).GetContainerObject().Accounts;
-            var lines = journalContext.CreateService<IGeneralAccountingService>();
-            foreach (var account in new[] { "5-1000", "1-1110" })
-            {
-                var line = lines.GetLine();
-                line.AccountId = accounts.Single(a => a.Identifier == account).Id;
-                line.Amount.Value = 300m;
-                line.IsCredit = account == "1-1110";
-                line.JobId = account == "5-1000" ? job.Id : (int?)null;
-                journal.Lines.Add(line);
-            }
-            Assert.Empty(Save(journalContext, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal));
+            JournalExpense(companyFile, job.Id, 300m);
 
             var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
             Assert.Equal(300m, summary.CurrentBalanceCosts);

@@ -112,7 +112,7 @@ namespace VALNEVIK.Huxley.Tests
             return Enumerable.Range(1, 20).First(id => service.GetItemById(id)?.Description?.Trim() == name);
         }
 
-        private static ProcessPayrollFilter Weekly(params int[] employees) => new ProcessPayrollFilter
+        internal static ProcessPayrollFilter Weekly(params int[] employees) => new ProcessPayrollFilter
         {
             PaymentFrequency = FrequencyOfPay.Weekly,
             PaymentDate = PayDay,

@@ -1,13 +1,19 @@
 using System;
 using System.IO;
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Company;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
 using VALNEVIK.Huxley.UI.Model.Facades.Users;
 using Xunit;
 
@@ -78,6 +84,114 @@ namespace VALNEVIK.Huxley.Tests
             Assert.IsType<PostLoginContext>(companyFile.GetNewContext(UIViewType.PostLogin));
 
             Assert.Throws<HuxleyUIException>(() => companyFile.GetNewContext(UIViewType.None));
+        }
+
+        [Fact]
+        public void RecordsSavedThroughTheScreensComeBackWholeInANewProcessWithItsCacheFile()
+        {
+            var companyFile = Start.SignIn("Reopened");
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            SalesTests.Save(sale, SalesTests.NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            PurchasesTests.SaveBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Coastal Supplies"), 50m);
+            InventoryTests.Adjust(companyFile, InventoryTests.NewItem(companyFile, "100", "Widget"), 10m, 5m);
+            JobsTests.JournalExpense(companyFile, JobsTests.NewJob(companyFile, "400", "Roof", false).Id, 300m);
+            BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 150m);
+            PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com");
+            var uid = ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, customer).Card.UID;
+            ((PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin)).GetContainerObject();
+
+            // Invoice 100 + 10 GST, bill 50 + 5 GST; 10 widgets in; the journal moves 300 from the cheque account to the job's
+            // purchases, the spend money 150 more to purchases; 38 hours at $30 less a 10% deduction and 20% tax.
+            var figures = new[]
+            {
+                "CardList Coastal Supplies 55, Harbour Traders 110, Nguyen 0",
+                "Card Customer " + uid,
+                "ItemList 100 10",
+                "Item bought True sold True inventoried True",
+                "BalancesCustomer " + 110m.ToString("C2"),
+                "BalancesSupplier " + 55m.ToString("C2"),
+                "BalancesJob 300 -300",
+                "JobBalances 400 0",
+                "AccountList 21",
+                "BalancesAccount cheque -450 purchases 450",
+                "SalesRegister 110",
+                "PurchaseRegister 55",
+                "BankRegister -150",
+                "ProcessPayroll 1140 114 228 798",
+            };
+            Assert.Equal(figures, Figures(companyFile));
+            companyFile.Logout();
+
+            // A new application domain has statics of its own, as a new process has: it holds no records in memory, so it
+            // reads the file, and the cache file written at sign-out.
+            var process = AppDomain.CreateDomain("Reopened", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                process.SetData("Path", companyFile.Connection.LibraryPath);
+                process.DoCallBack(OpenInThisProcess);
+                Assert.Equal(new[] { true, true, false }, (bool[])process.GetData("SignedInCacheLoadedAnythingStale"));
+                Assert.Equal(figures, (string[])process.GetData("Figures"));
+            }
+            finally
+            {
+                AppDomain.Unload(process);
+            }
+        }
+
+        /// <summary>
+        /// Runs in the new application domain: opens the file, signs in, loads the cache file,
+        /// asks what is stale and reads the screens.
+        /// </summary>
+        private static void OpenInThisProcess()
+        {
+            var process = AppDomain.CurrentDomain;
+            var application = new UIApplication(new StandInApplication(), null);
+            var companyFile = application.GetCompanyFile(new StandInConnection((string)process.GetData("Path")));
+            var signedIn = companyFile.Login("Administrator", string.Empty);
+            var cacheLoaded = companyFile.LoadCacheFile();
+            var anythingStale = ((CacheRefreshContext)companyFile.GetNewContext(UIViewType.CacheRefresh)).GetContainerObject().AnythingWasStale;
+            process.SetData("SignedInCacheLoadedAnythingStale", new[] { signedIn, cacheLoaded, anythingStale });
+            process.SetData("Figures", Figures(companyFile));
+        }
+
+        /// <summary>
+        /// What each screen shows of the records saved above.
+        /// </summary>
+        private static string[] Figures(IUICompanyFile companyFile)
+        {
+            var cards = ((CardListContext)companyFile.GetNewContext(UIViewType.CardList)).GetContainerObject().Cards.Select(c => new UICardBalance(c)).ToList();
+            var customer = cards.Single(c => c.CardName == "Harbour Traders").BusinessObject.Id;
+            var card = ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, customer).Card;
+            var itemRow = new UIItemSummary(((ItemListContext)companyFile.GetNewContext(UIViewType.ItemList)).GetContainerObject().ItemList.Single());
+            var item = InventoryTests.LoadItem(companyFile, itemRow.BusinessObject.Id);
+            var job = ((JobListContext)companyFile.GetNewContext(UIViewType.JobList)).GetContainerObject().Jobs.Single();
+            var jobSummary = ((BalancesJobContext)companyFile.GetNewContext(UIViewType.BalancesJob)).GetBalancesJobContainer(job.Id).JobSummary;
+            var jobBalances = ((JobBalancesContext)companyFile.GetNewContext(UIViewType.JobBalances)).GetContainerObject(job.Id);
+            var accounts = AccountsTests.Accounts(companyFile);
+            var balances = ((BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount)).GetBalancesAccountContainer(true).AccountBalances
+                .ToDictionary(b => accounts.Single(a => a.Id == b.AccountId).Identifier, b => b.CurrentBalance.Value);
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            var bankRows = register.UpdateAccountContainerById(accounts.Single(a => a.Identifier == "1-1110").Id).AccountContainer.BankRegisterSummaries.Select(s => new UIBankRegisterSummary(s));
+            var pay = ((ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ProcessPayroll)).GetContainerObjectByFilter(PayRunTests.Weekly()).EmployeePayments.Single();
+            return new[]
+            {
+                "CardList " + string.Join(", ", cards.Select(c => c.CardName + " " + c.CurrentBalance)),
+                "Card " + card.Type + " " + card.UID,
+                "ItemList " + itemRow.ItemNumber + " " + itemRow.OnHand,
+                "Item bought " + item.IsBought + " sold " + item.IsSold + " inventoried " + item.IsInventory,
+                "BalancesCustomer " + new UIAgedAnalysis(((BalancesCustomerContext)companyFile.GetNewContext(UIViewType.BalancesCustomer)).GetBalancesCustomerContainer().AgedAnalyses.Single()).CurrentBalance,
+                "BalancesSupplier " + new UIAgedAnalysis(((BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier)).GetBalancesSupplierContainer().AgedAnalyses.Single()).CurrentBalance,
+                "BalancesJob " + jobSummary.CurrentBalanceCosts + " " + jobSummary.NetProfitLoss,
+                "JobBalances " + jobBalances.Job.Identifier + " " + jobBalances.JobBalances.Sum(b => b.OpeningBalance),
+                "AccountList " + accounts.Count,
+                "BalancesAccount cheque " + balances["1-1110"] + " purchases " + balances["5-1000"],
+                "SalesRegister " + new UISaleRegister(((SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister)).GetAllSaleRegisterSummary(customer, null, null).SaleRegisterSummaries.Single()).BalanceDue,
+                "PurchaseRegister " + ((PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister)).GetAllPurchaseRegisterSummary(null, null, null).PurchaseRegisterSummaries.Single().BalanceDue,
+                "BankRegister " + string.Join(", ", bankRows.Select(r => r.Balance)),
+                "ProcessPayroll " + string.Join(" ", pay.GrossPay, pay.Deductions, pay.Tax, pay.NetPay),
+            };
         }
 
         internal class Presenter : IUIViewPresenter
