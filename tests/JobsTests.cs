@@ -105,18 +105,19 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Save(journalContext, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal));
         }
 
-        internal static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate)
+        internal static int NewActivity(IUICompanyFile companyFile, string identifier, decimal rate, Action<UIActivity, ActivityDetailContext> edit = null)
         {
             var context = Open<ActivityDetailContext>(companyFile, UIViewType.ActivityDetail);
             var activity = Wrap<UIActivity>(context, context.GetNewContainerObject(2027, 2026).Activity);
             activity.ActivityId = identifier;
             activity.ActivityName = identifier + " work";
             activity.Rate = rate;
+            edit?.Invoke(activity, context);
             Assert.Empty(Save(context, c => ((ActivityDetailContainer)c).Activity = activity.BusinessObject));
             return activity.Id;
         }
 
-        internal static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date)
+        internal static IActivitySlip NewSlip(IUICompanyFile companyFile, int activityId, int providerId, int? customerId, decimal units, DateTime date, int? jobId = null)
         {
             var context = Open<ActivitySlipContext>(companyFile, UIViewType.ActivitySlip);
             var slip = context.GetNewContainerObject().ActivitySlip;
@@ -126,6 +127,7 @@ namespace VALNEVIK.Huxley.Tests
             slip.Rate = context.CreateService<IActivityService>().GetDefaultRate(activityId, providerId, customerId);
             slip.UnitCount = units;
             slip.Date = date;
+            slip.JobId = jobId;
             Assert.Empty(Save(context, c => ((ActivitySlipContainer)c).ActivitySlip = slip));
             return slip;
         }
