@@ -101,8 +101,8 @@ namespace VALNEVIK.Huxley.Tests
             var uid = ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, customer).Card.UID;
             ((PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin)).GetContainerObject();
 
-            // Invoice 100 + 10 GST, bill 50 + 5 GST; 10 widgets in; the journal moves 300 from the cheque account to the job's
-            // purchases, the spend money 150 more to purchases; 38 hours at $30 less a 10% deduction and 20% tax.
+            // Invoice 100 + 10 GST, bill 50 + 5 GST to purchases; 10 widgets in; the journal moves 300 from the cheque account
+            // to the job's purchases, the spend money 150 more to purchases; 38 hours at $30 less a 10% deduction and 20% tax.
             var figures = new[]
             {
                 "CardList Coastal Supplies 55, Harbour Traders 110, Nguyen 0",
@@ -114,10 +114,10 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
                 "AccountList 21",
-                "BalancesAccount cheque -450 purchases 450",
+                "BalancesAccount cheque -450 purchases 500",
                 "SalesRegister 110",
                 "PurchaseRegister 55",
-                "BankRegister -150",
+                "BankRegister -150, -450",
                 "ProcessPayroll 1140 114 228 798",
             };
             Assert.Equal(figures, Figures(companyFile));
