@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -244,6 +246,18 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(new[] { "NZD", "USD" }, currencies.Select(c => c.Code));
                 var usd = Facade(context, new UIForeignCurrency(currencies.Single(c => c.Code == "USD")), null);
 
+                // A US dollar amount shows in its currency's format, not in the user's.
+                var userCulture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Assert.Equal("$123,456,789.00", usd.PositiveAmountHint);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = userCulture;
+                }
+
                 // Tracking supplier deposits in the currency needs an asset account for them.
                 usd.IsSelectedPayableDepositsToSuppliers = true;
                 Assert.Contains(usd.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.MissingAssetAccountWhenTakingThemForARegion);
@@ -406,6 +420,30 @@ namespace VALNEVIK.Huxley.Tests
                 Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = reversal);
             }
             Assert.Equal(new[] { 0m, 0m, 0m }, Balances(companyFile, accounts["1-1110"], accounts["4-1000"], accounts["2-1310"]));
+        }
+
+        [Fact]
+        public void ANewAccountGoesUnderItsHeaderWhoseBalanceSumsItsAccountsAndOtherIncomeIsACredit()
+        {
+            var companyFile = Start.SignIn("Headers");
+            var deposit = NewAccount(companyFile, AccountType.Asset, "1500", "Term Deposit", 400m);
+            var interest = NewAccount(companyFile, AccountType.OtherIncome, "1000", "Interest Income", 0m);
+            var accounts = Accounts(companyFile).ToDictionary(a => a.Identifier, a => a.Id);
+            Assert.Equal(accounts["1-0000"], Accounts(companyFile).Single(a => a.Id == deposit).ParentAccountId);
+
+            // 250 of interest paid into the cheque account.
+            using (var context = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents))
+            {
+                var journal = Facade(context, new UIGeneralAccountingEvent(context.GetNewContainerObject().GeneralAccountingEvent), null);
+                var debit = journal.Lines.AddNew();
+                debit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == accounts["1-1110"])), null);
+                debit.Debit = 250m;
+                var credit = journal.Lines.AddNew();
+                credit.Account = Facade(context, new UIAccount(Accounts(companyFile).Single(a => a.Id == interest)), null);
+                credit.Credit = 250m;
+                Save<IRecordJournalContainer>(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject);
+            }
+            Assert.Equal(new[] { 250m, 650m, 250m }, Balances(companyFile, interest, accounts["1-0000"], accounts["1-1110"]));
         }
 
         private static decimal[] Balances(IUICompanyFile companyFile, params int[] accountIds)
