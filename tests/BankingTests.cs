@@ -12,6 +12,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.EventArgs;
+using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
@@ -74,7 +75,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
             Assert.NotNull(refused);
 
-            Assert.Equal(new[] { "AccountLookup", "AccountLookup" }, refused.ValidationMessages.Select(m => m.PropertyName));
+            Assert.Equal(new[] { "Name", "AccountLookup", "AccountLookup" }, refused.ValidationMessages.Select(m => m.PropertyName));
 
             rule.Name = "Coffee";
             var cheque = AccountId(companyFile, "Cheque Account");
@@ -499,15 +500,25 @@ namespace VALNEVIK.Huxley.Tests
                 ((ITransferMoneyTemplateContainer)args.Container).TransferMoneyEvent = transfer.BusinessObject;
                 ((ITransferMoneyTemplateContainer)args.Container).TemplateName = name;
             };
-            context.ProcessContainerObject();
-            // Refused: no template is stored, so the id loads none with the accounts set.
+            IList<IUIValidationResult> messages = null;
+            var saved = 0;
+            context.ProcessValidationMessages += args => { messages = args.ValidationMessages; args.Proceed = false; };
+            context.ProcessContainerSuccess += args => saved++;
+            Assert.Throws<HuxleyUIException>(() => context.ProcessContainerObject());
+            // Refused on the template as a whole, which is its transfer: no template is stored, so the id loads
+            // none with the accounts set, and nothing is reported saved.
+            var message = Assert.Single(messages);
+            Assert.Same(transfer.BusinessObject, ((UITransferMoney)message.UIObject).BusinessObject);
+            Assert.Equal(string.Empty, message.PropertyName);
+            Assert.Equal(0, saved);
             Assert.NotEqual(AccountId(companyFile, "Undeposited Funds"), ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1).TransferMoneyEvent.ToAccountId);
 
             name = "Weekly float";
             context.ProcessContainerObject();
-            var saved = ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1);
-            Assert.Equal("Weekly float", saved.TemplateName);
-            Assert.Equal(AccountId(companyFile, "Undeposited Funds"), saved.TransferMoneyEvent.ToAccountId);
+            Assert.Equal(1, saved);
+            var stored = ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1);
+            Assert.Equal("Weekly float", stored.TemplateName);
+            Assert.Equal(AccountId(companyFile, "Undeposited Funds"), stored.TransferMoneyEvent.ToAccountId);
         }
     }
 }

@@ -92,7 +92,7 @@ namespace VALNEVIK.Huxley.Tests
 
                 // The service refuses the same profile: nothing is stored.
                 Fill(context, c => c.CompanySendEmailProfile = profile.BusinessObject);
-                context.ProcessContainerObject();
+                Assert.Throws<HuxleyApplicationException>(() => context.ProcessContainerObject());
                 var other = (CompanySendEmailProfileContext)companyFile.GetNewContext(UIViewType.CompanySendEmailProfile);
                 Assert.Equal(storedName, other.GetContainerObject().CompanySendEmailProfile.FromName);
 
@@ -193,7 +193,7 @@ namespace VALNEVIK.Huxley.Tests
                 context.GetNewContainerObject();
                 var schedule = Record.Create<IBusinessObject>();
                 Fill(context, c => { c.Template = template; c.Schedule = schedule; });
-                context.ProcessContainerObject();
+                Assert.Throws<HuxleyApplicationException>(() => context.ProcessContainerObject());
                 Assert.Equal(0, context.LastSavedScheduleId);
 
                 Record.Set(schedule, "Name", "Rent");

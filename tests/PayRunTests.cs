@@ -8,6 +8,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.API.Services.PayrollAU;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -21,6 +22,7 @@ using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -172,20 +174,32 @@ namespace VALNEVIK.Huxley.Tests
             var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
             var nobody = context.GetContainerObjectByFilter(new ProcessPayrollFilter { PaymentFrequency = FrequencyOfPay.Monthly, PaymentDate = PayDay });
             Assert.Empty(nobody.EmployeePayments);
-            Assert.Empty(Save(context, c => c.Filter = nobody.Filter));
+            // The finding is on the container, which no screen field shows: the service stops the save.
+            Assert.Throws<HuxleyApplicationException>(() => Save(context, c => c.Filter = nobody.Filter));
             Assert.Null(context.PayRun);
 
-            var service = context.CreateService<IProcessPayrollContainerService>();
-            IPayRun payRun = null;
-            IProcessPayrollResultContainer result = null;
-            Assert.False(service.ProcessContainer(nobody, out var results, ref payRun, ref result));
-            Assert.Equal(new[] { ProcessPayrollContainerService.NoEmployees }, results.Select(r => r.PrimaryCode));
-
-            var loaded = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll).GetContainerObjectByFilter(Weekly(employeeId));
-            loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = -1m;
-            Assert.False(service.ProcessContainer(loaded, out results, ref payRun, ref result));
-            Assert.Equal(new[] { PayrollRules.HoursOutOfRange, ProcessPayrollContainerService.NegativeNetPay }, results.Select(r => r.PrimaryCode));
-            Assert.Null(context.PayRun);
+            // Negative hours: the screen is told on the line's hours and the pay's amount; nothing is
+            // recorded and nothing is reported saved, whether the user stops or goes on.
+            foreach (var proceed in new[] { false, true })
+            {
+                var run = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
+                var loaded = run.GetContainerObjectByFilter(Weekly(employeeId));
+                loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = -2m;
+                run.SetContainerContents += args =>
+                {
+                    ((IProcessPayrollContainer)args.Container).Filter = loaded.Filter;
+                    ((IProcessPayrollContainer)args.Container).EmployeePayments = loaded.EmployeePayments;
+                };
+                IList<IUIValidationResult> messages = null;
+                run.ProcessValidationMessages += args => { messages = args.ValidationMessages; args.Proceed = proceed; };
+                run.ProcessContainerSuccess += args => Assert.True(false, "A refused pay run is reported saved.");
+                Assert.ThrowsAny<Exception>(() => run.ProcessContainerObject());
+                Assert.Equal(new[] { (typeof(UIEmployeePaymentEventHourlyWagesLine), "Hours", PayrollRules.HoursOutOfRange), (typeof(UIEmployeePaymentEvent), "Amount", ProcessPayrollContainerService.NegativeNetPay) },
+                    messages.Select(m => (m.UIObject.GetType(), m.PropertyName, m.PrimaryCode)));
+                Assert.Null(run.PayRun);
+            }
+            // The refused runs recorded no pay: the first one recorded is the next good run's.
+            Assert.Equal(1, PayRun(companyFile, employeeId, 40m));
         }
 
         [Fact]

@@ -167,15 +167,23 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(SaleRegisterStatus.Closed, Row(companyFile, customer, "00000001").Status);
 
             // Only the second invoice is still open; paying more than it owes, or no invoice at all, is
-            // refused by the service and saves nothing.
+            // refused by the service and saves nothing. The screen is told on the line's applied amount
+            // and nothing is reported saved.
             var overpaid = NewPayment(companyFile, customer, out var overpaidContext);
             Assert.Equal(new[] { "00000002" }, overpaid.Lines.Select(l => l.LinkedInvoiceNumber));
             overpaid.Lines.Single().AppliedAmount = 60m;
-            overpaidContext.ProcessContainerObject();
+            IList<IUIValidationResult> messages = null;
+            overpaidContext.ProcessValidationMessages += args => messages = args.ValidationMessages;
+            overpaidContext.ProcessContainerSuccess += args => Assert.True(false, "A refused payment is reported saved.");
+            Assert.Throws<HuxleyUIException>(() => overpaidContext.ProcessContainerObject());
+            var message = Assert.Single(messages);
+            Assert.IsType<UIReceivePaymentToSaleEventLine>(message.UIObject);
+            Assert.Equal(nameof(UIReceivePaymentToSaleEventLine.AppliedAmount), message.PropertyName);
+            Assert.Equal((int)StandIn.RuleCode.OutOfRange, message.PrimaryCode);
             Assert.Null(overpaidContext.SavedReceivePaymentId);
             var none = NewPayment(companyFile, customer, out var noneContext);
             none.AmountReceived = 10m;
-            noneContext.ProcessContainerObject();
+            Assert.Throws<HuxleyUIException>(() => noneContext.ProcessContainerObject());
             Assert.Null(noneContext.SavedReceivePaymentId);
             Assert.Equal(55m, Row(companyFile, customer, "00000002").BalanceDue);
         }
@@ -223,7 +231,7 @@ namespace VALNEVIK.Huxley.Tests
             }
 
             // More than the credit holds is not applied.
-            Apply(30m);
+            Assert.Throws<HuxleyUIException>(() => Apply(30m));
             Assert.Equal(110m, Row(companyFile, customer, "00000001").BalanceDue);
             Apply(22m);
             Assert.Equal(88m, Row(companyFile, customer, "00000001").BalanceDue);
@@ -427,8 +435,8 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.False(numbering.UseSeparateNumbering);
                 Assert.Equal("00000001", numbering.NextNumbers[IdentifierSequenceEventType.Sale]);
 
-                // The finding is on the container, which no screen field shows: the save just does not happen.
-                AccountsTests.Save<ISalesNumberingContainer>(context, c => c.NextNumbers[IdentifierSequenceEventType.Sale] = " ");
+                // The finding is on the container, which no screen field shows: the service stops the save.
+                Assert.Throws<API.Core.HuxleyApplicationException>(() => AccountsTests.Save<ISalesNumberingContainer>(context, c => c.NextNumbers[IdentifierSequenceEventType.Sale] = " "));
             }
             using (var context = (SalesNumberingContext)companyFile.GetNewContext(UIViewType.SalesNumbering))
             {

@@ -21,11 +21,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(ICreateCopyContainer container, out int scheduleId)
         {
-            scheduleId = 0;
-            if (Validate(container).All(r => r.Severity != Severity.Error))
-            {
-                scheduleId = Store(container);
-            }
+            StopOnError(Validate(container));
+            scheduleId = Store(container);
         }
 
         public bool ProcessContainer(ICreateCopyContainer container, out IEnumerable<IValidationResult> validationResults, out int scheduleId)

@@ -1,5 +1,4 @@
 // Business-layer stand-in.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
@@ -90,23 +89,21 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IJobBalancesContainer container)
         {
-            if (Validate(container).Any())
-            {
-                throw new InvalidOperationException("The job balances break their rules and were not saved.");
-            }
+            StopOnError(Validate(container));
             Save(container);
         }
 
         private IEnumerable<IValidationResult> Validate(IJobBalancesContainer container)
         {
-            var rows = (container.JobBalances ?? Enumerable.Empty<IJobBalance>()).Select(b => (Row: (object)b, b.JobId, b.AccountId))
-                .Concat((container.JobBudgets ?? Enumerable.Empty<IJobBudget>()).Select(b => (Row: (object)b, b.JobId, b.AccountId)));
+            var rows = (container.JobBalances ?? Enumerable.Empty<IJobBalance>()).Select(b => (Row: (object)b, b.JobId, b.AccountId, Property: nameof(IJobBalance.OpeningBalance), Value: b.OpeningBalance))
+                .Concat((container.JobBudgets ?? Enumerable.Empty<IJobBudget>()).Select(b => (Row: (object)b, b.JobId, b.AccountId, Property: nameof(IJobBudget.Budget), Value: b.Budget?.Value ?? 0m)));
             foreach (var row in rows)
             {
+                // A header job keeps no balance or budget of its own: each row that gives it one is refused.
                 var job = Data.Get<IJob>(SetType.JobItem, row.JobId);
-                if (job == null || job.IsHeader)
+                if (job == null || job.IsHeader && row.Value != 0m)
                 {
-                    yield return JobsRecords.Result(row.Row, null, JobsRecords.NotAHeader);
+                    yield return JobsRecords.Result(row.Row, row.Property, JobsRecords.NotAHeader);
                 }
                 var account = Data.Get<IAccount>(SetType.AccountSet, row.AccountId);
                 if (account == null || !account.IsProfitAndLossAccount)

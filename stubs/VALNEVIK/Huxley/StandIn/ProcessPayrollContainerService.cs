@@ -46,7 +46,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IProcessPayrollContainer container, ref IPayRun payRun, ref IProcessPayrollResultContainer result)
         {
-            ProcessContainer(container, out _, ref payRun, ref result);
+            ProcessContainer(container, out var results, ref payRun, ref result);
+            StopOnError(results);
         }
 
         public bool ProcessContainer(IProcessPayrollContainer container, out IEnumerable<IValidationResult> validationResults, ref IPayRun payRun, ref IProcessPayrollResultContainer result)

@@ -275,7 +275,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IPurchaseContainer container, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
         {
-            ProcessContainer(container, out IEnumerable<IValidationResult> _, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid);
+            ProcessContainer(container, out IEnumerable<IValidationResult> results, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid);
+            StopOnError(results);
         }
 
         public ICompositeObject<IPurchaseContainer> ProcessContainerWithReset(IPurchaseContainer container, IEnumerable<IObjectSetVersion> objectSetVersions, out IEnumerable<IValidationResult> results, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
@@ -295,7 +296,9 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IPurchaseContainer> ProcessContainerWithReset(IPurchaseContainer container, IEnumerable<IObjectSetVersion> objectSetVersions, out int savedId, out int savedCardId, out string savedEventId, out Guid savedLifecycleUid, out Guid savedPurchaseUid)
         {
-            return ProcessContainerWithReset(container, objectSetVersions, out IEnumerable<IValidationResult> _, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid);
+            var reset = ProcessContainerWithReset(container, objectSetVersions, out IEnumerable<IValidationResult> results, out savedId, out savedCardId, out savedEventId, out savedLifecycleUid, out savedPurchaseUid);
+            StopOnError(results);
+            return reset;
         }
 
         public bool ProcessContainer(IPurchaseContainer container, out IEnumerable<IValidationResult> warnings)
@@ -305,7 +308,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IPurchaseContainer container)
         {
-            ProcessContainer(container, out IEnumerable<IValidationResult> _);
+            ProcessContainer(container, out IEnumerable<IValidationResult> results);
+            StopOnError(results);
         }
 
         /// <summary>

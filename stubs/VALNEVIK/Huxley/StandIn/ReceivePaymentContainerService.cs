@@ -165,7 +165,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainerRecPayment(IReceivePaymentContainer container, out IReceivePaymentContainerResult result)
         {
-            Receive(container, out _, out var id, out var eventId, out var paid);
+            Receive(container, out var results, out var id, out var eventId, out var paid);
+            StopOnError(results);
             result = Record.Create<IReceivePaymentContainerResult>(new Dictionary<string, object>
             {
                 { nameof(IReceivePaymentContainerResult.ListOfSaleEventToPrint), paid },
@@ -186,7 +187,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainerApplyToSale(IReceivePaymentContainer container)
         {
-            Receive(container, out _, out _, out _, out _);
+            ProcessContainer(container);
         }
 
         public bool ProcessContainer(IReceivePaymentContainer container, out IEnumerable<IValidationResult> warnings)
@@ -198,7 +199,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IReceivePaymentContainer container)
         {
-            Receive(container, out _, out _, out _, out _);
+            Receive(container, out var results, out _, out _, out _);
+            StopOnError(results);
         }
 
         public IPaymentDetails GetNewPaymentDetails()

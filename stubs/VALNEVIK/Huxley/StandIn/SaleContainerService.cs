@@ -198,7 +198,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(ISaleContainer container, ref int savedSaleId, ref Guid savedSaleUId, ref int savedCardId, ref string savedEventId)
         {
-            ProcessContainer(container, out IEnumerable<IValidationResult> _, ref savedSaleId, ref savedSaleUId, ref savedCardId, ref savedEventId);
+            ProcessContainer(container, out IEnumerable<IValidationResult> results, ref savedSaleId, ref savedSaleUId, ref savedCardId, ref savedEventId);
+            StopOnError(results);
         }
 
         public bool ProcessContainer(ISaleContainer container, out IEnumerable<IValidationResult> warnings)
@@ -211,7 +212,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(ISaleContainer container)
         {
-            ProcessContainer(container, out IEnumerable<IValidationResult> _);
+            ProcessContainer(container, out IEnumerable<IValidationResult> results);
+            StopOnError(results);
         }
 
         private ICompositeObject<ISaleContainer> Reset(ISaleContainer container, IEnumerable<IObjectSetVersion> objectSetVersions)
@@ -231,7 +233,9 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<ISaleContainer> ProcessContainerWithReset(ISaleContainer container, IEnumerable<IObjectSetVersion> objectSetVersions, ref int savedSaleId, ref Guid savedSaleUId, ref int savedCardId, ref string savedEventId)
         {
-            return ProcessContainerWithReset(container, objectSetVersions, out IEnumerable<IValidationResult> _, ref savedSaleId, ref savedSaleUId, ref savedCardId, ref savedEventId);
+            var reset = ProcessContainerWithReset(container, objectSetVersions, out IEnumerable<IValidationResult> results, ref savedSaleId, ref savedSaleUId, ref savedCardId, ref savedEventId);
+            StopOnError(results);
+            return reset;
         }
 
         /// <summary>

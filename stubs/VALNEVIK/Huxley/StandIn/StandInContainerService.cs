@@ -54,10 +54,8 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public void ProcessContainer(TContainer container)
         {
-            if (Validate(container).All(r => r.Severity != Severity.Error))
-            {
-                Save(container);
-            }
+            StopOnError(Validate(container));
+            Save(container);
         }
 
         /// <summary>

@@ -42,7 +42,8 @@ namespace VALNEVIK.Huxley.StandIn
             var results = TransferMoneyEventContainerService.Rules(transfer).Where(r => r.PropertyName != nameof(ITransferMoneyEvent.Amount)).ToList();
             if (string.IsNullOrWhiteSpace(container.TemplateName))
             {
-                results.Add(BankingValidation.Error(container, nameof(ITransferMoneyTemplateContainer.TemplateName), BankingValidation.RequiredFieldMissing));
+                // The template is the transfer stored under its name, so the finding is on the transfer.
+                results.Add(BankingValidation.Error(transfer, string.Empty, BankingValidation.RequiredFieldMissing));
             }
             warnings = results;
             if (results.Any())
@@ -56,7 +57,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(ITransferMoneyTemplateContainer container)
         {
-            ProcessContainer(container, out _);
+            ProcessContainer(container, out var results);
+            StopOnError(results);
         }
 
         private ICompositeObject<ITransferMoneyTemplateContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, ITransferMoneyTemplateContainer container)

@@ -1,27 +1,23 @@
 using System;
+using VALNEVIK.Huxley.UI.API.Base;
 
 namespace VALNEVIK.Huxley.UI.Framework.Attributes
 {
     /// <summary>
-    /// Marks a wrapper property as an amount in the transaction's currency, kept by the named
+    /// Maps a wrapper property that is an amount in the transaction's currency to the named
     /// property of the wrapped object (of the given type, or the wrapper's own business object).
     /// </summary>
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = true, Inherited = true)]
-    public class MultiCurrencyAmountMappingAttribute : Attribute
+    public class MultiCurrencyAmountMappingAttribute : BusinessEntityPropertyMappingAttribute
     {
         public MultiCurrencyAmountMappingAttribute(string propertyName)
-            : this(null, propertyName)
+            : base(propertyName)
         {
         }
 
         public MultiCurrencyAmountMappingAttribute(Type mappedType, string propertyName)
+            : base(mappedType, propertyName)
         {
-            MappedType = mappedType;
-            PropertyName = propertyName;
         }
-
-        public Type MappedType { get; }
-
-        public string PropertyName { get; }
     }
 }

@@ -73,10 +73,18 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
             var matches = Registrations.Value.Where(x => x.Key.IsAssignableFrom(businessObjectType)).ToList();
 
             // A wrapper for a more specific business type comes before one for a type it derives
-            // from; otherwise the registration order is kept.
+            // from, and of the wrappers of one business type a wrapper comes before those derived
+            // from it; otherwise the registration order is kept.
             return matches
-                .Select((x, index) => new { Registration = x, Index = index, Rank = matches.Count(y => y.Key != x.Key && x.Key.IsAssignableFrom(y.Key)) })
+                .Select((x, index) => new
+                {
+                    Registration = x,
+                    Index = index,
+                    Rank = matches.Count(y => y.Key != x.Key && x.Key.IsAssignableFrom(y.Key)),
+                    Depth = matches.Count(y => y.Key == x.Key && y.Value != x.Value && y.Value.IsAssignableFrom(x.Value)),
+                })
                 .OrderBy(x => x.Rank)
+                .ThenBy(x => x.Depth)
                 .ThenBy(x => x.Index)
                 .Select(x => x.Registration.Value)
                 .Distinct()

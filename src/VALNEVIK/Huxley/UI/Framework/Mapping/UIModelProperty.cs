@@ -99,12 +99,15 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
         private static TypeMappings BuildMappings(Type uiModelType)
         {
             var mappings = new TypeMappings { BusinessObjectType = GetBusinessObjectType(uiModelType) };
-            var declaresMappings = GetMostDerivedProperties(uiModelType).Any(p => p.IsDefined(typeof(BusinessEntityPropertyMappingAttribute), true));
+            var mappedProperties = new HashSet<string>(GetMostDerivedProperties(uiModelType)
+                .SelectMany(GetMappingAttributes)
+                .Where(x => x.MappedType == null)
+                .Select(x => x.PropertyName));
 
             foreach (var property in GetMostDerivedProperties(uiModelType))
             {
                 var summaries = new List<UIPropertyMappingSummary>();
-                foreach (BusinessEntityPropertyMappingAttribute attribute in property.GetCustomAttributes(typeof(BusinessEntityPropertyMappingAttribute), true))
+                foreach (var attribute in GetMappingAttributes(property))
                 {
                     // A mapping onto the wrapper's own type is for the wrapper's own use: it is not one
                     // of the objects it wraps.
@@ -121,8 +124,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                 }
 
                 // A property without a mapping of its own stands for the wrapped object's property
-                // of the same name, where the wrapper declares nothing mapped at all.
-                if (!summaries.Any() && !declaresMappings && HasProperty(mappings.BusinessObjectType, property.Name))
+                // of the same name, where no other property of the wrapper is mapped to that one.
+                if (!summaries.Any() && !mappedProperties.Contains(property.Name) && HasProperty(mappings.BusinessObjectType, property.Name))
                 {
                     var summary = new UIPropertyMappingSummary(property.Name, null, null, false);
                     summaries.Add(summary);
@@ -159,6 +162,25 @@ namespace VALNEVIK.Huxley.UI.Framework.Mapping
                         yield return property;
                 }
             }
+        }
+
+        /// <summary>
+        /// The mapping attributes of the property; one that hides or overrides a property of a base
+        /// type without declaring mappings of its own keeps the mappings of that one.
+        /// </summary>
+        private static IEnumerable<BusinessEntityPropertyMappingAttribute> GetMappingAttributes(PropertyInfo property)
+        {
+            for (var current = property.DeclaringType; current != null && current != typeof(object); current = current.BaseType)
+            {
+                var attributes = current.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(p => p.Name == property.Name)
+                    .SelectMany(p => p.GetCustomAttributes(typeof(BusinessEntityPropertyMappingAttribute), false))
+                    .Cast<BusinessEntityPropertyMappingAttribute>()
+                    .ToList();
+                if (attributes.Any())
+                    return attributes;
+            }
+            return Enumerable.Empty<BusinessEntityPropertyMappingAttribute>();
         }
 
         /// <summary>
