@@ -44,6 +44,10 @@ namespace VALNEVIK.Huxley.StandIn
             (SetType.PriceLevelItem, SetType.PriceLevelItem, typeof(IPriceLevelLookup), Kind.Lookup, null),
             (SetType.PurchasedItem, SetType.ItemItem, typeof(IPurchasedItemLookup), Kind.Lookup, null),
             (SetType.SupplierBuyingDetail, SetType.CardItemWithPriceLevels, typeof(ISupplierBuyingDetailsLookup), Kind.Lookup, null),
+            (SetType.SoldItem, SetType.ItemItem, typeof(ISoldItemLookup), Kind.Lookup, null),
+            (SetType.SoldItemPriceMatrixLine, SetType.SoldItemPriceMatrixLine, typeof(ISoldItemPriceMatrixLineLookup), Kind.Lookup, null),
+            (SetType.CustomerSellingDetail, SetType.CardItemWithPriceLevels, typeof(ICustomerSellingDetailsLookup), Kind.Lookup, null),
+            (SetType.CashPaymentItem, SetType.CardItemWithPriceLevels, typeof(ICashPaymentCardExtras), Kind.Lookup, null),
         };
 
         /// <summary>
@@ -74,7 +78,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
 
                 var rows = Rows(companyFile, set.Source);
-                if (isRequested && version.Count != -1 && IsCurrent(version, rows, set.RowType, set.Kind != Kind.Section || set.SetType == SetType.DefaultAccount))
+                if (isRequested && version.Count != -1 && IsCurrent(version, rows, set.RowType, set.Kind != Kind.Section))
                 {
                     continue;
                 }
@@ -92,7 +96,7 @@ namespace VALNEVIK.Huxley.StandIn
                         setDetails[set.SetType] = new ObjectSetDetails();
                         break;
                     case Kind.Lookup:
-                        lookupData[set.SetType] = rows.Select(r => (ILookupKey)Project(r, set.RowType)).ToList();
+                        lookupData[set.SetType] = rows.Select(r => (ILookupKey)Record.Project(r, set.RowType)).ToList();
                         setDetails[set.SetType] = new ObjectSetDetails();
                         break;
                 }
@@ -106,6 +110,17 @@ namespace VALNEVIK.Huxley.StandIn
 
         private static List<object> Rows(StandInCompanyFile companyFile, SetType source)
         {
+            if (source == SetType.SoldItemPriceMatrixLine)
+            {
+                // The price matrix lines of every sold item, each naming the item it prices.
+                return companyFile.Data.List<IItem>(SetType.ItemItem).Where(i => i.SoldItem != null)
+                    .SelectMany(i => i.SoldItem.PriceMatrix.Select((line, index) => (object)Record.Create<ISoldItemPriceMatrixLine>(new Dictionary<string, object>(Record.Values(line))
+                    {
+                        ["Id"] = i.Id * 100 + index + 1,
+                        ["SoldItemId"] = i.Id,
+                    })))
+                    .ToList();
+            }
             var rows = companyFile.Data.List<object>(source);
             if (source == SetType.UserPreferences)
             {
@@ -115,15 +130,9 @@ namespace VALNEVIK.Huxley.StandIn
             return rows.ToList();
         }
 
-        private static object Project(object row, Type lookupType)
-        {
-            var project = typeof(Record).GetMethod(nameof(Record.Project)).MakeGenericMethod(lookupType);
-            return project.Invoke(null, new[] { row });
-        }
-
         /// <summary>
         /// The client takes the highest ChangeCtr of rows that carry one, the row count and (for
-        /// lists) the highest id.
+        /// lookup and reference sets, not sections such as the default accounts) the highest id.
         /// </summary>
         private static bool IsCurrent(IObjectSetVersion version, List<object> rows, Type rowType, bool isList)
         {
