@@ -61,6 +61,27 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ASecondUserIsMadeForAnOnlineIdentityAndSignsInWithItOrItsPassword()
+        {
+            var companyFile = Start.SignIn("SecondUser");
+            var context = (UserLoginContext)companyFile.GetNewContext(UIViewType.UserLogin);
+            Assert.Equal("Sam", context.CreateNewUserForMydot("Sam", "secret", "sam@bayside.example"));
+            context.Logout();
+
+            var login = (UserLoginContext)companyFile.GetNewContext(UIViewType.UserLogin);
+            Assert.False(login.Login("Sam", "wrong"));
+            Assert.True(login.Login("Sam", "secret"));
+            Assert.Equal("Sam", ((UIUser)companyFile.CurrentUser).UserName);
+            using (var postLogin = (PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin))
+            {
+                Assert.NotNull(postLogin.GetContainerObject());
+                Assert.NotNull(postLogin.UserPreferences);
+            }
+            Assert.True(login.LoginAsMydotUsername("sam@bayside.example"));
+            Assert.Equal("Sam", ((UIUser)companyFile.CurrentUser).UserName);
+        }
+
+        [Fact]
         public void MainWindowModelShowsTheOpenCompanyFile()
         {
             var companyFile = Start.Open("Bayside", out var application);

@@ -43,20 +43,11 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(ICompany.CompanyName), Path.GetFileNameWithoutExtension(data.Path) },
             });
 
-            var administrator = Add<IUser>(data, SetType.User, new Dictionary<string, object>
+            AddUser(data, new Dictionary<string, object>
             {
                 { nameof(IUser.UserName), "Administrator" },
-                { nameof(IUser.IsActive), true },
                 { "IsAdministrator", true },
-                { "UserSince", DateTime.Today },
-            });
-            data.SetPassword(administrator, string.Empty);
-            Add<IUserPreferences>(data, SetType.UserPreferences, new Dictionary<string, object>
-            {
-                { nameof(IUserPreferences.UserRecordId), administrator },
-                { nameof(IUserPreferences.UseEasyFill), true },
-                { nameof(IUserPreferences.ShowFieldHelp), true },
-            });
+            }, string.Empty);
 
             // The system roles every company file has.
             Add<IRole>(data, SetType.Role, new Dictionary<string, object>
@@ -219,6 +210,25 @@ namespace VALNEVIK.Huxley.StandIn
                 { "SettingType", settingType },
                 { "AccountId", (int?)accountId },
             });
+        }
+
+        /// <summary>
+        /// An active user from today with the values and password, and the preferences a new
+        /// user starts with.
+        /// </summary>
+        public static int AddUser(CompanyFileData data, IDictionary<string, object> values, string password)
+        {
+            values[nameof(IUser.IsActive)] = true;
+            values["UserSince"] = DateTime.Today;
+            var user = Add<IUser>(data, SetType.User, values);
+            data.SetPassword(user, password);
+            Add<IUserPreferences>(data, SetType.UserPreferences, new Dictionary<string, object>
+            {
+                { nameof(IUserPreferences.UserRecordId), user },
+                { nameof(IUserPreferences.UseEasyFill), true },
+                { nameof(IUserPreferences.ShowFieldHelp), true },
+            });
+            return user;
         }
 
         private static int Add<T>(CompanyFileData data, SetType setType, IDictionary<string, object> values, params Type[] alsoImplements) where T : class

@@ -236,6 +236,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ITimesheetEntryContainerService), f => new TimesheetEntryContainerService(f) },
                 { typeof(ITimeBillingInvoiceContainerService), f => new TimeBillingInvoiceContainerService(f) },
                 { typeof(IRoleService), f => new RoleService(f) },
+                { typeof(IUserService), f => new UserService(f) },
                 { typeof(IPreferencesContainerService), f => new PreferencesContainerService(f) },
                 { typeof(ICompanySendEmailProfileContainerService), f => new CompanySendEmailProfileContainerService(f) },
                 { typeof(ICreateCopyContainerService), f => new CreateCopyContainerService(f) },
