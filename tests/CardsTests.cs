@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -152,6 +153,35 @@ namespace VALNEVIK.Huxley.Tests
                 context.ProcessValidationMessages -= validation;
             }
             return messages;
+        }
+
+        /// <summary>
+        /// A card saved again on the same screen updates the payroll details it saved first, so a
+        /// pay run pays the employee once and the super choice list shows them once.
+        /// </summary>
+        [Fact]
+        public void SavingAnEmployeeCardTwiceKeepsOnePayrollRecord()
+        {
+            var companyFile = Start.SignIn("CardSavedTwice");
+            var employeeId = SaveNewCard(companyFile, CardType.Employee, card =>
+            {
+                card.IsIndividual = true;
+                card.LastName = "Twice";
+            });
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
+                var details = context.GetEmployeePayrollDetails(employeeId);
+                details.PayFrequency = FrequencyOfPay.Weekly;
+                Assert.Empty(PayRunTests.Save(context, c => { ((CardContainer)c).Card = card; ((CardContainer)c).EmployeePayrollDetails = details; }));
+                details.HourlyRate = 30m;
+                Assert.Empty(PayRunTests.Save(context, c => { ((CardContainer)c).Card = card; ((CardContainer)c).EmployeePayrollDetails = details; }));
+            }
+
+            var payRun = (ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ProcessPayroll);
+            Assert.Single(payRun.GetContainerObjectByFilter(new ProcessPayrollFilter { PaymentFrequency = FrequencyOfPay.Weekly }).EmployeePayments);
+            var choice = (PrintSuperannuationChoiceContext)companyFile.GetNewContext(UIViewType.PrintSuperannuationChoice);
+            Assert.Equal("Twice", choice.GetContainerObject().Employees.Single().EmployeeName);
         }
 
         [Fact]

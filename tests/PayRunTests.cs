@@ -56,16 +56,17 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// A weekly employee paid 38 hours at $30 on the base hourly wages, with a 10% deduction
-        /// and PAYG withheld at a 20% variation rate, set up on the card screen.
+        /// and PAYG withheld at a 20% variation rate, set up on the card screen; or paid as
+        /// <paramref name="pay"/> sets up, with its wage line, and a deduction at the percentage.
         /// </summary>
-        internal static int Employee(IUICompanyFile companyFile, string name, string email, int? superCategoryId = null)
+        internal static int Employee(IUICompanyFile companyFile, string name, string email, IEnumerable<int> superCategoryIds = null, Action<UIEmployeePayrollDetails> pay = null, decimal deductionPercentage = 10m)
         {
             var deductions = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var deduction = new UIDeductionPayrollCategory(deductions.GetNewContainerObject().DeductionPayrollCategory);
             deduction.SetContext(deductions);
             deduction.CategoryName = "Union Fees " + name;
             deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;
-            deduction.CalculationBasisPercentage = 10m;
+            deduction.CalculationBasisPercentage = deductionPercentage;
             Assert.Empty(Save(deductions, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
             var deductionId = DeductionId(companyFile, "Union Fees " + name);
 
@@ -79,20 +80,29 @@ namespace VALNEVIK.Huxley.Tests
                 var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
                 var details = new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId));
                 details.SetContext(context);
-                details.PayBasis = EmployeePayBasis.Hourly;
-                details.HourlyRate = 30m;
                 var record = details.BusinessObject;
-                record.PayFrequency = FrequencyOfPay.Weekly;
-                record.WithholdingVariationRate = 20m;
                 record.PaySlipEmail = email;
-                var hourlyWages = context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id;
-                record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", hourlyWages }, { "Hours", (decimal?)38m } }));
+                if (pay != null)
+                {
+                    pay(details);
+                }
+                else
+                {
+                    details.PayBasis = EmployeePayBasis.Hourly;
+                    details.HourlyRate = 30m;
+                    record.PayFrequency = FrequencyOfPay.Weekly;
+                    record.WithholdingVariationRate = 20m;
+                }
+                var wages = context.CreateService<IIntWagesPayrollCategoryService>();
+                record.StandardPay.Add(details.PayBasis == EmployeePayBasis.Salary
+                    ? (IEmployeePayrollDetailsLineBase)StandIn.Record.Create<IEmployeePayrollDetailsLine>(new Dictionary<string, object> { { "SalaryWagesPayrollCategoryId", wages.GetSystemSalaryWages().Id } })
+                    : StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", wages.GetSystemHourlyWages().Id }, { "Hours", pay == null ? 38m : (decimal?)null } }));
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsDeductionLine>(new Dictionary<string, object> { { "DeductionPayrollCategoryId", deductionId } }));
                 // The seeded PAYG Withholding category: id 3, after the two seeded wage categories (payroll categories share one run of ids).
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsTaxLine>(new Dictionary<string, object> { { "TaxPayrollCategoryId", 3 } }));
-                if (superCategoryId.HasValue)
+                foreach (var superCategoryId in superCategoryIds ?? new int[0])
                 {
-                    record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsSuperannuationExpenseLine>(new Dictionary<string, object> { { "SuperannuationExpensePayrollCategoryId", superCategoryId.Value } }));
+                    record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsSuperannuationExpenseLine>(new Dictionary<string, object> { { "SuperannuationExpensePayrollCategoryId", superCategoryId } }));
                 }
                 Assert.Empty(Save(context, c =>
                 {
@@ -122,14 +132,19 @@ namespace VALNEVIK.Huxley.Tests
         };
 
         /// <summary>
-        /// Runs a weekly pay run for the employee with the hours changed, and returns the id of
-        /// the recorded pay.
+        /// Runs a pay run (weekly unless another frequency is given) for the employee with the
+        /// hours changed when given, and returns the id of the recorded pay.
         /// </summary>
-        private static int PayRun(IUICompanyFile companyFile, int employeeId, decimal hours)
+        private static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly)
         {
             var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
-            var loaded = context.GetContainerObjectByFilter(Weekly(employeeId));
-            loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = hours;
+            var filter = Weekly(employeeId);
+            filter.PaymentFrequency = frequency;
+            var loaded = context.GetContainerObjectByFilter(filter);
+            if (hours.HasValue)
+            {
+                loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = hours.Value;
+            }
             Assert.Empty(Save(context, c =>
             {
                 c.Filter = loaded.Filter;
@@ -162,6 +177,74 @@ namespace VALNEVIK.Huxley.Tests
             var reversal = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetReversalContainerObject(id).EmployeePaymentEvent;
             Assert.True(reversal.IsReversal);
             Assert.Equal(-840m, reversal.Amount.Value);
+        }
+
+        /// <summary>
+        /// A super expense category at the percentage of the wages, exempt from the wage category
+        /// with the description given, saved on the category screen.
+        /// </summary>
+        private static int SuperCategory(IUICompanyFile companyFile, string name, decimal percentage, string exempt = null)
+        {
+            var categories = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
+            var super = new UISuperannuationExpensePayrollCategory(categories.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory);
+            super.SetContext(categories);
+            super.CategoryName = name;
+            super.CalculationBasisPercentage = percentage;
+            var rows = super.ExemptList;
+            foreach (var row in rows.Where(r => r.Description == exempt))
+            {
+                row.Selected = true;
+            }
+            super.ExemptList = rows;
+            Assert.Empty(Save(categories, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
+            return super.Id;
+        }
+
+        /// <summary>
+        /// Sets up a pay on the basis and frequency from the tax-free-threshold table (the first
+        /// one seeded) for a 38 h week: an hourly one at the rate, a salaried one at the salary.
+        /// </summary>
+        private static Action<UIEmployeePayrollDetails> TaxFreeThreshold(EmployeePayBasis basis, FrequencyOfPay frequency, decimal rateOrSalary) => details =>
+        {
+            details.BusinessObject.PayFrequency = frequency;
+            details.BusinessObject.WeeklyPayPeriodHours = 38m;
+            details.PayBasis = basis;
+            details.TaxTableId = 1;
+            if (basis == EmployeePayBasis.Hourly)
+            {
+                details.HourlyRate = rateOrSalary;
+            }
+            else
+            {
+                details.AnnSalary = rateOrSalary;
+            }
+        };
+
+        /// <summary>
+        /// By hand, from the tax-free-threshold scale (x: weekly earnings in dollars plus 99 cents,
+        /// tax 0.32 x - 176.5769 to the dollar): 38 h at $34.50 a week is 1311.00, its 1.5%
+        /// deduction 19.665 rounds up to 19.67, tax at x = 1311.99 is 243.26, so 243, net 1048.33,
+        /// 11.5% super 150.765 rounds up to 150.77. $78,000 a year is 3000.00 a fortnight, its
+        /// deduction 45.00, tax twice the weekly at x = 1500.99 (303.74, so 304) is 608, net
+        /// 2347.00, super 345.00.
+        /// </summary>
+        [Fact]
+        public void ProcessPayrollWithholdsByTheTaxTableAndRoundsHalfCentsUp()
+        {
+            var companyFile = Start.SignIn("PayRunTaxTable");
+            var super = new[] { SuperCategory(companyFile, "Superannuation Guarantee", 11.5m) };
+            var hourlyId = Employee(companyFile, "Hourly", "hourly@example.com", super, TaxFreeThreshold(EmployeePayBasis.Hourly, FrequencyOfPay.Weekly, 34.50m), 1.5m);
+            var salariedId = Employee(companyFile, "Salaried", "salaried@example.com", super, TaxFreeThreshold(EmployeePayBasis.Salary, FrequencyOfPay.Fortnightly, 78000m), 1.5m);
+            var hourlyPay = PayRun(companyFile, hourlyId, null);
+            var salariedPay = PayRun(companyFile, salariedId, null, FrequencyOfPay.Fortnightly);
+
+            decimal[] Figures(int id)
+            {
+                var pay = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetContainerObject(id).EmployeePaymentEvent;
+                return new[] { pay.GrossPay, pay.Deductions, pay.Tax, pay.NetPay, pay.Amount.Value, pay.Lines.OfType<IEmployeePaymentEventSuperannuationExpenseLine>().Single().Amount.Value };
+            }
+            Assert.Equal(new[] { 1311m, 19.67m, 243m, 1048.33m, 1048.33m, 150.77m }, Figures(hourlyPay));
+            Assert.Equal(new[] { 3000m, 45m, 608m, 2347m, 2347m, 345m }, Figures(salariedPay));
         }
 
         [Fact]
@@ -267,17 +350,16 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Open<PrintAdvicesEmailContext>(companyFile, UIViewType.PrintAdvicesEmail).GetContainerObject().EmailSummaries);
         }
 
+        /// <summary>
+        /// 12% of a 40 h pay at $30 is 144.00; a 2% top-up exempt from the base hourly wages adds
+        /// nothing.
+        /// </summary>
         [Fact]
         public void PaySuperannuationPaysTheSuperOwedOnThePaysAsABatchManagePaymentsLists()
         {
             var companyFile = Start.SignIn("PaySuper");
-            var categories = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
-            var super = new UISuperannuationExpensePayrollCategory(categories.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory);
-            super.SetContext(categories);
-            super.CategoryName = "Superannuation Guarantee";
-            super.BusinessObject.CalculationBasisPercentage = 12m;
-            Assert.Empty(Save(categories, c => ((SuperannuationPayrollCategoryContainer)c).SuperannuationPayrollCategory = super.BusinessObject));
-            var employeeId = Employee(companyFile, "Saver", "saver@example.com", super.Id);
+            var super = new[] { SuperCategory(companyFile, "Superannuation Guarantee", 12m), SuperCategory(companyFile, "Salary Sacrifice Top-up", 2m, "Base Hourly") };
+            var employeeId = Employee(companyFile, "Saver", "saver@example.com", super);
             PayRun(companyFile, employeeId, 40m);
 
             var context = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);

@@ -4,6 +4,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -14,10 +15,11 @@ namespace VALNEVIK.Huxley.StandIn
     {
         public static void Register()
         {
-            // A payment's or receipt's amount is the sum of its lines' net amounts; a transfer
-            // holds the amount set on it.
+            // A payment's or receipt's amount is the sum of its lines' net amounts (a pay's is its
+            // net pay, without the employer's super); a transfer holds the amount set on it.
             Record.Define<IBaseTransferEvent>("Amount", (transfer, arguments) =>
-                Record.Values(transfer).TryGetValue("Lines", out var lines) && lines is IEnumerable list
+                transfer is IEmployeePaymentEvent pay ? BankingEvents.Amount(pay.NetPay)
+                : Record.Values(transfer).TryGetValue("Lines", out var lines) && lines is IEnumerable list
                     ? BankingEvents.Amount(list.OfType<object>().Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m))
                     : Record.Get<IAmount>(transfer, "Amount"));
         }

@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.StandIn
             if (container.EmployeePayrollDetails != null)
             {
                 Record.Set(container.EmployeePayrollDetails, "CardId", id);
-                Data.Save(SetType.EmployeePayrollDetailsItem, container.EmployeePayrollDetails);
+                Record.Set(container.EmployeePayrollDetails, "Id", Data.Save(SetType.EmployeePayrollDetailsItem, container.EmployeePayrollDetails));
             }
             return id;
         }

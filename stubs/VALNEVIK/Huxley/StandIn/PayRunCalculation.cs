@@ -13,9 +13,10 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// Works out an employee's pay for one period from their standard pay: salary lines are the
     /// period's share of the annual salary, hourly lines are hours times the rate, deductions
-    /// follow their category's basis and tax follows the employee's tax table (or withholding
-    /// variation rate). Deduction and tax lines hold negative amounts, so the pay's lines add up
-    /// to its net pay.
+    /// follow their category's basis, tax follows the employee's tax table (or withholding
+    /// variation rate) and super follows its category. Deduction and tax lines hold negative
+    /// amounts, so the wage, deduction and tax lines add up to the net pay; super is the
+    /// employer's and stays out of it. Money rounds half away from zero to the cent.
     /// </summary>
     public static class PayRunCalculation
     {
@@ -114,7 +115,7 @@ namespace VALNEVIK.Huxley.StandIn
             var periods = PeriodsPerYear(frequency);
             foreach (var hourly in payment.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>())
             {
-                hourly.Amount.Value = Math.Round(hourly.Hours * hourly.Rate, 2);
+                hourly.Amount.Value = Money(hourly.Hours * hourly.Rate);
             }
             var gross = Gross(payment);
             foreach (var deduction in payment.Lines.OfType<IEmployeePaymentEventDeductionLine>())
@@ -124,12 +125,39 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     deduction.Amount.Value = -(category.CalculationBasis == DeductionCalculationBasis.Amount
                         ? category.CalculationBasisAmount
-                        : Math.Round(gross * category.CalculationBasisPercentage / 100m, 2));
+                        : Money(gross * category.CalculationBasisPercentage / 100m));
                 }
             }
             foreach (var tax in payment.Lines.OfType<IEmployeePaymentEventTaxLine>())
             {
                 tax.Amount.Value = -Tax(data, details, gross, periods);
+            }
+            foreach (var super in payment.Lines.OfType<IEmployeePaymentEventSuperannuationExpenseLine>())
+            {
+                var category = data.Get<ISuperannuationPayrollCategory>(SetType.SuperannuationExpensePayrollCategory, super.SuperannuationExpensePayrollCategoryId);
+                super.Amount.Value = category == null ? 0m : Super(category, payment);
+            }
+        }
+
+        public static decimal Money(decimal amount) => Math.Round(amount, 2, MidpointRounding.AwayFromZero);
+
+        /// <summary>
+        /// The super of a category on a pay: its percentage of the pay's wages (only its basis
+        /// wage category's when it names one) or its fixed amount, at most its limit; wage
+        /// categories it is exempt from count for neither.
+        /// </summary>
+        public static decimal Super(ISuperannuationPayrollCategory category, IEmployeePaymentEvent payment)
+        {
+            decimal Wages(int? wageCategoryId) => Sum(payment.Lines.Where(l => IsWage(l) && (wageCategoryId == null || WageCategoryOf(l) == wageCategoryId)
+                && !category.ExemptPayrollCategories.Any(e => e.PayrollCategoryTypeEnum == SuperExemptPayrollCategoryType.Wage && e.PayrollCategoryId == WageCategoryOf(l))));
+            var basis = category.CalculationBasisPayrollCategory?.PayrollCategoryTypeEnum == SuperCalculationBasisPayrollCategoryType.Wage ? category.CalculationBasisPayrollCategory.PayrollCategoryId : (int?)null;
+            var super = category.CalculationBasis == SuperannuationCalculationBasis.Amount ? category.CalculationBasisAmount : Money(Wages(basis) * category.CalculationBasisPercentage / 100m);
+            var limit = category.LimitPayrollCategory?.PayrollCategoryTypeEnum == SuperLimitPayrollCategoryType.Wage ? category.LimitPayrollCategory.PayrollCategoryId : (int?)null;
+            switch (category.LimitType)
+            {
+                case PayrollCategoryLimit.Percentage: return Math.Min(super, Money(Wages(limit) * category.LimitPercentage / 100m));
+                case PayrollCategoryLimit.Amount: return Math.Min(super, category.LimitAmount);
+                default: return super;
             }
         }
 
@@ -141,9 +169,9 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// The withholding for a period's gross: the variation rate when the employee has one,
-        /// else the tax table's line for the weekly equivalent of the gross (rate times the weekly
-        /// earnings less the line's amount), back to the period and rounded to whole dollars; the
-        /// employee's extra tax is added.
+        /// else the tax table's line for the weekly equivalent of the gross in whole dollars plus
+        /// 99 cents (rate times those earnings less the line's amount), rounded to whole dollars
+        /// and back to the period, rounded again; the employee's extra tax is added.
         /// </summary>
         public static decimal Tax(CompanyFileData data, IEmployeePayrollDetails details, decimal gross, int periods)
         {
@@ -155,11 +183,11 @@ namespace VALNEVIK.Huxley.StandIn
             else
             {
                 var table = details.TaxTableId.HasValue ? data.Get<ITaxTable>(SetType.TaxTable, details.TaxTableId.Value) : null;
-                var weekly = gross * periods / 52m;
+                var weekly = Math.Floor(gross * periods / 52m) + 0.99m;
                 var line = table?.TaxLines?.FirstOrDefault(l => weekly >= l.LowEnd && (l.HighEnd == 0 || weekly < l.HighEnd));
                 if (line != null)
                 {
-                    tax = Math.Max(0m, weekly * line.TaxRate / 100m - line.TaxAmount) * 52m / periods;
+                    tax = Math.Round(Math.Max(0m, weekly * line.TaxRate - line.TaxAmount), 0, MidpointRounding.AwayFromZero) * 52m / periods;
                 }
             }
             return Math.Round(tax, 0, MidpointRounding.AwayFromZero) + details.ExtraTax;
@@ -174,6 +202,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         private static bool IsWage(IEmployeePaymentEventLineBase line) => line is IEmployeePaymentEventLine || line is IEmployeePaymentEventHourlyWagesLine;
 
+        private static int WageCategoryOf(IEmployeePaymentEventLineBase line) => (line as IEmployeePaymentEventLine)?.PayrollCategoryId ?? (line as IEmployeePaymentEventHourlyWagesLine)?.HourlyWagesPayrollCategoryId ?? 0;
+
         private static decimal Sum(IEnumerable<IEmployeePaymentEventLineBase> lines) => lines.OfType<IEmployeePaymentEventFinancialLine>().Sum(l => l.Amount?.Value ?? 0m);
 
         private static IEmployeePaymentEventLineBase NewLine(CompanyFileData data, IEmployeePayrollDetails details, IEmployeePayrollDetailsLineBase standard, FrequencyOfPay frequency, bool template)
@@ -182,7 +212,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 case IEmployeePayrollDetailsLine salary:
                     var salaryCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, salary.SalaryWagesPayrollCategoryId);
-                    return Line<IEmployeePaymentEventLine>(template, AccountOf(salaryCategory, details), Math.Round(details.AnnualSalary / PeriodsPerYear(frequency), 2),
+                    return Line<IEmployeePaymentEventLine>(template, AccountOf(salaryCategory, details), Money(details.AnnualSalary / PeriodsPerYear(frequency)),
                         nameof(IEmployeePaymentEventLine.PayrollCategoryId), salary.SalaryWagesPayrollCategoryId);
                 case IEmployeePayrollDetailsHourlyWagesLine hourly:
                     var hourlyCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, hourly.HourlyWagesPayrollCategoryId);
@@ -196,6 +226,12 @@ namespace VALNEVIK.Huxley.StandIn
                 case IEmployeePayrollDetailsDeductionLine deduction:
                     return Line<IEmployeePaymentEventDeductionLine>(template, data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId)?.AccountId ?? 0, 0m,
                         nameof(IEmployeePaymentEventDeductionLine.DeductionPayrollCategoryId), deduction.DeductionPayrollCategoryId);
+                case IEmployeePayrollDetailsSuperannuationExpenseLine super:
+                    var superCategory = data.Get<ISuperannuationExpensePayrollCategory>(SetType.SuperannuationExpensePayrollCategory, super.SuperannuationExpensePayrollCategoryId);
+                    var superLine = Line<IEmployeePaymentEventSuperannuationExpenseLine>(template, superCategory?.AccountId ?? 0, 0m,
+                        nameof(IEmployeePaymentEventSuperannuationExpenseLine.SuperannuationExpensePayrollCategoryId), super.SuperannuationExpensePayrollCategoryId);
+                    superLine.ExpenseAccountId = superCategory?.ExpenseAccountId ?? 0;
+                    return superLine;
                 case IEmployeePayrollDetailsTaxLine tax:
                     return Line<IEmployeePaymentEventTaxLine>(template, data.Get<ITaxPayrollCategory>(SetType.TaxPayrollCategory, tax.TaxPayrollCategoryId)?.AccountId ?? 0, 0m,
                         nameof(IEmployeePaymentEventTaxLine.TaxPayrollCategoryId), tax.TaxPayrollCategoryId);

@@ -15,9 +15,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The pay superannuation screen: a stored super payment (or a new one for this month) and the
-    /// super owed on recorded pays that no super payment has paid: each employee's super expense
-    /// categories of their standard pay, at the category's percentage of the pay's gross, to the
-    /// employee's fund. Saving turns the lines in ToPay into the payment's lines (its amount is
+    /// super owed on recorded pays that no super payment has paid: each super expense line of the
+    /// pay (worked out by its category when the pay was recorded), to the employee's fund. Saving turns the lines in ToPay into the payment's lines (its amount is
     /// their sum), stores it and sends it as a batch to the clearing house stand-in, which keeps
     /// the batch for the manage payments screen. The clearing house is not reachable, so it gives
     /// no reasons for refused batches.
@@ -171,27 +170,19 @@ namespace VALNEVIK.Huxley.StandIn
             var owed = new List<IPaySuperannuationEventLine>();
             foreach (var payment in Data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent).Where(p => !p.IsReversal))
             {
-                var details = PayRunCalculation.Details(Data, payment.CardId ?? 0);
-                if (details == null)
+                var fundId = PayRunCalculation.Details(Data, payment.CardId ?? 0)?.SuperannuationFundId ?? 0;
+                foreach (var super in payment.Lines.OfType<IEmployeePaymentEventSuperannuationExpenseLine>()
+                    .Where(l => l.Amount.Value != 0m && !paid.Contains((payment.Id, l.SuperannuationExpensePayrollCategoryId))))
                 {
-                    continue;
-                }
-                foreach (var standard in details.StandardPay.OfType<IEmployeePayrollDetailsSuperannuationExpenseLine>())
-                {
-                    var category = Data.Get<ISuperannuationPayrollCategory>(SetType.SuperannuationExpensePayrollCategory, standard.SuperannuationExpensePayrollCategoryId);
-                    if (category == null || paid.Contains((payment.Id, category.Id)))
-                    {
-                        continue;
-                    }
                     owed.Add(Record.Create<IPaySuperannuationEventLine>(new Dictionary<string, object>
                     {
-                        { nameof(IPaySuperannuationEventLine.AccountId), category.AccountId ?? 0 },
-                        { nameof(IPaySuperannuationEventLine.SuperannuationFundId), details.SuperannuationFundId ?? 0 },
+                        { nameof(IPaySuperannuationEventLine.AccountId), super.AccountId },
+                        { nameof(IPaySuperannuationEventLine.SuperannuationFundId), fundId },
                         { nameof(IPaySuperannuationEventLine.EmployeePaymentEventId), payment.Id },
-                        { "PayrollCategoryId", category.Id },
+                        { "PayrollCategoryId", super.SuperannuationExpensePayrollCategoryId },
                         { "CardId", payment.CardId ?? 0 },
                         { "DateOccurred", payment.DateOccurred },
-                        { nameof(IPaySuperannuationEventLine.Amount), BankingEvents.Amount(Math.Round(payment.GrossPay * category.CalculationBasisPercentage / 100m, 2)) },
+                        { nameof(IPaySuperannuationEventLine.Amount), BankingEvents.Amount(super.Amount.Value) },
                     }));
                 }
             }

@@ -1,6 +1,9 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Enums.Payroll;
@@ -10,7 +13,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// What every company file holds for payroll: the system wage categories (base salary and
     /// base hourly), the withholding tax category, the payroll settings for the current payroll
-    /// year, the tax tables and a payroll tax record for each state and territory.
+    /// year, the tax tables with their published scales and a payroll tax record for each state
+    /// and territory.
     /// </summary>
     public static class PayrollSeed
     {
@@ -31,12 +35,18 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IPayrollSettings.HoursInWorkWeek), 38m },
             }));
 
+            string[] scales;
+            using (var reader = new StreamReader(typeof(PayrollSeed).Assembly.GetManifestResourceStream("TaxTables.csv")))
+            {
+                scales = reader.ReadToEnd().Split('\n');
+            }
             foreach (var table in new[] { "Tax Free Threshold", "No Tax-Free Threshold", "Tax Free Threshold HELP", "Tax Free Threshold STSL", "Working Holiday Maker" })
             {
                 data.Save(SetType.TaxTable, Record.Create<ITaxTable>(new Dictionary<string, object>
                 {
                     { nameof(ITaxTable.Description), table },
                     { nameof(ITaxTable.RevisionDate), new DateTime(2024, 7, 1) },
+                    { nameof(ITaxTable.TaxLines), TaxLines(scales, table.Replace("HELP", "STSL")) },
                 }));
             }
 
@@ -50,6 +60,26 @@ namespace VALNEVIK.Huxley.StandIn
                     }));
                 }
             }
+        }
+
+        /// <summary>
+        /// The table's brackets from TaxTables.csv beside this file (a HELP debt is repaid on the
+        /// STSL scale): each runs from the bound of the one before it to its own (0: and over).
+        /// </summary>
+        private static IList<ITaxTableLine> TaxLines(IEnumerable<string> scales, string table)
+        {
+            var lines = new List<ITaxTableLine>();
+            foreach (var values in scales.Select(row => row.Trim().Split(',')).Where(values => values[0] == table))
+            {
+                lines.Add(Record.Create<ITaxTableLine>(new Dictionary<string, object>
+                {
+                    { nameof(ITaxTableLine.LowEnd), lines.Count == 0 ? 0m : lines[lines.Count - 1].HighEnd },
+                    { nameof(ITaxTableLine.HighEnd), values[1].Length == 0 ? 0m : decimal.Parse(values[1], CultureInfo.InvariantCulture) },
+                    { nameof(ITaxTableLine.TaxRate), decimal.Parse(values[2], CultureInfo.InvariantCulture) },
+                    { nameof(ITaxTableLine.TaxAmount), decimal.Parse(values[3], CultureInfo.InvariantCulture) },
+                }));
+            }
+            return lines;
         }
 
         private static void Wage(CompanyFileData data, string description, WagePayrollCategoryType type)

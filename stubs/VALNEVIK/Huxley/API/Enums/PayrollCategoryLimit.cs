@@ -16,5 +16,7 @@ namespace VALNEVIK.Huxley.API.Enums
     public enum PayrollCategoryLimit
     {
         None,
+        Percentage,
+        Amount,
     }
 }

@@ -15,6 +15,7 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     public enum SuperannuationFundType
     {
+        REGULATED,
         SELF_MANAGED,
     }
 }

@@ -15,6 +15,7 @@ namespace VALNEVIK.Huxley.API.Enums.Payroll
 {
     public enum SuperannuationCalculationBasis
     {
-        None,
+        Percentage,
+        Amount,
     }
 }
