@@ -392,6 +392,22 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new decimal?[] { -150, 250 }, rows.Select(r => r.Balance));
         }
 
+        [Fact]
+        public void BankRegisterQuickPurchaseAndSaleRowsAreDatedTodayAndThePurchaseTakesItsAccount()
+        {
+            var companyFile = Start.SignIn("RegisterPurchase");
+            var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            var container = context.GetContainerObject();
+            var purchase = new UIPurchaseHelperObject(container.NewPurchaseHelperObject);
+            purchase.SetContext(context);
+            var purchases = AccountId(companyFile, "Purchases");
+            purchase.LineAccount = Account(context, purchases);
+
+            Assert.Equal(purchases, ((ISimpleTransferSingleLineHelperObject)purchase.BusinessObject).LineAccountId);
+            Assert.Equal(System.DateTime.Today, purchase.DateOccurred);
+            Assert.Equal(System.DateTime.Today, new UISaleHelperObject(container.NewSaleHelperObject).DateOccurred);
+        }
+
         private static decimal Balance(IUICompanyFile companyFile, int accountId)
         {
             var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);

@@ -30,8 +30,9 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 NewSpendMoneyHelperObject = Helper<ISpendMoneyHelperObject>(),
                 NewReceiveMoneyHelperObject = Helper<IReceiveMoneyHelperObject>(),
-                NewPurchaseHelperObject = Record.Create<IPurchaseHelperObject>(),
-                NewSaleHelperObject = Record.Create<ISaleHelperObject>(),
+                // The purchase row holds its line account as a one-line transfer does.
+                NewPurchaseHelperObject = Helper<IPurchaseHelperObject>(typeof(ISimpleTransferSingleLineHelperObject)),
+                NewSaleHelperObject = Helper<ISaleHelperObject>(),
                 SpendMoneyHelperRules = new List<IBusinessRuleDescriptor>(),
                 ReceiveMoneyHelperRules = new List<IBusinessRuleDescriptor>(),
                 SaleHelperRules = new List<IBusinessRuleDescriptor>(),
@@ -178,9 +179,9 @@ namespace VALNEVIK.Huxley.StandIn
             BankingEvents.Save(Data, setType, entry);
         }
 
-        private static T Helper<T>() where T : class
+        private static T Helper<T>(params Type[] alsoImplements) where T : class
         {
-            return Record.Create<T>(new Dictionary<string, object> { { "DateOccurred", DateTime.Today } });
+            return Record.Create<T>(new Dictionary<string, object> { { "DateOccurred", DateTime.Today } }, alsoImplements);
         }
     }
 }
