@@ -187,6 +187,28 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void FreightOnAnInvoiceGoesToTheFreightLinkedAccountWithItsTax()
+        {
+            var companyFile = Start.SignIn("SaleFreight");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer, (100m, "GST"));
+            invoice.MakeFreightLine(null);
+            invoice.FreightTaxCode = TaxCode(companyFile, context, "GST");
+            invoice.Freight = 10m;
+            // 100 + 10 GST, and 10 freight + 1 GST.
+            Assert.Equal(121m, invoice.Amount.Value);
+            Save(context, invoice);
+
+            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(10m, saved.Freight);
+            Assert.Equal(121m, saved.Amount.Value);
+            Assert.Equal(Account(companyFile, reloaded, "Freight Collected").Id, saved.FreightLine.BusinessObject.AccountId);
+        }
+
+        [Fact]
         public void SalesRegisterListsTheCustomersSavedInvoicesWithTheirBalance()
         {
             var companyFile = Start.SignIn("SalesRegister");

@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
@@ -46,15 +47,29 @@ namespace VALNEVIK.Huxley.StandIn
             SetTaxAmount(line, taxCode, isCollected, Math.Round(taxBasePrice * rate / 100m, 2, MidpointRounding.AwayFromZero));
         }
 
+        /// <summary>
+        /// A line that already has a tax transaction of its own keeps it with the new figures, so
+        /// what shows it sees the change.
+        /// </summary>
         private static void SetTaxAmount(object line, ITaxCode taxCode, bool isCollected, decimal tax)
         {
-            Record.Set(line, "TaxTransaction", taxCode == null ? null : Record.Create<ITaxTransaction>(new Dictionary<string, object>
+            var values = new Dictionary<string, object>
             {
-                { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode.Id },
+                { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode?.Id },
                 { nameof(ITaxTransaction.IsCollected), isCollected },
                 { nameof(ITaxTransaction.Date), DateTime.Today },
                 { nameof(ITaxTransaction.EffectiveTaxAmount), BankingEvents.Amount(tax) },
-            }));
+            };
+            var transaction = Record.Get<ITaxTransaction>(line, "TaxTransaction");
+            if (taxCode == null || transaction == null || !Record.IsRecord(transaction) || (Record.Get<IEnumerable<ITaxTransactionComponent>>(transaction, "Component")?.Any() ?? false))
+            {
+                Record.Set(line, "TaxTransaction", taxCode == null ? null : Record.Create<ITaxTransaction>(values));
+                return;
+            }
+            foreach (var value in values)
+            {
+                Record.Set(transaction, value.Key, value.Value);
+            }
         }
     }
 }

@@ -123,6 +123,7 @@ namespace VALNEVIK.Huxley.StandIn
             });
 
             DefaultAccount(data, DefaultAccountSettingType.D_THD_CUSTOMER_FREIGHT, freightCollected);
+            DefaultAccount(data, DefaultAccountSettingType.IncomeAccountFreight, freightCollected);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreight, freightPaid);
             DefaultAccount(data, DefaultAccountSettingType.PurchaseFreightDefaultAccount, freightPaid);
             // What customers owe is kept in the trade debtors account.

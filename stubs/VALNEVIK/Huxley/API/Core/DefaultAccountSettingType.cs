@@ -33,9 +33,7 @@ namespace VALNEVIK.Huxley.API.Core
         WagesExpenseAccount,
         Electronic,
         TradeDebitors,
-        SalesDefaultFreightAccount,
         PurchasesFreightExpenseAccount,
-        Freight,
         DepositsCollected,
         PurchaseDepositPartPayment,
         CollectionAmount,
@@ -45,5 +43,8 @@ namespace VALNEVIK.Huxley.API.Core
         CashStatementAccount,
         ChequeOutstandingAccount,
         PayrollPaymentAccount,
+        // The sale screens read the freight income account the linked accounts screen sets under these names.
+        Freight = IncomeAccountFreight,
+        SalesDefaultFreightAccount = IncomeAccountFreight,
     }
 }
