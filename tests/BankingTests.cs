@@ -102,6 +102,24 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("coffee", saved.BankFeedRuleConditionContainsOneOfManyCriteriaValue);
         }
 
+        [Fact]
+        public void AnUnnamedBankFeedRuleIsRefusedEvenWhenTheUserGoesOn()
+        {
+            var companyFile = Start.SignIn("UnnamedRule");
+            var context = (BankFeedRuleDetailContext)companyFile.GetNewContext(UIViewType.BankFeedRuleDetail);
+            var rule = new UIBankFeedRule(context.GetNewContainerObject().BankFeedRule);
+            rule.SetContext(context);
+            rule.BankFeedRuleConditionContainsOneOfManyCriteriaValue = "coffee";
+            rule.BankFeedRuleAllocationList.Single().AccountLookup = rule.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Cheque Account"));
+
+            context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = true;
+            context.ProcessContainerObject();
+
+            var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
+            Assert.Empty(list.GetContainerObject().BankFeedRules);
+        }
+
         private static UIAccount Account(IUIContext context, int id)
         {
             var lookup = new UIAccountLookup(null);
@@ -206,7 +224,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
-        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
+        internal static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
         {
             if (spend)
             {
