@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model;
 using VALNEVIK.Huxley.UI.Model.Caching;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Feature;
 using Xunit;
 
@@ -65,6 +67,15 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(inner.Asked);
             Assert.Null(provider.Get("arl-purple-pay"));
             Assert.Equal(new[] { "arl-purple-pay" }, inner.Asked);
+        }
+
+        [Fact]
+        public void AnOrdinaryFileAndItsScreensAreNotReadOnly()
+        {
+            var companyFile = Start.SignIn("Writable");
+
+            Assert.False(companyFile.IsReadOnly);
+            Assert.False(((UIContext)companyFile.GetNewContext(UIViewType.Card)).IsReadOnly);
         }
 
         [Fact]

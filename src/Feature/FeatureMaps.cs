@@ -37,7 +37,8 @@ namespace VALNEVIK.Huxley.UI.Model.Feature
             { Features.FlarePartnerCheck, "arl-flare-partner-check" },
             { Features.NewIpmUrl, "arl-new-ipm-url" },
             { Features.UamFieldRole, "arl-uam-field-role" },
-            { Features.EmailReceipts, "arl-email-receipts" }
+            { Features.EmailReceipts, "arl-email-receipts" },
+            { Features.OnlineFeatures, "arl-online-features" }
 
         };
 
@@ -77,7 +78,8 @@ namespace VALNEVIK.Huxley.UI.Model.Feature
             {Features.FlarePartnerCheck, StoreKeys.FlarePartnerCheck },
             {Features.NewIpmUrl, StoreKeys.NewIpmUrl },
             {Features.UamFieldRole, StoreKeys.UamFieldRole },
-            {Features.EmailReceipts, StoreKeys.EmailReceipts }
+            {Features.EmailReceipts, StoreKeys.EmailReceipts },
+            {Features.OnlineFeatures, StoreKeys.OnlineFeatures }
         };
 
     }

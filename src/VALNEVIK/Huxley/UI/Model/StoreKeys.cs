@@ -24,6 +24,7 @@ namespace VALNEVIK.Huxley.UI.Model
         NewIpmUrl,
         UamFieldRole,
         EmailReceipts,
+        OnlineFeatures,
         ElectronicServiceAddresses,
         SuperannuationProductList,
         LastUsedPaymentMethodType,
