@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
+using VALNEVIK.Huxley.API.Services.Banking;
 using VALNEVIK.Huxley.ApplicationServices.Banking.Helpers;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -491,6 +492,14 @@ namespace VALNEVIK.Huxley.Tests
             var cheque = AccountId(companyFile, "Cheque Account");
             Enter(companyFile, true, cheque, "Purchases", 80, electronic: true);
             Enter(companyFile, true, cheque, "Freight Paid", 30);
+            // The cheque account is set up as a bank account that creates bank files.
+            using (var accounts = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var account = AccountsTests.Facade(accounts, new UIAccount(accounts.GetContainerObject(cheque).Account), null);
+                account.SubType = SubAccountType.Bank;
+                account.BankingDetails.CreateBankFile = true;
+                AccountsTests.Save<IAccountContainer>(accounts, c => ((AccountContainer)c).Account = account.BusinessObject);
+            }
 
             var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             var container = context.GetNewContainerObject();
@@ -503,6 +512,9 @@ namespace VALNEVIK.Huxley.Tests
             }).Values.Single();
             container.CashPayment.Lines.Add(line);
             container.CashPayment.AccountId = cheque;
+            // The file is made in the format offered for the account.
+            container.FileExtension = ((IServiceCreator)context).CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment)
+                .Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment).FileExtension;
             context.SetContainerContents += args => ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
             context.ProcessContainerObject();
             Assert.EndsWith(",80.00", System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Trim());
