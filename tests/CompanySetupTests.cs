@@ -424,12 +424,23 @@ namespace VALNEVIK.Huxley.Tests
         public void CommandCentreHandsOutServicesAndReportsPreferenceChanges()
         {
             var companyFile = Start.SignIn("CommandCentre");
+            ((PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin)).GetContainerObject();
             var context = (CommandCenterContext)companyFile.GetNewContext(UIViewType.CommandCenter);
             var changes = 0;
             context.PreferenceChanged += (sender, args) => changes++;
             companyFile.ClearCache(SetType.Account);
             Assert.Equal(0, changes);
-            companyFile.ClearCache(SetType.PreferenceSet);
+
+            using (var preferences = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
+            {
+                var loaded = preferences.GetContainerObject();
+                var company = Join(new UICompanyPreferences((IIntCompanyPreferences)loaded.CompanyPreferences), preferences);
+                company.UseTimesheets = true;
+                Fill(preferences, c => { c.CompanyPreferences = company.BusinessObject; c.UserPreferences = loaded.UserPreferences; });
+                preferences.ProcessContainerObject();
+            }
+            // The next screen loaded brings the saved preferences into the cache.
+            ((PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences)).GetContainerObject();
             Assert.Equal(1, changes);
         }
 

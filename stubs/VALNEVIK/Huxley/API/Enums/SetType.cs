@@ -99,7 +99,6 @@ namespace VALNEVIK.Huxley.API.Enums
         TaxTable,
         ElectronicReportingSpecificationDataTemplate,
         EmployeePayrollCategoryRegisters,
-        PreferenceSet,
         CategorySet,
         GeneralAccountingEventSet,
         BASLinkOptionsSet,
@@ -134,5 +133,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SettleSaleReturn,
         ReceiveRefund,
         LinkedDocument,
+
+        // The company's preferences, cached and refreshed as one set.
+        PreferenceSet = CompanyPreference,
     }
 }
