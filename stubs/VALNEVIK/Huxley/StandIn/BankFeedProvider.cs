@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.StandIn
             return new[]
             {
                 Account(1, "CBA", "Business Cheque", "062-000", "10203040", "Cheque", links),
-                Account(2, "NAB", "Business Visa", "083-000", "50607080", "Credit card", links),
+                Account(2, "NAB", "Business Credit Card", "083-000", "50607080", "Credit card", links),
             };
         }
 
@@ -31,11 +31,11 @@ namespace VALNEVIK.Huxley.StandIn
             var today = DateTime.Today;
             return new[]
             {
-                Transaction(1, 1, today.AddDays(-6), "COFFEE CLUB SYDNEY", 12.50m, false, hidden),
+                Transaction(1, 1, today.AddDays(-6), "BLUEGUM COFFEE HOUSE SYDNEY", 12.50m, false, hidden),
                 Transaction(2, 1, today.AddDays(-5), "ACME PTY LTD PAYMENT", 1100m, true, hidden),
                 Transaction(3, 1, today.AddDays(-3), "OFFICE RENT", 800m, false, hidden),
-                Transaction(4, 1, today.AddDays(-2), "COFFEE CLUB PARRAMATTA", 9.80m, false, hidden),
-                Transaction(5, 2, today.AddDays(-1), "STATIONERY WAREHOUSE", 45m, false, hidden),
+                Transaction(4, 1, today.AddDays(-2), "BLUEGUM COFFEE HOUSE PARRAMATTA", 9.80m, false, hidden),
+                Transaction(5, 2, today.AddDays(-1), "PAPERLEAF OFFICE SUPPLIES", 45m, false, hidden),
             };
         }
 
