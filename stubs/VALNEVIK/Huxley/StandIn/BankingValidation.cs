@@ -13,8 +13,6 @@ namespace VALNEVIK.Huxley.StandIn
 
         public const int LedgerAccountAlreadyLinked = 1002;
 
-        public const int AllocationsDoNotTotalAmount = 1003;
-
         public const int SameAccountOnBothSides = 1004;
 
         public const int AmountMustBePositive = 1005;

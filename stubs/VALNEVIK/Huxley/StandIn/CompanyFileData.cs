@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Security.Licensing;
-using VALNEVIK.Huxley.ApplicationServices.Core;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -142,21 +141,6 @@ namespace VALNEVIK.Huxley.StandIn
                 var deleted = Rows(setType).RemoveAll(r => Record.Get<int>(r, "Id") == id) > 0;
                 Changed();
                 return deleted;
-            }
-        }
-
-        /// <summary>
-        /// The version of a set as the client cache computes it: the highest row version, the
-        /// number of rows and the highest id.
-        /// </summary>
-        public IObjectSetVersion Version(SetType setType)
-        {
-            lock (_mutex)
-            {
-                var rows = Rows(setType);
-                var rowVersion = rows.Count == 0 ? 0 : rows.Max(r => RowVersion.ToNumber(Record.Get<byte[]>(r, "ChangeCtr")));
-                var maxId = rows.Count == 0 ? 0 : rows.Max(r => Record.Get<int>(r, "Id"));
-                return new ObjectSetVersion(setType, rowVersion, rows.Count, maxId);
             }
         }
 

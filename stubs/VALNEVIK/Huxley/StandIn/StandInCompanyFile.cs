@@ -137,8 +137,6 @@ namespace VALNEVIK.Huxley.StandIn
 
         public bool IsOnlineFile => false;
 
-        public StandInApplication Application => _application;
-
         public void Dispose()
         {
             // The records stay in memory for the next open of the same path.

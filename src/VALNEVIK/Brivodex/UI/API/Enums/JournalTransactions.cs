@@ -5,16 +5,11 @@ namespace VALNEVIK.Brivodex.UI.API.Enums
     /// </summary>
     public enum JournalTransactions
     {
-        Accounts,
-        Banking,
         General,
-        Inventory,
         Payroll,
         Purchase,
-        Purchases,
         Receipt,
         Sale,
-        Sales,
         Spend,
     }
 }

@@ -5,6 +5,5 @@ namespace VALNEVIK.Huxley.UI.API.Base
     /// </summary>
     public interface IUIAmountProjector
     {
-        IUIAmount GetProjectedAmount(decimal newValue);
     }
 }

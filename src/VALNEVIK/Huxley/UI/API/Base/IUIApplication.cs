@@ -16,8 +16,6 @@ namespace VALNEVIK.Huxley.UI.API.Base
     /// </summary>
     public interface IUIApplication
     {
-        event EventHandler CloudLoginStatusChanged;
-
         IUIApplicationLicence Licence { get; }
 
         IHuxleyConfigurationSettings HuxleyConfigurationSettings { get; }

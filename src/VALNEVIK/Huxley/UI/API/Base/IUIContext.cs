@@ -79,10 +79,6 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         bool IsOnlineFile { get; }
 
-        bool IsOnlineProduct { get; }
-
-        Version Version { get; }
-
         bool IsMultiLocation { get; }
 
         UIViewType LinkedView { get; }
@@ -110,6 +106,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
         bool FeatureIsEnabled(Features feature, bool allowNullCompanyFile = false);
 
         IApplicationConfig Config { get; }
+
         /// <summary>
         /// Drops the cached company record, settings and preferences so they are read again.
         /// </summary>

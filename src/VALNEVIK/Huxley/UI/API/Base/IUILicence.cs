@@ -1,5 +1,3 @@
-using System;
-
 namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
@@ -8,9 +6,5 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IUILicence
     {
         string SerialNumber { get; }
-
-        int MaxConcurrentUsers { get; }
-
-        Version Version { get; }
     }
 }

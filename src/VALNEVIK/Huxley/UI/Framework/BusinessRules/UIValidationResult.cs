@@ -15,7 +15,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         {
             UIObject = uiObject;
             PropertyName = propertyName;
-            BusinessResult = businessResult;
             if (businessResult != null)
             {
                 Severity = businessResult.Severity;
@@ -50,8 +49,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             Severity = severity;
             Code = code;
             PrimaryCode = (int)code;
-            Parameters = messageTokens;
-            ViewType = viewType;
         }
 
         /// <summary>
@@ -63,8 +60,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
             PropertyName = propertyName;
             Severity = severity;
             PrimaryCode = (int)code;
-            Parameters = parameters;
-            ViewType = viewType;
         }
 
         /// <summary>
@@ -82,7 +77,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
         {
             UIObject = uiObject;
             PropertyName = propertyName;
-            InnerResult = innerResult;
             if (innerResult != null)
             {
                 Severity = innerResult.Severity;
@@ -92,9 +86,6 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
                 if (inner != null)
                 {
                     Code = inner.Code;
-                    Parameters = inner.Parameters;
-                    ViewType = inner.ViewType;
-                    BusinessResult = inner.BusinessResult;
                 }
             }
         }
@@ -111,23 +102,13 @@ namespace VALNEVIK.Huxley.UI.Framework.BusinessRules
 
         public UIValidationCode Code { get; }
 
-        public object[] Parameters { get; }
-
-        public UIViewType ViewType { get; }
-
-        public IValidationResult BusinessResult { get; private set; }
-
-        public IUIValidationResult InnerResult { get; private set; }
-
         /// <summary>
-        /// Drops the references to the wrapper and the results this one was made from. The wrapper
-        /// itself may still be in use elsewhere, so it is not cleaned up here.
+        /// Drops the reference to the wrapper. The wrapper itself may still be in use elsewhere, so
+        /// it is not cleaned up here.
         /// </summary>
         public void Dispose()
         {
             UIObject = null;
-            BusinessResult = null;
-            InnerResult = null;
         }
     }
 }
