@@ -13,6 +13,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.EventArgs;
+using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.BankFeeds;
@@ -76,7 +77,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.ThrowsAny<System.Exception>(() => context.ProcessContainerObject());
             Assert.NotNull(refused);
 
-            Assert.Equal(new[] { "AccountLookup", "AccountLookup" }, refused.ValidationMessages.Select(m => m.PropertyName));
+            Assert.Equal(new[] { "Name", "AccountLookup", "AccountLookup" }, refused.ValidationMessages.Select(m => m.PropertyName));
 
             // A payment rule for a supplier takes its taxable payments reporting.
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c =>
@@ -100,6 +101,24 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Coffee", saved.Name);
             Assert.Equal(2, saved.BankFeedRuleAllocationList.Count);
             Assert.Equal("coffee", saved.BankFeedRuleConditionContainsOneOfManyCriteriaValue);
+        }
+
+        [Fact]
+        public void AnUnnamedBankFeedRuleIsRefusedEvenWhenTheUserGoesOn()
+        {
+            var companyFile = Start.SignIn("UnnamedRule");
+            var context = (BankFeedRuleDetailContext)companyFile.GetNewContext(UIViewType.BankFeedRuleDetail);
+            var rule = new UIBankFeedRule(context.GetNewContainerObject().BankFeedRule);
+            rule.SetContext(context);
+            rule.BankFeedRuleConditionContainsOneOfManyCriteriaValue = "coffee";
+            rule.BankFeedRuleAllocationList.Single().AccountLookup = rule.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Cheque Account"));
+
+            context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = true;
+            context.ProcessContainerObject();
+
+            var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
+            Assert.Empty(list.GetContainerObject().BankFeedRules);
         }
 
         private static UIAccount Account(IUIContext context, int id)
@@ -206,7 +225,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
-        private static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
+        internal static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
         {
             if (spend)
             {
@@ -540,15 +559,25 @@ namespace VALNEVIK.Huxley.Tests
                 ((ITransferMoneyTemplateContainer)args.Container).TransferMoneyEvent = transfer.BusinessObject;
                 ((ITransferMoneyTemplateContainer)args.Container).TemplateName = name;
             };
-            context.ProcessContainerObject();
-            // Refused: no template is stored, so the id loads none with the accounts set.
+            IList<IUIValidationResult> messages = null;
+            var saved = 0;
+            context.ProcessValidationMessages += args => { messages = args.ValidationMessages; args.Proceed = false; };
+            context.ProcessContainerSuccess += args => saved++;
+            Assert.Throws<HuxleyUIException>(() => context.ProcessContainerObject());
+            // Refused on the template as a whole, which is its transfer: no template is stored, so the id loads
+            // none with the accounts set, and nothing is reported saved.
+            var message = Assert.Single(messages);
+            Assert.Same(transfer.BusinessObject, ((UITransferMoney)message.UIObject).BusinessObject);
+            Assert.Equal(string.Empty, message.PropertyName);
+            Assert.Equal(0, saved);
             Assert.NotEqual(AccountId(companyFile, "Undeposited Funds"), ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1).TransferMoneyEvent.ToAccountId);
 
             name = "Weekly float";
             context.ProcessContainerObject();
-            var saved = ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1);
-            Assert.Equal("Weekly float", saved.TemplateName);
-            Assert.Equal(AccountId(companyFile, "Undeposited Funds"), saved.TransferMoneyEvent.ToAccountId);
+            Assert.Equal(1, saved);
+            var stored = ((TransferMoneyTemplateContext)companyFile.GetNewContext(UIViewType.TransferMoneyTemplate)).GetContainerObject(1);
+            Assert.Equal("Weekly float", stored.TemplateName);
+            Assert.Equal(AccountId(companyFile, "Undeposited Funds"), stored.TransferMoneyEvent.ToAccountId);
         }
     }
 }

@@ -2,19 +2,24 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.CustomLists;
 using VALNEVIK.Huxley.UI.Model.Facades.Identifiers;
 using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using Xunit;
+using Record = VALNEVIK.Huxley.StandIn.Record;
 
 namespace VALNEVIK.Huxley.Tests
 {
@@ -152,6 +157,35 @@ namespace VALNEVIK.Huxley.Tests
                 context.ProcessValidationMessages -= validation;
             }
             return messages;
+        }
+
+        /// <summary>
+        /// A card saved again on the same screen updates the payroll details it saved first, so a
+        /// pay run pays the employee once and the super choice list shows them once.
+        /// </summary>
+        [Fact]
+        public void SavingAnEmployeeCardTwiceKeepsOnePayrollRecord()
+        {
+            var companyFile = Start.SignIn("CardSavedTwice");
+            var employeeId = SaveNewCard(companyFile, CardType.Employee, card =>
+            {
+                card.IsIndividual = true;
+                card.LastName = "Twice";
+            });
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
+                var details = context.GetEmployeePayrollDetails(employeeId);
+                details.PayFrequency = FrequencyOfPay.Weekly;
+                Assert.Empty(PayRunTests.Save(context, c => { ((CardContainer)c).Card = card; ((CardContainer)c).EmployeePayrollDetails = details; }));
+                details.HourlyRate = 30m;
+                Assert.Empty(PayRunTests.Save(context, c => { ((CardContainer)c).Card = card; ((CardContainer)c).EmployeePayrollDetails = details; }));
+            }
+
+            var payRun = (ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ProcessPayroll);
+            Assert.Single(payRun.GetContainerObjectByFilter(new ProcessPayrollFilter { PaymentFrequency = FrequencyOfPay.Weekly }).EmployeePayments);
+            var choice = (PrintSuperannuationChoiceContext)companyFile.GetNewContext(UIViewType.PrintSuperannuationChoice);
+            Assert.Equal("Twice", choice.GetContainerObject().Employees.Single().EmployeeName);
         }
 
         [Fact]
@@ -308,6 +342,32 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ACardShowsItsCustomListLabelsAndTheListValueStoredOnIt()
+        {
+            var companyFile = Start.SignIn("CustomListValues");
+            // No screen adds a value to a custom list: it comes with the file.
+            var data = ((StandInCompanyFile)((UICompanyFile)companyFile).BusinessObject).Data;
+            var list = data.List<ICustomList>(SetType.CustomListItem).Single(l => l.Type == CustomListType.Customer && l.ListIndex == 0);
+            data.Save(SetType.CustomListValue, Record.Create<ICustomListValue>(new Dictionary<string, object> { { "CustomListId", list.Id }, { "Value", "North" } }));
+
+            var values = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomListValues;
+            var cardId = SaveNewCard(companyFile, CardType.Customer, card =>
+            {
+                card.CompanyName = "Harbour Traders";
+                card.CustomListValue1 = card.BuildLookup<UICustomListValueLookup, ICustomListValueLookup>(values.Single().Id);
+            });
+
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = Facade(context, context.GetContainerObjectByType(CardType.Customer, cardId).Card);
+                card.InjectCustomListValues(new ICustomListValue[0]);
+                Assert.Equal(new[] { "Custom List #1:", "Custom List #2:", "Custom List #3:" }, new[] { card.CustomList1, card.CustomList2, card.CustomList3 });
+                Assert.Equal(new[] { "Custom Field #1:", "Custom Field #2:", "Custom Field #3:" }, new[] { card.CustomField1, card.CustomField2, card.CustomField3 });
+                Assert.Equal("North", card.CustomListValue1.Value);
+            }
+        }
+
+        [Fact]
         public void LabelsIdentifiersAndTicksThemOnACard()
         {
             var companyFile = Start.SignIn("Identifiers");
@@ -435,6 +495,26 @@ namespace VALNEVIK.Huxley.Tests
             using (var context = (BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier))
             {
                 Assert.Equal("COASTAL SUPPLIES", new UIAgedAnalysis(context.GetBalancesSupplierContainer().AgedAnalyses.Single()).CardName);
+            }
+        }
+
+        [Fact]
+        public void SupplierBalancesAgeEachBillByTheDaysItIsPastDue()
+        {
+            var companyFile = Start.SignIn("SupplierAgeing");
+            var supplier = SaveNewCard(companyFile, CardType.Supplier, card => card.CompanyName = "Coastal Supplies");
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = PurchasesTests.NewBill(companyFile, context, supplier, 100m);
+            bill.DateOccurred = System.DateTime.Today.AddDays(-45);
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+            PurchasesTests.SaveBill(companyFile, supplier, 20m);
+
+            // Due on its date, the 45-day-old bill of 110 is 31-60 days past due; today's 22 is current.
+            using (var balances = (BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier))
+            {
+                var analysis = new UIAgedAnalysis(balances.GetBalancesSupplierContainer().AgedAnalyses.Single());
+                Assert.Equal(new[] { 22m, 0m, 110m, 0m }, new[] { analysis.Period1Total, analysis.Period2Total, analysis.Period3Total, analysis.Period4Total });
             }
         }
     }
