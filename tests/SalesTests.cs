@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -12,6 +13,7 @@ using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
@@ -497,6 +499,53 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(55m, row.Amount.Value);
                 Assert.Equal("00000002", new UIPrintInvoicesEmailSummary(container.EmailInvoicesSummaries.Single()).InvoiceNumber);
                 Assert.False(context.IsSecureInvoicingNotificationEnabled());
+            }
+        }
+
+        [Fact]
+        public void EmailedInvoicesAndReceiptsReachTheSentEmailLogAndAreMarkedSent()
+        {
+            var companyFile = Start.SignIn("EmailInvoices");
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c =>
+            {
+                c.CompanyName = "Harbour Traders";
+                c.Address.Email = "accounts@harbour.example";
+            });
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            var payment = NewPayment(companyFile, customer, out var paymentContext);
+            payment.AmountReceived = 110m;
+            payment.Lines.Single().AppliedAmount = 110m;
+            paymentContext.ProcessContainerObject();
+
+            // Each screen lists the rows not sent yet; the e-mail rows chosen are sent.
+            IInvoiceSummaryFilter Invoices() => new UIPrintInvoicesFilter { UnprintedOrUnsentOnly = true }.ConvertToDTO();
+            IReceiptSummaryFilter Receipts() => new UIPrintReceiptsFilter { UnprintedOrUnsentOnly = true }.ConvertToDTO();
+            using (var context = (PrintInvoicesContext)companyFile.GetNewContext(UIViewType.PrintInvoices))
+            {
+                var rows = context.GetPrintInvoicesBothContainer(null, Invoices()).EmailInvoicesSummaries.ToList();
+                Assert.Equal("accounts@harbour.example", new UIPrintInvoicesEmailSummary(rows.Single()).GridEmailAddress);
+                AccountsTests.Save<IPrintInvoicesContainer>(context, c => ((PrintInvoicesContainer)c).EmailInvoicesSummaries = rows);
+            }
+            using (var context = (PrintReceiptContext)companyFile.GetNewContext(UIViewType.PrintReceipt))
+            {
+                var rows = context.GetPrintReceiptContainer(null, Receipts()).EmailReceiptsSummaries.ToList();
+                AccountsTests.Save<IPrintReceiptContainer>(context, c => ((PrintReceiptContainer)c).EmailReceiptsSummaries = rows);
+            }
+
+            using (var log = (SendEmailLogContext)companyFile.GetNewContext(UIViewType.SendEmailLog))
+            {
+                var sent = log.GetEmailLogProjections(new SentEmailLogContainer { FromDate = System.DateTime.Today });
+                Assert.Equal(new[] { "Invoice 00000001", "Receipt 00000001" }, sent.Select(e => e.Subject).OrderBy(t => t));
+                Assert.All(sent, e => Assert.Equal("accounts@harbour.example", e.Recipients.Single().Email));
+            }
+            using (var context = (PrintInvoicesContext)companyFile.GetNewContext(UIViewType.PrintInvoices))
+            {
+                Assert.Empty(context.GetPrintInvoicesBothContainer(null, Invoices()).EmailInvoicesSummaries);
+            }
+            using (var context = (PrintReceiptContext)companyFile.GetNewContext(UIViewType.PrintReceipt))
+            {
+                Assert.Empty(context.GetPrintReceiptContainer(null, Receipts()).EmailReceiptsSummaries);
             }
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -13,7 +14,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Invoices to print or e-mail: the stored invoices that meet each filter (customer, numbers,
-    /// dates, closed status). Printing itself goes to the stand-in printer, so saving stores nothing.
+    /// dates, closed status; for e-mail also not sent yet when asked). Printing itself goes to the
+    /// stand-in printer; saving e-mails each e-mail row's invoice and marks it sent.
     /// </summary>
     public class PrintInvoicesContainerService : StandInContainerService<IPrintInvoicesContainer>, IPrintInvoicesContainerService
     {
@@ -25,22 +27,32 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var container = new PrintInvoicesContainer
             {
-                PrintInvoicesSummaries = Matching(printFilter).Select(Summary<IPrintInvoicesSummary>).ToList(),
-                EmailInvoicesSummaries = Matching(emailFilter).Select(Summary<IPrintInvoicesEmailSummary>).ToList(),
+                PrintInvoicesSummaries = Matching(printFilter, false).Select(Summary<IPrintInvoicesSummary>).ToList(),
+                EmailInvoicesSummaries = Matching(emailFilter, true).Select(Summary<IPrintInvoicesEmailSummary>).ToList(),
             };
             return CompositeBuilder.Build<IPrintInvoicesContainer>(CompanyFile, objectSetVersions, container, false, out _);
         }
 
         protected override IPrintInvoicesContainer Load(int? id)
         {
-            return new PrintInvoicesContainer { PrintInvoicesSummaries = Matching(new InvoiceSummaryFilterDTO()).Select(Summary<IPrintInvoicesSummary>).ToList() };
+            return new PrintInvoicesContainer { PrintInvoicesSummaries = Matching(new InvoiceSummaryFilterDTO(), false).Select(Summary<IPrintInvoicesSummary>).ToList() };
         }
 
         protected override void Save(IPrintInvoicesContainer container)
         {
+            foreach (var summary in container.EmailInvoicesSummaries)
+            {
+                EmailOutbox.Send(Data, EmailResourceType.SaleInvoice, summary.EmailAddress1, "Invoice " + summary.InvoiceNumber, summary.InvoiceNumber);
+                var sale = Data.Get<object>(SetType.InvoiceItem, summary.Id);
+                if (sale != null)
+                {
+                    Record.Set(sale, "IsSent", true);
+                    Data.Save(SetType.InvoiceItem, sale);
+                }
+            }
         }
 
-        private IEnumerable<object> Matching(IInvoiceSummaryFilter filter)
+        private IEnumerable<object> Matching(IInvoiceSummaryFilter filter, bool toEmail)
         {
             if (filter == null)
             {
@@ -55,7 +67,8 @@ namespace VALNEVIK.Huxley.StandIn
                     && (!filter.SalesDatedTo.HasValue || date <= filter.SalesDatedTo.Value.Date)
                     && (string.IsNullOrEmpty(filter.InvoiceNumbersFrom) || string.CompareOrdinal(number, filter.InvoiceNumbersFrom) >= 0)
                     && (string.IsNullOrEmpty(filter.InvoiceNumbersTo) || string.CompareOrdinal(number, filter.InvoiceNumbersTo) <= 0)
-                    && (filter.SaleStatus != SaleStatus.Closed || PurchaseEvents.BalanceDue(s) == 0m);
+                    && (filter.SaleStatus != SaleStatus.Closed || PurchaseEvents.BalanceDue(s) == 0m)
+                    && !(toEmail && filter.UnprintedOrUnsentOnly && Record.Get<bool>(s, "IsSent"));
             }).OrderBy(s => Record.Get<string>(s, "EventId")).ToList();
         }
 
@@ -74,11 +87,19 @@ namespace VALNEVIK.Huxley.StandIn
                 { "CardId", cardId },
                 { "InvoiceStatus", PurchaseEvents.BalanceDue(sale) == 0m ? "Closed" : "Open" },
             };
+            AddEmailAddresses(card, values);
+            return Record.Create<T>(values);
+        }
+
+        /// <summary>
+        /// The card's e-mail addresses, as the rows show them: EmailAddress1 to EmailAddress5.
+        /// </summary>
+        public static void AddEmailAddresses(ICard card, IDictionary<string, object> values)
+        {
             for (var index = 1; index <= 5; index++)
             {
                 values["EmailAddress" + index] = card?.Addresses != null && card.Addresses.TryGetValue(index, out var address) ? address?.Email : null;
             }
-            return Record.Create<T>(values);
         }
     }
 }

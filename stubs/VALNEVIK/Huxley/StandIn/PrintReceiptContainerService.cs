@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
@@ -13,7 +14,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Customer receipts to print or e-mail: the stored customer payments that meet each filter
-    /// (numbers, dates). Printing itself goes to the stand-in printer, so saving stores nothing.
+    /// (numbers, dates; for e-mail also not sent yet when asked). Printing itself goes to the
+    /// stand-in printer; saving e-mails each e-mail row's receipt and marks it sent.
     /// </summary>
     public class PrintReceiptContainerService : StandInContainerService<IPrintReceiptContainer>, IPrintReceiptContainerService
     {
@@ -25,22 +27,32 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var container = new PrintReceiptContainer
             {
-                PrintReceiptsSummaries = Matching(printFilter).Select(Summary<IPrintReceiptsSummary>).ToList(),
-                EmailReceiptsSummaries = Matching(emailFilter).Select(Summary<IPrintReceiptsEmailSummary>).ToList(),
+                PrintReceiptsSummaries = Matching(printFilter, false).Select(Summary<IPrintReceiptsSummary>).ToList(),
+                EmailReceiptsSummaries = Matching(emailFilter, true).Select(Summary<IPrintReceiptsEmailSummary>).ToList(),
             };
             return CompositeBuilder.Build<IPrintReceiptContainer>(CompanyFile, objectSetVersions, container, false, out _);
         }
 
         protected override IPrintReceiptContainer Load(int? id)
         {
-            return new PrintReceiptContainer { PrintReceiptsSummaries = Matching(new ReceiptSummaryFilterDTO()).Select(Summary<IPrintReceiptsSummary>).ToList() };
+            return new PrintReceiptContainer { PrintReceiptsSummaries = Matching(new ReceiptSummaryFilterDTO(), false).Select(Summary<IPrintReceiptsSummary>).ToList() };
         }
 
         protected override void Save(IPrintReceiptContainer container)
         {
+            foreach (var summary in container.EmailReceiptsSummaries)
+            {
+                EmailOutbox.Send(Data, EmailResourceType.Receipt, summary.EmailAddress1, "Receipt " + summary.ReceiptNumber, summary.ReceiptNumber);
+                var payment = Data.Get<object>(SetType.ReceivePayment, summary.Id);
+                if (payment != null)
+                {
+                    Record.Set(payment, "IsSent", true);
+                    Data.Save(SetType.ReceivePayment, payment);
+                }
+            }
         }
 
-        private IEnumerable<object> Matching(IReceiptSummaryFilter filter)
+        private IEnumerable<object> Matching(IReceiptSummaryFilter filter, bool toEmail)
         {
             if (filter == null)
             {
@@ -53,14 +65,15 @@ namespace VALNEVIK.Huxley.StandIn
                 return (!filter.ReceiptsDatedFrom.HasValue || date >= filter.ReceiptsDatedFrom.Value.Date)
                     && (!filter.ReceiptsDatedTo.HasValue || date <= filter.ReceiptsDatedTo.Value.Date)
                     && (string.IsNullOrEmpty(filter.ReceiptNumbersFrom) || string.CompareOrdinal(number, filter.ReceiptNumbersFrom) >= 0)
-                    && (string.IsNullOrEmpty(filter.ReceiptNumbersTo) || string.CompareOrdinal(number, filter.ReceiptNumbersTo) <= 0);
+                    && (string.IsNullOrEmpty(filter.ReceiptNumbersTo) || string.CompareOrdinal(number, filter.ReceiptNumbersTo) <= 0)
+                    && !(toEmail && filter.UnprintedOrUnsentOnly && Record.Get<bool>(p, "IsSent"));
             }).OrderBy(p => Record.Get<string>(p, "EventId")).ToList();
         }
 
         private T Summary<T>(object payment) where T : class
         {
             var cardId = Record.Get<int?>(payment, "CardId") ?? 0;
-            return Record.Create<T>(new Dictionary<string, object>
+            var values = new Dictionary<string, object>
             {
                 { "Id", Record.Get<int>(payment, "Id") },
                 { "Uid", Record.Get<Guid?>(payment, "UID") ?? Guid.Empty },
@@ -71,7 +84,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { "CardId", cardId },
                 { "ReceiptType", PrintingReceiptType.CustomerPayment },
                 { "IsBusinessEventAllowChange", true },
-            });
+            };
+            PrintInvoicesContainerService.AddEmailAddresses(cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId), values);
+            return Record.Create<T>(values);
         }
     }
 }

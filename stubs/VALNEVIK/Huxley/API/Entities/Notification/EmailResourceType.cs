@@ -17,5 +17,6 @@ namespace VALNEVIK.Huxley.API.Entities.Notification
         MultipleActivity,
         PaySlip,
         RemittanceAdvice,
+        Receipt,
     }
 }
