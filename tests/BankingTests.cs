@@ -115,9 +115,11 @@ namespace VALNEVIK.Huxley.Tests
             rule.BankFeedRuleAllocationList.Single().AccountLookup = rule.BuildLookup<UIAccountLookup, IAccountLookup>(AccountId(companyFile, "Cheque Account"));
 
             context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
-            context.ProcessValidationMessages += args => args.Proceed = true;
+            UIProcessValidationMessageArgs refused = null;
+            context.ProcessValidationMessages += args => { refused = args; args.Proceed = true; };
             context.ProcessContainerObject();
 
+            Assert.Equal(new[] { "Name" }, refused.ValidationMessages.Select(m => m.PropertyName));
             var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
             Assert.Empty(list.GetContainerObject().BankFeedRules);
         }
