@@ -134,8 +134,8 @@ namespace VALNEVIK.Huxley.Tests
         };
 
         /// <summary>
-        /// Runs a pay run (weekly unless another frequency is given) for the employee with the
-        /// hours changed when given, and returns the id of the recorded pay.
+        /// Runs a pay run (weekly unless another frequency is given) for the employee from the
+        /// Cheque Account with the hours changed when given, and returns the id of the recorded pay.
         /// </summary>
         private static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly)
         {
@@ -143,6 +143,7 @@ namespace VALNEVIK.Huxley.Tests
             var filter = Weekly(employeeId);
             filter.PaymentFrequency = frequency;
             var loaded = context.GetContainerObjectByFilter(filter);
+            loaded.EmployeePayments.Single().AccountId = BankingTests.AccountId(companyFile, "Cheque Account");
             if (hours.HasValue)
             {
                 loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = hours.Value;
@@ -285,12 +286,17 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(1, PayRun(companyFile, employeeId, 40m));
         }
 
+        /// <summary>
+        /// A 40 h pay at $30 withholds 120.00 and 240.00; the Cheque Account pays its net 840.00
+        /// and then the 360.00 of liabilities, which their reversal puts back.
+        /// </summary>
         [Fact]
         public void PayLiabilitiesPayWhatThePaysWithheldOnce()
         {
             var companyFile = Start.SignIn("PayLiabilities");
             var employeeId = Employee(companyFile, "Liable", "liable@example.com");
             PayRun(companyFile, employeeId, 40m);
+            var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
 
             var context = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             var loaded = context.GetNewContainerObject();
@@ -298,7 +304,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Contains(PayrollRules.Required, Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.Null(context.UpdatedId);
 
-            loaded.PayLiabilityEvent.AccountId = 1;
+            loaded.PayLiabilityEvent.AccountId = cheque;
             var nothingToPay = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             nothingToPay.GetNewContainerObject();
             Assert.Equal(new[] { PayrollRules.Required }, Save(nothingToPay, c => c.PayLiabilityEvent = loaded.PayLiabilityEvent));
@@ -313,12 +319,15 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(PayLiabilityType.Deduction, paid.LinesType);
             Assert.Empty(again.GetNewContainerObject().Liabilities);
             Assert.Equal(1, again.IsLinesToEventDeleted(new List<int> { 99 }));
+            Assert.Equal(-(840m + 360m), again.SetupAccountPropertiesById(cheque).AccountBalance.CurrentBalance.Value);
 
             var reversal = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetReversalContainerObjectById(context.UpdatedId.Value);
             Assert.Equal(-360m, reversal.PayLiabilityEvent.Amount.Value);
             var reverse = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             Assert.Empty(Save(reverse, c => c.PayLiabilityEvent = reversal.PayLiabilityEvent));
-            Assert.Equal(2, Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetNewContainerObject().Liabilities.Count);
+            var reversed = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            Assert.Equal(2, reversed.GetNewContainerObject().Liabilities.Count);
+            Assert.Equal(-840m, reversed.SetupAccountPropertiesById(cheque).AccountBalance.CurrentBalance.Value);
         }
 
         [Fact]
@@ -366,7 +375,7 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// 12% of a 40 h pay at $30 is 144.00; a 2% top-up exempt from the base hourly wages adds
-        /// nothing.
+        /// nothing. The Cheque Account pays the net 840.00 and the super.
         /// </summary>
         [Fact]
         public void PaySuperannuationPaysTheSuperOwedOnThePaysAsABatchManagePaymentsLists()
@@ -382,7 +391,8 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 144m }, loaded.Liabilities.Select(l => l.Amount.Value));
             Assert.Contains(PayrollRules.Required, Save(context, c => { c.PaySuperannuationEvent = loaded.PaySuperannuationEvent; c.ToPay = loaded.Liabilities.ToList(); }));
 
-            loaded.PaySuperannuationEvent.AccountId = 1;
+            var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
+            loaded.PaySuperannuationEvent.AccountId = cheque;
             var recap = context.RecapJournalTransaction(new PaySuperannuationContainer { PaySuperannuationEvent = loaded.PaySuperannuationEvent, ToPay = loaded.Liabilities });
             Assert.Equal(144m, recap.JournalLines.Single(l => l.IsCredit).Amount.Value);
             Assert.Empty(Save(context, c => { c.PaySuperannuationEvent = loaded.PaySuperannuationEvent; c.ToPay = loaded.Liabilities.ToList(); }));
@@ -393,6 +403,10 @@ namespace VALNEVIK.Huxley.Tests
             var again = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);
             Assert.Equal(144m, again.GetContainerObject(context.BatchPayment.BusinessEventId).PaySuperannuationEvent.Amount.Value);
             Assert.Empty(Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities);
+            using (var balances = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
+            {
+                Assert.Equal(-(840m + 144m), balances.GetBalancesAccountContainer(true).AccountBalances.Single(b => b.AccountId == cheque).CurrentBalance.Value);
+            }
 
             var payments = Open<ManagePaymentsContext>(companyFile, UIViewType.ManagePayments);
             var batch = payments.GetContainerObject().BatchPayments.Single();

@@ -5,6 +5,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.StandIn
@@ -60,7 +61,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// The lines of every stored entry, in date order: general journals, spend and receive
-        /// money, transfers, sales and customer payments, bills and bill payments.
+        /// money, transfers, sales and customer payments, bills and bill payments, pays, pay
+        /// liability payments and super payments.
         /// </summary>
         public static IEnumerable<Line> Lines(CompanyFileData data)
         {
@@ -107,6 +109,15 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 lines.AddRange(Entry(8, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
             }
+            foreach (var pay in data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent))
+            {
+                lines.AddRange(Entry(9, pay, SourceJournalType.CashDisbursement, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
+            }
+            foreach (var payment in data.List<object>(SetType.PayLiabilityEvent).Concat(data.List<object>(SetType.PaySuperannuationEvent)))
+            {
+                var kind = payment is IPayLiabilityEvent ? 10 : 11;
+                lines.AddRange(Entry(kind, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
+            }
             foreach (var line in lines)
             {
                 line.ReconciledDate = reconciled.TryGetValue(line.Id, out var date) ? date ?? line.Date : (DateTime?)null;
@@ -143,6 +154,27 @@ namespace VALNEVIK.Huxley.StandIn
                 if (taxAmount != 0m && tax.TaxCodeId.HasValue && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode))
                 {
                     yield return new Line { AccountId = (tax.IsCollected ? taxCode.CollectedAccountId : taxCode.PaidAccountId) ?? 0, IsCredit = side, Amount = taxAmount, IsTax = true };
+                }
+            }
+        }
+
+        /// <summary>
+        /// A pay's lines: wages on their accounts, deductions and tax (negative on the pay) to
+        /// theirs on the other side, and the employer's super to its expense account and to the
+        /// super owed.
+        /// </summary>
+        private static IEnumerable<Line> PayLines(IEmployeePaymentEvent pay)
+        {
+            foreach (var line in pay.Lines.OfType<IEmployeePaymentEventFinancialLine>().Where(l => l.Amount.Value != 0m))
+            {
+                if (line is IEmployeePaymentEventSuperannuationExpenseLine super)
+                {
+                    yield return new Line { AccountId = super.ExpenseAccountId, Amount = super.Amount.Value };
+                    yield return new Line { AccountId = super.AccountId, IsCredit = true, Amount = super.Amount.Value };
+                }
+                else
+                {
+                    yield return new Line { AccountId = line.AccountId, IsCredit = line.Amount.Value < 0m, Amount = Math.Abs(line.Amount.Value) };
                 }
             }
         }

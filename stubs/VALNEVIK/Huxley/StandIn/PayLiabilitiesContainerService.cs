@@ -17,8 +17,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// The pay liabilities screen: a stored pay liability (or a new one) and the deductions and
     /// tax withheld from recorded pays that no pay liability has paid yet (a reversed one pays
     /// nothing). Saving turns the
-    /// liabilities in ToPay into the event's lines (its amount is their sum) and stores it; it
-    /// needs an account to pay from and something to pay.
+    /// liabilities in ToPay into the event's lines (its amount is their sum), each on its
+    /// category's account, and stores it; it needs an account to pay from and something to pay.
     /// </summary>
     public class PayLiabilitiesContainerService : StandInContainerService<IPayLiabilitiesContainer>, IPayLiabilitiesContainerService
     {
@@ -110,6 +110,7 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     { "EmployeePaymentEventId", liability.Id },
                     { "PayrollCategoryId", liability.PayrollCategoryId },
+                    { "AccountId", Data.Get<IPayrollCategory>(liability.LiabilityType == PayLiabilityType.Tax ? SetType.TaxPayrollCategory : SetType.DeductionPayrollCategory, liability.PayrollCategoryId)?.AccountId },
                     { "Amount", BankingEvents.Amount(liability.Amount) },
                 };
                 lines.Add(liability.LiabilityType == PayLiabilityType.Tax ? (IBusinessObject)Record.Create<IPayLiabilityEventTaxLine>(values) : Record.Create<IPayLiabilityEventDeductionLine>(values));
