@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.Tests
                 customer.CompanyName = "";
 
                 var result = customer.ValidationResults().Single();
-                Assert.Equal(CardRules.Required, result.PrimaryCode);
+                Assert.Equal((int)RuleCode.Required, result.PrimaryCode);
                 Assert.Equal(Severity.Error, result.Severity);
                 Assert.Throws<HuxleyUIException>(() => Save(context, customer));
                 Assert.Equal(0, context.SavedCardId);
@@ -112,7 +112,7 @@ namespace VALNEVIK.Huxley.Tests
                     var card = Facade(context, context.GetContainerObjectByType(type, id).Card);
                     Assert.Equal("Moreau, Ana", card.CardName);
                     card.LastName = "";
-                    Assert.Equal(CardRules.Required, card.ValidationResults().Single().PrimaryCode);
+                    Assert.Equal((int)RuleCode.Required, card.ValidationResults().Single().PrimaryCode);
                     card.LastName = "Moreau-Li";
                     Save(context, card);
                     Assert.Equal(id, context.SavedCardId);
@@ -163,7 +163,7 @@ namespace VALNEVIK.Huxley.Tests
                 var comment = new UIComment(context.GetNewContainerObject().Comment);
                 comment.Description = " ";
                 var messages = Process(context, c => ((CommentContainer)c).Comment = comment.BusinessObject);
-                Assert.Equal(CardRules.Required, messages.Single().PrimaryCode);
+                Assert.Equal((int)RuleCode.Required, messages.Single().PrimaryCode);
 
                 comment.Description = "Thank you for your business";
                 Assert.Empty(Process(context, c => ((CommentContainer)c).Comment = comment.BusinessObject));
@@ -225,7 +225,7 @@ namespace VALNEVIK.Huxley.Tests
             {
                 var log = new UIContactLog(context.GetNewContainerObject(999).ContactLog);
                 var messages = Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject);
-                Assert.Equal(CardRules.CardNotFound, messages.Single().PrimaryCode);
+                Assert.Equal((int)RuleCode.RecordMissing, messages.Single().PrimaryCode);
             }
             using (var context = (ContactLogContext)companyFile.GetNewContext(UIViewType.ContactLog))
             {
@@ -379,7 +379,7 @@ namespace VALNEVIK.Huxley.Tests
                 pair.SetContext(context);
                 pair.BusinessObject.PrimaryCardId = primaryId;
                 pair.BusinessObject.SecondaryCardId = supplierId;
-                Assert.Equal(CardRules.CardsNotCombinable, Process(context, c => ((CombinedCardsContainer)c).CardPair = pair.BusinessObject).Single().PrimaryCode);
+                Assert.Equal((int)RuleCode.CardsNotCombinable, Process(context, c => ((CombinedCardsContainer)c).CardPair = pair.BusinessObject).Single().PrimaryCode);
 
                 pair.SecondaryCard = null;
                 pair.BusinessObject.SecondaryCardId = secondaryId;

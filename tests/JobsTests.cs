@@ -222,7 +222,7 @@ namespace VALNEVIK.Huxley.Tests
             var headerContext = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances);
             var headerBalances = headerContext.GetContainerObject(header.Id).JobBalances.ToList();
             headerBalances[0].OpeningBalance = 10m;
-            Assert.Contains(Save(headerContext, c => ((JobBalancesContainer)c).JobBalances = headerBalances), m => m.PrimaryCode == StandIn.JobsRecords.NotAHeader);
+            Assert.Contains(Save(headerContext, c => ((JobBalancesContainer)c).JobBalances = headerBalances), m => m.PrimaryCode == (int)StandIn.RuleCode.NotAHeader);
         }
 
         [Fact]
@@ -424,7 +424,7 @@ namespace VALNEVIK.Huxley.Tests
             entry.Date = new DateTime(2026, 9, 8);
             entry.HourlyWagesPayrollCategoryId = 1;
             entry.Hours = 25m;
-            Assert.Contains(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }), m => m.PrimaryCode == StandIn.JobsRecords.OutOfRange);
+            Assert.Contains(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange);
 
             entry.Hours = 7.5m;
             Assert.Empty(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }));
@@ -455,7 +455,7 @@ namespace VALNEVIK.Huxley.Tests
                 ((TimeBillingInvoiceContainer)c).CustomerId = 8;
                 ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = summaries.Select(s => s.BusinessObject).ToList();
             };
-            Assert.Contains(Save(context, fill), m => m.PrimaryCode == StandIn.JobsRecords.OutOfRange);
+            Assert.Contains(Save(context, fill), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange);
 
             summaries[1].BillInDollar = 60m;
             Assert.Empty(Save(context, fill));

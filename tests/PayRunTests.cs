@@ -194,7 +194,7 @@ namespace VALNEVIK.Huxley.Tests
                 run.ProcessValidationMessages += args => { messages = args.ValidationMessages; args.Proceed = proceed; };
                 run.ProcessContainerSuccess += args => Assert.True(false, "A refused pay run is reported saved.");
                 Assert.ThrowsAny<Exception>(() => run.ProcessContainerObject());
-                Assert.Equal(new[] { (typeof(UIEmployeePaymentEventHourlyWagesLine), "Hours", PayrollRules.HoursOutOfRange), (typeof(UIEmployeePaymentEvent), "Amount", ProcessPayrollContainerService.NegativeNetPay) },
+                Assert.Equal(new[] { (typeof(UIEmployeePaymentEventHourlyWagesLine), "Hours", (int)RuleCode.HoursOutOfRange), (typeof(UIEmployeePaymentEvent), "Amount", (int)RuleCode.NegativeNetPay) },
                     messages.Select(m => (m.UIObject.GetType(), m.PropertyName, m.PrimaryCode)));
                 Assert.Null(run.PayRun);
             }
@@ -212,13 +212,13 @@ namespace VALNEVIK.Huxley.Tests
             var context = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             var loaded = context.GetNewContainerObject();
             Assert.Equal(new[] { 120m, 240m }, loaded.Liabilities.Select(l => l.Amount).OrderBy(a => a));
-            Assert.Contains(PayrollRules.Required, Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
+            Assert.Contains((int)RuleCode.Required, Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.Null(context.UpdatedId);
 
             loaded.PayLiabilityEvent.AccountId = 1;
             var nothingToPay = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             nothingToPay.GetNewContainerObject();
-            Assert.Equal(new[] { PayrollRules.Required }, Save(nothingToPay, c => c.PayLiabilityEvent = loaded.PayLiabilityEvent));
+            Assert.Equal(new[] { (int)RuleCode.Required }, Save(nothingToPay, c => c.PayLiabilityEvent = loaded.PayLiabilityEvent));
             Assert.Null(nothingToPay.UpdatedId);
             Assert.Empty(Save(context, c => { c.PayLiabilityEvent = loaded.PayLiabilityEvent; c.ToPay = loaded.Liabilities.ToList(); }));
             Assert.NotNull(context.UpdatedId);
@@ -251,7 +251,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("slip@example.com", slip.EmailAddress);
             var noAddress = Open<PrintPaySlipsAdvancedFiltersContext>(companyFile, UIViewType.PrintPaySlipsAdvancedFilters);
             noAddress.GetContainerObject();
-            Assert.Equal(new[] { PayrollRules.Required }, Save(noAddress, c => c.ToEmail.Add(StandIn.Record.Create<Presentation.API.PresentationEntities.IEmployeePaymentEventSummary>())));
+            Assert.Equal(new[] { (int)RuleCode.Required }, Save(noAddress, c => c.ToEmail.Add(StandIn.Record.Create<Presentation.API.PresentationEntities.IEmployeePaymentEventSummary>())));
             Assert.Empty(Save(context, c => { c.ToEmail.Add(slip); c.Subject = "Your pay slip"; }));
 
             var log = Open<SendEmailLogContext>(companyFile, UIViewType.SendEmailLog);
@@ -298,7 +298,7 @@ namespace VALNEVIK.Huxley.Tests
             context.SetPresenter(new StartTests.Presenter(companyFile));
             var loaded = context.GetNewContainerObject();
             Assert.Equal(new[] { 144m }, loaded.Liabilities.Select(l => l.Amount.Value));
-            Assert.Contains(PayrollRules.Required, Save(context, c => { c.PaySuperannuationEvent = loaded.PaySuperannuationEvent; c.ToPay = loaded.Liabilities.ToList(); }));
+            Assert.Contains((int)RuleCode.Required, Save(context, c => { c.PaySuperannuationEvent = loaded.PaySuperannuationEvent; c.ToPay = loaded.Liabilities.ToList(); }));
 
             loaded.PaySuperannuationEvent.AccountId = 1;
             var recap = context.RecapJournalTransaction(new PaySuperannuationContainer { PaySuperannuationEvent = loaded.PaySuperannuationEvent, ToPay = loaded.Liabilities });
@@ -355,7 +355,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.True(resumed.HasActivePayRun);
             Assert.Equal(new[] { employeeId }, resumed.GetContainerObject().PayRunUIOnlyData.CheckedEmployeeIds);
             var stp = resumed.PayrunDataValidationForStp(container.EmployeePaymentTemplates, resumed.GetContainerObject(), PayDay, null, Guid.NewGuid()).Single();
-            Assert.Equal("Live - Payee Tax File Number Error: The employee has no tax file number (ATO error code: 907)", stp.Text);
+            Assert.Equal("Live - Payee Tax File Number Error: The employee has no tax file number (ATO error code: 1017)", stp.Text);
 
             Assert.Empty(resumed.ExecutePayRun(resumed.GetContainerObject().EmployeePaymentTemplates, PayDay, null, Guid.NewGuid()));
             var summary = resumed.PayRunSummary.Single();

@@ -52,7 +52,7 @@ namespace VALNEVIK.Huxley.Tests
             deduction.CalculationBasisPercentage = 2.5m;
             deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;
 
-            Assert.Equal(new[] { PayrollRules.Required }, PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
+            Assert.Equal(new[] { (int)RuleCode.Required }, PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
             deduction.CategoryName = " Union Fees ";
             Assert.Empty(PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
 
@@ -65,7 +65,7 @@ namespace VALNEVIK.Huxley.Tests
             var duplicate = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var second = Facade(duplicate, new UIDeductionPayrollCategory(duplicate.GetNewContainerObject().DeductionPayrollCategory));
             second.CategoryName = "union fees";
-            Assert.Equal(new[] { PayrollRules.DuplicateName }, PayRunTests.Save(duplicate, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = second.BusinessObject));
+            Assert.Equal(new[] { (int)RuleCode.NotUnique }, PayRunTests.Save(duplicate, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = second.BusinessObject));
         }
 
         [Fact]
@@ -108,7 +108,7 @@ namespace VALNEVIK.Huxley.Tests
             expense.CalculationBasis = (int)ExpenseCalculationBasis.WagesItem;
             expense.CalculationBasisPercentage = 150m;
 
-            Assert.Equal(new[] { PayrollRules.Required, PayrollRules.PercentageOutOfRange }, PayRunTests.Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject).OrderBy(c => c));
+            Assert.Equal(new[] { (int)RuleCode.Required, (int)RuleCode.PercentageOutOfRange }, PayRunTests.Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject).OrderBy(c => c));
             expense.CalculationBasisPercentage = 1.75m;
             expense.ExpenseAccount = Facade(context, new UIAccount(context.CreateService<IAccountService>().GetItemById(1)));
             Assert.Empty(PayRunTests.Save(context, c => ((ExpensePayrollCategoryContainer)c).ExpensePayrollCategory = expense.BusinessObject));
@@ -207,7 +207,7 @@ namespace VALNEVIK.Huxley.Tests
             nsw.SetTaxablePayrollCategories(taxable);
             nsw.RegistrationNumber = "PT-1234";
             nsw.PayrollTaxRatePercentage = 545m;
-            Assert.Equal(new[] { PayrollRules.PercentageOutOfRange }, PayRunTests.Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
+            Assert.Equal(new[] { (int)RuleCode.PercentageOutOfRange }, PayRunTests.Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
             nsw.PayrollTaxRatePercentage = 5.45m;
             Assert.Empty(PayRunTests.Save(context, c => ((StatePayrollTaxContainer)c).StatePayrollTaxes = container.StatePayrollTaxes));
 
@@ -228,7 +228,7 @@ namespace VALNEVIK.Huxley.Tests
             fund.FundType = SuperannuationFundType.SELF_MANAGED;
             Assert.Contains(fund.ValidationResults(null, false), r => r.PrimaryCode == (int)UIValidationCode.InvalidSuperFundAbn);
 
-            Assert.Equal(new[] { PayrollRules.Required }, PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
+            Assert.Equal(new[] { (int)RuleCode.Required }, PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
             fund.Description = "Family Super Fund";
             fund.SuperProductAbn = "51824753556";
             Assert.Empty(PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
@@ -275,12 +275,12 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("Stp");
             var landing = Open<SingleTouchPayrollLandingContext>(companyFile, UIViewType.SingleTouchPayrollLanding);
             Assert.False(landing.GetContainerObject().IsStpRegisteredCompany);
-            Assert.Equal(new[] { PayrollRules.CompanyAbnMissing }, landing.DoReadinessCheck().Select(r => r.PrimaryCode));
+            Assert.Equal(new[] { (int)RuleCode.CompanyAbnMissing }, landing.DoReadinessCheck().Select(r => r.PrimaryCode));
 
             landing.ProcessStpOnboardingResult(true);
             Assert.True(landing.GetContainerObject().IsStpRegisteredCompany);
             var check = Open<SingleTouchPayrollReadinessCheckContext>(companyFile, UIViewType.SingleTouchPayrollReadinessCheck);
-            Assert.Equal(new[] { PayrollRules.CompanyAbnMissing }, check.DoFilteredReadinessCheck(StandIn.Record.Create<ISingleTouchPayrollReadinessCheckFilter>()).Select(r => r.PrimaryCode));
+            Assert.Equal(new[] { (int)RuleCode.CompanyAbnMissing }, check.DoFilteredReadinessCheck(StandIn.Record.Create<ISingleTouchPayrollReadinessCheckFilter>()).Select(r => r.PrimaryCode));
 
             var stp = Open<SingleTouchPayrollContext>(companyFile, UIViewType.SingleTouchPayroll);
             Assert.Throws<InvalidOperationException>(() => stp.SendToStp(DateTime.Today, "token"));
@@ -294,7 +294,7 @@ namespace VALNEVIK.Huxley.Tests
             var settings = Facade(context, new UIPayrollSettings(context.GetNewContainerObject().PayrollSettings));
             Assert.Equal(38m, settings.HoursInWorkWeek);
             settings.HoursInWorkWeek = 0m;
-            Assert.Equal(new[] { PayrollRules.HoursOutOfRange }, PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+            Assert.Equal(new[] { (int)RuleCode.HoursOutOfRange }, PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
             settings.HoursInWorkWeek = 40m;
             Assert.Empty(PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
 

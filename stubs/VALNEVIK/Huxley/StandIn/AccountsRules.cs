@@ -23,31 +23,31 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (record is IAccount account)
             {
-                Required(results, account, nameof(IAccount.AccountName), account.AccountName);
-                Required(results, account, nameof(IAccount.Identifier), account.Identifier);
+                ValidationFinding.RequireText(results, account, nameof(IAccount.AccountName), account.AccountName);
+                ValidationFinding.RequireText(results, account, nameof(IAccount.Identifier), account.Identifier);
                 Unique(results, data.List<IAccount>(SetType.AccountSet), account, nameof(IAccount.Identifier), a => a.Identifier);
             }
             else if (record is ITaxCode taxCode)
             {
-                Required(results, taxCode, nameof(ITaxCode.Code), taxCode.Code);
+                ValidationFinding.RequireText(results, taxCode, nameof(ITaxCode.Code), taxCode.Code);
                 Unique(results, data.List<ITaxCode>(SetType.TaxCodeSet), taxCode, nameof(ITaxCode.Code), t => t.Code);
                 if (taxCode.Rate < 0 || taxCode.Rate > 100)
                 {
-                    results.Add(Result(taxCode, nameof(ITaxCode.Rate), RuleCode.OutOfRange));
+                    results.Add(ValidationFinding.Error(taxCode, nameof(ITaxCode.Rate), RuleCode.OutOfRange));
                 }
             }
             else if (record is ICategory category)
             {
-                Required(results, category, nameof(ICategory.Identifier), category.Identifier);
-                Required(results, category, nameof(ICategory.Name), category.Name);
+                ValidationFinding.RequireText(results, category, nameof(ICategory.Identifier), category.Identifier);
+                ValidationFinding.RequireText(results, category, nameof(ICategory.Name), category.Name);
                 Unique(results, data.List<ICategory>(SetType.CategorySet), category, nameof(ICategory.Identifier), c => c.Identifier);
             }
             else if (record is ICurrency currency)
             {
-                Required(results, currency, nameof(ICurrency.Code), currency.Code);
+                ValidationFinding.RequireText(results, currency, nameof(ICurrency.Code), currency.Code);
                 if (currency.ManualExchangeRate <= 0)
                 {
-                    results.Add(Result(currency, nameof(ICurrency.ManualExchangeRate), RuleCode.OutOfRange));
+                    results.Add(ValidationFinding.Error(currency, nameof(ICurrency.ManualExchangeRate), RuleCode.OutOfRange));
                 }
             }
             else if (record is IGeneralAccountingEvent journal)
@@ -55,15 +55,15 @@ namespace VALNEVIK.Huxley.StandIn
                 var lines = journal.Lines.Where(l => l.AccountId.HasValue || (l.Amount?.Value ?? 0) != 0).ToList();
                 foreach (var line in lines.Where(l => !l.AccountId.HasValue))
                 {
-                    results.Add(Result(line, nameof(IGeneralAccountingEventLine.AccountId), RuleCode.Required));
+                    results.Add(ValidationFinding.Error(line, nameof(IGeneralAccountingEventLine.AccountId), RuleCode.Required));
                 }
                 if (lines.Count < 2)
                 {
-                    results.Add(Result(journal, null, RuleCode.TooFewLines));
+                    results.Add(ValidationFinding.Error(journal, null, RuleCode.TooFewLines));
                 }
                 else if (Ledger.Debits(lines) != Ledger.Credits(lines))
                 {
-                    results.Add(Result(journal, null, RuleCode.OutOfBalance));
+                    results.Add(ValidationFinding.Error(journal, null, RuleCode.OutOfBalance));
                 }
             }
             else if (record is IBASLinkOptions options)
@@ -89,20 +89,12 @@ namespace VALNEVIK.Huxley.StandIn
             return results.Any(r => r.Severity == Severity.Error);
         }
 
-        private static void Required(List<IValidationResult> results, object record, string property, string value)
-        {
-            if (string.IsNullOrWhiteSpace(value))
-            {
-                results.Add(Result(record, property, RuleCode.Required));
-            }
-        }
-
         private static void Unique<T>(List<IValidationResult> results, IEnumerable<T> stored, T record, string property, Func<T, string> key) where T : class, IBusinessObject
         {
             var value = key(record);
             if (!string.IsNullOrWhiteSpace(value) && stored.Any(s => s.Id != record.Id && string.Equals(key(s), value, StringComparison.OrdinalIgnoreCase)))
             {
-                results.Add(Result(record, property, RuleCode.NotUnique));
+                results.Add(ValidationFinding.Error(record, property, RuleCode.NotUnique));
             }
         }
 
@@ -110,13 +102,8 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (value < 0 || value > 100)
             {
-                results.Add(Result(record, property, RuleCode.OutOfRange));
+                results.Add(ValidationFinding.Error(record, property, RuleCode.OutOfRange));
             }
-        }
-
-        public static IValidationResult Result(object record, string property, RuleCode code)
-        {
-            return new ValidationFinding(record, property, Severity.Error, code);
         }
     }
 }

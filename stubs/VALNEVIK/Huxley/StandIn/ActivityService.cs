@@ -50,19 +50,19 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (string.IsNullOrWhiteSpace(activity.Identifier))
             {
-                results.Add(JobsRecords.Result(activity, "Identifier", JobsRecords.Required));
+                results.Add(ValidationFinding.Error(activity, "Identifier", RuleCode.Required));
             }
             else if (Data.List<IActivity>(SetType.ActivityItem).Any(a => a.Id != activity.Id && string.Equals(a.Identifier, activity.Identifier.Trim(), StringComparison.OrdinalIgnoreCase)))
             {
-                results.Add(JobsRecords.Result(activity, "Identifier", JobsRecords.Duplicate));
+                results.Add(ValidationFinding.Error(activity, "Identifier", RuleCode.NotUnique));
             }
             if (string.IsNullOrWhiteSpace(activity.Name))
             {
-                results.Add(JobsRecords.Result(activity, "Name", JobsRecords.Required));
+                results.Add(ValidationFinding.Error(activity, "Name", RuleCode.Required));
             }
             if (activity.Rate < 0)
             {
-                results.Add(JobsRecords.Result(activity, "Rate", JobsRecords.OutOfRange));
+                results.Add(ValidationFinding.Error(activity, "Rate", RuleCode.OutOfRange));
             }
             return results;
         }

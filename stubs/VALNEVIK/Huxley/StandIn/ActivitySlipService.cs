@@ -43,19 +43,19 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (slip.ProviderCardId <= 0)
             {
-                results.Add(JobsRecords.Result(slip, "ProviderCardId", JobsRecords.Required));
+                results.Add(ValidationFinding.Error(slip, "ProviderCardId", RuleCode.Required));
             }
             if (slip.ActivityId == 0 || Data.Get<IActivity>(SetType.ActivityItem, slip.ActivityId) == null)
             {
-                results.Add(JobsRecords.Result(slip, "ActivityId", JobsRecords.Required));
+                results.Add(ValidationFinding.Error(slip, "ActivityId", RuleCode.Required));
             }
             if (slip.UnitCount < 0)
             {
-                results.Add(JobsRecords.Result(slip, "UnitCount", JobsRecords.OutOfRange));
+                results.Add(ValidationFinding.Error(slip, "UnitCount", RuleCode.OutOfRange));
             }
             if (slip.AlreadyBilledAmount > JobsRecords.Billable(slip))
             {
-                results.Add(JobsRecords.Result(slip, "AlreadyBilledAmount", JobsRecords.OutOfRange));
+                results.Add(ValidationFinding.Error(slip, "AlreadyBilledAmount", RuleCode.OutOfRange));
             }
             return results;
         }

@@ -18,11 +18,6 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public class ApplyToPurchaseContainerService : StandInService, IApplyToPurchaseContainerService
     {
-        /// <summary>
-        /// More is applied than the debit holds or than a bill owes.
-        /// </summary>
-        public const int AppliedMoreThanAvailable = 1502;
-
         public ApplyToPurchaseContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
         }
@@ -96,24 +91,24 @@ namespace VALNEVIK.Huxley.StandIn
             var debit = settlement.PurchaseEventId.HasValue ? Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, settlement.PurchaseEventId.Value) : null;
             if (debit == null)
             {
-                results.Add(CardRules.Error(settlement, "PurchaseEventId", CardRules.Required));
+                results.Add(ValidationFinding.Error(settlement, "PurchaseEventId", RuleCode.Required));
                 return results;
             }
             var lines = Applied(settlement).ToList();
             if (lines.Count == 0)
             {
-                results.Add(CardRules.Error(settlement, "Lines", (int)RuleCode.TooFewLines));
+                results.Add(ValidationFinding.Error(settlement, "Lines", RuleCode.TooFewLines));
             }
             if (lines.Sum(l => l.Amount.Value) > -PurchaseEvents.BalanceDue(debit))
             {
-                results.Add(CardRules.Error(settlement, "Amount", AppliedMoreThanAvailable));
+                results.Add(ValidationFinding.Error(settlement, "Amount", RuleCode.AppliedMoreThanAvailable));
             }
             foreach (var line in lines)
             {
                 var bill = Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, line.PurchaseEventId);
                 if (bill == null || line.Amount.Value > PurchaseEvents.BalanceDue(bill))
                 {
-                    results.Add(CardRules.Error(line, "Amount", AppliedMoreThanAvailable));
+                    results.Add(ValidationFinding.Error(line, "Amount", RuleCode.AppliedMoreThanAvailable));
                 }
             }
             return results;

@@ -61,23 +61,23 @@ namespace VALNEVIK.Huxley.StandIn
             var lines = settlement.Lines.OfType<ISettleSaleReturnToSaleEventLine>().Where(l => l.Amount.Value != 0m).ToList();
             if (credit == null)
             {
-                yield return Error(settlement, "SaleEventId", RuleCode.RecordMissing);
+                yield return ValidationFinding.Error(settlement, "SaleEventId", RuleCode.RecordMissing);
                 yield break;
             }
             if (lines.Count == 0)
             {
-                yield return Error(settlement, "Lines", RuleCode.TooFewLines);
+                yield return ValidationFinding.Error(settlement, "Lines", RuleCode.TooFewLines);
             }
             if (lines.Sum(l => l.Amount.Value) > -PurchaseEvents.BalanceDue(credit))
             {
-                yield return Error(settlement, "Lines", RuleCode.OutOfRange);
+                yield return ValidationFinding.Error(settlement, "Lines", RuleCode.OutOfRange);
             }
             foreach (var line in lines)
             {
                 var sale = Data.Get<object>(SetType.InvoiceItem, line.SaleEventId);
                 if (sale == null || line.Amount.Value > PurchaseEvents.BalanceDue(sale))
                 {
-                    yield return Error(line, "Amount", RuleCode.OutOfRange);
+                    yield return ValidationFinding.Error(line, "Amount", RuleCode.OutOfRange);
                 }
             }
         }

@@ -76,11 +76,11 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (fee != 0 && !adjustments.ExpenseAccountId.HasValue)
             {
-                results.Add(BankingValidation.Error(adjustments, nameof(IBankDepositAdjustments.ExpenseAccountId), BankingValidation.RequiredFieldMissing));
+                results.Add(ValidationFinding.Error(adjustments, nameof(IBankDepositAdjustments.ExpenseAccountId), RuleCode.Required));
             }
             if (adjustment != 0 && !adjustments.IncomeAccountId.HasValue)
             {
-                results.Add(BankingValidation.Error(adjustments, nameof(IBankDepositAdjustments.IncomeAccountId), BankingValidation.RequiredFieldMissing));
+                results.Add(ValidationFinding.Error(adjustments, nameof(IBankDepositAdjustments.IncomeAccountId), RuleCode.Required));
             }
             warnings = results;
             if (results.Any())

@@ -78,18 +78,18 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (string.IsNullOrWhiteSpace(rule.Name))
             {
-                yield return BankingValidation.Error(rule, nameof(IBankFeedRule.Name), BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(rule, nameof(IBankFeedRule.Name), RuleCode.Required);
             }
             if (rule.BankFeedRuleAllocations.Count == 0
                 && rule.BankFeedRuleType != BankFeedRuleType.Info && rule.BankFeedRuleType != BankFeedRuleType.Ignore)
             {
-                yield return BankingValidation.Error(rule, nameof(IBankFeedRule.BankFeedRuleAllocations), BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(rule, nameof(IBankFeedRule.BankFeedRuleAllocations), RuleCode.Required);
             }
             if (rule.BankFeedRuleType != BankFeedRuleType.Info && rule.BankFeedRuleType != BankFeedRuleType.Ignore)
             {
                 foreach (var allocation in rule.BankFeedRuleAllocations.Where(a => a.AccountId == 0))
                 {
-                    yield return BankingValidation.Error(allocation, nameof(IBankFeedRuleAllocation.AccountId), BankingValidation.RequiredFieldMissing);
+                    yield return ValidationFinding.Error(allocation, nameof(IBankFeedRuleAllocation.AccountId), RuleCode.Required);
                 }
             }
         }

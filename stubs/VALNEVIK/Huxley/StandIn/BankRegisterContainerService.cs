@@ -141,15 +141,15 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (eventAccountId == 0)
             {
-                yield return BankingValidation.Error(helper, "EventAccountId", BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(helper, "EventAccountId", RuleCode.Required);
             }
             if (lineAccountId == 0)
             {
-                yield return BankingValidation.Error(helper, "LineAccountId", BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(helper, "LineAccountId", RuleCode.Required);
             }
             if (amount <= 0)
             {
-                yield return BankingValidation.Error(helper, "EventAmount", BankingValidation.AmountMustBePositive);
+                yield return ValidationFinding.Error(helper, "EventAmount", RuleCode.AmountMustBePositive);
             }
         }
 

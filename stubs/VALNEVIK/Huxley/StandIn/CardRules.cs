@@ -12,21 +12,6 @@ namespace VALNEVIK.Huxley.StandIn
     public static class CardRules
     {
         /// <summary>
-        /// A value the record cannot be saved without is empty.
-        /// </summary>
-        public const int Required = (int)RuleCode.Required;
-
-        /// <summary>
-        /// The record points at a card that is not stored.
-        /// </summary>
-        public const int CardNotFound = (int)RuleCode.RecordMissing;
-
-        /// <summary>
-        /// Two cards to combine are the same card or of different types.
-        /// </summary>
-        public const int CardsNotCombinable = 1101;
-
-        /// <summary>
         /// A company card needs its company name; an individual's card its last name (Name).
         /// </summary>
         public static IList<IValidationResult> Validate(ICard card)
@@ -34,11 +19,11 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (card.IsIndividual)
             {
-                RequireText(results, card, nameof(ICard.Name), card.Name);
+                ValidationFinding.RequireText(results, card, nameof(ICard.Name), card.Name);
             }
             else
             {
-                RequireText(results, card, nameof(ICard.CompanyName), card.CompanyName);
+                ValidationFinding.RequireText(results, card, nameof(ICard.CompanyName), card.CompanyName);
             }
             return results;
         }
@@ -50,19 +35,6 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var names = new HashSet<string>(propertyNames ?? Enumerable.Empty<string>());
             return names.Count == 0 ? results : results.Where(r => names.Contains(r.PropertyName)).ToList();
-        }
-
-        public static void RequireText(IList<IValidationResult> results, object record, string propertyName, string value)
-        {
-            if (string.IsNullOrWhiteSpace(value))
-            {
-                results.Add(Error(record, propertyName, Required));
-            }
-        }
-
-        public static IValidationResult Error(object record, string propertyName, int code)
-        {
-            return new ValidationFinding(record, propertyName, Severity.Error, (RuleCode)code);
         }
     }
 }

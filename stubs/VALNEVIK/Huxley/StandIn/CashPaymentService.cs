@@ -59,16 +59,16 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (!accountId.HasValue || accountId == 0)
             {
-                yield return BankingValidation.Error(entry, "AccountId", BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(entry, "AccountId", RuleCode.Required);
             }
             var list = lines.ToList();
             if (list.Count == 0)
             {
-                yield return BankingValidation.Error(entry, "Lines", BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(entry, "Lines", RuleCode.Required);
             }
             foreach (var line in list.Where(l => Record.Get<int>(l, "AccountId") == 0))
             {
-                yield return BankingValidation.Error(line, "AccountId", BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(line, "AccountId", RuleCode.Required);
             }
         }
     }

@@ -44,15 +44,15 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (primary == null)
             {
-                results.Add(CardRules.Error(pair, nameof(ICardPair.PrimaryCardId), CardRules.Required));
+                results.Add(ValidationFinding.Error(pair, nameof(ICardPair.PrimaryCardId), RuleCode.Required));
             }
             if (secondary == null)
             {
-                results.Add(CardRules.Error(pair, nameof(ICardPair.SecondaryCardId), CardRules.Required));
+                results.Add(ValidationFinding.Error(pair, nameof(ICardPair.SecondaryCardId), RuleCode.Required));
             }
             else if (primary != null && (primary.Id == secondary.Id || primary.Type != secondary.Type))
             {
-                results.Add(CardRules.Error(pair, nameof(ICardPair.SecondaryCardId), CardRules.CardsNotCombinable));
+                results.Add(ValidationFinding.Error(pair, nameof(ICardPair.SecondaryCardId), RuleCode.CardsNotCombinable));
             }
             warnings = results;
             if (results.Any())

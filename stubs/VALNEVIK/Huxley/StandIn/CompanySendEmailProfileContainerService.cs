@@ -41,15 +41,15 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (string.IsNullOrWhiteSpace(profile.FromName))
             {
-                yield return Error(profile, nameof(profile.FromName), RuleCode.StringRequired);
+                yield return ValidationFinding.Error(profile, nameof(profile.FromName), RuleCode.StringRequired);
             }
             if (string.IsNullOrWhiteSpace(profile.ReplyToEmail))
             {
-                yield return Error(profile, nameof(profile.ReplyToEmail), RuleCode.StringRequired);
+                yield return ValidationFinding.Error(profile, nameof(profile.ReplyToEmail), RuleCode.StringRequired);
             }
             else if (!EmailAddress.IsMatch(profile.ReplyToEmail))
             {
-                yield return Error(profile, nameof(profile.ReplyToEmail), RuleCode.EmailAddressNotValid);
+                yield return ValidationFinding.Error(profile, nameof(profile.ReplyToEmail), RuleCode.EmailAddressNotValid);
             }
         }
 

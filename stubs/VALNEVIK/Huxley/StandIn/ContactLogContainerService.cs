@@ -50,7 +50,7 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (Data.Get<ICard>(CardService.Cards, container.ContactLog.CardId) == null)
             {
-                results.Add(CardRules.Error(container.ContactLog, null, CardRules.CardNotFound));
+                results.Add(ValidationFinding.Error(container.ContactLog, null, RuleCode.RecordMissing));
             }
             warnings = results;
             if (results.Any())

@@ -55,20 +55,20 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (container.Template == null)
             {
-                yield return Error(container, nameof(container.Template), RuleCode.RecordMissing);
+                yield return ValidationFinding.Error(container, nameof(container.Template), RuleCode.RecordMissing);
             }
             if (container.Schedule == null)
             {
-                yield return Error(container, nameof(container.Schedule), RuleCode.RecordMissing);
+                yield return ValidationFinding.Error(container, nameof(container.Schedule), RuleCode.RecordMissing);
             }
             else if (string.IsNullOrWhiteSpace(Record.Get<string>(container.Schedule, "Name")))
             {
-                yield return Error(container.Schedule, "Name", RuleCode.StringRequired);
+                yield return ValidationFinding.Error(container.Schedule, "Name", RuleCode.StringRequired);
             }
             else if (Data.List<API.Core.IBusinessObject>(SetType.RecurringSchedule).Any(s => string.Equals(Record.Get<string>(s, "Name"), Record.Get<string>(container.Schedule, "Name").Trim(), System.StringComparison.OrdinalIgnoreCase)))
             {
                 // The copy is a new schedule, so it may not take the name of any stored one.
-                yield return Error(container.Schedule, "Name", RuleCode.NotUnique);
+                yield return ValidationFinding.Error(container.Schedule, "Name", RuleCode.NotUnique);
             }
         }
 

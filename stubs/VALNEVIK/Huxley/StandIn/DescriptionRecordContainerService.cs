@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.StandIn
         private IList<IValidationResult> Validate(TRecord record)
         {
             var results = new List<IValidationResult>();
-            CardRules.RequireText(results, record, "Description", Record.Get<string>(record, "Description"));
+            ValidationFinding.RequireText(results, record, "Description", Record.Get<string>(record, "Description"));
             return results;
         }
 

@@ -81,7 +81,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 // The settings screen maps no property to the hours, so the finding is about the
                 // settings as a whole.
-                results.Add(PayrollRules.Error(settings, string.Empty, PayrollRules.HoursOutOfRange));
+                results.Add(ValidationFinding.Error(settings, string.Empty, RuleCode.HoursOutOfRange));
             }
             return results;
         }

@@ -64,11 +64,11 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if ((sale.CardId ?? 0) == 0)
             {
-                yield return Error(sale, "CardId", RuleCode.Required);
+                yield return ValidationFinding.Error(sale, "CardId", RuleCode.Required);
             }
             if (PurchaseEvents.TotalAmount(sale) == 0m)
             {
-                yield return Error(sale, "Amount", RuleCode.Required);
+                yield return ValidationFinding.Error(sale, "Amount", RuleCode.Required);
             }
         }
 

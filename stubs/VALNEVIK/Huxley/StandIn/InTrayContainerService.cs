@@ -87,7 +87,7 @@ namespace VALNEVIK.Huxley.StandIn
             var document = Document(data, Convert.ToString(Record.Get<object>(linkedDocument, "DocumentId")));
             if (document == null)
             {
-                return new List<IValidationResult> { CardRules.Error(linkedDocument, "DocumentId", (int)RuleCode.RecordMissing) };
+                return new List<IValidationResult> { ValidationFinding.Error(linkedDocument, "DocumentId", RuleCode.RecordMissing) };
             }
             document.Status = status;
             Record.Set(document, "LinkedTo", linkedTo);

@@ -103,12 +103,12 @@ namespace VALNEVIK.Huxley.StandIn
                 var job = Data.Get<IJob>(SetType.JobItem, row.JobId);
                 if (job == null || job.IsHeader && row.Value != 0m)
                 {
-                    yield return JobsRecords.Result(row.Row, row.Property, JobsRecords.NotAHeader);
+                    yield return ValidationFinding.Error(row.Row, row.Property, RuleCode.NotAHeader);
                 }
                 var account = Data.Get<IAccount>(SetType.AccountSet, row.AccountId);
                 if (account == null || !account.IsProfitAndLossAccount)
                 {
-                    yield return JobsRecords.Result(row.Row, "AccountId", JobsRecords.OutOfRange);
+                    yield return ValidationFinding.Error(row.Row, "AccountId", RuleCode.OutOfRange);
                 }
             }
         }

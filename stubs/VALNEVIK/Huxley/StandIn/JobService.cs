@@ -31,27 +31,27 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (string.IsNullOrWhiteSpace(job.Identifier))
             {
-                results.Add(JobsRecords.Result(job, "Identifier", JobsRecords.Required));
+                results.Add(ValidationFinding.Error(job, "Identifier", RuleCode.Required));
             }
             else if (Data.List<IJob>(SetType.JobItem).Any(j => j.Id != job.Id && string.Equals(j.Identifier, job.Identifier.Trim(), StringComparison.OrdinalIgnoreCase)))
             {
-                results.Add(JobsRecords.Result(job, "Identifier", JobsRecords.Duplicate));
+                results.Add(ValidationFinding.Error(job, "Identifier", RuleCode.NotUnique));
             }
             if (string.IsNullOrWhiteSpace(job.Name))
             {
-                results.Add(JobsRecords.Result(job, "Name", JobsRecords.Required));
+                results.Add(ValidationFinding.Error(job, "Name", RuleCode.Required));
             }
             if (job.ParentJobId.HasValue)
             {
                 var parent = Data.Get<IJob>(SetType.JobItem, job.ParentJobId.Value);
                 if (parent == null || !parent.IsHeader || parent.Id == job.Id)
                 {
-                    results.Add(JobsRecords.Result(job, "ParentJobId", JobsRecords.NotAHeader));
+                    results.Add(ValidationFinding.Error(job, "ParentJobId", RuleCode.NotAHeader));
                 }
             }
             if (job.PercentCompleted < 0 || job.PercentCompleted > 100)
             {
-                results.Add(JobsRecords.Result(job, "PercentCompleted", JobsRecords.OutOfRange));
+                results.Add(ValidationFinding.Error(job, "PercentCompleted", RuleCode.OutOfRange));
             }
             return results;
         }

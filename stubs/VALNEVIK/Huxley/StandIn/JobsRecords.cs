@@ -11,25 +11,11 @@ using VALNEVIK.Huxley.API.ValueObjects;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// What the job and time-billing services share: rule results, the job tree, and the figures
+    /// What the job and time-billing services share: rule descriptors, the job tree, and the figures
     /// worked out from stored activity slips.
     /// </summary>
     public static class JobsRecords
     {
-        /// <summary>
-        /// Codes of the results the job and time-billing rules give.
-        /// </summary>
-        public const int Required = 1;
-        public const int Duplicate = 2;
-        public const int NotAHeader = 3;
-        public const int OutOfRange = 4;
-        public const int NothingToBill = 5;
-
-        public static IValidationResult Result(object businessObject, string propertyName, int code, Severity severity = Severity.Error)
-        {
-            return new ValidationFinding(businessObject, propertyName, severity, (RuleCode)code);
-        }
-
         public static IBusinessRuleDescriptor Rule(string propertyName)
         {
             return Record.Create<IBusinessRuleDescriptor>(new Dictionary<string, object>

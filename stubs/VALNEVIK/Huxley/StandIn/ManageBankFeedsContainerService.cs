@@ -45,7 +45,7 @@ namespace VALNEVIK.Huxley.StandIn
                 .GroupBy(a => a.AccountId)
                 .Where(g => g.Count() > 1)
                 .SelectMany(g => g.Skip(1))
-                .Select(a => BankingValidation.Error(a, nameof(IBankFeedAccount.AccountId), BankingValidation.LedgerAccountAlreadyLinked))
+                .Select(a => ValidationFinding.Error(a, nameof(IBankFeedAccount.AccountId), RuleCode.LedgerAccountAlreadyLinked))
                 .ToList();
             validationResults = results;
             if (results.Any())

@@ -20,11 +20,6 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public class PayBillContainerService : StandInService, IPayBillContainerService
     {
-        /// <summary>
-        /// More is applied to a bill than is owed on it.
-        /// </summary>
-        public const int AppliedMoreThanOwed = 1501;
-
         public PayBillContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
         }
@@ -99,16 +94,16 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if ((payBill.AccountId ?? 0) == 0)
             {
-                results.Add(CardRules.Error(payBill, "AccountId", CardRules.Required));
+                results.Add(ValidationFinding.Error(payBill, "AccountId", RuleCode.Required));
             }
             if ((payBill.CardId ?? 0) == 0)
             {
-                results.Add(CardRules.Error(payBill, "CardId", CardRules.Required));
+                results.Add(ValidationFinding.Error(payBill, "CardId", RuleCode.Required));
             }
             var lines = payBill.Lines.Where(l => (l.Amount?.Value ?? 0m) != 0m).ToList();
             if (lines.Count == 0)
             {
-                results.Add(CardRules.Error(payBill, "Lines", (int)RuleCode.TooFewLines));
+                results.Add(ValidationFinding.Error(payBill, "Lines", RuleCode.TooFewLines));
             }
             foreach (var line in lines)
             {
@@ -116,7 +111,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var purchase = data.Get<object>(setType, id);
                 if (purchase != null && !payBill.IsReversal && line.Amount.Value > PurchaseEvents.TotalAmount(purchase) - PurchaseSummaries.Paid(purchase))
                 {
-                    results.Add(CardRules.Error(line, "Amount", AppliedMoreThanOwed));
+                    results.Add(ValidationFinding.Error(line, "Amount", RuleCode.AppliedMoreThanOwed));
                 }
             }
             return results;

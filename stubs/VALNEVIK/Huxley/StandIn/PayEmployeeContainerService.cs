@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.StandIn
                 PayRunCalculation.Recalculate(Data, payment);
                 if (payment.NetPay < 0)
                 {
-                    yield return PayrollRules.Error(payment, nameof(IEmployeePaymentEvent.Amount), ProcessPayrollContainerService.NegativeNetPay);
+                    yield return ValidationFinding.Error(payment, nameof(IEmployeePaymentEvent.Amount), RuleCode.NegativeNetPay);
                 }
             }
         }

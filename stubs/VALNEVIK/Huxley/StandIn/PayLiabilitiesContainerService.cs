@@ -93,11 +93,11 @@ namespace VALNEVIK.Huxley.StandIn
             var container = (IPayLiabilitiesContainer)entity;
             if (container.PayLiabilityEvent.AccountId == null)
             {
-                yield return PayrollRules.Error(container.PayLiabilityEvent, nameof(IPayLiabilityEvent.AccountId), PayrollRules.Required);
+                yield return ValidationFinding.Error(container.PayLiabilityEvent, nameof(IPayLiabilityEvent.AccountId), RuleCode.Required);
             }
             if (!container.PayLiabilityEvent.Lines.Any() && container.ToPay.Count == 0)
             {
-                yield return PayrollRules.Error(container.PayLiabilityEvent, string.Empty, PayrollRules.Required);
+                yield return ValidationFinding.Error(container.PayLiabilityEvent, string.Empty, RuleCode.Required);
             }
         }
 

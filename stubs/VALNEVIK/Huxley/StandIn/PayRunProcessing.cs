@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.StandIn
                 PayRunCalculation.Recalculate(data, template);
                 if (template.NetPay < 0)
                 {
-                    results.Add(PayrollRules.Error(template, nameof(IEmployeePaymentEvent.Amount), ProcessPayrollContainerService.NegativeNetPay));
+                    results.Add(ValidationFinding.Error(template, nameof(IEmployeePaymentEvent.Amount), RuleCode.NegativeNetPay));
                 }
             }
             var summary = new List<IPayRunSummaryProjection>();
@@ -65,7 +65,7 @@ namespace VALNEVIK.Huxley.StandIn
                     var error = Record.Create<IPayrunValidationError>();
                     error.Concept = "Payee Tax File Number";
                     error.Text = "The employee has no tax file number";
-                    error.ErrorCode = PayrollRules.EmployeeTaxFileNumberMissing.ToString();
+                    error.ErrorCode = ((int)RuleCode.EmployeeTaxFileNumberMissing).ToString();
                     errors.Errors = new List<IPayrunValidationError> { error };
                     return errors;
                 })

@@ -121,12 +121,12 @@ namespace VALNEVIK.Huxley.StandIn
             var container = (IPaySuperannuationContainer)entity;
             if (container.PaySuperannuationEvent.AccountId == null)
             {
-                yield return PayrollRules.Error(container.PaySuperannuationEvent, nameof(IPaySuperannuationEvent.AccountId), PayrollRules.Required);
+                yield return ValidationFinding.Error(container.PaySuperannuationEvent, nameof(IPaySuperannuationEvent.AccountId), RuleCode.Required);
             }
             var lines = Record.Get<IList<IPaySuperannuationEventLine>>(container.PaySuperannuationEvent, "Lines");
             if ((lines == null || lines.Count == 0) && container.ToPay.Count == 0)
             {
-                yield return PayrollRules.Error(container.PaySuperannuationEvent, string.Empty, PayrollRules.Required);
+                yield return ValidationFinding.Error(container.PaySuperannuationEvent, string.Empty, RuleCode.Required);
             }
         }
 

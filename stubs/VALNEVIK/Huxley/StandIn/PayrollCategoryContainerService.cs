@@ -90,7 +90,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (category is IExpensePayrollCategory expense && expense.ExpenseAccountId == null)
             {
-                results.Add(PayrollRules.Error(category, nameof(IExpensePayrollCategory.ExpenseAccountId), PayrollRules.Required));
+                results.Add(ValidationFinding.Error(category, nameof(IExpensePayrollCategory.ExpenseAccountId), RuleCode.Required));
             }
             return results;
         }

@@ -68,11 +68,11 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (!deposit.AccountId.HasValue)
             {
-                results.Add(BankingValidation.Error(deposit, nameof(ICashReceiptEvent.AccountId), BankingValidation.RequiredFieldMissing));
+                results.Add(ValidationFinding.Error(deposit, nameof(ICashReceiptEvent.AccountId), RuleCode.Required));
             }
             if (!deposit.Lines.Any())
             {
-                results.Add(BankingValidation.Error(deposit, nameof(ICashReceiptEvent.Lines), BankingValidation.NothingSelected));
+                results.Add(ValidationFinding.Error(deposit, nameof(ICashReceiptEvent.Lines), RuleCode.NothingSelected));
             }
             warnings = results;
             if (results.Any())

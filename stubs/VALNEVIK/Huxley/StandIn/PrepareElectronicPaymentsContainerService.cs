@@ -95,11 +95,11 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if (!payment.AccountId.HasValue)
             {
-                results.Add(BankingValidation.Error(payment, nameof(ICashPaymentEvent.AccountId), BankingValidation.RequiredFieldMissing));
+                results.Add(ValidationFinding.Error(payment, nameof(ICashPaymentEvent.AccountId), RuleCode.Required));
             }
             if (!payment.Lines.Any())
             {
-                results.Add(BankingValidation.Error(payment, nameof(ICashPaymentEvent.Lines), BankingValidation.NothingSelected));
+                results.Add(ValidationFinding.Error(payment, nameof(ICashPaymentEvent.Lines), RuleCode.NothingSelected));
             }
             validationResults = results;
             if (results.Any())

@@ -44,7 +44,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var summary in ((IPrintAdvicesEmailContainer)entity).EmailSummaries.Where(s => string.IsNullOrWhiteSpace(s.EmailAddress)))
             {
-                yield return PayrollRules.Error(summary, nameof(IPrintAdvicesEmailSummary.EmailAddress), PayrollRules.Required);
+                yield return ValidationFinding.Error(summary, nameof(IPrintAdvicesEmailSummary.EmailAddress), RuleCode.Required);
             }
         }
 

@@ -49,7 +49,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var summary in ((IPrintPaySlipsAdvancedFiltersContainer)entity).ToEmail.Where(s => string.IsNullOrWhiteSpace(s.EmailAddress)))
             {
-                yield return PayrollRules.Error(summary, nameof(IEmployeePaymentEventSummary.EmailAddress), PayrollRules.Required);
+                yield return ValidationFinding.Error(summary, nameof(IEmployeePaymentEventSummary.EmailAddress), RuleCode.Required);
             }
         }
 

@@ -71,7 +71,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var summaries = (container.PrintingChequeSummaries ?? Enumerable.Empty<IPrintingChequeSummary>()).ToList();
             var results = summaries.Where(s => string.IsNullOrWhiteSpace(s.ChequeNumber))
-                .Select(s => BankingValidation.Error(s, nameof(IPrintingChequeSummary.ChequeNumber), BankingValidation.RequiredFieldMissing)).ToList();
+                .Select(s => ValidationFinding.Error(s, nameof(IPrintingChequeSummary.ChequeNumber), RuleCode.Required)).ToList();
             warnings = results;
             if (results.Any())
             {

@@ -20,16 +20,6 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public class ProcessPayrollContainerService : StandInContainerService<IProcessPayrollContainer>, IProcessPayrollContainerService
     {
-        /// <summary>
-        /// A pay run with no employee to pay.
-        /// </summary>
-        public const int NoEmployees = 1001;
-
-        /// <summary>
-        /// A pay whose deductions and tax are more than its gross.
-        /// </summary>
-        public const int NegativeNetPay = 1002;
-
         public ProcessPayrollContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
         }
@@ -84,19 +74,19 @@ namespace VALNEVIK.Huxley.StandIn
             var container = (IProcessPayrollContainer)entity;
             if (container.EmployeePayments == null || container.EmployeePayments.Count == 0)
             {
-                yield return PayrollRules.Error(container, "EmployeePayments", NoEmployees);
+                yield return ValidationFinding.Error(container, "EmployeePayments", RuleCode.NoEmployees);
                 yield break;
             }
             foreach (var payment in container.EmployeePayments)
             {
                 foreach (var hourly in payment.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Where(l => l.Hours < 0))
                 {
-                    yield return PayrollRules.Error(hourly, nameof(IEmployeePaymentEventHourlyWagesLine.Hours), PayrollRules.HoursOutOfRange);
+                    yield return ValidationFinding.Error(hourly, nameof(IEmployeePaymentEventHourlyWagesLine.Hours), RuleCode.HoursOutOfRange);
                 }
                 PayRunCalculation.Recalculate(Data, payment);
                 if (payment.NetPay < 0)
                 {
-                    yield return PayrollRules.Error(payment, nameof(IEmployeePaymentEvent.Amount), NegativeNetPay);
+                    yield return ValidationFinding.Error(payment, nameof(IEmployeePaymentEvent.Amount), RuleCode.NegativeNetPay);
                 }
             }
         }

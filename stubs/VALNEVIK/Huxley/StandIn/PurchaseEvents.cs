@@ -88,14 +88,14 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if ((Record.Get<int?>(purchase, "CardId") ?? 0) == 0)
             {
-                results.Add(CardRules.Error(purchase, "CardId", CardRules.Required));
+                results.Add(ValidationFinding.Error(purchase, "CardId", RuleCode.Required));
             }
             var lines = Lines(purchase).Where(l => !Is(l, "FreightLine")).ToList();
             // A historical purchase's single line is posted to no account of its own.
             var named = lines.Where(l => !Is(l, "HistoricalLine"));
             if (lines.Count == 0)
             {
-                results.Add(CardRules.Error(purchase, "Lines", (int)RuleCode.TooFewLines));
+                results.Add(ValidationFinding.Error(purchase, "Lines", RuleCode.TooFewLines));
             }
             foreach (var line in named)
             {
@@ -103,7 +103,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var name = Is(line, "ItemLine") ? "ItemId" : "AccountId";
                 if (amount != 0m && (Record.Get<int?>(line, name) ?? 0) == 0)
                 {
-                    results.Add(CardRules.Error(line, name, CardRules.Required));
+                    results.Add(ValidationFinding.Error(line, name, RuleCode.Required));
                 }
             }
             return results;

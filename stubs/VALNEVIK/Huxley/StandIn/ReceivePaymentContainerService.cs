@@ -105,23 +105,23 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if ((payment.CardId ?? 0) == 0)
             {
-                results.Add(CardRules.Error(payment, "CardId", CardRules.Required));
+                results.Add(ValidationFinding.Error(payment, "CardId", RuleCode.Required));
             }
             var lines = payment.Lines.Where(l => (l.Amount?.Value ?? 0m) != 0m).ToList();
             if (lines.Count == 0)
             {
-                results.Add(CardRules.Error(payment, "Lines", (int)RuleCode.TooFewLines));
+                results.Add(ValidationFinding.Error(payment, "Lines", RuleCode.TooFewLines));
             }
             foreach (var line in lines.OfType<IReceivePaymentToSaleEventLine>())
             {
                 var sale = Data.Get<object>(SetType.InvoiceItem, line.SaleEventId);
                 if (sale == null)
                 {
-                    results.Add(CardRules.Error(line, "SaleEventId", (int)RuleCode.RecordMissing));
+                    results.Add(ValidationFinding.Error(line, "SaleEventId", RuleCode.RecordMissing));
                 }
                 else if (line.Amount.Value > PurchaseEvents.BalanceDue(sale))
                 {
-                    results.Add(CardRules.Error(line, "Amount", (int)RuleCode.OutOfRange));
+                    results.Add(ValidationFinding.Error(line, "Amount", RuleCode.OutOfRange));
                 }
             }
             return results;

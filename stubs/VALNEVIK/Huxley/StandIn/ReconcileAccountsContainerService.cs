@@ -72,7 +72,7 @@ namespace VALNEVIK.Huxley.StandIn
             var lines = journalLine.ToList();
             var findings = lines
                 .Where(l => statementDate.HasValue && l.JournalParent?.DateOccurred > statementDate.Value)
-                .Select(l => BankingValidation.Warning(l, "JournalParentDateOccurred", BankingValidation.StatementDateBeforeTransaction))
+                .Select(l => ValidationFinding.Warning(l, "JournalParentDateOccurred", RuleCode.StatementDateBeforeTransaction))
                 .ToList();
             results = findings;
             if (findings.Any() && !ignoreWarnings)

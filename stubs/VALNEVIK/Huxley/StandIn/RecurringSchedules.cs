@@ -93,12 +93,12 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (string.IsNullOrWhiteSpace(schedule.Name))
             {
-                yield return AccountsRules.Result(schedule, nameof(IPeriodicSchedule.Name), RuleCode.StringRequired);
+                yield return ValidationFinding.Error(schedule, nameof(IPeriodicSchedule.Name), RuleCode.StringRequired);
             }
             else if (data.List<IBusinessObject>(SetType.RecurringSchedule).Any(s => s.Id != schedule.Id
                 && string.Equals(Record.Get<string>(s, nameof(IPeriodicSchedule.Name)), schedule.Name.Trim(), StringComparison.OrdinalIgnoreCase)))
             {
-                yield return AccountsRules.Result(schedule, nameof(IPeriodicSchedule.Name), RuleCode.NotUnique);
+                yield return ValidationFinding.Error(schedule, nameof(IPeriodicSchedule.Name), RuleCode.NotUnique);
             }
         }
 

@@ -51,11 +51,11 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (container.Template == null)
             {
-                yield return Error(container, nameof(container.Template), RuleCode.RecordMissing);
+                yield return ValidationFinding.Error(container, nameof(container.Template), RuleCode.RecordMissing);
             }
             if (container.Action == null)
             {
-                yield return Error(container, nameof(container.Action), RuleCode.RecordMissing);
+                yield return ValidationFinding.Error(container, nameof(container.Action), RuleCode.RecordMissing);
             }
             foreach (var result in RecurringSchedules.Check(Data, container.PeriodicSchedule ?? container.SubPeriodicSchedule))
             {

@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.StandIn
             var container = entity as ISalesNumberingContainer;
             if (container != null && container.NextNumbers.Values.Any(string.IsNullOrWhiteSpace))
             {
-                yield return Error(container, "NextNumbers", RuleCode.Required);
+                yield return ValidationFinding.Error(container, "NextNumbers", RuleCode.Required);
             }
         }
 

@@ -84,18 +84,18 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if ((refund.CardId ?? 0) == 0)
             {
-                yield return Error(refund, "CardId", RuleCode.Required);
+                yield return ValidationFinding.Error(refund, "CardId", RuleCode.Required);
             }
             foreach (var line in refund.Lines)
             {
                 var debit = Data.Get<object>(SetType.PurchaseEvent, line.PurchaseEventId);
                 if (debit == null)
                 {
-                    yield return Error(line, "PurchaseEventId", RuleCode.RecordMissing);
+                    yield return ValidationFinding.Error(line, "PurchaseEventId", RuleCode.RecordMissing);
                 }
                 else if (!refund.IsReversal && (line.Amount.Value <= 0m || line.Amount.Value > -PurchaseEvents.BalanceDue(debit)))
                 {
-                    yield return Error(line, "Amount", RuleCode.OutOfRange);
+                    yield return ValidationFinding.Error(line, "Amount", RuleCode.OutOfRange);
                 }
             }
         }

@@ -52,11 +52,11 @@ namespace VALNEVIK.Huxley.StandIn
             var company = Data.Single<ICompany>(SetType.Company);
             if (company != null && string.IsNullOrWhiteSpace(company.ABN))
             {
-                results.Add(PayrollRules.Error(company, nameof(ICompany.ABN), PayrollRules.CompanyAbnMissing));
+                results.Add(ValidationFinding.Error(company, nameof(ICompany.ABN), RuleCode.CompanyAbnMissing));
             }
             foreach (var details in Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem).Where(d => string.IsNullOrWhiteSpace(d.TaxFileNumber)))
             {
-                results.Add(PayrollRules.Warning(details, nameof(IEmployeePayrollDetails.TaxFileNumber), PayrollRules.EmployeeTaxFileNumberMissing));
+                results.Add(ValidationFinding.Warning(details, nameof(IEmployeePayrollDetails.TaxFileNumber), RuleCode.EmployeeTaxFileNumberMissing));
             }
             return results;
         }
@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.StandIn
             var results = GetValidationResults(container).Where(r => r.Severity == Severity.Error).ToList();
             if (!IsRegistered)
             {
-                results.Add(PayrollRules.Error(container, nameof(ISingleTouchPayrollContainer.IsStpRegisteredCompany), PayrollRules.NotRegisteredForStp));
+                results.Add(ValidationFinding.Error(container, nameof(ISingleTouchPayrollContainer.IsStpRegisteredCompany), RuleCode.NotRegisteredForStp));
             }
             warnings = results;
             if (results.Any())

@@ -40,19 +40,5 @@ namespace VALNEVIK.Huxley.StandIn
         {
             return Enumerable.Empty<IValidationResult>();
         }
-
-        /// <summary>
-        /// An error against a property of the record.
-        /// </summary>
-        protected static IValidationResult Error(object entity, string propertyName, RuleCode code)
-        {
-            return Record.Create<IValidationResult>(new Dictionary<string, object>
-            {
-                { nameof(IValidationResult.BusinessObject), entity },
-                { nameof(IValidationResult.PropertyName), propertyName },
-                { nameof(IValidationResult.Severity), Severity.Error },
-                { nameof(IValidationResult.PrimaryCode), (int)code },
-            });
-        }
     }
 }

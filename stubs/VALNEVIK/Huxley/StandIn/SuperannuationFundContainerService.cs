@@ -76,10 +76,10 @@ namespace VALNEVIK.Huxley.StandIn
         private IList<IValidationResult> Validate(ISuperannuationFund fund)
         {
             var results = new List<IValidationResult>();
-            PayrollRules.RequireText(results, fund, string.Empty, fund.Description);
+            ValidationFinding.RequireText(results, fund, string.Empty, fund.Description);
             if (results.Count == 0 && Data.List<ISuperannuationFund>(SetType.SuperannuationFund).Any(f => f.Id != fund.Id && string.Equals(f.Description?.Trim(), fund.Description.Trim(), System.StringComparison.OrdinalIgnoreCase)))
             {
-                results.Add(PayrollRules.Error(fund, string.Empty, PayrollRules.DuplicateName));
+                results.Add(ValidationFinding.Error(fund, string.Empty, RuleCode.NotUnique));
             }
             return results;
         }

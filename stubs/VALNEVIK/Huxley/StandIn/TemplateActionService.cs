@@ -31,7 +31,7 @@ namespace VALNEVIK.Huxley.StandIn
             var action = entity as ICreateFromTemplateAction;
             if (action != null && action.UseCustomNumber && string.IsNullOrWhiteSpace(action.CustomNumber))
             {
-                yield return Error(action, nameof(ICreateFromTemplateAction.CustomNumber), RuleCode.StringRequired);
+                yield return ValidationFinding.Error(action, nameof(ICreateFromTemplateAction.CustomNumber), RuleCode.StringRequired);
             }
         }
     }

@@ -125,14 +125,14 @@ namespace VALNEVIK.Huxley.StandIn
             var summaries = (container.ActivitySlipSummaries ?? Enumerable.Empty<IActivitySlipSummary>()).ToList();
             if (container.CustomerId <= 0 || !summaries.Any(s => s.BillInDollar != 0))
             {
-                results.Add(JobsRecords.Result(summaries.FirstOrDefault(), null, JobsRecords.NothingToBill));
+                results.Add(ValidationFinding.Error(summaries.FirstOrDefault(), null, RuleCode.NothingToBill));
             }
             foreach (var summary in summaries.Where(s => s.BillInDollar != 0))
             {
                 var slip = Data.Get<IActivitySlip>(SetType.ActivitySlip, summary.Id);
                 if (slip == null || slip.CustomerId != container.CustomerId || summary.BillInDollar > JobsRecords.Billable(slip) - slip.AlreadyBilledAmount)
                 {
-                    results.Add(JobsRecords.Result(summary, null, JobsRecords.OutOfRange));
+                    results.Add(ValidationFinding.Error(summary, null, RuleCode.OutOfRange));
                 }
             }
             return results;

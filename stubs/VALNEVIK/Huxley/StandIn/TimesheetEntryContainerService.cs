@@ -82,11 +82,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 if (entry.HourlyWagesPayrollCategoryId <= 0)
                 {
-                    results.Add(JobsRecords.Result(entry, null, JobsRecords.Required));
+                    results.Add(ValidationFinding.Error(entry, null, RuleCode.Required));
                 }
                 if (entry.Hours < 0 || entry.Hours > 24)
                 {
-                    results.Add(JobsRecords.Result(entry, null, JobsRecords.OutOfRange));
+                    results.Add(ValidationFinding.Error(entry, null, RuleCode.OutOfRange));
                 }
             }
             return results;

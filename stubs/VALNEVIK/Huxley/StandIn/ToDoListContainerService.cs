@@ -127,7 +127,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var schedule = Data.Get<IBusinessObject>(SetType.RecurringSchedule, chosen.Id);
                 if (schedule == null)
                 {
-                    results.Add(Error(chosen, nameof(chosen.Id), RuleCode.RecordMissing));
+                    results.Add(ValidationFinding.Error(chosen, nameof(chosen.Id), RuleCode.RecordMissing));
                     continue;
                 }
 

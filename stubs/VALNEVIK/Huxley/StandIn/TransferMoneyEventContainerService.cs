@@ -34,19 +34,19 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (!transfer.FromAccountId.HasValue)
             {
-                yield return BankingValidation.Error(transfer, nameof(ITransferMoneyEvent.FromAccountId), BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(transfer, nameof(ITransferMoneyEvent.FromAccountId), RuleCode.Required);
             }
             if (!transfer.ToAccountId.HasValue)
             {
-                yield return BankingValidation.Error(transfer, nameof(ITransferMoneyEvent.ToAccountId), BankingValidation.RequiredFieldMissing);
+                yield return ValidationFinding.Error(transfer, nameof(ITransferMoneyEvent.ToAccountId), RuleCode.Required);
             }
             else if (transfer.ToAccountId == transfer.FromAccountId)
             {
-                yield return BankingValidation.Error(transfer, nameof(ITransferMoneyEvent.ToAccountId), BankingValidation.SameAccountOnBothSides);
+                yield return ValidationFinding.Error(transfer, nameof(ITransferMoneyEvent.ToAccountId), RuleCode.SameAccountOnBothSides);
             }
             if (transfer.Amount <= 0)
             {
-                yield return BankingValidation.Error(transfer, nameof(ITransferMoneyEvent.Amount), BankingValidation.AmountMustBePositive);
+                yield return ValidationFinding.Error(transfer, nameof(ITransferMoneyEvent.Amount), RuleCode.AmountMustBePositive);
             }
         }
 

@@ -43,7 +43,7 @@ namespace VALNEVIK.Huxley.StandIn
             if (string.IsNullOrWhiteSpace(container.TemplateName))
             {
                 // The template is the transfer stored under its name, so the finding is on the transfer.
-                results.Add(BankingValidation.Error(transfer, string.Empty, BankingValidation.RequiredFieldMissing));
+                results.Add(ValidationFinding.Error(transfer, string.Empty, RuleCode.Required));
             }
             warnings = results;
             if (results.Any())
