@@ -500,6 +500,9 @@ namespace VALNEVIK.Huxley.Tests
                 var account = AccountsTests.Facade(accounts, new UIAccount(accounts.GetContainerObject(cheque).Account), null);
                 account.SubType = SubAccountType.Bank;
                 account.BankingDetails.CreateBankFile = true;
+                account.BankingDetails.BankCode = "CBA";
+                account.BankingDetails.CompanyTradingName = "Clearwater Pty Ltd";
+                account.BankingDetails.DirectEntryUserId = "301500";
                 AccountsTests.Save<IAccountContainer>(accounts, c => ((AccountContainer)c).Account = account.BusinessObject);
             }
 
@@ -515,11 +518,23 @@ namespace VALNEVIK.Huxley.Tests
             container.CashPayment.Lines.Add(line);
             container.CashPayment.AccountId = cheque;
             // The file is made in the format offered for the account.
-            container.FileExtension = ((IServiceCreator)context).CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment)
-                .Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment).FileExtension;
-            context.SetContainerContents += args => ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
+            var format = ((IServiceCreator)context).CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment)
+                .Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment);
+            context.SetContainerContents += args =>
+            {
+                ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
+                ((IPrepareElectronicPaymentsContainer)args.Container).FileExtension = format.FileExtension;
+            };
             context.ProcessContainerObject();
-            Assert.EndsWith(",80.00", System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Trim());
+            // A descriptive record, one detail record of 80.00 in cents, and the file total.
+            var records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+            Assert.All(records, r => Assert.Equal(120, r.Length));
+            Assert.Equal(new[] { '0', '1', '7' }, records.Select(r => r[0]));
+            Assert.Equal("CBA", records[0].Substring(20, 3));
+            Assert.Equal("301500", records[0].Substring(56, 6));
+            Assert.Equal("0000008000", records[1].Substring(20, 10));
+            Assert.Equal("0000008000", records[2].Substring(20, 10));
+            Assert.Equal("000001", records[2].Substring(74, 6));
 
             var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
