@@ -406,6 +406,47 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ABillsReversalTakesBackItsItemsAndClosesBoth()
+        {
+            var companyFile = Start.SignIn("BillReversal");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var mug = SalesTests.StockedItem(companyFile, "MUG-12", 14.50m, "GST", 40m, 4.80m);
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            context.FormType = EnterPurchasesFormType.PurchaseBill;
+            var bill = new UIPurchaseEventPayment(context.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
+            bill.SetContext(context);
+            bill.Card = bill.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            bill.EnterPurchasesLayoutType = LayoutType.Items;
+            bill.Lines.AddNew();
+            var billed = (UIPurchaseEventItemLine)bill.Lines.Last();
+            billed.Item = billed.BuildLookup<UIItemLookup, IItemLookup>(mug);
+            billed.UnitCount = 10m;
+            billed.UnitAmount = 5.00m;
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+            var billId = context.SavedId;
+            Assert.Equal(55m, Registered(companyFile, billId).BalanceDue);
+            Assert.Equal(50d, InventoryTests.LoadItem(companyFile, mug).OnHand);
+
+            // 10 x 5.00 with 5.00 GST reverses to -10 units, -55.00.
+            var reversing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            reversing.FormType = EnterPurchasesFormType.PurchaseBill;
+            var reversal = new UIPurchaseEventPayment(reversing.GetPurchaseBillContainerById(billId, true, false, 0).PurchaseEvent);
+            reversal.SetContext(reversing);
+            Assert.True(reversal.IsReversal);
+            Assert.Equal(-10m, reversal.Lines.OfType<UIPurchaseEventItemLine>().Single().UnitCount);
+            Assert.Equal(-55m, reversal.Amount.Value);
+            reversing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = reversal.BusinessObject;
+            reversing.ProcessContainerObject();
+
+            Assert.Equal(PurchaseRegisterStatus.Closed, Registered(companyFile, billId).BusinessObject.Status);
+            Assert.Equal(0m, Registered(companyFile, reversing.SavedId).BalanceDue);
+            var mugItem = InventoryTests.LoadItem(companyFile, mug);
+            Assert.Equal(40d, mugItem.OnHand);
+            Assert.Equal(string.Format("{0:c2}", 192.00m), mugItem.CurrentValue);
+        }
+
+        [Fact]
         public void EasySetupAndLinkingADocumentOpenOnTheStoredPurchases()
         {
             var companyFile = Start.SignIn("LinkBill");

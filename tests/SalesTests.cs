@@ -380,6 +380,55 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ReversalsNetTheirOriginalToZeroTaxAndStockIncludedAndCloseIt()
+        {
+            var companyFile = Start.SignIn("SaleReversal");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var historicalContext = (HistoricalSaleContext)companyFile.GetNewContext(UIViewType.HistoricalSale);
+            var historical = new UIHistoricalSale(historicalContext.GetNewContainerObject().HistoricalSale);
+            historical.SetContext(historicalContext);
+            historical.Card = historical.BuildLookup<UICardLookup, ICardLookup>(customer);
+            historical.TotalIncludingTax = 594m;
+            historical.TaxCode = TaxCode(companyFile, historicalContext, "GST");
+            historicalContext.SetContainerContents += args => ((HistoricalSaleContainer)args.Container).HistoricalSale = historical.BusinessObject;
+            historicalContext.ProcessContainerObject();
+            var historicalId = Row(companyFile, customer, historical.EventId).Id;
+
+            // 594.00 with 54.00 GST reverses to -594.00 with -54.00.
+            var reversingContext = (HistoricalSaleContext)companyFile.GetNewContext(UIViewType.HistoricalSale);
+            var reversal = new UIHistoricalSale(reversingContext.GetReversalContainerObject(historicalId).HistoricalSale);
+            reversal.SetContext(reversingContext);
+            Assert.True(reversal.IsReversal);
+            Assert.Equal(-594m, reversal.TotalIncludingTax);
+            Assert.Equal(-54m, reversal.TaxTotal);
+            reversingContext.SetContainerContents += args => ((HistoricalSaleContainer)args.Container).HistoricalSale = reversal.BusinessObject;
+            reversingContext.ProcessContainerObject();
+            Assert.Equal(0m, Row(companyFile, customer, historical.EventId).BalanceDue);
+            Assert.Equal(SaleRegisterStatus.Closed, Row(companyFile, customer, reversal.EventId).Status);
+
+            // An item invoice's reversal takes back the units it sold.
+            var mug = StockedItem(companyFile, "MUG-12", 14.50m, "GST", 40m, 4.80m);
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            AddItem(invoice, mug, 6m);
+            Save(context, invoice);
+            var reversingInvoice = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            reversingInvoice.SaleFormType = EnterSalesFormType.Invoice;
+            var invoiceReversal = new UISaleEvent(reversingInvoice.GetSaleEventContainerById(context.SavedSaleId, true).SaleEvent);
+            invoiceReversal.SetContext(reversingInvoice);
+            Assert.True(invoiceReversal.IsReversal);
+            Assert.Equal(-6m, invoiceReversal.Lines.OfType<UISaleEventItemLine>().Single().UnitCount);
+            Assert.Equal(-95.70m, invoiceReversal.Amount.Value);
+            Save(reversingInvoice, invoiceReversal);
+            Assert.Equal(SaleRegisterStatus.Closed, Row(companyFile, customer, invoice.EventId).Status);
+            Assert.Equal(0m, Row(companyFile, customer, invoiceReversal.EventId).BalanceDue);
+            var mugItem = InventoryTests.LoadItem(companyFile, mug);
+            Assert.Equal(40d, mugItem.OnHand);
+            Assert.Equal(string.Format("{0:c2}", 192.00m), mugItem.CurrentValue);
+        }
+
+        [Fact]
         public void EasySetupSalesStepKeepsTheSalesPreferences()
         {
             var companyFile = Start.SignIn("ESASales");

@@ -50,14 +50,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return null;
             }
-            Record.Set(purchase, "Id", 0);
-            Record.Set(purchase, "EventId", BankingEvents.NextNumber(Data, SetType.PurchaseEvent));
-            Record.Set(purchase, "IsReversal", true);
-            Record.Set(purchase, "PaidToDate", BankingEvents.Amount(0m));
-            foreach (var line in purchase.Lines.OfType<IPurchaseEventFinancialLine>())
-            {
-                line.Amount.Value = -line.Amount.Value;
-            }
+            PurchaseEvents.Reverse(purchase, BankingEvents.NextNumber(Data, SetType.PurchaseEvent));
             return Composite(objectSetVersions, purchase);
         }
 
@@ -69,6 +62,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
+            PurchaseEvents.ApplyReversal(Data, SetType.PurchaseEvent, container.PurchaseEvent);
             PurchaseEvents.Save(Data, SetType.PurchaseEvent, container.PurchaseEvent);
             return true;
         }

@@ -44,14 +44,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return null;
             }
-            var sale = container.HistoricalSale;
-            Record.Set(sale, "Id", 0);
-            Record.Set(sale, "EventId", SalesNumbering.Next(Data, IdentifierSequenceEventType.Sale));
-            Record.Set(sale, "PaidToDate", BankingEvents.Amount(0m));
-            foreach (var line in sale.Lines.OfType<ISaleEventFinancialLine>())
-            {
-                line.Amount.Value = -line.Amount.Value;
-            }
+            PurchaseEvents.Reverse(container.HistoricalSale, SalesNumbering.Next(Data, IdentifierSequenceEventType.Sale));
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
         }
 
@@ -75,6 +68,7 @@ namespace VALNEVIK.Huxley.StandIn
         protected override void Save(IHistoricalSaleContainer container)
         {
             var sale = container.HistoricalSale;
+            PurchaseEvents.ApplyReversal(Data, SetType.InvoiceItem, sale);
             Record.Set(sale, "IsNew", false);
             Record.Set(sale, "Number", Record.Get<string>(sale, "EventId"));
             Record.Set(sale, "Date", sale.DateOccurred);

@@ -115,7 +115,8 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A stored bill; as a reversal, a new bill with the same lines at the opposite amounts; from
+        /// A stored bill; as a reversal, a new bill with the same lines at the opposite amounts, applied
+        /// to the original when it is saved; from
         /// a template (by its id or its recurring action's), a new bill made from the template.
         /// </summary>
         public ICompositeObject<IPurchaseContainer> GetPurchaseBillContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isReversal, bool isTemplate, int actionId)
@@ -132,18 +133,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (isReversal)
             {
-                Record.Set(bill, "Id", 0);
-                Record.Set(bill, "EventId", BankingEvents.NextNumber(Data, SetType.PurchaseEvent));
-                Record.Set(bill, "IsReversal", true);
-                Record.Set(bill, "PaidToDate", BankingEvents.Amount(0m));
-                foreach (var line in bill.Lines.OfType<IPurchaseEventFinancialLine>())
-                {
-                    line.Amount.Value = -line.Amount.Value;
-                    if (line.TaxTransaction?.EffectiveTaxAmount is IMutableAmount tax)
-                    {
-                        tax.Value = -tax.Value;
-                    }
-                }
+                PurchaseEvents.Reverse(bill, BankingEvents.NextNumber(Data, SetType.PurchaseEvent));
             }
             return Composite(objectSetVersions, BillContainer(bill));
         }
@@ -294,6 +284,10 @@ namespace VALNEVIK.Huxley.StandIn
             if (purchase == null || found.Any(r => r.Severity == Severity.Error))
             {
                 return false;
+            }
+            if (setType == SetType.PurchaseEvent)
+            {
+                PurchaseEvents.ApplyReversal(Data, setType, purchase);
             }
             var saved = PurchaseEvents.Save(Data, setType, purchase);
             if (saved is IPurchaseOrder converted && converted.IsConverted)

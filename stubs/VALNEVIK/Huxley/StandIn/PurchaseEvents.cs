@@ -118,6 +118,57 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// Makes a loaded sale or purchase its own reversal: a new entry, marked a reversal of the
+        /// original, with nothing paid, the lines' amounts, tax and item units at the opposite sign.
+        /// </summary>
+        public static void Reverse(object entry, string eventId)
+        {
+            Record.Set(entry, "ReversalOfId", Record.Get<int>(entry, "Id"));
+            Record.Set(entry, "Id", 0);
+            Record.Set(entry, "EventId", eventId);
+            Record.Set(entry, "IsReversal", true);
+            Record.Set(entry, "PaidToDate", BankingEvents.Amount(0m));
+            foreach (var line in Lines(entry))
+            {
+                foreach (var amount in new[] { "Amount", "TotalAmount" }.Select(n => Record.Get<IMutableAmount>(line, n)).Where(a => a != null).Distinct())
+                {
+                    amount.Value = -amount.Value;
+                }
+                if (Record.Get<decimal?>(line, "AmountForeign") is decimal foreign)
+                {
+                    Record.Set(line, "AmountForeign", -foreign);
+                }
+                if (Is(line, "ItemLine"))
+                {
+                    Record.Set(line, "UnitCount", -Record.Get<decimal>(line, "UnitCount"));
+                }
+                var tax = Record.Get<ITaxTransaction>(line, "TaxTransaction");
+                var components = tax == null ? new List<ITaxTransactionComponent>() : Record.Get<IEnumerable<ITaxTransactionComponent>>(tax, "Component")?.ToList() ?? new List<ITaxTransactionComponent>();
+                foreach (var amount in components.Select(c => c.Amount).Concat(new[] { tax == null ? null : Record.Get<IMutableAmount>(tax, "EffectiveTaxAmount") }).Where(a => a != null))
+                {
+                    amount.Value = -amount.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new reversal, as it is saved, is applied to what is still owed on its original, so
+        /// that both close.
+        /// </summary>
+        public static void ApplyReversal(CompanyFileData data, SetType setType, object reversal)
+        {
+            var originalId = Record.Get<int>(reversal, "ReversalOfId");
+            var original = originalId == 0 || Record.Get<int>(reversal, "Id") != 0 ? null : data.Get<object>(setType, originalId);
+            if (original == null)
+            {
+                return;
+            }
+            var applied = Math.Min(BalanceDue(original), -TotalAmount(reversal));
+            Record.Set(reversal, "PaidToDate", BankingEvents.Amount(-applied));
+            PurchaseSummaries.ApplyPayment(data, setType, originalId, applied, Record.Get<DateTime>(reversal, "DateOccurred"));
+        }
+
+        /// <summary>
         /// Stores the purchase, numbering it when it has no number, and returns it as stored.
         /// </summary>
         public static T Save<T>(CompanyFileData data, SetType setType, T purchase) where T : class

@@ -77,7 +77,8 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A stored invoice; as a reversal, a new invoice with the same lines at the opposite amounts.
+        /// A stored invoice; as a reversal, a new invoice with the same lines at the opposite amounts,
+        /// applied to the original when it is saved.
         /// </summary>
         public ICompositeObject<ISaleContainer> GetSaleEventContainerById(IEnumerable<IObjectSetVersion> objectSetVersions, int id, bool isReversal)
         {
@@ -88,17 +89,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (isReversal)
             {
-                Record.Set(sale, "Id", 0);
-                Record.Set(sale, "EventId", SalesNumbering.Next(Data, IdentifierSequenceEventType.Sale));
-                Record.Set(sale, "PaidToDate", BankingEvents.Amount(0m));
-                foreach (var line in sale.Lines.OfType<ISaleEventFinancialLine>())
-                {
-                    line.Amount.Value = -line.Amount.Value;
-                    if (line.TaxTransaction?.EffectiveTaxAmount is IMutableAmount tax)
-                    {
-                        tax.Value = -tax.Value;
-                    }
-                }
+                PurchaseEvents.Reverse(sale, SalesNumbering.Next(Data, IdentifierSequenceEventType.Sale));
             }
             return Composite(objectSetVersions, EventContainer(sale));
         }
@@ -177,6 +168,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (setType == SetType.InvoiceItem)
             {
+                PurchaseEvents.ApplyReversal(Data, setType, sale);
                 // The figures the customer's balance and aged analysis are worked out from.
                 Record.Set(sale, "Number", Record.Get<string>(sale, "EventId"));
                 Record.Set(sale, "Date", Record.Get<DateTime>(sale, "DateOccurred"));
