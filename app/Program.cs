@@ -35,6 +35,10 @@ namespace VALNEVIK.Huxley.App
                 return 1;
             }
 
+            // The caches fill and are then polled in the background, as after any sign-in.
+            var loader = new CompanyFileLoader(companyFile);
+            loader.Run(() => companyFile.GetNewContext(UIViewType.CacheRefresh));
+
             var presenter = new ConsoleViewPresenter(companyFile);
             var mainWindow = new CSMDIParentViewModel(presenter, application);
             Console.WriteLine("Main window: " + mainWindow.ApplicationCaption);
@@ -65,6 +69,7 @@ namespace VALNEVIK.Huxley.App
             }
 
             companyFile.Logout();
+            loader.Dispose();
             return failed ? 3 : 0;
         }
 

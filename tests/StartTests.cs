@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -79,6 +80,24 @@ namespace VALNEVIK.Huxley.Tests
             }
             Assert.True(login.LoginAsMydotUsername("sam@bayside.example"));
             Assert.Equal("Sam", ((UIUser)companyFile.CurrentUser).UserName);
+        }
+
+        [Fact]
+        public void TheLoaderFillsTheCachesAfterSignInAndNoLoadThrowsOnceItHasEnded()
+        {
+            var companyFile = Start.SignIn("Loader");
+            var loader = new CompanyFileLoader(companyFile);
+            loader.Run(() => companyFile.GetNewContext(UIViewType.CacheRefresh)).Wait();
+            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
+            Assert.NotEmpty(accounts);
+            companyFile.Logout();
+            loader.Dispose();
+
+            Assert.True(companyFile.Login("Administrator", string.Empty));
+            using (var postLogin = (PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin))
+            {
+                Assert.NotNull(postLogin.GetContainerObject());
+            }
         }
 
         [Fact]
