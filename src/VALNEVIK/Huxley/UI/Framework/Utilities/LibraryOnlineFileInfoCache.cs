@@ -24,5 +24,13 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 Files.Add(fileInfo);
             }
         }
+
+        public IEnumerable<CloudFileDisplayInfo> GetFilesFromCache()
+        {
+            lock (Files)
+            {
+                return Files.ToArray();
+            }
+        }
     }
 }

@@ -3,21 +3,18 @@ using System.Collections.Generic;
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
     /// <summary>
-    /// The library servers the user has added, held for the life of the process.
+    /// The library servers known to this program: the one of this machine, which the restore
+    /// screen also starts from.
     /// </summary>
     public static class LibraryServerListHelper
     {
-        private static readonly List<UILibraryServerAddress> Servers = new List<UILibraryServerAddress>();
-        
         /// <summary>
-        /// The servers known so far.
+        /// The servers known so far, each named after its address.
         /// </summary>
         public static IEnumerable<UILibraryServerAddress> GetServersFromCache()
         {
-            lock (Servers)
-            {
-                return Servers.ToArray();
-            }
+            var localServerName = ClientNetworkHelper.GetLocalServerName();
+            return new[] { new UILibraryServerAddress(localServerName, ClientNetworkHelper.GetLocalServerLocatorPortNumber()) { Name = localServerName } };
         }
     }
 }
