@@ -20,6 +20,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
+using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -255,6 +256,15 @@ namespace VALNEVIK.Huxley.Tests
             var reloaded = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
             var left = reloaded.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today });
             Assert.Equal(150, left.JournalLines.Single().Amount);
+
+            // The reconciled deposit is no longer offered for change or deletion; the withdrawal still is.
+            using (var journal = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = journal.GetTransactionsByAccount(cheque, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions
+                    .Select(r => new UIFindTransactionDebitCreditSummary(r)).ToList();
+                Assert.Equal(new[] { true, false }, rows.Select(r => r.IsBusinessEventAllowChange));
+                Assert.Equal(new[] { true, false }, rows.Select(r => r.IsBusinessEventAllowDelete));
+            }
             Assert.True(reloaded.UndoReconciliation(cheque, System.DateTime.Today));
         }
 

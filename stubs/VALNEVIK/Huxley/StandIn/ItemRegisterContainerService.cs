@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
@@ -30,6 +31,8 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var items = Data.List<IItem>(SetType.ItemItem).ToDictionary(i => i.Id);
             var rows = new List<IItemRegisterSummary>();
+            // Of the movements, bills and sales post to the ledger, so they can be reconciled.
+            var reconciled = Ledger.Lines(Data).Where(l => l.IsEntryReconciled).Select(l => (l.SourceJournal, l.EventId)).ToList();
             foreach (var itemMovements in InventoryLedger.Movements(Data)
                 .Where(m => !itemId.HasValue || m.ItemId == itemId.Value)
                 .GroupBy(m => m.ItemId))
@@ -43,6 +46,8 @@ namespace VALNEVIK.Huxley.StandIn
                     {
                         continue;
                     }
+                    var source = movement.Type == InventorySourceType.Purchase ? SourceJournalType.Purchases : movement.Type == InventorySourceType.Sale ? SourceJournalType.Sales : SourceJournalType.Inventory;
+                    var allowed = !reconciled.Contains((source, movement.EventRecordId));
                     rows.Add(Record.Create<IItemRegisterSummary>(new Dictionary<string, object>
                     {
                         { nameof(IItemRegisterSummary.Id), movement.EventRecordId },
@@ -56,8 +61,8 @@ namespace VALNEVIK.Huxley.StandIn
                         { nameof(IItemRegisterSummary.OnHand), (double?)(double)onHand },
                         { nameof(IItemRegisterSummary.CurrentValue), (decimal?)value },
                         { nameof(IItemRegisterSummary.Type), movement.Type },
-                        { nameof(IItemRegisterSummary.IsBusinessEventAllowChange), true },
-                        { nameof(IItemRegisterSummary.IsBusinessEventAllowDelete), true },
+                        { nameof(IItemRegisterSummary.IsBusinessEventAllowChange), allowed },
+                        { nameof(IItemRegisterSummary.IsBusinessEventAllowDelete), allowed },
                     }));
                 }
             }

@@ -23,8 +23,8 @@ namespace VALNEVIK.Huxley.StandIn
                 yield return Record.Create<IFindTransactionDebitCredit>(new Dictionary<string, object>
                 {
                     { nameof(IFindTransactionDebitCredit.BusinessEventId), line.EventId },
-                    { nameof(IFindTransactionDebitCredit.IsBusinessEventAllowChange), true },
-                    { nameof(IFindTransactionDebitCredit.IsBusinessEventAllowDelete), true },
+                    { nameof(IFindTransactionDebitCredit.IsBusinessEventAllowChange), !line.IsEntryReconciled },
+                    { nameof(IFindTransactionDebitCredit.IsBusinessEventAllowDelete), !line.IsEntryReconciled },
                     { nameof(IFindTransactionDebitCredit.EventIdentifier), line.EventNumber },
                     { nameof(IFindTransactionDebitCredit.SourceJournal), line.SourceJournal },
                     { nameof(IFindTransactionDebitCredit.Date), (System.DateTime?)line.Date },

@@ -40,6 +40,11 @@ namespace VALNEVIK.Huxley.StandIn
             public bool IsReversal { get; set; }
             public bool IsPeriod13 { get; set; }
             public DateTime? ReconciledDate { get; set; }
+
+            /// <summary>
+            /// A line of its entry is reconciled, so the entry is not offered for change or deletion.
+            /// </summary>
+            public bool IsEntryReconciled { get; set; }
         }
 
         public static decimal LineTotal(IGeneralAccountingEventLine line)
@@ -110,6 +115,12 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in lines)
             {
                 line.ReconciledDate = reconciled.TryGetValue(line.Id, out var date) ? date ?? line.Date : (DateTime?)null;
+            }
+            // The line id less its line number is the entry's.
+            var reconciledEntries = new HashSet<int>(lines.Where(l => l.ReconciledDate.HasValue).Select(l => l.Id / 1000));
+            foreach (var line in lines)
+            {
+                line.IsEntryReconciled = reconciledEntries.Contains(line.Id / 1000);
             }
             return lines.OrderBy(l => l.Date).ThenBy(l => l.Id).ToList();
         }
