@@ -55,13 +55,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IBankDepositAdjustments SetFeeTax(IBankDepositAdjustments bankDepositAdjustments, ITaxCode taxCode, decimal amount)
         {
-            bankDepositAdjustments.FeeTaxTransaction = Tax(bankDepositAdjustments.FeeAmount, taxCode, false, amount);
+            bankDepositAdjustments.FeeTaxTransaction = Tax(bankDepositAdjustments.FeeAmount, taxCode, false, amount, bankDepositAdjustments.FeeDateOccurred);
             return bankDepositAdjustments;
         }
 
         public IBankDepositAdjustments SetAdjustmentTax(IBankDepositAdjustments bankDepositAdjustments, ITaxCode taxCode, decimal amount)
         {
-            bankDepositAdjustments.AdjustmentTaxTransaction = Tax(bankDepositAdjustments.AdjustmentAmount, taxCode, true, amount);
+            bankDepositAdjustments.AdjustmentTaxTransaction = Tax(bankDepositAdjustments.AdjustmentAmount, taxCode, true, amount, bankDepositAdjustments.AdjustmentDateOccurred);
             return bankDepositAdjustments;
         }
 
@@ -110,10 +110,10 @@ namespace VALNEVIK.Huxley.StandIn
             return (amount?.Value ?? 0m) + (tax?.EffectiveTaxAmount?.Value ?? 0m);
         }
 
-        private static ITaxTransaction Tax(IMutableAmount amount, ITaxCode taxCode, bool isCollected, decimal gross)
+        private static ITaxTransaction Tax(IMutableAmount amount, ITaxCode taxCode, bool isCollected, decimal gross, DateTime date)
         {
             var holder = Record.Create<ICashPaymentEventLineBase>(new Dictionary<string, object> { { "Amount", amount } });
-            BankingTax.SetTax(holder, taxCode, isCollected, gross);
+            BankingTax.SetTax(holder, taxCode, isCollected, gross, date);
             return holder.TaxTransaction;
         }
 

@@ -173,7 +173,7 @@ namespace VALNEVIK.Huxley.StandIn
                 : BankingEvents.NewLine<ICashReceiptEventLineBase>();
             Record.Set(line, "AccountId", lineAccountId);
             Record.Set(line, "JobId", jobId);
-            BankingTax.SetTax(line, taxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, taxCodeId.Value) : null, setType == SetType.CashReceiptEvent, amount);
+            BankingTax.SetTax(line, taxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, taxCodeId.Value) : null, setType == SetType.CashReceiptEvent, amount, Record.Get<DateTime>(entry, "DateOccurred"));
             ((System.Collections.IList)Record.Get<object>(entry, "Lines")).Add(line);
             BankingEvents.Save(Data, setType, entry);
         }

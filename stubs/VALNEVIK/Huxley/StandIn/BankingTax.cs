@@ -1,18 +1,18 @@
 // Business-layer stand-in.
 using System;
-using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Tax on a spend money or receive money line at its tax code's rate: on the stored net
-    /// amount, or split out of a tax-inclusive amount (which also sets the line's net amount).
+    /// Tax on a line of an entry at its tax code's rate, as the tax service works it out on the
+    /// entry's date, each component rounded to the cent: on the stored net amount, or split out of
+    /// a tax-inclusive amount (which also sets the line's net amount to what is left after the tax).
     /// </summary>
     public static class BankingTax
     {
-        public static void SetTax(object line, ITaxCode taxCode, bool isCollected, decimal? inclusiveAmount)
+        public static void SetTax(object line, ITaxCode taxCode, bool isCollected, decimal? inclusiveAmount, DateTime date)
         {
             var amount = Record.Get<IMutableAmount>(line, "Amount");
             if (amount == null)
@@ -21,40 +21,35 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(line, "Amount", amount);
             }
 
-            var rate = (decimal)(taxCode?.Rate ?? 0);
-            decimal tax;
+            var tax = Transaction(taxCode, isCollected, inclusiveAmount ?? amount.Value, !inclusiveAmount.HasValue, date);
             if (inclusiveAmount.HasValue)
             {
-                var net = Math.Round(inclusiveAmount.Value * 100m / (100m + rate), 2, MidpointRounding.AwayFromZero);
-                amount.Value = net;
-                tax = inclusiveAmount.Value - net;
+                amount.Value = inclusiveAmount.Value - (tax?.EffectiveTaxAmount?.Value ?? 0m);
             }
-            else
-            {
-                tax = Math.Round(amount.Value * rate / 100m, 2, MidpointRounding.AwayFromZero);
-            }
-            SetTaxAmount(line, taxCode, isCollected, tax);
+            Record.Set(line, "TaxTransaction", tax);
         }
 
         /// <summary>
         /// Tax at the tax code's rate on a base price other than the line's amount (an item's
         /// selling price or price level), leaving the line's amount as it is.
         /// </summary>
-        public static void SetTaxOnBasePrice(object line, ITaxCode taxCode, bool isCollected, decimal taxBasePrice)
+        public static void SetTaxOnBasePrice(object line, ITaxCode taxCode, bool isCollected, decimal taxBasePrice, DateTime date)
         {
-            var rate = (decimal)(taxCode?.Rate ?? 0);
-            SetTaxAmount(line, taxCode, isCollected, Math.Round(taxBasePrice * rate / 100m, 2, MidpointRounding.AwayFromZero));
+            Record.Set(line, "TaxTransaction", Transaction(taxCode, isCollected, taxBasePrice, true, date));
         }
 
-        private static void SetTaxAmount(object line, ITaxCode taxCode, bool isCollected, decimal tax)
+        private static ITaxTransaction Transaction(ITaxCode taxCode, bool isCollected, decimal amount, bool isTaxExclusive, DateTime date)
         {
-            Record.Set(line, "TaxTransaction", taxCode == null ? null : Record.Create<ITaxTransaction>(new Dictionary<string, object>
+            if (taxCode == null)
             {
-                { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode.Id },
-                { nameof(ITaxTransaction.IsCollected), isCollected },
-                { nameof(ITaxTransaction.Date), DateTime.Today },
-                { nameof(ITaxTransaction.EffectiveTaxAmount), BankingEvents.Amount(tax) },
-            }));
+                return null;
+            }
+            var tax = TaxService.Transaction(taxCode, date, amount, isTaxExclusive, isCollected);
+            foreach (var component in tax.Component)
+            {
+                component.Amount.Value = Math.Round(component.Amount.Value, 2, MidpointRounding.AwayFromZero);
+            }
+            return tax;
         }
     }
 }

@@ -27,13 +27,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICashPaymentEvent SetTaxLocally(ICashPaymentEvent cashPayment, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(cashPayment.Lines[lineIndex], taxCode, false, null);
+            BankingTax.SetTax(cashPayment.Lines[lineIndex], taxCode, false, null, cashPayment.DateOccurred);
             return cashPayment;
         }
 
         public ICashPaymentEvent SetTaxLocally(ICashPaymentEvent cashPayment, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(cashPayment.Lines[lineIndex], taxCode, false, amount);
+            BankingTax.SetTax(cashPayment.Lines[lineIndex], taxCode, false, amount, cashPayment.DateOccurred);
             return cashPayment;
         }
 

@@ -31,13 +31,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICashReceiptEvent SetTaxLocally(ICashReceiptEvent cashReceipt, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(cashReceipt.Lines[lineIndex], taxCode, true, null);
+            BankingTax.SetTax(cashReceipt.Lines[lineIndex], taxCode, true, null, cashReceipt.DateOccurred);
             return cashReceipt;
         }
 
         public ICashReceiptEvent SetTaxLocally(ICashReceiptEvent cashReceipt, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(cashReceipt.Lines[lineIndex], taxCode, true, amount);
+            BankingTax.SetTax(cashReceipt.Lines[lineIndex], taxCode, true, amount, cashReceipt.DateOccurred);
             return cashReceipt;
         }
 

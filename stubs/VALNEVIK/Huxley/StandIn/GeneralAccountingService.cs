@@ -64,7 +64,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public IGeneralAccountingEvent SetTaxLocally(IGeneralAccountingEvent generalAccountingEvent, int lineIndex, ITaxCode taxCode, bool isCollected, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(generalAccountingEvent.Lines[lineIndex], taxCode, isCollected, null);
+            BankingTax.SetTax(generalAccountingEvent.Lines[lineIndex], taxCode, isCollected, null, generalAccountingEvent.DateOccurred);
             return generalAccountingEvent;
         }
 
@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public IGeneralAccountingEvent SetTaxLocally(IGeneralAccountingEvent generalAccountingEvent, int lineIndex, ITaxCode taxCode, bool isCollected, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(generalAccountingEvent.Lines[lineIndex], taxCode, isCollected, amount);
+            BankingTax.SetTax(generalAccountingEvent.Lines[lineIndex], taxCode, isCollected, amount, generalAccountingEvent.DateOccurred);
             return generalAccountingEvent;
         }
 

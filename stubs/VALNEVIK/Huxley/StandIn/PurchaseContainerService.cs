@@ -139,9 +139,9 @@ namespace VALNEVIK.Huxley.StandIn
                 foreach (var line in bill.Lines.OfType<IPurchaseEventFinancialLine>())
                 {
                     line.Amount.Value = -line.Amount.Value;
-                    if (line.TaxTransaction?.EffectiveTaxAmount is IMutableAmount tax)
+                    foreach (var component in line.TaxTransaction?.Component ?? Enumerable.Empty<ITaxTransactionComponent>())
                     {
-                        tax.Value = -tax.Value;
+                        component.Amount.Value = -component.Amount.Value;
                     }
                 }
             }

@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, null);
+            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, null, purchaseEvent.DateOccurred);
             return purchaseEvent;
         }
 
@@ -41,13 +41,13 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public IPurchaseEvent SetTax(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount)
         {
-            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount);
+            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount, purchaseEvent.DateOccurred);
             return purchaseEvent;
         }
 
         public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount);
+            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount, purchaseEvent.DateOccurred);
             return purchaseEvent;
         }
     }

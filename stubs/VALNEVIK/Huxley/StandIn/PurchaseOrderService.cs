@@ -32,13 +32,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IPurchaseOrder SetTaxLocally(IPurchaseOrder purchaseOrder, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(purchaseOrder.Lines[lineIndex], taxCode, false, null);
+            BankingTax.SetTax(purchaseOrder.Lines[lineIndex], taxCode, false, null, purchaseOrder.DateOccurred);
             return purchaseOrder;
         }
 
         public IPurchaseOrder SetTaxLocally(IPurchaseOrder purchaseOrder, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(purchaseOrder.Lines[lineIndex], taxCode, false, amount);
+            BankingTax.SetTax(purchaseOrder.Lines[lineIndex], taxCode, false, amount, purchaseOrder.DateOccurred);
             return purchaseOrder;
         }
     }

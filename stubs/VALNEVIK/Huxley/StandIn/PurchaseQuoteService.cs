@@ -29,13 +29,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IPurchaseQuote SetTaxLocally(IPurchaseQuote purchaseQuote, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(purchaseQuote.Lines[lineIndex], taxCode, false, null);
+            BankingTax.SetTax(purchaseQuote.Lines[lineIndex], taxCode, false, null, purchaseQuote.DateOccurred);
             return purchaseQuote;
         }
 
         public IPurchaseQuote SetTaxLocally(IPurchaseQuote purchaseQuote, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(purchaseQuote.Lines[lineIndex], taxCode, false, amount);
+            BankingTax.SetTax(purchaseQuote.Lines[lineIndex], taxCode, false, amount, purchaseQuote.DateOccurred);
             return purchaseQuote;
         }
     }

@@ -94,9 +94,9 @@ namespace VALNEVIK.Huxley.StandIn
                 foreach (var line in sale.Lines.OfType<ISaleEventFinancialLine>())
                 {
                     line.Amount.Value = -line.Amount.Value;
-                    if (line.TaxTransaction?.EffectiveTaxAmount is IMutableAmount tax)
+                    foreach (var component in line.TaxTransaction?.Component ?? Enumerable.Empty<ITaxTransactionComponent>())
                     {
-                        tax.Value = -tax.Value;
+                        component.Amount.Value = -component.Amount.Value;
                     }
                 }
             }

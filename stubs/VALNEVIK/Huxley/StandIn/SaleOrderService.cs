@@ -37,19 +37,19 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public ISaleOrder SetTaxBasePrice(ISaleOrder sale, int lineIndex, ITaxCode taxCode, decimal taxBasePrice)
         {
-            BankingTax.SetTaxOnBasePrice(sale.Lines[lineIndex], taxCode, true, taxBasePrice);
+            BankingTax.SetTaxOnBasePrice(sale.Lines[lineIndex], taxCode, true, taxBasePrice, sale.DateOccurred);
             return sale;
         }
 
         public ISaleOrder SetTaxLocally(ISaleOrder sale, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(sale.Lines[lineIndex], taxCode, true, null);
+            BankingTax.SetTax(sale.Lines[lineIndex], taxCode, true, null, sale.DateOccurred);
             return sale;
         }
 
         public ISaleOrder SetTaxLocally(ISaleOrder sale, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(sale.Lines[lineIndex], taxCode, true, amount);
+            BankingTax.SetTax(sale.Lines[lineIndex], taxCode, true, amount, sale.DateOccurred);
             return sale;
         }
     }

@@ -28,6 +28,11 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ITaxTransaction CreateTaxTransaction(ITaxCode taxCode, DateTime date, decimal amount, bool isTaxExclusive, bool isInvoiceReportingBasis = true, ForeignCurrencyDetails foreignCurrencyDetails = null)
         {
+            return Transaction(taxCode, date, amount, isTaxExclusive, isInvoiceReportingBasis);
+        }
+
+        public static ITaxTransaction Transaction(ITaxCode taxCode, DateTime date, decimal amount, bool isTaxExclusive, bool isInvoiceReportingBasis)
+        {
             var rate = (decimal)taxCode.Rate;
             var basis = isTaxExclusive ? amount : amount * 100m / (100m + rate);
             var tax = isTaxExclusive ? amount * rate / 100m : amount - basis;

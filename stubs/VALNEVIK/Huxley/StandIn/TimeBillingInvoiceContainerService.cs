@@ -158,7 +158,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { "Amount", summary.BillInDollar },
                     { "Units", units },
                 }));
-                saleLines.Add(SaleLine(slip, summary.BillInDollar, units));
+                saleLines.Add(SaleLine(slip, summary.BillInDollar, units, transaction.ActivitySlipTransactionDate.Value));
             }
             Record.Set(transaction, "Lines", lines);
             var id = Data.Save(SetType.ActivitySlipTransaction, transaction);
@@ -174,9 +174,9 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// A time-billing line selling the billed part of a slip: its activity, to the activity's
-        /// income account, taxed at the activity's sold tax code.
+        /// income account, taxed at the activity's sold tax code on the invoice's date.
         /// </summary>
-        private ISaleEventTimeBillingLine SaleLine(IActivitySlip slip, decimal amount, decimal units)
+        private ISaleEventTimeBillingLine SaleLine(IActivitySlip slip, decimal amount, decimal units, DateTime invoiceDate)
         {
             var activity = Data.Get<IActivity>(SetType.ActivityItem, slip.ActivityId);
             var line = PurchaseEvents.NewLine<ISaleEventTimeBillingLine>();
@@ -188,7 +188,7 @@ namespace VALNEVIK.Huxley.StandIn
             line.UnitCount = units;
             line.UnitAmount.Value = slip.Rate;
             line.Amount.Value = amount;
-            BankingTax.SetTax(line, activity.SoldTaxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, activity.SoldTaxCodeId.Value) : null, true, null);
+            BankingTax.SetTax(line, activity.SoldTaxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, activity.SoldTaxCodeId.Value) : null, true, null, invoiceDate);
             return line;
         }
 
