@@ -1,5 +1,6 @@
 // Business-layer stand-in.
 using System;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
@@ -21,12 +22,11 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(line, "Amount", amount);
             }
 
-            var tax = Transaction(taxCode, isCollected, inclusiveAmount ?? amount.Value, !inclusiveAmount.HasValue, date);
+            SetTransaction(line, taxCode, isCollected, inclusiveAmount ?? amount.Value, !inclusiveAmount.HasValue, date);
             if (inclusiveAmount.HasValue)
             {
-                amount.Value = inclusiveAmount.Value - (tax?.EffectiveTaxAmount?.Value ?? 0m);
+                amount.Value = inclusiveAmount.Value - (Record.Get<ITaxTransaction>(line, "TaxTransaction")?.EffectiveTaxAmount?.Value ?? 0m);
             }
-            Record.Set(line, "TaxTransaction", tax);
         }
 
         /// <summary>
@@ -35,21 +35,30 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public static void SetTaxOnBasePrice(object line, ITaxCode taxCode, bool isCollected, decimal taxBasePrice, DateTime date)
         {
-            Record.Set(line, "TaxTransaction", Transaction(taxCode, isCollected, taxBasePrice, true, date));
+            SetTransaction(line, taxCode, isCollected, taxBasePrice, true, date);
         }
 
-        private static ITaxTransaction Transaction(ITaxCode taxCode, bool isCollected, decimal amount, bool isTaxExclusive, DateTime date)
+        /// <summary>
+        /// A line that already has a tax transaction of its own keeps it with the new figures, so
+        /// what shows it sees the change.
+        /// </summary>
+        private static void SetTransaction(object line, ITaxCode taxCode, bool isCollected, decimal amount, bool isTaxExclusive, DateTime date)
         {
-            if (taxCode == null)
-            {
-                return null;
-            }
-            var tax = TaxService.Transaction(taxCode, date, amount, isTaxExclusive, isCollected);
-            foreach (var component in tax.Component)
+            var tax = taxCode == null ? null : TaxService.Transaction(taxCode, date, amount, isTaxExclusive, isCollected);
+            foreach (var component in tax?.Component ?? Enumerable.Empty<ITaxTransactionComponent>())
             {
                 component.Amount.Value = Math.Round(component.Amount.Value, 2, MidpointRounding.AwayFromZero);
             }
-            return tax;
+            var transaction = Record.Get<ITaxTransaction>(line, "TaxTransaction");
+            if (tax == null || transaction == null || !Record.IsRecord(transaction))
+            {
+                Record.Set(line, "TaxTransaction", tax);
+                return;
+            }
+            foreach (var value in Record.Values(tax))
+            {
+                Record.Set(transaction, value.Key, value.Value);
+            }
         }
     }
 }
