@@ -28,12 +28,12 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IAccountBudgetContainer> GetBalanceSheetContainer(IEnumerable<IObjectSetVersion> objectSetVersions, int fromYear, int fromMonth, int toYear, int toMonth)
         {
-            return Composite(objectSetVersions, Budgets(a => a.IsBalanceSheetAccount, fromYear, fromMonth, toYear, toMonth));
+            return Compose(objectSetVersions, Budgets(a => a.IsBalanceSheetAccount, fromYear, fromMonth, toYear, toMonth));
         }
 
         public ICompositeObject<IAccountBudgetContainer> GetProfitAndLossContainer(IEnumerable<IObjectSetVersion> objectSetVersions, int fromYear, int fromMonth, int toYear, int toMonth)
         {
-            return Composite(objectSetVersions, Budgets(a => a.IsProfitAndLossAccount, fromYear, fromMonth, toYear, toMonth));
+            return Compose(objectSetVersions, Budgets(a => a.IsProfitAndLossAccount, fromYear, fromMonth, toYear, toMonth));
         }
 
         private IAccountBudgetContainer Budgets(System.Func<IAccount, bool> include, int fromYear, int fromMonth, int toYear, int toMonth)

@@ -81,14 +81,6 @@ namespace VALNEVIK.Huxley.StandIn
             return results;
         }
 
-        /// <summary>
-        /// True when any finding stops a save.
-        /// </summary>
-        public static bool HasErrors(IEnumerable<IValidationResult> results)
-        {
-            return results.Any(r => r.Severity == Severity.Error);
-        }
-
         private static void Unique<T>(List<IValidationResult> results, IEnumerable<T> stored, T record, string property, Func<T, string> key) where T : class, IBusinessObject
         {
             var value = key(record);

@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.StandIn
                 else if (days < 90) container.Days60 += balance;
                 else container.Days90Plus += balance;
             }
-            return Composite(objectSetVersions, container);
+            return Compose(objectSetVersions, container);
         }
     }
 }

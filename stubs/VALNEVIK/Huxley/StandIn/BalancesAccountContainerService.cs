@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IBalancesAccountContainer> GetBalancesAccountContainer(IEnumerable<IObjectSetVersion> objectSetVersions, bool isConversionMonthTheStartMonthOfFinancialYear)
         {
-            return Composite(objectSetVersions, Load(null));
+            return Compose(objectSetVersions, Load(null));
         }
 
         public static IAccountBalance BalanceOf(CompanyFileData data, IAccount account)

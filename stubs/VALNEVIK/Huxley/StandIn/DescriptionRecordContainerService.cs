@@ -4,7 +4,6 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -13,7 +12,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// sources, shipping and payment methods): the container holds the record being edited, new
     /// or stored, and the summaries of all stored ones. A record needs a description.
     /// </summary>
-    public abstract class DescriptionRecordContainerService<TContainer, TRecord, TSummary> : StandInService
+    public abstract class DescriptionRecordContainerService<TContainer, TRecord, TSummary> : StandInContainerService<TContainer>
         where TContainer : class, IObjectContainer
         where TRecord : class, IBusinessObject
         where TSummary : class
@@ -31,55 +30,40 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected abstract TRecord RecordOf(TContainer container);
 
-        public ICompositeObject<TContainer> GetCompositeObject(IEnumerable<IObjectSetVersion> objectSetVersions)
+        protected override TContainer Load(int? id)
         {
-            return Composite(objectSetVersions, null);
+            var record = id.HasValue ? Data.Get<TRecord>(Set, id.Value) : null;
+            return id.HasValue && record == null ? null : Container(record);
         }
 
-        public ICompositeObject<TContainer> GetCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
+        protected override TContainer LoadNew()
         {
-            var record = Data.Get<TRecord>(Set, id);
-            return record == null ? null : Composite(objectSetVersions, record);
+            return Container(Record.Create<TRecord>());
         }
 
-        public ICompositeObject<TContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
-        {
-            return Composite(objectSetVersions, Record.Create<TRecord>());
-        }
-
-        public bool ProcessContainer(TContainer container, out IEnumerable<IValidationResult> warnings)
-        {
-            warnings = Validate(RecordOf(container));
-            if (warnings.Any())
-            {
-                return false;
-            }
-            Data.Save(Set, RecordOf(container));
-            return true;
-        }
-
-        /// <summary>
-        /// Saves when nothing breaks a rule.
-        /// </summary>
-        public void ProcessContainer(TContainer container)
-        {
-            ProcessContainer(container, out _);
-        }
-
-        private IList<IValidationResult> Validate(TRecord record)
+        protected override IEnumerable<IValidationResult> Check(object entity)
         {
             var results = new List<IValidationResult>();
-            ValidationFinding.RequireText(results, record, "Description", Record.Get<string>(record, "Description"));
+            if (entity is TContainer container)
+            {
+                var record = RecordOf(container);
+                ValidationFinding.RequireText(results, record, "Description", Record.Get<string>(record, "Description"));
+            }
             return results;
         }
 
-        private ICompositeObject<TContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, TRecord record)
+        protected override void Save(TContainer container)
+        {
+            Data.Save(Set, RecordOf(container));
+        }
+
+        private TContainer Container(TRecord record)
         {
             var summaries = Data.List<TRecord>(Set)
                 .OrderBy(r => Record.Get<string>(r, "Description"))
                 .Select(Record.Project<TSummary>)
                 .ToList();
-            return CompositeBuilder.Build(CompanyFile, objectSetVersions, NewContainer(record, summaries), false, out _);
+            return NewContainer(record, summaries);
         }
     }
 }

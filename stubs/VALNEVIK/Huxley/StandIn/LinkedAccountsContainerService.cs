@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<ILinkedAccountsContainer> GetLinkedAccountContainerObject(IEnumerable<IObjectSetVersion> objectSetVersions)
         {
-            return Composite(objectSetVersions, Load(null));
+            return Compose(objectSetVersions, Load(null));
         }
 
         protected override ILinkedAccountsContainer Load(int? id)

@@ -50,7 +50,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 Record.Set(reversal, "IsReversal", true);
             }
-            return Composite(objectSetVersions, new RecordJournalContainer { GeneralAccountingEvent = reversal });
+            return Compose(objectSetVersions, new RecordJournalContainer { GeneralAccountingEvent = reversal });
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.StandIn
         public ICompositeObject<IRecordJournalContainer> GetCompositeObjectFromByActionId(IEnumerable<IObjectSetVersion> objectSetVersions, int actionId)
         {
             var template = RecurringSchedules.TemplateOfAction(Data, actionId);
-            return template == null ? null : Composite(objectSetVersions, new RecordJournalContainer { GeneralAccountingEvent = RecurringSchedules.Journal(CompanyFile, template, DateTime.Today) });
+            return template == null ? null : Compose(objectSetVersions, new RecordJournalContainer { GeneralAccountingEvent = RecurringSchedules.Journal(CompanyFile, template, DateTime.Today) });
         }
 
         protected override IEnumerable<object> RecordsOf(IRecordJournalContainer container)

@@ -74,7 +74,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected abstract void Save(TContainer container);
 
-        private ICompositeObject<TContainer> Compose(IEnumerable<IObjectSetVersion> objectSetVersions, TContainer container)
+        protected ICompositeObject<TContainer> Compose(IEnumerable<IObjectSetVersion> objectSetVersions, TContainer container)
         {
             return container == null ? null : CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
         }

@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 container.Transactions.Add(row);
             }
-            return Composite(objectSetVersions, container);
+            return Compose(objectSetVersions, container);
         }
 
         private static bool Matches(IFindTransactionDebitCredit row, int? accountId, DateTime? dateFrom, DateTime? dateTo, SourceJournalType? sourceJournalType, string eventIdFrom, string eventIdTo, decimal? amountFrom, decimal? amountTo, string memo)
