@@ -19,6 +19,7 @@ using VALNEVIK.Huxley.UI.Model;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
 using VALNEVIK.Huxley.UI.Model.Facades.ClosePayrollYear;
 using VALNEVIK.Huxley.UI.Model.Facades.FlareOnboarding;
@@ -301,6 +302,48 @@ namespace VALNEVIK.Huxley.Tests
             var again = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
             Assert.Equal(40m, again.GetNewContainerObject().PayrollSettings.HoursInWorkWeek);
             Assert.False(again.DeleteEmployeeCard(42));
+        }
+
+        /// <summary>
+        /// With a 37.5 h work week a new employee's details hold 37.5 * 52 / 12 = 162.5 h a month;
+        /// paid weekly that is 37.5 h, so a pay at $40 an hour is 1500.00.
+        /// </summary>
+        [Fact]
+        public void ANewEmployeeIsPaidForTheCompanysWorkWeek()
+        {
+            var companyFile = Start.SignIn("WorkWeek");
+            var setup = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
+            var settings = Facade(setup, new UIPayrollSettings(setup.GetNewContainerObject().PayrollSettings));
+            settings.HoursInWorkWeek = 37.5m;
+            Assert.Empty(PayRunTests.Save(setup, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+
+            var employeeId = CardsTests.SaveNewCard(companyFile, CardType.Employee, c =>
+            {
+                c.IsIndividual = true;
+                c.LastName = "Standard";
+            });
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
+                var details = Facade(context, new UIEmployee((IEmployee)card)).PayrollDetails;
+                details.PayBasis = EmployeePayBasis.Hourly;
+                details.PayFrequency = FrequencyOfPay.Weekly;
+                details.HourlyRate = 40m;
+                details.BusinessObject.StandardPay.Clear();
+                details.BusinessObject.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object>
+                {
+                    { "HourlyWagesPayrollCategoryId", context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id },
+                }));
+                Assert.Empty(PayRunTests.Save(context, c =>
+                {
+                    ((CardContainer)c).Card = card;
+                    ((CardContainer)c).EmployeePayrollDetails = details.BusinessObject;
+                }));
+            }
+
+            var pay = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll).GetContainerObjectByFilter(new ProcessPayrollFilter { PaymentFrequency = FrequencyOfPay.Weekly }).EmployeePayments.Single();
+            Assert.Equal(37.5m, pay.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours);
+            Assert.Equal(1500m, pay.GrossPay);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
@@ -31,8 +32,9 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// New details are paid a salary, monthly, on the first tax table, with the system base
-        /// salary category on their standard pay.
+        /// New details are paid a salary, monthly for the company's work week (hours in the pay
+        /// period), on the first tax table, with the system base salary category on their
+        /// standard pay.
         /// </summary>
         public IEmployeePayrollDetails GetNewItem()
         {
@@ -40,7 +42,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 { nameof(IEmployeePayrollDetails.PayBasis), EmployeePayBasis.Salary },
                 { nameof(IEmployeePayrollDetails.PayFrequency), FrequencyOfPay.Monthly },
-                { nameof(IEmployeePayrollDetails.WeeklyPayPeriodHours), 38m },
+                { nameof(IEmployeePayrollDetails.WeeklyPayPeriodHours), Math.Round(Data.Single<IPayrollSettings>(SetType.PayrollSettings).HoursInWorkWeek * 52m / PayRunCalculation.PeriodsPerYear(FrequencyOfPay.Monthly), 3) },
                 { nameof(IEmployeePayrollDetails.TerminationDetails), Record.Create<IEmployeeTerminationDetails>() },
             });
             var salary = Data.Find<IWagesPayrollCategory>(SetType.WagesPayrollCategory, w => w.IsSystem && w.WageType == API.Enums.Payroll.WagePayrollCategoryType.Salary);

@@ -218,7 +218,7 @@ namespace VALNEVIK.Huxley.StandIn
                     var hourlyCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, hourly.HourlyWagesPayrollCategoryId);
                     var line = Line<IEmployeePaymentEventHourlyWagesLine>(template, AccountOf(hourlyCategory, details), 0m,
                         nameof(IEmployeePaymentEventHourlyWagesLine.HourlyWagesPayrollCategoryId), hourly.HourlyWagesPayrollCategoryId);
-                    line.Hours = hourly.Hours ?? details.WeeklyPayPeriodHours * 52m / PeriodsPerYear(frequency);
+                    line.Hours = hourly.Hours ?? details.WeeklyPayPeriodHours;
                     line.Rate = hourlyCategory == null ? details.HourlyRate
                         : hourlyCategory.FixedHourlyPayRate > 0 ? hourlyCategory.FixedHourlyPayRate
                         : details.HourlyRate * (hourlyCategory.PayRateMultiplier == 0 ? 1m : hourlyCategory.PayRateMultiplier);

@@ -136,13 +136,18 @@ namespace VALNEVIK.Huxley.StandIn
         public IPayRunTemplateContainer CreateEmployeeTemplates(PayRunTemplateReferenceDataContainer referenceDataContainer)
         {
             var payRun = referenceDataContainer.PayRun;
-            var templates = referenceDataContainer.ReferenceDataContainer.EmployeePayrollDetails.Values
+            var details = referenceDataContainer.ReferenceDataContainer.EmployeePayrollDetails.Values.ToList();
+            var templates = details
                 .Select(d => (IEmployeePaymentTemplate)PayRunCalculation.NewPayment(Data, d, payRun.PaymentFrequency, payRun.PaymentDate, payRun.PayPeriodStart, payRun.PayPeriodEnd, true))
                 .ToList();
+            // An employee under 18 is owed super only for a week of more than 30 hours, so such a
+            // pay's super needs checking.
+            var underEighteenOverThirtyHours = details.Zip(templates, (d, t) => d.DateOfBirth > payRun.PaymentDate.AddYears(-18)
+                && (t.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Select(l => l.Hours).DefaultIfEmpty(d.WeeklyPayPeriodHours).Sum()) * PayRunCalculation.PeriodsPerYear(payRun.PaymentFrequency) / 52m > 30m);
             return Record.Create<IPayRunTemplateContainer>(new Dictionary<string, object>
             {
                 { nameof(IPayRunTemplateContainer.EmployeePaymentTemplates), templates },
-                { nameof(IPayRunTemplateContainer.NeedCheckSGAmountForUnderEighteenEmployee), false },
+                { nameof(IPayRunTemplateContainer.NeedCheckSGAmountForUnderEighteenEmployee), underEighteenOverThirtyHours.Any(need => need) },
             });
         }
 

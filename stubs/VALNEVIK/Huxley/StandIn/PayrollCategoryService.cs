@@ -10,7 +10,7 @@ using VALNEVIK.Huxley.API.Services.PayrollAU;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The payroll categories of every kind, by id; new references between categories; the
+    /// The payroll categories of every kind (and the wages and hourly groups), by id; new references between categories; the
     /// categories another category may be exempt from (wage categories for entitlements,
     /// expenses and superannuation, tax categories for wages and deductions); and the system base
     /// salary and base hourly wage categories.
@@ -36,9 +36,9 @@ namespace VALNEVIK.Huxley.StandIn
         IEnumerable<IWagesExemptPayrollCategorySummary> IIntWagesPayrollCategoryService.GetAllAllowableExemptions() =>
             Exemptions<IWagesExemptPayrollCategorySummary>(SetType.TaxPayrollCategory, WagesExemptPayrollCategoryType.Tax);
 
-        IWagesGroupPayrollCategory IBusinessObjectService<IWagesGroupPayrollCategory>.GetItemById(int id) => null;
+        IWagesGroupPayrollCategory IBusinessObjectService<IWagesGroupPayrollCategory>.GetItemById(int id) => Data.Get<IWagesGroupPayrollCategory>(SetType.WagesGroupPayrollCategory, id);
 
-        IHourlyGroupPayrollCategory IBusinessObjectService<IHourlyGroupPayrollCategory>.GetItemById(int id) => null;
+        IHourlyGroupPayrollCategory IBusinessObjectService<IHourlyGroupPayrollCategory>.GetItemById(int id) => Data.Get<IHourlyGroupPayrollCategory>(SetType.HourlyGroupPayrollCategory, id);
 
         IDeductionPayrollCategory IBusinessObjectService<IDeductionPayrollCategory>.GetItemById(int id) => Data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, id);
 

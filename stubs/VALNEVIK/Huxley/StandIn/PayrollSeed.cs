@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// What every company file holds for payroll: the system wage categories (base salary and
-    /// base hourly), the withholding tax category, the payroll settings for the current payroll
+    /// base hourly) and their groups (gross wages and gross hours), the withholding tax category, the payroll settings for the current payroll
     /// year, the tax tables with their published scales and a payroll tax record for each state
     /// and territory.
     /// </summary>
@@ -22,6 +22,8 @@ namespace VALNEVIK.Huxley.StandIn
         {
             Wage(data, "Base Salary", WagePayrollCategoryType.Salary);
             Wage(data, "Base Hourly", WagePayrollCategoryType.Hourly);
+            Group<IWagesGroupPayrollCategory>(data, SetType.WagesGroupPayrollCategory, "Gross Wages");
+            Group<IHourlyGroupPayrollCategory>(data, SetType.HourlyGroupPayrollCategory, "Gross Hours");
             data.Save(SetType.TaxPayrollCategory, Record.Create<ITaxPayrollCategory>(new Dictionary<string, object>
             {
                 { nameof(ITaxPayrollCategory.Description), "PAYG Withholding" },
@@ -80,6 +82,20 @@ namespace VALNEVIK.Huxley.StandIn
                 }));
             }
             return lines;
+        }
+
+        /// <summary>
+        /// A system group of every wage category (of their amounts, or of their hours), which a
+        /// category's basis or limit may name.
+        /// </summary>
+        private static void Group<TGroup>(CompanyFileData data, SetType setType, string description) where TGroup : class
+        {
+            data.Save(setType, Record.Create<TGroup>(new Dictionary<string, object>
+            {
+                { nameof(IWagesGroupPayrollCategory.Description), description },
+                { nameof(IWagesGroupPayrollCategory.IsSystem), true },
+                { nameof(IWagesGroupPayrollCategory.GroupCalculatorKey), description.Replace(" ", string.Empty) },
+            }));
         }
 
         private static void Wage(CompanyFileData data, string description, WagePayrollCategoryType type)

@@ -134,5 +134,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SettleSaleReturn,
         ReceiveRefund,
         LinkedDocument,
+        WagesGroupPayrollCategory,
+        HourlyGroupPayrollCategory,
     }
 }
