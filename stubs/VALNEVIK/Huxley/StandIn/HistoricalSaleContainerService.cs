@@ -44,14 +44,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return null;
             }
-            var sale = container.HistoricalSale;
-            Record.Set(sale, "Id", 0);
-            Record.Set(sale, "EventId", SalesNumbering.Next(Data, IdentifierSequenceEventType.Sale));
-            Record.Set(sale, "PaidToDate", BankingEvents.Amount(0m));
-            foreach (var line in sale.Lines.OfType<ISaleEventFinancialLine>())
-            {
-                line.Amount.Value = -line.Amount.Value;
-            }
+            PurchaseEvents.Reverse(container.HistoricalSale, SalesNumbering.Next(Data, IdentifierSequenceEventType.Sale));
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
         }
 
@@ -64,17 +57,18 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if ((sale.CardId ?? 0) == 0)
             {
-                yield return Error(sale, "CardId", RuleCode.Required);
+                yield return ValidationFinding.Error(sale, "CardId", RuleCode.Required);
             }
             if (PurchaseEvents.TotalAmount(sale) == 0m)
             {
-                yield return Error(sale, "Amount", RuleCode.Required);
+                yield return ValidationFinding.Error(sale, "Amount", RuleCode.Required);
             }
         }
 
         protected override void Save(IHistoricalSaleContainer container)
         {
             var sale = container.HistoricalSale;
+            PurchaseEvents.ApplyReversal(Data, SetType.InvoiceItem, sale);
             Record.Set(sale, "IsNew", false);
             Record.Set(sale, "Number", Record.Get<string>(sale, "EventId"));
             Record.Set(sale, "Date", sale.DateOccurred);

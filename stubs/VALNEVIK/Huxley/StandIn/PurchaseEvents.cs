@@ -88,14 +88,14 @@ namespace VALNEVIK.Huxley.StandIn
             var results = new List<IValidationResult>();
             if ((Record.Get<int?>(purchase, "CardId") ?? 0) == 0)
             {
-                results.Add(CardRules.Error(purchase, "CardId", CardRules.Required));
+                results.Add(ValidationFinding.Error(purchase, "CardId", RuleCode.Required));
             }
             var lines = Lines(purchase).Where(l => !Is(l, "FreightLine")).ToList();
             // A historical purchase's single line is posted to no account of its own.
             var named = lines.Where(l => !Is(l, "HistoricalLine"));
             if (lines.Count == 0)
             {
-                results.Add(CardRules.Error(purchase, "Lines", (int)RuleCode.TooFewLines));
+                results.Add(ValidationFinding.Error(purchase, "Lines", RuleCode.TooFewLines));
             }
             foreach (var line in named)
             {
@@ -103,7 +103,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var name = Is(line, "ItemLine") ? "ItemId" : "AccountId";
                 if (amount != 0m && (Record.Get<int?>(line, name) ?? 0) == 0)
                 {
-                    results.Add(CardRules.Error(line, name, CardRules.Required));
+                    results.Add(ValidationFinding.Error(line, name, RuleCode.Required));
                 }
             }
             return results;
@@ -115,6 +115,57 @@ namespace VALNEVIK.Huxley.StandIn
         public static bool Is(object line, string kind)
         {
             return line.GetType().GetInterfaces().Any(i => i.Name.EndsWith(kind));
+        }
+
+        /// <summary>
+        /// Makes a loaded sale or purchase its own reversal: a new entry, marked a reversal of the
+        /// original, with nothing paid, the lines' amounts, tax and item units at the opposite sign.
+        /// </summary>
+        public static void Reverse(object entry, string eventId)
+        {
+            Record.Set(entry, "ReversalOfId", Record.Get<int>(entry, "Id"));
+            Record.Set(entry, "Id", 0);
+            Record.Set(entry, "EventId", eventId);
+            Record.Set(entry, "IsReversal", true);
+            Record.Set(entry, "PaidToDate", BankingEvents.Amount(0m));
+            foreach (var line in Lines(entry))
+            {
+                foreach (var amount in new[] { "Amount", "TotalAmount" }.Select(n => Record.Get<IMutableAmount>(line, n)).Where(a => a != null).Distinct())
+                {
+                    amount.Value = -amount.Value;
+                }
+                if (Record.Get<decimal?>(line, "AmountForeign") is decimal foreign)
+                {
+                    Record.Set(line, "AmountForeign", -foreign);
+                }
+                if (Is(line, "ItemLine"))
+                {
+                    Record.Set(line, "UnitCount", -Record.Get<decimal>(line, "UnitCount"));
+                }
+                var tax = Record.Get<ITaxTransaction>(line, "TaxTransaction");
+                var components = tax == null ? new List<ITaxTransactionComponent>() : Record.Get<IEnumerable<ITaxTransactionComponent>>(tax, "Component")?.ToList() ?? new List<ITaxTransactionComponent>();
+                foreach (var amount in components.Select(c => c.Amount).Concat(new[] { tax == null ? null : Record.Get<IMutableAmount>(tax, "EffectiveTaxAmount") }).Where(a => a != null))
+                {
+                    amount.Value = -amount.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new reversal, as it is saved, is applied to what is still owed on its original, so
+        /// that both close.
+        /// </summary>
+        public static void ApplyReversal(CompanyFileData data, SetType setType, object reversal)
+        {
+            var originalId = Record.Get<int>(reversal, "ReversalOfId");
+            var original = originalId == 0 || Record.Get<int>(reversal, "Id") != 0 ? null : data.Get<object>(setType, originalId);
+            if (original == null)
+            {
+                return;
+            }
+            var applied = Math.Min(BalanceDue(original), -TotalAmount(reversal));
+            Record.Set(reversal, "PaidToDate", BankingEvents.Amount(-applied));
+            PurchaseSummaries.ApplyPayment(data, setType, originalId, applied, Record.Get<DateTime>(reversal, "DateOccurred"));
         }
 
         /// <summary>
