@@ -99,7 +99,6 @@ namespace VALNEVIK.Huxley.API.Enums
         TaxTable,
         ElectronicReportingSpecificationDataTemplate,
         EmployeePayrollCategoryRegisters,
-        PreferenceSet,
         CategorySet,
         GeneralAccountingEventSet,
         BASLinkOptionsSet,
@@ -136,5 +135,8 @@ namespace VALNEVIK.Huxley.API.Enums
         LinkedDocument,
         WagesGroupPayrollCategory,
         HourlyGroupPayrollCategory,
+
+        // The company's preferences, cached and refreshed as one set.
+        PreferenceSet = CompanyPreference,
     }
 }
