@@ -447,6 +447,36 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AForeignBillShowsItsTotalsInItsCurrency()
+        {
+            var companyFile = Start.SignIn("ForeignBill");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = NewBill(companyFile, context, supplier);
+            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, context, "USD");
+            bill.CurrencyExchangeRate = 0.64m;
+            bill.Lines.AddNew();
+            var line = (UIPurchaseEventLine)bill.Lines.Last();
+            line.Account = SalesTests.Account(companyFile, context, "Purchases");
+            line.AmountForeign = 279.85m;
+            line.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
+
+            // 279.85 USD with 27.99 GST is 307.84 USD; at 0.64 to the dollar 437.27 with 43.73 GST.
+            Assert.Equal(307.84m, bill.AmountForeign);
+            Assert.Equal(307.84m, bill.BalanceDueForeign);
+            Assert.Equal(481.00m, bill.Amount.Value);
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+
+            var loaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var saved = new UIPurchaseEventPayment(loaded.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
+            saved.SetContext(loaded);
+            Assert.Equal(307.84m, saved.AmountForeign);
+            Assert.Equal(307.84m, saved.BalanceDueForeign);
+            Assert.Equal(481.00m, saved.Amount.Value);
+        }
+
+        [Fact]
         public void EasySetupAndLinkingADocumentOpenOnTheStoredPurchases()
         {
             var companyFile = Start.SignIn("LinkBill");

@@ -210,6 +210,44 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(Account(companyFile, reloaded, "Freight Collected").Id, saved.FreightLine.BusinessObject.AccountId);
         }
 
+        /// <summary>
+        /// The foreign currency of the code, from the company file's cached currencies.
+        /// </summary>
+        internal static int CurrencyId(IUICompanyFile companyFile, IUIContext context, string code)
+        {
+            companyFile.RefreshCache(new[] { SetType.CurrencySetSet });
+            return context.GetCachedItemMap<ICurrency>().Values.Single(c => c.Code == code).Id;
+        }
+
+        [Fact]
+        public void AForeignInvoiceShowsItsTotalsInItsCurrency()
+        {
+            var companyFile = Start.SignIn("ForeignInvoice");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.ForeignCurrencyId = CurrencyId(companyFile, context, "USD");
+            invoice.CurrencyExchangeRate = 0.64m;
+            invoice.Lines.AddNew();
+            var line = (UISaleEventLine)invoice.Lines.Last();
+            line.Account = Account(companyFile, context, "Sales");
+            line.TaxCode = TaxCode(companyFile, context, "FRE");
+            line.AmountForeign = 456.32m;
+
+            // 456.32 USD at 0.64 to the dollar is 713.00 here.
+            Assert.Equal(713.00m, invoice.Amount.Value);
+            Assert.Equal(456.32m, invoice.AmountForeign);
+            Assert.Equal(456.32m, invoice.BalanceDueForeign);
+            Save(context, invoice);
+
+            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(713.00m, saved.Amount.Value);
+            Assert.Equal(456.32m, saved.AmountForeign);
+            Assert.Equal(456.32m, saved.BalanceDueForeign);
+        }
+
         [Fact]
         public void SalesRegisterListsTheCustomersSavedInvoicesWithTheirBalance()
         {

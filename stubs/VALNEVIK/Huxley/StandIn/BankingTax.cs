@@ -35,6 +35,11 @@ namespace VALNEVIK.Huxley.StandIn
                 tax = Math.Round(amount.Value * rate / 100m, 2, MidpointRounding.AwayFromZero);
             }
             SetTaxAmount(line, taxCode, isCollected, tax);
+            // On a foreign line the tax in its currency is worked out on its foreign amount.
+            if (taxCode != null && !inclusiveAmount.HasValue && Record.Get<decimal?>(line, "AmountForeign") is decimal foreign)
+            {
+                Record.Set(Record.Get<ITaxTransaction>(line, "TaxTransaction"), nameof(ITaxTransaction.EffectiveTaxAmountForeign), Math.Round(foreign * rate / 100m, 2, MidpointRounding.AwayFromZero));
+            }
         }
 
         /// <summary>
@@ -59,6 +64,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(ITaxTransaction.IsCollected), isCollected },
                 { nameof(ITaxTransaction.Date), DateTime.Today },
                 { nameof(ITaxTransaction.EffectiveTaxAmount), BankingEvents.Amount(tax) },
+                { nameof(ITaxTransaction.EffectiveTaxAmountForeign), 0m },
             };
             var transaction = Record.Get<ITaxTransaction>(line, "TaxTransaction");
             if (taxCode == null || transaction == null || !Record.IsRecord(transaction) || (Record.Get<IEnumerable<ITaxTransactionComponent>>(transaction, "Component")?.Any() ?? false))

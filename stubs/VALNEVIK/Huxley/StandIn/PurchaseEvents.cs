@@ -57,6 +57,14 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// In a foreign currency, the sum of the lines' net amounts in it; none for a local entry.
+        /// </summary>
+        public static decimal? NetAmountForeign(object entry)
+        {
+            return Record.Get<int?>(entry, "ForeignCurrencyId").HasValue ? Lines(entry).Sum(l => Record.Get<decimal?>(l, "AmountForeign") ?? 0m) : (decimal?)null;
+        }
+
+        /// <summary>
         /// The sum of the lines' net amounts and their tax.
         /// </summary>
         public static decimal TotalAmount(object purchase)

@@ -16,6 +16,9 @@ namespace VALNEVIK.Huxley.StandIn
         {
             Record.Define<IPurchaseOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
             Record.Define<IPurchaseQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));
+            Record.Define<IPurchaseEvent>("AmountForeign", (bill, arguments) => PurchaseEvents.NetAmountForeign(bill));
+            Record.Define<IPurchaseEvent>("IsForeignPurchase", (bill, arguments) => bill.ForeignCurrencyId.HasValue);
+            Record.Define<IPurchaseOrder>("IsForeignPurchase", (order, arguments) => order.ForeignCurrencyId.HasValue);
             Record.Define<IPurchaseEvent>("IsOpen", (bill, arguments) => PurchaseEvents.BalanceDue(bill) != 0m);
             // A purchased item's lookup row is projected from the item: its id and its buying
             // details.

@@ -19,6 +19,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<ISaleEvent>("EffectiveTaxAmount", (sale, arguments) => BankingEvents.Amount(PurchaseEvents.TotalAmount(sale) - PurchaseEvents.NetAmount(sale)));
             Record.Define<ISaleEvent>("IsOpen", (sale, arguments) => PurchaseEvents.BalanceDue(sale) != 0m);
             Record.Define<ISaleEvent>("IsOverpaid", (sale, arguments) => PurchaseEvents.BalanceDue(sale) < 0m);
+            Record.Define<ISaleEvent>("AmountForeign", (sale, arguments) => PurchaseEvents.NetAmountForeign(sale));
             Record.Define<ISaleEvent>("IsForeignSale", (sale, arguments) => Record.Get<int?>(sale, "ForeignCurrencyId").HasValue);
             // A tax transaction worked out by the tax service is the sum of its components; one set
             // straight on a line holds its amount.
