@@ -222,7 +222,9 @@ namespace VALNEVIK.Huxley.Tests
             var headerContext = Open<JobBalancesContext>(companyFile, UIViewType.JobBalances);
             var headerBalances = headerContext.GetContainerObject(header.Id).JobBalances.ToList();
             headerBalances[0].OpeningBalance = 10m;
-            Assert.Contains(Save(headerContext, c => ((JobBalancesContainer)c).JobBalances = headerBalances), m => m.PrimaryCode == (int)StandIn.RuleCode.NotAHeader);
+            // One message, on the refused row's opening balance.
+            var refused = Assert.Single(Save(headerContext, c => ((JobBalancesContainer)c).JobBalances = headerBalances));
+            Assert.Equal((headerBalances[0], nameof(UIJobBalance.OpeningBalance), (int)StandIn.RuleCode.NotAHeader), (((UIJobBalance)refused.UIObject).BusinessObject, refused.PropertyName, refused.PrimaryCode));
         }
 
         [Fact]
