@@ -133,6 +133,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SettleSaleReturn,
         ReceiveRefund,
         LinkedDocument,
+        WagesGroupPayrollCategory,
+        HourlyGroupPayrollCategory,
 
         // The company's preferences, cached and refreshed as one set.
         PreferenceSet = CompanyPreference,
