@@ -207,28 +207,29 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("ApplyDebit");
             var supplier = Supplier(companyFile, "Acme Supplies");
-            var debitId = SaveBill(companyFile, supplier, -30m);
-            var billId = SaveBill(companyFile, supplier, 100m);
+            var debitId = SaveBill(companyFile, supplier, -40m);
+            var billId = SaveBill(companyFile, supplier, 176.41m);
 
-            var context = (ApplyToPurchaseContext)companyFile.GetNewContext(UIViewType.ApplyToPurchase);
-            var settlement = new UISettlePurchaseReturnEvent(context.GetNewApplyToPurchaseContainerObject(debitId).SettlePurchaseReturnEvent);
-            settlement.SetContext(context);
-            settlement.LinkedPurchase = context.CreateService<IIntPurchaseEventService>().GetItemById(debitId);
-            var line = settlement.Lines.OfType<UISettlePurchaseReturnEventLineInput>().Single();
-            Assert.Equal(billId, line.PurchaseId);
-            var purchaseLine = context.CreateService<ISettlePurchaseReturnEventService>().GetNewPurchaseEventLine();
-            purchaseLine.PurchaseEventId = billId;
-            line.InjectNewPurchaseLine(purchaseLine);
-            context.SetContainerContents += args => ((ApplyToPurchaseContainer)args.Container).SettlePurchaseReturnEvent = settlement.BusinessObject;
+            // The screen opens on the debit and lists the open bill; an amount is applied to its row.
+            void Apply(decimal amount)
+            {
+                var context = (ApplyToPurchaseContext)companyFile.GetNewContext(UIViewType.ApplyToPurchase);
+                var settlement = new UISettlePurchaseReturnEvent(context.GetNewApplyToPurchaseContainerObject(debitId).SettlePurchaseReturnEvent);
+                settlement.SetContext(context);
+                settlement.LinkedPurchase = context.CreateService<IIntPurchaseEventService>().GetItemById(settlement.BusinessObject.PurchaseEventId.Value);
+                var line = settlement.Lines.OfType<UISettlePurchaseReturnEventLineInput>().Single();
+                Assert.Equal(billId, line.PurchaseId);
+                Assert.Equal(194.05m, line.TotalOwed);
+                line.AppliedAmount = amount;
+                context.SetContainerContents += args => ((ApplyToPurchaseContainer)args.Container).SettlePurchaseReturnEvent = settlement.BusinessObject;
+                context.ProcessContainerObject();
+            }
 
-            // The debit holds 33.00 (30.00 and its tax): applying more is not saved.
-            line.AppliedAmount = 50m;
-            context.ProcessContainerObject();
-            Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
-
-            line.AppliedAmount = 33m;
-            context.ProcessContainerObject();
-            Assert.Equal(77m, Registered(companyFile, billId).BalanceDue);
+            // The debit holds 44.00 (40.00 and its tax): applying more is not saved.
+            Apply(50m);
+            Assert.Equal(194.05m, Registered(companyFile, billId).BalanceDue);
+            Apply(44m);
+            Assert.Equal(150.05m, Registered(companyFile, billId).BalanceDue);
             Assert.Equal(0m, Registered(companyFile, debitId).BalanceDue);
         }
 

@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.Accounting;
+using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
@@ -338,47 +339,35 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("ApplyToSale");
             var customer = Customer(companyFile, "Harbour Traders");
             var ids = new List<int>();
-            foreach (var amount in new[] { 100m, -20m })
+            foreach (var line in new[] { (194.05m, "FRE"), (-40m, "GST") })
             {
                 var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+                Save(sale, NewInvoice(companyFile, sale, customer, line));
                 ids.Add(sale.SavedSaleId);
             }
-            Assert.Equal(-22m, Row(companyFile, customer, "00000002").BalanceDue);
+            Assert.Equal(-44m, Row(companyFile, customer, "00000002").BalanceDue);
 
-            UISettleSaleReturnEvent Settle(out ApplyToSaleContext context)
-            {
-                var creditContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                var apply = (ApplyToSaleContext)companyFile.GetNewContext(UIViewType.ApplyToSale);
-                var settlement = new UISettleSaleReturnEvent(apply.GetContainerObject(ids[1]).SettleSaleReturnEvent);
-                settlement.SetContext(apply);
-                settlement.LinkedSale = creditContext.GetSaleEventContainerById(ids[1], false).SaleEvent;
-                apply.SetContainerContents += args => ((ApplyToSaleContainer)args.Container).SettleSaleReturnEvent = settlement.BusinessObject;
-                apply.ProcessValidationMessages += args => args.Proceed = false;
-                context = apply;
-                return settlement;
-            }
-
-            // The open invoice is listed; the screen joins it to the settlement and gives it a line before an
-            // amount is applied.
+            // The screen opens on the credit and lists the open invoice; an amount is applied to its row.
             void Apply(decimal amount)
             {
-                var settlement = Settle(out var context);
+                var context = (ApplyToSaleContext)companyFile.GetNewContext(UIViewType.ApplyToSale);
+                var settlement = new UISettleSaleReturnEvent(context.GetContainerObject(ids[1]).SettleSaleReturnEvent);
+                settlement.SetContext(context);
+                settlement.LinkedSale = context.CreateService<IIntSaleEventService>().GetItemById(settlement.BusinessObject.SaleEventId.Value);
                 var row = settlement.Lines.Single();
                 Assert.Equal("00000001", row.LinkedInvoiceNumber);
-                var line = context.CreateService<ISettleSaleReturnEventService>().GetNewSaleEventLine();
-                line.SaleEventId = row.SaleId;
-                ((UISettleSaleReturnEventLineInput)row).InjectParentEvent(settlement);
-                ((UISettleSaleReturnEventLineInput)row).InjectNewSaleLine(line);
+                Assert.Equal(194.05m, row.TotalDue);
                 row.AppliedAmount = amount;
+                context.SetContainerContents += args => ((ApplyToSaleContainer)args.Container).SettleSaleReturnEvent = settlement.BusinessObject;
+                context.ProcessValidationMessages += args => args.Proceed = false;
                 context.ProcessContainerObject();
             }
 
             // More than the credit holds is not applied.
-            Assert.Throws<HuxleyUIException>(() => Apply(30m));
-            Assert.Equal(110m, Row(companyFile, customer, "00000001").BalanceDue);
-            Apply(22m);
-            Assert.Equal(88m, Row(companyFile, customer, "00000001").BalanceDue);
+            Assert.Throws<HuxleyUIException>(() => Apply(50m));
+            Assert.Equal(194.05m, Row(companyFile, customer, "00000001").BalanceDue);
+            Apply(44m);
+            Assert.Equal(150.05m, Row(companyFile, customer, "00000001").BalanceDue);
             Assert.Equal(0m, Row(companyFile, customer, "00000002").BalanceDue);
         }
 

@@ -409,6 +409,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                             {
                                 var newItem = BuildUIObject<IPurchaseDiscountSummary, UISettlePurchaseReturnEventLineInput>(line);
                                 newItem.InjectParentEvent(this);
+                                var purchaseLine = SettlePurchaseReturnEventService.GetNewPurchaseEventLine();
+                                purchaseLine.PurchaseEventId = line.Id;
+                                purchaseLine.AccountId = GetTradeCreditorsAccountId();
+                                newItem.InjectNewPurchaseLine(purchaseLine);
                                 ll.Add(newItem);
                             }
                         }

@@ -365,7 +365,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 							lines = lines.Union(_closedSales);
 
 						foreach (var oli in lines)
-							lsuis.Add(BuildUIObject<ISaleDiscountSummary, UISettleSaleReturnEventLineInput>(oli));
+						{
+							var line = BuildUIObject<ISaleDiscountSummary, UISettleSaleReturnEventLineInput>(oli);
+							line.InjectParentEvent(this);
+							var newSaleLine = SettleSaleReturnEventService.GetNewSaleEventLine();
+							newSaleLine.SaleEventId = oli.Id;
+							newSaleLine.AccountId = GetTradeDebitorsAccountId();
+							line.InjectNewSaleLine(newSaleLine);
+							lsuis.Add(line);
+						}
 					}
 					else
 					{
