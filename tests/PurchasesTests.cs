@@ -233,6 +233,28 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void DebitsAppliedAutomaticallyLowerWhatThePaymentOwes()
+        {
+            var companyFile = Start.SignIn("AutoApplyDebit");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var debitId = SaveBill(companyFile, supplier, -30m);
+            var billId = SaveBill(companyFile, supplier, 100m);
+
+            // The 33.00 debit goes against the 110.00 bill; once applied there is nothing left to apply.
+            var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            Assert.True(pay.AutoApplyToPurchaseDebit(supplier, System.DateTime.Today));
+            Assert.False(pay.AutoApplyToPurchaseDebit(supplier, System.DateTime.Today));
+            Assert.Equal(0m, Registered(companyFile, debitId).BalanceDue);
+
+            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
+            payment.SetContext(pay);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var line = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
+            Assert.Equal(77m, line.BusinessObject.BalanceDue);
+            Assert.Equal(77m, Registered(companyFile, billId).BalanceDue);
+        }
+
+        [Fact]
         public void HistoricalPurchaseSplitsTheTaxOutOfItsTotalAndIsSaved()
         {
             var companyFile = Start.SignIn("Historical");

@@ -333,6 +333,41 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ADepositOnASaleOrderIsTakenOffWhatTheOrderOwes()
+        {
+            var companyFile = Start.SignIn("OrderDeposit");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            context.SaleFormType = EnterSalesFormType.Order;
+            var order = new UISaleOrderPayment(context.GetCompositeObjectNewSaleOrderContainer(null).SaleOrder);
+            order.SetContext(context);
+            order.Card = order.BuildLookup<UICardLookup, ICardLookup>(customer);
+            order.Lines.AddNew();
+            var line = (UISaleOrderLine)order.Lines.Last();
+            line.Account = Account(companyFile, context, "Sales");
+            line.Amount = 200m;
+            line.TaxCode = TaxCode(companyFile, context, "GST");
+            context.SetContainerContents += args => ((SaleOrderContainer)args.Container).SaleOrder = order.BusinessObject;
+            context.ProcessContainerObject();
+
+            // The payment lists the order at 220.00; 50.00 of it is paid as a deposit.
+            var payment = NewPayment(companyFile, customer, out var paying);
+            var deposit = payment.Lines.Single();
+            Assert.Equal(Presentation.API.PresentationEntities.SaleRegisterType.Order, deposit.LineType);
+            payment.AmountReceived = 50m;
+            deposit.AppliedAmount = 50m;
+            paying.ProcessContainerObject();
+
+            Assert.Equal(170m, NewPayment(companyFile, customer, out _).Lines.Single().SaleAmount);
+            var reloaded = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+            var saved = new UIReceivePaymentEvent(reloaded.GetContainerObject(paying.SavedReceivePaymentId.Value).ReceivePayment);
+            saved.SetContext(reloaded);
+            var savedLine = saved.Lines.OfType<UIReceivePaymentToSaleOrderLine>().Single();
+            Assert.Equal(order.EventId, savedLine.LinkedInvoiceNumber);
+            Assert.Equal(50m, savedLine.AppliedAmount);
+        }
+
+        [Fact]
         public void CreditIsAppliedToAnOpenInvoiceButNotBeyondWhatIsLeftOfIt()
         {
             var companyFile = Start.SignIn("ApplyToSale");

@@ -75,6 +75,7 @@ namespace VALNEVIK.Huxley.StandIn
             var liabilities = Account(data, "2-0000", "Liabilities", null, true);
             var tradeCreditors = Account(data, "2-1510", "Trade Creditors", liabilities, false);
             var gstCollected = Account(data, "2-1310", "GST Collected", liabilities, false);
+            var customerDeposits = Account(data, "2-1400", "Customer Deposits", liabilities, false);
             var equity = Account(data, "3-0000", "Equity", null, true);
             Account(data, "3-8000", "Retained Earnings", equity, false);
             Account(data, "3-9000", "Current Year Earnings", equity, false);
@@ -121,6 +122,7 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.TradeDebitors, tradeDebtors);
             DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
             DefaultAccount(data, DefaultAccountSettingType.DepositsTakenOnPurchaseOrders, depositsPaid);
+            DefaultAccount(data, DefaultAccountSettingType.LiabilityAccountCustomerDeposits, customerDeposits);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {

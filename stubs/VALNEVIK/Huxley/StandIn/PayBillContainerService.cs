@@ -189,11 +189,42 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The stand-in keeps no supplier debits to apply automatically.
+        /// Settles each of the supplier's debits against its open bills, oldest first, as the apply
+        /// to purchase screen would; true when anything was applied.
         /// </summary>
         public bool AutoApplyToPurchaseDebit(int cardId, DateTime dateOccurred)
         {
-            return false;
+            var applying = new ApplyToPurchaseContainerService(CompanyFile);
+            var applied = false;
+            foreach (var debit in Bills(cardId).Where(b => PurchaseEvents.BalanceDue(b) < 0m).ToList())
+            {
+                var available = -PurchaseEvents.BalanceDue(debit);
+                var lines = new List<ISettlePurchaseReturnEventLineBase>();
+                foreach (var bill in Bills(cardId).Where(b => PurchaseEvents.BalanceDue(b) > 0m && available > 0m))
+                {
+                    var amount = Math.Min(available, PurchaseEvents.BalanceDue(bill));
+                    available -= amount;
+                    lines.Add(Record.Create<ISettlePurchaseReturnToPurchaseEventLine>(new Dictionary<string, object>
+                    {
+                        { nameof(ISettlePurchaseReturnToPurchaseEventLine.PurchaseEventId), bill.Id },
+                        { "Amount", BankingEvents.Amount(amount) },
+                    }));
+                }
+                var settlement = Record.Create<ISettlePurchaseReturnEvent>(new Dictionary<string, object>
+                {
+                    { nameof(ISettlePurchaseReturnEvent.PurchaseEventId), (int?)debit.Id },
+                    { "CardId", (int?)cardId },
+                    { "DateOccurred", dateOccurred },
+                    { nameof(ISettlePurchaseReturnEvent.Lines), lines },
+                });
+                applied |= lines.Count > 0 && applying.ProcessContainerApplyToPurchase(new ApplyToPurchaseContainer { SettlePurchaseReturnEvent = settlement }, out _, out _);
+            }
+            return applied;
+        }
+
+        private IEnumerable<IPurchaseEvent> Bills(int cardId)
+        {
+            return Data.List<IPurchaseEvent>(SetType.PurchaseEvent).Where(b => b.CardId == cardId).OrderBy(b => b.DateOccurred).ThenBy(b => b.Id);
         }
     }
 }

@@ -18,8 +18,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Receiving a customer's payment: a new payment for the card, checked (a customer, at least
-    /// one invoice paid, none paid beyond what it owes) and stored; what each line pays is added
-    /// to its invoice's paid-to-date, so the invoice's balance due drops.
+    /// one invoice or order paid, none paid beyond what it owes) and stored; what each line pays is
+    /// added to its invoice's or order's paid-to-date, so its balance due drops.
     /// </summary>
     public class ReceivePaymentContainerService : StandInService, IReceivePaymentContainerService, IReceivePaymentEventService
     {
@@ -112,12 +112,12 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 results.Add(ValidationFinding.Error(payment, "Lines", RuleCode.TooFewLines));
             }
-            foreach (var line in lines.OfType<IReceivePaymentToSaleEventLine>())
+            foreach (var (line, setType, id, name) in Targets(lines))
             {
-                var sale = Data.Get<object>(SetType.InvoiceItem, line.SaleEventId);
+                var sale = Data.Get<object>(setType, id);
                 if (sale == null)
                 {
-                    results.Add(ValidationFinding.Error(line, "SaleEventId", RuleCode.RecordMissing));
+                    results.Add(ValidationFinding.Error(line, name, RuleCode.RecordMissing));
                 }
                 else if (line.Amount.Value > PurchaseEvents.BalanceDue(sale))
                 {
@@ -125,6 +125,15 @@ namespace VALNEVIK.Huxley.StandIn
                 }
             }
             return results;
+        }
+
+        /// <summary>
+        /// What each line pays: an invoice, or a deposit on an order.
+        /// </summary>
+        private static IEnumerable<(IReceivePaymentEventLineBase Line, SetType SetType, int Id, string Name)> Targets(IEnumerable<IReceivePaymentEventLineBase> lines)
+        {
+            return lines.OfType<IReceivePaymentToSaleEventLine>().Select(l => ((IReceivePaymentEventLineBase)l, SetType.InvoiceItem, l.SaleEventId, "SaleEventId"))
+                .Concat(lines.OfType<IReceivePaymentToSaleOrderLine>().Select(l => ((IReceivePaymentEventLineBase)l, SetType.SaleOrderItem, l.SaleOrderId, "SaleOrderId")));
         }
 
         private bool Receive(IReceivePaymentContainer container, out IList<IValidationResult> results, out int? savedId, out string savedEventId, out List<int> paidSales)
@@ -138,10 +147,13 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
-            foreach (var line in payment.Lines.OfType<IReceivePaymentToSaleEventLine>().Where(l => l.Amount.Value != 0m))
+            foreach (var (line, setType, id, _) in Targets(payment.Lines.Where(l => l.Amount.Value != 0m)))
             {
-                PurchaseSummaries.ApplyPayment(Data, SetType.InvoiceItem, line.SaleEventId, line.Amount.Value, payment.DateOccurred);
-                paidSales.Add(line.SaleEventId);
+                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred);
+                if (setType == SetType.InvoiceItem)
+                {
+                    paidSales.Add(id);
+                }
             }
             Record.Set(payment, "IsNew", false);
             var saved = BankingEvents.Save(Data, SetType.ReceivePayment, payment);

@@ -13,8 +13,8 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// A customer's invoices as the rows a payment or credit is applied to: open ones still owe
-    /// something, closed ones are paid in full. Balances come from the invoices' lines and what
+    /// A customer's invoices and orders as the rows a payment or credit is applied to: open ones
+    /// still owe something, closed ones are paid in full. Balances come from their lines and what
     /// has been paid on them.
     /// </summary>
     public class SalesPresentationService : StandInService, IPresentationSalesService
@@ -25,13 +25,22 @@ namespace VALNEVIK.Huxley.StandIn
 
         public static ISaleDiscountSummary Summary(object sale)
         {
+            return Summary(sale, SaleRegisterType.Sale);
+        }
+
+        /// <summary>
+        /// An invoice or an order as a row to apply to: an order's balance is its total less the
+        /// deposits paid on it.
+        /// </summary>
+        private static ISaleDiscountSummary Summary(object sale, SaleRegisterType type)
+        {
             var balance = PurchaseEvents.BalanceDue(sale);
             var date = Record.Get<DateTime>(sale, "DateOccurred");
             return Record.Create<ISaleDiscountSummary>(new Dictionary<string, object>
             {
                 { nameof(ISaleDiscountSummary.Id), Record.Get<int>(sale, "Id") },
                 { nameof(ISaleDiscountSummary.Uid), Record.Get<Guid?>(sale, "UID") },
-                { nameof(ISaleDiscountSummary.SaleType), SaleRegisterType.Sale },
+                { nameof(ISaleDiscountSummary.SaleType), type },
                 { nameof(ISaleDiscountSummary.Status), balance == 0m ? SaleRegisterStatus.Closed : SaleRegisterStatus.Open },
                 { nameof(ISaleDiscountSummary.EventId), Record.Get<string>(sale, "EventId") },
                 { nameof(ISaleDiscountSummary.CustomerPurchaseOrderIdentifier), Record.Get<string>(sale, "ReferenceForCard") },
@@ -42,9 +51,9 @@ namespace VALNEVIK.Huxley.StandIn
             });
         }
 
-        private IEnumerable<object> Invoices(int cardId, int? categoryId = null)
+        private IEnumerable<object> Invoices(int cardId, int? categoryId = null, SetType setType = SetType.InvoiceItem)
         {
-            return Data.List<object>(SetType.InvoiceItem)
+            return Data.List<object>(setType)
                 .Where(s => Record.Get<int?>(s, "CardId") == cardId)
                 .Where(s => !categoryId.HasValue || Record.Get<int?>(s, "CategoryId") == categoryId)
                 .OrderBy(s => Record.Get<DateTime>(s, "DateOccurred"));
@@ -57,7 +66,9 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IEnumerable<ISaleDiscountSummary> GetSaleOpenDiscount(int cardId, int? categoryId)
         {
-            return Invoices(cardId, categoryId).Where(s => PurchaseEvents.BalanceDue(s) > 0m).Select(Summary).ToList();
+            return Invoices(cardId, categoryId).Where(s => PurchaseEvents.BalanceDue(s) > 0m).Select(Summary)
+                .Concat(Invoices(cardId, categoryId, SetType.SaleOrderItem).Where(s => PurchaseEvents.BalanceDue(s) > 0m).Select(s => Summary(s, SaleRegisterType.Order)))
+                .ToList();
         }
 
         public IEnumerable<ISaleDiscountSummary> GetSaleClosedDiscount(int cardId)
@@ -76,12 +87,10 @@ namespace VALNEVIK.Huxley.StandIn
             return sale == null ? null : Summary(sale);
         }
 
-        /// <summary>
-        /// Deposits on orders are not kept by the stand-in.
-        /// </summary>
         public ISaleDiscountSummary GetSaleOrderDiscountById(int saleOrderId)
         {
-            return null;
+            var order = Data.Get<object>(SetType.SaleOrderItem, saleOrderId);
+            return order == null ? null : Summary(order, SaleRegisterType.Order);
         }
 
         public ICardSaleSummary GetCardSaleSummary(int cardId)

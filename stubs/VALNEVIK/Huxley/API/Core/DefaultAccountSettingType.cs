@@ -34,7 +34,6 @@ namespace VALNEVIK.Huxley.API.Core
         Electronic,
         TradeDebitors,
         PurchasesFreightExpenseAccount,
-        DepositsCollected,
         PurchaseDepositPartPayment,
         CollectionAmount,
         TradeCreditors,
@@ -46,5 +45,7 @@ namespace VALNEVIK.Huxley.API.Core
         // The sale screens read the freight income account the linked accounts screen sets under these names.
         Freight = IncomeAccountFreight,
         SalesDefaultFreightAccount = IncomeAccountFreight,
+        // A payment's deposit on an order goes to the customer deposits account set there.
+        DepositsCollected = LiabilityAccountCustomerDeposits,
     }
 }
