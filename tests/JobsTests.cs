@@ -198,11 +198,7 @@ namespace VALNEVIK.Huxley.Tests
             budget.Budget = 8000m;
             Assert.Empty(Save(context, c =>
             {
-                ((JobBalancesContainer)c).JobBalances = balances.Select(b =>
-                {
-                    b.BusinessObject.OpeningBalance = b.OpeningBalance;
-                    return b.BusinessObject;
-                }).ToList();
+                ((JobBalancesContainer)c).JobBalances = balances.Select(b => b.BusinessObject).ToList();
                 ((JobBalancesContainer)c).JobBudgets = new[] { budget.BusinessObject };
             }));
 

@@ -10,8 +10,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Base.Support;
 namespace VALNEVIK.Huxley.UI.Model.Facades.Jobs
 {
     /// <summary>
-    /// Opening balance of a job against one account; edits are held on this object and not written
-    /// back to the business object.
+    /// Opening balance of a job against one account.
     /// </summary>
     public class UIJobBalance : UIEntity<IJobBalance>
     {
@@ -76,6 +75,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Jobs
                 // Marked dirty on every assignment, even when the value is the same.
                 IsDirty = true;
                 _openingBalance = value;
+                BusinessObject.OpeningBalance = value;
             }
         }
     }
