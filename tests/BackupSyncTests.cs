@@ -109,6 +109,29 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void BacksUpAndRestoresThroughTheLibraryServerIntoANewFileThatOpensWithTheBackedUpRecords()
+        {
+            var companyFile = Open("NetworkRestore", out var application);
+            var name = CompanyName(companyFile);
+            var folder = NewFolder();
+            var zip = Path.Combine(folder, "backup.zip");
+            using (var backup = (BackupContext)companyFile.GetNewContext(UIViewType.Backup))
+            {
+                new ClientServerBackupManager(backup).Backup(zip, "secret", Guid.NewGuid());
+            }
+
+            var restore = (RestoreContext)application.GetNewContext(UIViewType.Restore);
+            restore.IsOnline = false;
+            var backupInfo = restore.RestoreManager.CheckBackupInfo(zip);
+            restore.RestoreManager.Restore(new RestoreInfo { IsLocalAccessMode = false, ServerAddress = "office", FolderPath = folder, BackupFileName = backupInfo.FileName, RestoreFileName = "Network.myox" }, zip, "secret");
+
+            var restored = restore.GetCompanyFile(new StandInConnection(Path.Combine(folder, "Network.myox")));
+            Assert.True(restored.Login("Administrator", string.Empty));
+            Assert.Equal(name, CompanyName(restored));
+            Assert.False(File.Exists(Path.Combine(ClientNetworkHelper.GetRestoreSharePath(restore, "office", 0), "backup.zip")));
+        }
+
+        [Fact]
         public void BackupAndRestoreRefuseWhatTheyCannotDo()
         {
             var companyFile = Open("Refuse", out var application);

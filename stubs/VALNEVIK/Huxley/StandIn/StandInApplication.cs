@@ -33,6 +33,8 @@ namespace VALNEVIK.Huxley.StandIn
             });
             ConfigurationSettings = Record.Create<IHuxleyConfigurationSettings>();
             CloudContext = Record.Create<ICloudContext>();
+            // The library server of this machine runs beside the application.
+            new LibraryService();
         }
 
         public IApplicationLicence Licence => _licence;

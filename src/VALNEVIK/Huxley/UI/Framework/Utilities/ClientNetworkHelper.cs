@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.Utilities.Context;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
 {
@@ -17,6 +19,12 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
         public const string BackupShareName = "Backups";
 
         public const string RestoreShareName = "Restores";
+
+        /// <summary>
+        /// The setting that points the library server's shares at a folder on this machine
+        /// (relative to the program's folder); without it they are the server's network shares.
+        /// </summary>
+        public const string LibraryServerSharesSetting = "LibraryServerShares";
 
         public static string GetLocalServerName()
         {
@@ -46,7 +54,8 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
         private static string GetSharePath(string server, string shareName)
         {
-            return @"\\" + server + @"\" + shareName;
+            var folder = ConfigurationHelper.GetAppSettingStatic<string>(LibraryServerSharesSetting);
+            return folder != null ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder, shareName) : @"\\" + server + @"\" + shareName;
         }
     }
 }
