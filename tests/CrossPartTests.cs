@@ -2,14 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
+using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
@@ -173,21 +176,8 @@ namespace VALNEVIK.Huxley.Tests
                 { "1-1110", 1285m }, { "1-1210", 100m }, { "1-1310", 429m }, { "1-1330", 50m }, { "2-1510", 165m },
                 { "2-1310", 109m }, { "3-8000", 1000m }, { "4-1000", 1090m }, { "5-1000", 500m },
             };
-            Dictionary<int, decimal> balances;
-            using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
-            {
-                balances = context.GetBalancesAccountContainer(true).AccountBalances.ToDictionary(b => b.AccountId, b => b.CurrentBalance.Value);
-            }
-            Assert.Equal(expected.Values, expected.Keys.Select(k => balances[accounts[k]]));
-
-            // The transaction journal's rows net to each account's balance.
-            var credits = AccountsTests.Accounts(companyFile).Where(a => !a.IsHeader).ToDictionary(a => a.Identifier, a => a.IsCredit);
-            using (var context = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
-            {
-                var rows = context.GetTransactionsByAccount(null, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions;
-                var net = credits.Keys.Select(k => rows.Where(r => r.Account == k).Sum(r => ((r.Debit ?? 0m) - (r.Credit ?? 0m)) * (credits[k] ? -1 : 1))).ToList();
-                Assert.Equal(credits.Keys.Select(k => balances[accounts[k]]), net);
-            }
+            var balances = BalancesTheJournalRowsNetTo(companyFile);
+            Assert.Equal(expected.Values, expected.Keys.Select(k => balances[k]));
 
             // The bank register runs to the cheque account's balance; the job earned the billed 190.
             using (var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister))
@@ -198,6 +188,96 @@ namespace VALNEVIK.Huxley.Tests
             }
             var summary = JobsTests.Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
             Assert.Equal(190m, summary.CurrentBalanceIncome);
+        }
+
+        [Fact]
+        public void StockEntriesAndBankedPaymentsPostToTheLedgerAndTheJournalRowsNetToTheBalances()
+        {
+            var companyFile = Start.SignIn("CrossStock");
+            var cheque = AccountsTests.Accounts(companyFile).Single(a => a.Identifier == "1-1110").Id;
+
+            // 40 widgets in at 4.80 and 10 parts at 1.50 against inventory adjustments; 3 kits
+            // built of 2 parts each.
+            var widget = SalesTests.StockedItem(companyFile, "W-1", 14.50m, "GST", 40m, 4.80m);
+            var part = InventoryTests.NewItem(companyFile, "P-1", "Part");
+            InventoryTests.Adjust(companyFile, part, 10m, 1.50m);
+            InventoryTests.NewItem(companyFile, "K-1", "Kit", item =>
+            {
+                item.InventoriedItem.ItemAutoBuild.QuantityBuilt = 1;
+                item.InventoriedItem.ItemAutoBuild.ItemAutoBuildLine.AddNew();
+                var component = item.InventoriedItem.ItemAutoBuild.ItemAutoBuildLine.Single();
+                component.ComponentInventoriedItemId = part;
+                component.ComponentQuantity = 2;
+            });
+            InventoryTests.Build(companyFile, 3);
+
+            // 6 widgets sold at 14.50 + GST, paid with no account named, so into undeposited funds.
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = SalesTests.NewInvoice(companyFile, sale, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            SalesTests.AddItem(invoice, widget, 6m);
+            SalesTests.Save(sale, invoice);
+            var receive = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+            var payment = new UIReceivePaymentEvent(receive.GetNewContainerObjectForCard(customer).ReceivePayment);
+            payment.SetContext(receive);
+            payment.AmountReceived = 95.70m;
+            payment.Lines.Single().AppliedAmount = 95.70m;
+            receive.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = payment.BusinessObject;
+            receive.ProcessContainerObject();
+
+            // The bank deposit lists the payment and takes it into the cheque account.
+            var depositContext = (PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit);
+            var container = depositContext.GetNewContainerObject();
+            var waiting = new UIPrepareBankDepositSummary(container.PrepareBankDepositSummaries.Single());
+            Assert.Equal(95.70m, waiting.Amount.Value);
+            waiting.DepositCheckState = true;
+            var deposit = container.CashReceiptEvent;
+            deposit.AccountId = cheque;
+            deposit.Lines.Add(waiting.LinkedCashReceiptLine.BusinessObject);
+            depositContext.SetContainerContents += args => ((PrepareBankDepositContainer)args.Container).CashReceiptEvent = deposit;
+            depositContext.ProcessContainerObject();
+            Assert.Empty(((PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit)).GetNewContainerObject().PrepareBankDepositSummaries);
+
+            // Worked out by hand: inventory 192 + 15 - 9 + 9 - 6 x 4.80, what 34 widgets, 4 parts
+            // and 3 kits are worth; adjustments -(192 + 15); cost of sales 6 x 4.80; sales 87, GST
+            // 8.70; debtors 95.70 - 95.70; undeposited funds 95.70 - 95.70; cheque 95.70.
+            var expected = new Dictionary<string, decimal>
+            {
+                { "1-1400", 178.20m }, { "5-3000", -207m }, { "5-1000", 28.80m }, { "4-1000", 87m },
+                { "2-1310", 8.70m }, { "1-1310", 0m }, { "1-1210", 0m }, { "1-1110", 95.70m },
+            };
+            var balances = BalancesTheJournalRowsNetTo(companyFile);
+            Assert.Equal(expected.Values, expected.Keys.Select(k => balances[k]));
+
+            // The build moved the parts' 9.00 out of inventory and the kits' 9.00 in.
+            using (var context = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = context.GetTransactionsByAccount(null, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions.Where(r => r.EventIdentifier == "IJ000003").ToList();
+                Assert.Equal(new[] { "1-1400", "1-1400" }, rows.Select(r => r.Account));
+                Assert.Equal(new decimal?[] { 9m, 9m }, rows.Select(r => r.Credit ?? r.Debit));
+            }
+        }
+
+        /// <summary>
+        /// Each account's balance on the balances screen, by number, after checking that the
+        /// transaction journal's rows net to it.
+        /// </summary>
+        private static Dictionary<string, decimal> BalancesTheJournalRowsNetTo(IUICompanyFile companyFile)
+        {
+            var accounts = AccountsTests.Accounts(companyFile).Where(a => !a.IsHeader).ToList();
+            Dictionary<int, decimal> balances;
+            using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
+            {
+                balances = context.GetBalancesAccountContainer(true).AccountBalances.ToDictionary(b => b.AccountId, b => b.CurrentBalance.Value);
+            }
+            using (var context = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = context.GetTransactionsByAccount(null, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions;
+                var net = accounts.Select(a => rows.Where(r => r.Account == a.Identifier).Sum(r => ((r.Debit ?? 0m) - (r.Credit ?? 0m)) * (a.IsCredit ? -1 : 1))).ToList();
+                Assert.Equal(accounts.Select(a => balances[a.Id]), net);
+            }
+            return accounts.ToDictionary(a => a.Identifier, a => balances[a.Id]);
         }
     }
 }

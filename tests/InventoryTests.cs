@@ -219,7 +219,7 @@ namespace VALNEVIK.Huxley.Tests
         /// <summary>
         /// Builds the given number of each auto-build item through the build items screen.
         /// </summary>
-        private static void Build(IUICompanyFile companyFile, int quantity)
+        internal static void Build(IUICompanyFile companyFile, int quantity)
         {
             var summaries = ((AutoBuildItemContext)companyFile.GetNewContext(UIViewType.AutoBuildItem)).GetAutoBuildItemSummary().Select(s => new UIAutoBuildItemSummary(s)).ToList();
             summaries.ForEach(s => s.QuantityToBeBuilt = quantity);

@@ -68,7 +68,7 @@ namespace VALNEVIK.Huxley.StandIn
             // Chart of accounts: headers, then the accounts the defaults and tax codes point at.
             var assets = Account(data, "1-0000", "Assets", null, true);
             Account(data, "1-1110", "Cheque Account", assets, false);
-            Account(data, "1-1210", "Undeposited Funds", assets, false);
+            var undepositedFunds = Account(data, "1-1210", "Undeposited Funds", assets, false);
             var tradeDebtors = Account(data, "1-1310", "Trade Debtors", assets, false);
             var gstPaid = Account(data, "1-1330", "GST Paid", assets, false);
             var depositsPaid = Account(data, "1-1600", "Deposits Paid", assets, false);
@@ -121,6 +121,8 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.TradeDebitors, tradeDebtors);
             DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
             DefaultAccount(data, DefaultAccountSettingType.DepositsTakenOnPurchaseOrders, depositsPaid);
+            // Receipts not yet banked wait in undeposited funds.
+            DefaultAccount(data, DefaultAccountSettingType.BankAccountUndepositedFunds, undepositedFunds);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {

@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -67,7 +68,8 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// The lines of every stored entry, in date order: general journals, spend and receive
         /// money, transfers, sales and customer payments, bills and bill payments, pays, pay
-        /// liability payments and super payments.
+        /// liability payments and super payments, inventory adjustments and builds. A sale of a
+        /// stocked item also moves its cost from the item's asset account to its cost of sales.
         /// </summary>
         public static IEnumerable<Line> Lines(CompanyFileData data)
         {
@@ -75,6 +77,10 @@ namespace VALNEVIK.Huxley.StandIn
             var taxCodes = data.List<ITaxCode>(SetType.TaxCodeSet).ToDictionary(t => t.Id);
             var debtors = DefaultAccount(data, DefaultAccountSettingType.TradeDebitors);
             var creditors = DefaultAccount(data, DefaultAccountSettingType.TradeCreditors);
+            var items = data.List<IItem>(SetType.ItemItem).ToDictionary(i => i.Id);
+            var sold = InventoryLedger.Movements(data).Where(m => m.Type == InventorySourceType.Sale && m.Value != 0m).ToList();
+            // A customer payment saved with no account waits in undeposited funds.
+            var undeposited = DefaultAccount(data, DefaultAccountSettingType.BankAccountUndepositedFunds);
             var lines = new List<Line>();
             foreach (var payment in data.List<object>(SetType.CashPaymentEvent))
             {
@@ -100,11 +106,13 @@ namespace VALNEVIK.Huxley.StandIn
             // A historical sale or bill is part of its card's opening balance and posts nothing.
             foreach (var sale in data.List<object>(SetType.InvoiceItem).Where(s => !Record.Get<bool>(s, "IsHistorical")))
             {
-                lines.AddRange(Entry(5, sale, SourceJournalType.Sales, Balanced(debtors, false, Allocations(sale, taxCodes, true, 0))));
+                var id = Record.Get<int>(sale, "Id");
+                var costs = sold.Where(m => m.EventRecordId == id).SelectMany(m => new[] { Side(items[m.ItemId].CostOfSalesAccountId, -m.Value, null), Side(items[m.ItemId].AssetAccountId, m.Value, null) });
+                lines.AddRange(Entry(5, sale, SourceJournalType.Sales, Balanced(debtors, false, Allocations(sale, taxCodes, true, 0)).Concat(costs)));
             }
             foreach (var payment in data.List<object>(SetType.ReceivePayment))
             {
-                lines.AddRange(Entry(6, payment, SourceJournalType.CashReceipt, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, false, Allocations(payment, taxCodes, true, debtors))));
+                lines.AddRange(Entry(6, payment, SourceJournalType.CashReceipt, Balanced(Record.Get<int?>(payment, "AccountId") ?? undeposited, false, Allocations(payment, taxCodes, true, debtors))));
             }
             foreach (var bill in data.List<object>(SetType.PurchaseEvent).Where(p => !Record.Get<bool>(p, "IsHistorical")))
             {
@@ -122,6 +130,17 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var kind = payment is IPayLiabilityEvent ? 10 : 11;
                 lines.AddRange(Entry(kind, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
+            }
+            // An adjustment moves each item's value in its asset account against the line's account;
+            // a build moves the components' value out of and the built items' into theirs.
+            foreach (var adjustment in data.List<IInventoryAdjustmentEvent>(SetType.InventoryAdjustmentEvent))
+            {
+                lines.AddRange(Entry(12, adjustment, SourceJournalType.Inventory, adjustment.Lines.Where(l => l.ItemId.HasValue && items.ContainsKey(l.ItemId.Value) && l.TotalAmount != 0m)
+                    .SelectMany(l => new[] { Side(items[l.ItemId.Value].AssetAccountId, l.TotalAmount, null), Side(l.AccountId, -l.TotalAmount, l.JobId) })));
+            }
+            foreach (var build in data.List<IBuildItemEvent>(SetType.BuildItemEvent))
+            {
+                lines.AddRange(Entry(13, build, SourceJournalType.Inventory, build.Lines.Where(l => l.TotalAmount != 0m).Select(l => Side(l.AccountId, l.TotalAmount, l.JobId))));
             }
             foreach (var line in lines)
             {
@@ -188,6 +207,14 @@ namespace VALNEVIK.Huxley.StandIn
                     yield return new Line { AccountId = line.AccountId, IsCredit = line.Amount.Value < 0m, Amount = Math.Abs(line.Amount.Value) };
                 }
             }
+        }
+
+        /// <summary>
+        /// A line of the amount to the account: a debit when it is positive, a credit when negative.
+        /// </summary>
+        private static Line Side(int? accountId, decimal amount, int? jobId)
+        {
+            return new Line { AccountId = accountId ?? 0, IsCredit = amount < 0m, Amount = Math.Abs(amount), JobId = jobId };
         }
 
         /// <summary>

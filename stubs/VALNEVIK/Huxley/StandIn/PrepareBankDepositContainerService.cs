@@ -20,8 +20,6 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public class PrepareBankDepositContainerService : StandInService, IPrepareBankDepositContainerService
     {
-        public const string UndepositedFunds = "Undeposited Funds";
-
         private readonly List<int> _selected = new List<int>();
 
         public PrepareBankDepositContainerService(StandInCompanyFile companyFile) : base(companyFile)
@@ -89,38 +87,47 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Receipts paid into undeposited funds that no deposit has taken yet.
+        /// Receipts and customer payments paid into the undeposited funds linked account (a
+        /// customer payment with no account goes there) that no deposit has taken yet.
         /// </summary>
         private IEnumerable<IPrepareBankDepositSummary> Waiting()
         {
-            var undeposited = Data.Find<IAccount>(SetType.AccountSet, a => a.AccountName == UndepositedFunds);
-            if (undeposited == null)
+            var undeposited = Ledger.DefaultAccount(Data, DefaultAccountSettingType.BankAccountUndepositedFunds);
+            if (undeposited == 0)
             {
-                yield break;
+                return Enumerable.Empty<IPrepareBankDepositSummary>();
             }
             var receipts = Data.List<ICashReceiptEvent>(SetType.CashReceiptEvent).ToList();
-            var deposited = receipts.SelectMany(r => r.Lines.OfType<ICashReceiptEventBankDepositFromCashReceiptLine>()).Select(l => l.CashReceiptEventId).ToList();
-            foreach (var receipt in receipts.Where(r => r.AccountId == undeposited.Id && !deposited.Contains(r.Id)))
+            var depositLines = receipts.SelectMany(r => r.Lines).ToList();
+            var deposited = depositLines.OfType<ICashReceiptEventBankDepositFromCashReceiptLine>().Select(l => l.CashReceiptEventId).ToList();
+            var depositedPayments = depositLines.OfType<ICashReceiptEventBankDepositFromReceivePaymentLine>().Select(l => l.ReceivePaymentEventId).ToList();
+            var waitingReceipts = receipts.Where(r => r.AccountId == undeposited && !deposited.Contains(r.Id))
+                .Select(r => Summary(r, undeposited, Record.Create<ICashReceiptEventBankDepositFromCashReceiptLine>(new Dictionary<string, object> { { nameof(ICashReceiptEventBankDepositFromCashReceiptLine.CashReceiptEventId), (int?)r.Id } })));
+            var waitingPayments = Data.List<IReceivePaymentEvent>(SetType.ReceivePayment).Where(p => (p.AccountId ?? undeposited) == undeposited && !depositedPayments.Contains(p.Id))
+                .Select(p => Summary(p, undeposited, Record.Create<ICashReceiptEventBankDepositFromReceivePaymentLine>(new Dictionary<string, object> { { nameof(ICashReceiptEventBankDepositFromReceivePaymentLine.ReceivePaymentEventId), (int?)p.Id } })));
+            return waitingReceipts.Concat(waitingPayments).ToList();
+        }
+
+        /// <summary>
+        /// The row of a waiting receipt, with the deposit line that takes its amount out of
+        /// undeposited funds.
+        /// </summary>
+        private IPrepareBankDepositSummary Summary(IBusinessEventBase receipt, int undeposited, ICashReceiptEventBankDepositLine line)
+        {
+            var amount = PurchaseEvents.TotalAmount(receipt);
+            Record.Set(line, "AccountId", undeposited);
+            Record.Set(line, "Amount", BankingEvents.Amount(amount));
+            Record.Set(line, "Description", receipt.Memo);
+            return Record.Create<IPrepareBankDepositSummary>(new Dictionary<string, object>
             {
-                var amount = PurchaseEvents.TotalAmount(receipt);
-                var line = Record.Create<ICashReceiptEventBankDepositFromCashReceiptLine>(new Dictionary<string, object>
-                {
-                    { nameof(ICashReceiptEventBankDepositFromCashReceiptLine.CashReceiptEventId), (int?)receipt.Id },
-                    { "AccountId", undeposited.Id },
-                    { "Amount", BankingEvents.Amount(amount) },
-                    { "Description", receipt.Memo },
-                });
-                yield return Record.Create<IPrepareBankDepositSummary>(new Dictionary<string, object>
-                {
-                    { "Id", receipt.Id },
-                    { nameof(IPrepareBankDepositSummary.EventIdentifier), receipt.EventId },
-                    { nameof(IPrepareBankDepositSummary.Date), receipt.DateOccurred },
-                    { nameof(IPrepareBankDepositSummary.Memo), receipt.Memo },
-                    { nameof(IPrepareBankDepositSummary.Amount), amount },
-                    { nameof(IPrepareBankDepositSummary.Checked), _selected.Contains(receipt.Id) },
-                    { nameof(IPrepareBankDepositSummary.NewDepositLine), line },
-                });
-            }
+                { "Id", receipt.Id },
+                { nameof(IPrepareBankDepositSummary.EventIdentifier), receipt.EventId },
+                { nameof(IPrepareBankDepositSummary.Date), receipt.DateOccurred },
+                { nameof(IPrepareBankDepositSummary.Memo), receipt.Memo },
+                { nameof(IPrepareBankDepositSummary.Amount), amount },
+                { nameof(IPrepareBankDepositSummary.Checked), _selected.Contains(receipt.Id) },
+                { nameof(IPrepareBankDepositSummary.NewDepositLine), line },
+            });
         }
 
         private ICompositeObject<IPrepareBankDepositContainer> Composite(IEnumerable<IObjectSetVersion> objectSetVersions, ICashReceiptEvent deposit, List<IPrepareBankDepositSummary> summaries)
