@@ -27,6 +27,13 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 amount.Value = inclusiveAmount.Value - (Record.Get<ITaxTransaction>(line, "TaxTransaction")?.EffectiveTaxAmount?.Value ?? 0m);
             }
+            // On a foreign line the tax in its currency is worked out on its foreign amount.
+            var transaction = Record.Get<ITaxTransaction>(line, "TaxTransaction");
+            if (transaction != null && Record.IsRecord(transaction))
+            {
+                var foreign = inclusiveAmount.HasValue ? null : Record.Get<decimal?>(line, "AmountForeign");
+                Record.Set(transaction, nameof(ITaxTransaction.EffectiveTaxAmountForeign), Math.Round((foreign ?? 0m) * (decimal)taxCode.Rate / 100m, 2, MidpointRounding.AwayFromZero));
+            }
         }
 
         /// <summary>
