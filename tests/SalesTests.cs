@@ -114,6 +114,8 @@ namespace VALNEVIK.Huxley.Tests
         /// </summary>
         internal static int StockedItem(IUICompanyFile companyFile, string number, decimal price, string taxCode, decimal onHand, decimal unitCost)
         {
+            // The company file's loader has filled the item lookups when the file was opened.
+            companyFile.RefreshCache(new[] { SetType.SoldItem, SetType.SoldItemPriceMatrixLine, SetType.PurchasedItem });
             var codeContext = companyFile.GetNewContext(UIViewType.Item);
             var itemId = InventoryTests.NewItem(companyFile, number, number, item =>
             {
@@ -122,8 +124,6 @@ namespace VALNEVIK.Huxley.Tests
                 item.PurchasedItem.BuyTaxCode = TaxCode(companyFile, codeContext, taxCode);
             });
             InventoryTests.Adjust(companyFile, itemId, onHand, unitCost);
-            // The company file's cache loader keeps the item lookups the item lines read.
-            companyFile.RefreshCache(new[] { SetType.SoldItem, SetType.SoldItemPriceMatrixLine, SetType.PurchasedItem });
             return itemId;
         }
 
