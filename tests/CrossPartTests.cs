@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
@@ -16,6 +17,8 @@ using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
+using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -211,6 +214,22 @@ namespace VALNEVIK.Huxley.Tests
             });
             InventoryTests.Build(companyFile, 3);
 
+            // 10 more widgets billed at 5.00 + GST: the widgets now cost (192 + 50) / 50 = 4.84.
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme");
+            var billing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            billing.FormType = EnterPurchasesFormType.PurchaseBill;
+            var itemBill = new UIPurchaseEventPayment(billing.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
+            itemBill.SetContext(billing);
+            itemBill.Card = itemBill.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            itemBill.EnterPurchasesLayoutType = LayoutType.Items;
+            itemBill.Lines.AddNew();
+            var billed = (UIPurchaseEventItemLine)itemBill.Lines.Last();
+            billed.Item = billed.BuildLookup<UIItemLookup, IItemLookup>(widget);
+            billed.UnitCount = 10m;
+            billed.UnitAmount = 5.00m;
+            billing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = itemBill.BusinessObject;
+            billing.ProcessContainerObject();
+
             // 6 widgets sold at 14.50 + GST, paid with no account named, so into undeposited funds.
             var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
             var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
@@ -239,13 +258,14 @@ namespace VALNEVIK.Huxley.Tests
             depositContext.ProcessContainerObject();
             Assert.Empty(((PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit)).GetNewContainerObject().PrepareBankDepositSummaries);
 
-            // Worked out by hand: inventory 192 + 15 - 9 + 9 - 6 x 4.80, what 34 widgets, 4 parts
-            // and 3 kits are worth; adjustments -(192 + 15); cost of sales 6 x 4.80; sales 87, GST
-            // 8.70; debtors 95.70 - 95.70; undeposited funds 95.70 - 95.70; cheque 95.70.
+            // Worked out by hand: inventory 192 + 15 - 9 + 9 + 50 - 6 x 4.84, what 44 widgets, 4
+            // parts and 3 kits are worth; adjustments -(192 + 15); cost of sales 6 x 4.84; GST paid
+            // 5, creditors 55; sales 87, GST collected 8.70; debtors 95.70 - 95.70; undeposited
+            // funds 95.70 - 95.70; cheque 95.70.
             var expected = new Dictionary<string, decimal>
             {
-                { "1-1400", 178.20m }, { "5-3000", -207m }, { "5-1000", 28.80m }, { "4-1000", 87m },
-                { "2-1310", 8.70m }, { "1-1310", 0m }, { "1-1210", 0m }, { "1-1110", 95.70m },
+                { "1-1400", 227.96m }, { "5-3000", -207m }, { "5-1000", 29.04m }, { "1-1330", 5m }, { "2-1510", 55m },
+                { "4-1000", 87m }, { "2-1310", 8.70m }, { "1-1310", 0m }, { "1-1210", 0m }, { "1-1110", 95.70m },
             };
             var balances = BalancesTheJournalRowsNetTo(companyFile);
             Assert.Equal(expected.Values, expected.Keys.Select(k => balances[k]));
