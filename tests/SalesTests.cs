@@ -190,6 +190,36 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void TaxOnAnItemTaxedOnItsSellingPriceIsWorkedOutOnThatPrice()
+        {
+            var companyFile = Start.SignIn("TaxBasis");
+            var customer = Customer(companyFile, "Harbour Traders");
+            companyFile.RefreshCache(new[] { SetType.SoldItem, SetType.SoldItemPriceMatrixLine });
+            var codeContext = companyFile.GetNewContext(UIViewType.Item);
+            var mug = InventoryTests.NewItem(companyFile, "MUG-12", "Mug", item =>
+            {
+                item.SoldItem.BaseSellingPrice = 14.50m;
+                item.SoldItem.SellTaxCode = TaxCode(companyFile, codeContext, "GST");
+                item.SoldItem.TaxBasisPriceLevelId = 0;
+            });
+
+            // Sold at 12.00, the tax is still 10% of 6 x 14.50.
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            var line = AddItem(invoice, mug, 6m);
+            line.UnitAmount = 12.00m;
+            Assert.Equal(72.00m, invoice.SubTotal);
+            Assert.Equal(8.70m, invoice.TaxTotal);
+            Save(context, invoice);
+
+            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal(80.70m, saved.Amount.Value);
+        }
+
+        [Fact]
         public void FreightOnAnInvoiceGoesToTheFreightLinkedAccountWithItsTax()
         {
             var companyFile = Start.SignIn("SaleFreight");

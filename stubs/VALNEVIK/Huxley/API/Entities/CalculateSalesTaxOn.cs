@@ -7,12 +7,13 @@ namespace VALNEVIK.Huxley.API.Entities
         ItemsSelling,
         PriceLevel,
         TaxInclusive,
-        TaxBasisPriceLevel,
-        SellingPrice,
-        OtherBasePrice,
-        Basisitempricelevel,
-        BaseSellingPrice,
-        BasePrice,
-        ActualPrice,
+        // The sale, order and quote lines read the tax basis the item screen sets under these names.
+        TaxBasisPriceLevel = PriceLevel,
+        SellingPrice = ItemsSelling,
+        OtherBasePrice = PriceLevel,
+        Basisitempricelevel = PriceLevel,
+        BaseSellingPrice = ItemsSelling,
+        BasePrice = ItemsSelling,
+        ActualPrice = None,
     }
 }
