@@ -332,6 +332,13 @@ namespace VALNEVIK.Huxley.Tests
                     ((CustomListFieldsAndNamesContainer)c).PriceLevels = container.PriceLevels;
                     ((CustomListFieldsAndNamesContainer)c).CustomFields = container.CustomFields;
                 });
+
+                // A list, a field and a price level each need a name.
+                results.Clear();
+                names.CustomerCustomList3 = " ";
+                names.SupplierCustomField2 = string.Empty;
+                names.PriceLevelB = string.Empty;
+                Assert.Equal(Enumerable.Repeat((int)RuleCode.Required, 3), results.Select(r => r.PrimaryCode));
             }
 
             var lists = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomLists;

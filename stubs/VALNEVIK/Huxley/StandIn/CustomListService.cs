@@ -1,20 +1,18 @@
 // Business-layer stand-in.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The stored custom lists and custom fields. Their names break no business rule; the screens
-    /// check them against each other.
+    /// The stored custom lists and custom fields. Each needs a name; the screens check the names
+    /// against each other.
     /// </summary>
-    public class CustomListService : StandInService, IIntCustomListService, ICustomListService, ICustomFieldService, IValidator
+    public class CustomListService : StandInValidatingService, IIntCustomListService, ICustomListService, ICustomFieldService
     {
         public CustomListService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -35,19 +33,11 @@ namespace VALNEVIK.Huxley.StandIn
             return Data.List<ICustomField>(SetType.CustomFieldItem).ToList();
         }
 
-        public IEnumerable<IValidationResult> Validate(object entity)
+        protected override IEnumerable<IValidationResult> Check(object entity)
         {
-            return Enumerable.Empty<IValidationResult>();
-        }
-
-        public IEnumerable<IValidationResult> Validate(object entity, IEnumerable<string> propertyNames)
-        {
-            return Enumerable.Empty<IValidationResult>();
-        }
-
-        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type entityType)
-        {
-            return Enumerable.Empty<IBusinessRuleDescriptor>();
+            var results = new List<IValidationResult>();
+            ValidationFinding.RequireText(results, entity, "Name", entity is ICustomList list ? list.Name : ((ICustomField)entity).Name);
+            return results;
         }
     }
 }

@@ -1,20 +1,18 @@
 // Business-layer stand-in.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The selling price levels of the company file, in index order. Their names break no
-    /// business rule; the screens check them against each other.
+    /// The selling price levels of the company file, in index order. Each needs a name; the
+    /// screens check the names against each other.
     /// </summary>
-    public class PriceLevelService : StandInService, IPriceLevelService, IIntPriceLevelService, IValidator
+    public class PriceLevelService : StandInValidatingService, IPriceLevelService, IIntPriceLevelService
     {
         public PriceLevelService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -30,19 +28,11 @@ namespace VALNEVIK.Huxley.StandIn
             return Data.Get<IPriceLevel>(SetType.PriceLevelItem, id);
         }
 
-        public IEnumerable<IValidationResult> Validate(object entity)
+        protected override IEnumerable<IValidationResult> Check(object entity)
         {
-            return Enumerable.Empty<IValidationResult>();
-        }
-
-        public IEnumerable<IValidationResult> Validate(object entity, IEnumerable<string> propertyNames)
-        {
-            return Enumerable.Empty<IValidationResult>();
-        }
-
-        public IEnumerable<IBusinessRuleDescriptor> GetValidationRules(Type entityType)
-        {
-            return Enumerable.Empty<IBusinessRuleDescriptor>();
+            var results = new List<IValidationResult>();
+            ValidationFinding.RequireText(results, entity, nameof(IPriceLevel.Name), ((IPriceLevel)entity).Name);
+            return results;
         }
     }
 }
