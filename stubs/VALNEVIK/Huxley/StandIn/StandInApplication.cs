@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Configuration;
@@ -183,7 +184,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public string VersionDescription => Version.ToString(2);
 
-        // The stand-in runs in this process, so there are no server ports.
+        // The stand-in runs in this process, so there are no server ports; the locator port is the
+        // one this machine's settings give the client.
         public int GetHuxleyServerPortNumber(string serverLocatorHost, int serverLocatorPort)
         {
             return 0;
@@ -206,7 +208,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public int GetLocalServerLocatorPortNumber()
         {
-            return 0;
+            return int.TryParse(ConfigurationManager.AppSettings["ServerLocatorPort"], out var port) ? port : 0;
         }
 
         private string Folder(Environment.SpecialFolder root, bool versioned, bool create)

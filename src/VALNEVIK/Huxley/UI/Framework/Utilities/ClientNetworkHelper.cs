@@ -12,9 +12,10 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
     public static class ClientNetworkHelper
     {
         /// <summary>
-        /// The port the company-file server locator listens on unless set otherwise.
+        /// The setting that holds the port this machine's company-file server locator listens on,
+        /// the one the application reports.
         /// </summary>
-        public const int DefaultServerLocatorPort = 8085;
+        public const string ServerLocatorPortSetting = "ServerLocatorPort";
 
         public const string BackupShareName = "Backups";
 
@@ -33,7 +34,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
         public static int GetLocalServerLocatorPortNumber()
         {
-            return DefaultServerLocatorPort;
+            return ConfigurationHelper.GetAppSettingStatic<int>(ServerLocatorPortSetting);
         }
 
         /// <summary>
