@@ -446,7 +446,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 250m, 650m, 250m }, Balances(companyFile, interest, accounts["1-0000"], accounts["1-1110"]));
         }
 
-        private static decimal[] Balances(IUICompanyFile companyFile, params int[] accountIds)
+        internal static decimal[] Balances(IUICompanyFile companyFile, params int[] accountIds)
         {
             using (var context = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
             {

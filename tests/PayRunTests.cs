@@ -134,8 +134,8 @@ namespace VALNEVIK.Huxley.Tests
         };
 
         /// <summary>
-        /// Runs a pay run (weekly unless another frequency is given) for the employee from the
-        /// Cheque Account with the hours changed when given, and returns the id of the recorded pay.
+        /// Runs a pay run (weekly unless another frequency is given) for the employee, paid from the
+        /// linked Cheque Account, with the hours changed when given, and returns the id of the recorded pay.
         /// </summary>
         private static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly)
         {
@@ -143,7 +143,6 @@ namespace VALNEVIK.Huxley.Tests
             var filter = Weekly(employeeId);
             filter.PaymentFrequency = frequency;
             var loaded = context.GetContainerObjectByFilter(filter);
-            loaded.EmployeePayments.Single().AccountId = BankingTests.AccountId(companyFile, "Cheque Account");
             if (hours.HasValue)
             {
                 loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single().Hours = hours.Value;
@@ -288,7 +287,9 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// A 40 h pay at $30 withholds 120.00 and 240.00; the Cheque Account pays its net 840.00
-        /// and then the 360.00 of liabilities, which their reversal puts back.
+        /// and then the 360.00 of liabilities, which their reversal puts back. Neither category
+        /// names an account, so the 1200.00 of wages go to the linked Wages &amp; Salaries and the
+        /// 360.00 withheld to the linked Payroll Liabilities until it is paid.
         /// </summary>
         [Fact]
         public void PayLiabilitiesPayWhatThePaysWithheldOnce()
@@ -297,6 +298,8 @@ namespace VALNEVIK.Huxley.Tests
             var employeeId = Employee(companyFile, "Liable", "liable@example.com");
             PayRun(companyFile, employeeId, 40m);
             var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
+            var accounts = new[] { cheque, BankingTests.AccountId(companyFile, "Wages & Salaries"), BankingTests.AccountId(companyFile, "Payroll Liabilities") };
+            Assert.Equal(new[] { -840m, 1200m, 360m }, AccountsTests.Balances(companyFile, accounts));
 
             var context = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             var loaded = context.GetNewContainerObject();
@@ -320,6 +323,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(again.GetNewContainerObject().Liabilities);
             Assert.Equal(1, again.IsLinesToEventDeleted(new List<int> { 99 }));
             Assert.Equal(-(840m + 360m), again.SetupAccountPropertiesById(cheque).AccountBalance.CurrentBalance.Value);
+            Assert.Equal(new[] { -1200m, 1200m, 0m }, AccountsTests.Balances(companyFile, accounts));
 
             var reversal = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities).GetReversalContainerObjectById(context.UpdatedId.Value);
             Assert.Equal(-360m, reversal.PayLiabilityEvent.Amount.Value);
@@ -375,7 +379,8 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// 12% of a 40 h pay at $30 is 144.00; a 2% top-up exempt from the base hourly wages adds
-        /// nothing. The Cheque Account pays the net 840.00 and the super.
+        /// nothing. The Cheque Account pays the net 840.00 and the super; the super goes to the linked
+        /// Employer Expenses and, with the 360.00 withheld, to Payroll Liabilities until it is paid.
         /// </summary>
         [Fact]
         public void PaySuperannuationPaysTheSuperOwedOnThePaysAsABatchManagePaymentsLists()
@@ -403,10 +408,8 @@ namespace VALNEVIK.Huxley.Tests
             var again = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);
             Assert.Equal(144m, again.GetContainerObject(context.BatchPayment.BusinessEventId).PaySuperannuationEvent.Amount.Value);
             Assert.Empty(Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities);
-            using (var balances = (BalancesAccountContext)companyFile.GetNewContext(UIViewType.BalancesAccount))
-            {
-                Assert.Equal(-(840m + 144m), balances.GetBalancesAccountContainer(true).AccountBalances.Single(b => b.AccountId == cheque).CurrentBalance.Value);
-            }
+            var accounts = new[] { "Wages & Salaries", "Employer Expenses", "Payroll Liabilities" }.Select(name => BankingTests.AccountId(companyFile, name));
+            Assert.Equal(new[] { -(840m + 144m), 1200m, 144m, 360m }, AccountsTests.Balances(companyFile, accounts.Prepend(cheque).ToArray()));
 
             var payments = Open<ManagePaymentsContext>(companyFile, UIViewType.ManagePayments);
             var batch = payments.GetContainerObject().BatchPayments.Single();

@@ -134,7 +134,7 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesSupplier " + 55m.ToString("C2"),
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
-                "AccountList 21",
+                "AccountList 24",
                 "BalancesAccount cheque -450 purchases 500",
                 "SalesRegister 110",
                 "PurchaseRegister 55",

@@ -67,7 +67,7 @@ namespace VALNEVIK.Huxley.StandIn
 
             // Chart of accounts: headers, then the accounts the defaults and tax codes point at.
             var assets = Account(data, "1-0000", "Assets", null, true);
-            Account(data, "1-1110", "Cheque Account", assets, false);
+            var cheque = Account(data, "1-1110", "Cheque Account", assets, false);
             Account(data, "1-1210", "Undeposited Funds", assets, false);
             var tradeDebtors = Account(data, "1-1310", "Trade Debtors", assets, false);
             var gstPaid = Account(data, "1-1330", "GST Paid", assets, false);
@@ -84,10 +84,14 @@ namespace VALNEVIK.Huxley.StandIn
             var costOfSales = Account(data, "5-0000", "Cost Of Sales", null, true);
             var purchases = Account(data, "5-1000", "Purchases", costOfSales, false);
             var freightPaid = Account(data, "5-2000", "Freight Paid", costOfSales, false);
-            Account(data, "6-0000", "Expenses", null, true);
+            var expenses = Account(data, "6-0000", "Expenses", null, true);
             // Stock on hand and the cost of counting it up or down.
             Account(data, "1-1400", "Inventory", assets, false);
             Account(data, "5-3000", "Inventory Adjustments", costOfSales, false);
+            // What pays cost and what they withhold until it is paid on.
+            var wages = Account(data, "6-1000", "Wages & Salaries", expenses, false);
+            var employerExpenses = Account(data, "6-1100", "Employer Expenses", expenses, false);
+            var payrollLiabilities = Account(data, "2-1400", "Payroll Liabilities", liabilities, false);
 
             AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
@@ -121,6 +125,13 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.TradeDebitors, tradeDebtors);
             DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
             DefaultAccount(data, DefaultAccountSettingType.DepositsTakenOnPurchaseOrders, depositsPaid);
+            // Pays take these when their category or card names no account, and are paid from the Cheque Account.
+            DefaultAccount(data, DefaultAccountSettingType.WagesExpenseAccount, wages);
+            DefaultAccount(data, DefaultAccountSettingType.EmploymentExpenseAccount, employerExpenses);
+            DefaultAccount(data, DefaultAccountSettingType.TaxDeducationsPayableAccount, payrollLiabilities);
+            DefaultAccount(data, DefaultAccountSettingType.CashStatementAccount, cheque);
+            DefaultAccount(data, DefaultAccountSettingType.ChequeOutstandingAccount, cheque);
+            DefaultAccount(data, DefaultAccountSettingType.PayrollPaymentAccount, cheque);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {

@@ -18,7 +18,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// tax withheld from recorded pays that no pay liability has paid yet (a reversed one pays
     /// nothing). Saving turns the
     /// liabilities in ToPay into the event's lines (its amount is their sum), each on its
-    /// category's account, and stores it; it needs an account to pay from and something to pay.
+    /// category's account (or the linked one for tax and deductions), and stores it; it needs an
+    /// account to pay from and something to pay.
     /// </summary>
     public class PayLiabilitiesContainerService : StandInContainerService<IPayLiabilitiesContainer>, IPayLiabilitiesContainerService
     {
@@ -110,7 +111,7 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     { "EmployeePaymentEventId", liability.Id },
                     { "PayrollCategoryId", liability.PayrollCategoryId },
-                    { "AccountId", Data.Get<IPayrollCategory>(liability.LiabilityType == PayLiabilityType.Tax ? SetType.TaxPayrollCategory : SetType.DeductionPayrollCategory, liability.PayrollCategoryId)?.AccountId },
+                    { "AccountId", PayRunCalculation.Linked(Data, Data.Get<IPayrollCategory>(liability.LiabilityType == PayLiabilityType.Tax ? SetType.TaxPayrollCategory : SetType.DeductionPayrollCategory, liability.PayrollCategoryId)?.AccountId, DefaultAccountSettingType.TaxDeducationsPayableAccount) },
                     { "Amount", BankingEvents.Amount(liability.Amount) },
                 };
                 lines.Add(liability.LiabilityType == PayLiabilityType.Tax ? (IBusinessObject)Record.Create<IPayLiabilityEventTaxLine>(values) : Record.Create<IPayLiabilityEventDeductionLine>(values));

@@ -96,6 +96,8 @@ namespace VALNEVIK.Huxley.StandIn
                     }
                 }
             }
+            // Paid from the linked account for its payment method.
+            payment.AccountId = Ledger.DefaultAccount(data, payment.PaymentMethod == PaymentMethodEmployee.ElectronicPayment ? DefaultAccountSettingType.PayrollPaymentAccount : DefaultAccountSettingType.ChequeOutstandingAccount);
             Recalculate(data, payment);
             return payment;
         }
@@ -212,11 +214,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 case IEmployeePayrollDetailsLine salary:
                     var salaryCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, salary.SalaryWagesPayrollCategoryId);
-                    return Line<IEmployeePaymentEventLine>(template, AccountOf(salaryCategory, details), Money(details.AnnualSalary / PeriodsPerYear(frequency)),
+                    return Line<IEmployeePaymentEventLine>(template, AccountOf(data, salaryCategory, details), Money(details.AnnualSalary / PeriodsPerYear(frequency)),
                         nameof(IEmployeePaymentEventLine.PayrollCategoryId), salary.SalaryWagesPayrollCategoryId);
                 case IEmployeePayrollDetailsHourlyWagesLine hourly:
                     var hourlyCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, hourly.HourlyWagesPayrollCategoryId);
-                    var line = Line<IEmployeePaymentEventHourlyWagesLine>(template, AccountOf(hourlyCategory, details), 0m,
+                    var line = Line<IEmployeePaymentEventHourlyWagesLine>(template, AccountOf(data, hourlyCategory, details), 0m,
                         nameof(IEmployeePaymentEventHourlyWagesLine.HourlyWagesPayrollCategoryId), hourly.HourlyWagesPayrollCategoryId);
                     line.Hours = hourly.Hours ?? details.WeeklyPayPeriodHours;
                     line.Rate = hourlyCategory == null ? details.HourlyRate
@@ -224,23 +226,28 @@ namespace VALNEVIK.Huxley.StandIn
                         : details.HourlyRate * (hourlyCategory.PayRateMultiplier == 0 ? 1m : hourlyCategory.PayRateMultiplier);
                     return line;
                 case IEmployeePayrollDetailsDeductionLine deduction:
-                    return Line<IEmployeePaymentEventDeductionLine>(template, data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId)?.AccountId ?? 0, 0m,
+                    return Line<IEmployeePaymentEventDeductionLine>(template, Linked(data, data.Get<IDeductionPayrollCategory>(SetType.DeductionPayrollCategory, deduction.DeductionPayrollCategoryId)?.AccountId, DefaultAccountSettingType.TaxDeducationsPayableAccount), 0m,
                         nameof(IEmployeePaymentEventDeductionLine.DeductionPayrollCategoryId), deduction.DeductionPayrollCategoryId);
                 case IEmployeePayrollDetailsSuperannuationExpenseLine super:
                     var superCategory = data.Get<ISuperannuationExpensePayrollCategory>(SetType.SuperannuationExpensePayrollCategory, super.SuperannuationExpensePayrollCategoryId);
-                    var superLine = Line<IEmployeePaymentEventSuperannuationExpenseLine>(template, superCategory?.AccountId ?? 0, 0m,
+                    var superLine = Line<IEmployeePaymentEventSuperannuationExpenseLine>(template, Linked(data, superCategory?.AccountId, DefaultAccountSettingType.TaxDeducationsPayableAccount), 0m,
                         nameof(IEmployeePaymentEventSuperannuationExpenseLine.SuperannuationExpensePayrollCategoryId), super.SuperannuationExpensePayrollCategoryId);
-                    superLine.ExpenseAccountId = superCategory?.ExpenseAccountId ?? 0;
+                    superLine.ExpenseAccountId = Linked(data, superCategory?.ExpenseAccountId, DefaultAccountSettingType.EmploymentExpenseAccount);
                     return superLine;
                 case IEmployeePayrollDetailsTaxLine tax:
-                    return Line<IEmployeePaymentEventTaxLine>(template, data.Get<ITaxPayrollCategory>(SetType.TaxPayrollCategory, tax.TaxPayrollCategoryId)?.AccountId ?? 0, 0m,
+                    return Line<IEmployeePaymentEventTaxLine>(template, Linked(data, data.Get<ITaxPayrollCategory>(SetType.TaxPayrollCategory, tax.TaxPayrollCategoryId)?.AccountId, DefaultAccountSettingType.TaxDeducationsPayableAccount), 0m,
                         nameof(IEmployeePaymentEventTaxLine.TaxPayrollCategoryId), tax.TaxPayrollCategoryId);
                 default:
                     return null;
             }
         }
 
-        private static int AccountOf(IWagesPayrollCategory category, IEmployeePayrollDetails details) => category?.AccountId ?? details.WagesExpenseAccountId;
+        private static int AccountOf(CompanyFileData data, IWagesPayrollCategory category, IEmployeePayrollDetails details) => Linked(data, category?.AccountId ?? details.WagesExpenseAccountId, DefaultAccountSettingType.WagesExpenseAccount);
+
+        /// <summary>
+        /// The account a category or card names, or the company file's linked account for the purpose.
+        /// </summary>
+        public static int Linked(CompanyFileData data, int? accountId, DefaultAccountSettingType settingType) => accountId > 0 ? accountId.Value : Ledger.DefaultAccount(data, settingType);
 
         private static TLine Line<TLine>(bool template, int accountId, decimal amount, string categoryMember, int categoryId) where TLine : class, IEmployeePaymentEventFinancialLine
         {
