@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -82,6 +83,24 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void TheLoaderFillsTheCachesAfterSignInAndNoLoadThrowsOnceItHasEnded()
+        {
+            var companyFile = Start.SignIn("Loader");
+            var loader = new CompanyFileLoader(companyFile);
+            loader.Run(() => companyFile.GetNewContext(UIViewType.CacheRefresh)).Wait();
+            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var accounts));
+            Assert.NotEmpty(accounts);
+            companyFile.Logout();
+            loader.Dispose();
+
+            Assert.True(companyFile.Login("Administrator", string.Empty));
+            using (var postLogin = (PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin))
+            {
+                Assert.NotNull(postLogin.GetContainerObject());
+            }
+        }
+
+        [Fact]
         public void MainWindowModelShowsTheOpenCompanyFile()
         {
             var companyFile = Start.Open("Bayside", out var application);
@@ -134,7 +153,7 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesSupplier " + 55m.ToString("C2"),
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
-                "AccountList 24",
+                "AccountList 25",
                 "BalancesAccount cheque -450 purchases 500",
                 "SalesRegister 110",
                 "PurchaseRegister 55",

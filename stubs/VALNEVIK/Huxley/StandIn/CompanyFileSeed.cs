@@ -75,6 +75,7 @@ namespace VALNEVIK.Huxley.StandIn
             var liabilities = Account(data, "2-0000", "Liabilities", null, true);
             var tradeCreditors = Account(data, "2-1510", "Trade Creditors", liabilities, false);
             var gstCollected = Account(data, "2-1310", "GST Collected", liabilities, false);
+            var customerDeposits = Account(data, "2-1400", "Customer Deposits", liabilities, false);
             var equity = Account(data, "3-0000", "Equity", null, true);
             Account(data, "3-8000", "Retained Earnings", equity, false);
             Account(data, "3-9000", "Current Year Earnings", equity, false);
@@ -91,7 +92,7 @@ namespace VALNEVIK.Huxley.StandIn
             // What pays cost and what they withhold until it is paid on.
             var wages = Account(data, "6-1000", "Wages & Salaries", expenses, false);
             var employerExpenses = Account(data, "6-1100", "Employer Expenses", expenses, false);
-            var payrollLiabilities = Account(data, "2-1400", "Payroll Liabilities", liabilities, false);
+            var payrollLiabilities = Account(data, "2-1420", "Payroll Liabilities", liabilities, false);
 
             AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
@@ -125,6 +126,7 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.TradeDebitors, tradeDebtors);
             DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
             DefaultAccount(data, DefaultAccountSettingType.DepositsTakenOnPurchaseOrders, depositsPaid);
+            DefaultAccount(data, DefaultAccountSettingType.LiabilityAccountCustomerDeposits, customerDeposits);
             // Pays take these when their category or card names no account, and are paid from the Cheque Account.
             DefaultAccount(data, DefaultAccountSettingType.WagesExpenseAccount, wages);
             DefaultAccount(data, DefaultAccountSettingType.EmploymentExpenseAccount, employerExpenses);
