@@ -430,6 +430,7 @@ namespace VALNEVIK.Huxley.Tests
             context.PreferenceChanged += (sender, args) => changes++;
             companyFile.ClearCache(SetType.Account);
             Assert.Equal(0, changes);
+            Assert.False(((UICompanyPreferences)context.CompanyPreferences).UseTimesheets);
 
             using (var preferences = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
             {
@@ -442,6 +443,7 @@ namespace VALNEVIK.Huxley.Tests
             // The next screen loaded brings the saved preferences into the cache.
             ((PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences)).GetContainerObject();
             Assert.Equal(1, changes);
+            Assert.True(((UICompanyPreferences)context.CompanyPreferences).UseTimesheets);
         }
 
         [Fact]

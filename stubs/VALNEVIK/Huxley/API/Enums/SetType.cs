@@ -18,8 +18,6 @@ namespace VALNEVIK.Huxley.API.Enums
         Company,
         CompanyFileProperty,
         CompanyPreference,
-        CompanyPreferences,
-        CompanyRecord,
         CompanySendEmailProfile,
         CompanySettings,
         CurrencyItem,
@@ -33,7 +31,6 @@ namespace VALNEVIK.Huxley.API.Enums
         CustomerWithQuotesOrdersItem,
         DeductionPayrollCategory,
         DefaultAccount,
-        DefaultAccounts,
         ElectronicBanking,
         EmployeePayrollDetailsItem,
         EmploymentClassificationItem,
@@ -70,7 +67,6 @@ namespace VALNEVIK.Huxley.API.Enums
         TaxCodeSet,
         TaxPayrollCategory,
         User,
-        UserPreference,
         UserPreferences,
         WagesPayrollCategory,
         ExtraCardInfo,
@@ -136,7 +132,11 @@ namespace VALNEVIK.Huxley.API.Enums
         WagesGroupPayrollCategory,
         HourlyGroupPayrollCategory,
 
-        // The company's preferences, cached and refreshed as one set.
+        // One set each, cached and refreshed under the one name and reset by the contexts under the other.
         PreferenceSet = CompanyPreference,
+        CompanyPreferences = CompanyPreference,
+        CompanyRecord = Company,
+        UserPreference = UserPreferences,
+        DefaultAccounts = DefaultAccount,
     }
 }
