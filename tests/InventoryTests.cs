@@ -351,7 +351,7 @@ namespace VALNEVIK.Huxley.Tests
             return item.BusinessObject.Id;
         }
 
-        private static SaveResult EditItem(IUICompanyFile companyFile, int id, Action<UIItem> edit)
+        internal static SaveResult EditItem(IUICompanyFile companyFile, int id, Action<UIItem> edit)
         {
             var context = (ItemContext)companyFile.GetNewContext(UIViewType.Item);
             var loaded = context.GetContainerObject(id);

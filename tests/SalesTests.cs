@@ -190,6 +190,24 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ANewSaleTakesTheItemsPriceAsEditedAfterAnEarlierSale()
+        {
+            var companyFile = Start.SignIn("EditedItem");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var mug = StockedItem(companyFile, "MUG-12", 14.50m, "GST", 40m, 4.80m);
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            Assert.Equal(14.50m, AddItem(invoice, mug, 1m).UnitAmount);
+
+            Assert.True(InventoryTests.EditItem(companyFile, mug, item => item.SoldItem.BaseSellingPrice = 15.90m).HasBeenEdited);
+            var nextContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var next = NewInvoice(companyFile, nextContext, customer);
+            next.EnterSalesLayoutType = LayoutType.Item;
+            Assert.Equal(15.90m, AddItem(next, mug, 1m).UnitAmount);
+        }
+
+        [Fact]
         public void TaxOnAnItemTaxedOnItsSellingPriceIsWorkedOutOnThatPrice()
         {
             var companyFile = Start.SignIn("TaxBasis");

@@ -78,7 +78,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
 
                 var rows = Rows(companyFile, set.Source);
-                if (isRequested && version.Count != -1 && IsCurrent(version, rows, set.RowType, set.Kind != Kind.Section))
+                if (isRequested && version.Count != -1 && IsCurrent(version, rows, set.Kind != Kind.Section))
                 {
                     continue;
                 }
@@ -92,11 +92,11 @@ namespace VALNEVIK.Huxley.StandIn
                             : rows.FirstOrDefault();
                         break;
                     case Kind.Reference:
-                        referenceData[set.SetType] = rows.Cast<IBusinessObject>().ToList();
+                        referenceData[set.SetType] = rows.Select(r => (IBusinessObject)Record.Project(r, set.RowType, Record.Interfaces(r).Concat(new[] { typeof(IRowVersion) }).ToArray())).ToList();
                         setDetails[set.SetType] = new ObjectSetDetails();
                         break;
                     case Kind.Lookup:
-                        lookupData[set.SetType] = rows.Select(r => (ILookupKey)Record.Project(r, set.RowType)).ToList();
+                        lookupData[set.SetType] = rows.Select(r => (ILookupKey)Record.Project(r, set.RowType, typeof(IRowVersion))).ToList();
                         setDetails[set.SetType] = new ObjectSetDetails();
                         break;
                 }
@@ -118,6 +118,7 @@ namespace VALNEVIK.Huxley.StandIn
                     {
                         ["Id"] = i.Id * 100 + index + 1,
                         ["SoldItemId"] = i.Id,
+                        ["ChangeCtr"] = Record.Get<byte[]>(i, "ChangeCtr"),
                     })))
                     .ToList();
             }
@@ -131,12 +132,13 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The client takes the highest ChangeCtr of rows that carry one, the row count and (for
-        /// lookup and reference sets, not sections such as the default accounts) the highest id.
+        /// The client takes the highest ChangeCtr of rows that carry one (every row sent carries
+        /// its own, so an edit makes the set stale), the row count and (for lookup and reference
+        /// sets, not sections such as the default accounts) the highest id.
         /// </summary>
-        private static bool IsCurrent(IObjectSetVersion version, List<object> rows, Type rowType, bool isList)
+        private static bool IsCurrent(IObjectSetVersion version, List<object> rows, bool isList)
         {
-            var rowVersion = typeof(IRowVersion).IsAssignableFrom(rowType) && rows.Count > 0
+            var rowVersion = rows.Count > 0
                 ? rows.Max(r => RowVersion.ToNumber(Record.Get<byte[]>(r, "ChangeCtr")))
                 : 0;
             var maxId = rows.Count > 0 ? rows.Max(r => Record.Get<int>(r, "Id")) : 0;

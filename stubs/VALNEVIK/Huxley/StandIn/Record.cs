@@ -134,9 +134,9 @@ namespace VALNEVIK.Huxley.StandIn
             return (TTarget)Project(record, typeof(TTarget));
         }
 
-        public static object Project(object record, Type targetType)
+        public static object Project(object record, Type targetType, params Type[] alsoImplements)
         {
-            return Create(targetType, new Type[0], CopyValues(Values(record)));
+            return Create(targetType, alsoImplements, CopyValues(Values(record)));
         }
 
         private static IDictionary<string, object> CopyValues(IDictionary<string, object> source)
