@@ -28,6 +28,20 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// Sends the e-mail of a stored record and marks the record sent.
+        /// </summary>
+        public static void SendFor(CompanyFileData data, SetType setType, int id, EmailResourceType type, string to, string subject, string eventIdentifier)
+        {
+            Send(data, type, to, subject, eventIdentifier);
+            var record = data.Get<object>(setType, id);
+            if (record != null)
+            {
+                Record.Set(record, "IsSent", true);
+                data.Save(setType, record);
+            }
+        }
+
+        /// <summary>
         /// The e-mails delivered in the date range (either end open), newest first.
         /// </summary>
         public static IList<ISentEmailLogProjection> Log(CompanyFileData data, DateTime? from, DateTime? to)

@@ -42,13 +42,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var summary in container.EmailInvoicesSummaries)
             {
-                EmailOutbox.Send(Data, EmailResourceType.SaleInvoice, summary.EmailAddress1, "Invoice " + summary.InvoiceNumber, summary.InvoiceNumber);
-                var sale = Data.Get<object>(SetType.InvoiceItem, summary.Id);
-                if (sale != null)
-                {
-                    Record.Set(sale, "IsSent", true);
-                    Data.Save(SetType.InvoiceItem, sale);
-                }
+                EmailOutbox.SendFor(Data, SetType.InvoiceItem, summary.Id, EmailResourceType.SaleInvoice, summary.EmailAddress1, "Invoice " + summary.InvoiceNumber, summary.InvoiceNumber);
             }
         }
 

@@ -42,13 +42,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var summary in container.EmailReceiptsSummaries)
             {
-                EmailOutbox.Send(Data, EmailResourceType.Receipt, summary.EmailAddress1, "Receipt " + summary.ReceiptNumber, summary.ReceiptNumber);
-                var payment = Data.Get<object>(SetType.ReceivePayment, summary.Id);
-                if (payment != null)
-                {
-                    Record.Set(payment, "IsSent", true);
-                    Data.Save(SetType.ReceivePayment, payment);
-                }
+                EmailOutbox.SendFor(Data, SetType.ReceivePayment, summary.Id, EmailResourceType.Receipt, summary.EmailAddress1, "Receipt " + summary.ReceiptNumber, summary.ReceiptNumber);
             }
         }
 
