@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using VALNEVIK.Huxley.Collaboration.Interfaces.DataContracts;
 
 namespace VALNEVIK.Huxley.UI.Framework.Utilities
@@ -12,10 +11,5 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
         /// Adds the file to the files already held; an entry for the same file is replaced.
         /// </summary>
         void AppendFileToExistingCache(CloudFileDisplayInfo fileInfo);
-
-        /// <summary>
-        /// The files held, for the list of online files.
-        /// </summary>
-        IEnumerable<CloudFileDisplayInfo> GetFilesFromCache();
     }
 }

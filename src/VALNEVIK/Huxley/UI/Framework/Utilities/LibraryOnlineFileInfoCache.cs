@@ -24,13 +24,5 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
                 Files.Add(fileInfo);
             }
         }
-
-        public IEnumerable<CloudFileDisplayInfo> GetFilesFromCache()
-        {
-            lock (Files)
-            {
-                return Files.ToArray();
-            }
-        }
     }
 }
