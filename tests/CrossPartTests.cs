@@ -216,19 +216,7 @@ namespace VALNEVIK.Huxley.Tests
 
             // 10 more widgets billed at 5.00 + GST: the widgets now cost (192 + 50) / 50 = 4.84.
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme");
-            var billing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            billing.FormType = EnterPurchasesFormType.PurchaseBill;
-            var itemBill = new UIPurchaseEventPayment(billing.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
-            itemBill.SetContext(billing);
-            itemBill.Card = itemBill.BuildLookup<UICardLookup, ICardLookup>(supplier);
-            itemBill.EnterPurchasesLayoutType = LayoutType.Items;
-            itemBill.Lines.AddNew();
-            var billed = (UIPurchaseEventItemLine)itemBill.Lines.Last();
-            billed.Item = billed.BuildLookup<UIItemLookup, IItemLookup>(widget);
-            billed.UnitCount = 10m;
-            billed.UnitAmount = 5.00m;
-            billing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = itemBill.BusinessObject;
-            billing.ProcessContainerObject();
+            PurchasesTests.SaveItemBill(companyFile, supplier, widget, 10m, 5.00m);
 
             // 6 widgets sold at 14.50 + GST, paid with no account named, so into undeposited funds.
             var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");

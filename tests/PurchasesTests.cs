@@ -91,6 +91,28 @@ namespace VALNEVIK.Huxley.Tests
             return context.SavedId;
         }
 
+        /// <summary>
+        /// Saves a new bill to the supplier on the items layout, of the units of the item at the
+        /// unit price.
+        /// </summary>
+        internal static int SaveItemBill(IUICompanyFile companyFile, int supplierId, int itemId, decimal units, decimal unitAmount)
+        {
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            context.FormType = EnterPurchasesFormType.PurchaseBill;
+            var bill = new UIPurchaseEventPayment(context.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
+            bill.SetContext(context);
+            bill.Card = bill.BuildLookup<UICardLookup, ICardLookup>(supplierId);
+            bill.EnterPurchasesLayoutType = LayoutType.Items;
+            bill.Lines.AddNew();
+            var line = (UIPurchaseEventItemLine)bill.Lines.Last();
+            line.Item = line.BuildLookup<UIItemLookup, IItemLookup>(itemId);
+            line.UnitCount = units;
+            line.UnitAmount = unitAmount;
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+            return context.SavedId;
+        }
+
         private static UIPurchaseRegister Registered(IUICompanyFile companyFile, int purchaseId)
         {
             var context = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
@@ -409,19 +431,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(64d, InventoryTests.LoadItem(companyFile, mug).OnHand);
 
             // A bill of items not on an order brings them in at its net amount: 10 x 5.00.
-            var billing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            billing.FormType = EnterPurchasesFormType.PurchaseBill;
-            var itemBill = new UIPurchaseEventPayment(billing.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
-            itemBill.SetContext(billing);
-            itemBill.Card = itemBill.BuildLookup<UICardLookup, ICardLookup>(supplier);
-            itemBill.EnterPurchasesLayoutType = LayoutType.Items;
-            itemBill.Lines.AddNew();
-            var billed = (UIPurchaseEventItemLine)itemBill.Lines.Last();
-            billed.Item = billed.BuildLookup<UIItemLookup, IItemLookup>(mug);
-            billed.UnitCount = 10m;
-            billed.UnitAmount = 5.00m;
-            billing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = itemBill.BusinessObject;
-            billing.ProcessContainerObject();
+            SaveItemBill(companyFile, supplier, mug, 10m, 5.00m);
             var mugItem = InventoryTests.LoadItem(companyFile, mug);
             Assert.Equal(74d, mugItem.OnHand);
             // 40 x 4.80 + 24 x 5.20 + 10 x 5.00 = 192.00 + 124.80 + 50.00.
@@ -434,20 +444,7 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("BillReversal");
             var supplier = Supplier(companyFile, "Acme Supplies");
             var mug = SalesTests.StockedItem(companyFile, "MUG-12", 14.50m, "GST", 40m, 4.80m);
-            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            context.FormType = EnterPurchasesFormType.PurchaseBill;
-            var bill = new UIPurchaseEventPayment(context.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
-            bill.SetContext(context);
-            bill.Card = bill.BuildLookup<UICardLookup, ICardLookup>(supplier);
-            bill.EnterPurchasesLayoutType = LayoutType.Items;
-            bill.Lines.AddNew();
-            var billed = (UIPurchaseEventItemLine)bill.Lines.Last();
-            billed.Item = billed.BuildLookup<UIItemLookup, IItemLookup>(mug);
-            billed.UnitCount = 10m;
-            billed.UnitAmount = 5.00m;
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
-            var billId = context.SavedId;
+            var billId = SaveItemBill(companyFile, supplier, mug, 10m, 5.00m);
             Assert.Equal(55m, Registered(companyFile, billId).BalanceDue);
             Assert.Equal(50d, InventoryTests.LoadItem(companyFile, mug).OnHand);
 
