@@ -283,7 +283,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Each account's balance on the balances screen, by number, after checking that the
         /// transaction journal's rows net to it.
         /// </summary>
-        private static Dictionary<string, decimal> BalancesTheJournalRowsNetTo(IUICompanyFile companyFile)
+        internal static Dictionary<string, decimal> BalancesTheJournalRowsNetTo(IUICompanyFile companyFile)
         {
             var accounts = AccountsTests.Accounts(companyFile).Where(a => !a.IsHeader).ToList();
             Dictionary<int, decimal> balances;

@@ -386,6 +386,10 @@ namespace VALNEVIK.Huxley.Tests
             Receive(companyFile, orderId, 14m);
             Assert.Equal(64d, InventoryTests.LoadItem(companyFile, mug).OnHand);
             Assert.Equal(96d, InventoryTests.LoadItem(companyFile, jar).OnHand);
+            // Inventory 40 x 4.80 + 60 x 2.10 in, then 24 x 5.20 + 36 x 2.40 received, owed as
+            // item receipts until billed: 318.00 + 211.20.
+            var received = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile);
+            Assert.Equal(new[] { 529.20m, 211.20m, 0m }, new[] { "1-1400", "2-1520", "2-1510" }.Select(k => received[k]));
 
             // The order made into a bill owes the order's total and brings in no more stock.
             var converting = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
@@ -407,6 +411,9 @@ namespace VALNEVIK.Huxley.Tests
             bill.SetContext(loaded);
             Assert.Equal(orderId, bill.SourcePurchaseOrderId);
             Assert.Equal(64d, InventoryTests.LoadItem(companyFile, mug).OnHand);
+            // The bill takes over what was received: the creditors owe 223.68 with 12.48 GST paid.
+            var converted = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile);
+            Assert.Equal(new[] { 529.20m, 0m, 223.68m, 12.48m }, new[] { "1-1400", "2-1520", "2-1510", "1-1330" }.Select(k => converted[k]));
 
             // A bill of items not on an order brings them in at its net amount: 10 x 5.00.
             var billing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);

@@ -153,7 +153,7 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesSupplier " + 55m.ToString("C2"),
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
-                "AccountList 25",
+                "AccountList 26",
                 "BalancesAccount cheque -450 purchases 500",
                 "SalesRegister 110",
                 "PurchaseRegister 55",

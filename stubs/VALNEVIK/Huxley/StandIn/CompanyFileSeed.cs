@@ -76,6 +76,7 @@ namespace VALNEVIK.Huxley.StandIn
             var tradeCreditors = Account(data, "2-1510", "Trade Creditors", liabilities, false);
             var gstCollected = Account(data, "2-1310", "GST Collected", liabilities, false);
             var customerDeposits = Account(data, "2-1400", "Customer Deposits", liabilities, false);
+            var itemReceipts = Account(data, "2-1520", "Item Receipts", liabilities, false);
             var equity = Account(data, "3-0000", "Equity", null, true);
             Account(data, "3-8000", "Retained Earnings", equity, false);
             Account(data, "3-9000", "Current Year Earnings", equity, false);
@@ -127,6 +128,7 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.TradeCreditors, tradeCreditors);
             DefaultAccount(data, DefaultAccountSettingType.DepositsTakenOnPurchaseOrders, depositsPaid);
             DefaultAccount(data, DefaultAccountSettingType.LiabilityAccountCustomerDeposits, customerDeposits);
+            DefaultAccount(data, DefaultAccountSettingType.LiabilityAccountItemReceipts, itemReceipts);
             // Receipts not yet banked wait in undeposited funds.
             DefaultAccount(data, DefaultAccountSettingType.BankAccountUndepositedFunds, undepositedFunds);
             // Pays take these when their category or card names no account, and are paid from the Cheque Account.

@@ -37,22 +37,9 @@ namespace VALNEVIK.Huxley.StandIn
             }
             var bills = data.List<IPurchaseEvent>(SetType.PurchaseEvent).ToList();
             var receipts = data.List<IReceiveItemEvent>(SetType.ReceiveItemEvent).ToList();
-            // Items received on a purchase order come in at the order line's unit price; an order
-            // made into a bill is read from the bill, whose lines keep the order's line ids.
             foreach (var receipt in receipts)
             {
-                var orderId = Record.Get<int>(receipt, "PurchaseOrderId");
-                var order = (object)data.Get<IPurchaseOrder>(SetType.PurchaseOrder, orderId) ?? bills.FirstOrDefault(b => b.SourcePurchaseOrderId == orderId);
-                foreach (var line in receipt.Lines)
-                {
-                    var ordered = PurchaseEvents.Lines(order).FirstOrDefault(l => Record.Get<int>(l, "Id") == line.PurchaseOrderItemLineId && PurchaseEvents.Is(l, "ItemLine"));
-                    var itemId = ordered == null ? null : Record.Get<int?>(ordered, "ItemId");
-                    if (itemId.HasValue)
-                    {
-                        movements.Add(Make(Record.Get<int>(order, "Id"), Record.Get<string>(order, "EventId"), Record.Get<DateTime>(receipt, "DateOccurred"), Record.Get<string>(order, "Memo"), InventorySourceType.ReceiveItems,
-                            itemId.Value, Record.Get<int?>(ordered, "LocationId"), line.UnitCount, line.UnitCount * (Record.Get<IMutableAmount>(ordered, "UnitAmount")?.Value ?? 0m)));
-                    }
-                }
+                movements.AddRange(Received(data, receipt));
             }
             // A bill brings in what it buys at its net amount, less what was already received on
             // the order it was made from.
@@ -83,6 +70,26 @@ namespace VALNEVIK.Huxley.StandIn
                 }
             }
             return movements;
+        }
+
+        /// <summary>
+        /// The items a receipt on a purchase order brought in, at the order line's unit price; an
+        /// order made into a bill is read from the bill, whose lines keep the order's line ids.
+        /// </summary>
+        public static IEnumerable<InventoryMovement> Received(CompanyFileData data, IReceiveItemEvent receipt)
+        {
+            var orderId = Record.Get<int>(receipt, "PurchaseOrderId");
+            var order = (object)data.Get<IPurchaseOrder>(SetType.PurchaseOrder, orderId) ?? data.List<IPurchaseEvent>(SetType.PurchaseEvent).FirstOrDefault(b => b.SourcePurchaseOrderId == orderId);
+            foreach (var line in receipt.Lines)
+            {
+                var ordered = PurchaseEvents.Lines(order).FirstOrDefault(l => Record.Get<int>(l, "Id") == line.PurchaseOrderItemLineId && PurchaseEvents.Is(l, "ItemLine"));
+                var itemId = ordered == null ? null : Record.Get<int?>(ordered, "ItemId");
+                if (itemId.HasValue)
+                {
+                    yield return Make(Record.Get<int>(order, "Id"), Record.Get<string>(order, "EventId"), Record.Get<DateTime>(receipt, "DateOccurred"), Record.Get<string>(order, "Memo"), InventorySourceType.ReceiveItems,
+                        itemId.Value, Record.Get<int?>(ordered, "LocationId"), line.UnitCount, line.UnitCount * (Record.Get<IMutableAmount>(ordered, "UnitAmount")?.Value ?? 0m));
+                }
+            }
         }
 
         public static decimal OnHand(CompanyFileData data, int itemId)

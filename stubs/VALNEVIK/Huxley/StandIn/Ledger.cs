@@ -68,8 +68,9 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// The lines of every stored entry, in date order: general journals, spend and receive
         /// money, transfers, sales and customer payments, bills and bill payments, pays, pay
-        /// liability payments and super payments, inventory adjustments and builds. A sale of a
-        /// stocked item also moves its cost from the item's asset account to its cost of sales.
+        /// liability payments and super payments, inventory adjustments, builds and items received
+        /// on orders. A sale of a stocked item also moves its cost from the item's asset account
+        /// to its cost of sales.
         /// </summary>
         public static IEnumerable<Line> Lines(CompanyFileData data)
         {
@@ -81,6 +82,10 @@ namespace VALNEVIK.Huxley.StandIn
             var sold = InventoryLedger.Movements(data).Where(m => m.Type == InventorySourceType.Sale && m.Value != 0m).ToList();
             // A customer payment saved with no account waits in undeposited funds.
             var undeposited = DefaultAccount(data, DefaultAccountSettingType.BankAccountUndepositedFunds);
+            // Items received on an order come into their asset account against the item receipts
+            // account, which the bill made from the order clears.
+            var receiptsAccount = DefaultAccount(data, DefaultAccountSettingType.LiabilityAccountItemReceipts);
+            var receipts = data.List<IReceiveItemEvent>(SetType.ReceiveItemEvent).Select(r => (Receipt: r, Received: InventoryLedger.Received(data, r).Where(m => m.Value != 0m).ToList())).ToList();
             var lines = new List<Line>();
             foreach (var payment in data.List<object>(SetType.CashPaymentEvent))
             {
@@ -116,7 +121,10 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var bill in data.List<object>(SetType.PurchaseEvent).Where(p => !Record.Get<bool>(p, "IsHistorical")))
             {
-                lines.AddRange(Entry(7, bill, SourceJournalType.Purchases, Balanced(creditors, true, Allocations(bill, taxCodes, false, 0))));
+                var orderId = Record.Get<int?>(bill, "SourcePurchaseOrderId");
+                var cleared = receipts.Where(r => orderId.HasValue && Record.Get<int>(r.Receipt, "PurchaseOrderId") == orderId.Value)
+                    .SelectMany(r => r.Received).SelectMany(m => new[] { Side(receiptsAccount, m.Value, null), Side(items[m.ItemId].AssetAccountId, -m.Value, null) });
+                lines.AddRange(Entry(7, bill, SourceJournalType.Purchases, Balanced(creditors, true, Allocations(bill, taxCodes, false, 0)).Concat(cleared)));
             }
             foreach (var payment in data.List<object>(SetType.PayBillEvent))
             {
@@ -141,6 +149,10 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var build in data.List<IBuildItemEvent>(SetType.BuildItemEvent))
             {
                 lines.AddRange(Entry(13, build, SourceJournalType.Inventory, build.Lines.Where(l => l.TotalAmount != 0m).Select(l => Side(l.AccountId, l.TotalAmount, l.JobId))));
+            }
+            foreach (var (receipt, received) in receipts)
+            {
+                lines.AddRange(Entry(14, receipt, SourceJournalType.Purchases, received.SelectMany(m => new[] { Side(items[m.ItemId].AssetAccountId, m.Value, null), Side(receiptsAccount, -m.Value, null) })));
             }
             foreach (var line in lines)
             {
