@@ -80,6 +80,17 @@ namespace VALNEVIK.Huxley.Tests
             context.ProcessContainerObject();
         }
 
+        /// <summary>
+        /// The sale as a new context loads it.
+        /// </summary>
+        private static UISaleEvent Reload(IUICompanyFile companyFile, int saleId)
+        {
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var sale = new UISaleEvent(context.GetSaleEventContainerById(saleId, false).SaleEvent);
+            sale.SetContext(context);
+            return sale;
+        }
+
         [Fact]
         public void InvoiceTotalsAndTaxComeFromItsLinesAndTheNextInvoiceTakesTheNextNumber()
         {
@@ -96,9 +107,7 @@ namespace VALNEVIK.Huxley.Tests
             Save(context, invoice);
             Assert.Equal(customer, context.SavedCardId);
 
-            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
-            saved.SetContext(reloaded);
+            var saved = Reload(companyFile, context.SavedSaleId);
             Assert.Equal(new[] { 100m, 40m }, saved.Lines.OfType<UISaleEventLine>().Select(l => l.Amount));
             Assert.Equal(150m, saved.Amount.Value);
             Assert.Equal("Open", saved.Status);
@@ -163,9 +172,7 @@ namespace VALNEVIK.Huxley.Tests
             Save(context, invoice);
             Assert.Empty(context.BackOrderList);
 
-            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
-            saved.SetContext(reloaded);
+            var saved = Reload(companyFile, context.SavedSaleId);
             Assert.Equal(new[] { 6m, 10m }, saved.Lines.OfType<UISaleEventItemLine>().Select(l => l.UnitCount));
             Assert.Equal(168.20m, saved.Amount.Value);
 
@@ -231,9 +238,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(8.70m, invoice.TaxTotal);
             Save(context, invoice);
 
-            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
-            saved.SetContext(reloaded);
+            var saved = Reload(companyFile, context.SavedSaleId);
             Assert.Equal(80.70m, saved.Amount.Value);
         }
 
@@ -251,12 +256,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(121m, invoice.Amount.Value);
             Save(context, invoice);
 
-            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
-            saved.SetContext(reloaded);
+            var saved = Reload(companyFile, context.SavedSaleId);
             Assert.Equal(10m, saved.Freight);
             Assert.Equal(121m, saved.Amount.Value);
-            Assert.Equal(Account(companyFile, reloaded, "Freight Collected").Id, saved.FreightLine.BusinessObject.AccountId);
+            Assert.Equal(Account(companyFile, context, "Freight Collected").Id, saved.FreightLine.BusinessObject.AccountId);
         }
 
         /// <summary>
@@ -289,9 +292,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(456.32m, invoice.BalanceDueForeign);
             Save(context, invoice);
 
-            var reloaded = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var saved = new UISaleEvent(reloaded.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
-            saved.SetContext(reloaded);
+            var saved = Reload(companyFile, context.SavedSaleId);
             Assert.Equal(713.00m, saved.Amount.Value);
             Assert.Equal(456.32m, saved.AmountForeign);
             Assert.Equal(456.32m, saved.BalanceDueForeign);
