@@ -504,6 +504,21 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(307.84m, saved.AmountForeign);
             Assert.Equal(307.84m, saved.BalanceDueForeign);
             Assert.Equal(481.00m, saved.Amount.Value);
+
+            // A payment of 100.00 USD (156.25 here) leaves 207.84 USD owing.
+            var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(paying.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
+            payment.SetContext(paying);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var paid = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
+            paid.AppliedAmountForeign = 100.00m;
+            paid.AppliedAmount = 156.25m;
+            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            paying.ProcessContainerObject();
+            var afterPayment = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var owing = new UIPurchaseEventPayment(afterPayment.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
+            owing.SetContext(afterPayment);
+            Assert.Equal(207.84m, owing.BalanceDueForeign);
         }
 
         [Fact]

@@ -295,6 +295,18 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(713.00m, saved.Amount.Value);
             Assert.Equal(456.32m, saved.AmountForeign);
             Assert.Equal(456.32m, saved.BalanceDueForeign);
+
+            // A payment of 200.00 USD (312.50 here) leaves 256.32 USD owing.
+            var payment = NewPayment(companyFile, customer, out var paying);
+            payment.AmountReceived = 312.50m;
+            var paid = payment.Lines.Single();
+            paid.AppliedAmountForeign = 200.00m;
+            paid.AppliedAmount = 312.50m;
+            paying.ProcessContainerObject();
+            var afterPayment = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var owing = new UISaleEvent(afterPayment.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
+            owing.SetContext(afterPayment);
+            Assert.Equal(256.32m, owing.BalanceDueForeign);
         }
 
         [Fact]

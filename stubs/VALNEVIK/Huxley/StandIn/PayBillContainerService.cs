@@ -138,7 +138,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in payBill.Lines.Where(l => (l.Amount?.Value ?? 0m) != 0m))
             {
                 var (setType, id) = Target(line);
-                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value);
+                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, null, line.AmountForeign ?? 0m);
             }
             savedContainer = new PayBillContainer
             {

@@ -118,9 +118,10 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Adds the amount to what is paid on the stored bill or order.
+        /// Adds the amount (and the payment's amount in the foreign currency) to what is paid on
+        /// the stored bill or order.
         /// </summary>
-        public static void ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null)
+        public static void ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null, decimal amountForeign = 0m)
         {
             var purchase = data.Get<object>(setType, id);
             if (purchase == null)
@@ -128,6 +129,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return;
             }
             Record.Set(purchase, "PaidToDate", BankingEvents.Amount(Paid(purchase) + amount));
+            Record.Set(purchase, "PaidToDateForeign", Record.Get<decimal>(purchase, "PaidToDateForeign") + amountForeign);
             if (datePaid.HasValue)
             {
                 Record.Set(purchase, "BalanceDue", PurchaseEvents.BalanceDue(purchase));

@@ -149,7 +149,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var (line, setType, id, _) in Targets(payment.Lines.Where(l => l.Amount.Value != 0m)))
             {
-                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred);
+                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred, line.AmountForeign ?? 0m);
                 if (setType == SetType.InvoiceItem)
                 {
                     paidSales.Add(id);
