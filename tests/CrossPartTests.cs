@@ -204,14 +204,7 @@ namespace VALNEVIK.Huxley.Tests
             var widget = SalesTests.StockedItem(companyFile, "W-1", 14.50m, "GST", 40m, 4.80m);
             var part = InventoryTests.NewItem(companyFile, "P-1", "Part");
             InventoryTests.Adjust(companyFile, part, 10m, 1.50m);
-            InventoryTests.NewItem(companyFile, "K-1", "Kit", item =>
-            {
-                item.InventoriedItem.ItemAutoBuild.QuantityBuilt = 1;
-                item.InventoriedItem.ItemAutoBuild.ItemAutoBuildLine.AddNew();
-                var component = item.InventoriedItem.ItemAutoBuild.ItemAutoBuildLine.Single();
-                component.ComponentInventoriedItemId = part;
-                component.ComponentQuantity = 2;
-            });
+            InventoryTests.NewKit(companyFile, part, 2);
             InventoryTests.Build(companyFile, 3);
 
             // 10 more widgets billed at 5.00 + GST: the widgets now cost (192 + 50) / 50 = 4.84.

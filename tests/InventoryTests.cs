@@ -195,14 +195,7 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("RegisterOrder");
             var part = NewItem(companyFile, "P-1", "Part");
-            var kit = NewItem(companyFile, "K-1", "Kit", item =>
-            {
-                var autoBuild = item.InventoriedItem.ItemAutoBuild;
-                autoBuild.QuantityBuilt = 1;
-                autoBuild.ItemAutoBuildLine.AddNew();
-                autoBuild.ItemAutoBuildLine.Single().ComponentInventoriedItemId = part;
-                autoBuild.ItemAutoBuildLine.Single().ComponentQuantity = 1;
-            });
+            var kit = NewKit(companyFile, part, 1);
             // The kit's own adjustment comes first, so adjustments and builds are not numbered alike.
             Adjust(companyFile, kit, 1m, 1m);
             Adjust(companyFile, part, 20m, 1m);
@@ -214,6 +207,21 @@ namespace VALNEVIK.Huxley.Tests
                 .GetItemRegisterList(DateTime.Today, DateTime.Today, part).ItemRegisterList
                 .Select(r => new UIItemRegisterSummary(r)).ToList();
             Assert.Equal(new double?[] { 20, 15, 25, 19 }, register.Select(r => r.OnHand));
+        }
+
+        /// <summary>
+        /// A kit, K-1, built one at a time of the given quantity of the part.
+        /// </summary>
+        internal static int NewKit(IUICompanyFile companyFile, int partId, int componentQuantity)
+        {
+            return NewItem(companyFile, "K-1", "Kit", item =>
+            {
+                var autoBuild = item.InventoriedItem.ItemAutoBuild;
+                autoBuild.QuantityBuilt = 1;
+                autoBuild.ItemAutoBuildLine.AddNew();
+                autoBuild.ItemAutoBuildLine.Single().ComponentInventoriedItemId = partId;
+                autoBuild.ItemAutoBuildLine.Single().ComponentQuantity = componentQuantity;
+            });
         }
 
         /// <summary>
@@ -236,14 +244,7 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("Build");
             var part = NewItem(companyFile, "P-1", "Part");
             Adjust(companyFile, part, 10m, 1.5m);
-            var kit = NewItem(companyFile, "K-1", "Kit", item =>
-            {
-                var autoBuild = item.InventoriedItem.ItemAutoBuild;
-                autoBuild.QuantityBuilt = 1;
-                autoBuild.ItemAutoBuildLine.AddNew();
-                autoBuild.ItemAutoBuildLine.Single().ComponentInventoriedItemId = part;
-                autoBuild.ItemAutoBuildLine.Single().ComponentQuantity = 2;
-            });
+            var kit = NewKit(companyFile, part, 2);
 
             var summary = new UIAutoBuildItemSummary(((AutoBuildItemContext)companyFile.GetNewContext(UIViewType.AutoBuildItem)).GetAutoBuildItemSummary().Single());
             Assert.Equal("K-1", summary.ItemNumber);
