@@ -246,6 +246,10 @@ namespace VALNEVIK.Huxley.Tests
             depositContext.ProcessContainerObject();
             Assert.Empty(((PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit)).GetNewContainerObject().PrepareBankDepositSummaries);
 
+            // The widget's register labels its adjustment, bill and sale by their journals.
+            var register = ((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister)).GetItemRegisterList(DateTime.Today, DateTime.Today, widget).ItemRegisterList;
+            Assert.Equal(new[] { "IJ", "PJ", "SJ" }, register.Select(r => new UIItemRegisterSummary(r).Source).OrderBy(s => s));
+
             // Worked out by hand: inventory 192 + 15 - 9 + 9 + 50 - 6 x 4.84, what 44 widgets, 4
             // parts and 3 kits are worth; adjustments -(192 + 15); cost of sales 6 x 4.84; GST paid
             // 5, creditors 55; sales 87, GST collected 8.70; debtors 95.70 - 95.70; undeposited

@@ -52,7 +52,7 @@ namespace VALNEVIK.Huxley.StandIn
                     {
                         { nameof(IItemRegisterSummary.Id), movement.EventRecordId },
                         { nameof(IItemRegisterSummary.Date), (DateTime?)movement.Date },
-                        { nameof(IItemRegisterSummary.Source), movement.Type == InventorySourceType.BuildItem ? "BI" : "IJ" },
+                        { nameof(IItemRegisterSummary.Source), movement.Type == InventorySourceType.BuildItem ? "BI" : source == SourceJournalType.Sales ? "SJ" : source == SourceJournalType.Purchases ? "PJ" : "IJ" },
                         { nameof(IItemRegisterSummary.IDNo), movement.EventId },
                         { nameof(IItemRegisterSummary.ItemNumber), items.TryGetValue(movement.ItemId, out var item) ? item.ItemNumber : null },
                         { nameof(IItemRegisterSummary.Memo), movement.Memo },
