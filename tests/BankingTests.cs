@@ -229,7 +229,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
-        internal static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false)
+        internal static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false, string inclusiveTaxCode = null)
         {
             if (spend)
             {
@@ -237,8 +237,14 @@ namespace VALNEVIK.Huxley.Tests
                 var payment = new UICashPaymentEvent(context.GetNewContainerObject(bankAccountId).CashPaymentEvent);
                 payment.SetContext(context);
                 payment.GroupWithElectronicPayments = electronic;
+                payment.IsTaxInclusive = inclusiveTaxCode != null;
                 payment.PaidAmount = amount;
-                payment.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
+                var line = payment.Lines.AddNew();
+                line.Account = Account(context, AccountId(companyFile, allocateTo));
+                if (inclusiveTaxCode != null)
+                {
+                    line.TaxCode = SalesTests.TaxCode(companyFile, context, inclusiveTaxCode);
+                }
                 context.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
                 context.ProcessContainerObject();
             }
@@ -247,8 +253,14 @@ namespace VALNEVIK.Huxley.Tests
                 var context = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
                 var receipt = new UICashReceiptEvent(context.GetNewContainerObject(bankAccountId).CashReceiptEvent);
                 receipt.SetContext(context);
+                receipt.IsTaxInclusive = inclusiveTaxCode != null;
                 receipt.ReceivedAmount = amount;
-                receipt.Lines.AddNew().Account = Account(context, AccountId(companyFile, allocateTo));
+                var line = receipt.Lines.AddNew();
+                line.Account = Account(context, AccountId(companyFile, allocateTo));
+                if (inclusiveTaxCode != null)
+                {
+                    line.TaxCode = SalesTests.TaxCode(companyFile, context, inclusiveTaxCode);
+                }
                 context.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = receipt.BusinessObject;
                 context.ProcessContainerObject();
             }

@@ -127,26 +127,8 @@ namespace VALNEVIK.Huxley.Tests
             pay.ProcessContainerObject();
 
             // Spend 220 and receive 440, both tax inclusive at GST; transfer 100 to undeposited funds.
-            var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
-            var spent = new UICashPaymentEvent(spend.GetNewContainerObject(cheque).CashPaymentEvent);
-            spent.SetContext(spend);
-            spent.IsTaxInclusive = true;
-            spent.PaidAmount = 220m;
-            var spentLine = spent.Lines.AddNew();
-            spentLine.Account = SalesTests.Account(companyFile, spend, "Purchases");
-            spentLine.TaxCode = SalesTests.TaxCode(companyFile, spend, "GST");
-            spend.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = spent.BusinessObject;
-            spend.ProcessContainerObject();
-            var receiveMoney = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
-            var received = new UICashReceiptEvent(receiveMoney.GetNewContainerObject(cheque).CashReceiptEvent);
-            received.SetContext(receiveMoney);
-            received.IsTaxInclusive = true;
-            received.ReceivedAmount = 440m;
-            var receivedLine = received.Lines.AddNew();
-            receivedLine.Account = SalesTests.Account(companyFile, receiveMoney, "Sales");
-            receivedLine.TaxCode = SalesTests.TaxCode(companyFile, receiveMoney, "GST");
-            receiveMoney.SetContainerContents += args => ((IReceiveMoneyContainer)args.Container).CashReceiptEvent = received.BusinessObject;
-            receiveMoney.ProcessContainerObject();
+            BankingTests.Enter(companyFile, true, cheque, "Purchases", 220m, inclusiveTaxCode: "GST");
+            BankingTests.Enter(companyFile, false, cheque, "Sales", 440m, inclusiveTaxCode: "GST");
             var transferContext = (TransferMoneyEventContext)companyFile.GetNewContext(UIViewType.TransferMoneyEvent);
             var transfer = new UITransferMoney(transferContext.GetNewContainerObject().TransferMoneyEvent);
             transfer.SetContext(transferContext);
