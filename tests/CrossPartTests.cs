@@ -106,13 +106,10 @@ namespace VALNEVIK.Huxley.Tests
             var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
             var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             SalesTests.Save(sale, SalesTests.NewInvoice(companyFile, sale, customer, (500m, "GST")));
-            var receive = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
-            var payment = new UIReceivePaymentEvent(receive.GetNewContainerObjectForCard(customer).ReceivePayment);
-            payment.SetContext(receive);
+            var payment = SalesTests.NewPayment(companyFile, customer, out var receive);
             payment.Account = SalesTests.Account(companyFile, receive, "Cheque Account");
             payment.AmountReceived = 330m;
             payment.Lines.Single().AppliedAmount = 330m;
-            receive.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = payment.BusinessObject;
             receive.ProcessContainerObject();
 
             // A bill of 300 + 30 GST, 165 of it paid from the cheque account.
@@ -200,12 +197,9 @@ namespace VALNEVIK.Huxley.Tests
             invoice.EnterSalesLayoutType = LayoutType.Item;
             SalesTests.AddItem(invoice, widget, 6m);
             SalesTests.Save(sale, invoice);
-            var receive = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
-            var payment = new UIReceivePaymentEvent(receive.GetNewContainerObjectForCard(customer).ReceivePayment);
-            payment.SetContext(receive);
+            var payment = SalesTests.NewPayment(companyFile, customer, out var receive);
             payment.AmountReceived = 95.70m;
             payment.Lines.Single().AppliedAmount = 95.70m;
-            receive.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = payment.BusinessObject;
             receive.ProcessContainerObject();
 
             // The bank deposit lists the payment and takes it into the cheque account.

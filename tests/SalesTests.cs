@@ -340,7 +340,10 @@ namespace VALNEVIK.Huxley.Tests
             }
         }
 
-        private static UIReceivePaymentEvent NewPayment(IUICompanyFile companyFile, int customer, out ReceivePaymentContext context)
+        /// <summary>
+        /// A new payment from the customer on the receive payments screen, to save through the context.
+        /// </summary>
+        internal static UIReceivePaymentEvent NewPayment(IUICompanyFile companyFile, int customer, out ReceivePaymentContext context)
         {
             context = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
             var payment = new UIReceivePaymentEvent(context.GetNewContainerObjectForCard(customer).ReceivePayment);
