@@ -2,12 +2,16 @@ using System;
 using System.IO;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.ApplicationServices.Container;
+using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Application;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.CashTransactions;
@@ -172,6 +176,7 @@ namespace VALNEVIK.Huxley.Tests
                 process.DoCallBack(OpenInThisProcess);
                 Assert.Equal(new[] { true, true, false }, (bool[])process.GetData("SignedInCacheLoadedAnythingStale"));
                 Assert.Equal(figures, (string[])process.GetData("Figures"));
+                Assert.True((bool)process.GetData("RenamedAccountLooksUpRenamed"));
             }
             finally
             {
@@ -193,6 +198,18 @@ namespace VALNEVIK.Huxley.Tests
             var anythingStale = ((CacheRefreshContext)companyFile.GetNewContext(UIViewType.CacheRefresh)).GetContainerObject().AnythingWasStale;
             process.SetData("SignedInCacheLoadedAnythingStale", new[] { signedIn, cacheLoaded, anythingStale });
             process.SetData("Figures", Figures(companyFile));
+
+            // An account renamed now is renamed in the account lookups the cache file held.
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var cheque = AccountsTests.Accounts(companyFile).Single(a => a.Identifier == "1-1110").Id;
+                var account = AccountsTests.Facade(context, new UIAccount(context.GetContainerObject(cheque).Account), null);
+                account.AccountName = "Operating Account";
+                AccountsTests.Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject);
+            }
+            companyFile.RefreshCache(new[] { SetType.Account });
+            companyFile.TryGetLookupData<IAccountLookup>(out var accounts);
+            process.SetData("RenamedAccountLooksUpRenamed", accounts.Any(a => a.AccountName == "Operating Account"));
         }
 
         /// <summary>

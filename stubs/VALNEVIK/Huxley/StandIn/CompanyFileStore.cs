@@ -52,6 +52,7 @@ namespace VALNEVIK.Huxley.StandIn
                 foreach (var set in (Dictionary<SetType, List<object>>)state["Sets"])
                 {
                     data.Sets[set.Key] = set.Value;
+                    set.Value.ForEach(row => RowVersion.Passed(Record.Get<byte[]>(row, "ChangeCtr")));
                 }
                 foreach (var password in (Dictionary<int, string>)state["Passwords"])
                 {

@@ -23,6 +23,19 @@ namespace VALNEVIK.Huxley.StandIn
             return bytes;
         }
 
+        /// <summary>
+        /// Raises the counter to the version read back from a file, so what is saved after it is
+        /// read gets a higher one.
+        /// </summary>
+        public static void Passed(byte[] changeCtr)
+        {
+            var value = (long)ToNumber(changeCtr);
+            for (var last = Interlocked.Read(ref _last); last < value; last = Interlocked.Read(ref _last))
+            {
+                Interlocked.CompareExchange(ref _last, value, last);
+            }
+        }
+
         public static ulong ToNumber(byte[] changeCtr)
         {
             ulong value = 0;
