@@ -116,11 +116,8 @@ namespace VALNEVIK.Huxley.Tests
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Coastal Supplies");
             PurchasesTests.SaveBill(companyFile, supplier, 300m);
             var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var billPayment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(cheque).PayBill);
-            billPayment.SetContext(pay);
-            billPayment.Card = billPayment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var billPayment = PurchasesTests.NewBillPayment(companyFile, pay, supplier);
             billPayment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 165m;
-            pay.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = billPayment.BusinessObject;
             pay.ProcessContainerObject();
 
             // Spend 220 and receive 440, both tax inclusive at GST; transfer 100 to undeposited funds.

@@ -113,6 +113,19 @@ namespace VALNEVIK.Huxley.Tests
             return context.SavedId;
         }
 
+        /// <summary>
+        /// A new payment to the supplier from the Cheque Account on the pay bills screen, to save
+        /// through the context.
+        /// </summary>
+        internal static UIPayBillEvent NewBillPayment(IUICompanyFile companyFile, PayBillContext context, int supplierId)
+        {
+            var payment = new UIPayBillEvent(context.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
+            payment.SetContext(context);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplierId);
+            context.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            return payment;
+        }
+
         private static UIPurchaseRegister Registered(IUICompanyFile companyFile, int purchaseId)
         {
             var context = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
@@ -131,15 +144,12 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(165m, Registered(companyFile, billId).BalanceDue);
 
             var context = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(context.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
-            payment.SetContext(context);
-            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var payment = NewBillPayment(companyFile, context, supplier);
             var line = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
             Assert.Equal(165m, line.TotalOwed);
             line.AppliedAmount = 100m;
             Assert.Equal(100m, payment.TotalApplied);
 
-            context.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
             context.ProcessContainerObject();
 
             var saved = context.GetPayBillContainerObjectById(context.SavedPayBillId.Value, null).PayBill;
@@ -182,11 +192,8 @@ namespace VALNEVIK.Huxley.Tests
 
             // A deposit paid on the order is taken off what is still to pay on it.
             var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
-            payment.SetContext(pay);
-            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var payment = NewBillPayment(companyFile, pay, supplier);
             payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.LineType == PurchaseRegisterType.Order).AppliedAmount = 50m;
-            pay.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
             pay.ProcessContainerObject();
             Assert.Equal(170m, Registered(companyFile, context.SavedId).BalanceDue);
         }
@@ -269,9 +276,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.False(pay.AutoApplyToPurchaseDebit(supplier, System.DateTime.Today));
             Assert.Equal(0m, Registered(companyFile, debitId).BalanceDue);
 
-            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
-            payment.SetContext(pay);
-            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var payment = NewBillPayment(companyFile, pay, supplier);
             var line = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
             Assert.Equal(77m, line.BusinessObject.BalanceDue);
             Assert.Equal(77m, Registered(companyFile, billId).BalanceDue);
@@ -340,11 +345,8 @@ namespace VALNEVIK.Huxley.Tests
             // A payment applies no more to a bill than is owed on it.
             var billId = SaveBill(companyFile, supplier, 100m);
             var pay = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(pay.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
-            payment.SetContext(pay);
-            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var payment = NewBillPayment(companyFile, pay, supplier);
             payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.PurchaseId == billId).AppliedAmount = 120m;
-            pay.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
             refused = null;
             pay.ProcessValidationMessages += args => { refused = args; args.Proceed = false; };
             Assert.ThrowsAny<System.Exception>(() => pay.ProcessContainerObject());
@@ -504,13 +506,10 @@ namespace VALNEVIK.Huxley.Tests
 
             // A payment of 100.00 USD (156.25 here) leaves 207.84 USD owing.
             var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(paying.GetNewPayBillContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).PayBill);
-            payment.SetContext(paying);
-            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            var payment = NewBillPayment(companyFile, paying, supplier);
             var paid = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
             paid.AppliedAmountForeign = 100.00m;
             paid.AppliedAmount = 156.25m;
-            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
             paying.ProcessContainerObject();
             var afterPayment = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var owing = new UIPurchaseEventPayment(afterPayment.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
