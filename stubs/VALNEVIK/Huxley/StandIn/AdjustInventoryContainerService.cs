@@ -126,23 +126,22 @@ namespace VALNEVIK.Huxley.StandIn
             var findings = new List<IValidationResult>();
             if (!adjustment.Lines.Any())
             {
-                findings.Add(new ValidationFinding(adjustment, nameof(IInventoryAdjustmentEvent.Lines), Severity.Error, RuleCode.TooFewLines));
+                findings.Add(ValidationFinding.Error(adjustment, nameof(IInventoryAdjustmentEvent.Lines), RuleCode.TooFewLines));
             }
             foreach (var line in adjustment.Lines)
             {
                 var item = line.ItemId.HasValue ? Data.Get<IItem>(SetType.ItemItem, line.ItemId.Value) : null;
                 if (item == null || !item.IsInventoried)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.ItemId), Severity.Error,
-                        line.ItemId.HasValue ? RuleCode.RecordMissing : RuleCode.Required));
+                    findings.Add(ValidationFinding.Error(line, nameof(IInventoryAdjustmentEventLine.ItemId), line.ItemId.HasValue ? RuleCode.RecordMissing : RuleCode.Required));
                 }
                 else if (line.UnitCount < 0 && InventoryLedger.OnHand(Data, item.Id) + line.UnitCount < 0)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.UnitCount), Severity.Warning, RuleCode.OutOfRange));
+                    findings.Add(ValidationFinding.Warning(line, nameof(IInventoryAdjustmentEventLine.UnitCount), RuleCode.OutOfRange));
                 }
                 if (!line.AccountId.HasValue)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IInventoryAdjustmentEventLine.AccountId), Severity.Error, RuleCode.Required));
+                    findings.Add(ValidationFinding.Error(line, nameof(IInventoryAdjustmentEventLine.AccountId), RuleCode.Required));
                 }
             }
             return findings;

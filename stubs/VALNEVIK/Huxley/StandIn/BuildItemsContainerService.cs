@@ -174,23 +174,22 @@ namespace VALNEVIK.Huxley.StandIn
             var findings = new List<IValidationResult>();
             if (!build.Lines.Any())
             {
-                findings.Add(new ValidationFinding(build, nameof(IBuildItemEvent.Lines), Severity.Error, RuleCode.TooFewLines));
+                findings.Add(ValidationFinding.Error(build, nameof(IBuildItemEvent.Lines), RuleCode.TooFewLines));
             }
             else if (build.Lines.Sum(l => l.TotalAmount) != 0m)
             {
-                findings.Add(new ValidationFinding(build, nameof(IBuildItemEvent.Lines), Severity.Error, RuleCode.OutOfBalance));
+                findings.Add(ValidationFinding.Error(build, nameof(IBuildItemEvent.Lines), RuleCode.OutOfBalance));
             }
             foreach (var line in build.Lines)
             {
                 var item = line.ItemId.HasValue ? Data.Get<IItem>(SetType.ItemItem, line.ItemId.Value) : null;
                 if (item == null || !item.IsInventoried)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IBuildItemEventLine.ItemId), Severity.Error,
-                        line.ItemId.HasValue ? RuleCode.RecordMissing : RuleCode.Required));
+                    findings.Add(ValidationFinding.Error(line, nameof(IBuildItemEventLine.ItemId), line.ItemId.HasValue ? RuleCode.RecordMissing : RuleCode.Required));
                 }
                 else if (line.UnitCount < 0 && InventoryLedger.OnHand(Data, item.Id) + line.UnitCount < 0)
                 {
-                    findings.Add(new ValidationFinding(line, nameof(IBuildItemEventLine.UnitCount), Severity.Warning, RuleCode.OutOfRange));
+                    findings.Add(ValidationFinding.Warning(line, nameof(IBuildItemEventLine.UnitCount), RuleCode.OutOfRange));
                 }
             }
             return findings;

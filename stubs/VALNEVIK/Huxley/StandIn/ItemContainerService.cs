@@ -74,11 +74,11 @@ namespace VALNEVIK.Huxley.StandIn
             var findings = new List<IValidationResult>();
             if (string.IsNullOrWhiteSpace(item.ItemNumber))
             {
-                findings.Add(new ValidationFinding(item, nameof(IItem.ItemNumber), Severity.Error, RuleCode.Required));
+                findings.Add(ValidationFinding.Error(item, nameof(IItem.ItemNumber), RuleCode.Required));
             }
             else if (Data.List<IItem>(SetType.ItemItem).Any(i => i.Id != item.Id && string.Equals(i.ItemNumber, item.ItemNumber, StringComparison.OrdinalIgnoreCase)))
             {
-                findings.Add(new ValidationFinding(item, nameof(IItem.ItemNumber), Severity.Error, RuleCode.NotUnique));
+                findings.Add(ValidationFinding.Error(item, nameof(IItem.ItemNumber), RuleCode.NotUnique));
             }
 
             RequireAccount(findings, item, item.IsInventoried, item.AssetAccountId, nameof(IItem.AssetAccountId));
@@ -99,13 +99,13 @@ namespace VALNEVIK.Huxley.StandIn
             }
             if (!accountId.HasValue)
             {
-                findings.Add(new ValidationFinding(item, propertyName, Severity.Error, RuleCode.Required));
+                findings.Add(ValidationFinding.Error(item, propertyName, RuleCode.Required));
                 return;
             }
             var account = Data.Get<IAccount>(SetType.AccountSet, accountId.Value);
             if (account == null || account.IsHeader)
             {
-                findings.Add(new ValidationFinding(item, propertyName, Severity.Error, RuleCode.RecordMissing));
+                findings.Add(ValidationFinding.Error(item, propertyName, RuleCode.RecordMissing));
             }
         }
 

@@ -76,11 +76,11 @@ namespace VALNEVIK.Huxley.StandIn
                 var item = Data.Get<IItem>(SetType.ItemItem, row.Id);
                 if (item == null || !item.IsSold)
                 {
-                    findings.Add(new ValidationFinding(row, nameof(ISetItemPriceSummary.Id), Severity.Error, RuleCode.RecordMissing));
+                    findings.Add(ValidationFinding.Error(row, nameof(ISetItemPriceSummary.Id), RuleCode.RecordMissing));
                 }
                 if (row.SellPrice < 0m)
                 {
-                    findings.Add(new ValidationFinding(row, nameof(ISetItemPriceSummary.SellPrice), Severity.Error, RuleCode.OutOfRange));
+                    findings.Add(ValidationFinding.Error(row, nameof(ISetItemPriceSummary.SellPrice), RuleCode.OutOfRange));
                 }
             }
             return findings;

@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public class ValidationFinding : IValidationResult
     {
-        public ValidationFinding(object businessObject, string propertyName, Severity severity, RuleCode code)
+        private ValidationFinding(object businessObject, string propertyName, Severity severity, RuleCode code)
         {
             BusinessObject = businessObject;
             PropertyName = propertyName;
