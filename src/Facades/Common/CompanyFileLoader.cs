@@ -145,7 +145,6 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
             _currentPollCycleIndex = 0;
             // Index 0 gives 2 * 60 * 1000 = 120000 ms for both due time and period.
             var nextPollCycle = _fibonacciPollCycleTimes[CurrentPollCycleIndex] * 60 * 1000;
-            // Null once disposed: a load after that no longer arms it.
             _refreshCacheTimer?.Change(nextPollCycle, nextPollCycle);
         }
 
