@@ -434,6 +434,39 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(System.DateTime.Today, new UISaleHelperObject(container.NewSaleHelperObject).DateOccurred);
         }
 
+        [Fact]
+        public void BankRegisterQuickPurchaseIsSavedAsABillPaidFromTheBankAccount()
+        {
+            var companyFile = Start.SignIn("RegisterQuickPurchase");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var purchases = AccountId(companyFile, "Purchases");
+            var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            var purchase = new UIPurchaseHelperObject(context.GetContainerObject().NewPurchaseHelperObject);
+            purchase.SetContext(context);
+            context.RegisterType = BankRegisterType.Purchase;
+            context.SetContainerContents += args => ((BankRegisterContainer)args.Container).NewPurchaseHelperObject = purchase.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+
+            // 110 with GST: 100 to purchases and 10 tax, paid in full by cheque 107.
+            purchase.Card = (UICard)purchase.BuildLookup<UICardLookup, ICardLookup>(supplier).GetUIEntityFromLookup();
+            purchase.EventAccount = Account(context, cheque);
+            purchase.LineAccount = Account(context, purchases);
+            purchase.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
+            purchase.EventAmount = 110;
+            purchase.EventId = "107";
+            context.ProcessContainerObject();
+
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            var row = new UIBankRegisterSummary(register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Single());
+            Assert.Equal((System.DateTime.Today, "107", (decimal?)110), (row.DateOccurred, row.EventId, row.Withdrawal));
+            var bills = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
+            var bill = bills.GetAllPurchaseRegisterSummary(supplier, null, null).PurchaseRegisterSummaries.Single();
+            Assert.Equal((110m, 0m), (bill.Amount, bill.BalanceDue));
+            Assert.Equal(100m, Balance(companyFile, purchases));
+        }
+
         private static decimal Balance(IUICompanyFile companyFile, int accountId)
         {
             var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);

@@ -45,8 +45,7 @@ namespace VALNEVIK.Huxley.UI.Model.Context
 
         #region Public Method and Properties
         /// <summary>
-        /// Read at save time: Purchase and Sale skip the base process step entirely, so set this
-        /// before saving.
+        /// Read at save time: Purchase and Sale skip the checking step, so set this before saving.
         /// </summary>
         public BankRegisterType RegisterType { get; set; }
 
@@ -124,12 +123,11 @@ namespace VALNEVIK.Huxley.UI.Model.Context
         }
 
         /// <summary>
-        /// Purchase and Sale report success with no processing, and nothing is added to
-        /// validationResults for them.
+        /// Purchase and Sale skip the checks and are saved without them.
         /// </summary>
         protected override bool ExecuteProcessContainerWithValidation(IBankRegisterContainer container, List<IValidationResult> validationResults)
         {
-            if (this.RegisterType == BankRegisterType.Purchase || this.RegisterType == BankRegisterType.Sale) return true;
+            if (this.RegisterType == BankRegisterType.Purchase || this.RegisterType == BankRegisterType.Sale) return false;
             return base.ExecuteProcessContainerWithValidation(container, validationResults);
         }
 

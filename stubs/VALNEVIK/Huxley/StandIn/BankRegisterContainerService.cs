@@ -10,13 +10,15 @@ using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Banking.Helpers;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The bank register: an account's entries in date order with the balance after each, and
-    /// the quick entry rows that record a spend money or receive money entry with one line.
+    /// the quick entry rows that record a spend money, receive money, purchase or sale entry with
+    /// one line.
     /// </summary>
     public class BankRegisterContainerService : StandInService, IBankRegisterContainerService
     {
@@ -100,15 +102,21 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// Records the quick entry rows that were filled in (an amount or an account).
+        /// Records the quick entry rows that were filled in (an amount or an account): spend and
+        /// receive money, and a purchase or sale paid in full, which is made with a card.
         /// </summary>
         public bool ProcessContainer(IBankRegisterContainer container, out IEnumerable<IValidationResult> warnings)
         {
             var spend = container.NewSpendMoneyHelperObject;
             var receive = container.NewReceiveMoneyHelperObject;
+            var purchase = container.NewPurchaseHelperObject;
+            var sale = container.NewSaleHelperObject;
+            var purchaseLineAccountId = (purchase as ISimpleTransferSingleLineHelperObject)?.LineAccountId ?? 0;
             var results = new List<IValidationResult>();
             var spendEntered = spend != null && (spend.EventAmount != 0 || spend.LineAccountId != 0);
             var receiveEntered = receive != null && (receive.EventAmount != 0 || receive.LineAccountId != 0);
+            var purchaseEntered = purchase != null && (purchase.EventAmount != 0 || purchaseLineAccountId != 0);
+            var saleEntered = sale != null && (sale.EventAmount != 0 || sale.LineAccountId != 0);
             if (spendEntered)
             {
                 results.AddRange(ValidateSpendMoneyTemplate(spend));
@@ -116,6 +124,14 @@ namespace VALNEVIK.Huxley.StandIn
             if (receiveEntered)
             {
                 results.AddRange(ValidateReceiveMoneyTemplate(receive));
+            }
+            if (purchaseEntered)
+            {
+                results.AddRange(Rules(purchase, purchase.EventAccountId, purchaseLineAccountId, purchase.EventAmount, purchase.CardId));
+            }
+            if (saleEntered)
+            {
+                results.AddRange(Rules(sale, sale.EventAccountId, sale.LineAccountId, sale.EventAmount, sale.CardId));
             }
             warnings = results;
             if (results.Any())
@@ -130,12 +146,34 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 RecordEntry(receive, SetType.CashReceiptEvent, receive.EventAccountId, receive.LineAccountId, receive.EventAmount, receive.TaxCodeId, receive.JobId);
             }
+            if (purchaseEntered)
+            {
+                RecordPurchase(purchase, purchaseLineAccountId);
+            }
+            if (saleEntered)
+            {
+                RecordSale(sale);
+            }
             return true;
         }
 
         public void ProcessContainer(IBankRegisterContainer container)
         {
-            ProcessContainer(container, out _);
+            ProcessContainer(container, out var results);
+            StopOnError(results);
+        }
+
+        /// <summary>
+        /// The row's checks, and the card a purchase or sale is made with.
+        /// </summary>
+        private static IEnumerable<IValidationResult> Rules(object helper, int eventAccountId, int lineAccountId, decimal amount, int? cardId)
+        {
+            var results = Rules(helper, eventAccountId, lineAccountId, amount).ToList();
+            if ((cardId ?? 0) == 0)
+            {
+                results.Add(ValidationFinding.Error(helper, "CardId", RuleCode.Required));
+            }
+            return results;
         }
 
         private static IEnumerable<IValidationResult> Rules(object helper, int eventAccountId, int lineAccountId, decimal amount)
@@ -162,6 +200,18 @@ namespace VALNEVIK.Huxley.StandIn
             var entry = setType == SetType.CashPaymentEvent
                 ? (object)BankingEvents.NewEvent<ICashPaymentEvent, ICashPaymentEventLineBase>(Data, setType, eventAccountId)
                 : BankingEvents.NewEvent<ICashReceiptEvent, ICashReceiptEventLineBase>(Data, setType, eventAccountId);
+            var line = setType == SetType.CashPaymentEvent
+                ? (object)BankingEvents.NewLine<ICashPaymentEventLineBase>()
+                : BankingEvents.NewLine<ICashReceiptEventLineBase>();
+            BankingEvents.Save(Data, setType, OneLine(helper, entry, line, lineAccountId, amount, taxCodeId, jobId, setType == SetType.CashReceiptEvent));
+        }
+
+        /// <summary>
+        /// The entry with the row's card, category, date, memo and number, and the line on the line
+        /// account for the whole (tax-inclusive) amount.
+        /// </summary>
+        private T OneLine<T>(object helper, T entry, object line, int lineAccountId, decimal amount, int? taxCodeId, int? jobId, bool isCollected)
+        {
             foreach (var name in new[] { "CardId", "CategoryId", "DateOccurred", "Memo", "EventId" })
             {
                 if (Record.Values(helper).TryGetValue(name, out var value) && value != null)
@@ -169,14 +219,53 @@ namespace VALNEVIK.Huxley.StandIn
                     Record.Set(entry, name, value);
                 }
             }
-            var line = setType == SetType.CashPaymentEvent
-                ? (object)BankingEvents.NewLine<ICashPaymentEventLineBase>()
-                : BankingEvents.NewLine<ICashReceiptEventLineBase>();
             Record.Set(line, "AccountId", lineAccountId);
             Record.Set(line, "JobId", jobId);
-            BankingTax.SetTax(line, taxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, taxCodeId.Value) : null, setType == SetType.CashReceiptEvent, amount, Record.Get<DateTime>(entry, "DateOccurred"));
+            BankingTax.SetTax(line, taxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, taxCodeId.Value) : null, isCollected, amount, Record.Get<DateTime>(entry, "DateOccurred"));
             ((System.Collections.IList)Record.Get<object>(entry, "Lines")).Add(line);
-            BankingEvents.Save(Data, setType, entry);
+            return entry;
+        }
+
+        /// <summary>
+        /// A bill of one line, paid in full out of the bank account by a payment numbered as the
+        /// row gives it (or next).
+        /// </summary>
+        private void RecordPurchase(IPurchaseHelperObject helper, int lineAccountId)
+        {
+            var bill = OneLine(helper, PurchaseEvents.NewPurchase<IPurchaseEvent, IPurchaseEventLineBase>(Data, SetType.PurchaseEvent), PurchaseEvents.NewLine<IPurchaseEventLine>(), lineAccountId, helper.EventAmount, helper.TaxCodeId, helper.JobId, false);
+            new PurchaseContainerService(CompanyFile).ProcessContainer(new PurchaseBillContainer { PurchaseEvent = bill }, out int billId, out _, out _, out _, out _);
+            var payment = BankingEvents.NewEvent<IPayBillEvent, IPayBillEventLineBase>(Data, SetType.PayBillEvent, helper.EventAccountId);
+            payment.CardId = helper.CardId;
+            payment.DateOccurred = helper.DateOccurred;
+            payment.Memo = helper.Memo;
+            payment.EventId = helper.PaymentEventId ?? payment.EventId;
+            var line = PurchaseEvents.NewLine<IPayBillToPurchaseEventLine>();
+            line.PurchaseEventId = billId;
+            line.Amount.Value = helper.EventAmount;
+            payment.Lines.Add(line);
+            new PayBillContainerService(CompanyFile).ProcessContainer(new PayBillContainer { PayBill = payment });
+        }
+
+        /// <summary>
+        /// An invoice of one line, paid in full into the bank account by a customer payment.
+        /// </summary>
+        private void RecordSale(ISaleHelperObject helper)
+        {
+            var sale = OneLine(helper, SaleContainerService.NewSale<ISaleEvent, ISaleEventLineBase>(Data, IdentifierSequenceEventType.Sale), PurchaseEvents.NewLine<ISaleEventLine>(), helper.LineAccountId, helper.EventAmount, helper.TaxCodeId, helper.JobId, true);
+            int saleId = 0, cardId = 0;
+            var uid = Guid.Empty;
+            string eventId = null;
+            new SaleContainerService(CompanyFile).ProcessContainer(new SaleEventContainer { SaleEvent = sale, SelectedCardId = sale.CardId }, ref saleId, ref uid, ref cardId, ref eventId);
+            var receiving = new ReceivePaymentContainerService(CompanyFile);
+            var payment = receiving.NewPayment(helper.CardId);
+            payment.AccountId = helper.EventAccountId;
+            payment.DateOccurred = helper.DateOccurred;
+            payment.Memo = helper.Memo;
+            var line = receiving.GetNewSaleEventLine();
+            line.SaleEventId = saleId;
+            line.Amount.Value = helper.EventAmount;
+            payment.Lines.Add(line);
+            receiving.ProcessContainer(new ReceivePaymentContainer { ReceivePayment = payment });
         }
 
         private static T Helper<T>(params Type[] alsoImplements) where T : class

@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.StandIn
             return container == null ? null : CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
         }
 
-        private IReceivePaymentEvent NewPayment(int? cardId)
+        internal IReceivePaymentEvent NewPayment(int? cardId)
         {
             return Record.Create<IReceivePaymentEvent>(new Dictionary<string, object>
             {
