@@ -257,8 +257,15 @@ namespace VALNEVIK.Huxley.Tests
             var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
             var nobody = context.GetContainerObjectByFilter(new ProcessPayrollFilter { PaymentFrequency = FrequencyOfPay.Monthly, PaymentDate = PayDay });
             Assert.Empty(nobody.EmployeePayments);
-            // The finding is on the container, which no screen field shows: the service stops the save.
-            Assert.Throws<HuxleyApplicationException>(() => Save(context, c => c.Filter = nobody.Filter));
+            // A run that pays nobody: the screen is told on the pay run as a whole, and going on
+            // past the message still records nothing.
+            context.SetContainerContents += args => ((IProcessPayrollContainer)args.Container).Filter = nobody.Filter;
+            IList<IUIValidationResult> refused = null;
+            context.ProcessValidationMessages += args => { refused = args.ValidationMessages; args.Proceed = true; };
+            context.ProcessContainerSuccess += args => Assert.True(false, "A run that pays nobody is reported saved.");
+            Assert.Throws<HuxleyApplicationException>(() => context.ProcessContainerObject());
+            Assert.Equal(new[] { (typeof(UI.Model.Facades.Payroll.ProcessPayroll.ARLive.UIPayRun), string.Empty, (int)RuleCode.NoEmployees) },
+                refused.Select(m => (m.UIObject.GetType(), m.PropertyName, m.PrimaryCode)));
             Assert.Null(context.PayRun);
 
             // Negative hours: the screen is told on the line's hours and the pay's amount; nothing is

@@ -49,14 +49,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return false;
             }
             var filter = container.Filter;
-            payRun = Record.Create<IPayRun>(new Dictionary<string, object>
-            {
-                { nameof(IPayRun.Uid), Guid.NewGuid() },
-                { nameof(IPayRun.PaymentDate), filter.PaymentDate },
-                { nameof(IPayRun.PayPeriodStart), filter.PayPeriodStart },
-                { nameof(IPayRun.PayPeriodEnd), filter.PayPeriodEnd },
-                { nameof(IPayRun.PaymentFrequency), filter.PaymentFrequency },
-            });
+            payRun = NewPayRun(filter);
             Data.Save(SetType.PayRun, payRun);
             var ids = new List<int>();
             foreach (var payment in container.EmployeePayments)
@@ -69,12 +62,28 @@ namespace VALNEVIK.Huxley.StandIn
             return true;
         }
 
+        /// <summary>
+        /// The pay run the filter's run records: when it pays and the period it pays for.
+        /// </summary>
+        private static IPayRun NewPayRun(IProcessPayrollFilter filter)
+        {
+            return Record.Create<IPayRun>(new Dictionary<string, object>
+            {
+                { nameof(IPayRun.Uid), Guid.NewGuid() },
+                { nameof(IPayRun.PaymentDate), filter.PaymentDate },
+                { nameof(IPayRun.PayPeriodStart), filter.PayPeriodStart },
+                { nameof(IPayRun.PayPeriodEnd), filter.PayPeriodEnd },
+                { nameof(IPayRun.PaymentFrequency), filter.PaymentFrequency },
+            });
+        }
+
         protected override IEnumerable<IValidationResult> Check(object entity)
         {
             var container = (IProcessPayrollContainer)entity;
             if (container.EmployeePayments == null || container.EmployeePayments.Count == 0)
             {
-                yield return ValidationFinding.Error(container, "EmployeePayments", RuleCode.NoEmployees);
+                // A run that pays nobody is refused as a whole, on the pay run it would record.
+                yield return ValidationFinding.Error(NewPayRun(container.Filter ?? new ProcessPayrollFilter()), string.Empty, RuleCode.NoEmployees);
                 yield break;
             }
             foreach (var payment in container.EmployeePayments)
