@@ -370,6 +370,8 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { invoice, statement }, export.SelectedForms);
             Assert.Equal(1, export.NumberOfExportedForms);
             Assert.Equal(2, export.NumberOfSkippedForms);
+            // A settings object with no forms yet offers none.
+            Assert.Empty(new UIExportFormsSettings(new ExportFormsSettings { FormCategories = export.FormCategories }).AvailableForms);
 
             var import = new UIImportFormsSettings(new ImportFormsSettings
             {

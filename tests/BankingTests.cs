@@ -546,6 +546,7 @@ namespace VALNEVIK.Huxley.Tests
             {
                 ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
                 ((IPrepareElectronicPaymentsContainer)args.Container).FileExtension = format.FileExtension;
+                ((IPrepareElectronicPaymentsContainer)args.Container).SaveBankFile = true;
             };
             context.ProcessContainerObject();
             // A descriptive record, one detail record of 80.00 in cents, and the file total.

@@ -142,12 +142,10 @@ namespace VALNEVIK.Huxley.UI.Model.Context
                 var bankingXmlFormat = bankFormatOptions.FirstOrDefault(l => l.FileExtension.ToLower() == container.FileExtension.Replace(".", string.Empty).ToLower());
             }
 
-            // Whatever formats are found, this path always ends with no buffer, no validation
-            // results and success.
             bankFileBuffer = null;
             validationResults = Enumerable.Empty<IValidationResult>();
 
-            return true;
+            return ContainerService.ProcessContainerCustom(container, ref validationResults, ref bankFileBuffer);
         }
         
         /// <summary>

@@ -40,8 +40,8 @@ public class UIExportFormsSettings : UIObject<ExportFormsSettings>, IExportForms
                     .Where(fc => fc.Checked)
                     .Select(i => i.Category);
 
-                // Null entries in AllForms are dropped; if AllForms itself is null this throws.
-                _availableForms = AllForms
+                // Null entries in AllForms are dropped; a null AllForms gives no forms.
+                _availableForms = (AllForms ?? Enumerable.Empty<UICustomFormSummary>())
                     .Where(x => x != null && selectedCategory.Contains(x.FormCategory))
                     .ToList();
             }
