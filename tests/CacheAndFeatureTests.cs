@@ -29,6 +29,23 @@ namespace VALNEVIK.Huxley.Tests
             companyFile.ClearCache(SetType.Account);
 
             Assert.False(companyFile.TryGetLookupData<IAccountLookup>(out _));
+
+            // The background loader fills and clears sets while a screen reads the cache state.
+            var loading = System.Threading.Tasks.Task.Run(() =>
+            {
+                for (var i = 0; i < 300; i++)
+                {
+                    companyFile.RefreshCache(new[] { SetType.Account, SetType.CategoryItem, SetType.CurrencyItem });
+                    companyFile.ClearCache(SetType.Account);
+                    companyFile.ClearCache(SetType.CategoryItem);
+                    companyFile.ClearCache(SetType.CurrencyItem);
+                }
+            });
+            while (!loading.IsCompleted)
+            {
+                companyFile.GetCacheState();
+            }
+            loading.Wait();
         }
 
         [Fact]

@@ -182,11 +182,14 @@ namespace VALNEVIK.Huxley.UI.Model.Caching
         }
 
         /// <summary>
-        /// Returns a copy of the versions taken without the lock.
+        /// Returns a copy of the versions taken under the lock.
         /// </summary>
         public IEnumerable<IObjectSetVersion> GetState()
         {
-            return _cacheVersion.Values.ToList();
+            lock (_mutex)
+            {
+                return _cacheVersion.Values.ToList();
+            }
         }
 
         private static ulong GetMaximumRowVersion(IEnumerable<IRowVersion> rows)
