@@ -504,17 +504,24 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(307.84m, saved.BalanceDueForeign);
             Assert.Equal(481.00m, saved.Amount.Value);
 
-            // A payment of 100.00 USD (156.25 here) leaves 207.84 USD owing.
+            // A payment in USD lists the bill at what it owes in USD; 100.00 USD (156.25 here)
+            // applied to it leaves 207.84 USD owing.
             var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
             var payment = NewBillPayment(companyFile, paying, supplier);
+            payment.ForeignCurrencyId = bill.ForeignCurrencyId;
+            payment.CurrencyExchangeRate = 0.64m;
             var paid = payment.Lines.OfType<UIPayBillEventLineInput>().Single();
+            Assert.Equal(307.84m, paid.TotalOwedForeign);
+            Assert.Equal(481.00m, paid.TotalOwed);
             paid.AppliedAmountForeign = 100.00m;
-            paid.AppliedAmount = 156.25m;
+            Assert.Equal(156.25m, paid.AppliedAmount);
             paying.ProcessContainerObject();
             var afterPayment = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var owing = new UIPurchaseEventPayment(afterPayment.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
             owing.SetContext(afterPayment);
             Assert.Equal(207.84m, owing.BalanceDueForeign);
+            var next = NewBillPayment(companyFile, (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
+            Assert.Equal(207.84m, next.Lines.OfType<UIPayBillEventLineInput>().Single().TotalOwedForeign);
         }
 
         [Fact]

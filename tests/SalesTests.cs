@@ -297,17 +297,20 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(456.32m, saved.AmountForeign);
             Assert.Equal(456.32m, saved.BalanceDueForeign);
 
-            // A payment of 200.00 USD (312.50 here) leaves 256.32 USD owing.
+            // A payment in USD lists the invoice at what it owes in USD; 200.00 USD (312.50 here)
+            // applied to it leaves 256.32 USD owing.
             var payment = NewPayment(companyFile, customer, out var paying);
-            payment.AmountReceived = 312.50m;
+            payment.ForeignCurrencyId = invoice.ForeignCurrencyId;
+            payment.CurrencyExchangeRate = 0.64m;
             var paid = payment.Lines.Single();
+            Assert.Equal(456.32m, paid.TotalDueForeign);
+            Assert.Equal(713.00m, paid.TotalDue);
+            payment.AmountReceivedForeign = 200.00m;
             paid.AppliedAmountForeign = 200.00m;
-            paid.AppliedAmount = 312.50m;
+            Assert.Equal(312.50m, paid.AppliedAmount);
             paying.ProcessContainerObject();
-            var afterPayment = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var owing = new UISaleEvent(afterPayment.GetSaleEventContainerById(context.SavedSaleId, false).SaleEvent);
-            owing.SetContext(afterPayment);
-            Assert.Equal(256.32m, owing.BalanceDueForeign);
+            Assert.Equal(256.32m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
+            Assert.Equal(256.32m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
         }
 
         [Fact]

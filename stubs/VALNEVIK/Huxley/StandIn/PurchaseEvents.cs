@@ -73,6 +73,15 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// In a foreign currency, what is still owed in it: the lines' foreign amounts and tax less
+        /// what has been paid in it; none for a local entry.
+        /// </summary>
+        public static decimal? BalanceDueForeign(object entry)
+        {
+            return NetAmountForeign(entry) + Lines(entry).Sum(l => Record.Get<ITaxTransaction>(l, "TaxTransaction")?.EffectiveTaxAmountForeign ?? 0m) - Record.Get<decimal>(entry, "PaidToDateForeign");
+        }
+
+        /// <summary>
         /// What is still owed on a bill: its total less what has been paid on it.
         /// </summary>
         public static decimal BalanceDue(object purchase)

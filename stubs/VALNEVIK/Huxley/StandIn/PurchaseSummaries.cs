@@ -96,7 +96,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { "DiscountExpires", Record.Get<DateTime>(purchase, "DateOccurred") },
                 { "BalanceDue", due },
                 { "OriginalBalanceDue", due },
-                { "BalanceDueForeign", due },
+                { "BalanceDueForeign", PurchaseEvents.BalanceDueForeign(purchase) ?? 0m },
                 { "DiscountAmount", 0m },
                 { "DiscountAmountForeign", 0m },
                 { "PurchaseType", type },

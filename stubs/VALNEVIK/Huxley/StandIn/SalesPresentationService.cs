@@ -48,6 +48,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(ISaleDiscountSummary.DiscountExpires), date },
                 { nameof(ISaleDiscountSummary.BalanceDue), balance },
                 { nameof(ISaleDiscountSummary.OriginalBalanceDue), balance },
+                { nameof(ISaleDiscountSummary.BalanceDueForeign), PurchaseEvents.BalanceDueForeign(sale) ?? 0m },
             });
         }
 
