@@ -294,7 +294,8 @@ namespace VALNEVIK.Huxley.Tests
 
         /// <summary>
         /// A 40 h pay at $30 withholds 120.00 and 240.00; the Cheque Account pays its net 840.00
-        /// and then the 360.00 of liabilities, which their reversal puts back. Neither category
+        /// and then the 360.00 of liabilities, which their reversal puts back; reversing the pay
+        /// leaves nothing owed and the account where it began. Neither category
         /// names an account, so the 1200.00 of wages go to the linked Wages &amp; Salaries and the
         /// 360.00 withheld to the linked Payroll Liabilities until it is paid.
         /// </summary>
@@ -303,7 +304,7 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("PayLiabilities");
             var employeeId = Employee(companyFile, "Liable", "liable@example.com");
-            PayRun(companyFile, employeeId, 40m);
+            var payId = PayRun(companyFile, employeeId, 40m);
             var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
             var accounts = new[] { cheque, BankingTests.AccountId(companyFile, "Wages & Salaries"), BankingTests.AccountId(companyFile, "Payroll Liabilities") };
             Assert.Equal(new[] { -840m, 1200m, 360m }, AccountsTests.Balances(companyFile, accounts));
@@ -339,6 +340,21 @@ namespace VALNEVIK.Huxley.Tests
             var reversed = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             Assert.Equal(2, reversed.GetNewContainerObject().Liabilities.Count);
             Assert.Equal(-840m, reversed.SetupAccountPropertiesById(cheque).AccountBalance.CurrentBalance.Value);
+
+            ReversePay(companyFile, payId);
+            var none = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
+            Assert.Empty(none.GetNewContainerObject().Liabilities);
+            Assert.Equal(0m, none.SetupAccountPropertiesById(cheque).AccountBalance.CurrentBalance.Value);
+        }
+
+        /// <summary>
+        /// Reverses the recorded pay on the pay employee screen.
+        /// </summary>
+        private static void ReversePay(IUICompanyFile companyFile, int id)
+        {
+            var context = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee);
+            var reversal = context.GetReversalContainerObject(id).EmployeePaymentEvent;
+            Assert.Empty(Save(context, c => c.EmployeePaymentEvent = reversal));
         }
 
         [Fact]
@@ -388,6 +404,7 @@ namespace VALNEVIK.Huxley.Tests
         /// 12% of a 40 h pay at $30 is 144.00; a 2% top-up exempt from the base hourly wages adds
         /// nothing. The Cheque Account pays the net 840.00 and the super; the super goes to the linked
         /// Employer Expenses and, with the 360.00 withheld, to Payroll Liabilities until it is paid.
+        /// Its reversal owes it again; the pay's reversal owes nothing.
         /// </summary>
         [Fact]
         public void PaySuperannuationPaysTheSuperOwedOnThePaysAsABatchManagePaymentsLists()
@@ -395,7 +412,7 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("PaySuper");
             var super = new[] { SuperCategory(companyFile, "Superannuation Guarantee", 12m), SuperCategory(companyFile, "Salary Sacrifice Top-up", 2m, "Base Hourly") };
             var employeeId = Employee(companyFile, "Saver", "saver@example.com", super);
-            PayRun(companyFile, employeeId, 40m);
+            var payId = PayRun(companyFile, employeeId, 40m);
 
             var context = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);
             context.SetPresenter(new StartTests.Presenter(companyFile));
@@ -422,6 +439,15 @@ namespace VALNEVIK.Huxley.Tests
             var batch = payments.GetContainerObject().BatchPayments.Single();
             Assert.Equal(144m, batch.Amount);
             Assert.Equal("Authorised", payments.GetBatchPaymentStatus(new ManagePaymentsContainer { BatchPayments = { batch } }).Single().Status.DefaultMessage);
+
+            // Reversing the super payment owes the 144.00 again; reversing the pay owes nothing.
+            var reverse = Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation);
+            reverse.SetPresenter(new StartTests.Presenter(companyFile));
+            var reversal = reverse.GetReversalContainerObjectById(context.BatchPayment.BusinessEventId).PaySuperannuationEvent;
+            Assert.Empty(Save(reverse, c => c.PaySuperannuationEvent = reversal));
+            Assert.Equal(new[] { 144m }, Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities.Select(l => l.Amount.Value));
+            ReversePay(companyFile, payId);
+            Assert.Empty(Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities);
         }
 
         [Fact]

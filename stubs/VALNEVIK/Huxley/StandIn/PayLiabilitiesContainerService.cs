@@ -15,8 +15,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The pay liabilities screen: a stored pay liability (or a new one) and the deductions and
-    /// tax withheld from recorded pays that no pay liability has paid yet (a reversed one pays
-    /// nothing). Saving turns the
+    /// tax withheld from recorded pays, not reversed, that no pay liability has paid yet (a
+    /// reversed one pays nothing). Saving turns the
     /// liabilities in ToPay into the event's lines (its amount is their sum), each on its
     /// category's account (or the linked one for tax and deductions), and stores it; it needs an
     /// account to pay from and something to pay.
@@ -132,7 +132,7 @@ namespace VALNEVIK.Huxley.StandIn
                 .Where(g => g.Sum(p => p.Count) > 0)
                 .Select(g => g.Key));
             var liabilities = new List<IPayLiabilitySummary>();
-            foreach (var payment in Data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent).Where(p => !p.IsReversal))
+            foreach (var payment in PayRunCalculation.StandingPays(Data))
             {
                 var employee = Data.Get<ICard>(CardService.Cards, payment.CardId ?? 0)?.Name;
                 foreach (var line in payment.Lines.OfType<IEmployeePaymentEventFinancialLine>())

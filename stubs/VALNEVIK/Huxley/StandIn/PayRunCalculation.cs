@@ -195,6 +195,16 @@ namespace VALNEVIK.Huxley.StandIn
             return Math.Round(tax, 0, MidpointRounding.AwayFromZero) + details.ExtraTax;
         }
 
+        /// <summary>
+        /// The recorded pays that stand: neither a reversal nor reversed by one.
+        /// </summary>
+        public static IEnumerable<IEmployeePaymentEvent> StandingPays(CompanyFileData data)
+        {
+            var pays = data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent).ToList();
+            var reversed = new HashSet<int?>(pays.Select(p => p.ReversedEmployeePaymentEventId));
+            return pays.Where(p => !p.IsReversal && !reversed.Contains(p.Id));
+        }
+
         public static IEmployeePayrollDetails Details(CompanyFileData data, int employeeId)
         {
             return data.Find<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, d => EmployeeOf(d) == employeeId);

@@ -15,7 +15,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The pay superannuation screen: a stored super payment (or a new one for this month) and the
-    /// super owed on recorded pays that no super payment has paid: each super expense line of the
+    /// super owed on recorded pays, not reversed, that no super payment has paid (a reversed one
+    /// pays nothing): each super expense line of the
     /// pay (worked out by its category when the pay was recorded), to the employee's fund. Saving turns the lines in ToPay into the payment's lines (its amount is
     /// their sum), stores it and sends it as a batch to the clearing house stand-in, which keeps
     /// the batch for the manage payments screen. The clearing house is not reachable, so it gives
@@ -165,10 +166,13 @@ namespace VALNEVIK.Huxley.StandIn
         private IList<IPaySuperannuationEventLine> Unpaid()
         {
             var paid = new HashSet<(int, int)>(Data.List<IPaySuperannuationEvent>(SetType.PaySuperannuationEvent)
-                .SelectMany(e => Record.Get<IList<IPaySuperannuationEventLine>>(e, "Lines") ?? new List<IPaySuperannuationEventLine>())
-                .Select(l => (l.EmployeePaymentEventId, Record.Get<int>(l, "PayrollCategoryId"))));
+                .SelectMany(e => (Record.Get<IList<IPaySuperannuationEventLine>>(e, "Lines") ?? new List<IPaySuperannuationEventLine>())
+                    .Select(l => (Key: (l.EmployeePaymentEventId, Record.Get<int>(l, "PayrollCategoryId")), Count: e.IsReversal ? -1 : 1)))
+                .GroupBy(p => p.Key)
+                .Where(g => g.Sum(p => p.Count) > 0)
+                .Select(g => g.Key));
             var owed = new List<IPaySuperannuationEventLine>();
-            foreach (var payment in Data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent).Where(p => !p.IsReversal))
+            foreach (var payment in PayRunCalculation.StandingPays(Data))
             {
                 var fundId = PayRunCalculation.Details(Data, payment.CardId ?? 0)?.SuperannuationFundId ?? 0;
                 foreach (var super in payment.Lines.OfType<IEmployeePaymentEventSuperannuationExpenseLine>()
