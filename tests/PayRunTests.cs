@@ -83,6 +83,7 @@ namespace VALNEVIK.Huxley.Tests
                 var details = new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId));
                 details.SetContext(context);
                 var record = details.BusinessObject;
+                record.StandardPay.Clear();
                 record.PaySlipEmail = email;
                 if (pay != null)
                 {

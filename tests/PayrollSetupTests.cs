@@ -360,14 +360,24 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("EmployeeDetails");
             var context = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
-            var details = Facade(context, new UIEmployeePayrollDetails(context.CreateService<IEmployeePayrollDetailsService>().GetNewItem()));
-            Assert.Equal(EmployeePayBasis.Salary, details.PayBasis);
-            Assert.Equal("Base Salary", details.BaseSalaryWages.Description);
+            var employeeId = CardsTests.SaveNewCard(companyFile, CardType.Employee, c =>
+            {
+                c.IsIndividual = true;
+                c.LastName = "Salaried";
+            });
+            // New details from the payroll service, and those the card screen gives a new employee.
+            var cards = (CardContext)companyFile.GetNewContext(UIViewType.Card);
+            cards.GetContainerObjectByType(CardType.Employee, employeeId);
+            foreach (var details in new[] { Facade(context, new UIEmployeePayrollDetails(context.CreateService<IEmployeePayrollDetailsService>().GetNewItem())), Facade(cards, new UIEmployeePayrollDetails(cards.GetEmployeePayrollDetails(employeeId))) })
+            {
+                Assert.Equal(EmployeePayBasis.Salary, details.PayBasis);
+                Assert.Equal("Base Salary", details.BaseSalaryWages.Description);
 
-            details.AnnSalary = 52000m;
-            Assert.Equal(Math.Round(52000m / 12m / details.HoursInWeeklyPayPeriod, 4), details.HourlyRate);
-            details.HourlyRate = 30m;
-            Assert.Equal(Math.Round(30m * 12m * details.HoursInWeeklyPayPeriod, 2), details.AnnSalary);
+                details.AnnSalary = 52000m;
+                Assert.Equal(Math.Round(52000m / 12m / details.HoursInWeeklyPayPeriod, 4), details.HourlyRate);
+                details.HourlyRate = 30m;
+                Assert.Equal(Math.Round(30m * 12m * details.HoursInWeeklyPayPeriod, 2), details.AnnSalary);
+            }
         }
 
         [Fact]

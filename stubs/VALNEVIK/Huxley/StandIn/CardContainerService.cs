@@ -54,12 +54,18 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The employee's stored payroll details, or new ones for the card.
+        /// The employee's stored payroll details, or new ones for the card as the payroll details
+        /// service makes them.
         /// </summary>
         public IEmployeePayrollDetails GetEmployeePayrollDetails(int id)
         {
-            return Data.Find<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, d => Record.Get<int>(d, "CardId") == id)
-                ?? Record.Create<IEmployeePayrollDetails>(new Dictionary<string, object> { { "CardId", id } });
+            var details = Data.Find<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem, d => Record.Get<int>(d, "CardId") == id);
+            if (details == null)
+            {
+                details = new EmployeePayrollDetailsService(CompanyFile).GetNewItem();
+                Record.Set(details, "CardId", id);
+            }
+            return details;
         }
 
         /// <summary>
