@@ -475,6 +475,17 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(string.Format("{0:c2}", 192.00m), mugItem.CurrentValue);
         }
 
+        /// <summary>
+        /// The bill as a new context loads it.
+        /// </summary>
+        private static UIPurchaseEventPayment Loaded(IUICompanyFile companyFile, int billId)
+        {
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = new UIPurchaseEventPayment(context.GetPurchaseBillContainerById(billId, false, false, 0).PurchaseEvent);
+            bill.SetContext(context);
+            return bill;
+        }
+
         [Fact]
         public void AForeignBillShowsItsTotalsInItsCurrency()
         {
@@ -497,9 +508,7 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
             context.ProcessContainerObject();
 
-            var loaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            var saved = new UIPurchaseEventPayment(loaded.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
-            saved.SetContext(loaded);
+            var saved = Loaded(companyFile, context.SavedId);
             Assert.Equal(307.84m, saved.AmountForeign);
             Assert.Equal(307.84m, saved.BalanceDueForeign);
             Assert.Equal(481.00m, saved.Amount.Value);
@@ -516,12 +525,23 @@ namespace VALNEVIK.Huxley.Tests
             paid.AppliedAmountForeign = 100.00m;
             Assert.Equal(156.25m, paid.AppliedAmount);
             paying.ProcessContainerObject();
-            var afterPayment = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            var owing = new UIPurchaseEventPayment(afterPayment.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
-            owing.SetContext(afterPayment);
-            Assert.Equal(207.84m, owing.BalanceDueForeign);
+            Assert.Equal(207.84m, Loaded(companyFile, context.SavedId).BalanceDueForeign);
             var next = NewBillPayment(companyFile, (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
             Assert.Equal(207.84m, next.Lines.OfType<UIPayBillEventLineInput>().Single().TotalOwedForeign);
+
+            // Its reversal owes -307.84 USD, tax included; saved, it takes the 207.84 USD still
+            // owed, which closes the bill, and keeps the 100.00 USD paid as a debit (-156.25 here).
+            var reversing = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            reversing.FormType = EnterPurchasesFormType.PurchaseBill;
+            var reversal = new UIPurchaseEventPayment(reversing.GetPurchaseBillContainerById(context.SavedId, true, false, 0).PurchaseEvent);
+            reversal.SetContext(reversing);
+            Assert.Equal(-307.84m, reversal.BalanceDueForeign);
+            reversing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = reversal.BusinessObject;
+            reversing.ProcessContainerObject();
+            Assert.Equal(0m, Loaded(companyFile, context.SavedId).BalanceDueForeign);
+            var reversed = Loaded(companyFile, reversing.SavedId);
+            Assert.Equal(-100.00m, reversed.BalanceDueForeign);
+            Assert.Equal(-156.25m, reversed.BalanceDue);
         }
 
         [Fact]

@@ -145,6 +145,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(entry, "EventId", eventId);
             Record.Set(entry, "IsReversal", true);
             Record.Set(entry, "PaidToDate", BankingEvents.Amount(0m));
+            Record.Set(entry, "PaidToDateForeign", 0m);
             foreach (var line in Lines(entry))
             {
                 foreach (var amount in new[] { "Amount", "TotalAmount" }.Select(n => Record.Get<IMutableAmount>(line, n)).Where(a => a != null).Distinct())
@@ -165,6 +166,10 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     amount.Value = -amount.Value;
                 }
+                if (tax != null)
+                {
+                    Record.Set(tax, nameof(ITaxTransaction.EffectiveTaxAmountForeign), -tax.EffectiveTaxAmountForeign);
+                }
             }
         }
 
@@ -181,8 +186,10 @@ namespace VALNEVIK.Huxley.StandIn
                 return;
             }
             var applied = Math.Min(BalanceDue(original), -TotalAmount(reversal));
+            var appliedForeign = Math.Min(BalanceDueForeign(original) ?? 0m, -BalanceDueForeign(reversal) ?? 0m);
             Record.Set(reversal, "PaidToDate", BankingEvents.Amount(-applied));
-            PurchaseSummaries.ApplyPayment(data, setType, originalId, applied, Record.Get<DateTime>(reversal, "DateOccurred"));
+            Record.Set(reversal, "PaidToDateForeign", -appliedForeign);
+            PurchaseSummaries.ApplyPayment(data, setType, originalId, applied, Record.Get<DateTime>(reversal, "DateOccurred"), appliedForeign);
         }
 
         /// <summary>
