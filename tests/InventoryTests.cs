@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
@@ -188,6 +189,35 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new decimal?[] { 10m, 8m }, register.Select(r => r.CurrentValue));
             Assert.Empty(((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister))
                 .GetItemRegisterList(DateTime.Today.AddDays(1), DateTime.Today.AddDays(2), widget).ItemRegisterList);
+        }
+
+        [Fact]
+        public void AnItemBoughtAndSoldButNotInventoriedPostsNoCostOfSales()
+        {
+            var companyFile = Start.SignIn("NotInventoried");
+            companyFile.RefreshCache(new[] { SetType.SoldItem, SetType.SoldItemPriceMatrixLine, SetType.PurchasedItem });
+            var itemId = NewItem(companyFile, "S-1", "Cleaning kit", item =>
+            {
+                item.IsInventory = false;
+                item.InventoryAccount = null;
+                item.CostOfSalesAccount = null;
+            });
+            PurchasesTests.SaveItemBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme"), itemId, 5m, 4m);
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = SalesTests.NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            SalesTests.AddItem(invoice, itemId, 2m).UnitAmount = 9m;
+            SalesTests.Save(context, invoice);
+
+            // By hand: the bill's 5 x 4.00 is an expense and the sale's 2 x 9.00 income; no stock
+            // left or came in, so there is no cost of sales and no journal row without an account.
+            var balances = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile);
+            Assert.Equal(new[] { 20m, 18m, 0m }, new[] { "5-1000", "4-1000", "1-1400" }.Select(k => balances[k]));
+            using (var journal = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                Assert.DoesNotContain(journal.GetTransactionsByAccount(null, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions, r => string.IsNullOrEmpty(r.Account));
+            }
         }
 
         [Fact]

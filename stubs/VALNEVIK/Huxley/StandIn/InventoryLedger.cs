@@ -12,13 +12,15 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The stock movements of a company file, read from its stored inventory adjustments, builds,
-    /// receipts, bills and sales: what is on hand and what it is worth is always the sum of these.
+    /// receipts, bills and sales of inventoried items: what is on hand and what it is worth is
+    /// always the sum of these.
     /// </summary>
     public static class InventoryLedger
     {
         public static IEnumerable<InventoryMovement> Movements(CompanyFileData data)
         {
             var movements = new List<InventoryMovement>();
+            var inventoried = new HashSet<int>(data.List<IItem>(SetType.ItemItem).Where(i => i.IsInventoried).Select(i => i.Id));
             foreach (var adjustment in data.List<IInventoryAdjustmentEvent>(SetType.InventoryAdjustmentEvent))
             {
                 foreach (var line in adjustment.Lines.Where(l => l.ItemId.HasValue))
@@ -69,7 +71,7 @@ namespace VALNEVIK.Huxley.StandIn
                         line.ItemId.Value, line.LocationId, -line.UnitCount, -Math.Round(line.UnitCount * cost, 2, MidpointRounding.AwayFromZero)));
                 }
             }
-            return movements;
+            return movements.Where(m => inventoried.Contains(m.ItemId)).ToList();
         }
 
         /// <summary>
@@ -84,7 +86,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var ordered = PurchaseEvents.Lines(order).FirstOrDefault(l => Record.Get<int>(l, "Id") == line.PurchaseOrderItemLineId && PurchaseEvents.Is(l, "ItemLine"));
                 var itemId = ordered == null ? null : Record.Get<int?>(ordered, "ItemId");
-                if (itemId.HasValue)
+                if (itemId.HasValue && data.Get<IItem>(SetType.ItemItem, itemId.Value)?.IsInventoried == true)
                 {
                     yield return Make(Record.Get<int>(order, "Id"), Record.Get<string>(order, "EventId"), Record.Get<DateTime>(receipt, "DateOccurred"), Record.Get<string>(order, "Memo"), InventorySourceType.ReceiveItems,
                         itemId.Value, Record.Get<int?>(ordered, "LocationId"), line.UnitCount, line.UnitCount * (Record.Get<IMutableAmount>(ordered, "UnitAmount")?.Value ?? 0m));
