@@ -140,13 +140,14 @@ namespace VALNEVIK.Huxley.Tests
             PurchasesTests.SaveBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Coastal Supplies"), 50m);
             InventoryTests.Adjust(companyFile, InventoryTests.NewItem(companyFile, "100", "Widget"), 10m, 5m);
             JobsTests.JournalExpense(companyFile, JobsTests.NewJob(companyFile, "400", "Roof", false).Id, 300m);
-            BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 150m);
+            BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 150m, inclusiveTaxCode: "GST");
             PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com");
             var uid = ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, customer).Card.UID;
             ((PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin)).GetContainerObject();
 
             // Invoice 100 + 10 GST, bill 50 + 5 GST to purchases; 10 widgets in; the journal moves 300 from the cheque account
-            // to the job's purchases, the spend money 150 more to purchases; 38 hours at $30 less a 10% deduction and 20% tax.
+            // to the job's purchases, the spend money 150 with GST 136.36 more to purchases, entered tax inclusive; 38 hours at
+            // $30 less a 10% deduction and 20% tax.
             var figures = new[]
             {
                 "CardList Coastal Supplies 55, Harbour Traders 110, Nguyen 0",
@@ -158,10 +159,11 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
                 "AccountList 26",
-                "BalancesAccount cheque -450 purchases 500",
+                "BalancesAccount cheque -450.00 purchases 486.36",
                 "SalesRegister 110",
                 "PurchaseRegister 55",
-                "BankRegister -150, -450",
+                "SpendMoney 150.00 tax 13.64 inclusive True",
+                "BankRegister -150.00, -450.00",
                 "ProcessPayroll 1140 114 228 798",
             };
             Assert.Equal(figures, Figures(companyFile));
@@ -231,6 +233,9 @@ namespace VALNEVIK.Huxley.Tests
             var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
             register.GetContainerObject();
             var bankRows = register.UpdateAccountContainerById(accounts.Single(a => a.Identifier == "1-1110").Id).AccountContainer.BankRegisterSummaries.Select(s => new UIBankRegisterSummary(s));
+            var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var payment = new UICashPaymentEvent(spend.GetContainerObjectById(1).CashPaymentEvent);
+            payment.SetContext(spend);
             var pay = ((ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ProcessPayroll)).GetContainerObjectByFilter(PayRunTests.Weekly()).EmployeePayments.Single();
             return new[]
             {
@@ -246,6 +251,7 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesAccount cheque " + balances["1-1110"] + " purchases " + balances["5-1000"],
                 "SalesRegister " + new UISaleRegister(((SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister)).GetAllSaleRegisterSummary(customer, null, null).SaleRegisterSummaries.Single()).BalanceDue,
                 "PurchaseRegister " + ((PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister)).GetAllPurchaseRegisterSummary(null, null, null).PurchaseRegisterSummaries.Single().BalanceDue,
+                "SpendMoney " + payment.Amount.Value + " tax " + payment.TaxTotal + " inclusive " + payment.IsTaxInclusive,
                 "BankRegister " + string.Join(", ", bankRows.Select(r => r.Balance)),
                 "ProcessPayroll " + string.Join(" ", pay.GrossPay, pay.Deductions, pay.Tax, pay.NetPay),
             };

@@ -7,6 +7,7 @@ namespace VALNEVIK.Huxley.API.Entities
     /// <summary>
     /// A value kept in an entity's Properties bag under a key.
     /// </summary>
+    [Serializable]
     public class PropertyObject
     {
         public PropertyObject(int intValue)
