@@ -164,6 +164,38 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ABillFallsDueByItsSuppliersTermsAndIsAgedFromThen()
+        {
+            var companyFile = Start.SignIn("BillTerms");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c =>
+            {
+                c.CompanyName = "Acme Supplies";
+                var terms = ((UISupplier)c).BuyingDetails.CreditTerms;
+                terms.PaymentType = API.ValueObjects.TermsPaymentType.NumberOfDaysAfterEOM;
+                terms.NumberOfDaysForBalanceDue = 30;
+            });
+
+            // Dated 40 days ago on 30 days after the end of its month, it is not overdue yet.
+            var dated = System.DateTime.Today.AddDays(-40);
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = NewBill(companyFile, context, supplier, 100m);
+            bill.DateOccurred = dated;
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+
+            var loaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var saved = new UIPurchaseEventPayment(loaded.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
+            saved.SetContext(loaded);
+            Assert.Equal(new System.DateTime(dated.Year, dated.Month, 1).AddMonths(1).AddDays(29), ((UI.Model.Interfaces.IUIPurchaseTerms)saved).DueDate);
+            using (var balances = (BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier))
+            {
+                var aged = balances.GetBalancesSupplierContainer().AgedAnalyses.Single().Transactions.Single();
+                Assert.Equal(110m, aged.Period1);
+                Assert.Equal(0m, aged.Period3);
+            }
+        }
+
+        [Fact]
         public void OrderTotalsComeFromItsLinesAndTheRegisterListsIt()
         {
             var companyFile = Start.SignIn("Order");

@@ -118,6 +118,45 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("00000002", next.EventId);
             Assert.Throws<HuxleyUIException>(() => Save(nextContext, next));
         }
+
+        [Fact]
+        public void AnInvoiceFallsDueByItsCustomersTermsOrThoseChosenOnItAndIsAgedFromThen()
+        {
+            var companyFile = Start.SignIn("InvoiceTerms");
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c =>
+            {
+                c.CompanyName = "Harbour Traders";
+                var terms = ((UICustomer)c).SellingDetails.CreditTerms;
+                terms.PaymentType = API.ValueObjects.TermsPaymentType.InNumberOfDays;
+                terms.NumberOfDaysForBalanceDue = 30;
+            });
+            var dated = System.DateTime.Today.AddDays(-20);
+
+            // Dated 20 days ago on the customer's 30 days, it falls due in 10 days: not overdue yet.
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer, (100m, "GST"));
+            invoice.DateOccurred = dated;
+            Save(context, invoice);
+            var saved = Reload(companyFile, context.SavedSaleId);
+            Assert.Equal(API.ValueObjects.TermsPaymentType.InNumberOfDays, saved.CreditTerms.PaymentType);
+            Assert.Equal(dated.AddDays(30), saved.DueDate);
+            using (var balances = (BalancesCustomerContext)companyFile.GetNewContext(UIViewType.BalancesCustomer))
+            {
+                var aged = balances.GetBalancesCustomerContainer().AgedAnalyses.Single().Transactions.Single();
+                Assert.Equal(110m, aged.Period1);
+                Assert.Equal(0m, aged.Period2);
+            }
+
+            // Terms chosen on the invoice itself: due on the 15th of the month after its month.
+            var otherContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var other = NewInvoice(companyFile, otherContext, customer, (50m, "GST"));
+            other.DateOccurred = dated;
+            other.CreditTerms.PaymentType = API.ValueObjects.TermsPaymentType.DayOfMonthAfterEOM;
+            other.CreditTerms.NumberOfDaysForBalanceDue = 15;
+            Assert.Equal(new System.DateTime(dated.Year, dated.Month, 15).AddMonths(1), other.DueDate);
+            Save(otherContext, other);
+            Assert.Equal(new System.DateTime(dated.Year, dated.Month, 15).AddMonths(1), Reload(companyFile, otherContext.SavedSaleId).DueDate);
+        }
         /// <summary>
         /// A stocked item that sells at the price with the tax code, with the quantity on hand
         /// taken in at the unit cost.

@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -30,6 +31,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { "AllocatedAmount", BankingEvents.Amount(0m) },
                 { "PaidToDate", BankingEvents.Amount(0m) },
                 { "DiscountAmount", BankingEvents.Amount(0m) },
+                { "CreditTerms", Record.Create<ITerm>() },
                 { "Properties", new Dictionary<string, PropertyObject>() },
                 { "Lines", new List<TLine>() },
             });
@@ -177,14 +179,49 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// An invoice or bill with no terms chosen on it takes its card's (a customer's selling, a
+        /// supplier's buying terms), and falls due by its terms.
+        /// </summary>
+        public static void ApplyTerms(CompanyFileData data, object entry)
+        {
+            var terms = Record.Get<ITerm>(entry, "CreditTerms");
+            if (terms == null || terms.PaymentType == TermsPaymentType.Unknown)
+            {
+                var card = data.Get<ICard>(CardService.Cards, Record.Get<int?>(entry, "CardId") ?? 0);
+                terms = Record.Copy((card as ICustomer)?.SellingDetails?.CreditTerms ?? (card as ISupplier)?.BuyingDetails?.CreditTerms) ?? terms;
+                Record.Set(entry, "CreditTerms", terms);
+            }
+            Record.Set(entry, "DueDate", DueDate(terms, Record.Get<DateTime>(entry, "DateOccurred")));
+        }
+
+        /// <summary>
+        /// The day the terms make an entry of the date fall due: a number of days after it or after
+        /// the end of its month; on a day of its month (of the next, once that day has passed) or of
+        /// the month after; otherwise on its date. A day past the month's end is its last day.
+        /// </summary>
+        public static DateTime DueDate(ITerm terms, DateTime date)
+        {
+            var days = terms?.NumberOfDaysForBalanceDue ?? 0;
+            var month = new DateTime(date.Year, date.Month, 1);
+            DateTime DayOf(DateTime first) => first.AddDays(Math.Min(days, DateTime.DaysInMonth(first.Year, first.Month)) - 1);
+            switch (terms?.PaymentType)
+            {
+                case TermsPaymentType.InNumberOfDays: return date.Date.AddDays(days);
+                case TermsPaymentType.NumberOfDaysAfterEOM: return month.AddMonths(1).AddDays(days - 1);
+                case TermsPaymentType.DayOfMonth: return DayOf(date.Day <= days ? month : month.AddMonths(1));
+                case TermsPaymentType.DayOfMonthAfterEOM: return DayOf(month.AddMonths(1));
+                default: return date.Date;
+            }
+        }
+
+        /// <summary>
         /// Stores the purchase, numbering it when it has no number, and returns it as stored.
         /// </summary>
         public static T Save<T>(CompanyFileData data, SetType setType, T purchase) where T : class
         {
-            // A bill falls due on its date unless it carries a due date, as an invoice does.
             if (setType == SetType.PurchaseEvent)
             {
-                Record.Set(purchase, "DueDate", Record.Get<DateTime?>(purchase, "DueDate") ?? Record.Get<DateTime>(purchase, "DateOccurred"));
+                ApplyTerms(data, purchase);
             }
             // Lines are numbered within the purchase so receipts and payments can name them.
             var lines = Lines(purchase).ToList();

@@ -8,7 +8,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// The computed members of purchases: a quote's or order's amount is the sum of its lines' net
     /// amounts (a bill's comes from the transfer event's definition); a bill is open while it is
-    /// not fully paid.
+    /// not fully paid and falls due by its terms.
     /// </summary>
     public static class PurchasesDefinitions
     {
@@ -20,6 +20,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IPurchaseEvent>("IsForeignPurchase", (bill, arguments) => bill.ForeignCurrencyId.HasValue);
             Record.Define<IPurchaseOrder>("IsForeignPurchase", (order, arguments) => order.ForeignCurrencyId.HasValue);
             Record.Define<IPurchaseEvent>("IsOpen", (bill, arguments) => PurchaseEvents.BalanceDue(bill) != 0m);
+            Record.Define<IPurchaseEvent>("DueDate", (bill, arguments) => PurchaseEvents.DueDate(bill.CreditTerms, bill.DateOccurred));
             // A purchased item's lookup row is projected from the item: its id and its buying
             // details.
             Record.Define<IPurchasedItemLookup>("ItemId", (lookup, arguments) => Record.Get<int>(lookup, "Id"));

@@ -172,7 +172,7 @@ namespace VALNEVIK.Huxley.StandIn
                 // The figures the customer's balance and aged analysis are worked out from.
                 Record.Set(sale, "Number", Record.Get<string>(sale, "EventId"));
                 Record.Set(sale, "Date", Record.Get<DateTime>(sale, "DateOccurred"));
-                Record.Set(sale, "DueDate", Record.Get<DateTime?>(sale, "DueDate") ?? Record.Get<DateTime>(sale, "DateOccurred"));
+                PurchaseEvents.ApplyTerms(Data, sale);
                 Record.Set(sale, "BalanceDue", PurchaseEvents.BalanceDue(sale));
             }
             if (string.IsNullOrWhiteSpace(Record.Get<string>(sale, "EventId")))

@@ -9,7 +9,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The computed members of sales: the amount is the sum of the lines' net amounts and the tax
-    /// the sum of their tax; an invoice is open while it is not fully paid.
+    /// the sum of their tax; an invoice is open while it is not fully paid and falls due by its
+    /// terms.
     /// </summary>
     public static class SalesDefinitions
     {
@@ -21,6 +22,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<ISaleEvent>("IsOverpaid", (sale, arguments) => PurchaseEvents.BalanceDue(sale) < 0m);
             Record.Define<ISaleEvent>("AmountForeign", (sale, arguments) => PurchaseEvents.NetAmountForeign(sale));
             Record.Define<ISaleEvent>("IsForeignSale", (sale, arguments) => Record.Get<int?>(sale, "ForeignCurrencyId").HasValue);
+            Record.Define<ISaleEvent>("DueDate", (sale, arguments) => PurchaseEvents.DueDate(sale.CreditTerms, sale.DateOccurred));
             // A tax transaction worked out by the tax service is the sum of its components; one set
             // straight on a line holds its amount.
             Record.Define<ITaxTransaction>("EffectiveTaxAmount", (transaction, arguments) =>
