@@ -167,13 +167,7 @@ namespace VALNEVIK.Huxley.Tests
         public void ABillFallsDueByItsSuppliersTermsAndIsAgedFromThen()
         {
             var companyFile = Start.SignIn("BillTerms");
-            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c =>
-            {
-                c.CompanyName = "Acme Supplies";
-                var terms = ((UISupplier)c).BuyingDetails.CreditTerms;
-                terms.PaymentType = API.ValueObjects.TermsPaymentType.NumberOfDaysAfterEOM;
-                terms.NumberOfDaysForBalanceDue = 30;
-            });
+            var supplier = SalesTests.CardOnTerms(companyFile, CardType.Supplier, "Acme Supplies", API.ValueObjects.TermsPaymentType.NumberOfDaysAfterEOM, 30);
 
             // Dated 40 days ago on 30 days after the end of its month, it is not overdue yet.
             var dated = System.DateTime.Today.AddDays(-40);

@@ -119,17 +119,26 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Throws<HuxleyUIException>(() => Save(nextContext, next));
         }
 
+        /// <summary>
+        /// A customer on the selling terms or a supplier on the buying terms of the type, due in the
+        /// days or on the day of the month.
+        /// </summary>
+        internal static int CardOnTerms(IUICompanyFile companyFile, CardType type, string name, API.ValueObjects.TermsPaymentType paymentType, int days)
+        {
+            return CardsTests.SaveNewCard(companyFile, type, c =>
+            {
+                c.CompanyName = name;
+                var terms = c is UICustomer customer ? customer.SellingDetails.CreditTerms : ((UISupplier)c).BuyingDetails.CreditTerms;
+                terms.PaymentType = paymentType;
+                terms.NumberOfDaysForBalanceDue = days;
+            });
+        }
+
         [Fact]
         public void AnInvoiceFallsDueByItsCustomersTermsOrThoseChosenOnItAndIsAgedFromThen()
         {
             var companyFile = Start.SignIn("InvoiceTerms");
-            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c =>
-            {
-                c.CompanyName = "Harbour Traders";
-                var terms = ((UICustomer)c).SellingDetails.CreditTerms;
-                terms.PaymentType = API.ValueObjects.TermsPaymentType.InNumberOfDays;
-                terms.NumberOfDaysForBalanceDue = 30;
-            });
+            var customer = CardOnTerms(companyFile, CardType.Customer, "Harbour Traders", API.ValueObjects.TermsPaymentType.InNumberOfDays, 30);
             var dated = System.DateTime.Today.AddDays(-20);
 
             // Dated 20 days ago on the customer's 30 days, it falls due in 10 days: not overdue yet.
