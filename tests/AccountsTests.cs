@@ -176,6 +176,31 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void TheJournalScreensNameTheJournalOfEachEntry()
+        {
+            var companyFile = Start.SignIn("Journals");
+            // An inventory adjustment, a bill, a sale and a spend money entry.
+            SalesTests.StockedItem(companyFile, "W-1", 14.50m, "GST", 10m, 4.80m);
+            PurchasesTests.SaveBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme"), 100m);
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            SalesTests.Save(sale, SalesTests.NewInvoice(companyFile, sale, CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders"), (100m, "GST")));
+            BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 50m);
+
+            using (var context = (FindTransactionsContext)companyFile.GetNewContext(UIViewType.FindTransactions))
+            {
+                var rows = context.GetContainerObject().DebitCredits.Select(r => new UIFindTransactionDebitCreditSummary(r));
+                Assert.Equal(new[] { "CD", "IJ", "PJ", "SJ" }, rows.Select(r => r.Src).Distinct().OrderBy(s => s));
+            }
+            // The transaction journal's sales journal holds the sale's lines: the debtors' 110, the sales' 100 and the GST's 10.
+            using (var context = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = context.GetTransactionsByAccount(null, null, null, SourceJournalType.SaleJournal, null, null, null, null, null, default(Period13Options)).Transactions.Select(r => new UIFindTransactionDebitCreditSummary(r)).ToList();
+                Assert.Equal(new decimal?[] { 110m, 100m, 10m }, rows.Select(r => r.DebitAmount ?? r.CreditAmount));
+                Assert.All(rows, r => Assert.Equal("SJ", r.Src));
+            }
+        }
+
+        [Fact]
         public void ListsTheTaxCodesAndAddsOneRefusingAnEmptyCodeAndARateOverAHundred()
         {
             var companyFile = Start.SignIn("TaxCodes");

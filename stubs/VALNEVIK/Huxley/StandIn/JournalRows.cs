@@ -14,6 +14,18 @@ namespace VALNEVIK.Huxley.StandIn
     /// </summary>
     public static class JournalRows
     {
+        /// <summary>
+        /// The journal the journal screens name for an entry the ledger tags otherwise: spend
+        /// money is a cash disbursement; sales, purchases and inventory have journals of their own.
+        /// </summary>
+        private static readonly Dictionary<SourceJournalType, SourceJournalType> Journals = new Dictionary<SourceJournalType, SourceJournalType>
+        {
+            { SourceJournalType.CashExpense, SourceJournalType.CashDisbursement },
+            { SourceJournalType.Sales, SourceJournalType.SaleJournal },
+            { SourceJournalType.Purchases, SourceJournalType.PurchaseJournal },
+            { SourceJournalType.Inventory, SourceJournalType.InvoiceJournal },
+        };
+
         public static IEnumerable<IFindTransactionDebitCredit> All(CompanyFileData data)
         {
             var accounts = data.List<IAccount>(SetType.AccountSet).ToDictionary(a => a.Id);
@@ -26,7 +38,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(IFindTransactionDebitCredit.IsBusinessEventAllowChange), !line.IsEntryReconciled },
                     { nameof(IFindTransactionDebitCredit.IsBusinessEventAllowDelete), !line.IsEntryReconciled },
                     { nameof(IFindTransactionDebitCredit.EventIdentifier), line.EventNumber },
-                    { nameof(IFindTransactionDebitCredit.SourceJournal), line.SourceJournal },
+                    { nameof(IFindTransactionDebitCredit.SourceJournal), Journals.TryGetValue(line.SourceJournal, out var journal) ? journal : line.SourceJournal },
                     { nameof(IFindTransactionDebitCredit.Date), (System.DateTime?)line.Date },
                     { nameof(IFindTransactionDebitCredit.IsPeriod13), line.IsPeriod13 },
                     { nameof(IFindTransactionDebitCredit.Account), account?.Identifier },
