@@ -294,7 +294,8 @@ namespace VALNEVIK.Huxley.Tests
                 Save<ICurrencyListContainer>(context, c => ((CurrencyListContainer)c).Currencies = currencies);
             }
 
-            companyFile.RefreshCache(new[] { SetType.CurrencyItem });
+            // With no currency lookups cached, the screen finds the currency by id through the lookup service.
+            companyFile.ClearCache(SetType.CurrencyItem);
             using (var context = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
             {
                 var usd = context.GetContainerObject().Currencies.Single(c => c.Code == "USD");

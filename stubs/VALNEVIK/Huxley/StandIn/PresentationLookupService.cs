@@ -80,7 +80,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICurrencyLookup GetCurrencyLookupById(int id)
         {
-            return Lookup<ICurrencyLookup>(SetType.CurrencyItem, id);
+            return Lookup<ICurrencyLookup>(SetType.CurrencySetSet, id);
         }
 
         public ICustomListValueLookup GetCustomListValueLookupById(int id)
