@@ -14,6 +14,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.UI.Model.Facades;
@@ -440,6 +441,12 @@ namespace VALNEVIK.Huxley.Tests
             // item receipts until billed: 318.00 + 211.20.
             var received = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile);
             Assert.Equal(new[] { 529.20m, 211.20m, 0m }, new[] { "1-1400", "2-1520", "2-1510" }.Select(k => received[k]));
+            // The journal shows each receipt's lines (the mugs and jars, then the mugs) under the order's number.
+            using (var journal = (TransactionJournalContext)companyFile.GetNewContext(UIViewType.TransactionJournal))
+            {
+                var rows = journal.GetTransactionsByAccount(null, null, null, null, null, null, null, null, null, default(Period13Options)).Transactions.Where(r => r.Account == "2-1520");
+                Assert.Equal(new[] { order.EventId, order.EventId, order.EventId }, rows.Select(r => new UIFindTransactionDebitCreditSummary(r).ID));
+            }
 
             // The order made into a bill owes the order's total and brings in no more stock.
             var converting = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);

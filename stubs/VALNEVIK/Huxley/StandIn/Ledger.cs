@@ -150,9 +150,10 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 lines.AddRange(Entry(13, build, SourceJournalType.Inventory, build.Lines.Where(l => l.TotalAmount != 0m).Select(l => Side(l.AccountId, l.TotalAmount, l.JobId))));
             }
+            // A receipt is numbered as the order it was received on.
             foreach (var (receipt, received) in receipts)
             {
-                lines.AddRange(Entry(14, receipt, SourceJournalType.Purchases, received.SelectMany(m => new[] { Side(items[m.ItemId].AssetAccountId, m.Value, null), Side(receiptsAccount, -m.Value, null) })));
+                lines.AddRange(Entry(14, receipt, SourceJournalType.Purchases, received.SelectMany(m => new[] { Side(items[m.ItemId].AssetAccountId, m.Value, null), Side(receiptsAccount, -m.Value, null) }), received.Select(m => m.EventId).FirstOrDefault()));
             }
             foreach (var line in lines)
             {
@@ -240,10 +241,10 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The entry's lines numbered, with its number, date and memo; each line names the other
-        /// account of the entry, or is split when there are several (tax lines aside).
+        /// The entry's lines numbered, with its number (or the given one), date and memo; each line
+        /// names the other account of the entry, or is split when there are several (tax lines aside).
         /// </summary>
-        public static IEnumerable<Line> Entry(int kind, object entry, SourceJournalType source, IEnumerable<Line> postings)
+        public static IEnumerable<Line> Entry(int kind, object entry, SourceJournalType source, IEnumerable<Line> postings, string eventNumber = null)
         {
             var list = postings.ToList();
             var id = Record.Get<int>(entry, "Id");
@@ -253,7 +254,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var others = list.Where(l => !l.IsTax && l.AccountId != line.AccountId).Select(l => l.AccountId).Distinct().ToList();
                 line.Id = kind * 10000000 + id * 1000 + i;
                 line.EventId = id;
-                line.EventNumber = Record.Get<string>(entry, "EventId");
+                line.EventNumber = eventNumber ?? Record.Get<string>(entry, "EventId");
                 line.SourceJournal = source;
                 line.Date = Record.Get<DateTime>(entry, "DateOccurred");
                 line.Memo = Record.Get<string>(entry, "Memo");
