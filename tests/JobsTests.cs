@@ -4,6 +4,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -248,6 +249,25 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Save(reimburseContext, c => ((JobReimburseContainer)c).JobReimburseSummaries = open.Where(s => s.Checked).Select(s => s.BusinessObject).ToList()));
 
             Assert.Empty(Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse).GetContainerObject(job.Id, 0).JobReimburseSummaries);
+        }
+
+        [Fact]
+        public void AnItemSoldOnAJobCountsItsSaleAndItsCostInTheJobsBalances()
+        {
+            var companyFile = Start.SignIn("JobItemSale");
+            var job = NewJob(companyFile, "600", "Shopfit", false);
+            var widget = SalesTests.StockedItem(companyFile, "W-1", 10m, "GST", 10m, 2m);
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = SalesTests.NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            var line = SalesTests.AddItem(invoice, widget, 4m);
+            line.Job = line.BuildLookup<UIJobLookup, IJobLookup>(job.Id);
+            SalesTests.Save(context, invoice);
+
+            // By hand: 4 x 10.00 of sales on the job, and the 4 widgets' cost, 4 x 2.00, as its cost of sales.
+            var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
+            Assert.Equal(new[] { 40m, 8m, 32m }, new[] { summary.CurrentBalanceIncome, summary.CurrentBalanceCosts, summary.NetProfitLoss });
         }
 
         [Fact]

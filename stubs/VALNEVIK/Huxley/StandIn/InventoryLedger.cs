@@ -68,7 +68,7 @@ namespace VALNEVIK.Huxley.StandIn
                     var onHand = before.Sum(m => m.Quantity);
                     var cost = onHand > 0m ? before.Sum(m => m.Value) / onHand : 0m;
                     movements.Add(Make(sale.Id, sale.EventId, sale.DateOccurred, sale.Memo, InventorySourceType.Sale,
-                        line.ItemId.Value, line.LocationId, -line.UnitCount, -Math.Round(line.UnitCount * cost, 2, MidpointRounding.AwayFromZero)));
+                        line.ItemId.Value, line.LocationId, -line.UnitCount, -Math.Round(line.UnitCount * cost, 2, MidpointRounding.AwayFromZero), line.JobId));
                 }
             }
             return movements.Where(m => inventoried.Contains(m.ItemId)).ToList();
@@ -135,7 +135,7 @@ namespace VALNEVIK.Huxley.StandIn
             return prefix + (used + 1).ToString("000000");
         }
 
-        private static InventoryMovement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value)
+        private static InventoryMovement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value, int? jobId = null)
         {
             return new InventoryMovement
             {
@@ -148,6 +148,7 @@ namespace VALNEVIK.Huxley.StandIn
                 LocationId = locationId,
                 Quantity = quantity,
                 Value = value,
+                JobId = jobId,
             };
         }
     }

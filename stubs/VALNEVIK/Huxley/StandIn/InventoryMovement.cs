@@ -6,7 +6,7 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// One line of a stored inventory event: how much of an item came in (or went out, when
-    /// negative) and what it was worth.
+    /// negative), what it was worth and, for a sale, the job it was sold on.
     /// </summary>
     public class InventoryMovement
     {
@@ -19,5 +19,6 @@ namespace VALNEVIK.Huxley.StandIn
         public int? LocationId { get; set; }
         public decimal Quantity { get; set; }
         public decimal Value { get; set; }
+        public int? JobId { get; set; }
     }
 }

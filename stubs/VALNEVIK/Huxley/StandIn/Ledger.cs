@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// money, transfers, sales and customer payments, bills and bill payments, pays, pay
         /// liability payments and super payments, inventory adjustments, builds and items received
         /// on orders. A sale of a stocked item also moves its cost from the item's asset account
-        /// to its cost of sales.
+        /// to its cost of sales, on the sale line's job.
         /// </summary>
         public static IEnumerable<Line> Lines(CompanyFileData data)
         {
@@ -112,7 +112,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var sale in data.List<object>(SetType.InvoiceItem).Where(s => !Record.Get<bool>(s, "IsHistorical")))
             {
                 var id = Record.Get<int>(sale, "Id");
-                var costs = sold.Where(m => m.EventRecordId == id).SelectMany(m => new[] { Side(items[m.ItemId].CostOfSalesAccountId, -m.Value, null), Side(items[m.ItemId].AssetAccountId, m.Value, null) });
+                var costs = sold.Where(m => m.EventRecordId == id).SelectMany(m => new[] { Side(items[m.ItemId].CostOfSalesAccountId, -m.Value, m.JobId), Side(items[m.ItemId].AssetAccountId, m.Value, null) });
                 lines.AddRange(Entry(5, sale, SourceJournalType.Sales, Balanced(debtors, false, Allocations(sale, taxCodes, true, 0)).Concat(costs)));
             }
             foreach (var payment in data.List<object>(SetType.ReceivePayment))
