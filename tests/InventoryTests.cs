@@ -321,6 +321,23 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AnItemTakesTheUnitPriceItWasLastBilledAtAsItsLastCost()
+        {
+            var companyFile = Start.SignIn("LastCost");
+            var itemId = SalesTests.StockedItem(companyFile, "W-1", 10m, "GST", 10m, 2m);
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme");
+            PurchasesTests.SaveItemBill(companyFile, supplier, itemId, 10m, 3m);
+
+            var row = new UIItemSummary(((ItemListContext)companyFile.GetNewContext(UIViewType.ItemList)).GetContainerObject().ItemList.Single());
+            Assert.Equal(3m, row.LastCost);
+            Assert.Equal(3m, LoadItem(companyFile, itemId).PurchasedItem.LastPurchasedPrice);
+            // The next bill of the item starts at that price, once the loader has refreshed the item lookups.
+            companyFile.RefreshCache(new[] { SetType.PurchasedItem });
+            var bill = PurchasesTests.NewItemBill((EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase), supplier, itemId);
+            Assert.Equal(3m, ((UIPurchaseEventItemLine)bill.Lines.Single()).UnitAmount);
+        }
+
+        [Fact]
         public void SetsItemPricesFromTheList()
         {
             var companyFile = Start.SignIn("Prices");

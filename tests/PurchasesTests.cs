@@ -92,12 +92,11 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         /// <summary>
-        /// Saves a new bill to the supplier on the items layout, of the units of the item at the
-        /// unit price.
+        /// A new bill to the supplier on the items layout with a line of the item, as the line
+        /// prices it.
         /// </summary>
-        internal static int SaveItemBill(IUICompanyFile companyFile, int supplierId, int itemId, decimal units, decimal unitAmount)
+        internal static UIPurchaseEventPayment NewItemBill(EnterPurchaseContext context, int supplierId, int itemId)
         {
-            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             context.FormType = EnterPurchasesFormType.PurchaseBill;
             var bill = new UIPurchaseEventPayment(context.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
             bill.SetContext(context);
@@ -106,6 +105,18 @@ namespace VALNEVIK.Huxley.Tests
             bill.Lines.AddNew();
             var line = (UIPurchaseEventItemLine)bill.Lines.Last();
             line.Item = line.BuildLookup<UIItemLookup, IItemLookup>(itemId);
+            return bill;
+        }
+
+        /// <summary>
+        /// Saves a new bill to the supplier on the items layout, of the units of the item at the
+        /// unit price.
+        /// </summary>
+        internal static int SaveItemBill(IUICompanyFile companyFile, int supplierId, int itemId, decimal units, decimal unitAmount)
+        {
+            var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = NewItemBill(context, supplierId, itemId);
+            var line = (UIPurchaseEventItemLine)bill.Lines.Last();
             line.UnitCount = units;
             line.UnitAmount = unitAmount;
             context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;

@@ -238,6 +238,16 @@ namespace VALNEVIK.Huxley.StandIn
             if (setType == SetType.PurchaseEvent)
             {
                 ApplyTerms(data, purchase);
+                // Each item the bill buys takes the bill's unit price as its last purchase price.
+                foreach (var line in Lines(purchase).OfType<API.Entities.Lines.IPurchaseEventItemLine>().Where(l => l.ItemId.HasValue && l.UnitCount != 0m))
+                {
+                    var item = data.Get<IItem>(SetType.ItemItem, line.ItemId.Value);
+                    if (item?.PurchasedItem != null)
+                    {
+                        Record.Set(item.PurchasedItem, nameof(IPurchasedItem.LastPurchasedPrice), line.UnitAmount.Value);
+                        data.Save(SetType.ItemItem, item);
+                    }
+                }
             }
             // Lines are numbered within the purchase so receipts and payments can name them.
             var lines = Lines(purchase).ToList();

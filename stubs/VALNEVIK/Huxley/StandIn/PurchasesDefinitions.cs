@@ -25,6 +25,8 @@ namespace VALNEVIK.Huxley.StandIn
             // details.
             Record.Define<IPurchasedItemLookup>("ItemId", (lookup, arguments) => Record.Get<int>(lookup, "Id"));
             Record.Define<IPurchasedItemLookup>("BuyTaxCodeId", (lookup, arguments) => Record.Get<IPurchasedItem>(lookup, "PurchasedItem")?.BuyTaxCodeId);
+            Record.Define<IPurchasedItemLookup>("StandardCost", (lookup, arguments) => Record.Get<IPurchasedItem>(lookup, "PurchasedItem")?.StandardCost ?? 0m);
+            Record.Define<IPurchasedItemLookup>("LastPurchasedPrice", (lookup, arguments) => Record.Get<IPurchasedItem>(lookup, "PurchasedItem")?.LastPurchasedPrice ?? 0m);
             Record.Define<IPurchaseEvent>("IsOverpaid", (bill, arguments) => PurchaseEvents.BalanceDue(bill) < 0m);
         }
     }
