@@ -225,6 +225,30 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(220, saved.Amount.Value);
         }
 
+        [Fact]
+        public void ReversingATaxInclusiveSpendAndReceiveMoneyUndoesTheirTaxToo()
+        {
+            var companyFile = Start.SignIn("Reversals");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            Enter(companyFile, true, cheque, "Purchases", 220, inclusiveTaxCode: "GST");
+            Enter(companyFile, false, cheque, "Sales", 440, inclusiveTaxCode: "GST");
+
+            // 220 paid is 200 to purchases and 20 of GST, 440 received is 400 of sales and 40 of GST; a reversal is its
+            // entry at the opposite sign, tax too, and once saved the accounts it took are back at 0.
+            var receive = (ReceiveMoneyContext)companyFile.GetNewContext(UIViewType.ReceiveMoney);
+            var receipt = new UICashReceiptEvent(receive.GetReversalContainerObject(1).CashReceiptEvent);
+            receipt.SetContext(receive);
+            Assert.Equal((-440m, -40m), (receipt.Amount.Value, receipt.TotalTax));
+            var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var payment = new UICashPaymentEvent(spend.GetReversalContainerObject(1).CashPaymentEvent);
+            payment.SetContext(spend);
+            Assert.Equal((-220m, -20m), (payment.Amount.Value, payment.TaxTotal));
+            spend.SetContainerContents += args => ((ISpendMoneyContainer)args.Container).CashPaymentEvent = payment.BusinessObject;
+            spend.ProcessContainerObject();
+
+            Assert.Equal(new[] { 440m, 0m, 0m }, new[] { "Cheque Account", "Purchases", "GST Paid" }.Select(name => Balance(companyFile, AccountId(companyFile, name))));
+        }
+
         /// <summary>
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.

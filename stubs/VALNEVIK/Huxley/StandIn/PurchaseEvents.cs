@@ -145,6 +145,14 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(entry, "EventId", eventId);
             Record.Set(entry, "IsReversal", true);
             Record.Set(entry, "PaidToDate", BankingEvents.Amount(0m));
+            ReverseLines(entry);
+        }
+
+        /// <summary>
+        /// Sets the entry's lines' amounts, tax and item units at the opposite sign.
+        /// </summary>
+        public static void ReverseLines(object entry)
+        {
             foreach (var line in Lines(entry))
             {
                 foreach (var amount in new[] { "Amount", "TotalAmount" }.Select(n => Record.Get<IMutableAmount>(line, n)).Where(a => a != null).Distinct())

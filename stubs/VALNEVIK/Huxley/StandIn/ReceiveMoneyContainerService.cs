@@ -73,10 +73,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(receipt, "Id", 0);
             Record.Set(receipt, "EventId", BankingEvents.NextNumber(Data, SetType.CashReceiptEvent));
             Record.Set(receipt, "IsReversal", true);
-            foreach (var line in receipt.Lines)
-            {
-                line.Amount.Value = -line.Amount.Value;
-            }
+            PurchaseEvents.ReverseLines(receipt);
             return Composite(objectSetVersions, receipt);
         }
 

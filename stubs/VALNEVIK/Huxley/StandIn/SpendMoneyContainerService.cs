@@ -71,10 +71,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(payment, "Id", 0);
             Record.Set(payment, "EventId", BankingEvents.NextNumber(Data, SetType.CashPaymentEvent));
             Record.Set(payment, "IsReversal", true);
-            foreach (var line in payment.Lines)
-            {
-                line.Amount.Value = -line.Amount.Value;
-            }
+            PurchaseEvents.ReverseLines(payment);
             return Composite(objectSetVersions, payment);
         }
 
