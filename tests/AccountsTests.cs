@@ -179,7 +179,7 @@ namespace VALNEVIK.Huxley.Tests
         public void ListsTheTaxCodesAndAddsOneRefusingAnEmptyCodeAndARateOverAHundred()
         {
             var companyFile = Start.SignIn("TaxCodes");
-            int id;
+            int id, gstId;
             using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
             {
                 var taxCode = Facade(context, new UITaxCode(context.GetNewContainerObject().TaxCode), null);
@@ -198,6 +198,7 @@ namespace VALNEVIK.Huxley.Tests
                 var codes = context.GetContainerObject().TaxCodes.Select(c => new UITaxCodeSummary(c)).ToList();
                 Assert.Equal(new[] { "FRE", "GST", "ITS", "WET" }, codes.Select(c => c.Code));
                 id = codes.Single(c => c.Code == "WET").Id;
+                gstId = codes.Single(c => c.Code == "GST").Id;
             }
 
             using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
@@ -205,6 +206,21 @@ namespace VALNEVIK.Huxley.Tests
                 var taxCode = Facade(context, new UITaxCode(context.GetContainerObject(id).TaxCode), null);
                 Assert.Equal("Wine Equalisation Tax", taxCode.Description);
                 Assert.Equal(29, taxCode.Rate);
+            }
+
+            // Editing the GST code keeps the accounts its tax is collected and paid to.
+            using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
+            {
+                var gst = Facade(context, new UITaxCode(context.GetContainerObject(gstId).TaxCode), null);
+                gst.Description = "GST";
+                Assert.Empty(gst.ValidationResults());
+                Save<ITaxCodeContainer>(context, c => ((TaxCodeContainer)c).TaxCode = gst.BusinessObject);
+            }
+            using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
+            {
+                var gst = context.GetContainerObject(gstId).TaxCode;
+                Assert.Equal(BankingTests.AccountId(companyFile, "GST Collected"), gst.CollectedAccountId);
+                Assert.Equal(BankingTests.AccountId(companyFile, "GST Paid"), gst.PaidAccountId);
             }
         }
 

@@ -96,7 +96,7 @@ namespace VALNEVIK.Huxley.StandIn
             var payrollLiabilities = Account(data, "2-1420", "Payroll Liabilities", liabilities, false);
 
             AccountsSeed.Seed(data);
-            var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.GoodsAndServicesTax, 10, gstCollected, gstPaid);
+            var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.Gst, 10, gstCollected, gstPaid);
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
             TaxCode(data, "ITS", "Input Taxed Sales", TaxCodeType.InputTaxed, 0, gstCollected, gstPaid);
 
