@@ -21,6 +21,7 @@ using VALNEVIK.Huxley.UI.Model.Context.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Base;
 using VALNEVIK.Huxley.UI.Model.Facades.Budgets;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.Jobs;
 using VALNEVIK.Huxley.UI.Model.Facades.Reimburse;
 using VALNEVIK.Huxley.UI.Model.Facades.TimeBilling;
@@ -225,7 +226,7 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void JournalExpensesOnAJobCountInItsBalancesAndAreReimbursedOnce()
+        public void JournalAndBillExpensesOnAJobCountInItsBalancesAndAreReimbursedOnce()
         {
             var companyFile = Start.SignIn("Reimburse");
             var context = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
@@ -236,16 +237,24 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject));
 
             JournalExpense(companyFile, job.Id, 300m);
+            // A bill of 80.00 + GST on the job: its 80.00 is reimbursable too.
+            var purchases = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = PurchasesTests.NewBill(companyFile, purchases, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme"), 80m);
+            var billLine = (UIPurchaseEventLine)bill.Lines.Single();
+            billLine.Job = billLine.BuildLookup<UIJobLookup, IJobLookup>(job.Id);
+            purchases.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            purchases.ProcessContainerObject();
 
             var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
-            Assert.Equal(300m, summary.CurrentBalanceCosts);
-            Assert.Equal(-300m, summary.NetProfitLoss);
+            Assert.Equal(380m, summary.CurrentBalanceCosts);
+            Assert.Equal(-380m, summary.NetProfitLoss);
 
             var reimburseContext = Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse);
             var open = reimburseContext.GetContainerObject(job.Id, 0).JobReimburseSummaries.Select(s => Wrap<UIJobReimburseSummary>(reimburseContext, s)).ToList();
-            Assert.Equal(new decimal?[] { 300m }, open.Select(s => s.Cost));
-            Assert.Equal("400", open.Single().JobNumber);
-            open.Single().Checked = true;
+            Assert.Equal(new decimal?[] { 300m, 80m }, open.Select(s => s.Cost));
+            Assert.Equal(new[] { typeof(IGeneralAccountingEvent), typeof(IPurchaseEvent) }, open.Select(s => s.DomainType));
+            Assert.All(open, s => Assert.Equal("400", s.JobNumber));
+            open.ForEach(s => s.Checked = true);
             Assert.Empty(Save(reimburseContext, c => ((JobReimburseContainer)c).JobReimburseSummaries = open.Where(s => s.Checked).Select(s => s.BusinessObject).ToList()));
 
             Assert.Empty(Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse).GetContainerObject(job.Id, 0).JobReimburseSummaries);

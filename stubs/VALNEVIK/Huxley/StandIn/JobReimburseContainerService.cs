@@ -14,14 +14,22 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Expenses still to be reimbursed: the posted journal debits to cost of sales and expense
-    /// accounts (5, 6 and 9) assigned to a job that tracks reimbursements. The job list holds
+    /// Expenses still to be reimbursed: the debits of posted journals, bills and spend money to cost
+    /// of sales and expense accounts (5, 6 and 9) assigned to a job that tracks reimbursements. The job list holds
     /// those of the job, the customer list those of every job of the customer. Processing marks
     /// the lines in the container reimbursed, so they leave both lists.
     /// </summary>
     public class JobReimburseContainerService : StandInService, IJobReimburseContainerService
     {
         private const string Reimbursed = "JobReimbursedLines";
+
+        // The entries whose expenses can be reimbursed, by the journal they post to.
+        private static readonly Dictionary<SourceJournalType, Type> Sources = new Dictionary<SourceJournalType, Type>
+        {
+            { SourceJournalType.General, typeof(IGeneralAccountingEvent) },
+            { SourceJournalType.Purchases, typeof(IPurchaseEvent) },
+            { SourceJournalType.CashExpense, typeof(ICashPaymentEvent) },
+        };
 
         public JobReimburseContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -43,7 +51,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var reimbursed = ReimbursedIds();
             return JobsRecords.JobLines(Data)
-                .Where(l => l.Line.SourceJournal == SourceJournalType.General && !l.Line.IsCredit && "569".IndexOf(l.Account.Identifier?.FirstOrDefault() ?? ' ') >= 0)
+                .Where(l => Sources.ContainsKey(l.Line.SourceJournal) && !l.Line.IsCredit && "569".IndexOf(l.Account.Identifier?.FirstOrDefault() ?? ' ') >= 0)
                 .Where(l => jobs.TryGetValue(l.Line.JobId.Value, out var job) && job.IsTrackingReimbursements)
                 .Select(l => Record.Create<ICustomerReimburseSummary>(new Dictionary<string, object>
                 {
@@ -56,7 +64,7 @@ namespace VALNEVIK.Huxley.StandIn
                     { "JobNumber", jobs[l.Line.JobId.Value].Identifier },
                     { "Cost", (decimal?)l.Amount },
                     { "CardId", jobs[l.Line.JobId.Value].CustomerCardId },
-                    { "DomainType", typeof(IGeneralAccountingEvent) },
+                    { "DomainType", Sources[l.Line.SourceJournal] },
                 }))
                 .Where(s => !reimbursed.Contains(s.Id))
                 .ToList();
