@@ -502,20 +502,40 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void ARLivePayRunListsEachEmployeesUnpaidTimesheetHoursInThePayPeriod()
+        public void ARLivePayRunPaysEachEmployeesUnpaidTimesheetHoursInThePayPeriodOnce()
         {
             var companyFile = Start.SignIn("PayRunTimesheets");
-            ITimesheetEntry Entry(int employeeId, int day, decimal hours, decimal paid) => StandIn.Record.Create<ITimesheetEntry>(new Dictionary<string, object>
-                { { "EmployeeId", employeeId }, { "Date", PayDay.AddDays(day) }, { "Hours", hours }, { "HoursPaid", paid }, { "HourlyWagesPayrollCategoryId", 1 } });
+            var employeeId = Employee(companyFile, "Hours", "hours@example.com");
+            // Hours on the seeded Base Hourly wages (id 2), the employee's hourly line.
+            ITimesheetEntry Entry(int employee, int day, decimal hours, decimal paid) => StandIn.Record.Create<ITimesheetEntry>(new Dictionary<string, object>
+                { { "EmployeeId", employee }, { "Date", PayDay.AddDays(day) }, { "Hours", hours }, { "HoursPaid", paid }, { "HourlyWagesPayrollCategoryId", 2 } });
             var timesheets = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry);
-            timesheets.GetTimesheetContainer(5, PayDay.AddDays(-6), PayDay);
-            Assert.Empty(Save(timesheets, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { Entry(5, -2, 8m, 3m), Entry(5, 0, 7.5m, 0m), Entry(5, -9, 6m, 0m), Entry(6, -1, 4m, 4m) }));
+            timesheets.GetTimesheetContainer(employeeId, PayDay.AddDays(-6), PayDay);
+            Assert.Empty(Save(timesheets, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { Entry(employeeId, -2, 8m, 3m), Entry(employeeId, 0, 7.5m, 0m), Entry(employeeId, -9, 6m, 0m), Entry(6, -1, 4m, 4m) }));
 
             var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
+            parameters.PaymentDate = PayDay;
             parameters.PayPeriodStart = PayDay.AddDays(-6);
             parameters.PayPeriodEnd = PayDay;
-            var summary = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll).LoadTimeSheets(parameters).PayrollTimesheetSummaries.Single();
-            Assert.Equal(new object[] { 5, 12.5m }, new object[] { summary.EmployeeId, summary.Hours });
+            var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            var summary = context.LoadTimeSheets(parameters).PayrollTimesheetSummaries.Single();
+            Assert.Equal(new object[] { employeeId, 12.5m }, new object[] { summary.EmployeeId, summary.Hours });
+
+            // 12.5 hours at $30 are 375.00, less the 10% deduction (37.50) and 20% tax (75.00).
+            var selection = ARLiveDynamicType<ITimesheetEntryCalculationProjection>.NewInstance();
+            selection.EmployeeId = employeeId;
+            selection.PayrollCategoryId = 2;
+            selection.Hours = summary.Hours;
+            context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection> { selection });
+            context.RebuildEmployeePayrollTemplates();
+            Assert.Equal(262.50m, context.GetContainerObject().EmployeePaymentTemplates.Single().NetPay);
+            Assert.Empty(context.ExecutePayRun(context.GetContainerObject().EmployeePaymentTemplates, PayDay, null, Guid.NewGuid()));
+
+            Assert.Empty(Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll).LoadTimeSheets(parameters).PayrollTimesheetSummaries);
+            var entries = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry).GetTimesheetContainer(employeeId, PayDay.AddDays(-9), PayDay).TimesheetEntries;
+            Assert.Equal(new[] { 0m, 8m, 7.5m }, entries.Select(e => e.HoursPaid));
         }
     }
 }

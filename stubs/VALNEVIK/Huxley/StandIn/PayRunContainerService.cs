@@ -18,9 +18,9 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// The pay run screen: a pay run for its parameters with the payroll details of the employees
     /// it pays (the chosen ones, or every current employee paid at the frequency), its templates
-    /// built from their standard pay (IPayRunTemplateContainerService), and one saved draft per
-    /// company file. Timesheet hours waiting to be paid are summed per employee from the stored
-    /// timesheet entries in the pay period.
+    /// built from their standard pay and the timesheet hours chosen (IPayRunTemplateContainerService),
+    /// and one saved draft per company file. Timesheet hours waiting to be paid are summed per
+    /// employee from the stored timesheet entries in the pay period.
     /// </summary>
     public class PayRunContainerService : StandInService, IPayRunContainerService, IPayRunTemplateContainerService
     {
@@ -140,6 +140,18 @@ namespace VALNEVIK.Huxley.StandIn
             var templates = details
                 .Select(d => (IEmployeePaymentTemplate)PayRunCalculation.NewPayment(Data, d, payRun.PaymentFrequency, payRun.PaymentDate, payRun.PayPeriodStart, payRun.PayPeriodEnd, true))
                 .ToList();
+            // The timesheet hours chosen for an employee are paid on the hourly line of their category.
+            foreach (var selection in referenceDataContainer.UnprocessedTimesheets ?? new List<ITimesheetEntryCalculationProjection>())
+            {
+                foreach (var template in templates.Where(t => t.EmployeeId == selection.EmployeeId))
+                {
+                    foreach (var line in template.Lines.OfType<IEmployeePaymentTemplateHourlyLine>().Where(l => l.HourlyWagesPayrollCategoryId == selection.PayrollCategoryId))
+                    {
+                        line.Hours = selection.Hours;
+                    }
+                    PayRunCalculation.Recalculate(Data, template);
+                }
+            }
             // An employee under 18 is owed super only for a week of more than 30 hours, so such a
             // pay's super needs checking.
             var underEighteenOverThirtyHours = details.Zip(templates, (d, t) => d.DateOfBirth > payRun.PaymentDate.AddYears(-18)

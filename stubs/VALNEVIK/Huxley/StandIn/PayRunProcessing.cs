@@ -1,4 +1,5 @@
 // Business-layer stand-in.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
@@ -11,8 +12,9 @@ using VALNEVIK.Huxley.API.Projections;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Records a pay run's pays (worked out again from their hours) and checks its data for
-    /// single touch payroll: an employee without a tax file number is a finding.
+    /// Records a pay run's pays (worked out again from their hours), marking the timesheet hours
+    /// they pay as paid, and checks its data for single touch payroll: an employee without a tax
+    /// file number is a finding.
     /// </summary>
     public static class PayRunProcessing
     {
@@ -37,6 +39,7 @@ namespace VALNEVIK.Huxley.StandIn
                     payment.PayRunId = container.PayrunId;
                     payment.DateOccurred = container.DateOccurred;
                     BankingEvents.Save(data, SetType.EmployeePaymentEvent, payment);
+                    PayTimesheetHours(data, payment);
                 }
                 summary = templates.GroupBy(t => t.PaymentMethod).Select(g => Record.Create<IPayRunSummaryProjection>(new Dictionary<string, object>
                 {
@@ -51,6 +54,28 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IProcessEmployeePaymentsResult.PayRunSummary), results.Count == 0 ? summary : null },
                 { nameof(IProcessEmployeePaymentsResult.ValidationResults), results },
             });
+        }
+
+        /// <summary>
+        /// Marks the employee's timesheet hours in the pay's period as paid: each hourly line's
+        /// hours go to the unpaid hours on its category, earliest entry first.
+        /// </summary>
+        private static void PayTimesheetHours(CompanyFileData data, IEmployeePaymentEvent payment)
+        {
+            foreach (var line in payment.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>())
+            {
+                var hours = line.Hours;
+                foreach (var entry in data.List<ITimesheetEntry>(SetType.TimesheetEntry)
+                    .Where(e => e.EmployeeId == payment.CardId && e.HourlyWagesPayrollCategoryId == line.HourlyWagesPayrollCategoryId && e.HoursPaid < e.Hours
+                        && e.Date.Date >= payment.PayPeriodStart?.Date && e.Date.Date <= payment.PayPeriodEnd?.Date)
+                    .OrderBy(e => e.Date).ThenBy(e => e.Id).TakeWhile(e => hours > 0))
+                {
+                    var paid = Math.Min(hours, entry.Hours - entry.HoursPaid);
+                    entry.HoursPaid += paid;
+                    hours -= paid;
+                    data.Save(SetType.TimesheetEntry, entry);
+                }
+            }
         }
 
         public static ISingleTouchPayrollDataValidationResult ProcessPayRunDataValidation(CompanyFileData data, ProcessEmployeePaymentsContainer container)
