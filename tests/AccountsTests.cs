@@ -225,6 +225,44 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AConsolidatedTaxCodeTaxesALineAtEachChildsRateAndPostsEachPartToItsChildsAccount()
+        {
+            var companyFile = Start.SignIn("ConsolidatedTax");
+            var wetPaid = NewAccount(companyFile, AccountType.Asset, "1340", "WET Paid", 0m);
+            using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
+            {
+                var wet = Facade(context, new UITaxCode(context.GetNewContainerObject().TaxCode), null);
+                wet.Code = "WET";
+                wet.CodeType = TaxCodeType.Gst;
+                wet.Rate = 29;
+                wet.PaidAccountId = wetPaid;
+                Save<ITaxCodeContainer>(context, c => ((TaxCodeContainer)c).TaxCode = wet.BusinessObject);
+            }
+            companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
+            var codes = companyFile.GetCachedItemMap<ITaxCode>().Values;
+            using (var context = (TaxCodeContext)companyFile.GetNewContext(UIViewType.TaxCode))
+            {
+                var consolidated = Facade(context, new UITaxCode(context.GetNewContainerObject().TaxCode), null);
+                consolidated.Code = "GW";
+                consolidated.CodeType = TaxCodeType.Consolidated;
+                foreach (var child in new[] { "GST", "WET" })
+                {
+                    consolidated.Children.AddNew().TaxCode = new UITaxCode(codes.Single(t => t.Code == child));
+                }
+                Save<ITaxCodeContainer>(context, c => ((TaxCodeContainer)c).TaxCode = consolidated.BusinessObject);
+            }
+
+            // 139 paid tax-inclusive under GW: the basis is 139 * 100 / (100 + 10 + 29) = 100, with
+            // 10 of GST to GST Paid and 29 of WET to WET Paid.
+            BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 139m, inclusiveTaxCode: "GW");
+            var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
+            var saved = new UICashPaymentEvent(spend.GetContainerObjectById(1).CashPaymentEvent);
+            saved.SetContext(spend);
+            Assert.Equal((139m, 39m), (saved.Amount.Value, saved.TaxTotal));
+            Assert.Equal(new[] { 10m, 29m, 100m }, Balances(companyFile, BankingTests.AccountId(companyFile, "GST Paid"), wetPaid, BankingTests.AccountId(companyFile, "Purchases")));
+        }
+
+        [Fact]
         public void AddsACategoryRefusingAnEmptyNumberAndListsIt()
         {
             var companyFile = Start.SignIn("Categories");

@@ -221,7 +221,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             Record.Set(line, "AccountId", lineAccountId);
             Record.Set(line, "JobId", jobId);
-            BankingTax.SetTax(line, taxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, taxCodeId.Value) : null, isCollected, amount, Record.Get<DateTime>(entry, "DateOccurred"));
+            BankingTax.SetTax(line, taxCodeId.HasValue ? TaxService.Codes(Data).FirstOrDefault(t => t.Id == taxCodeId.Value) : null, isCollected, amount, Record.Get<DateTime>(entry, "DateOccurred"));
             ((System.Collections.IList)Record.Get<object>(entry, "Lines")).Add(line);
             return entry;
         }

@@ -122,6 +122,10 @@ namespace VALNEVIK.Huxley.StandIn
                     })))
                     .ToList();
             }
+            if (source == SetType.TaxCodeSet)
+            {
+                return TaxService.Codes(companyFile.Data).Cast<object>().ToList();
+            }
             var rows = companyFile.Data.List<object>(source);
             if (source == SetType.UserPreferences)
             {

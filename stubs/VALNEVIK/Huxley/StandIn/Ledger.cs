@@ -178,7 +178,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// A line per stored line with an amount, to its account (or the given one when it names
         /// none), on the given side or, for a journal, its own; and a line for its tax to the tax
-        /// code's account.
+        /// code's account (for a consolidated code, a line for each child's part to the child's).
         /// </summary>
         private static IEnumerable<Line> Allocations(object entry, IDictionary<int, ITaxCode> taxCodes, bool? isCredit, int otherwiseAccountId)
         {
@@ -195,7 +195,14 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 if (taxAmount != 0m && tax.TaxCodeId.HasValue && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode))
                 {
-                    yield return new Line { AccountId = (tax.IsCollected ? taxCode.CollectedAccountId : taxCode.PaidAccountId) ?? 0, IsCredit = side, Amount = taxAmount, IsTax = true };
+                    // A consolidated code's tax goes to each child's account, the child's part each.
+                    var parts = taxCode.CodeType == TaxCodeType.Consolidated
+                        ? tax.Component.Where(c => taxCodes.ContainsKey(c.TaxCodeId)).Select(c => (TaxCode: taxCodes[c.TaxCodeId], Amount: c.Amount.Value))
+                        : new[] { (TaxCode: taxCode, Amount: taxAmount) };
+                    foreach (var part in parts)
+                    {
+                        yield return new Line { AccountId = (tax.IsCollected ? part.TaxCode.CollectedAccountId : part.TaxCode.PaidAccountId) ?? 0, IsCredit = side, Amount = part.Amount, IsTax = true };
+                    }
                 }
             }
         }

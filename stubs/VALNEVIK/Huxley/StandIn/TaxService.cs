@@ -1,6 +1,7 @@
 // Business-layer stand-in.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
@@ -13,7 +14,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// The tax of a code on an amount: on a tax-exclusive amount at the code's rate, or the part of
     /// a tax-inclusive amount that is tax; one component, posted to the code's collected or paid
-    /// account.
+    /// account. A consolidated code with children taxes at theirs: a component each, at the child's
+    /// rate on the same basis, posted to the child's account.
     /// </summary>
     public class TaxService : StandInService, ITaxServiceLocal, ITaxCodeService
     {
@@ -23,7 +25,21 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ITaxCode GetItemById(int id)
         {
-            return Data.Get<ITaxCode>(SetType.TaxCodeSet, id);
+            return Codes(Data).FirstOrDefault(t => t.Id == id);
+        }
+
+        /// <summary>
+        /// The stored codes, each consolidated one holding its children's codes, as its tax is
+        /// worked out on theirs.
+        /// </summary>
+        public static List<ITaxCode> Codes(CompanyFileData data)
+        {
+            var codes = data.List<ITaxCode>(SetType.TaxCodeSet).ToList();
+            foreach (var code in codes.Where(c => c.CodeType == TaxCodeType.Consolidated))
+            {
+                Record.Set(code, nameof(ITaxCode.ChildrenCalculationCollection), code.Children.Select(id => codes.FirstOrDefault(c => c.Id == id)).Where(c => c != null).ToList());
+            }
+            return codes;
         }
 
         public ITaxTransaction CreateTaxTransaction(ITaxCode taxCode, DateTime date, decimal amount, bool isTaxExclusive, bool isInvoiceReportingBasis = true, ForeignCurrencyDetails foreignCurrencyDetails = null)
@@ -33,23 +49,23 @@ namespace VALNEVIK.Huxley.StandIn
 
         public static ITaxTransaction Transaction(ITaxCode taxCode, DateTime date, decimal amount, bool isTaxExclusive, bool isInvoiceReportingBasis)
         {
-            var rate = (decimal)taxCode.Rate;
+            var codes = taxCode.CodeType == TaxCodeType.Consolidated && taxCode.ChildrenCalculationCollection.Any() ? taxCode.ChildrenCalculationCollection.ToList() : new List<ITaxCode> { taxCode };
+            var rate = codes.Sum(code => (decimal)code.Rate);
             var basis = isTaxExclusive ? amount : amount * 100m / (100m + rate);
-            var tax = isTaxExclusive ? amount * rate / 100m : amount - basis;
-            var component = Record.Create<ITaxTransactionComponent>(new Dictionary<string, object>
+            var components = codes.Select(code => Record.Create<ITaxTransactionComponent>(new Dictionary<string, object>
             {
-                { nameof(ITaxTransactionComponent.TaxCodeId), taxCode.Id },
-                { nameof(ITaxTransactionComponent.Rate), taxCode.Rate },
-                { nameof(ITaxTransactionComponent.Amount), BankingEvents.Amount(tax) },
+                { nameof(ITaxTransactionComponent.TaxCodeId), code.Id },
+                { nameof(ITaxTransactionComponent.Rate), code.Rate },
+                { nameof(ITaxTransactionComponent.Amount), BankingEvents.Amount(basis * (decimal)code.Rate / 100m) },
                 { nameof(ITaxTransactionComponent.TaxBasisAmount), BankingEvents.Amount(basis) },
-                { nameof(ITaxTransactionComponent.AccountId), (isInvoiceReportingBasis ? taxCode.CollectedAccountId : taxCode.PaidAccountId) ?? 0 },
-            });
+                { nameof(ITaxTransactionComponent.AccountId), (isInvoiceReportingBasis ? code.CollectedAccountId : code.PaidAccountId) ?? 0 },
+            })).ToList();
             return Record.Create<ITaxTransaction>(new Dictionary<string, object>
             {
                 { nameof(ITaxTransaction.TaxCodeId), (int?)taxCode.Id },
                 { nameof(ITaxTransaction.Date), date },
                 { nameof(ITaxTransaction.IsCollected), isInvoiceReportingBasis },
-                { nameof(ITaxTransaction.Component), new List<ITaxTransactionComponent> { component } },
+                { nameof(ITaxTransaction.Component), components },
             });
         }
     }

@@ -188,7 +188,7 @@ namespace VALNEVIK.Huxley.StandIn
             line.UnitCount = units;
             line.UnitAmount.Value = slip.Rate;
             line.Amount.Value = amount;
-            BankingTax.SetTax(line, activity.SoldTaxCodeId.HasValue ? Data.Get<ITaxCode>(SetType.TaxCodeSet, activity.SoldTaxCodeId.Value) : null, true, null, invoiceDate);
+            BankingTax.SetTax(line, activity.SoldTaxCodeId.HasValue ? TaxService.Codes(Data).FirstOrDefault(t => t.Id == activity.SoldTaxCodeId.Value) : null, true, null, invoiceDate);
             return line;
         }
 
