@@ -274,6 +274,15 @@ namespace VALNEVIK.Huxley.Tests
                     Assert.True(categoryContext.isCategoryExists(category.Id));
                     Assert.False(categoryContext.isCategoryExists(category.Id + 1));
                 }
+
+                // With no category lookups cached, an entry finds its category by id through the lookup service.
+                companyFile.ClearCache(SetType.CategoryItem);
+                using (var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney))
+                {
+                    var payment = Facade(spend, new UICashPaymentEvent(spend.GetNewContainerObject(BankingTests.AccountId(companyFile, "Cheque Account")).CashPaymentEvent), null);
+                    payment.BusinessObject.CategoryId = category.Id;
+                    Assert.Equal("Northern branch", payment.Category.Name);
+                }
             }
         }
 

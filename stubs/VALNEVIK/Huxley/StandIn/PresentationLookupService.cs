@@ -75,7 +75,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICategoryLookup GetCategoryLookupById(int id)
         {
-            return Lookup<ICategoryLookup>(SetType.CategoryItem, id);
+            return Lookup<ICategoryLookup>(SetType.CategorySet, id);
         }
 
         public ICurrencyLookup GetCurrencyLookupById(int id)
