@@ -484,7 +484,7 @@ namespace VALNEVIK.Huxley.Tests
             var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
             register.GetContainerObject();
             var row = new UIBankRegisterSummary(register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Single());
-            Assert.Equal((System.DateTime.Today, "107", (decimal?)110), (row.DateOccurred, row.EventId, row.Withdrawal));
+            Assert.Equal((System.DateTime.Today, "107", (decimal?)110, "CD"), (row.DateOccurred, row.EventId, row.Withdrawal, row.Source));
             var bills = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
             var bill = bills.GetAllPurchaseRegisterSummary(supplier, null, null).PurchaseRegisterSummaries.Single();
             Assert.Equal((110m, 0m), (bill.Amount, bill.BalanceDue));

@@ -128,16 +128,16 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var payment in data.List<object>(SetType.PayBillEvent))
             {
-                lines.AddRange(Entry(8, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
+                lines.AddRange(Entry(8, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
             }
             foreach (var pay in data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent))
             {
-                lines.AddRange(Entry(9, pay, SourceJournalType.CashDisbursement, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
+                lines.AddRange(Entry(9, pay, SourceJournalType.CashExpense, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
             }
             foreach (var payment in data.List<object>(SetType.PayLiabilityEvent).Concat(data.List<object>(SetType.PaySuperannuationEvent)))
             {
                 var kind = payment is IPayLiabilityEvent ? 10 : 11;
-                lines.AddRange(Entry(kind, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
+                lines.AddRange(Entry(kind, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
             }
             // An adjustment moves each item's value in its asset account against the line's account;
             // a build moves the components' value out of and the built items' into theirs.
