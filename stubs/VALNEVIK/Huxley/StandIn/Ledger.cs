@@ -128,16 +128,16 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var payment in data.List<object>(SetType.PayBillEvent))
             {
-                lines.AddRange(Entry(8, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
+                lines.AddRange(Entry(8, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
             }
             foreach (var pay in data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent))
             {
-                lines.AddRange(Entry(9, pay, SourceJournalType.CashDisbursement, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
+                lines.AddRange(Entry(9, pay, SourceJournalType.CashExpense, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
             }
             foreach (var payment in data.List<object>(SetType.PayLiabilityEvent).Concat(data.List<object>(SetType.PaySuperannuationEvent)))
             {
                 var kind = payment is IPayLiabilityEvent ? 10 : 11;
-                lines.AddRange(Entry(kind, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
+                lines.AddRange(Entry(kind, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
             }
             // An adjustment moves each item's value in its asset account against the line's account;
             // a build moves the components' value out of and the built items' into theirs.
@@ -150,9 +150,10 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 lines.AddRange(Entry(13, build, SourceJournalType.Inventory, build.Lines.Where(l => l.TotalAmount != 0m).Select(l => Side(l.AccountId, l.TotalAmount, l.JobId))));
             }
+            // A receipt is numbered as the order it was received on.
             foreach (var (receipt, received) in receipts)
             {
-                lines.AddRange(Entry(14, receipt, SourceJournalType.Purchases, received.SelectMany(m => new[] { Side(items[m.ItemId].AssetAccountId, m.Value, null), Side(receiptsAccount, -m.Value, null) })));
+                lines.AddRange(Entry(14, receipt, SourceJournalType.Purchases, received.SelectMany(m => new[] { Side(items[m.ItemId].AssetAccountId, m.Value, null), Side(receiptsAccount, -m.Value, null) }), received.Select(m => m.EventId).FirstOrDefault()));
             }
             foreach (var line in lines)
             {
@@ -247,10 +248,10 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The entry's lines numbered, with its number, date and memo; each line names the other
-        /// account of the entry, or is split when there are several (tax lines aside).
+        /// The entry's lines numbered, with its number (or the given one), date and memo; each line
+        /// names the other account of the entry, or is split when there are several (tax lines aside).
         /// </summary>
-        public static IEnumerable<Line> Entry(int kind, object entry, SourceJournalType source, IEnumerable<Line> postings)
+        public static IEnumerable<Line> Entry(int kind, object entry, SourceJournalType source, IEnumerable<Line> postings, string eventNumber = null)
         {
             var list = postings.ToList();
             var id = Record.Get<int>(entry, "Id");
@@ -260,7 +261,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var others = list.Where(l => !l.IsTax && l.AccountId != line.AccountId).Select(l => l.AccountId).Distinct().ToList();
                 line.Id = kind * 10000000 + id * 1000 + i;
                 line.EventId = id;
-                line.EventNumber = Record.Get<string>(entry, "EventId");
+                line.EventNumber = eventNumber ?? Record.Get<string>(entry, "EventId");
                 line.SourceJournal = source;
                 line.Date = Record.Get<DateTime>(entry, "DateOccurred");
                 line.Memo = Record.Get<string>(entry, "Memo");

@@ -75,12 +75,12 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICategoryLookup GetCategoryLookupById(int id)
         {
-            return Lookup<ICategoryLookup>(SetType.CategoryItem, id);
+            return Lookup<ICategoryLookup>(SetType.CategorySet, id);
         }
 
         public ICurrencyLookup GetCurrencyLookupById(int id)
         {
-            return Lookup<ICurrencyLookup>(SetType.CurrencyItem, id);
+            return Lookup<ICurrencyLookup>(SetType.CurrencySetSet, id);
         }
 
         public ICustomListValueLookup GetCustomListValueLookupById(int id)
