@@ -128,16 +128,16 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var payment in data.List<object>(SetType.PayBillEvent))
             {
-                lines.AddRange(Entry(8, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
+                lines.AddRange(Entry(8, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
             }
             foreach (var pay in data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent))
             {
-                lines.AddRange(Entry(9, pay, SourceJournalType.CashDisbursement, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
+                lines.AddRange(Entry(9, pay, SourceJournalType.CashExpense, Balanced(pay.AccountId ?? 0, true, PayLines(pay))));
             }
             foreach (var payment in data.List<object>(SetType.PayLiabilityEvent).Concat(data.List<object>(SetType.PaySuperannuationEvent)))
             {
                 var kind = payment is IPayLiabilityEvent ? 10 : 11;
-                lines.AddRange(Entry(kind, payment, SourceJournalType.CashDisbursement, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
+                lines.AddRange(Entry(kind, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, 0))));
             }
             // An adjustment moves each item's value in its asset account against the line's account;
             // a build moves the components' value out of and the built items' into theirs.
@@ -179,7 +179,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// A line per stored line with an amount, to its account (or the given one when it names
         /// none), on the given side or, for a journal, its own; and a line for its tax to the tax
-        /// code's account.
+        /// code's account (for a consolidated code, a line for each child's part to the child's).
         /// </summary>
         private static IEnumerable<Line> Allocations(object entry, IDictionary<int, ITaxCode> taxCodes, bool? isCredit, int otherwiseAccountId)
         {
@@ -196,7 +196,14 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 if (taxAmount != 0m && tax.TaxCodeId.HasValue && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode))
                 {
-                    yield return new Line { AccountId = (tax.IsCollected ? taxCode.CollectedAccountId : taxCode.PaidAccountId) ?? 0, IsCredit = side, Amount = taxAmount, IsTax = true };
+                    // A consolidated code's tax goes to each child's account, the child's part each.
+                    var parts = taxCode.CodeType == TaxCodeType.Consolidated
+                        ? tax.Component.Where(c => taxCodes.ContainsKey(c.TaxCodeId)).Select(c => (TaxCode: taxCodes[c.TaxCodeId], Amount: c.Amount.Value))
+                        : new[] { (TaxCode: taxCode, Amount: taxAmount) };
+                    foreach (var part in parts)
+                    {
+                        yield return new Line { AccountId = (tax.IsCollected ? part.TaxCode.CollectedAccountId : part.TaxCode.PaidAccountId) ?? 0, IsCredit = side, Amount = part.Amount, IsTax = true };
+                    }
                 }
             }
         }
