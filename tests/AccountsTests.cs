@@ -111,6 +111,12 @@ namespace VALNEVIK.Huxley.Tests
                 companyFile.RefreshCache(new[] { SetType.TaxCodeSet });
                 Assert.Equal("GST", context.GetDefaultTaxCode().Code);
             }
+            // The account list holds no balances: each account's balance comes from the balance service.
+            using (var context = (AccountListContext)companyFile.GetNewContext(UIViewType.AccountList))
+            {
+                var listed = Facade(context, new UIAccount(context.GetContainerObject().Accounts.Single(a => a.Id == saved.Id)), null);
+                Assert.Equal(2500m, listed.CurrentBalance.Value);
+            }
         }
 
         [Fact]

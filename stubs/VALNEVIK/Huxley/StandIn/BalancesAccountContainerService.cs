@@ -4,6 +4,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 
@@ -11,9 +12,9 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The balance of each account: its opening balance plus what the recorded journal entries
-    /// posted to it.
+    /// posted to it; also the balance of one account a screen asks for by its id.
     /// </summary>
-    public class BalancesAccountContainerService : AccountsContainerService<IBalancesAccountContainer>, IBalancesAccountContainerService
+    public class BalancesAccountContainerService : AccountsContainerService<IBalancesAccountContainer>, IBalancesAccountContainerService, IAccountBalanceService
     {
         public BalancesAccountContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -31,6 +32,12 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IAccountBalance.AccountId), account.Id },
                 { nameof(IAccountBalance.CurrentBalance), Record.Create<IAmount>(new Dictionary<string, object> { { nameof(IAmount.Value), Ledger.Balance(data, account) } }) },
             });
+        }
+
+        public IAccountBalance GetItemByAccountId(int accountId)
+        {
+            var account = Data.Get<IAccount>(SetType.AccountSet, accountId);
+            return account == null ? null : BalanceOf(Data, account);
         }
 
         protected override IBalancesAccountContainer Load(int? id)

@@ -137,6 +137,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IAccountContainerService), f => new AccountContainerService(f) },
                 { typeof(IAccountListContainerService), f => new AccountListContainerService(f) },
                 { typeof(IBalancesAccountContainerService), f => new BalancesAccountContainerService(f) },
+                { typeof(IAccountBalanceService), f => new BalancesAccountContainerService(f) },
                 { typeof(ITaxCodeContainerService), f => new TaxCodeContainerService(f) },
                 { typeof(ITaxCodeListContainerService), f => new TaxCodeListContainerService(f) },
                 { typeof(ICategoryContainerService), f => new CategoryContainerService(f) },
