@@ -176,6 +176,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(PayDay, stored.DateOccurred);
             Assert.Equal(employeeId, stored.CardId);
             Assert.Equal(StpPayRunStatus.None, payEmployee.GetStpPayRunStatus(id, null));
+            // The pay screen reads the flags the event keeps in its properties; a pay stores none.
+            var shown = new UIEmployeePaymentEvent(stored);
+            shown.SetContext(payEmployee);
+            Assert.False(shown.IsTaxInclusive);
 
             var reversal = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetReversalContainerObject(id).EmployeePaymentEvent;
             Assert.True(reversal.IsReversal);

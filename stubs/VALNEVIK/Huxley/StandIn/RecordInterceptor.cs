@@ -82,10 +82,10 @@ namespace VALNEVIK.Huxley.StandIn
                 return value;
             }
 
-            // A collection that was never set starts empty and is kept, so items added to it stay.
+            // A collection (a list, or an event's property bag) that was never set starts empty and is kept, so items added to it stay.
             if (type.IsGenericType && typeof(IEnumerable).IsAssignableFrom(type) && type.IsInterface)
             {
-                var list = Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]));
+                var list = type == typeof(IDictionary<string, API.Entities.PropertyObject>) ? new Dictionary<string, API.Entities.PropertyObject>() : Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]));
                 if (type.IsInstanceOfType(list))
                 {
                     Values[name] = list;
