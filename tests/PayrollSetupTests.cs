@@ -49,6 +49,9 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("Deductions");
             var context = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var deduction = Facade(context, new UIDeductionPayrollCategory(context.GetNewContainerObject().DeductionPayrollCategory));
+            // A new deduction is based on and limited by no category until one is chosen.
+            Assert.Null(deduction.CalculationBasisPayrollCategory);
+            Assert.Null(deduction.LimitPayrollCategory);
             deduction.CategoryName = "  ";
             deduction.CalculationBasisPercentage = 2.5m;
             deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;

@@ -35,7 +35,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<TContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
         {
-            return Composite(objectSetVersions, Record.Create<TCategory>());
+            // A new category holds its calculation basis and limit references, empty until the screen picks a category.
+            var category = Record.Create<TCategory>();
+            foreach (var reference in typeof(TCategory).GetProperties().Where(p => p.PropertyType.Name.EndsWith("PayrollCategoryRef")))
+            {
+                reference.SetValue(category, Record.Create(reference.PropertyType, new System.Type[0], new Dictionary<string, object>()));
+            }
+            return Composite(objectSetVersions, category);
         }
 
         public bool ProcessContainer(TContainer container, out IEnumerable<IValidationResult> warnings)
