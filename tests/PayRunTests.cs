@@ -176,10 +176,12 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(PayDay, stored.DateOccurred);
             Assert.Equal(employeeId, stored.CardId);
             Assert.Equal(StpPayRunStatus.None, payEmployee.GetStpPayRunStatus(id, null));
-            // The pay screen reads the flags the event keeps in its properties; a pay stores none.
+            // The pay screen reads the flags the event keeps in its properties and the statement text of its
+            // bank allocations; a pay to a card with no bank allocations stores neither.
             var shown = new UIEmployeePaymentEvent(stored);
             shown.SetContext(payEmployee);
             Assert.False(shown.IsTaxInclusive);
+            Assert.Null(shown.StatementText);
 
             var reversal = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetReversalContainerObject(id).EmployeePaymentEvent;
             Assert.True(reversal.IsReversal);

@@ -82,10 +82,14 @@ namespace VALNEVIK.Huxley.StandIn
                 return value;
             }
 
-            // A collection (a list, or an event's property bag) that was never set starts empty and is kept, so items added to it stay.
+            // A collection (a list, or a dictionary of business entities such as an event's property bag) that was
+            // never set starts empty and is kept, so items added to it stay.
             if (type.IsGenericType && typeof(IEnumerable).IsAssignableFrom(type) && type.IsInterface)
             {
-                var list = type == typeof(IDictionary<string, API.Entities.PropertyObject>) ? new Dictionary<string, API.Entities.PropertyObject>() : Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]));
+                var arguments = type.GetGenericArguments();
+                var list = Activator.CreateInstance(arguments.Length == 2 && arguments[1].Namespace.StartsWith("VALNEVIK.Huxley.API.Entities")
+                    ? typeof(Dictionary<,>).MakeGenericType(arguments)
+                    : typeof(List<>).MakeGenericType(arguments[0]));
                 if (type.IsInstanceOfType(list))
                 {
                     Values[name] = list;
