@@ -232,7 +232,8 @@ namespace VALNEVIK.Huxley.Tests
             fund.FundType = SuperannuationFundType.SELF_MANAGED;
             Assert.Contains(fund.ValidationResults(null, false), r => r.PrimaryCode == (int)UIValidationCode.InvalidSuperFundAbn);
 
-            Assert.Equal(new[] { (int)RuleCode.Required }, PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));
+            var refused = JobsTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject).Single();
+            Assert.Equal(((int)RuleCode.Required, "Description"), (refused.PrimaryCode, refused.PropertyName));
             fund.Description = "Family Super Fund";
             fund.SuperProductAbn = "51824753556";
             Assert.Empty(PayRunTests.Save(context, c => ((SuperannuationFundContainer)c).SuperannuationFund = fund.BusinessObject));

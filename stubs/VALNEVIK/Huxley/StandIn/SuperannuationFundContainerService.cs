@@ -70,16 +70,15 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The fund screen maps no property to the fund's name, so these findings are about the
-        /// fund as a whole.
+        /// The fund needs a name no other fund has.
         /// </summary>
         private IList<IValidationResult> Validate(ISuperannuationFund fund)
         {
             var results = new List<IValidationResult>();
-            ValidationFinding.RequireText(results, fund, string.Empty, fund.Description);
+            ValidationFinding.RequireText(results, fund, nameof(ISuperannuationFund.Description), fund.Description);
             if (results.Count == 0 && Data.List<ISuperannuationFund>(SetType.SuperannuationFund).Any(f => f.Id != fund.Id && string.Equals(f.Description?.Trim(), fund.Description.Trim(), System.StringComparison.OrdinalIgnoreCase)))
             {
-                results.Add(ValidationFinding.Error(fund, string.Empty, RuleCode.NotUnique));
+                results.Add(ValidationFinding.Error(fund, nameof(ISuperannuationFund.Description), RuleCode.NotUnique));
             }
             return results;
         }
