@@ -482,7 +482,7 @@ namespace VALNEVIK.Huxley.Tests
                 ((TimeBillingInvoiceContainer)c).CustomerId = 8;
                 ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = summaries.Select(s => s.BusinessObject).ToList();
             };
-            Assert.Contains(Save(context, fill), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange);
+            Assert.Contains(Save(context, fill), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange && m.PropertyName == "BillInDollar");
 
             summaries[1].BillInDollar = 60m;
             Assert.Empty(Save(context, fill));

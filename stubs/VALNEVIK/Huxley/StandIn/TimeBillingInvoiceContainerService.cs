@@ -117,7 +117,6 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Something must be billed, to a customer, and no slip for more than it has left to bill.
-        /// The summary wrapper maps no properties, so the results are for the summary as a whole.
         /// </summary>
         private List<IValidationResult> Validate(ITimeBillingInvoiceContainer container)
         {
@@ -125,14 +124,14 @@ namespace VALNEVIK.Huxley.StandIn
             var summaries = (container.ActivitySlipSummaries ?? Enumerable.Empty<IActivitySlipSummary>()).ToList();
             if (container.CustomerId <= 0 || !summaries.Any(s => s.BillInDollar != 0))
             {
-                results.Add(ValidationFinding.Error(summaries.FirstOrDefault(), null, RuleCode.NothingToBill));
+                results.Add(ValidationFinding.Error(summaries.FirstOrDefault(), nameof(IActivitySlipSummary.BillInDollar), RuleCode.NothingToBill));
             }
             foreach (var summary in summaries.Where(s => s.BillInDollar != 0))
             {
                 var slip = Data.Get<IActivitySlip>(SetType.ActivitySlip, summary.Id);
                 if (slip == null || slip.CustomerId != container.CustomerId || summary.BillInDollar > JobsRecords.Billable(slip) - slip.AlreadyBilledAmount)
                 {
-                    results.Add(ValidationFinding.Error(summary, null, RuleCode.OutOfRange));
+                    results.Add(ValidationFinding.Error(summary, nameof(IActivitySlipSummary.BillInDollar), RuleCode.OutOfRange));
                 }
             }
             return results;
