@@ -138,7 +138,7 @@ namespace VALNEVIK.Huxley.Tests
         /// Runs a pay run (weekly unless another frequency is given) for the employee, paid from the
         /// linked Cheque Account, with the hours changed when given, and returns the id of the recorded pay.
         /// </summary>
-        private static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly)
+        internal static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly)
         {
             var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
             var filter = Weekly(employeeId);
@@ -186,7 +186,7 @@ namespace VALNEVIK.Huxley.Tests
         /// A super expense category at the percentage of the wages, exempt from the wage category
         /// with the description given, saved on the category screen.
         /// </summary>
-        private static int SuperCategory(IUICompanyFile companyFile, string name, decimal percentage, string exempt = null)
+        internal static int SuperCategory(IUICompanyFile companyFile, string name, decimal percentage, string exempt = null)
         {
             var categories = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
             var super = new UISuperannuationExpensePayrollCategory(categories.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory);

@@ -142,15 +142,22 @@ namespace VALNEVIK.Huxley.Tests
             JobsTests.JournalExpense(companyFile, JobsTests.NewJob(companyFile, "400", "Roof", false).Id, 300m);
             BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 150m, inclusiveTaxCode: "GST");
             PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com");
+            PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Saver", "saver@example.com", new[] { PayRunTests.SuperCategory(companyFile, "Superannuation Guarantee", 12m) }), null);
+            var paySuper = (UI.Model.Context.ARLive.PaySuperannuationContext)companyFile.GetNewContext(UIViewType.PaySuperannuation);
+            paySuper.SetPresenter(new Presenter(companyFile));
+            var owed = paySuper.GetNewContainerObject();
+            owed.PaySuperannuationEvent.AccountId = BankingTests.AccountId(companyFile, "Cheque Account");
+            Assert.Empty(PayRunTests.Save(paySuper, c => { c.PaySuperannuationEvent = owed.PaySuperannuationEvent; c.ToPay = owed.Liabilities.ToList(); }));
             var uid = ((CardContext)companyFile.GetNewContext(UIViewType.Card)).GetContainerObjectByType(CardType.Customer, customer).Card.UID;
             ((PostLoginContext)companyFile.GetNewContext(UIViewType.PostLogin)).GetContainerObject();
 
             // Invoice 100 + 10 GST, bill 50 + 5 GST to purchases; 10 widgets in; the journal moves 300 from the cheque account
             // to the job's purchases, the spend money 150 with GST 136.36 more to purchases, entered tax inclusive; 38 hours at
-            // $30 less a 10% deduction and 20% tax.
+            // $30 less a 10% deduction and 20% tax; Saver is paid the same, net 798 and 12% super (136.80) from the cheque
+            // account, the super as a batch awaiting authorisation.
             var figures = new[]
             {
-                "CardList Coastal Supplies 55, Harbour Traders 110, Nguyen 0",
+                "CardList Coastal Supplies 55, Harbour Traders 110, Nguyen 0, Saver 0",
                 "Card Customer " + uid,
                 "ItemList 100 10",
                 "Item bought True sold True inventoried True",
@@ -159,12 +166,13 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
                 "AccountList 26",
-                "BalancesAccount cheque -450.00 purchases 486.36",
+                "BalancesAccount cheque -1384.80 purchases 486.36",
                 "SalesRegister 110",
                 "PurchaseRegister 55",
                 "SpendMoney 150.00 tax 13.64 inclusive True",
-                "BankRegister -150.00, -450.00",
+                "BankRegister -798.0, -948.00, -1248.00, -1384.80",
                 "ProcessPayroll 1140 114 228 798",
+                "ManagePayments Awaiting authorisation",
             };
             Assert.Equal(figures, Figures(companyFile));
             companyFile.Logout();
@@ -236,7 +244,7 @@ namespace VALNEVIK.Huxley.Tests
             var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
             var payment = new UICashPaymentEvent(spend.GetContainerObjectById(1).CashPaymentEvent);
             payment.SetContext(spend);
-            var pay = ((ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ProcessPayroll)).GetContainerObjectByFilter(PayRunTests.Weekly()).EmployeePayments.Single();
+            var pay = ((ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ProcessPayroll)).GetContainerObjectByFilter(PayRunTests.Weekly()).EmployeePayments.Single(p => p.CardId == cards.Single(c => c.CardName == "Nguyen").BusinessObject.Id);
             return new[]
             {
                 "CardList " + string.Join(", ", cards.Select(c => c.CardName + " " + c.CurrentBalance)),
@@ -254,6 +262,7 @@ namespace VALNEVIK.Huxley.Tests
                 "SpendMoney " + payment.Amount.Value + " tax " + payment.TaxTotal + " inclusive " + payment.IsTaxInclusive,
                 "BankRegister " + string.Join(", ", bankRows.Select(r => r.Balance)),
                 "ProcessPayroll " + string.Join(" ", pay.GrossPay, pay.Deductions, pay.Tax, pay.NetPay),
+                "ManagePayments " + ((UI.Model.Context.ARLive.ManagePaymentsContext)companyFile.GetNewContext(UIViewType.ManagePayments)).GetContainerObject().BatchPayments.Single().Status.DefaultMessage,
             };
         }
 

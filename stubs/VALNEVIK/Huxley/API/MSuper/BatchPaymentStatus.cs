@@ -17,6 +17,7 @@ using System;
 
 namespace VALNEVIK.Huxley.API.MSuper
 {
+    [Serializable]
     public class BatchPaymentStatus
     {
         public int Code { get; set; }
