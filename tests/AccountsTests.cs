@@ -131,6 +131,9 @@ namespace VALNEVIK.Huxley.Tests
                 var journal = Facade(context, new UIGeneralAccountingEvent(context.GetNewContainerObject().GeneralAccountingEvent), context.CreateService<IGeneralAccountingService>() as IValidator);
                 Assert.Equal("GJ000001", journal.EventId);
                 journal.Memo = "Capital introduced";
+                // A journal needs two lines: the screen is told so on its lines.
+                var refused = JobsTests.Save(context, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal.BusinessObject).Single();
+                Assert.Equal(((int)RuleCode.TooFewLines, "Lines"), (refused.PrimaryCode, refused.PropertyName));
                 var debit = journal.Lines.AddNew();
                 debit.Account = Facade(context, new UIAccount(cheque), null);
                 debit.Debit = 1000m;

@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 if (lines.Count < 2)
                 {
-                    results.Add(ValidationFinding.Error(journal, null, RuleCode.TooFewLines));
+                    results.Add(ValidationFinding.Error(journal, nameof(IGeneralAccountingEvent.Lines), RuleCode.TooFewLines));
                 }
                 else if (Ledger.Debits(lines) != Ledger.Credits(lines))
                 {
