@@ -22,12 +22,7 @@ namespace VALNEVIK.Huxley.Tests
         public void PayRunWarnsOnTaxTableYearAndLeaveInAdvanceIsCappedByFrequency()
         {
             var companyFile = Start.SignIn("PayRunFacades");
-            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
-            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
-            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
-            parameters.PaymentDate = new DateTime(2026, 3, 6);
-            parameters.PayPeriodStart = parameters.PaymentDate.AddDays(-6);
-            parameters.PayPeriodEnd = parameters.PaymentDate;
+            var parameters = PayRunTests.WeeklyPayRun();
             parameters.LeaveInAdvance = ARLiveDynamicType<IPayRunLeaveInAdvance>.NewInstance();
             var context = (ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ARLiveProcessPayroll);
             context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());

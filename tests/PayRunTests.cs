@@ -32,6 +32,20 @@ namespace VALNEVIK.Huxley.Tests
         private static readonly DateTime PayDay = new DateTime(2026, 3, 6);
 
         /// <summary>
+        /// The parameters of a weekly pay run for the week to the pay day.
+        /// </summary>
+        internal static IPayRunParameters WeeklyPayRun()
+        {
+            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
+            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
+            parameters.PaymentDate = PayDay;
+            parameters.PayPeriodStart = PayDay.AddDays(-6);
+            parameters.PayPeriodEnd = PayDay;
+            return parameters;
+        }
+
+        /// <summary>
         /// Saves the way a screen does: the emptied container is filled again and the validation
         /// codes the save raises are collected (the user declines to proceed).
         /// </summary>
@@ -467,12 +481,7 @@ namespace VALNEVIK.Huxley.Tests
             allocation.BankAccountNumber = "12345678";
             banking.UpdateEmployeePaymentDetails(employeeId, PayMethod.ElectronicFunds, new Dictionary<int, IEmployeePaymentTemplateAllocation> { { 1, allocation } });
 
-            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
-            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
-            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
-            parameters.PaymentDate = PayDay;
-            parameters.PayPeriodStart = PayDay.AddDays(-6);
-            parameters.PayPeriodEnd = PayDay;
+            var parameters = WeeklyPayRun();
             var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
             context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());
             context.RebuildEmployeePayrollTemplates();
@@ -519,12 +528,7 @@ namespace VALNEVIK.Huxley.Tests
             timesheets.GetTimesheetContainer(employeeId, PayDay.AddDays(-6), PayDay);
             Assert.Empty(Save(timesheets, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { Entry(employeeId, -2, 8m, 3m), Entry(employeeId, 0, 7.5m, 0m), Entry(employeeId, -9, 6m, 0m), Entry(6, -1, 4m, 4m) }));
 
-            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
-            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
-            parameters.Filter.PaymentFrequency = EmployeePaymentFrequency.Weekly;
-            parameters.PaymentDate = PayDay;
-            parameters.PayPeriodStart = PayDay.AddDays(-6);
-            parameters.PayPeriodEnd = PayDay;
+            var parameters = WeeklyPayRun();
             var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
             var summary = context.LoadTimeSheets(parameters).PayrollTimesheetSummaries.Single();
             Assert.Equal(new object[] { employeeId, 12.5m }, new object[] { summary.EmployeeId, summary.Hours });
