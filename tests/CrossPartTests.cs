@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.ApplicationServices.Container.SalesAU;
@@ -235,6 +236,49 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(new[] { "1-1400", "1-1400" }, rows.Select(r => r.Account));
                 Assert.Equal(new decimal?[] { 9m, 9m }, rows.Select(r => r.Credit ?? r.Debit));
             }
+        }
+
+        [Fact]
+        public void BankAndItemRegistersRunOneDaysEntriesInTheOrderEntered()
+        {
+            var companyFile = Start.SignIn("RegisterOrder");
+            // Cheque Account: a journal of 2000 into it, then a spend of 165 and a receipt of 308.
+            var journalContext = JobsTests.Open<RecordJournalContext>(companyFile, UIViewType.EnterGeneralAccountingEvents);
+            var journal = journalContext.GetNewContainerObject().GeneralAccountingEvent;
+            var lines = journalContext.CreateService<IGeneralAccountingService>();
+            var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
+            foreach (var account in new[] { cheque, BankingTests.AccountId(companyFile, "Retained Earnings") })
+            {
+                var line = lines.GetLine();
+                line.AccountId = account;
+                line.Amount.Value = 2000m;
+                line.IsCredit = account != cheque;
+                journal.Lines.Add(line);
+            }
+            Assert.Empty(JobsTests.Save(journalContext, c => ((RecordJournalContainer)c).GeneralAccountingEvent = journal));
+            BankingTests.Enter(companyFile, true, cheque, "Purchases", 165m);
+            BankingTests.Enter(companyFile, false, cheque, "Sales", 308m);
+            var bank = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            bank.GetContainerObject();
+            Assert.Equal(new decimal?[] { 2000m, 1835m, 2143m }, bank.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Select(r => new UIBankRegisterSummary(r).Balance));
+
+            // An item adjusted +20 at 2.00, sold 5, billed 10 at 2.50, adjusted -6: by hand the sale
+            // costs 5 x 2.00 = 10.00 and the -6 goes at 55.00 / 25 = 2.20 each.
+            var part = SalesTests.StockedItem(companyFile, "P-1", 9m, "GST", 20m, 2m);
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = SalesTests.NewInvoice(companyFile, context, CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders"));
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            SalesTests.AddItem(invoice, part, 5m);
+            SalesTests.Save(context, invoice);
+            PurchasesTests.SaveItemBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme"), part, 10m, 2.5m);
+            InventoryTests.Adjust(companyFile, part, -6m, null);
+
+            var register = ((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister))
+                .GetItemRegisterList(DateTime.Today, DateTime.Today, part).ItemRegisterList
+                .Select(r => new UIItemRegisterSummary(r)).ToList();
+            Assert.Equal(new double?[] { 20, 15, 25, 19 }, register.Select(r => r.OnHand));
+            Assert.Equal(new decimal?[] { 40m, -10m, 25m, -13.2m }, register.Select(r => r.Amount));
+            Assert.Equal(new decimal?[] { 40m, 30m, 55m, 41.8m }, register.Select(r => r.CurrentValue));
         }
 
         /// <summary>

@@ -220,25 +220,6 @@ namespace VALNEVIK.Huxley.Tests
             }
         }
 
-        [Fact]
-        public void ItemRegisterRunsAnItemsAdjustmentsAndBuildsOfOneDayInTheOrderRecorded()
-        {
-            var companyFile = Start.SignIn("RegisterOrder");
-            var part = NewItem(companyFile, "P-1", "Part");
-            var kit = NewKit(companyFile, part, 1);
-            // The kit's own adjustment comes first, so adjustments and builds are not numbered alike.
-            Adjust(companyFile, kit, 1m, 1m);
-            Adjust(companyFile, part, 20m, 1m);
-            Build(companyFile, 5);
-            Adjust(companyFile, part, 10m, 1m);
-            Build(companyFile, 6);
-
-            var register = ((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister))
-                .GetItemRegisterList(DateTime.Today, DateTime.Today, part).ItemRegisterList
-                .Select(r => new UIItemRegisterSummary(r)).ToList();
-            Assert.Equal(new double?[] { 20, 15, 25, 19 }, register.Select(r => r.OnHand));
-        }
-
         /// <summary>
         /// A kit, K-1, built one at a time of the given quantity of the part.
         /// </summary>

@@ -236,12 +236,23 @@ namespace VALNEVIK.Huxley.Tests
             var shortContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             var tooMany = NewInvoice(companyFile, shortContext, customer);
             tooMany.EnterSalesLayoutType = LayoutType.Item;
-            AddItem(tooMany, mug, 40m);
+            AddItem(tooMany, mug, 36m);
             shortContext.IsCheckNegativeInventory = true;
             Save(shortContext, tooMany);
             var backOrder = shortContext.BackOrderList.Single();
             Assert.Equal("MUG-12", backOrder.ItemNumber);
-            Assert.Equal(6m, backOrder.Quantity);
+            Assert.Equal(2m, backOrder.Quantity);
+
+            // At -2 on hand worth -9.60, 3 more go at 4.80 each: 14.40 to cost of sales, -24.00 left.
+            Assert.Equal(string.Format("{0:c2}", -9.60m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);
+            var costOfSales = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile)["5-1000"];
+            var moreContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var more = NewInvoice(companyFile, moreContext, customer);
+            more.EnterSalesLayoutType = LayoutType.Item;
+            AddItem(more, mug, 3m);
+            Save(moreContext, more);
+            Assert.Equal(string.Format("{0:c2}", -24.00m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);
+            Assert.Equal(costOfSales + 14.40m, CrossPartTests.BalancesTheJournalRowsNetTo(companyFile)["5-1000"]);
         }
 
         [Fact]

@@ -170,7 +170,7 @@ namespace VALNEVIK.Huxley.Tests
                 "SalesRegister 110",
                 "PurchaseRegister 55",
                 "SpendMoney 150.00 tax 13.64 inclusive True",
-                "BankRegister -798.0, -948.00, -1248.00, -1384.80",
+                "BankRegister -798.0, -1098.0, -1248.00, -1384.80",
                 "ProcessPayroll 1140 114 228 798",
                 "ManagePayments Awaiting authorisation",
             };

@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.StandIn
             var accounts = Data.List<IAccount>(SetType.AccountSet).ToDictionary(a => a.Id);
             var balance = account.OpeningBalance?.Value ?? 0m;
             var rows = new List<IBankRegisterSummary>();
-            foreach (var line in Ledger.Lines(Data).Where(l => l.AccountId == accountId).OrderBy(l => l.Date).ThenBy(l => l.Id))
+            foreach (var line in Ledger.Lines(Data).Where(l => l.AccountId == accountId).OrderBy(l => l.Date).ThenBy(l => l.Entered).ThenBy(l => l.Id))
             {
                 balance += line.IsCredit == account.IsCredit ? line.Amount : -line.Amount;
                 accounts.TryGetValue(line.OtherAccountId, out var other);

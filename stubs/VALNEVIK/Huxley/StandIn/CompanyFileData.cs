@@ -118,9 +118,12 @@ namespace VALNEVIK.Huxley.StandIn
                     id = taken.Count == 0 ? 1 : taken.Max(r => Record.Get<int>(r, "Id")) + 1;
                     Record.Set(stored, "Id", id);
                 }
-                Record.Set(stored, "ChangeCtr", RowVersion.Next());
+                var version = RowVersion.Next();
+                Record.Set(stored, "ChangeCtr", version);
 
                 var index = rows.FindIndex(r => Record.Get<int>(r, "Id") == id);
+                // The version of a record's first save is kept with it: the order records were entered in.
+                Record.Set(stored, "EnteredCtr", index >= 0 ? Record.Get<byte[]>(rows[index], "EnteredCtr") : version);
                 if (index >= 0)
                 {
                     rows[index] = stored;

@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 foreach (var line in adjustment.Lines.Where(l => l.ItemId.HasValue))
                 {
-                    movements.Add(Make(adjustment.Id, adjustment.EventId, adjustment.DateOccurred, adjustment.Memo, InventorySourceType.InventoryAdjustment,
+                    movements.Add(Make(adjustment, adjustment.Id, adjustment.EventId, adjustment.DateOccurred, adjustment.Memo, InventorySourceType.InventoryAdjustment,
                         line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount));
                 }
             }
@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 foreach (var line in build.Lines.Where(l => l.ItemId.HasValue))
                 {
-                    movements.Add(Make(build.Id, build.EventId, build.DateOccurred, build.Memo, InventorySourceType.BuildItem,
+                    movements.Add(Make(build, build.Id, build.EventId, build.DateOccurred, build.Memo, InventorySourceType.BuildItem,
                         line.ItemId.Value, line.LocationId, line.UnitCount, line.TotalAmount));
                 }
             }
@@ -54,20 +54,23 @@ namespace VALNEVIK.Huxley.StandIn
                     var quantity = line.UnitCount - received;
                     if (quantity != 0m)
                     {
-                        movements.Add(Make(bill.Id, bill.EventId, bill.DateOccurred, bill.Memo, InventorySourceType.Purchase,
+                        movements.Add(Make(bill, bill.Id, bill.EventId, bill.DateOccurred, bill.Memo, InventorySourceType.Purchase,
                             line.ItemId.Value, line.LocationId, quantity, Math.Round((line.Amount?.Value ?? 0m) * quantity / line.UnitCount, 2, MidpointRounding.AwayFromZero)));
                     }
                 }
             }
-            // A sale takes its units out at the average cost of what is on hand on its date.
-            foreach (var sale in data.List<ISaleEvent>(SetType.InvoiceItem).OrderBy(s => s.DateOccurred).ThenBy(s => s.Id).ToList())
+            // A sale takes its units out at the average cost of what is on hand before it (also
+            // when that is below 0; with none, at the cost of what last came in): what came before
+            // its date or was entered before it on its date.
+            foreach (var sale in data.List<ISaleEvent>(SetType.InvoiceItem).OrderBy(s => s.DateOccurred.Date).ThenBy(RowVersion.Entered).ThenBy(s => s.Id).ToList())
             {
                 foreach (var line in sale.Lines.OfType<ISaleEventItemLine>().Where(l => l.ItemId.HasValue && l.UnitCount != 0m))
                 {
-                    var before = movements.Where(m => m.ItemId == line.ItemId.Value && m.Date.Date <= sale.DateOccurred.Date).ToList();
+                    var before = movements.Where(m => m.ItemId == line.ItemId.Value && (m.Date.Date < sale.DateOccurred.Date || m.Date.Date == sale.DateOccurred.Date && m.Entered < RowVersion.Entered(sale))).ToList();
                     var onHand = before.Sum(m => m.Quantity);
-                    var cost = onHand > 0m ? before.Sum(m => m.Value) / onHand : 0m;
-                    movements.Add(Make(sale.Id, sale.EventId, sale.DateOccurred, sale.Memo, InventorySourceType.Sale,
+                    var last = before.Where(m => m.Quantity > 0m).OrderBy(m => m.Date.Date).ThenBy(m => m.Entered).LastOrDefault();
+                    var cost = onHand != 0m ? before.Sum(m => m.Value) / onHand : last != null ? last.Value / last.Quantity : 0m;
+                    movements.Add(Make(sale, sale.Id, sale.EventId, sale.DateOccurred, sale.Memo, InventorySourceType.Sale,
                         line.ItemId.Value, line.LocationId, -line.UnitCount, -Math.Round(line.UnitCount * cost, 2, MidpointRounding.AwayFromZero), line.JobId));
                 }
             }
@@ -88,7 +91,7 @@ namespace VALNEVIK.Huxley.StandIn
                 var itemId = ordered == null ? null : Record.Get<int?>(ordered, "ItemId");
                 if (itemId.HasValue && data.Get<IItem>(SetType.ItemItem, itemId.Value)?.IsInventoried == true)
                 {
-                    yield return Make(Record.Get<int>(order, "Id"), Record.Get<string>(order, "EventId"), Record.Get<DateTime>(receipt, "DateOccurred"), Record.Get<string>(order, "Memo"), InventorySourceType.ReceiveItems,
+                    yield return Make(receipt, Record.Get<int>(order, "Id"), Record.Get<string>(order, "EventId"), Record.Get<DateTime>(receipt, "DateOccurred"), Record.Get<string>(order, "Memo"), InventorySourceType.ReceiveItems,
                         itemId.Value, Record.Get<int?>(ordered, "LocationId"), line.UnitCount, line.UnitCount * (Record.Get<IMutableAmount>(ordered, "UnitAmount")?.Value ?? 0m));
                 }
             }
@@ -135,13 +138,14 @@ namespace VALNEVIK.Huxley.StandIn
             return prefix + (used + 1).ToString("000000");
         }
 
-        private static InventoryMovement Make(int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value, int? jobId = null)
+        private static InventoryMovement Make(object entry, int recordId, string eventId, DateTime date, string memo, InventorySourceType type, int itemId, int? locationId, decimal quantity, decimal value, int? jobId = null)
         {
             return new InventoryMovement
             {
                 EventRecordId = recordId,
                 EventId = eventId,
                 Date = date,
+                Entered = RowVersion.Entered(entry),
                 Memo = memo,
                 Type = type,
                 ItemId = itemId,

@@ -13,6 +13,12 @@ namespace VALNEVIK.Huxley.StandIn
         public int EventRecordId { get; set; }
         public string EventId { get; set; }
         public DateTime Date { get; set; }
+
+        /// <summary>
+        /// When its event was first saved (<see cref="RowVersion.Entered"/>): movements of one date
+        /// come in this order.
+        /// </summary>
+        public ulong Entered { get; set; }
         public string Memo { get; set; }
         public InventorySourceType Type { get; set; }
         public int ItemId { get; set; }

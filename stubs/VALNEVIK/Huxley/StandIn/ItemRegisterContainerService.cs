@@ -38,7 +38,7 @@ namespace VALNEVIK.Huxley.StandIn
                 .GroupBy(m => m.ItemId))
             {
                 decimal onHand = 0m, value = 0m;
-                foreach (var movement in itemMovements.OrderBy(m => m.Date).ThenBy(m => m.EventId, StringComparer.Ordinal))
+                foreach (var movement in itemMovements.OrderBy(m => m.Date).ThenBy(m => m.Entered))
                 {
                     onHand += movement.Quantity;
                     value += movement.Value;

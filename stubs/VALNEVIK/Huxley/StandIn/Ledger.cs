@@ -30,6 +30,12 @@ namespace VALNEVIK.Huxley.StandIn
             public string EventNumber { get; set; }
             public SourceJournalType SourceJournal { get; set; }
             public DateTime Date { get; set; }
+
+            /// <summary>
+            /// When its entry was first saved, as the row version of that save: entries of one
+            /// date come in this order.
+            /// </summary>
+            public ulong Entered { get; set; }
             public string Memo { get; set; }
             public string Description { get; set; }
             public int AccountId { get; set; }
@@ -66,7 +72,7 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The lines of every stored entry, in date order: general journals, spend and receive
+        /// The lines of every stored entry, in date order and in the order entered on a date: general journals, spend and receive
         /// money, transfers, sales and customer payments, bills and bill payments, pays, pay
         /// liability payments and super payments, inventory adjustments, builds and items received
         /// on orders. A sale of a stocked item also moves its cost from the item's asset account
@@ -165,7 +171,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 line.IsEntryReconciled = reconciledEntries.Contains(line.Id / 1000);
             }
-            return lines.OrderBy(l => l.Date).ThenBy(l => l.Id).ToList();
+            return lines.OrderBy(l => l.Date).ThenBy(l => l.Entered).ThenBy(l => l.Id).ToList();
         }
 
         /// <summary>
@@ -264,6 +270,7 @@ namespace VALNEVIK.Huxley.StandIn
                 line.EventNumber = eventNumber ?? Record.Get<string>(entry, "EventId");
                 line.SourceJournal = source;
                 line.Date = Record.Get<DateTime>(entry, "DateOccurred");
+                line.Entered = RowVersion.Entered(entry);
                 line.Memo = Record.Get<string>(entry, "Memo");
                 line.IsReversal = Record.Get<bool>(entry, "IsReversal");
                 line.IsPeriod13 = Record.Get<bool>(entry, "DateOccurredIs13Period");

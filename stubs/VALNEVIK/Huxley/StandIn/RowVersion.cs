@@ -36,6 +36,15 @@ namespace VALNEVIK.Huxley.StandIn
             }
         }
 
+        /// <summary>
+        /// The version of a stored record's first save, as a number: records entered later have
+        /// higher ones (0 for a record never stored).
+        /// </summary>
+        public static ulong Entered(object record)
+        {
+            return ToNumber(Record.Get<byte[]>(record, "EnteredCtr"));
+        }
+
         public static ulong ToNumber(byte[] changeCtr)
         {
             ulong value = 0;
