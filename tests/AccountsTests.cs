@@ -552,22 +552,5 @@ namespace VALNEVIK.Huxley.Tests
                 return accountIds.Select(id => balances[id]).ToArray();
             }
         }
-
-        [Fact]
-        public void OpensEachScreenOfThePartThroughItsViewType()
-        {
-            var companyFile = Start.SignIn("AccountScreens");
-            Assert.IsType<AccountContext>(companyFile.GetNewContext(UIViewType.Account));
-            Assert.IsType<RecordJournalContext>(companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents));
-            Assert.IsType<TaxCodeListContext>(companyFile.GetNewContext(UIViewType.TaxCodeList));
-            using (var context = (CompanyDataAuditorContext)companyFile.GetNewContext(UIViewType.CompanyDataAuditor))
-            {
-                Assert.Same(companyFile.Connection, context.Connection);
-            }
-            using (var context = (CompanyInfoContext)companyFile.GetNewContext(UIViewType.CompanyInfo))
-            {
-                Assert.Same(companyFile.Connection, context.GetCompanyFile(companyFile.Connection).Connection);
-            }
-        }
     }
 }

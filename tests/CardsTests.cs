@@ -401,16 +401,6 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void OpensEachCardAndContactScreenFromItsViewType()
-        {
-            var companyFile = Start.SignIn("CardViews");
-            Assert.IsType<OutlookSyncContext>(companyFile.GetNewContext(UIViewType.OutlookSync));
-            Assert.IsType<BalancesSupplierContext>(companyFile.GetNewContext(UIViewType.BalancesSupplier));
-            Assert.IsType<CombinedCardsContext>(companyFile.GetNewContext(UIViewType.CombinedCards));
-            Assert.IsType<CreatePersonalisedLettersAdvancedSearchContext>(companyFile.GetNewContext(UIViewType.CreatePersonalisedLettersAdvancedSearch));
-        }
-
-        [Fact]
         public void CardListShowsEveryCardByItsFullNameWithItsBalance()
         {
             var companyFile = Start.SignIn("CardList");

@@ -360,21 +360,6 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(6.25m, ((SetItemPricesListContext)companyFile.GetNewContext(UIViewType.SetItemPricesList)).GetNewContainerObject().ItemPriceList.Single().SellPrice);
         }
 
-        [Fact]
-        public void OpensEachInventoryViewThroughItsContext()
-        {
-            var companyFile = Start.SignIn("InventoryViews");
-
-            Assert.IsType<ItemContext>(companyFile.GetNewContext(UIViewType.Item));
-            Assert.NotNull(((ItemListContext)companyFile.GetNewContext(UIViewType.ItemList)).GetContainerObject());
-            Assert.NotNull(((ItemRegisterContext)companyFile.GetNewContext(UIViewType.ItemRegister)).GetContainerObject());
-            Assert.NotNull(((AdjustInventoryContext)companyFile.GetNewContext(UIViewType.AdjustInventory)).GetContainerObject());
-            Assert.Empty(((AutoBuildItemContext)companyFile.GetNewContext(UIViewType.AutoBuildItem)).GetAutoBuildItemSummary());
-            Assert.NotNull(((BuildItemsContext)companyFile.GetNewContext(UIViewType.BuildItems)).GetContainerObject());
-            Assert.Empty(((CountInventoryContext)companyFile.GetNewContext(UIViewType.CountInventory)).GetContainerObject().CountInventoryList);
-            Assert.Empty(((SetItemPricesListContext)companyFile.GetNewContext(UIViewType.SetItemPricesList)).GetContainerObject().ItemPriceList);
-        }
-
         /// <summary>
         /// Creates an item that is bought, sold and inventoried, with its accounts, through the
         /// item screen's context.

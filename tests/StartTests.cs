@@ -126,6 +126,9 @@ namespace VALNEVIK.Huxley.Tests
             Assert.IsType<UserLoginContext>(companyFile.GetNewContext(UIViewType.UserLogin));
             Assert.IsType<CacheRefreshContext>(companyFile.GetNewContext(UIViewType.CacheRefresh));
             Assert.IsType<PostLoginContext>(companyFile.GetNewContext(UIViewType.PostLogin));
+            Assert.IsType<CompanyDataAuditorContext>(companyFile.GetNewContext(UIViewType.CompanyDataAuditor));
+            Assert.IsType<CompanyInfoContext>(companyFile.GetNewContext(UIViewType.CompanyInfo));
+            Assert.IsType<OutlookSyncContext>(companyFile.GetNewContext(UIViewType.OutlookSync));
 
             Assert.Throws<HuxleyUIException>(() => companyFile.GetNewContext(UIViewType.None));
         }
