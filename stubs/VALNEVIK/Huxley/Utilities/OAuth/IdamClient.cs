@@ -1,4 +1,4 @@
-// Sign-in stand-in: the identity service is not reached from this program.
+// Business-layer stand-in.
 namespace VALNEVIK.Huxley.Utilities.OAuth
 {
     /// <summary>

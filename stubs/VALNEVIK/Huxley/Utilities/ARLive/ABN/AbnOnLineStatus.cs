@@ -1,3 +1,4 @@
+// Business-layer stand-in.
 namespace VALNEVIK.Huxley.Utilities.ARLive.ABN
 {
     /// <summary>
