@@ -9,12 +9,6 @@ namespace VALNEVIK.Huxley.UI.API.Base
     {
         public CompanyFileClosingEventArgs(bool doBackupCheck)
         {
-            DoBackupCheck = doBackupCheck;
         }
-
-        /// <summary>
-        /// True when the user should be asked about a backup before the file closes.
-        /// </summary>
-        public bool DoBackupCheck { get; }
     }
 }
