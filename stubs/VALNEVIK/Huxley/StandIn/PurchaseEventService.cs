@@ -1,5 +1,4 @@
 // Business-layer stand-in.
-using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Entities.Lines;
@@ -12,28 +11,11 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// New lines of a purchase event by layout, and the tax on a line at its tax code's rate.
     /// </summary>
-    public class PurchaseEventService : StandInService, IPurchaseEventService, IIntPurchaseEventService, IPurchaseEventServiceLocalTax
+    public class PurchaseEventService : StandInDocumentService<IPurchaseEvent, IPurchaseEventItemLine, IPurchaseEventLine, IPurchaseEventMiscellaneousLine, IPurchaseEventProfessionalLine, IPurchaseEventFreightLine>,
+        IPurchaseEventService, IIntPurchaseEventService, IPurchaseEventServiceLocalTax
     {
-        public PurchaseEventService(StandInCompanyFile companyFile) : base(companyFile)
+        public PurchaseEventService(StandInCompanyFile companyFile) : base(companyFile, SetType.PurchaseEvent, false)
         {
-        }
-
-        public IPurchaseEvent GetItemById(int id) => Data.Get<IPurchaseEvent>(SetType.PurchaseEvent, id);
-
-        public IPurchaseEventItemLine GetNewItemLine() => PurchaseEvents.NewLine<IPurchaseEventItemLine>();
-
-        public IPurchaseEventLine GetNewLine() => PurchaseEvents.NewLine<IPurchaseEventLine>();
-
-        public IPurchaseEventMiscellaneousLine GetNewMiscellaneousLine() => PurchaseEvents.NewLine<IPurchaseEventMiscellaneousLine>();
-
-        public IPurchaseEventProfessionalLine GetNewProfessionalLine() => PurchaseEvents.NewLine<IPurchaseEventProfessionalLine>();
-
-        public IPurchaseEventFreightLine GetNewFreightLine() => PurchaseEvents.NewLine<IPurchaseEventFreightLine>();
-
-        public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
-        {
-            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, null, purchaseEvent.DateOccurred);
-            return purchaseEvent;
         }
 
         /// <summary>
@@ -41,14 +23,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         public IPurchaseEvent SetTax(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount)
         {
-            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount, purchaseEvent.DateOccurred);
-            return purchaseEvent;
-        }
-
-        public IPurchaseEvent SetTaxLocally(IPurchaseEvent purchaseEvent, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
-        {
-            BankingTax.SetTax(purchaseEvent.Lines[lineIndex], taxCode, false, amount, purchaseEvent.DateOccurred);
-            return purchaseEvent;
+            return SetTaxLocally(purchaseEvent, lineIndex, taxCode, amount, null);
         }
     }
 }

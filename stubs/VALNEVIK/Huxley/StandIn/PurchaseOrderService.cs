@@ -1,5 +1,4 @@
 // Business-layer stand-in.
-using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Entities.Lines;
@@ -12,34 +11,11 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// New lines of a purchase order by layout, and the tax on a line at its tax code's rate.
     /// </summary>
-    public class PurchaseOrderService : StandInService, IPurchaseOrderService, IIntPurchaseOrderService, IPurchaseOrderServiceLocalTax
+    public class PurchaseOrderService : StandInDocumentService<IPurchaseOrder, IPurchaseOrderItemLine, IPurchaseOrderLine, IPurchaseOrderMiscellaneousLine, IPurchaseOrderProfessionalLine, IPurchaseOrderFreightLine>,
+        IPurchaseOrderService, IIntPurchaseOrderService, IPurchaseOrderServiceLocalTax
     {
-        public PurchaseOrderService(StandInCompanyFile companyFile) : base(companyFile)
+        public PurchaseOrderService(StandInCompanyFile companyFile) : base(companyFile, SetType.PurchaseOrder, false)
         {
-        }
-
-        public IPurchaseOrder GetItemById(int id) => Data.Get<IPurchaseOrder>(SetType.PurchaseOrder, id);
-
-        public IPurchaseOrderItemLine GetNewItemLine() => PurchaseEvents.NewLine<IPurchaseOrderItemLine>();
-
-        public IPurchaseOrderLine GetNewLine() => PurchaseEvents.NewLine<IPurchaseOrderLine>();
-
-        public IPurchaseOrderMiscellaneousLine GetNewMiscellaneousLine() => PurchaseEvents.NewLine<IPurchaseOrderMiscellaneousLine>();
-
-        public IPurchaseOrderProfessionalLine GetNewProfessionalLine() => PurchaseEvents.NewLine<IPurchaseOrderProfessionalLine>();
-
-        public IPurchaseOrderFreightLine GetNewFreightLine() => PurchaseEvents.NewLine<IPurchaseOrderFreightLine>();
-
-        public IPurchaseOrder SetTaxLocally(IPurchaseOrder purchaseOrder, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
-        {
-            BankingTax.SetTax(purchaseOrder.Lines[lineIndex], taxCode, false, null, purchaseOrder.DateOccurred);
-            return purchaseOrder;
-        }
-
-        public IPurchaseOrder SetTaxLocally(IPurchaseOrder purchaseOrder, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
-        {
-            BankingTax.SetTax(purchaseOrder.Lines[lineIndex], taxCode, false, amount, purchaseOrder.DateOccurred);
-            return purchaseOrder;
         }
     }
 }
