@@ -29,6 +29,8 @@ namespace VALNEVIK.Huxley.App
 
             var application = new UIApplication(new StandInApplication(), null);
             var companyFile = application.GetCompanyFile(new StandInConnection(arguments[0]));
+            // The program that opens a file tells it the locator port of this machine's server.
+            ((UICompanyFile)companyFile).InjectServerLocatorPort(application.GetLocalServerLocatorPortNumber());
             if (!companyFile.Login(userName, password))
             {
                 Console.Error.WriteLine("Sign-in refused for " + userName + ".");
