@@ -362,6 +362,34 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AForeignAmountOnASaleShowsInItsCurrencysCultureNotTheUsers()
+        {
+            var companyFile = Start.SignIn("ForeignAmount");
+            int usd;
+            using (var currencies = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
+            {
+                usd = currencies.GetContainerObject().Currencies.Single(c => c.Code == "USD").Id;
+            }
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, 0);
+            invoice.ForeignCurrencyId = usd;
+            invoice.CurrencyExchangeRate = 0.65m;
+
+            // With no currency cached, the sale finds USD through the currency service.
+            var amount = new UISummaryAmount(context, invoice.ForeignCurrencyId, invoice.CurrencyExchangeRate, 1234.50m);
+            var userCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                Assert.Equal("$1,234.50", amount.ToString("C", null));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = userCulture;
+            }
+        }
+
+        [Fact]
         public void SalesRegisterListsTheCustomersSavedInvoicesWithTheirBalance()
         {
             var companyFile = Start.SignIn("SalesRegister");

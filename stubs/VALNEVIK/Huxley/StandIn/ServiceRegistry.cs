@@ -143,6 +143,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(ICategoryContainerService), f => new CategoryContainerService(f) },
                 { typeof(ICategoryListContainerService), f => new CategoryListContainerService(f) },
                 { typeof(ICurrencyListContainerService), f => new CurrencyListContainerService(f) },
+                { typeof(IIntCurrencyService), f => new CurrencyService(f) },
                 { typeof(IRecordJournalContainerService), f => new RecordJournalContainerService(f) },
                 { typeof(IGeneralAccountingService), f => new GeneralAccountingService(f) },
                 { typeof(IGeneralAccountingServiceLocalTax), f => new GeneralAccountingService(f) },
