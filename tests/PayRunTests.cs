@@ -97,7 +97,6 @@ namespace VALNEVIK.Huxley.Tests
                 var details = new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId));
                 details.SetContext(context);
                 var record = details.BusinessObject;
-                record.StandardPay.Clear();
                 record.PaySlipEmail = email;
                 if (pay != null)
                 {
@@ -110,10 +109,11 @@ namespace VALNEVIK.Huxley.Tests
                     record.PayFrequency = FrequencyOfPay.Weekly;
                     record.WithholdingVariationRate = 20m;
                 }
-                var wages = context.CreateService<IIntWagesPayrollCategoryService>();
-                record.StandardPay.Add(details.PayBasis == EmployeePayBasis.Salary
-                    ? (IEmployeePayrollDetailsLineBase)StandIn.Record.Create<IEmployeePayrollDetailsLine>(new Dictionary<string, object> { { "SalaryWagesPayrollCategoryId", wages.GetSystemSalaryWages().Id } })
-                    : StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", wages.GetSystemHourlyWages().Id }, { "Hours", pay == null ? 38m : (decimal?)null } }));
+                // The new details hold the Base Salary line; an hourly employee gets the Base Hourly line beside it.
+                if (details.PayBasis == EmployeePayBasis.Hourly)
+                {
+                    record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object> { { "HourlyWagesPayrollCategoryId", context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id }, { "Hours", pay == null ? 38m : (decimal?)null } }));
+                }
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsDeductionLine>(new Dictionary<string, object> { { "DeductionPayrollCategoryId", deductionId } }));
                 // The seeded PAYG Withholding category: id 3, after the two seeded wage categories (payroll categories share one run of ids).
                 record.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsTaxLine>(new Dictionary<string, object> { { "TaxPayrollCategoryId", 3 } }));

@@ -333,7 +333,6 @@ namespace VALNEVIK.Huxley.Tests
                 details.PayBasis = EmployeePayBasis.Hourly;
                 details.PayFrequency = FrequencyOfPay.Weekly;
                 details.HourlyRate = 40m;
-                details.BusinessObject.StandardPay.Clear();
                 details.BusinessObject.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object>
                 {
                     { "HourlyWagesPayrollCategoryId", context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id },

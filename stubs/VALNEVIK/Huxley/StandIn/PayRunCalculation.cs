@@ -11,8 +11,9 @@ using VALNEVIK.Huxley.API.Enums.Payroll;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Works out an employee's pay for one period from their standard pay: salary lines are the
-    /// period's share of the annual salary, hourly lines are hours times the rate, deductions
+    /// Works out an employee's pay for one period from their standard pay: a salaried employee's
+    /// base salary line is the period's share of the annual salary, other salary lines their own
+    /// amount, hourly lines are hours times the rate, deductions
     /// follow their category's basis, tax follows the employee's tax table (or withholding
     /// variation rate) and super follows its category. Deduction and tax lines hold negative
     /// amounts, so the wage, deduction and tax lines add up to the net pay; super is the
@@ -224,7 +225,8 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 case IEmployeePayrollDetailsLine salary:
                     var salaryCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, salary.SalaryWagesPayrollCategoryId);
-                    return Line<IEmployeePaymentEventLine>(template, AccountOf(data, salaryCategory, details), Money(details.AnnualSalary / PeriodsPerYear(frequency)),
+                    var salaryAmount = details.PayBasis == EmployeePayBasis.Salary && salaryCategory?.IsSystem == true ? Money(details.AnnualSalary / PeriodsPerYear(frequency)) : salary.Amount;
+                    return Line<IEmployeePaymentEventLine>(template, AccountOf(data, salaryCategory, details), salaryAmount,
                         nameof(IEmployeePaymentEventLine.PayrollCategoryId), salary.SalaryWagesPayrollCategoryId);
                 case IEmployeePayrollDetailsHourlyWagesLine hourly:
                     var hourlyCategory = data.Get<IWagesPayrollCategory>(SetType.WagesPayrollCategory, hourly.HourlyWagesPayrollCategoryId);
