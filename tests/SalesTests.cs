@@ -738,6 +738,43 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void PrintReceiptsOffersNoChangeToAReceiptWhoseBankLineIsReconciled()
+        {
+            var companyFile = Start.SignIn("ReconciledReceipt");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            // A receive money of 50 into the same account, the first of its own kind as the payment is.
+            var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
+            BankingTests.Enter(companyFile, false, cheque, "Sales", 50m);
+            var payment = NewPayment(companyFile, customer, out var paymentContext);
+            payment.Account = Account(companyFile, paymentContext, "Cheque Account");
+            payment.AmountReceived = 110m;
+            payment.Lines.Single().AppliedAmount = 110m;
+            paymentContext.ProcessContainerObject();
+
+            bool Changeable()
+            {
+                using (var context = (PrintReceiptContext)companyFile.GetNewContext(UIViewType.PrintReceipt))
+                {
+                    return new UIPrintReceiptsSummary(context.GetPrintReceiptContainer(new UIPrintReceiptsFilter().ConvertToDTO(), null).PrintReceiptsSummaries.Single()).IsBusinessEventAllowChange;
+                }
+            }
+            void Reconcile(decimal deposit)
+            {
+                var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+                var lines = new VALNEVIK.Huxley.UI.Model.Facades.Banking.UIReconcileTransactionJournalLineSummaryList(reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today }).JournalLines);
+                Assert.True(reconcile.Reconcile(new[] { lines.Single(l => l.DepositAmount == deposit).BusinessObject }, System.DateTime.Today));
+            }
+
+            // The receive money reconciled leaves the receipt changeable; its own bank line reconciled does not.
+            Reconcile(50m);
+            Assert.True(Changeable());
+            Reconcile(110m);
+            Assert.False(Changeable());
+        }
+
+        [Fact]
         public void PrintInvoicesListsTheInvoicesInTheNumbersChosen()
         {
             var companyFile = Start.SignIn("PrintInvoices");

@@ -25,17 +25,19 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IPrintReceiptContainer> GetPrintReceiptContainer(IEnumerable<IObjectSetVersion> objectSetVersions, IReceiptSummaryFilter printFilter, IReceiptSummaryFilter emailFilter)
         {
+            var reconciled = ReconciledBankLines();
             var container = new PrintReceiptContainer
             {
-                PrintReceiptsSummaries = Matching(printFilter, false).Select(Summary<IPrintReceiptsSummary>).ToList(),
-                EmailReceiptsSummaries = Matching(emailFilter, true).Select(Summary<IPrintReceiptsEmailSummary>).ToList(),
+                PrintReceiptsSummaries = Matching(printFilter, false).Select(p => Summary<IPrintReceiptsSummary>(p, reconciled)).ToList(),
+                EmailReceiptsSummaries = Matching(emailFilter, true).Select(p => Summary<IPrintReceiptsEmailSummary>(p, reconciled)).ToList(),
             };
             return CompositeBuilder.Build<IPrintReceiptContainer>(CompanyFile, objectSetVersions, container, false, out _);
         }
 
         protected override IPrintReceiptContainer Load(int? id)
         {
-            return new PrintReceiptContainer { PrintReceiptsSummaries = Matching(new ReceiptSummaryFilterDTO(), false).Select(Summary<IPrintReceiptsSummary>).ToList() };
+            var reconciled = ReconciledBankLines();
+            return new PrintReceiptContainer { PrintReceiptsSummaries = Matching(new ReceiptSummaryFilterDTO(), false).Select(p => Summary<IPrintReceiptsSummary>(p, reconciled)).ToList() };
         }
 
         protected override void Save(IPrintReceiptContainer container)
@@ -64,22 +66,37 @@ namespace VALNEVIK.Huxley.StandIn
             }).OrderBy(p => Record.Get<string>(p, "EventId")).ToList();
         }
 
-        private T Summary<T>(object payment) where T : class
+        /// <summary>
+        /// The ids of the reconciled ledger lines.
+        /// </summary>
+        private HashSet<int> ReconciledBankLines()
+        {
+            return new HashSet<int>(Ledger.Lines(Data).Where(l => l.ReconciledDate.HasValue).Select(l => l.Id));
+        }
+
+        /// <summary>
+        /// A receipt row: the customer's name as payor; a receipt whose bank line is reconciled
+        /// cannot be changed.
+        /// </summary>
+        private T Summary<T>(object payment, HashSet<int> reconciled) where T : class
         {
             var cardId = Record.Get<int?>(payment, "CardId") ?? 0;
+            var card = cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId);
+            var id = Record.Get<int>(payment, "Id");
             var values = new Dictionary<string, object>
             {
-                { "Id", Record.Get<int>(payment, "Id") },
+                { "Id", id },
                 { "Uid", Record.Get<Guid?>(payment, "UID") ?? Guid.Empty },
                 { "ReceiptNumber", Record.Get<string>(payment, "EventId") },
                 { "ReceiptDate", Record.Get<DateTime>(payment, "DateOccurred") },
-                { "Payor", PurchaseSummaries.SupplierName(Data, cardId) },
+                { "Payor", card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
                 { "Amount", PurchaseEvents.NetAmount(payment) },
                 { "CardId", cardId },
                 { "ReceiptType", PrintingReceiptType.CustomerPayment },
-                { "IsBusinessEventAllowChange", true },
+                // A customer payment's lines are entry kind 6 of Ledger.Lines; its bank line is the first.
+                { "IsBusinessEventAllowChange", !reconciled.Contains(6 * 10000000 + id * 1000) },
             };
-            PrintInvoicesContainerService.AddEmailAddresses(cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId), values);
+            PrintInvoicesContainerService.AddEmailAddresses(card, values);
             return Record.Create<T>(values);
         }
     }
