@@ -149,14 +149,15 @@ namespace VALNEVIK.Huxley.Tests
         };
 
         /// <summary>
-        /// Runs a pay run (weekly unless another frequency is given) for the employee, paid from the
-        /// linked Cheque Account, with the hours changed when given, and returns the id of the recorded pay.
+        /// Runs a pay run (weekly unless another frequency is given, on the pay day unless another
+        /// date is) for the employee, paid from the linked Cheque Account, with the hours changed when given, and returns the id of the recorded pay.
         /// </summary>
-        internal static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly)
+        internal static int PayRun(IUICompanyFile companyFile, int employeeId, decimal? hours, FrequencyOfPay frequency = FrequencyOfPay.Weekly, DateTime? paymentDate = null)
         {
             var context = Open<UI.Model.Context.ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
             var filter = Weekly(employeeId);
             filter.PaymentFrequency = frequency;
+            filter.PaymentDate = paymentDate ?? PayDay;
             var loaded = context.GetContainerObjectByFilter(filter);
             if (hours.HasValue)
             {
@@ -366,6 +367,41 @@ namespace VALNEVIK.Huxley.Tests
             var none = Open<PayLiabilitiesContext>(companyFile, UIViewType.PayLiabilities);
             Assert.Empty(none.GetNewContainerObject().Liabilities);
             Assert.Equal(0m, none.SetupAccountPropertiesById(cheque).AccountBalance.CurrentBalance.Value);
+        }
+
+        /// <summary>
+        /// By hand: a new employee starts on the first tax table (tax-free threshold); paid 75 h at
+        /// $30 today, gross 2250.00, the 10% deduction 225.00 and at x = 2250.99 tax 0.32 x less
+        /// 176.5769 = 543.74, so 544; the Base Salary line pays 0. The card's pay history for the
+        /// payroll year shows them; once the pay is reversed, nothing.
+        /// </summary>
+        [Fact]
+        public void TheCardsPayHistoryHoldsWhatThePaysOfThePayrollYearPaidWithheldAndDeducted()
+        {
+            var companyFile = Start.SignIn("PayHistory");
+            var employeeId = Employee(companyFile, "History", "history@example.com", pay: details =>
+            {
+                details.PayBasis = EmployeePayBasis.Hourly;
+                details.HourlyRate = 30m;
+                details.PayFrequency = FrequencyOfPay.Weekly;
+            });
+            var payId = PayRun(companyFile, employeeId, 75m, paymentDate: DateTime.Today);
+
+            (PayrollCategoryType, int?, decimal)[] History()
+            {
+                using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+                {
+                    context.GetContainerObjectByType(CardType.Employee, employeeId);
+                    var details = new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId));
+                    details.SetContext(context);
+                    Assert.Equal("Tax Free Threshold", details.TaxTable.Description);
+                    details.PayHistoryPeriod = PayrollReportPeriod.FiscalYearToDate;
+                    return details.EmployeePayrollCategoryRegistersUIList.Select(r => (r.PayrollCategoryType, r.WageType, r.TotalRegistersAmountFiltered)).ToArray();
+                }
+            }
+            Assert.Equal(new[] { (PayrollCategoryType.Wage, (int?)1, 2250m), (PayrollCategoryType.Wage, 0, 0m), (PayrollCategoryType.Tax, null, 544m), (PayrollCategoryType.Deduction, null, 225m) }, History());
+            ReversePay(companyFile, payId);
+            Assert.Equal(new[] { (PayrollCategoryType.Tax, (int?)null, 0m), (PayrollCategoryType.Deduction, null, 0m) }, History());
         }
 
         /// <summary>

@@ -44,6 +44,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePayrollDetails.PayFrequency), FrequencyOfPay.Monthly },
                 { nameof(IEmployeePayrollDetails.WeeklyPayPeriodHours), Math.Round(Data.Single<IPayrollSettings>(SetType.PayrollSettings).HoursInWorkWeek * 52m / PayRunCalculation.PeriodsPerYear(FrequencyOfPay.Monthly), 3) },
                 { nameof(IEmployeePayrollDetails.TerminationDetails), Record.Create<IEmployeeTerminationDetails>() },
+                { nameof(IEmployeePayrollDetails.TaxTableId), Data.Single<ITaxTable>(SetType.TaxTable)?.Id },
             });
             var salary = Data.Find<IWagesPayrollCategory>(SetType.WagesPayrollCategory, w => w.IsSystem && w.WageType == API.Enums.Payroll.WagePayrollCategoryType.Salary);
             if (salary != null)
@@ -96,24 +97,63 @@ namespace VALNEVIK.Huxley.StandIn
         public IEnumerable<int> GetEmployeesOnSalaryBasisPayroll() => Details().Where(d => d.PayBasis == EmployeePayBasis.Salary).Select(EmployeeOf).ToList();
 
         /// <summary>
-        /// The stored register of the employee, year and category, or a new empty one for them.
+        /// The register of the employee, year and category, empty when their pays hold none.
         /// </summary>
         public IEmployeePayrollCategoryRegisters GetItemByKey(EmployeePayrollCategoryRegistersKey key)
         {
-            return Registers().FirstOrDefault(r => r.Year == key.Year && r.EmployeePayrollDetailsId == key.EmployeePayrollDetailsId
-                                                   && r.PayrollCategoryId == key.PayrollCategoryId && r.PayrollCategoryType == key.PayrollCategoryType)
-                ?? Record.Create<IEmployeePayrollCategoryRegisters>(new Dictionary<string, object>
-                {
-                    { nameof(IEmployeePayrollCategoryRegisters.Year), key.Year },
-                    { nameof(IEmployeePayrollCategoryRegisters.EmployeePayrollDetailsId), key.EmployeePayrollDetailsId },
-                    { nameof(IEmployeePayrollCategoryRegisters.PayrollCategoryId), key.PayrollCategoryId },
-                    { nameof(IEmployeePayrollCategoryRegisters.PayrollCategoryType), key.PayrollCategoryType },
-                });
+            return GetRegistersByEmployeePayrollDetailsAndYear(key.EmployeePayrollDetailsId, key.Year).FirstOrDefault(r => r.PayrollCategoryId == key.PayrollCategoryId && r.PayrollCategoryType == key.PayrollCategoryType)
+                ?? Register(key.Year, key.EmployeePayrollDetailsId, key.PayrollCategoryId, key.PayrollCategoryType, null, new decimal[12]);
         }
 
+        /// <summary>
+        /// The employee's pay history in a payroll year (July to June, named by the year it ends
+        /// in): a register for each category on the year's standing pays, each month from July
+        /// holding what its lines paid, withheld or deducted. A reversed pay counts for none.
+        /// </summary>
         public IEnumerable<IEmployeePayrollCategoryRegisters> GetRegistersByEmployeePayrollDetailsAndYear(int employeePayrollDetailsId, int year)
         {
-            return Registers().Where(r => r.EmployeePayrollDetailsId == employeePayrollDetailsId && r.Year == year).ToList();
+            var details = GetItemById(employeePayrollDetailsId);
+            var pays = PayRunCalculation.StandingPays(Data).Where(p => details != null && p.CardId == EmployeeOf(details) && (p.DateOccurred.Month >= 7 ? p.DateOccurred.Year + 1 : p.DateOccurred.Year) == year);
+            return pays.SelectMany(p => p.Lines.OfType<IEmployeePaymentEventFinancialLine>().Select(l => (Month: (p.DateOccurred.Month + 5) % 12, Line: l, Category: Category(l))))
+                .Where(l => l.Category.HasValue)
+                .GroupBy(l => l.Category.Value)
+                .Select(g => Register(year, employeePayrollDetailsId, g.Key.Id, g.Key.Type, g.Key.WageType,
+                    Enumerable.Range(0, 12).Select(month => g.Where(l => l.Month == month).Sum(l => l.Line is IEmployeePaymentEventDeductionLine || l.Line is IEmployeePaymentEventTaxLine ? -l.Line.Amount.Value : l.Line.Amount.Value)).ToArray()))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The category of a pay line as the pay history keeps it: wages with their wage type
+        /// (0 salary, 1 hourly), deductions, tax and super.
+        /// </summary>
+        private static (int Id, PayrollCategoryType Type, int? WageType)? Category(IEmployeePaymentEventFinancialLine line)
+        {
+            switch (line)
+            {
+                case IEmployeePaymentEventLine salary: return (salary.PayrollCategoryId, PayrollCategoryType.Wage, 0);
+                case IEmployeePaymentEventHourlyWagesLine hourly: return (hourly.HourlyWagesPayrollCategoryId, PayrollCategoryType.Wage, 1);
+                case IEmployeePaymentEventDeductionLine deduction: return (deduction.DeductionPayrollCategoryId, PayrollCategoryType.Deduction, null);
+                case IEmployeePaymentEventTaxLine tax: return (tax.TaxPayrollCategoryId, PayrollCategoryType.Tax, null);
+                case IEmployeePaymentEventSuperannuationExpenseLine super: return (super.SuperannuationExpensePayrollCategoryId, PayrollCategoryType.Super, null);
+                default: return null;
+            }
+        }
+
+        private static IEmployeePayrollCategoryRegisters Register(int year, int employeePayrollDetailsId, int payrollCategoryId, PayrollCategoryType type, int? wageType, decimal[] months)
+        {
+            return Record.Create<IEmployeePayrollCategoryRegisters>(new Dictionary<string, object>
+            {
+                { nameof(IEmployeePayrollCategoryRegisters.Year), year },
+                { nameof(IEmployeePayrollCategoryRegisters.EmployeePayrollDetailsId), employeePayrollDetailsId },
+                { nameof(IEmployeePayrollCategoryRegisters.PayrollCategoryId), payrollCategoryId },
+                { nameof(IEmployeePayrollCategoryRegisters.PayrollCategoryType), type },
+                { nameof(IEmployeePayrollCategoryRegisters.WageType), wageType },
+                { nameof(IEmployeePayrollCategoryRegisters.Registers), months.Select(amount => Record.Create<IDecimalRegister>(new Dictionary<string, object>
+                {
+                    { nameof(IDecimalRegister.Activity), BankingEvents.Amount(amount) },
+                    { nameof(IDecimalRegister.Adjustment), BankingEvents.Amount(0m) },
+                })).ToList() },
+            });
         }
 
         /// <summary>
@@ -122,8 +162,6 @@ namespace VALNEVIK.Huxley.StandIn
         private static int EmployeeOf(IEmployeePayrollDetails details) => details.EmployeeId != 0 ? details.EmployeeId : Record.Get<int>(details, "CardId");
 
         private IEnumerable<IEmployeePayrollDetails> Details() => Data.List<IEmployeePayrollDetails>(SetType.EmployeePayrollDetailsItem);
-
-        private IEnumerable<IEmployeePayrollCategoryRegisters> Registers() => Data.List<IEmployeePayrollCategoryRegisters>(SetType.EmployeePayrollCategoryRegisters);
 
         private IEnumerable<int> WithLine<TLine>(System.Func<TLine, bool> match) where TLine : class
         {
