@@ -236,12 +236,23 @@ namespace VALNEVIK.Huxley.Tests
             var shortContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             var tooMany = NewInvoice(companyFile, shortContext, customer);
             tooMany.EnterSalesLayoutType = LayoutType.Item;
-            AddItem(tooMany, mug, 40m);
+            AddItem(tooMany, mug, 36m);
             shortContext.IsCheckNegativeInventory = true;
             Save(shortContext, tooMany);
             var backOrder = shortContext.BackOrderList.Single();
             Assert.Equal("MUG-12", backOrder.ItemNumber);
-            Assert.Equal(6m, backOrder.Quantity);
+            Assert.Equal(2m, backOrder.Quantity);
+
+            // At -2 on hand worth -9.60, 3 more go at 4.80 each: 14.40 to cost of sales, -24.00 left.
+            Assert.Equal(string.Format("{0:c2}", -9.60m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);
+            var costOfSales = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile)["5-1000"];
+            var moreContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var more = NewInvoice(companyFile, moreContext, customer);
+            more.EnterSalesLayoutType = LayoutType.Item;
+            AddItem(more, mug, 3m);
+            Save(moreContext, more);
+            Assert.Equal(string.Format("{0:c2}", -24.00m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);
+            Assert.Equal(costOfSales + 14.40m, CrossPartTests.BalancesTheJournalRowsNetTo(companyFile)["5-1000"]);
         }
 
         [Fact]
@@ -359,6 +370,34 @@ namespace VALNEVIK.Huxley.Tests
             paying.ProcessContainerObject();
             Assert.Equal(256.32m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
             Assert.Equal(256.32m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
+        }
+
+        [Fact]
+        public void AForeignAmountOnASaleShowsInItsCurrencysCultureNotTheUsers()
+        {
+            var companyFile = Start.SignIn("ForeignAmount");
+            int usd;
+            using (var currencies = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
+            {
+                usd = currencies.GetContainerObject().Currencies.Single(c => c.Code == "USD").Id;
+            }
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, 0);
+            invoice.ForeignCurrencyId = usd;
+            invoice.CurrencyExchangeRate = 0.65m;
+
+            // With no currency cached, the sale finds USD through the currency service.
+            var amount = new UISummaryAmount(context, invoice.ForeignCurrencyId, invoice.CurrencyExchangeRate, 1234.50m);
+            var userCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                Assert.Equal("$1,234.50", amount.ToString("C", null));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = userCulture;
+            }
         }
 
         [Fact]
