@@ -354,6 +354,9 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(context.SavedTransferMoneyEventId, saved.Reference);
             Assert.Equal(-300, Balance(companyFile, cheque));
             Assert.Equal(300, Balance(companyFile, undeposited));
+            // A transfer is a general journal entry, numbered in the journals' series.
+            Assert.Equal("GJ000001", saved.Reference);
+            Assert.Equal("GJ000002", ((RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents)).GetNewContainerObject().GeneralAccountingEvent.EventId);
         }
 
         [Fact]
@@ -564,6 +567,30 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(30, reloaded.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Single().Amount);
             var printed = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, "100", "100", ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries.Single();
             Assert.True(printed.ChequeAlreadyPrinted);
+        }
+
+        [Fact]
+        public void SpendMoneyAndBillPaymentsFromOneAccountAreNumberedInOneSeriesOfCheques()
+        {
+            var companyFile = Start.SignIn("ChequeNumbers");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            PurchasesTests.SaveBill(companyFile, supplier, 100m);
+            Enter(companyFile, true, cheque, "Purchases", 150);
+            var context = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = PurchasesTests.NewBillPayment(companyFile, context, supplier);
+            Assert.Equal("00000002", payment.EventId);
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 110m;
+            context.ProcessContainerObject();
+
+            // Another account's cheques start their own series.
+            var savings = AccountsTests.NewAccount(companyFile, AccountType.Asset, "1120", "Savings Account", 0m);
+            using (var spend = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney))
+            {
+                Assert.Equal("00000001", spend.GetNewContainerObject(savings).CashPaymentEvent.EventId);
+            }
+            var cheques = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries;
+            Assert.Equal(new[] { "00000001", "00000002" }, cheques.Select(c => new UIPrintingChequesSummary(c).ChequeNumber));
         }
 
         [Fact]

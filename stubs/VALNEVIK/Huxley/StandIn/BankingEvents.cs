@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 { "AccountId", accountId },
                 { "DateOccurred", DateTime.Today },
-                { "EventId", NextNumber(data, setType) },
+                { "EventId", NextNumber(data, setType, accountId) },
                 { "UID", Guid.NewGuid() },
                 { "LifecycleUID", Guid.NewGuid() },
                 { "AllocatedAmount", Amount(0m) },
@@ -48,11 +48,13 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// One after the highest numeric entry number of the set, as eight digits.
+        /// One after the highest numeric entry number of the set, as eight digits. Spend money and
+        /// bill payments out of an account are its cheques, numbered in one series per account.
         /// </summary>
-        public static string NextNumber(CompanyFileData data, SetType setType)
+        public static string NextNumber(CompanyFileData data, SetType setType, int? accountId = null)
         {
-            var last = data.List<object>(setType)
+            var cheques = new[] { SetType.CashPaymentEvent, SetType.PayBillEvent };
+            var last = (accountId.HasValue && cheques.Contains(setType) ? cheques.SelectMany(data.List<object>).Where(e => Record.Get<int?>(e, "AccountId") == accountId) : data.List<object>(setType))
                 .Select(e => int.TryParse(Record.Get<string>(e, "EventId"), out var n) ? n : 0)
                 .DefaultIfEmpty(0).Max();
             return (last + 1).ToString("00000000");
@@ -65,7 +67,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             if (string.IsNullOrWhiteSpace(Record.Get<string>(entry, "EventId")))
             {
-                Record.Set(entry, "EventId", NextNumber(data, setType));
+                Record.Set(entry, "EventId", NextNumber(data, setType, Record.Get<int?>(entry, "AccountId")));
             }
             RecurringSchedules.Used(data, entry);
             var id = data.Save(setType, entry);

@@ -35,22 +35,30 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A new entry dated today, numbered after the highest stored number with the company's
-        /// journal prefix.
+        /// A new entry dated today, with the next journal number.
         /// </summary>
         public IGeneralAccountingEvent NewEvent()
         {
-            var prefix = Data.Single<IIntCompanySettings>(SetType.CompanySettings)?.GeneralAccountingPrefix ?? string.Empty;
-            var last = Data.List<IGeneralAccountingEvent>(SetType.GeneralAccountingEventSet)
-                .Select(e => Number(e.EventId, prefix)).DefaultIfEmpty(0).Max();
             return Record.Create<IGeneralAccountingEvent>(new Dictionary<string, object>
             {
                 { nameof(IGeneralAccountingEvent.DateOccurred), DateTime.Today },
-                { nameof(IGeneralAccountingEvent.EventId), prefix + (last + 1).ToString("000000") },
+                { nameof(IGeneralAccountingEvent.EventId), NextNumber(Data) },
                 { nameof(IGeneralAccountingEvent.UID), Guid.NewGuid() },
                 { nameof(IGeneralAccountingEvent.LifecycleUID), Guid.NewGuid() },
                 { nameof(IGeneralAccountingEvent.Properties), new Dictionary<string, PropertyObject>() },
             });
+        }
+
+        /// <summary>
+        /// The company's journal prefix and one after the highest number stored with it on a
+        /// journal or a transfer, which is listed as a general journal entry too.
+        /// </summary>
+        public static string NextNumber(CompanyFileData data)
+        {
+            var prefix = data.Single<IIntCompanySettings>(SetType.CompanySettings)?.GeneralAccountingPrefix ?? string.Empty;
+            var last = data.List<object>(SetType.GeneralAccountingEventSet).Concat(data.List<object>(SetType.TransferMoneyEvent))
+                .Select(e => Number(Record.Get<string>(e, "EventId"), prefix)).DefaultIfEmpty(0).Max();
+            return prefix + (last + 1).ToString("000000");
         }
 
         private static int Number(string eventId, string prefix)

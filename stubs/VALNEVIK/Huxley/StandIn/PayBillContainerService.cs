@@ -76,7 +76,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return null;
             }
             Record.Set(payBill, "Id", 0);
-            Record.Set(payBill, "EventId", BankingEvents.NextNumber(Data, SetType.PayBillEvent));
+            Record.Set(payBill, "EventId", BankingEvents.NextNumber(Data, SetType.PayBillEvent, payBill.AccountId));
             Record.Set(payBill, "IsReversal", true);
             foreach (var line in payBill.Lines)
             {

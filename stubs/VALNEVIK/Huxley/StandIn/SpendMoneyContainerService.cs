@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.StandIn
                 return null;
             }
             Record.Set(payment, "Id", 0);
-            Record.Set(payment, "EventId", BankingEvents.NextNumber(Data, SetType.CashPaymentEvent));
+            Record.Set(payment, "EventId", BankingEvents.NextNumber(Data, SetType.CashPaymentEvent, payment.AccountId));
             Record.Set(payment, "IsReversal", true);
             PurchaseEvents.ReverseLines(payment);
             return Composite(objectSetVersions, payment);

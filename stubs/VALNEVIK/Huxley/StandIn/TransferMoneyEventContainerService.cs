@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.StandIn
             return Record.Create<ITransferMoneyEvent>(new Dictionary<string, object>
             {
                 { nameof(ITransferMoneyEvent.DateOccurred), DateTime.Today },
-                { nameof(ITransferMoneyEvent.EventId), BankingEvents.NextNumber(data, SetType.TransferMoneyEvent) },
+                { nameof(ITransferMoneyEvent.EventId), GeneralAccountingService.NextNumber(data) },
             });
         }
 
