@@ -681,6 +681,7 @@ namespace VALNEVIK.Huxley.Tests
             Enter(companyFile, true, cheque, "Purchases", 150);
             Enter(companyFile, true, cheque, "Freight Paid", 30);
             Enter(companyFile, false, cheque, "Sales", 220);
+            Enter(companyFile, true, cheque, "Purchases", 330, inclusiveTaxCode: "GST");
 
             var find = (BankFeedsFindTransactionContext)companyFile.GetNewContext(UIViewType.BankFeedsFindTransaction);
             // A feed line of 150.05 paid out today finds the 150.00 payment (within 0.10).
@@ -693,6 +694,9 @@ namespace VALNEVIK.Huxley.Tests
             var payments = link.GetPaymentEvents(new GetPaymentEventsFilter { AccountId = cheque, Amount = 30 }).PaymentEvents.ToList();
             Assert.Equal("Freight Paid", Account(link, payments.Single().Lines.Single().AccountId).AccountName);
             Assert.False(link.LinkDocument(null));
+            // 300 and its 30 GST are listed at the total the filter takes.
+            var taxed = ((LinkExistingSpendMoneyContext)companyFile.GetNewContext(UIViewType.LinkExistingSpendMoney)).GetPaymentEvents(new GetPaymentEventsFilter { AccountId = cheque, Amount = 330 }).PaymentEvents.Single();
+            Assert.Equal(330m, taxed.Amount.Value);
         }
 
         [Fact]

@@ -27,6 +27,8 @@ namespace VALNEVIK.Huxley.StandIn
                 .Where(p => filter?.CardId == null || p.CardId == filter.CardId)
                 .Where(p => filter?.Amount == null || PurchaseEvents.TotalAmount(p) == filter.Amount)
                 .ToList();
+            // Each is listed at its total, tax and all, the amount the filter compares.
+            payments.ForEach(p => Record.Set(p, "IsListedWithTax", true));
             return CompositeBuilder.Build<ILinkExistingPaymentContainer>(CompanyFile, objectSetVersions, new LinkExistingPaymentContainer { PaymentEvents = payments }, false, out _);
         }
 
