@@ -514,6 +514,7 @@ namespace VALNEVIK.Huxley.Tests
             paying.ProcessContainerObject();
 
             Assert.Equal(170m, NewPayment(companyFile, customer, out _).Lines.Single().SaleAmount);
+            Assert.Equal(170m, new UISaleRegister(Row(companyFile, customer, order.EventId)).BalanceDue);
             var reloaded = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
             var saved = new UIReceivePaymentEvent(reloaded.GetContainerObject(paying.SavedReceivePaymentId.Value).ReceivePayment);
             saved.SetContext(reloaded);

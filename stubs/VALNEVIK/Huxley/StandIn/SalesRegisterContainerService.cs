@@ -71,7 +71,8 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var sale in Data.List<object>(setType))
             {
                 var total = PurchaseEvents.TotalAmount(sale);
-                var balance = type == SaleRegisterType.Invoice ? PurchaseEvents.BalanceDue(sale) : total;
+                // An order's balance is its total less the deposits paid on it.
+                var balance = PurchaseEvents.BalanceDue(sale);
                 var cardId = Record.Get<int?>(sale, "CardId") ?? 0;
                 yield return Record.Create<ISaleRegisterSummary>(new Dictionary<string, object>
                 {
