@@ -285,6 +285,11 @@ namespace VALNEVIK.Huxley.Tests
                 }
                 Save<ITaxCodeContainer>(context, c => ((TaxCodeContainer)c).TaxCode = consolidated.BusinessObject);
             }
+            // The list shows GW at its codes' rates together: 10 + 29.
+            using (var context = (TaxCodeListContext)companyFile.GetNewContext(UIViewType.TaxCodeList))
+            {
+                Assert.Equal(39d, new UITaxCodeSummary(context.GetContainerObject().TaxCodes.Single(c => c.Code == "GW")).Rate);
+            }
 
             // 139 paid tax-inclusive under GW: the basis is 139 * 100 / (100 + 10 + 29) = 100, with
             // 10 of GST to GST Paid and 29 of WET to WET Paid.

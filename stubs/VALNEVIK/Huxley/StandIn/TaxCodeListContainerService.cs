@@ -19,10 +19,19 @@ namespace VALNEVIK.Huxley.StandIn
 
         protected override ITaxCodeListContainer Load(int? id)
         {
+            var codes = Data.List<ITaxCode>(SetType.TaxCodeSet).ToList();
             return new TaxCodeListContainer
             {
-                TaxCodes = Data.List<ITaxCode>(SetType.TaxCodeSet).OrderBy(t => t.Code)
-                    .Select(t => Record.Project<ITaxCodeSummary>(t)).ToList(),
+                TaxCodes = codes.OrderBy(t => t.Code).Select(t =>
+                {
+                    var row = Record.Project<ITaxCodeSummary>(t);
+                    // A consolidated code's rate is the sum of its codes' rates.
+                    if (t.CodeType == TaxCodeType.Consolidated)
+                    {
+                        Record.Set(row, nameof(ITaxCodeSummary.Rate), codes.Where(c => t.Children?.Contains(c.Id) == true).Sum(c => c.Rate));
+                    }
+                    return row;
+                }).ToList(),
             };
         }
     }
