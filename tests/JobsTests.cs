@@ -260,6 +260,36 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse).GetContainerObject(job.Id, 0).JobReimburseSummaries);
         }
 
+        /// <summary>
+        /// By hand: 20 hours at $30 on the job's wage line are 600.00 of the job's expenses (the linked
+        /// Wages &amp; Salaries), net -600.00, as a bill line on the job would be; the pay's reversal
+        /// takes them off again.
+        /// </summary>
+        [Fact]
+        public void WagesPaidOnAJobCountInItsBalancesUntilThePayIsReversed()
+        {
+            var companyFile = Start.SignIn("JobWages");
+            var job = NewJob(companyFile, "700", "Fitout", false);
+            var employeeId = PayRunTests.Employee(companyFile, "Fitter", "fitter@example.com");
+            var context = Open<ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
+            var loaded = context.GetContainerObjectByFilter(PayRunTests.Weekly(employeeId));
+            var wages = loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single();
+            wages.Hours = 20m;
+            wages.JobAllocationList.Add(StandIn.Record.Create<IEmployeePaymentEventFinancialLineJobAllocation>(new Dictionary<string, object> { { "JobId", job.Id }, { "Amount", 600m } }));
+            Assert.Empty(PayRunTests.Save(context, c => { c.Filter = loaded.Filter; c.EmployeePayments = loaded.EmployeePayments; }));
+
+            decimal[] Balances()
+            {
+                var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
+                return new[] { summary.CurrentBalanceExpenses, summary.NetProfitLoss };
+            }
+            Assert.Equal(new[] { 600m, -600m }, Balances());
+            var payEmployee = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee);
+            var reversal = payEmployee.GetReversalContainerObject(context.ProcessPayrollResultContainer.EmployeePaymentEventIds.Single()).EmployeePaymentEvent;
+            Assert.Empty(PayRunTests.Save(payEmployee, c => c.EmployeePaymentEvent = reversal));
+            Assert.Equal(new[] { 0m, 0m }, Balances());
+        }
+
         [Fact]
         public void AnItemSoldOnAJobCountsItsSaleAndItsCostInTheJobsBalances()
         {

@@ -215,9 +215,9 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A pay's lines: wages on their accounts, deductions and tax (negative on the pay) to
-        /// theirs on the other side, and the employer's super to its expense account and to the
-        /// super owed.
+        /// A pay's lines: wages on their accounts (what a line allocates to a job on that job),
+        /// deductions and tax (negative on the pay) to theirs on the other side, and the
+        /// employer's super to its expense account and to the super owed.
         /// </summary>
         private static IEnumerable<Line> PayLines(IEmployeePaymentEvent pay)
         {
@@ -230,7 +230,15 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 else
                 {
-                    yield return new Line { AccountId = line.AccountId, IsCredit = line.Amount.Value < 0m, Amount = Math.Abs(line.Amount.Value) };
+                    foreach (var allocation in line.JobAllocationList.Where(a => a.Amount != 0m))
+                    {
+                        yield return Side(line.AccountId, allocation.Amount, allocation.JobId);
+                    }
+                    var rest = line.Amount.Value - line.JobAllocationList.Sum(a => a.Amount);
+                    if (rest != 0m)
+                    {
+                        yield return Side(line.AccountId, rest, null);
+                    }
                 }
             }
         }

@@ -38,6 +38,10 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in reversal.Lines.OfType<IEmployeePaymentEventFinancialLine>())
             {
                 line.Amount.Value = -line.Amount.Value;
+                foreach (var allocation in line.JobAllocationList)
+                {
+                    allocation.Amount = -allocation.Amount;
+                }
             }
             container.EmployeePaymentEvent = reversal;
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, (IPayEmployeeContainer)container, false, out _);
