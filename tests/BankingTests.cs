@@ -621,6 +621,52 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ABillPaymentGroupedWithElectronicPaymentsIsSentFromTheBankAccountChosen()
+        {
+            var companyFile = Start.SignIn("ElectronicBill");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            // A bill of 55.00 and 5.50 of GST, paid in full from the electronic clearing account.
+            PurchasesTests.SaveBill(companyFile, supplier, 55m);
+            var clearing = AccountId(companyFile, "Electronic Clearing Account");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(paying.GetNewPayBillContainerObject(clearing).PayBill);
+            payment.SetContext(paying);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            payment.GroupWithElectronicPayments = true;
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 60.50m;
+            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            paying.ProcessValidationMessages += args => args.Proceed = false;
+            paying.ProcessContainerObject();
+            Assert.Equal(-60.50m, Balance(companyFile, clearing));
+
+            var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var container = context.GetNewContainerObject();
+            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Single();
+            Assert.Equal((60.50m, "Acme Supplies", "Pay bills"), (waiting.Amount, waiting.Name, waiting.PaymentTypeText));
+            var line = context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+            {
+                System.Tuple.Create(VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes.SupplierPayment, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount),
+            }).Values.Single();
+            container.CashPayment.Lines.Add(line);
+            container.CashPayment.AccountId = cheque;
+            context.SetContainerContents += args =>
+            {
+                ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
+                ((IPrepareElectronicPaymentsContainer)args.Container).SaveBankFile = true;
+            };
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            context.ProcessContainerObject();
+
+            // The payment leaves the clearing account for the cheque account, a line of the bank file.
+            Assert.Equal(new[] { 0m, -60.50m }, new[] { clearing, cheque }.Select(id => Balance(companyFile, id)));
+            var record = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries).Single();
+            Assert.EndsWith(",60.50", record);
+            var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
+        }
+
+        [Fact]
         public void DepositAdjustmentsRecordTheFeeAndTheAdjustmentAgainstTheirAccounts()
         {
             var companyFile = Start.SignIn("Adjust");

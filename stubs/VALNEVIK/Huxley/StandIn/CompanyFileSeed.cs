@@ -94,6 +94,8 @@ namespace VALNEVIK.Huxley.StandIn
             var wages = Account(data, "6-1000", "Wages & Salaries", expenses, false);
             var employerExpenses = Account(data, "6-1100", "Employer Expenses", expenses, false);
             var payrollLiabilities = Account(data, "2-1420", "Payroll Liabilities", liabilities, false);
+            // Payments grouped with electronic payments wait here until a bank file sends them.
+            var electronicClearing = Account(data, "1-1180", "Electronic Clearing Account", assets, false);
 
             AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.Gst, 10, gstCollected, gstPaid);
@@ -131,13 +133,15 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.LiabilityAccountItemReceipts, itemReceipts);
             // Receipts not yet banked wait in undeposited funds.
             DefaultAccount(data, DefaultAccountSettingType.BankAccountUndepositedFunds, undepositedFunds);
-            // Pays take these when their category or card names no account, and are paid from the Cheque Account.
+            DefaultAccount(data, DefaultAccountSettingType.Electronic, electronicClearing);
+            // Pays take these when their category or card names no account, and are paid from the Cheque Account,
+            // or the electronic clearing account when paid electronically.
             DefaultAccount(data, DefaultAccountSettingType.WagesExpenseAccount, wages);
             DefaultAccount(data, DefaultAccountSettingType.EmploymentExpenseAccount, employerExpenses);
             DefaultAccount(data, DefaultAccountSettingType.TaxDeducationsPayableAccount, payrollLiabilities);
             DefaultAccount(data, DefaultAccountSettingType.CashStatementAccount, cheque);
             DefaultAccount(data, DefaultAccountSettingType.ChequeOutstandingAccount, cheque);
-            DefaultAccount(data, DefaultAccountSettingType.PayrollPaymentAccount, cheque);
+            DefaultAccount(data, DefaultAccountSettingType.PayrollPaymentAccount, electronicClearing);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {

@@ -8,7 +8,9 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.API.Services.Banking;
@@ -18,14 +20,28 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Electronic payments: the spend money entries grouped with electronic payments and not yet
-    /// sent, and a new payment that sends the ticked ones from a bank account. Saving it marks
-    /// them sent and gives back the bank file: in the direct credit format when that offered
-    /// format is chosen, otherwise one line per payment (date, reference, payee, amount).
+    /// Electronic payments: the payments waiting to be sent (spend money and bill payments grouped
+    /// with electronic payments, pays paid electronically, liability payments paid from the
+    /// electronic clearing account), and a new payment that sends the ticked ones from a bank
+    /// account; each of its lines takes its payment back out of the account it was paid from.
+    /// Saving it marks them sent and gives back the bank file: in the direct credit format when
+    /// that offered format is chosen, otherwise one line per payment (date, reference, payee,
+    /// amount). A waiting payment's id is its record's id offset by its kind, so that the ids of
+    /// the four kinds stay apart.
     /// </summary>
     public class PrepareElectronicPaymentsContainerService : StandInService, IPrepareElectronicPaymentsContainerService
     {
         public const string GroupWithElectronicPayments = "GroupWithElectronicPayments";
+
+        private const int KindOffset = 100000000;
+
+        private static readonly (ElectronicPaymentTypes Type, SetType Set)[] Kinds =
+        {
+            (ElectronicPaymentTypes.SpendMoney, SetType.CashPaymentEvent),
+            (ElectronicPaymentTypes.SupplierPayment, SetType.PayBillEvent),
+            (ElectronicPaymentTypes.WagePayment, SetType.EmployeePaymentEvent),
+            (ElectronicPaymentTypes.PaySuperannuation, SetType.PayLiabilityEvent),
+        };
 
         public PrepareElectronicPaymentsContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -60,16 +76,35 @@ namespace VALNEVIK.Huxley.StandIn
         public IDictionary<int, ICashPaymentEventElectronicPaymentLine> GetNewLinesBySelectedIds(List<Tuple<ElectronicPaymentTypes, int, int, decimal>> items)
         {
             var lines = new Dictionary<int, ICashPaymentEventElectronicPaymentLine>();
-            foreach (var item in items.Where(i => i.Item1 == ElectronicPaymentTypes.SpendMoney))
+            foreach (var item in items)
             {
-                var source = Data.Get<ICashPaymentEvent>(SetType.CashPaymentEvent, item.Item2);
-                lines[item.Item2] = Record.Create<ICashPaymentEventElectronicPaymentFromCashPaymentLine>(new Dictionary<string, object>
+                var id = item.Item2 - (int)item.Item1 * KindOffset;
+                var source = Data.Get<IBaseTransferEvent>(Kinds.Single(k => k.Type == item.Item1).Set, id);
+                var values = new Dictionary<string, object>
                 {
-                    { nameof(ICashPaymentEventElectronicPaymentFromCashPaymentLine.CashPaymentEventId), item.Item2 },
                     { "AccountId", source?.AccountId ?? 0 },
                     { "Amount", BankingEvents.Amount(item.Item4) },
                     { "Description", source?.Memo },
-                });
+                };
+                switch (item.Item1)
+                {
+                    case ElectronicPaymentTypes.SupplierPayment:
+                        values[nameof(ICashPaymentEventElectronicPaymentFromPayBillLine.PayBillEventId)] = id;
+                        lines[item.Item2] = Record.Create<ICashPaymentEventElectronicPaymentFromPayBillLine>(values);
+                        break;
+                    case ElectronicPaymentTypes.WagePayment:
+                        values[nameof(ICashPaymentEventElectronicPaymentFromEmployeePaymentLine.EmployeePaymentEventId)] = id;
+                        lines[item.Item2] = Record.Create<ICashPaymentEventElectronicPaymentFromEmployeePaymentLine>(values);
+                        break;
+                    case ElectronicPaymentTypes.PaySuperannuation:
+                        values[nameof(ICashPaymentEventElectronicPaymentFromPayLiabilityLine.PayLiabilityEventId)] = id;
+                        lines[item.Item2] = Record.Create<ICashPaymentEventElectronicPaymentFromPayLiabilityLine>(values);
+                        break;
+                    default:
+                        values[nameof(ICashPaymentEventElectronicPaymentFromCashPaymentLine.CashPaymentEventId)] = id;
+                        lines[item.Item2] = Record.Create<ICashPaymentEventElectronicPaymentFromCashPaymentLine>(values);
+                        break;
+                }
             }
             return lines;
         }
@@ -109,12 +144,13 @@ namespace VALNEVIK.Huxley.StandIn
             }
 
             var file = new StringBuilder();
-            var sent = new List<Tuple<ICashPaymentEvent, decimal>>();
-            foreach (var line in payment.Lines.OfType<ICashPaymentEventElectronicPaymentFromCashPaymentLine>())
+            var sent = new List<Tuple<IBaseTransferEvent, decimal>>();
+            foreach (var line in payment.Lines.OfType<ICashPaymentEventElectronicPaymentLine>())
             {
-                var source = Data.Get<ICashPaymentEvent>(SetType.CashPaymentEvent, line.CashPaymentEventId);
+                var (set, id) = Source(line);
+                var source = Data.Get<IBaseTransferEvent>(set, id);
                 Record.Set(source, nameof(ICashPaymentEvent.IsElectronicallyProcessed), true);
-                Data.Save(SetType.CashPaymentEvent, source);
+                Data.Save(set, source);
                 sent.Add(Tuple.Create(source, line.Amount.Value));
                 file.AppendLine(string.Join(",", payment.DateOccurred.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), source.EventId, source.Memo, line.Amount.Value.ToString("0.00", CultureInfo.InvariantCulture)));
             }
@@ -131,7 +167,7 @@ namespace VALNEVIK.Huxley.StandIn
         /// user name and number, date), a detail record a payment (payee's BSB, account, amount in
         /// cents, name, reference, and the paying account as trace) and the file total record.
         /// </summary>
-        private string DirectCreditFile(ICashPaymentEvent payment, List<Tuple<ICashPaymentEvent, decimal>> sent)
+        private string DirectCreditFile(ICashPaymentEvent payment, List<Tuple<IBaseTransferEvent, decimal>> sent)
         {
             var details = Data.Get<IAccount>(SetType.AccountSet, payment.AccountId.Value).BankingDetails;
             var own = details.BankDetails;
@@ -177,19 +213,58 @@ namespace VALNEVIK.Huxley.StandIn
 
         private IEnumerable<IPrepareElectronicPaymentSummary> Waiting()
         {
-            foreach (var payment in Data.List<ICashPaymentEvent>(SetType.CashPaymentEvent)
-                .Where(p => !p.IsElectronicallyProcessed && p.Properties != null && p.Properties.TryGetValue(GroupWithElectronicPayments, out var flag) && flag.ToBool()))
+            var electronic = Ledger.DefaultAccount(Data, DefaultAccountSettingType.Electronic);
+            foreach (var (type, set) in Kinds)
             {
-                yield return Record.Create<IPrepareElectronicPaymentSummary>(new Dictionary<string, object>
+                foreach (var payment in Data.List<IBaseTransferEvent>(set).Where(p => !Record.Get<bool>(p, nameof(ICashPaymentEvent.IsElectronicallyProcessed)) && IsWaiting(type, p, electronic)))
                 {
-                    { "Id", payment.Id },
-                    { nameof(IPrepareElectronicPaymentSummary.EventIdentifier), payment.EventId },
-                    { nameof(IPrepareElectronicPaymentSummary.Date), payment.DateOccurred },
-                    { nameof(IPrepareElectronicPaymentSummary.CardId), payment.CardId ?? 0 },
-                    { nameof(IPrepareElectronicPaymentSummary.CardName), payment.Memo },
-                    { nameof(IPrepareElectronicPaymentSummary.ElectronicPaymentType), ElectronicPaymentTypes.SpendMoney },
-                    { nameof(IPrepareElectronicPaymentSummary.Amount), PurchaseEvents.TotalAmount(payment) },
-                });
+                    var card = Data.Get<ICard>(CardService.Cards, payment.CardId ?? 0);
+                    yield return Record.Create<IPrepareElectronicPaymentSummary>(new Dictionary<string, object>
+                    {
+                        { "Id", (int)type * KindOffset + payment.Id },
+                        { nameof(IPrepareElectronicPaymentSummary.EventIdentifier), payment.EventId },
+                        { nameof(IPrepareElectronicPaymentSummary.Date), payment.DateOccurred },
+                        { nameof(IPrepareElectronicPaymentSummary.CardId), payment.CardId ?? 0 },
+                        { nameof(IPrepareElectronicPaymentSummary.CardName), card == null ? payment.Memo : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
+                        { nameof(IPrepareElectronicPaymentSummary.ElectronicPaymentType), type },
+                        { nameof(IPrepareElectronicPaymentSummary.Amount), type == ElectronicPaymentTypes.SpendMoney ? PurchaseEvents.TotalAmount(payment) : payment.Amount.Value },
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// Spend money and bill payments wait when grouped with electronic payments, pays when paid
+        /// electronically, liability payments when paid from the electronic clearing account.
+        /// </summary>
+        private static bool IsWaiting(ElectronicPaymentTypes type, IBaseTransferEvent payment, int electronicAccountId)
+        {
+            switch (type)
+            {
+                case ElectronicPaymentTypes.WagePayment:
+                    return ((IEmployeePaymentEvent)payment).PaymentMethod == PaymentMethodEmployee.ElectronicPayment;
+                case ElectronicPaymentTypes.PaySuperannuation:
+                    return payment.AccountId == electronicAccountId;
+                default:
+                    return payment.Properties != null && payment.Properties.TryGetValue(GroupWithElectronicPayments, out var flag) && flag.ToBool();
+            }
+        }
+
+        /// <summary>
+        /// The set and id of the payment a line of the batch sends.
+        /// </summary>
+        private static (SetType Set, int Id) Source(ICashPaymentEventElectronicPaymentLine line)
+        {
+            switch (line)
+            {
+                case ICashPaymentEventElectronicPaymentFromPayBillLine bill:
+                    return (SetType.PayBillEvent, bill.PayBillEventId);
+                case ICashPaymentEventElectronicPaymentFromEmployeePaymentLine pay:
+                    return (SetType.EmployeePaymentEvent, pay.EmployeePaymentEventId);
+                case ICashPaymentEventElectronicPaymentFromPayLiabilityLine liability:
+                    return (SetType.PayLiabilityEvent, liability.PayLiabilityEventId);
+                default:
+                    return (SetType.CashPaymentEvent, ((ICashPaymentEventElectronicPaymentFromCashPaymentLine)line).CashPaymentEventId);
             }
         }
 
