@@ -236,12 +236,23 @@ namespace VALNEVIK.Huxley.Tests
             var shortContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             var tooMany = NewInvoice(companyFile, shortContext, customer);
             tooMany.EnterSalesLayoutType = LayoutType.Item;
-            AddItem(tooMany, mug, 40m);
+            AddItem(tooMany, mug, 36m);
             shortContext.IsCheckNegativeInventory = true;
             Save(shortContext, tooMany);
             var backOrder = shortContext.BackOrderList.Single();
             Assert.Equal("MUG-12", backOrder.ItemNumber);
-            Assert.Equal(6m, backOrder.Quantity);
+            Assert.Equal(2m, backOrder.Quantity);
+
+            // At -2 on hand worth -9.60, 3 more go at 4.80 each: 14.40 to cost of sales, -24.00 left.
+            Assert.Equal(string.Format("{0:c2}", -9.60m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);
+            var costOfSales = CrossPartTests.BalancesTheJournalRowsNetTo(companyFile)["5-1000"];
+            var moreContext = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var more = NewInvoice(companyFile, moreContext, customer);
+            more.EnterSalesLayoutType = LayoutType.Item;
+            AddItem(more, mug, 3m);
+            Save(moreContext, more);
+            Assert.Equal(string.Format("{0:c2}", -24.00m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);
+            Assert.Equal(costOfSales + 14.40m, CrossPartTests.BalancesTheJournalRowsNetTo(companyFile)["5-1000"]);
         }
 
         [Fact]
@@ -724,6 +735,43 @@ namespace VALNEVIK.Huxley.Tests
             var row = Receipts(filter).Single();
             Assert.Equal("Harbour Traders", row.Payor);
             Assert.Equal(110m, row.Amount.Value);
+        }
+
+        [Fact]
+        public void PrintReceiptsOffersNoChangeToAReceiptWhoseBankLineIsReconciled()
+        {
+            var companyFile = Start.SignIn("ReconciledReceipt");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            // A receive money of 50 into the same account, the first of its own kind as the payment is.
+            var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
+            BankingTests.Enter(companyFile, false, cheque, "Sales", 50m);
+            var payment = NewPayment(companyFile, customer, out var paymentContext);
+            payment.Account = Account(companyFile, paymentContext, "Cheque Account");
+            payment.AmountReceived = 110m;
+            payment.Lines.Single().AppliedAmount = 110m;
+            paymentContext.ProcessContainerObject();
+
+            bool Changeable()
+            {
+                using (var context = (PrintReceiptContext)companyFile.GetNewContext(UIViewType.PrintReceipt))
+                {
+                    return new UIPrintReceiptsSummary(context.GetPrintReceiptContainer(new UIPrintReceiptsFilter().ConvertToDTO(), null).PrintReceiptsSummaries.Single()).IsBusinessEventAllowChange;
+                }
+            }
+            void Reconcile(decimal deposit)
+            {
+                var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);
+                var lines = new VALNEVIK.Huxley.UI.Model.Facades.Banking.UIReconcileTransactionJournalLineSummaryList(reconcile.GetAccountDataContainerObject(new ReconcileAccountsFilter { AccountId = cheque, StatementDate = System.DateTime.Today }).JournalLines);
+                Assert.True(reconcile.Reconcile(new[] { lines.Single(l => l.DepositAmount == deposit).BusinessObject }, System.DateTime.Today));
+            }
+
+            // The receive money reconciled leaves the receipt changeable; its own bank line reconciled does not.
+            Reconcile(50m);
+            Assert.True(Changeable());
+            Reconcile(110m);
+            Assert.False(Changeable());
         }
 
         [Fact]
