@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -14,12 +13,12 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Invoices to print or e-mail: the stored invoices that meet each filter (customer, numbers,
-    /// dates, closed status; for e-mail also not sent yet when asked). Printing itself goes to the
-    /// stand-in printer; saving e-mails each e-mail row's invoice and marks it sent.
+    /// dates, closed status; for e-mail also not sent yet when asked).
     /// </summary>
-    public class PrintInvoicesContainerService : StandInContainerService<IPrintInvoicesContainer>, IPrintInvoicesContainerService
+    public class PrintInvoicesContainerService : StandInPrintContainerService<IPrintInvoicesContainer, IInvoiceSummaryFilter>, IPrintInvoicesContainerService
     {
-        public PrintInvoicesContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        public PrintInvoicesContainerService(StandInCompanyFile companyFile)
+            : base(companyFile, SetType.InvoiceItem, EmailResourceType.SaleInvoice, "Invoice")
         {
         }
 
@@ -42,58 +41,31 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var summary in container.EmailInvoicesSummaries)
             {
-                EmailOutbox.SendFor(Data, SetType.InvoiceItem, summary.Id, EmailResourceType.SaleInvoice, summary.EmailAddress1, "Invoice " + summary.InvoiceNumber, summary.InvoiceNumber);
+                Send(summary.Id, summary.EmailAddress1, summary.InvoiceNumber);
             }
         }
 
-        private IEnumerable<object> Matching(IInvoiceSummaryFilter filter, bool toEmail)
+        protected override bool Meets(IInvoiceSummaryFilter filter, object sale, DateTime date, string number)
         {
-            if (filter == null)
-            {
-                return Enumerable.Empty<object>();
-            }
-            return Data.List<object>(SetType.InvoiceItem).Where(s =>
-            {
-                var date = Record.Get<DateTime>(s, "DateOccurred").Date;
-                var number = Record.Get<string>(s, "EventId") ?? string.Empty;
-                return (!filter.CardId.HasValue || Record.Get<int?>(s, "CardId") == filter.CardId.Value)
-                    && (!filter.SalesDatedFrom.HasValue || date >= filter.SalesDatedFrom.Value.Date)
-                    && (!filter.SalesDatedTo.HasValue || date <= filter.SalesDatedTo.Value.Date)
-                    && (string.IsNullOrEmpty(filter.InvoiceNumbersFrom) || string.CompareOrdinal(number, filter.InvoiceNumbersFrom) >= 0)
-                    && (string.IsNullOrEmpty(filter.InvoiceNumbersTo) || string.CompareOrdinal(number, filter.InvoiceNumbersTo) <= 0)
-                    && (filter.SaleStatus != SaleStatus.Closed || PurchaseEvents.BalanceDue(s) == 0m)
-                    && !(toEmail && filter.UnprintedOrUnsentOnly && Record.Get<bool>(s, "IsSent"));
-            }).OrderBy(s => Record.Get<string>(s, "EventId")).ToList();
+            return (!filter.CardId.HasValue || Record.Get<int?>(sale, "CardId") == filter.CardId.Value)
+                && (!filter.SalesDatedFrom.HasValue || date >= filter.SalesDatedFrom.Value.Date)
+                && (!filter.SalesDatedTo.HasValue || date <= filter.SalesDatedTo.Value.Date)
+                && (string.IsNullOrEmpty(filter.InvoiceNumbersFrom) || string.CompareOrdinal(number, filter.InvoiceNumbersFrom) >= 0)
+                && (string.IsNullOrEmpty(filter.InvoiceNumbersTo) || string.CompareOrdinal(number, filter.InvoiceNumbersTo) <= 0)
+                && (filter.SaleStatus != SaleStatus.Closed || PurchaseEvents.BalanceDue(sale) == 0m);
         }
+
+        protected override bool UnsentOnly(IInvoiceSummaryFilter filter) => filter.UnprintedOrUnsentOnly;
 
         private T Summary<T>(object sale) where T : class
         {
-            var cardId = Record.Get<int?>(sale, "CardId") ?? 0;
-            var card = cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId);
-            var values = new Dictionary<string, object>
+            return Row<T>(sale, "Payee", new Dictionary<string, object>
             {
-                { "Id", Record.Get<int>(sale, "Id") },
-                { "Uid", Record.Get<Guid?>(sale, "UID") ?? Guid.Empty },
                 { "InvoiceNumber", Record.Get<string>(sale, "EventId") },
                 { "DateOccurred", Record.Get<DateTime>(sale, "DateOccurred") },
-                { "Payee", card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
                 { "Amount", PurchaseEvents.TotalAmount(sale) },
-                { "CardId", cardId },
                 { "InvoiceStatus", PurchaseEvents.BalanceDue(sale) == 0m ? "Closed" : "Open" },
-            };
-            AddEmailAddresses(card, values);
-            return Record.Create<T>(values);
-        }
-
-        /// <summary>
-        /// The card's e-mail addresses, as the rows show them: EmailAddress1 to EmailAddress5.
-        /// </summary>
-        public static void AddEmailAddresses(ICard card, IDictionary<string, object> values)
-        {
-            for (var index = 1; index <= 5; index++)
-            {
-                values["EmailAddress" + index] = card?.Addresses != null && card.Addresses.TryGetValue(index, out var address) ? address?.Email : null;
-            }
+            });
         }
     }
 }

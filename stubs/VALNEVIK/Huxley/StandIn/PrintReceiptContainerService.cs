@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Notification;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -14,12 +13,12 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Customer receipts to print or e-mail: the stored customer payments that meet each filter
-    /// (numbers, dates; for e-mail also not sent yet when asked). Printing itself goes to the
-    /// stand-in printer; saving e-mails each e-mail row's receipt and marks it sent.
+    /// (numbers, dates; for e-mail also not sent yet when asked).
     /// </summary>
-    public class PrintReceiptContainerService : StandInContainerService<IPrintReceiptContainer>, IPrintReceiptContainerService
+    public class PrintReceiptContainerService : StandInPrintContainerService<IPrintReceiptContainer, IReceiptSummaryFilter>, IPrintReceiptContainerService
     {
-        public PrintReceiptContainerService(StandInCompanyFile companyFile) : base(companyFile)
+        public PrintReceiptContainerService(StandInCompanyFile companyFile)
+            : base(companyFile, SetType.ReceivePayment, EmailResourceType.Receipt, "Receipt")
         {
         }
 
@@ -44,27 +43,19 @@ namespace VALNEVIK.Huxley.StandIn
         {
             foreach (var summary in container.EmailReceiptsSummaries)
             {
-                EmailOutbox.SendFor(Data, SetType.ReceivePayment, summary.Id, EmailResourceType.Receipt, summary.EmailAddress1, "Receipt " + summary.ReceiptNumber, summary.ReceiptNumber);
+                Send(summary.Id, summary.EmailAddress1, summary.ReceiptNumber);
             }
         }
 
-        private IEnumerable<object> Matching(IReceiptSummaryFilter filter, bool toEmail)
+        protected override bool Meets(IReceiptSummaryFilter filter, object payment, DateTime date, string number)
         {
-            if (filter == null)
-            {
-                return Enumerable.Empty<object>();
-            }
-            return Data.List<object>(SetType.ReceivePayment).Where(p =>
-            {
-                var date = Record.Get<DateTime>(p, "DateOccurred").Date;
-                var number = Record.Get<string>(p, "EventId") ?? string.Empty;
-                return (!filter.ReceiptsDatedFrom.HasValue || date >= filter.ReceiptsDatedFrom.Value.Date)
-                    && (!filter.ReceiptsDatedTo.HasValue || date <= filter.ReceiptsDatedTo.Value.Date)
-                    && (string.IsNullOrEmpty(filter.ReceiptNumbersFrom) || string.CompareOrdinal(number, filter.ReceiptNumbersFrom) >= 0)
-                    && (string.IsNullOrEmpty(filter.ReceiptNumbersTo) || string.CompareOrdinal(number, filter.ReceiptNumbersTo) <= 0)
-                    && !(toEmail && filter.UnprintedOrUnsentOnly && Record.Get<bool>(p, "IsSent"));
-            }).OrderBy(p => Record.Get<string>(p, "EventId")).ToList();
+            return (!filter.ReceiptsDatedFrom.HasValue || date >= filter.ReceiptsDatedFrom.Value.Date)
+                && (!filter.ReceiptsDatedTo.HasValue || date <= filter.ReceiptsDatedTo.Value.Date)
+                && (string.IsNullOrEmpty(filter.ReceiptNumbersFrom) || string.CompareOrdinal(number, filter.ReceiptNumbersFrom) >= 0)
+                && (string.IsNullOrEmpty(filter.ReceiptNumbersTo) || string.CompareOrdinal(number, filter.ReceiptNumbersTo) <= 0);
         }
+
+        protected override bool UnsentOnly(IReceiptSummaryFilter filter) => filter.UnprintedOrUnsentOnly;
 
         /// <summary>
         /// The ids of the reconciled ledger lines.
@@ -80,24 +71,15 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         private T Summary<T>(object payment, HashSet<int> reconciled) where T : class
         {
-            var cardId = Record.Get<int?>(payment, "CardId") ?? 0;
-            var card = cardId == 0 ? null : Data.Get<ICard>(CardService.Cards, cardId);
-            var id = Record.Get<int>(payment, "Id");
-            var values = new Dictionary<string, object>
+            return Row<T>(payment, "Payor", new Dictionary<string, object>
             {
-                { "Id", id },
-                { "Uid", Record.Get<Guid?>(payment, "UID") ?? Guid.Empty },
                 { "ReceiptNumber", Record.Get<string>(payment, "EventId") },
                 { "ReceiptDate", Record.Get<DateTime>(payment, "DateOccurred") },
-                { "Payor", card == null ? null : CardDefinitions.CardName(card.IsIndividual, card.Name, card.Name2, card.CompanyName) },
                 { "Amount", PurchaseEvents.NetAmount(payment) },
-                { "CardId", cardId },
                 { "ReceiptType", PrintingReceiptType.CustomerPayment },
                 // A customer payment's lines are entry kind 6 of Ledger.Lines; its bank line is the first.
-                { "IsBusinessEventAllowChange", !reconciled.Contains(6 * 10000000 + id * 1000) },
-            };
-            PrintInvoicesContainerService.AddEmailAddresses(card, values);
-            return Record.Create<T>(values);
+                { "IsBusinessEventAllowChange", !reconciled.Contains(6 * 10000000 + Record.Get<int>(payment, "Id") * 1000) },
+            });
         }
     }
 }
