@@ -302,7 +302,7 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void RenamesCustomListsAndPriceLevelsRefusingTheSameNameTwiceForOneCardType()
+        public void RenamesCustomListsAndPriceLevelsRefusingABlankNameOrTheSameNameTwiceForOneCardType()
         {
             var companyFile = Start.SignIn("CustomLists");
             using (var context = (CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames))
@@ -339,13 +339,27 @@ namespace VALNEVIK.Huxley.Tests
                 names.SupplierCustomField2 = string.Empty;
                 names.PriceLevelB = string.Empty;
                 Assert.Equal(Enumerable.Repeat((int)RuleCode.Required, 3), results.Select(r => r.PrimaryCode));
+
+                // The save is refused on those names (a list's or field's FormattedName, bound to the
+                // same name, is told too), reports no success and stores none of them.
+                var successes = 0;
+                context.ProcessContainerSuccess += args => successes++;
+                var refused = Process(context, c =>
+                {
+                    ((CustomListFieldsAndNamesContainer)c).CustomLists = container.CustomLists;
+                    ((CustomListFieldsAndNamesContainer)c).PriceLevels = container.PriceLevels;
+                    ((CustomListFieldsAndNamesContainer)c).CustomFields = container.CustomFields;
+                });
+                Assert.Equal(new[] { (nameof(UICustomList), 1001), (nameof(UICustomField), 1001), (nameof(UIPriceLevel), 1001) },
+                    refused.Where(r => r.PropertyName == "Name").Select(r => (r.UIObject.GetType().Name, r.PrimaryCode)));
+                Assert.Equal(0, successes);
             }
 
             var lists = ((CustomListsValueContext)companyFile.GetNewContext(UIViewType.CustomListsValue)).GetContainerObject().CustomLists;
             Assert.Equal(new[] { "Region", "Industry", "Custom List #3" }, lists.Where(l => l.Type == CustomListType.Customer).OrderBy(l => l.ListIndex).Select(l => l.Name));
             var saved = ((CustomListsFieldsandNamesContext)companyFile.GetNewContext(UIViewType.CustomListsFieldsandNames)).GetContainerObject();
-            Assert.Equal("Retail", saved.PriceLevels.Single(p => p.Index == 1).Name);
-            Assert.Equal("Account Manager", saved.CustomFields.Single(f => f.Type == CustomFieldType.Supplier && f.FieldIndex == 0).Name);
+            Assert.Equal(new[] { "Retail", "Level B" }, saved.PriceLevels.Where(p => p.Index <= 2).OrderBy(p => p.Index).Select(p => p.Name));
+            Assert.Equal(new[] { "Account Manager", "Custom Field #2" }, saved.CustomFields.Where(f => f.Type == CustomFieldType.Supplier && f.FieldIndex <= 1).OrderBy(f => f.FieldIndex).Select(f => f.Name));
         }
 
         [Fact]

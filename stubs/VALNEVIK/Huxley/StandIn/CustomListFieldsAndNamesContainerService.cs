@@ -32,19 +32,35 @@ namespace VALNEVIK.Huxley.StandIn
 
         public bool ProcessContainer(ICustomListFieldsAndNamesContainer container, out IEnumerable<IValidationResult> warnings)
         {
-            warnings = Enumerable.Empty<IValidationResult>();
+            warnings = Validate(container);
+            if (warnings.Any())
+            {
+                return false;
+            }
             ProcessContainer(container);
             return true;
         }
 
         /// <summary>
-        /// Stores the names of the stored lists, fields and levels the container holds.
+        /// Stores the names of the stored lists, fields and levels the container holds; a name the
+        /// list and price level services refuse stops the save.
         /// </summary>
         public void ProcessContainer(ICustomListFieldsAndNamesContainer container)
         {
+            StopOnError(Validate(container));
             Rename(SetType.CustomListItem, container.CustomLists);
             Rename(SetType.CustomFieldItem, container.CustomFields);
             Rename(SetType.PriceLevelItem, container.PriceLevels);
+        }
+
+        private List<IValidationResult> Validate(ICustomListFieldsAndNamesContainer container)
+        {
+            var lists = new CustomListService(CompanyFile);
+            return (container.CustomLists ?? Enumerable.Empty<ICustomList>()).Cast<object>()
+                .Concat(container.CustomFields ?? Enumerable.Empty<ICustomField>())
+                .SelectMany(lists.Validate)
+                .Concat((container.PriceLevels ?? Enumerable.Empty<IPriceLevel>()).SelectMany(new PriceLevelService(CompanyFile).Validate))
+                .ToList();
         }
 
         private void Rename<T>(SetType setType, IEnumerable<T> records) where T : class, IBusinessObject
