@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Core;
@@ -28,9 +29,11 @@ namespace VALNEVIK.Huxley.Tests
     {
         /// <summary>
         /// Saves a general journal entry as a recurring transaction through the schedule screen:
-        /// the journal's lines become the template, the schedule facade edits the schedule.
+        /// the journal's lines become the template, the schedule facade edits the schedule, and
+        /// <paramref name="watch"/> may follow the save on the context.
         /// </summary>
-        private static int SaveRecurringJournal(IUICompanyFile companyFile, string name, DateTime due, Action<UIRecurringTransactionScheduleGeneralAccountingEvent> edit = null)
+        private static int SaveRecurringJournal(IUICompanyFile companyFile, string name, DateTime due, Action<UIRecurringTransactionScheduleGeneralAccountingEvent> edit = null,
+            decimal debit = 500m, decimal credit = 500m, Action<RecurringTransactionScheduleContext> watch = null)
         {
             var cheque = Accounts(companyFile).Single(a => a.Identifier == "1-1110");
             var other = Accounts(companyFile).First(a => a.Id != cheque.Id && !a.IsHeader);
@@ -43,9 +46,9 @@ namespace VALNEVIK.Huxley.Tests
                 var entry = (RecordJournalContext)companyFile.GetNewContext(UIViewType.EnterGeneralAccountingEvents);
                 var journal = Facade(entry, new UIGeneralAccountingEvent(entry.GetNewContainerObject().GeneralAccountingEvent), null);
                 journal.Lines.AddNew().Account = Facade(entry, new UIAccount(other), null);
-                journal.Lines[0].Debit = 500m;
+                journal.Lines[0].Debit = debit;
                 journal.Lines.AddNew().Account = Facade(entry, new UIAccount(cheque), null);
-                journal.Lines[1].Credit = 500m;
+                journal.Lines[1].Credit = credit;
                 foreach (var line in journal.BusinessObject.Lines)
                 {
                     template.Lines.Add(Record.Project<IGeneralAccountingEventLineTemplate>(line));
@@ -56,6 +59,7 @@ namespace VALNEVIK.Huxley.Tests
                 schedule.Name = name;
                 schedule.NextDueDate = due;
                 edit?.Invoke(schedule);
+                watch?.Invoke(context);
                 Save<IRecurringTransactionScheduleContainerBase>(context, c =>
                 {
                     c.PeriodicSchedule = schedule.IsPeriodicSchedule() ? schedule.UIPeriodicSchedule.BusinessObject : null;
@@ -111,6 +115,27 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AJournalThatDoesNotBalanceIsNotScheduledAndTheScreenIsToldOnItsLines()
+        {
+            var companyFile = Start.SignIn("UnbalancedRecurring");
+            var due = DateTime.Today.AddDays(10);
+            var messages = new List<IUIValidationResult>();
+            var successes = 0;
+            // Dr 300 / Cr 250 could never be recorded: the journal's own rule refuses it.
+            Assert.Throws<HuxleyUIException>(() => SaveRecurringJournal(companyFile, "Rent", due, debit: 300m, credit: 250m, watch: context =>
+            {
+                context.ProcessValidationMessages += args => messages.AddRange(args.ValidationMessages);
+                context.ProcessContainerSuccess += args => successes++;
+            }));
+            Assert.Equal(new[] { (nameof(UIGeneralAccountingEvent), "Lines", (int)RuleCode.OutOfBalance) }, messages.Select(m => (m.UIObject.GetType().Name, m.PropertyName, m.PrimaryCode)));
+            Assert.Equal(0, successes);
+            Assert.Empty(List(companyFile));
+
+            SaveRecurringJournal(companyFile, "Rent", due, debit: 300m, credit: 300m);
+            Assert.Equal(300m, List(companyFile).Single().Amount);
+        }
+
+        [Fact]
         public void RecordingADueJournalPostsItFromTheTemplateAndMovesTheScheduleOn()
         {
             var companyFile = Start.SignIn("RecordRecurring");
@@ -148,10 +173,10 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("RecurringBatch");
             var due = DateTime.Today.AddDays(-2);
             SaveRecurringJournal(companyFile, "Rent", due);
-            // A journal template without lines: the journal screen refuses what it makes.
-            SaveRecurring(companyFile, typeof(UIGeneralAccountingEvent), "Empty", Record.Create<IGeneralAccountingEventTemplate>(), (context, container) =>
+            // A spend money template without an account or lines: the spend money screen refuses what it makes.
+            SaveRecurring(companyFile, typeof(UICashPaymentEvent), "Empty", Record.Create<ICashPaymentEventTemplate>(), (context, container) =>
             {
-                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                var schedule = Facade(context, new UIRecurringTransactionScheduleCashPaymentEvent(), null);
                 schedule.InjectBusinessObject(container);
                 return schedule.UIPromptUserToCreateFromTemplateAction.BusinessObject;
             });
@@ -167,7 +192,7 @@ namespace VALNEVIK.Huxley.Tests
                 context.ProcessContainerObject();
             }
 
-            Assert.Contains(refused.ValidationMessages, m => m.PrimaryCode == (int)RuleCode.TooFewLines);
+            Assert.Contains(refused.ValidationMessages, m => m.PrimaryCode == (int)RuleCode.Required);
             var rows = List(companyFile);
             Assert.Equal(due.AddMonths(1), rows.Single(r => r.Name == "Rent").NextDue);
             Assert.Equal(DateTime.Today, rows.Single(r => r.Name == "Empty").NextDue);

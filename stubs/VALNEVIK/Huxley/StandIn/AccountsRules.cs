@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 else if (Ledger.Debits(lines) != Ledger.Credits(lines))
                 {
-                    results.Add(ValidationFinding.Error(journal, null, RuleCode.OutOfBalance));
+                    results.Add(ValidationFinding.Error(journal, nameof(IGeneralAccountingEvent.Lines), RuleCode.OutOfBalance));
                 }
             }
             else if (record is IBASLinkOptions options)

@@ -14,7 +14,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// A recurring transaction of one kind: a new one is a monthly schedule due today that reminds
     /// the user, with an empty template of the kind; a stored one loads with its action and
-    /// template. Saving needs a unique schedule name and a template.
+    /// template. Saving needs a unique schedule name and a template; a journal's template keeps
+    /// the journal's rules.
     /// </summary>
     public class RecurringTransactionScheduleContainerService : StandInContainerService<IRecurringTransactionScheduleContainerBase>, IRecurringTransactionScheduleContainerService
     {
@@ -60,6 +61,14 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var result in RecurringSchedules.Check(Data, container.PeriodicSchedule ?? container.SubPeriodicSchedule))
             {
                 yield return result;
+            }
+            if (container.Template is IGeneralAccountingEventTemplate)
+            {
+                // The journal's own rules, on the journal the template records.
+                foreach (var result in new GeneralAccountingService(CompanyFile).Validate(RecurringSchedules.Journal(CompanyFile, container.Template, DateTime.Today)))
+                {
+                    yield return result;
+                }
             }
         }
 
