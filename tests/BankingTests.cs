@@ -118,11 +118,19 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
             UIProcessValidationMessageArgs refused = null;
             context.ProcessValidationMessages += args => { refused = args; args.Proceed = true; };
-            context.ProcessContainerObject();
+            var successes = 0;
+            context.ProcessContainerSuccess += args => successes++;
+            Assert.Throws<API.Core.HuxleyApplicationException>(() => context.ProcessContainerObject());
 
             Assert.Equal(new[] { "Name" }, refused.ValidationMessages.Select(m => m.PropertyName));
+            Assert.Equal(0, successes);
             var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
             Assert.Empty(list.GetContainerObject().BankFeedRules);
+
+            rule.Name = "Coffee";
+            context.ProcessContainerObject();
+            Assert.Equal(1, successes);
+            Assert.Equal("Coffee", ((BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList)).GetContainerObject().BankFeedRules.Single().Name);
         }
 
         private static UIAccount Account(IUIContext context, int id)

@@ -53,10 +53,11 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Stores the rule once the caller has seen the findings; a rule that breaks a check is
-        /// still not stored.
+        /// still not stored and the save stops with the findings.
         /// </summary>
         public void ProcessContainer(IBankFeedsRuleContainer container, out IBankFeedRule bankFeedRule)
         {
+            StopOnError(Validate(container.BankFeedRule));
             ProcessContainer(container, out _, out bankFeedRule);
         }
 
