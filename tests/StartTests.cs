@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -84,6 +85,28 @@ namespace VALNEVIK.Huxley.Tests
             }
             Assert.True(login.LoginAsMydotUsername("sam@bayside.example"));
             Assert.Equal("Sam", ((UIUser)companyFile.CurrentUser).UserName);
+        }
+
+        [Fact]
+        public void ANewUserWithABlankOrTakenNameIsRefusedOnTheNameAndNotStored()
+        {
+            var companyFile = Start.SignIn("UserNames");
+            var context = (UserLoginContext)companyFile.GetNewContext(UIViewType.UserLogin);
+            var blank = Assert.Throws<HuxleyApplicationException>(() => context.CreateNewUserForMydot(" ", "secret", "blank@bayside.example"));
+            Assert.Equal(new[] { "UserName " + (int)RuleCode.Required }, blank.Details);
+            var taken = Assert.Throws<HuxleyApplicationException>(() => context.CreateNewUserForMydot("administrator", "secret", "admin@bayside.example"));
+            Assert.Equal(new[] { "UserName " + (int)RuleCode.NotUnique }, taken.Details);
+            Assert.Equal("Ines", context.CreateNewUserForMydot("Ines", "pa55", "ines@bayside.example"));
+            context.Logout();
+
+            // Neither refused user was stored: no one signs in as them, and the administrator
+            // still signs in with the empty password.
+            var login = (UserLoginContext)companyFile.GetNewContext(UIViewType.UserLogin);
+            Assert.False(login.Login(" ", "secret"));
+            Assert.False(login.LoginAsMydotUsername("blank@bayside.example"));
+            Assert.False(login.LoginAsMydotUsername("admin@bayside.example"));
+            Assert.True(login.Login("Administrator", string.Empty));
+            Assert.True(login.Login("Ines", "pa55"));
         }
 
         [Fact]
