@@ -450,8 +450,16 @@ namespace VALNEVIK.Huxley.Tests
             entry.EmployeeId = 5;
             entry.Date = new DateTime(2026, 9, 8);
             entry.HourlyWagesPayrollCategoryId = 1;
-            entry.Hours = 25m;
-            Assert.Contains(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange);
+            entry.Hours = 26m;
+            var refused = Assert.Single(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }));
+            Assert.Equal((nameof(UITimesheetEntry), "Hours", (int)StandIn.RuleCode.OutOfRange), (refused.UIObject.GetType().Name, refused.PropertyName, refused.PrimaryCode));
+            // Going on past the message, the save stops with the findings and reports no success.
+            var goOn = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry);
+            goOn.SetContainerContents += args => ((TimesheetEntryContainer)args.Container).TimesheetEntries = new[] { entry.BusinessObject };
+            goOn.ProcessValidationMessages += args => args.Proceed = true;
+            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused timesheet is reported saved.");
+            Assert.Equal(new[] { "Hours " + (int)StandIn.RuleCode.OutOfRange }, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details);
+            Assert.Empty(Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry).GetTimesheetContainer(5, new DateTime(2026, 9, 7), new DateTime(2026, 9, 13)).TimesheetEntries);
 
             entry.Hours = 7.5m;
             Assert.Empty(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }));
@@ -483,6 +491,12 @@ namespace VALNEVIK.Huxley.Tests
                 ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = summaries.Select(s => s.BusinessObject).ToList();
             };
             Assert.Contains(Save(context, fill), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange && m.PropertyName == "BillInDollar");
+            // Going on past the message, the save stops with the findings and bills nothing.
+            var goOn = Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice);
+            goOn.SetContainerContents += args => fill((ITimeBillingInvoiceContainer)args.Container);
+            goOn.ProcessValidationMessages += args => args.Proceed = true;
+            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused invoice is reported saved.");
+            Assert.Equal(new[] { "BillInDollar " + (int)StandIn.RuleCode.OutOfRange }, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details);
 
             summaries[1].BillInDollar = 60m;
             Assert.Empty(Save(context, fill));

@@ -96,10 +96,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(ITimeBillingInvoiceContainer container, ref IActivitySlipTransaction activitySlipTransaction)
         {
-            if (Validate(container).Any(r => r.Severity == Severity.Error))
-            {
-                throw new InvalidOperationException("The invoice breaks its rules; nothing was billed.");
-            }
+            StopOnError(Validate(container));
             activitySlipTransaction = Bill(container);
         }
 

@@ -15,8 +15,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// An employee's timesheet entries between two dates. Saving checks that each entry has an
     /// hourly wages category and between 0 and 24 hours, stores entries with hours, drops stored
     /// ones cleared to 0, and reports whether any of them was already paid, and whether all
-    /// their hours were. The entry wrapper maps no properties, so the results are for the entry
-    /// as a whole.
+    /// their hours were. The results name the entry's category and hours, the fields the entry
+    /// wrapper shows.
     /// </summary>
     public class TimesheetEntryContainerService : StandInService, ITimesheetEntryContainerService
     {
@@ -68,10 +68,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(ITimesheetEntryContainer container, out bool isPaidToEmployee, out bool isHoursPaid)
         {
-            if (Validate(container).Any(r => r.Severity == Severity.Error))
-            {
-                throw new InvalidOperationException("A timesheet entry breaks its rules; none was saved.");
-            }
+            StopOnError(Validate(container));
             Save(container, out isPaidToEmployee, out isHoursPaid);
         }
 
@@ -82,11 +79,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 if (entry.HourlyWagesPayrollCategoryId <= 0)
                 {
-                    results.Add(ValidationFinding.Error(entry, null, RuleCode.Required));
+                    results.Add(ValidationFinding.Error(entry, nameof(ITimesheetEntry.HourlyWagesPayrollCategoryId), RuleCode.Required));
                 }
                 if (entry.Hours < 0 || entry.Hours > 24)
                 {
-                    results.Add(ValidationFinding.Error(entry, null, RuleCode.OutOfRange));
+                    results.Add(ValidationFinding.Error(entry, nameof(ITimesheetEntry.Hours), RuleCode.OutOfRange));
                 }
             }
             return results;
