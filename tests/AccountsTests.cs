@@ -279,6 +279,13 @@ namespace VALNEVIK.Huxley.Tests
                 var consolidated = Facade(context, new UITaxCode(context.GetNewContainerObject().TaxCode), null);
                 consolidated.Code = "GW";
                 consolidated.CodeType = TaxCodeType.Consolidated;
+                // A consolidated code with no codes in it is refused on its codes.
+                var successes = 0;
+                context.ProcessContainerSuccess += args => successes++;
+                var refused = JobsTests.Save(context, c => ((TaxCodeContainer)c).TaxCode = consolidated.BusinessObject).Single();
+                Assert.Equal((nameof(UITaxCode), "Children", (int)RuleCode.Required), (refused.UIObject.GetType().Name, refused.PropertyName, refused.PrimaryCode));
+                Assert.Equal(0, successes);
+                Assert.DoesNotContain(((TaxCodeListContext)companyFile.GetNewContext(UIViewType.TaxCodeList)).GetContainerObject().TaxCodes, t => t.Code == "GW");
                 foreach (var child in new[] { "GST", "WET" })
                 {
                     consolidated.Children.AddNew().TaxCode = new UITaxCode(codes.Single(t => t.Code == child));

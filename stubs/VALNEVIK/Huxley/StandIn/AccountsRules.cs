@@ -11,7 +11,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The business rules of the accounts, tax, category, currency, journal and BAS records:
-    /// required fields, unique codes, rates in range and a journal whose debits equal its credits.
+    /// required fields, unique codes, rates in range, a consolidated tax code with codes in it and a
+    /// journal whose debits equal its credits.
     /// </summary>
     public static class AccountsRules
     {
@@ -34,6 +35,10 @@ namespace VALNEVIK.Huxley.StandIn
                 if (taxCode.Rate < 0 || taxCode.Rate > 100)
                 {
                     results.Add(ValidationFinding.Error(taxCode, nameof(ITaxCode.Rate), RuleCode.OutOfRange));
+                }
+                if (taxCode.CodeType == TaxCodeType.Consolidated && !(taxCode.Children?.Any() ?? false))
+                {
+                    results.Add(ValidationFinding.Error(taxCode, nameof(ITaxCode.Children), RuleCode.Required));
                 }
             }
             else if (record is ICategory category)

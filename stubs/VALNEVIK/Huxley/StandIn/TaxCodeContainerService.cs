@@ -16,11 +16,16 @@ namespace VALNEVIK.Huxley.StandIn
         {
         }
 
+        /// <summary>
+        /// A new code is a GST code until the user picks another type: a consolidated one (the
+        /// first type) needs the codes it is made of.
+        /// </summary>
         protected override ITaxCodeContainer Load(int? id)
         {
             return new TaxCodeContainer
             {
-                TaxCode = id.HasValue && id.Value != 0 ? Data.Get<ITaxCode>(SetType.TaxCodeSet, id.Value) : Record.Create<ITaxCode>(),
+                TaxCode = id.HasValue && id.Value != 0 ? Data.Get<ITaxCode>(SetType.TaxCodeSet, id.Value)
+                    : Record.Create<ITaxCode>(new Dictionary<string, object> { { nameof(ITaxCode.CodeType), TaxCodeType.Gst } }),
             };
         }
 
