@@ -152,6 +152,9 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 15, 100 }, progress);
 
             Assert.Throws<UnauthorizedAccessException>(() => restore.RestoreManager.Restore(info, zip, "wrong"));
+            // Through the library server a wrong password is refused the same way.
+            var network = new RestoreInfo { IsLocalAccessMode = false, ServerAddress = "office", FolderPath = folder, BackupFileName = info.BackupFileName, RestoreFileName = info.RestoreFileName };
+            Assert.Throws<UnauthorizedAccessException>(() => restore.RestoreManager.Restore(network, zip, "wrong"));
             Assert.Throws<ArgumentException>(() => restore.RestoreManager.Restore(info, Path.Combine(folder, "missing.zip"), "secret"));
             Assert.Throws<ArgumentNullException>(() => restore.RestoreManager.Restore(null, zip, "secret"));
             Assert.False(File.Exists(Path.Combine(folder, "Other.myox")));

@@ -51,8 +51,17 @@ namespace VALNEVIK.Huxley.StandIn
             using (var zipFile = new ZipFile(Path.Combine(Share("Restores"), restorationFileName)) { Password = password })
             {
                 var entry = zipFile.GetEntry(backupFileName) ?? throw new FileNotFoundException(backupFileName + " is not in the backup", backupFileName);
+                Stream input;
+                try
+                {
+                    input = zipFile.GetInputStream(entry);
+                }
+                catch (ZipException ex) when (entry.IsCrypted)
+                {
+                    throw new UnauthorizedAccessException("The password does not open the archive.", ex);
+                }
                 Directory.CreateDirectory(folderPath);
-                using (var input = zipFile.GetInputStream(entry))
+                using (input)
                 using (var output = File.Create(Path.Combine(folderPath, restoreFileName)))
                 {
                     input.CopyTo(output);
