@@ -118,11 +118,19 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((IBankFeedsRuleContainer)args.Container).BankFeedRule = rule.BusinessObject;
             UIProcessValidationMessageArgs refused = null;
             context.ProcessValidationMessages += args => { refused = args; args.Proceed = true; };
-            context.ProcessContainerObject();
+            var successes = 0;
+            context.ProcessContainerSuccess += args => successes++;
+            Assert.Throws<API.Core.HuxleyApplicationException>(() => context.ProcessContainerObject());
 
             Assert.Equal(new[] { "Name" }, refused.ValidationMessages.Select(m => m.PropertyName));
+            Assert.Equal(0, successes);
             var list = (BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList);
             Assert.Empty(list.GetContainerObject().BankFeedRules);
+
+            rule.Name = "Coffee";
+            context.ProcessContainerObject();
+            Assert.Equal(1, successes);
+            Assert.Equal("Coffee", ((BankFeedsRuleListContext)companyFile.GetNewContext(UIViewType.BankFeedsRuleList)).GetContainerObject().BankFeedRules.Single().Name);
         }
 
         private static UIAccount Account(IUIContext context, int id)
@@ -643,6 +651,52 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("0000008000", records[2].Substring(20, 10));
             Assert.Equal("000001", records[2].Substring(74, 6));
 
+            var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
+        }
+
+        [Fact]
+        public void ABillPaymentGroupedWithElectronicPaymentsIsSentFromTheBankAccountChosen()
+        {
+            var companyFile = Start.SignIn("ElectronicBill");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            // A bill of 55.00 and 5.50 of GST, paid in full from the electronic clearing account.
+            PurchasesTests.SaveBill(companyFile, supplier, 55m);
+            var clearing = AccountId(companyFile, "Electronic Clearing Account");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(paying.GetNewPayBillContainerObject(clearing).PayBill);
+            payment.SetContext(paying);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            payment.GroupWithElectronicPayments = true;
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 60.50m;
+            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            paying.ProcessValidationMessages += args => args.Proceed = false;
+            paying.ProcessContainerObject();
+            Assert.Equal(-60.50m, Balance(companyFile, clearing));
+
+            var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var container = context.GetNewContainerObject();
+            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Single();
+            Assert.Equal((60.50m, "Acme Supplies", "Pay bills"), (waiting.Amount, waiting.Name, waiting.PaymentTypeText));
+            var line = context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+            {
+                System.Tuple.Create(VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes.SupplierPayment, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount),
+            }).Values.Single();
+            container.CashPayment.Lines.Add(line);
+            container.CashPayment.AccountId = cheque;
+            context.SetContainerContents += args =>
+            {
+                ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
+                ((IPrepareElectronicPaymentsContainer)args.Container).SaveBankFile = true;
+            };
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            context.ProcessContainerObject();
+
+            // The payment leaves the clearing account for the cheque account, a line of the bank file.
+            Assert.Equal(new[] { 0m, -60.50m }, new[] { clearing, cheque }.Select(id => Balance(companyFile, id)));
+            var record = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries).Single();
+            Assert.EndsWith(",60.50", record);
             var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
         }

@@ -260,6 +260,36 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Open<JobReimburseContext>(companyFile, UIViewType.JobReimburse).GetContainerObject(job.Id, 0).JobReimburseSummaries);
         }
 
+        /// <summary>
+        /// By hand: 20 hours at $30 on the job's wage line are 600.00 of the job's expenses (the linked
+        /// Wages &amp; Salaries), net -600.00, as a bill line on the job would be; the pay's reversal
+        /// takes them off again.
+        /// </summary>
+        [Fact]
+        public void WagesPaidOnAJobCountInItsBalancesUntilThePayIsReversed()
+        {
+            var companyFile = Start.SignIn("JobWages");
+            var job = NewJob(companyFile, "700", "Fitout", false);
+            var employeeId = PayRunTests.Employee(companyFile, "Fitter", "fitter@example.com");
+            var context = Open<ProcessPayrollContext>(companyFile, UIViewType.ProcessPayroll);
+            var loaded = context.GetContainerObjectByFilter(PayRunTests.Weekly(employeeId));
+            var wages = loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single();
+            wages.Hours = 20m;
+            wages.JobAllocationList.Add(StandIn.Record.Create<IEmployeePaymentEventFinancialLineJobAllocation>(new Dictionary<string, object> { { "JobId", job.Id }, { "Amount", 600m } }));
+            Assert.Empty(PayRunTests.Save(context, c => { c.Filter = loaded.Filter; c.EmployeePayments = loaded.EmployeePayments; }));
+
+            decimal[] Balances()
+            {
+                var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
+                return new[] { summary.CurrentBalanceExpenses, summary.NetProfitLoss };
+            }
+            Assert.Equal(new[] { 600m, -600m }, Balances());
+            var payEmployee = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee);
+            var reversal = payEmployee.GetReversalContainerObject(context.ProcessPayrollResultContainer.EmployeePaymentEventIds.Single()).EmployeePaymentEvent;
+            Assert.Empty(PayRunTests.Save(payEmployee, c => c.EmployeePaymentEvent = reversal));
+            Assert.Equal(new[] { 0m, 0m }, Balances());
+        }
+
         [Fact]
         public void AnItemSoldOnAJobCountsItsSaleAndItsCostInTheJobsBalances()
         {
@@ -450,8 +480,16 @@ namespace VALNEVIK.Huxley.Tests
             entry.EmployeeId = 5;
             entry.Date = new DateTime(2026, 9, 8);
             entry.HourlyWagesPayrollCategoryId = 1;
-            entry.Hours = 25m;
-            Assert.Contains(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange);
+            entry.Hours = 26m;
+            var refused = Assert.Single(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }));
+            Assert.Equal((nameof(UITimesheetEntry), "Hours", (int)StandIn.RuleCode.OutOfRange), (refused.UIObject.GetType().Name, refused.PropertyName, refused.PrimaryCode));
+            // Going on past the message, the save stops with the findings and reports no success.
+            var goOn = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry);
+            goOn.SetContainerContents += args => ((TimesheetEntryContainer)args.Container).TimesheetEntries = new[] { entry.BusinessObject };
+            goOn.ProcessValidationMessages += args => args.Proceed = true;
+            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused timesheet is reported saved.");
+            Assert.Equal(new[] { "Hours " + (int)StandIn.RuleCode.OutOfRange }, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details);
+            Assert.Empty(Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry).GetTimesheetContainer(5, new DateTime(2026, 9, 7), new DateTime(2026, 9, 13)).TimesheetEntries);
 
             entry.Hours = 7.5m;
             Assert.Empty(Save(context, c => ((TimesheetEntryContainer)c).TimesheetEntries = new[] { entry.BusinessObject }));
@@ -483,6 +521,12 @@ namespace VALNEVIK.Huxley.Tests
                 ((TimeBillingInvoiceContainer)c).ActivitySlipSummaries = summaries.Select(s => s.BusinessObject).ToList();
             };
             Assert.Contains(Save(context, fill), m => m.PrimaryCode == (int)StandIn.RuleCode.OutOfRange && m.PropertyName == "BillInDollar");
+            // Going on past the message, the save stops with the findings and bills nothing.
+            var goOn = Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice);
+            goOn.SetContainerContents += args => fill((ITimeBillingInvoiceContainer)args.Container);
+            goOn.ProcessValidationMessages += args => args.Proceed = true;
+            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused invoice is reported saved.");
+            Assert.Equal(new[] { "BillInDollar " + (int)StandIn.RuleCode.OutOfRange }, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details);
 
             summaries[1].BillInDollar = 60m;
             Assert.Empty(Save(context, fill));

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -87,6 +88,28 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ANewUserWithABlankOrTakenNameIsRefusedOnTheNameAndNotStored()
+        {
+            var companyFile = Start.SignIn("UserNames");
+            var context = (UserLoginContext)companyFile.GetNewContext(UIViewType.UserLogin);
+            var blank = Assert.Throws<HuxleyApplicationException>(() => context.CreateNewUserForMydot(" ", "secret", "blank@bayside.example"));
+            Assert.Equal(new[] { "UserName " + (int)RuleCode.Required }, blank.Details);
+            var taken = Assert.Throws<HuxleyApplicationException>(() => context.CreateNewUserForMydot("administrator", "secret", "admin@bayside.example"));
+            Assert.Equal(new[] { "UserName " + (int)RuleCode.NotUnique }, taken.Details);
+            Assert.Equal("Ines", context.CreateNewUserForMydot("Ines", "pa55", "ines@bayside.example"));
+            context.Logout();
+
+            // Neither refused user was stored: no one signs in as them, and the administrator
+            // still signs in with the empty password.
+            var login = (UserLoginContext)companyFile.GetNewContext(UIViewType.UserLogin);
+            Assert.False(login.Login(" ", "secret"));
+            Assert.False(login.LoginAsMydotUsername("blank@bayside.example"));
+            Assert.False(login.LoginAsMydotUsername("admin@bayside.example"));
+            Assert.True(login.Login("Administrator", string.Empty));
+            Assert.True(login.Login("Ines", "pa55"));
+        }
+
+        [Fact]
         public void TheLoaderFillsTheCachesAfterSignInAndNoLoadThrowsOnceItHasEnded()
         {
             var companyFile = Start.SignIn("Loader");
@@ -168,7 +191,7 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesSupplier " + 55m.ToString("C2"),
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
-                "AccountList 26",
+                "AccountList 27",
                 "BalancesAccount cheque -1384.80 purchases 486.36",
                 "SalesRegister 110",
                 "PurchaseRegister 55",
