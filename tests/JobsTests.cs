@@ -178,6 +178,12 @@ namespace VALNEVIK.Huxley.Tests
 
             var messages = Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject);
             Assert.Equal(new[] { "JobNumber", "ParentJob", "PercentCompleted" }, messages.Select(m => m.PropertyName).OrderBy(n => n));
+            // Going on past the messages, the save stops with the findings and reports no success.
+            var goOn = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
+            goOn.SetContainerContents += args => ((JobDetailContainer)args.Container).Job = job.BusinessObject;
+            goOn.ProcessValidationMessages += args => args.Proceed = true;
+            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused job is reported saved.");
+            Assert.Equal(3, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details.Length);
             Assert.Single(Open<JobListContext>(companyFile, UIViewType.JobList).GetContainerObject().Jobs);
         }
 

@@ -80,10 +80,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IActivityDetailContainer container)
         {
-            if (Activities.Validate(container.Activity).Any(r => r.Severity == Severity.Error))
-            {
-                throw new InvalidOperationException("The activity breaks its rules and was not saved.");
-            }
+            StopOnError(Activities.Validate(container.Activity));
             Save(container.Activity);
         }
 

@@ -49,10 +49,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IActivitySlipContainer container)
         {
-            if (Slips.Validate(container.ActivitySlip).Any(r => r.Severity == Severity.Error))
-            {
-                throw new InvalidOperationException("The activity slip breaks its rules and was not saved.");
-            }
+            StopOnError(Slips.Validate(container.ActivitySlip));
             Slips.Save(container.ActivitySlip);
         }
     }

@@ -60,10 +60,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IJobDetailContainer container)
         {
-            if (Jobs.Validate(container.Job).Any(r => r.Severity == Severity.Error))
-            {
-                throw new InvalidOperationException("The job breaks its rules and was not saved.");
-            }
+            StopOnError(Jobs.Validate(container.Job));
             Save(container.Job);
         }
 

@@ -65,10 +65,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public void ProcessContainer(IMultipleActivitySlipContainer container)
         {
-            if (Validate(container).Any(r => r.Severity == Severity.Error))
-            {
-                throw new InvalidOperationException("An activity slip breaks its rules; none was saved.");
-            }
+            StopOnError(Validate(container));
             Save(container);
         }
 
