@@ -606,8 +606,22 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("Electronic");
             var cheque = AccountId(companyFile, "Cheque Account");
-            Enter(companyFile, true, cheque, "Purchases", 80, electronic: true);
+            var clearing = AccountId(companyFile, "Electronic Clearing Account");
+            Enter(companyFile, true, clearing, "Purchases", 80, electronic: true);
             Enter(companyFile, true, cheque, "Freight Paid", 30);
+            // A bill of 55.00 and 5.50 of GST, paid in full from the electronic clearing account.
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
+            PurchasesTests.SaveBill(companyFile, supplier, 55m);
+            var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            var payment = new UIPayBillEvent(paying.GetNewPayBillContainerObject(clearing).PayBill);
+            payment.SetContext(paying);
+            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            payment.GroupWithElectronicPayments = true;
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 60.50m;
+            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            paying.ProcessValidationMessages += args => args.Proceed = false;
+            paying.ProcessContainerObject();
+            Assert.Equal(-140.50m, Balance(companyFile, clearing));
             // The cheque account is set up as a bank account that creates bank files.
             using (var accounts = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
             {
@@ -622,14 +636,14 @@ namespace VALNEVIK.Huxley.Tests
 
             var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             var container = context.GetNewContainerObject();
-            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Single();
-            Assert.Equal(80, waiting.Amount);
-            waiting.RemittanceCheckState = true;
-            var line = context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).ToList();
+            Assert.Equal(new[] { 80m, 60.50m }, waiting.Select(w => w.Amount));
+            Assert.Equal(("Acme Supplies", "Pay bills"), (waiting[1].Name, waiting[1].PaymentTypeText));
+            waiting[0].RemittanceCheckState = true;
+            foreach (var line in context.GetNewLinesBySelectedIds(waiting.Select(w => System.Tuple.Create(w.BusinessObject.ElectronicPaymentType, w.BusinessObject.Id, w.CardId, w.Amount)).ToList()).Values)
             {
-                System.Tuple.Create(VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes.SpendMoney, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount),
-            }).Values.Single();
-            container.CashPayment.Lines.Add(line);
+                container.CashPayment.Lines.Add(line);
+            }
             container.CashPayment.AccountId = cheque;
             // The file is made in the format offered for the account.
             var format = ((IServiceCreator)context).CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment)
@@ -641,62 +655,17 @@ namespace VALNEVIK.Huxley.Tests
                 ((IPrepareElectronicPaymentsContainer)args.Container).SaveBankFile = true;
             };
             context.ProcessContainerObject();
-            // A descriptive record, one detail record of 80.00 in cents, and the file total.
+            // The payments leave the clearing account for the cheque account. A descriptive record,
+            // a detail record of each payment in cents, and the file total.
+            Assert.Equal(new[] { 0m, -170.50m }, new[] { clearing, cheque }.Select(id => Balance(companyFile, id)));
             var records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries);
             Assert.All(records, r => Assert.Equal(120, r.Length));
-            Assert.Equal(new[] { '0', '1', '7' }, records.Select(r => r[0]));
+            Assert.Equal(new[] { '0', '1', '1', '7' }, records.Select(r => r[0]));
             Assert.Equal("CBA", records[0].Substring(20, 3));
             Assert.Equal("301500", records[0].Substring(56, 6));
-            Assert.Equal("0000008000", records[1].Substring(20, 10));
-            Assert.Equal("0000008000", records[2].Substring(20, 10));
-            Assert.Equal("000001", records[2].Substring(74, 6));
+            Assert.Equal(new[] { "0000008000", "0000006050", "0000014050" }, records.Skip(1).Select(r => r.Substring(20, 10)));
+            Assert.Equal("000002", records[3].Substring(74, 6));
 
-            var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
-            Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
-        }
-
-        [Fact]
-        public void ABillPaymentGroupedWithElectronicPaymentsIsSentFromTheBankAccountChosen()
-        {
-            var companyFile = Start.SignIn("ElectronicBill");
-            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
-            // A bill of 55.00 and 5.50 of GST, paid in full from the electronic clearing account.
-            PurchasesTests.SaveBill(companyFile, supplier, 55m);
-            var clearing = AccountId(companyFile, "Electronic Clearing Account");
-            var cheque = AccountId(companyFile, "Cheque Account");
-            var paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            var payment = new UIPayBillEvent(paying.GetNewPayBillContainerObject(clearing).PayBill);
-            payment.SetContext(paying);
-            payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(supplier);
-            payment.GroupWithElectronicPayments = true;
-            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 60.50m;
-            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
-            paying.ProcessValidationMessages += args => args.Proceed = false;
-            paying.ProcessContainerObject();
-            Assert.Equal(-60.50m, Balance(companyFile, clearing));
-
-            var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
-            var container = context.GetNewContainerObject();
-            var waiting = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Single();
-            Assert.Equal((60.50m, "Acme Supplies", "Pay bills"), (waiting.Amount, waiting.Name, waiting.PaymentTypeText));
-            var line = context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
-            {
-                System.Tuple.Create(VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes.SupplierPayment, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount),
-            }).Values.Single();
-            container.CashPayment.Lines.Add(line);
-            container.CashPayment.AccountId = cheque;
-            context.SetContainerContents += args =>
-            {
-                ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = container.CashPayment;
-                ((IPrepareElectronicPaymentsContainer)args.Container).SaveBankFile = true;
-            };
-            context.ProcessValidationMessages += args => args.Proceed = false;
-            context.ProcessContainerObject();
-
-            // The payment leaves the clearing account for the cheque account, a line of the bank file.
-            Assert.Equal(new[] { 0m, -60.50m }, new[] { clearing, cheque }.Select(id => Balance(companyFile, id)));
-            var record = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries).Single();
-            Assert.EndsWith(",60.50", record);
             var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
         }

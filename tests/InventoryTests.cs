@@ -125,6 +125,12 @@ namespace VALNEVIK.Huxley.Tests
             context.ProcessContainerObject();
             Assert.Equal(Severity.Warning, messages.Single().Severity);
             Assert.Equal(-2d, LoadItem(companyFile, itemId).OnHand);
+            // Below 0 on hand, at -8.00, the adjustment for the counted item offers the cost a sale
+            // takes: 4.00 each.
+            var recount = (AdjustInventoryContext)companyFile.GetNewContext(UIViewType.AdjustInventory);
+            var offered = new UIInventoryAdjustmentEvent(recount.GetCompositeObjectNewContainer(new[] { itemId }).InventoryAdjustmentEvent);
+            offered.SetContext(recount);
+            Assert.Equal(4m, offered.Lines.Single().UnitAmount);
 
             // The reversal takes the adjustment back.
             var reversalContext = (AdjustInventoryContext)companyFile.GetNewContext(UIViewType.AdjustInventory);

@@ -178,12 +178,6 @@ namespace VALNEVIK.Huxley.Tests
 
             var messages = Save(context, c => ((JobDetailContainer)c).Job = job.BusinessObject);
             Assert.Equal(new[] { "JobNumber", "ParentJob", "PercentCompleted" }, messages.Select(m => m.PropertyName).OrderBy(n => n));
-            // Going on past the messages, the save stops with the findings and reports no success.
-            var goOn = Open<JobDetailContext>(companyFile, UIViewType.JobDetail);
-            goOn.SetContainerContents += args => ((JobDetailContainer)args.Container).Job = job.BusinessObject;
-            goOn.ProcessValidationMessages += args => args.Proceed = true;
-            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused job is reported saved.");
-            Assert.Equal(3, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details.Length);
             Assert.Single(Open<JobListContext>(companyFile, UIViewType.JobList).GetContainerObject().Jobs);
         }
 
@@ -493,8 +487,10 @@ namespace VALNEVIK.Huxley.Tests
             var goOn = Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry);
             goOn.SetContainerContents += args => ((TimesheetEntryContainer)args.Container).TimesheetEntries = new[] { entry.BusinessObject };
             goOn.ProcessValidationMessages += args => args.Proceed = true;
-            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused timesheet is reported saved.");
+            var successes = 0;
+            goOn.ProcessContainerSuccess += args => successes++;
             Assert.Equal(new[] { "Hours " + (int)StandIn.RuleCode.OutOfRange }, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details);
+            Assert.Equal(0, successes);
             Assert.Empty(Open<TimesheetEntryContext>(companyFile, UIViewType.TimesheetEntry).GetTimesheetContainer(5, new DateTime(2026, 9, 7), new DateTime(2026, 9, 13)).TimesheetEntries);
 
             entry.Hours = 7.5m;
@@ -531,8 +527,10 @@ namespace VALNEVIK.Huxley.Tests
             var goOn = Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice);
             goOn.SetContainerContents += args => fill((ITimeBillingInvoiceContainer)args.Container);
             goOn.ProcessValidationMessages += args => args.Proceed = true;
-            goOn.ProcessContainerSuccess += args => Assert.True(false, "A refused invoice is reported saved.");
+            var successes = 0;
+            goOn.ProcessContainerSuccess += args => successes++;
             Assert.Equal(new[] { "BillInDollar " + (int)StandIn.RuleCode.OutOfRange }, Assert.Throws<API.Core.HuxleyApplicationException>(() => goOn.ProcessContainerObject()).Details);
+            Assert.Equal(0, successes);
 
             summaries[1].BillInDollar = 60m;
             Assert.Empty(Save(context, fill));

@@ -537,7 +537,7 @@ namespace VALNEVIK.Huxley.Tests
             var supplier = Supplier(companyFile, "Acme Supplies");
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var bill = NewBill(companyFile, context, supplier);
-            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, context, "USD");
+            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, "USD");
             bill.CurrencyExchangeRate = 0.64m;
             bill.Lines.AddNew();
             var line = (UIPurchaseEventLine)bill.Lines.Last();

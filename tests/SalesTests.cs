@@ -322,12 +322,14 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         /// <summary>
-        /// The foreign currency of the code, from the company file's cached currencies.
+        /// The foreign currency of the code, from the currency list screen, so none is cached.
         /// </summary>
-        internal static int CurrencyId(IUICompanyFile companyFile, IUIContext context, string code)
+        internal static int CurrencyId(IUICompanyFile companyFile, string code)
         {
-            companyFile.RefreshCache(new[] { SetType.CurrencySetSet });
-            return context.GetCachedItemMap<ICurrency>().Values.Single(c => c.Code == code).Id;
+            using (var currencies = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
+            {
+                return currencies.GetContainerObject().Currencies.Single(c => c.Code == code).Id;
+            }
         }
 
         [Fact]
@@ -337,7 +339,7 @@ namespace VALNEVIK.Huxley.Tests
             var customer = Customer(companyFile, "Harbour Traders");
             var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             var invoice = NewInvoice(companyFile, context, customer);
-            invoice.ForeignCurrencyId = CurrencyId(companyFile, context, "USD");
+            invoice.ForeignCurrencyId = CurrencyId(companyFile, "USD");
             invoice.CurrencyExchangeRate = 0.64m;
             invoice.Lines.AddNew();
             var line = (UISaleEventLine)invoice.Lines.Last();
@@ -355,6 +357,19 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(713.00m, saved.Amount.Value);
             Assert.Equal(456.32m, saved.AmountForeign);
             Assert.Equal(456.32m, saved.BalanceDueForeign);
+            Assert.Equal("Total Amount (USD):", saved.TotalAmountLabel);
+            // The sale's own amount, finding USD through the currency service, shows its USD figure
+            // in a culture of USD, not the user's.
+            var userCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                Assert.Equal("$456.32", ((UISummaryAmount)saved.Amount).GetProjectedAmount(saved.AmountForeign.Value).ToString("C", null));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = userCulture;
+            }
 
             // A payment in USD lists the invoice at what it owes in USD; 200.00 USD (312.50 here)
             // applied to it leaves 256.32 USD owing.
@@ -370,34 +385,6 @@ namespace VALNEVIK.Huxley.Tests
             paying.ProcessContainerObject();
             Assert.Equal(256.32m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
             Assert.Equal(256.32m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
-        }
-
-        [Fact]
-        public void AForeignAmountOnASaleShowsInItsCurrencysCultureNotTheUsers()
-        {
-            var companyFile = Start.SignIn("ForeignAmount");
-            int usd;
-            using (var currencies = (CurrencyListContext)companyFile.GetNewContext(UIViewType.CurrencyList))
-            {
-                usd = currencies.GetContainerObject().Currencies.Single(c => c.Code == "USD").Id;
-            }
-            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            var invoice = NewInvoice(companyFile, context, 0);
-            invoice.ForeignCurrencyId = usd;
-            invoice.CurrencyExchangeRate = 0.65m;
-
-            // With no currency cached, the sale finds USD through the currency service.
-            var amount = new UISummaryAmount(context, invoice.ForeignCurrencyId, invoice.CurrencyExchangeRate, 1234.50m);
-            var userCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
-            try
-            {
-                Assert.Equal("$1,234.50", amount.ToString("C", null));
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = userCulture;
-            }
         }
 
         [Fact]

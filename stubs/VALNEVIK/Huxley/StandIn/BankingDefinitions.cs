@@ -17,10 +17,11 @@ namespace VALNEVIK.Huxley.StandIn
         public static void Register()
         {
             // A payment's or receipt's amount is the sum of its lines' net amounts (a pay's is its
-            // net pay, without the employer's super; one listed with its tax, its total); a
-            // transfer holds the amount set on it.
+            // net pay, without the employer's super; one listed with its tax, its total; a sale's
+            // as its sales definition gives it); a transfer holds the amount set on it.
             Record.Define<IBaseTransferEvent>("Amount", (transfer, arguments) =>
-                transfer is IEmployeePaymentEvent pay ? BankingEvents.Amount(pay.NetPay)
+                transfer is ISaleEvent sale ? sale.Amount
+                : transfer is IEmployeePaymentEvent pay ? BankingEvents.Amount(pay.NetPay)
                 : Record.Get<bool>(transfer, "IsListedWithTax") ? BankingEvents.Amount(PurchaseEvents.TotalAmount(transfer))
                 : Record.Values(transfer).TryGetValue("Lines", out var lines) && lines is IEnumerable list
                     ? BankingEvents.Amount(list.OfType<object>().Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m))

@@ -66,10 +66,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 foreach (var line in sale.Lines.OfType<ISaleEventItemLine>().Where(l => l.ItemId.HasValue && l.UnitCount != 0m))
                 {
-                    var before = movements.Where(m => m.ItemId == line.ItemId.Value && (m.Date.Date < sale.DateOccurred.Date || m.Date.Date == sale.DateOccurred.Date && m.Entered < RowVersion.Entered(sale))).ToList();
-                    var onHand = before.Sum(m => m.Quantity);
-                    var last = before.Where(m => m.Quantity > 0m).OrderBy(m => m.Date.Date).ThenBy(m => m.Entered).LastOrDefault();
-                    var cost = onHand != 0m ? before.Sum(m => m.Value) / onHand : last != null ? last.Value / last.Quantity : 0m;
+                    var cost = UnitCost(movements.Where(m => m.ItemId == line.ItemId.Value && (m.Date.Date < sale.DateOccurred.Date || m.Date.Date == sale.DateOccurred.Date && m.Entered < RowVersion.Entered(sale))).ToList());
                     movements.Add(Make(sale, sale.Id, sale.EventId, sale.DateOccurred, sale.Memo, InventorySourceType.Sale,
                         line.ItemId.Value, line.LocationId, -line.UnitCount, -Math.Round(line.UnitCount * cost, 2, MidpointRounding.AwayFromZero), line.JobId));
                 }
@@ -108,12 +105,22 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// The cost of one unit on hand (the value over the quantity); 0 with nothing on hand.
+        /// The cost of one unit on hand, the cost a sale now takes.
         /// </summary>
         public static decimal AverageCost(CompanyFileData data, int itemId)
         {
-            var onHand = OnHand(data, itemId);
-            return onHand > 0 ? Value(data, itemId) / onHand : 0m;
+            return UnitCost(Movements(data).Where(m => m.ItemId == itemId).ToList());
+        }
+
+        /// <summary>
+        /// The value over the quantity of the movements (also when that is below 0); with none on
+        /// hand, the cost of what last came in; 0 with nothing ever in.
+        /// </summary>
+        private static decimal UnitCost(List<InventoryMovement> movements)
+        {
+            var onHand = movements.Sum(m => m.Quantity);
+            var last = movements.Where(m => m.Quantity > 0m).OrderBy(m => m.Date.Date).ThenBy(m => m.Entered).LastOrDefault();
+            return onHand != 0m ? movements.Sum(m => m.Value) / onHand : last != null ? last.Value / last.Quantity : 0m;
         }
 
         public static int? PrimaryLocationId(CompanyFileData data)

@@ -8,15 +8,20 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The computed members of sales: the amount is the sum of the lines' net amounts and the tax
-    /// the sum of their tax; an invoice is open while it is not fully paid and falls due by its
-    /// terms.
+    /// The computed members of sales: the amount is the sum of the lines' net amounts, with the
+    /// sale's currency and rate, and the tax the sum of their tax; an invoice is open while it is
+    /// not fully paid and falls due by its terms.
     /// </summary>
     public static class SalesDefinitions
     {
         public static void Register()
         {
-            Record.Define<ISaleEvent>("Amount", (sale, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(sale)));
+            Record.Define<ISaleEvent>("Amount", (sale, arguments) => Record.Create<IMutableAmount>(new Dictionary<string, object>
+            {
+                { nameof(IAmount.Value), PurchaseEvents.NetAmount(sale) },
+                { nameof(IAmount.ForeignCurrencyId), sale.ForeignCurrencyId },
+                { nameof(IAmount.CurrencyExchangeRate), sale.CurrencyExchangeRate },
+            }));
             Record.Define<ISaleEvent>("EffectiveTaxAmount", (sale, arguments) => BankingEvents.Amount(PurchaseEvents.TotalAmount(sale) - PurchaseEvents.NetAmount(sale)));
             Record.Define<ISaleEvent>("IsOpen", (sale, arguments) => PurchaseEvents.BalanceDue(sale) != 0m);
             Record.Define<ISaleEvent>("IsOverpaid", (sale, arguments) => PurchaseEvents.BalanceDue(sale) < 0m);
