@@ -10,15 +10,21 @@ using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Enums.Payroll;
+using VALNEVIK.Huxley.API.Services.Banking;
+using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.PayrollAU;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Framework.Exception;
 using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Context.ARLive;
+using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
+using VALNEVIK.Huxley.UI.Model.Facades.Banking;
+using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
@@ -505,6 +511,91 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 144m }, Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities.Select(l => l.Amount.Value));
             ReversePay(companyFile, payId);
             Assert.Empty(Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities);
+        }
+
+        /// <summary>
+        /// Opens the employee's card on the card screen, lets the caller edit the card and its
+        /// payroll details through their facades, and saves both.
+        /// </summary>
+        private static void EditCard(IUICompanyFile companyFile, int employeeId, Action<UIEmployee, UIEmployeePayrollDetails> edit)
+        {
+            using (var context = Open<CardContext>(companyFile, UIViewType.Card))
+            {
+                var card = new UIEmployee((IEmployee)context.GetContainerObjectByType(CardType.Employee, employeeId).Card);
+                card.SetContext(context);
+                card.SetValidator(context.CreateService<ICardService>());
+                var details = new UIEmployeePayrollDetails(context.GetEmployeePayrollDetails(employeeId));
+                details.SetContext(context);
+                edit(card, details);
+                Assert.Empty(Save(context, c => { ((CardContainer)c).Card = card.BusinessObject; ((CardContainer)c).EmployeePayrollDetails = details.BusinessObject; }));
+            }
+        }
+
+        /// <summary>
+        /// A card paid by electronic funds into BSB 062-000, account 12345678 (I Brennan) is paid
+        /// electronically without the banking details screen: its 798.00 waits to be sent, and the
+        /// bank file sent from the Cheque Account (082-140, 556677889) pays it into that account.
+        /// </summary>
+        [Fact]
+        public void ACardPaidElectronicallyIsSentToItsBankAccountInTheBankFile()
+        {
+            var companyFile = Start.SignIn("CardBank");
+            var employeeId = Employee(companyFile, "Brennan", "brennan@example.com");
+            EditCard(companyFile, employeeId, (card, details) =>
+            {
+                card.PaymentMethod = PayMethod.ElectronicFunds;
+                card.PayAllocation1.BankingDetails.BankNumber = "062-000";
+                card.PayAllocation1.BankingDetails.AccountNumber = "12345678";
+                card.PayAllocation1.BankingDetails.AccountName = "I Brennan";
+            });
+            var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
+            using (var accounts = Open<AccountContext>(companyFile, UIViewType.Account))
+            {
+                var account = AccountsTests.Facade(accounts, new UIAccount(accounts.GetContainerObject(cheque).Account), null);
+                account.SubType = SubAccountType.Bank;
+                account.BankingDetails.CreateBankFile = true;
+                account.BankingDetails.Bank.BankNumber = "082-140";
+                account.BankingDetails.Bank.AccountNumber = "556677889";
+                AccountsTests.Save<IAccountContainer>(accounts, c => ((AccountContainer)c).Account = account.BusinessObject);
+            }
+            var saved = (IEmployee)Open<CardContext>(companyFile, UIViewType.Card).GetContainerObjectByType(CardType.Employee, employeeId).Card;
+            var own = Open<AccountContext>(companyFile, UIViewType.Account).GetContainerObject(cheque).Account.BankingDetails.BankDetails;
+            Assert.Equal(new object[] { PayMethod.ElectronicFunds, "062-000", "12345678", "I Brennan", "082-140", "556677889" },
+                new object[] { saved.PaymentMethod, saved.PayAllocations[1].BankingDetails.BankNumber, saved.PayAllocations[1].BankingDetails.AccountNumber, saved.PayAllocations[1].BankingDetails.AccountName, own.BankNumber, own.AccountNumber });
+
+            PayRun(companyFile, employeeId, null);
+            var context = Open<PrepareElectronicPaymentsContext>(companyFile, UIViewType.PrepareElectronicPayments);
+            var container = context.GetNewContainerObject();
+            var waiting = new UIPrepareElectronicPaymentSummary(container.PrepareElectronicPaymentSummaries.Single());
+            Assert.Equal(798m, waiting.Amount);
+            container.CashPayment.Lines.Add(context.GetNewLinesBySelectedIds(new List<Tuple<ElectronicPaymentTypes, int, int, decimal>>
+                { Tuple.Create(ElectronicPaymentTypes.WagePayment, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount) }).Values.Single());
+            container.CashPayment.AccountId = cheque;
+            var format = context.CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment).Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment);
+            Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
+            // The detail record: payee's BSB, account and name, then the trace BSB and account.
+            var record = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None)[1];
+            Assert.Equal(new[] { "062-000", " 12345678", "I Brennan", "082-140", "556677889" },
+                new[] { record.Substring(1, 7), record.Substring(8, 9), record.Substring(30, 32).TrimEnd(), record.Substring(80, 7), record.Substring(87, 9) });
+        }
+
+        /// <summary>
+        /// By hand: the card's hourly line on job 800 pays 38 h x 30.00 = 1140.00 on the job; the
+        /// same pay cut to 20 h pays 600.00, all of it on the job: 1740.00 of wages, all on the job.
+        /// </summary>
+        [Fact]
+        public void TheJobOnTheCardsPayLineIsCarriedOntoThePayAndFollowsTheLine()
+        {
+            var companyFile = Start.SignIn("CardJob");
+            var job = JobsTests.NewJob(companyFile, "800", "Kitchens", false);
+            var employeeId = Employee(companyFile, "Keane", "keane@example.com");
+            EditCard(companyFile, employeeId, (card, details) => details.StandardPayList.OfType<UIEmployeePayrollDetailsHourlyLine>().Single().Job = job);
+            decimal[] Balances() => new[] { Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary.CurrentBalanceExpenses,
+                AccountsTests.Balances(companyFile, BankingTests.AccountId(companyFile, "Wages & Salaries")).Single() };
+            PayRun(companyFile, employeeId, null);
+            Assert.Equal(new[] { 1140m, 1140m }, Balances());
+            PayRun(companyFile, employeeId, 20m);
+            Assert.Equal(new[] { 1740m, 1740m }, Balances());
         }
 
         [Fact]

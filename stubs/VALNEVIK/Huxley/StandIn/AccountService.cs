@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IAccountBankDetail GetNewAccountBankDetail()
         {
-            return Record.Create<IAccountBankDetail>();
+            return Record.Create<IAccountBankDetail>(new Dictionary<string, object> { { nameof(IAccountBankDetail.BankDetails), Record.Create<IBankingDetails>() } });
         }
 
         public IEnumerable<IValidationResult> Validate(object entity)

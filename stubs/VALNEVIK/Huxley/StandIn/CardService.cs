@@ -49,7 +49,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IEmployeePayAllocation GetNewEmployeePayAllocation()
         {
-            return Record.Create<IEmployeePayAllocation>();
+            return Record.Create<IEmployeePayAllocation>(new Dictionary<string, object> { { nameof(IEmployeePayAllocation.BankingDetails), Record.Create<IBankingDetails>() } });
         }
 
         public IAddress GetNewAddress()

@@ -65,6 +65,7 @@ namespace VALNEVIK.Huxley.StandIn
         public static IEmployeePaymentEvent NewPayment(CompanyFileData data, IEmployeePayrollDetails details, FrequencyOfPay frequency, DateTime paymentDate, DateTime start, DateTime end, bool template = false)
         {
             var employeeId = EmployeeOf(details);
+            var card = data.Get<ICard>(CardService.Cards, employeeId);
             var payment = Record.Create<IEmployeePaymentEvent>(new Dictionary<string, object>
             {
                 { nameof(IEmployeePaymentEvent.CardId), (int?)employeeId },
@@ -72,7 +73,7 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IEmployeePaymentEvent.PayPeriodStart), start },
                 { nameof(IEmployeePaymentEvent.PayPeriodEnd), end },
                 { nameof(IEmployeePaymentEvent.PaymentMethod), PaymentMethodEmployee.Cheque },
-                { nameof(IEmployeePaymentEvent.Memo), "Pay; " + data.Get<ICard>(CardService.Cards, employeeId)?.Name },
+                { nameof(IEmployeePaymentEvent.Memo), "Pay; " + card?.Name },
                 { "Frequency", frequency },
                 { nameof(IEmployeePaymentTemplate.EmployeeId), employeeId },
                 { nameof(IEmployeePaymentTemplate.EmployeePaymentTemplateAllocations), new Dictionary<int, IEmployeePaymentTemplateAllocation>() },
@@ -83,18 +84,31 @@ namespace VALNEVIK.Huxley.StandIn
                 if (line != null)
                 {
                     payment.Lines.Add(line);
+                    // The standard line's job takes the whole line (Recalculate keeps it so).
+                    var jobId = Record.Get<int?>(standard, "JobId");
+                    if (jobId > 0 && line is IEmployeePaymentEventFinancialLine financial)
+                    {
+                        financial.JobAllocationList.Add(Record.Create<IEmployeePaymentTemplateFinancialLineJobAllocation>(new Dictionary<string, object> { { "JobId", jobId.Value } }));
+                    }
                 }
             }
+            // Paid as the card says, or as the payroll banking details screen stored for the employee,
+            // into the bank accounts either holds.
+            var payMethod = (card as IEmployee)?.PaymentMethod;
+            var allocations = (card as IEmployee)?.PayAllocations.ToDictionary(a => a.Key, a => (object)a.Value) ?? new Dictionary<int, object>();
             var paymentDetails = data.Find<object>(SetType.EmployeePaymentDetails, d => Record.Get<int>(d, "EmployeeId") == employeeId);
             if (paymentDetails != null)
             {
-                payment.PaymentMethod = Record.Get<PayMethod>(paymentDetails, "PayMethod") == PayMethod.ElectronicFunds ? PaymentMethodEmployee.ElectronicPayment : PaymentMethodEmployee.Cheque;
+                payMethod = Record.Get<PayMethod>(paymentDetails, "PayMethod");
+                allocations = (Record.Get<IDictionary<int, IEmployeePaymentTemplateAllocation>>(paymentDetails, "Allocations") ?? new Dictionary<int, IEmployeePaymentTemplateAllocation>()).ToDictionary(a => a.Key, a => (object)a.Value);
+            }
+            payment.PaymentMethod = payMethod == PayMethod.ElectronicFunds ? PaymentMethodEmployee.ElectronicPayment : PaymentMethodEmployee.Cheque;
+            foreach (var allocation in allocations)
+            {
+                payment.EmployeePaymentEventAllocations[allocation.Key] = Record.Project<IEmployeePaymentEventAllocation>(allocation.Value);
                 if (payment is IEmployeePaymentTemplate paymentTemplate)
                 {
-                    foreach (var allocation in Record.Get<IDictionary<int, IEmployeePaymentTemplateAllocation>>(paymentDetails, "Allocations") ?? new Dictionary<int, IEmployeePaymentTemplateAllocation>())
-                    {
-                        paymentTemplate.EmployeePaymentTemplateAllocations[allocation.Key] = allocation.Value;
-                    }
+                    paymentTemplate.EmployeePaymentTemplateAllocations[allocation.Key] = allocation.Value as IEmployeePaymentTemplateAllocation ?? Record.Project<IEmployeePaymentTemplateAllocation>(allocation.Value);
                 }
             }
             // Paid from the linked account for its payment method.
@@ -139,6 +153,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var category = data.Get<ISuperannuationPayrollCategory>(SetType.SuperannuationExpensePayrollCategory, super.SuperannuationExpensePayrollCategoryId);
                 super.Amount.Value = category == null ? 0m : Super(category, payment);
+            }
+            // A single job allocation is the whole line, as on a pay-run template's line.
+            foreach (var line in payment.Lines.OfType<IEmployeePaymentEventFinancialLine>().Where(l => l.JobAllocationList.Count == 1))
+            {
+                line.JobAllocationList[0].Amount = line.Amount.Value;
             }
         }
 

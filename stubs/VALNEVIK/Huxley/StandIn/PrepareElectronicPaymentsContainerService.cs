@@ -181,7 +181,9 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var entry in sent)
             {
                 var source = entry.Item1;
-                var payee = source.CardId.HasValue ? Data.Get<ISupplier>(CardService.Cards, source.CardId.Value)?.PaymentDetails?.BankDetails : null;
+                // A pay goes to the bank account of the employee's first allocation, a bill payment to the supplier's.
+                var payee = (source as IEmployeePaymentEvent)?.EmployeePaymentEventAllocations.Values.FirstOrDefault()?.BankingDetails
+                    ?? (source.CardId.HasValue ? Data.Get<ISupplier>(CardService.Cards, source.CardId.Value)?.PaymentDetails?.BankDetails : null);
                 file.Append("1" + Left(payee?.BankNumber, 7) + Right(payee?.AccountNumber, 9, ' ') + " 50" + Cents(entry.Item2) + Left(payee?.AccountName, 32)
                     + Left(source.EventId, 18) + Left(own?.BankNumber, 7) + Right(own?.AccountNumber, 9, ' ') + Left(details.CompanyTradingName, 16) + "00000000\r\n");
             }
