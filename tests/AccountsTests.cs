@@ -117,6 +117,17 @@ namespace VALNEVIK.Huxley.Tests
                 var listed = Facade(context, new UIAccount(context.GetContainerObject().Accounts.Single(a => a.Id == saved.Id)), null);
                 Assert.Equal(2500m, listed.CurrentBalance.Value);
             }
+
+            // Cheque Account made a bank account keeps its number.
+            var chequeId = BankingTests.AccountId(companyFile, "Cheque Account");
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var account = Facade(context, new UIAccount(context.GetContainerObject(chequeId).Account), null);
+                account.SubType = SubAccountType.Bank;
+                Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject);
+            }
+            var cheque = Accounts(companyFile).Single(a => a.Id == chequeId);
+            Assert.Equal(("1-1110", SubAccountType.Bank), (cheque.Identifier, cheque.SubType));
         }
 
         [Fact]

@@ -231,6 +231,8 @@ namespace VALNEVIK.Huxley.Tests
             saved.SetContext(reloaded);
             Assert.Equal(new[] { 200m, 20m }, saved.Lines.Select(l => l.Amount));
             Assert.Equal(220, saved.Amount.Value);
+            // Customer payments follow on in the receipts' series.
+            Assert.Equal("00000002", ((ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment)).GetNewContainerObject().ReceivePayment.EventId);
         }
 
         [Fact]

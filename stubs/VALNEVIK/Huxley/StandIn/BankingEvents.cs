@@ -49,25 +49,28 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// One after the highest numeric entry number of the set, as eight digits. Spend money and
-        /// bill payments out of an account are its cheques, numbered in one series per account.
+        /// bill payments out of an account are its cheques, numbered in one series per account;
+        /// receive money and customer payments are receipts, numbered in one series.
         /// </summary>
         public static string NextNumber(CompanyFileData data, SetType setType, int? accountId = null)
         {
             var cheques = new[] { SetType.CashPaymentEvent, SetType.PayBillEvent };
-            var last = (accountId.HasValue && cheques.Contains(setType) ? cheques.SelectMany(data.List<object>).Where(e => Record.Get<int?>(e, "AccountId") == accountId) : data.List<object>(setType))
+            var receipts = new[] { SetType.CashReceiptEvent, SetType.ReceivePayment };
+            var last = (accountId.HasValue && cheques.Contains(setType) ? cheques.SelectMany(data.List<object>).Where(e => Record.Get<int?>(e, "AccountId") == accountId) : receipts.Contains(setType) ? receipts.SelectMany(data.List<object>) : data.List<object>(setType))
                 .Select(e => int.TryParse(Record.Get<string>(e, "EventId"), out var n) ? n : 0)
                 .DefaultIfEmpty(0).Max();
             return (last + 1).ToString("00000000");
         }
 
         /// <summary>
-        /// Stores the entry, numbering it when it has no number, and returns it as stored.
+        /// Stores the entry, numbering it when it has no number (a transfer as a general journal
+        /// entry), and returns it as stored.
         /// </summary>
         public static T Save<T>(CompanyFileData data, SetType setType, T entry) where T : class
         {
             if (string.IsNullOrWhiteSpace(Record.Get<string>(entry, "EventId")))
             {
-                Record.Set(entry, "EventId", NextNumber(data, setType, Record.Get<int?>(entry, "AccountId")));
+                Record.Set(entry, "EventId", setType == SetType.TransferMoneyEvent ? GeneralAccountingService.NextNumber(data) : NextNumber(data, setType, Record.Get<int?>(entry, "AccountId")));
             }
             RecurringSchedules.Used(data, entry);
             var id = data.Save(setType, entry);

@@ -82,14 +82,15 @@ namespace VALNEVIK.Huxley.StandIn
         /// </summary>
         private int Store(ICreateCopyContainer container)
         {
-            // A recurring transaction's schedule is copied whole: a new schedule running a copy of
-            // its action on the copied template.
+            // A recurring transaction's schedule is copied whole: a new schedule, not yet posted,
+            // running a copy of its action on the copied template.
             var schedule = container.Schedule as IPeriodicSchedule;
             var action = schedule != null && schedule.Actions.Any() ? Data.Get<ICreateFromTemplateAction>(SetType.RecurringAction, schedule.Actions.First()) : null;
             if (action != null)
             {
                 var copy = Record.Copy(schedule);
                 Record.Set(copy, "Id", 0);
+                Record.Set(copy, "LastPosted", (System.DateTime?)null);
                 Record.Set(action, "Id", 0);
                 var copiedTemplate = Record.Copy(container.Template);
                 Record.Set(copiedTemplate, "Id", 0);

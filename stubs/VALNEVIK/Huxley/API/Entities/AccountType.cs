@@ -12,6 +12,8 @@ namespace VALNEVIK.Huxley.API.Entities
         Liability = 2,
         Equity = 3,
         Income = 4,
+        CostOfSales = 5,
+        Expense = 6,
         OtherIncome = 8,
         Header = 10,
         ControlAccounts = 11,
