@@ -275,7 +275,7 @@ namespace VALNEVIK.Huxley.Tests
             var loaded = context.GetContainerObjectByFilter(PayRunTests.Weekly(employeeId));
             var wages = loaded.EmployeePayments.Single().Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Single();
             wages.Hours = 20m;
-            wages.JobAllocationList.Add(StandIn.Record.Create<IEmployeePaymentEventFinancialLineJobAllocation>(new Dictionary<string, object> { { "JobId", job.Id }, { "Amount", 600m } }));
+            wages.JobAllocationList.Add(StandIn.Record.Create<IEmployeePaymentEventFinancialLineJobAllocation>(new Dictionary<string, object> { { "JobId", job.Id }, { "Amount", StandIn.BankingEvents.Amount(600m) } }));
             Assert.Empty(PayRunTests.Save(context, c => { c.Filter = loaded.Filter; c.EmployeePayments = loaded.EmployeePayments; }));
 
             decimal[] Balances()

@@ -29,6 +29,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll;
+using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -596,6 +597,23 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { 1140m, 1140m }, Balances());
             PayRun(companyFile, employeeId, 20m);
             Assert.Equal(new[] { 1740m, 1740m }, Balances());
+
+            // On the pay run, the template's 1140 line cut to 600 by its amount takes its job allocation with it.
+            var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
+            context.StartPayRun(WeeklyPayRun(), new List<ITimesheetEntryCalculationProjection>());
+            context.RebuildEmployeePayrollTemplates();
+            var container = context.GetContainerObject();
+            var templates = Open<UI.Model.Context.ARLive.PayEmployeeTemplateContext>(companyFile, UIViewType.ARLivePayEmployeeTemplate);
+            var template = new UIEmployeePaymentTemplate(container.EmployeePaymentTemplates.Single());
+            template.SetContext(templates);
+            template.SetReferenceDataContainer(container.ReferenceDataContainer);
+            var line = template.PaymentTemplateLines.OfType<UIEmployeePaymentTemplateHourlyWagesLine>().Single();
+            Assert.Equal(1140m, line.Amount);
+            line.Amount = 600m;
+            Assert.Equal(600m, line.JobAllocationList.Single().Amount.Value);
+            templates.CalculateAmount(container.PayRun, container.ReferenceDataContainer, template.BusinessObject, line.BusinessObject);
+            Assert.Empty(context.ExecutePayRun(container.EmployeePaymentTemplates, PayDay, null, Guid.NewGuid()));
+            Assert.Equal(new[] { 2340m, 2340m }, Balances());
         }
 
         [Fact]

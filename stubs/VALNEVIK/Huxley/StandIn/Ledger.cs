@@ -230,11 +230,11 @@ namespace VALNEVIK.Huxley.StandIn
                 }
                 else
                 {
-                    foreach (var allocation in line.JobAllocationList.Where(a => a.Amount != 0m))
+                    foreach (var allocation in line.JobAllocationList.Where(a => a.Amount.Value != 0m))
                     {
-                        yield return Side(line.AccountId, allocation.Amount, allocation.JobId);
+                        yield return Side(line.AccountId, allocation.Amount.Value, allocation.JobId);
                     }
-                    var rest = line.Amount.Value - line.JobAllocationList.Sum(a => a.Amount);
+                    var rest = line.Amount.Value - line.JobAllocationList.Sum(a => a.Amount.Value);
                     if (rest != 0m)
                     {
                         yield return Side(line.AccountId, rest, null);

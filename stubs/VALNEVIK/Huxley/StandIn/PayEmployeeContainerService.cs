@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.StandIn
                 line.Amount.Value = -line.Amount.Value;
                 foreach (var allocation in line.JobAllocationList)
                 {
-                    allocation.Amount = -allocation.Amount;
+                    allocation.Amount.Value = -allocation.Amount.Value;
                 }
             }
             container.EmployeePaymentEvent = reversal;

@@ -130,9 +130,11 @@ namespace VALNEVIK.Huxley.StandIn
             }
             var frequency = Record.Get<FrequencyOfPay?>(payment, "Frequency") ?? details.PayFrequency;
             var periods = PeriodsPerYear(frequency);
-            foreach (var hourly in payment.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>())
+            // An hourly line's amount is its hours times its rate; an amount edited on the line stands until they change.
+            foreach (var hourly in payment.Lines.OfType<IEmployeePaymentEventHourlyWagesLine>().Where(h => Record.Get<decimal?>(h, "WorkedOut") != Money(h.Hours * h.Rate)))
             {
                 hourly.Amount.Value = Money(hourly.Hours * hourly.Rate);
+                Record.Set(hourly, "WorkedOut", (decimal?)hourly.Amount.Value);
             }
             var gross = Gross(payment);
             foreach (var deduction in payment.Lines.OfType<IEmployeePaymentEventDeductionLine>())
@@ -157,7 +159,7 @@ namespace VALNEVIK.Huxley.StandIn
             // A single job allocation is the whole line, as on a pay-run template's line.
             foreach (var line in payment.Lines.OfType<IEmployeePaymentEventFinancialLine>().Where(l => l.JobAllocationList.Count == 1))
             {
-                line.JobAllocationList[0].Amount = line.Amount.Value;
+                line.JobAllocationList[0].Amount = BankingEvents.Amount(line.Amount.Value);
             }
         }
 

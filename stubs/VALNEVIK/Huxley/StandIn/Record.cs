@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Castle.DynamicProxy;
+using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.StandIn
 {
@@ -40,12 +41,14 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// A record over the given values themselves, not a copy of them.
+        /// A record over the given values themselves, not a copy of them; a mutable amount's is led
+        /// by <see cref="ISettableValue"/>.
         /// </summary>
         internal static object Create(Type type, Type[] alsoImplements, IDictionary<string, object> values)
         {
-            var others = alsoImplements.Where(t => t != type && t.IsInterface).Concat(new[] { typeof(ISerializable) }).Distinct().ToArray();
-            return Generator.CreateInterfaceProxyWithoutTarget(type, others, new RecordInterceptor(values));
+            var main = alsoImplements.Concat(new[] { type }).Contains(typeof(IMutableAmount)) ? typeof(ISettableValue) : type;
+            var others = alsoImplements.Concat(new[] { type }).Where(t => t != main && t.IsInterface).Concat(new[] { typeof(ISerializable) }).Distinct().ToArray();
+            return Generator.CreateInterfaceProxyWithoutTarget(main, others, new RecordInterceptor(values));
         }
 
         /// <summary>

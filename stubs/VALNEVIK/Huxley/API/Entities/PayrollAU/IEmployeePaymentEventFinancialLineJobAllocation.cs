@@ -1,10 +1,11 @@
 // Business-layer stand-in.
+using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.API.Entities.PayrollAU
 {
     public interface IEmployeePaymentEventFinancialLineJobAllocation
     {
         int JobId { get; set; }
-        decimal Amount { get; set; }
+        IMutableAmount Amount { get; set; }
     }
 }
