@@ -202,8 +202,7 @@ namespace VALNEVIK.Huxley.Tests
             // An inventory adjustment, a bill, a sale and a spend money entry.
             SalesTests.StockedItem(companyFile, "W-1", 14.50m, "GST", 10m, 4.80m);
             PurchasesTests.SaveBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme"), 100m);
-            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            SalesTests.Save(sale, SalesTests.NewInvoice(companyFile, sale, CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders"), (100m, "GST")));
+            SalesTests.SaveInvoice(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders"), (100m, "GST"));
             BankingTests.Enter(companyFile, true, BankingTests.AccountId(companyFile, "Cheque Account"), "Purchases", 50m);
 
             using (var context = (FindTransactionsContext)companyFile.GetNewContext(UIViewType.FindTransactions))

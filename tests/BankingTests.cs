@@ -456,22 +456,6 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void BankRegisterQuickPurchaseAndSaleRowsAreDatedTodayAndThePurchaseTakesItsAccount()
-        {
-            var companyFile = Start.SignIn("RegisterPurchase");
-            var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
-            var container = context.GetContainerObject();
-            var purchase = new UIPurchaseHelperObject(container.NewPurchaseHelperObject);
-            purchase.SetContext(context);
-            var purchases = AccountId(companyFile, "Purchases");
-            purchase.LineAccount = Account(context, purchases);
-
-            Assert.Equal(purchases, ((ISimpleTransferSingleLineHelperObject)purchase.BusinessObject).LineAccountId);
-            Assert.Equal(System.DateTime.Today, purchase.DateOccurred);
-            Assert.Equal(System.DateTime.Today, new UISaleHelperObject(container.NewSaleHelperObject).DateOccurred);
-        }
-
-        [Fact]
         public void BankRegisterQuickPurchaseIsSavedAsABillPaidFromTheBankAccount()
         {
             var companyFile = Start.SignIn("RegisterQuickPurchase");
@@ -479,7 +463,8 @@ namespace VALNEVIK.Huxley.Tests
             var cheque = AccountId(companyFile, "Cheque Account");
             var purchases = AccountId(companyFile, "Purchases");
             var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
-            var purchase = new UIPurchaseHelperObject(context.GetContainerObject().NewPurchaseHelperObject);
+            var container = context.GetContainerObject();
+            var purchase = new UIPurchaseHelperObject(container.NewPurchaseHelperObject);
             purchase.SetContext(context);
             context.RegisterType = BankRegisterType.Purchase;
             context.SetContainerContents += args => ((BankRegisterContainer)args.Container).NewPurchaseHelperObject = purchase.BusinessObject;
@@ -489,6 +474,9 @@ namespace VALNEVIK.Huxley.Tests
             purchase.Card = (UICard)purchase.BuildLookup<UICardLookup, ICardLookup>(supplier).GetUIEntityFromLookup();
             purchase.EventAccount = Account(context, cheque);
             purchase.LineAccount = Account(context, purchases);
+            Assert.Equal(purchases, ((ISimpleTransferSingleLineHelperObject)purchase.BusinessObject).LineAccountId);
+            // The new purchase and sale rows are dated today.
+            Assert.Equal(new[] { System.DateTime.Today, System.DateTime.Today }, new[] { purchase.DateOccurred, new UISaleHelperObject(container.NewSaleHelperObject).DateOccurred });
             purchase.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
             purchase.EventAmount = 110;
             purchase.EventId = "107";

@@ -517,8 +517,7 @@ namespace VALNEVIK.Huxley.Tests
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var bill = PurchasesTests.NewBill(companyFile, context, supplier, 100m);
             bill.DateOccurred = System.DateTime.Today.AddDays(-45);
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
+            PurchasesTests.Save(context, bill);
             PurchasesTests.SaveBill(companyFile, supplier, 20m);
 
             // Due on its date, the 45-day-old bill of 110 is 31-60 days past due; today's 22 is current.

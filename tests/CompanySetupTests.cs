@@ -50,33 +50,6 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
-        public void PreferencesSaveTheCompanysAndTheUsersChoices()
-        {
-            var companyFile = Start.SignIn("Preferences");
-            using (var context = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
-            {
-                var loaded = context.GetContainerObject();
-                var company = Join(new UICompanyPreferences((IIntCompanyPreferences)loaded.CompanyPreferences), context);
-                var user = Join(new UIUserPreferences(loaded.UserPreferences), context);
-                var preferences = Join(new UIPreferences(), context);
-                preferences.SetCompanyPreferences(company);
-                preferences.SetUserPreferences(user);
-
-                company.UseTimesheets = true;
-                user.UseEasyFill = false;
-                Fill(context, c => { c.CompanyPreferences = company.BusinessObject; c.UserPreferences = user.BusinessObject; });
-                context.ProcessContainerObject();
-            }
-
-            using (var context = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
-            {
-                var saved = context.GetContainerObject();
-                Assert.True(((IIntCompanyPreferences)saved.CompanyPreferences).UseTimesheets);
-                Assert.False(saved.UserPreferences.UseEasyFill);
-            }
-        }
-
-        [Fact]
         public void CompanyEmailProfileIsCheckedOnScreenAndByTheServiceAndSaved()
         {
             var companyFile = Start.SignIn("Email");
@@ -180,34 +153,6 @@ namespace VALNEVIK.Huxley.Tests
             var serial = new UIChangeSerialNumberSettings(new ChangeSerialNumberSettings()) { OldSerialNumber = "1234 5678 9012", SerialNumber = "123456789012" };
             Assert.Equal("1234 5678 9012", serial.SerialNumberFormatted);
             Assert.Equal(ChangeSerialNumberReturnStatus.None, serial.ReturnStatus);
-        }
-
-        [Fact]
-        public void CreateCopySavesTheTemplateOnANamedScheduleAndLoadsIt()
-        {
-            var companyFile = Start.SignIn("Copy");
-            var template = Record.Create<IAggregateRoot>(new Dictionary<string, object> { { "Memo", "Monthly rent" } });
-            int scheduleId;
-            using (var context = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
-            {
-                context.GetNewContainerObject();
-                var schedule = Record.Create<IBusinessObject>();
-                Fill(context, c => { c.Template = template; c.Schedule = schedule; });
-                Assert.Throws<HuxleyApplicationException>(() => context.ProcessContainerObject());
-                Assert.Equal(0, context.LastSavedScheduleId);
-
-                Record.Set(schedule, "Name", "Rent");
-                context.ProcessContainerObject();
-                scheduleId = context.LastSavedScheduleId;
-                Assert.NotEqual(0, scheduleId);
-            }
-
-            using (var context = (CreateCopyContext)companyFile.GetNewContext(UIViewType.CreateCopy))
-            {
-                var saved = context.GetContainerObject(scheduleId);
-                Assert.Equal("Rent", Record.Get<string>(saved.Schedule, "Name"));
-                Assert.Equal("Monthly rent", Record.Get<string>(saved.Template, "Memo"));
-            }
         }
 
         [Fact]
@@ -436,12 +381,19 @@ namespace VALNEVIK.Huxley.Tests
             {
                 var loaded = preferences.GetContainerObject();
                 var company = Join(new UICompanyPreferences((IIntCompanyPreferences)loaded.CompanyPreferences), preferences);
+                var user = Join(new UIUserPreferences(loaded.UserPreferences), preferences);
+                var screen = Join(new UIPreferences(), preferences);
+                screen.SetCompanyPreferences(company);
+                screen.SetUserPreferences(user);
                 company.UseTimesheets = true;
-                Fill(preferences, c => { c.CompanyPreferences = company.BusinessObject; c.UserPreferences = loaded.UserPreferences; });
+                user.UseEasyFill = false;
+                Fill(preferences, c => { c.CompanyPreferences = company.BusinessObject; c.UserPreferences = user.BusinessObject; });
                 preferences.ProcessContainerObject();
             }
             // The next screen loaded brings the saved preferences into the cache.
-            ((PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences)).GetContainerObject();
+            var saved = ((PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences)).GetContainerObject();
+            Assert.True(((IIntCompanyPreferences)saved.CompanyPreferences).UseTimesheets);
+            Assert.False(saved.UserPreferences.UseEasyFill);
             Assert.Equal(1, changes);
             Assert.True(((UICompanyPreferences)context.CompanyPreferences).UseTimesheets);
         }

@@ -242,8 +242,7 @@ namespace VALNEVIK.Huxley.Tests
             var bill = PurchasesTests.NewBill(companyFile, purchases, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme"), 80m);
             var billLine = (UIPurchaseEventLine)bill.Lines.Single();
             billLine.Job = billLine.BuildLookup<UIJobLookup, IJobLookup>(job.Id);
-            purchases.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            purchases.ProcessContainerObject();
+            PurchasesTests.Save(purchases, bill);
 
             var summary = Open<BalancesJobContext>(companyFile, UIViewType.BalancesJob).GetBalancesJobContainer(job.Id).JobSummary;
             Assert.Equal(380m, summary.CurrentBalanceCosts);
@@ -537,6 +536,12 @@ namespace VALNEVIK.Huxley.Tests
             var transaction = Wrap<UIActivitySlipTransaction>(context, context.ReturnActivitySlipTransaction);
             Assert.Equal(new[] { 120m, 60m }, transaction.TransactionLines.Select(l => l.Amount));
             Assert.Equal(new[] { 2m, 1m }, transaction.TransactionLines.Select(l => l.Units));
+            // It is stored as a sale to the customer with a line of each billed slip's units.
+            var row = ((SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister)).GetAllSaleRegisterSummary(8, null, null).SaleRegisterSummaries.Single();
+            Assert.Equal(180m, row.BalanceDue);
+            var sale = ((EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale)).GetSaleEventContainerById(row.Id, false).SaleEvent;
+            Assert.Equal(transaction.BusinessObject.Id, sale.ActivitySlipTransactionId);
+            Assert.Equal(new[] { 2m, 1m }, sale.Lines.OfType<ISaleEventTimeBillingLine>().Select(l => l.UnitCount));
 
             var left = Open<TimeBillingInvoiceContext>(companyFile, UIViewType.TimeBillingInvoice).GetFilteredActivitySummaries(8, null, null, true, true).ActivitySlipSummaries.Single();
             Assert.Equal(first.Id, left.Id);

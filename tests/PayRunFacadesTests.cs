@@ -46,12 +46,8 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("PayTemplateFacade");
             var employeeId = PayRunTests.Employee(companyFile, "Template", "template@example.com");
-            var parameters = ARLiveDynamicType<IPayRunParameters>.NewInstance();
-            parameters.Filter = ARLiveDynamicType<IPayRunFilter>.NewInstance();
+            var parameters = PayRunTests.WeeklyPayRun();
             parameters.Filter.EmployeeIds = new List<int> { employeeId };
-            parameters.PaymentDate = new DateTime(2026, 3, 6);
-            parameters.PayPeriodStart = parameters.PaymentDate.AddDays(-6);
-            parameters.PayPeriodEnd = parameters.PaymentDate;
             var context = (ProcessPayrollContext)companyFile.GetNewContext(UIViewType.ARLiveProcessPayroll);
             context.StartPayRun(parameters, new List<ITimesheetEntryCalculationProjection>());
             context.RebuildEmployeePayrollTemplates();

@@ -291,26 +291,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Throws<InvalidOperationException>(() => stp.SendToStp(DateTime.Today, "token"));
         }
 
-        [Fact]
-        public void EasySetupPayrollRefusesAWorkWeekOutsideOneTo168HoursAndSavesTheSettings()
-        {
-            var companyFile = Start.SignIn("EsaPayroll");
-            var context = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
-            var settings = Facade(context, new UIPayrollSettings(context.GetNewContainerObject().PayrollSettings));
-            Assert.Equal(38m, settings.HoursInWorkWeek);
-            settings.HoursInWorkWeek = 0m;
-            Assert.Equal(new[] { (int)RuleCode.HoursOutOfRange }, PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
-            settings.HoursInWorkWeek = 40m;
-            Assert.Empty(PayRunTests.Save(context, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
-
-            var again = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
-            Assert.Equal(40m, again.GetNewContainerObject().PayrollSettings.HoursInWorkWeek);
-            Assert.False(again.DeleteEmployeeCard(42));
-        }
-
         /// <summary>
-        /// With a 37.5 h work week a new employee's details hold 37.5 * 52 / 12 = 162.5 h a month;
-        /// paid weekly that is 37.5 h, so a pay at $40 an hour is 1500.00.
+        /// Easy setup refuses a work week outside 1 to 168 hours. With a 37.5 h work week a new
+        /// employee's details hold 37.5 * 52 / 12 = 162.5 h a month; paid weekly that is 37.5 h, so
+        /// a pay at $40 an hour is 1500.00.
         /// </summary>
         [Fact]
         public void ANewEmployeeIsPaidForTheCompanysWorkWeek()
@@ -318,8 +302,14 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("WorkWeek");
             var setup = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
             var settings = Facade(setup, new UIPayrollSettings(setup.GetNewContainerObject().PayrollSettings));
+            Assert.Equal(38m, settings.HoursInWorkWeek);
+            settings.HoursInWorkWeek = 0m;
+            Assert.Equal(new[] { (int)RuleCode.HoursOutOfRange }, PayRunTests.Save(setup, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
             settings.HoursInWorkWeek = 37.5m;
             Assert.Empty(PayRunTests.Save(setup, c => ((ESAPayrollContainer)c).PayrollSettings = settings.BusinessObject));
+            var again = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
+            Assert.Equal(37.5m, again.GetNewContainerObject().PayrollSettings.HoursInWorkWeek);
+            Assert.False(again.DeleteEmployeeCard(42));
 
             var employeeId = CardsTests.SaveNewCard(companyFile, CardType.Employee, c =>
             {

@@ -68,16 +68,21 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(15m, bill.TaxTotal);
             Assert.Equal(165m, bill.Amount.Value);
 
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
-
-            var reloaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            var saved = new UIPurchaseEventPayment(reloaded.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
-            saved.SetContext(reloaded);
+            var saved = Loaded(companyFile, Save(context, bill));
             Assert.Equal(supplier, context.SavedCardId);
             Assert.Equal(new[] { 100m, 50m }, saved.Lines.OfType<UIPurchaseEventLine>().Select(l => l.Amount));
             Assert.Equal(165m, saved.Amount.Value);
             Assert.Equal(165m, saved.BalanceDue);
+        }
+
+        /// <summary>
+        /// Saves the bill through its screen's context; its id comes back.
+        /// </summary>
+        internal static int Save(EnterPurchaseContext context, UIPurchaseEventPayment bill)
+        {
+            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
+            context.ProcessContainerObject();
+            return context.SavedId;
         }
 
         /// <summary>
@@ -86,10 +91,7 @@ namespace VALNEVIK.Huxley.Tests
         internal static int SaveBill(IUICompanyFile companyFile, int supplierId, params decimal[] amounts)
         {
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            var bill = NewBill(companyFile, context, supplierId, amounts);
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
-            return context.SavedId;
+            return Save(context, NewBill(companyFile, context, supplierId, amounts));
         }
 
         /// <summary>
@@ -98,10 +100,7 @@ namespace VALNEVIK.Huxley.Tests
         /// </summary>
         internal static UIPurchaseEventPayment NewItemBill(EnterPurchaseContext context, int supplierId, int itemId)
         {
-            context.FormType = EnterPurchasesFormType.PurchaseBill;
-            var bill = new UIPurchaseEventPayment(context.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
-            bill.SetContext(context);
-            bill.Card = bill.BuildLookup<UICardLookup, ICardLookup>(supplierId);
+            var bill = NewBill(null, context, supplierId);
             bill.EnterPurchasesLayoutType = LayoutType.Items;
             bill.Lines.AddNew();
             var line = (UIPurchaseEventItemLine)bill.Lines.Last();
@@ -120,9 +119,7 @@ namespace VALNEVIK.Huxley.Tests
             var line = (UIPurchaseEventItemLine)bill.Lines.Last();
             line.UnitCount = units;
             line.UnitAmount = unitAmount;
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
-            return context.SavedId;
+            return Save(context, bill);
         }
 
         /// <summary>
@@ -186,12 +183,7 @@ namespace VALNEVIK.Huxley.Tests
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var bill = NewBill(companyFile, context, supplier, 100m);
             bill.DateOccurred = dated;
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
-
-            var loaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            var saved = new UIPurchaseEventPayment(loaded.GetPurchaseBillContainerById(context.SavedId, false, false, 0).PurchaseEvent);
-            saved.SetContext(loaded);
+            var saved = Loaded(companyFile, Save(context, bill));
             Assert.Equal(new System.DateTime(dated.Year, dated.Month, 1).AddMonths(1).AddDays(29), ((UI.Model.Interfaces.IUIPurchaseTerms)saved).DueDate);
             using (var balances = (BalancesSupplierContext)companyFile.GetNewContext(UIViewType.BalancesSupplier))
             {
@@ -509,8 +501,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.True(reversal.IsReversal);
             Assert.Equal(-10m, reversal.Lines.OfType<UIPurchaseEventItemLine>().Single().UnitCount);
             Assert.Equal(-55m, reversal.Amount.Value);
-            reversing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = reversal.BusinessObject;
-            reversing.ProcessContainerObject();
+            Save(reversing, reversal);
 
             Assert.Equal(PurchaseRegisterStatus.Closed, Registered(companyFile, billId).BusinessObject.Status);
             Assert.Equal(0m, Registered(companyFile, reversing.SavedId).BalanceDue);
@@ -549,8 +540,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(307.84m, bill.AmountForeign);
             Assert.Equal(307.84m, bill.BalanceDueForeign);
             Assert.Equal(481.00m, bill.Amount.Value);
-            context.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = bill.BusinessObject;
-            context.ProcessContainerObject();
+            Save(context, bill);
 
             var saved = Loaded(companyFile, context.SavedId);
             Assert.Equal(307.84m, saved.AmountForeign);
@@ -580,8 +570,7 @@ namespace VALNEVIK.Huxley.Tests
             var reversal = new UIPurchaseEventPayment(reversing.GetPurchaseBillContainerById(context.SavedId, true, false, 0).PurchaseEvent);
             reversal.SetContext(reversing);
             Assert.Equal(-307.84m, reversal.BalanceDueForeign);
-            reversing.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = reversal.BusinessObject;
-            reversing.ProcessContainerObject();
+            Save(reversing, reversal);
             Assert.Equal(0m, Loaded(companyFile, context.SavedId).BalanceDueForeign);
             var reversed = Loaded(companyFile, reversing.SavedId);
             Assert.Equal(-100.00m, reversed.BalanceDueForeign);

@@ -399,8 +399,10 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Throws<ArgumentException>(() => copy.InjectTemplateBusinessObject(Record.Create<ISaleEventTemplate>()));
                 Assert.Equal("Rent", copy.Name);
 
-                // The copy is a new schedule and may not take a stored schedule's name.
+                // The copy is a new schedule and needs a name, not a stored schedule's name.
                 Action<ICreateCopyContainer> fill = c => { c.Schedule = copy.GetScheduleBusinessObject(); c.Template = copy.GetTemplateBusinessObject(); };
+                Assert.Throws<HuxleyUIException>(() => Save(context, fill));
+                copy.Name = " ";
                 Assert.Throws<HuxleyUIException>(() => Save(context, fill));
                 copy.Name = "Rent - shop";
                 Save(context, fill);

@@ -81,6 +81,16 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         /// <summary>
+        /// Saves a new invoice to the customer with a line for each amount and tax code; its id comes back.
+        /// </summary>
+        internal static int SaveInvoice(IUICompanyFile companyFile, int customerId, params (decimal Amount, string TaxCode)[] lines)
+        {
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            Save(context, NewInvoice(companyFile, context, customerId, lines));
+            return context.SavedSaleId;
+        }
+
+        /// <summary>
         /// The sale as a new context loads it.
         /// </summary>
         private static UISaleEvent Reload(IUICompanyFile companyFile, int saleId)
@@ -395,8 +405,7 @@ namespace VALNEVIK.Huxley.Tests
             var island = Customer(companyFile, "Island Foods");
             foreach (var (customer, amount) in new[] { (harbour, 100m), (island, 30m), (harbour, 20m) })
             {
-                var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                Save(context, NewInvoice(companyFile, context, customer, (amount, "GST")));
+                SaveInvoice(companyFile, customer, (amount, "GST"));
             }
 
             using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
@@ -437,8 +446,7 @@ namespace VALNEVIK.Huxley.Tests
             var customer = Customer(companyFile, "Harbour Traders");
             foreach (var amount in new[] { 100m, 50m })
             {
-                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+                SaveInvoice(companyFile, customer, (amount, "GST"));
             }
 
             // The payment shows a line for each open invoice; paying the first in full closes it.
@@ -518,9 +526,7 @@ namespace VALNEVIK.Huxley.Tests
             var ids = new List<int>();
             foreach (var line in new[] { (194.05m, "FRE"), (-40m, "GST") })
             {
-                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                Save(sale, NewInvoice(companyFile, sale, customer, line));
-                ids.Add(sale.SavedSaleId);
+                ids.Add(SaveInvoice(companyFile, customer, line));
             }
             Assert.Equal(-44m, Row(companyFile, customer, "00000002").BalanceDue);
 
@@ -667,8 +673,7 @@ namespace VALNEVIK.Huxley.Tests
             line.Account = Account(companyFile, purchase, "Purchases");
             line.Amount = -50m;
             line.TaxCode = TaxCode(companyFile, purchase, "GST");
-            purchase.SetContainerContents += args => ((PurchaseBillContainer)args.Container).PurchaseEvent = debit.BusinessObject;
-            purchase.ProcessContainerObject();
+            PurchasesTests.Save(purchase, debit);
 
             void Refund(decimal amount)
             {
@@ -696,8 +701,7 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("PrintReceipts");
             var customer = Customer(companyFile, "Harbour Traders");
-            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            SaveInvoice(companyFile, customer, (100m, "GST"));
             var payment = NewPayment(companyFile, customer, out var paymentContext);
             payment.AmountReceived = 110m;
             payment.Lines.Single().AppliedAmount = 110m;
@@ -730,8 +734,7 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("ReconciledReceipt");
             var customer = Customer(companyFile, "Harbour Traders");
-            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            SaveInvoice(companyFile, customer, (100m, "GST"));
             // A receive money of 50 into the same account, the first of its own kind as the payment is.
             var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
             BankingTests.Enter(companyFile, false, cheque, "Sales", 50m);
@@ -770,8 +773,7 @@ namespace VALNEVIK.Huxley.Tests
             var island = Customer(companyFile, "Island Foods");
             foreach (var (customer, amount) in new[] { (harbour, 100m), (island, 50m) })
             {
-                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+                SaveInvoice(companyFile, customer, (amount, "GST"));
             }
 
             using (var context = (PrintInvoicesContext)companyFile.GetNewContext(UIViewType.PrintInvoices))
@@ -801,8 +803,7 @@ namespace VALNEVIK.Huxley.Tests
                 c.CompanyName = "Harbour Traders";
                 c.Address.Email = "accounts@harbour.example";
             });
-            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            Save(sale, NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            SaveInvoice(companyFile, customer, (100m, "GST"));
             var payment = NewPayment(companyFile, customer, out var paymentContext);
             payment.AmountReceived = 110m;
             payment.Lines.Single().AppliedAmount = 110m;
@@ -847,8 +848,7 @@ namespace VALNEVIK.Huxley.Tests
             var island = Customer(companyFile, "Island Foods");
             foreach (var (customer, amount) in new[] { (harbour, 100m), (harbour, 50m) })
             {
-                var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-                Save(sale, NewInvoice(companyFile, sale, customer, (amount, "GST")));
+                SaveInvoice(companyFile, customer, (amount, "GST"));
             }
 
             using (var context = (PrintStatementContext)companyFile.GetNewContext(UIViewType.PrintStatement))

@@ -161,8 +161,7 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("Reopened");
             var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Harbour Traders");
-            var sale = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
-            SalesTests.Save(sale, SalesTests.NewInvoice(companyFile, sale, customer, (100m, "GST")));
+            SalesTests.SaveInvoice(companyFile, customer, (100m, "GST"));
             PurchasesTests.SaveBill(companyFile, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Coastal Supplies"), 50m);
             InventoryTests.Adjust(companyFile, InventoryTests.NewItem(companyFile, "100", "Widget"), 10m, 5m);
             JobsTests.JournalExpense(companyFile, JobsTests.NewJob(companyFile, "400", "Roof", false).Id, 300m);
