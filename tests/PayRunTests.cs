@@ -291,7 +291,8 @@ namespace VALNEVIK.Huxley.Tests
             context.SetContainerContents += args => ((IProcessPayrollContainer)args.Container).Filter = nobody.Filter;
             IList<IUIValidationResult> refused = null;
             context.ProcessValidationMessages += args => { refused = args.ValidationMessages; args.Proceed = true; };
-            context.ProcessContainerSuccess += args => Assert.True(false, "A run that pays nobody is reported saved.");
+            var successes = 0;
+            context.ProcessContainerSuccess += args => successes++;
             Assert.Throws<HuxleyApplicationException>(() => context.ProcessContainerObject());
             Assert.Equal(new[] { (typeof(UI.Model.Facades.Payroll.ProcessPayroll.ARLive.UIPayRun), string.Empty, (int)RuleCode.NoEmployees) },
                 refused.Select(m => (m.UIObject.GetType(), m.PropertyName, m.PrimaryCode)));
@@ -311,12 +312,13 @@ namespace VALNEVIK.Huxley.Tests
                 };
                 IList<IUIValidationResult> messages = null;
                 run.ProcessValidationMessages += args => { messages = args.ValidationMessages; args.Proceed = proceed; };
-                run.ProcessContainerSuccess += args => Assert.True(false, "A refused pay run is reported saved.");
+                run.ProcessContainerSuccess += args => successes++;
                 Assert.ThrowsAny<Exception>(() => run.ProcessContainerObject());
                 Assert.Equal(new[] { (typeof(UIEmployeePaymentEventHourlyWagesLine), "Hours", (int)RuleCode.HoursOutOfRange), (typeof(UIEmployeePaymentEvent), "Amount", (int)RuleCode.NegativeNetPay) },
                     messages.Select(m => (m.UIObject.GetType(), m.PropertyName, m.PrimaryCode)));
                 Assert.Null(run.PayRun);
             }
+            Assert.Equal(0, successes);
             // The refused runs recorded no pay: the first one recorded is the next good run's.
             Assert.Equal(1, PayRun(companyFile, employeeId, 40m));
         }

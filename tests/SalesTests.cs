@@ -468,8 +468,10 @@ namespace VALNEVIK.Huxley.Tests
             overpaid.Lines.Single().AppliedAmount = 60m;
             IList<IUIValidationResult> messages = null;
             overpaidContext.ProcessValidationMessages += args => messages = args.ValidationMessages;
-            overpaidContext.ProcessContainerSuccess += args => Assert.True(false, "A refused payment is reported saved.");
+            var successes = 0;
+            overpaidContext.ProcessContainerSuccess += args => successes++;
             Assert.Throws<HuxleyUIException>(() => overpaidContext.ProcessContainerObject());
+            Assert.Equal(0, successes);
             var message = Assert.Single(messages);
             Assert.IsType<UIReceivePaymentToSaleEventLine>(message.UIObject);
             Assert.Equal(nameof(UIReceivePaymentToSaleEventLine.AppliedAmount), message.PropertyName);
