@@ -26,6 +26,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Currency;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
+using VALNEVIK.Huxley.UI.Utilities;
 using Xunit;
 
 namespace VALNEVIK.Huxley.Tests
@@ -116,6 +117,21 @@ namespace VALNEVIK.Huxley.Tests
             {
                 var listed = Facade(context, new UIAccount(context.GetContainerObject().Accounts.Single(a => a.Id == saved.Id)), null);
                 Assert.Equal(2500m, listed.CurrentBalance.Value);
+            }
+
+            // The Expenses header renumbered keeps its type: it is stored as 6-0100, among the expenses.
+            var expensesId = Accounts(companyFile).Single(a => a.Identifier == "6-0000").Id;
+            using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
+            {
+                var header = Facade(context, new UIAccount(context.GetContainerObject(expensesId).Account), null);
+                header.AccountNumber = "0100";
+                Assert.Equal("6-0100", header.Identifier);
+                Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = header.BusinessObject);
+            }
+            using (var context = (AccountListContext)companyFile.GetNewContext(UIViewType.AccountList))
+            {
+                var listed = Facade(context, new UIAccount(context.GetContainerObject().Accounts.Single(a => a.Id == expensesId)), null);
+                Assert.Equal(("6-0100", AccountType.Expense, AccountType.Expense.GetLocalisedText(context.ProductProfile), true), (listed.Identifier, listed.AccountType, listed.GroupedAccountTypeText, listed.IsProfitAndLossAccount));
             }
 
             // Cheque Account made a bank account keeps its number.

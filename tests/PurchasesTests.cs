@@ -560,6 +560,9 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(156.25m, paid.AppliedAmount);
             paying.ProcessContainerObject();
             Assert.Equal(207.84m, Loaded(companyFile, context.SavedId).BalanceDueForeign);
+            // The register lists it as foreign, with its USD figures.
+            var row = Registered(companyFile, context.SavedId);
+            Assert.Equal((true, 307.84m, "USD", 207.84m), (row.IsForeignPurchase, row.AmountForeign, row.ForeignCurrencyCode, row.AmountDueForeign));
             var next = NewBillPayment(companyFile, (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
             Assert.Equal(207.84m, next.Lines.OfType<UIPayBillEventLineInput>().Single().TotalOwedForeign);
 

@@ -416,6 +416,27 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.All(rows, r => Assert.Equal("Invoice", r.SaleType));
                 Assert.All(rows, r => Assert.Equal("Harbour Traders", r.CustomerName));
             }
+
+            // A USD invoice of 1,000.00 and 234.50 at 0.62 is listed as foreign, at 1,234.50 USD
+            // (1,991.13 here); the local one is not.
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, island);
+            invoice.ForeignCurrencyId = CurrencyId(companyFile, "USD");
+            invoice.CurrencyExchangeRate = 0.62m;
+            foreach (var amount in new[] { 1000.00m, 234.50m })
+            {
+                invoice.Lines.AddNew();
+                var line = (UISaleEventLine)invoice.Lines.Last();
+                line.Account = Account(companyFile, context, "Sales");
+                line.TaxCode = TaxCode(companyFile, context, "FRE");
+                line.AmountForeign = amount;
+            }
+            Save(context, invoice);
+            using (var register = (SalesRegisterContext)companyFile.GetNewContext(UIViewType.SalesRegister))
+            {
+                var rows = register.GetAllSaleRegisterSummary(island, null, null).SaleRegisterSummaries.Select(r => new UISaleRegister(r)).ToList();
+                Assert.Equal(new (bool, decimal?, string, decimal)[] { (false, null, null, 33m), (true, 1234.50m, "USD", 1991.13m) }, rows.Select(r => (r.IsForeignSale, r.AmountForeign, r.ForeignCurrencyCode, r.Amount.Value)));
+            }
         }
 
         private static ISaleRegisterSummary Row(IUICompanyFile companyFile, int customer, string number)

@@ -203,8 +203,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(IAccount.Level), parentId.HasValue ? 2 : 1 },
                 // Assets and expenses carry debit balances; liabilities, equity, income and other income credit.
                 { nameof(IAccount.IsCredit), identifier[0] == '2' || identifier[0] == '3' || identifier[0] == '4' || identifier[0] == '8' },
-                // A header is a header; an account's type is the one its number starts with.
-                { nameof(IAccount.AccountType), isHeader ? AccountType.Header : (AccountType)(identifier[0] - '0') },
+                // An account's type, a header's too, is the one its number starts with.
+                { nameof(IAccount.AccountType), (AccountType)(identifier[0] - '0') },
             };
             return Add<IAccount>(data, SetType.AccountSet, values);
         }

@@ -75,12 +75,20 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
-        /// In a foreign currency, what is still owed in it: the lines' foreign amounts and tax less
-        /// what has been paid in it; none for a local entry.
+        /// In a foreign currency, the lines' foreign amounts and tax; none for a local entry.
+        /// </summary>
+        public static decimal? TotalAmountForeign(object entry)
+        {
+            return NetAmountForeign(entry) + Lines(entry).Sum(l => Record.Get<ITaxTransaction>(l, "TaxTransaction")?.EffectiveTaxAmountForeign ?? 0m);
+        }
+
+        /// <summary>
+        /// In a foreign currency, what is still owed in it: its foreign total less what has been
+        /// paid in it; none for a local entry.
         /// </summary>
         public static decimal? BalanceDueForeign(object entry)
         {
-            return NetAmountForeign(entry) + Lines(entry).Sum(l => Record.Get<ITaxTransaction>(l, "TaxTransaction")?.EffectiveTaxAmountForeign ?? 0m) - Record.Get<decimal>(entry, "PaidToDateForeign");
+            return TotalAmountForeign(entry) - Record.Get<decimal>(entry, "PaidToDateForeign");
         }
 
         /// <summary>

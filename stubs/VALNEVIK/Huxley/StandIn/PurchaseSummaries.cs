@@ -79,6 +79,11 @@ namespace VALNEVIK.Huxley.StandIn
                 { "PurchaseType", type },
                 { "Status", status },
                 { "HasAttachedDocuments", (bool?)false },
+                // A foreign purchase's figures in its currency as well.
+                { "ForeignCurrencyId", Record.Get<int?>(purchase, "ForeignCurrencyId") },
+                { "ForeignCurrencyCode", data.Get<ICurrency>(SetType.CurrencySetSet, Record.Get<int?>(purchase, "ForeignCurrencyId") ?? 0)?.Code },
+                { "AmountForeign", PurchaseEvents.TotalAmountForeign(purchase) },
+                { "BalanceDueForeign", PurchaseEvents.BalanceDueForeign(purchase) ?? 0m },
             });
         }
 

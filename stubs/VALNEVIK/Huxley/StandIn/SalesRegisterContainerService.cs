@@ -74,6 +74,7 @@ namespace VALNEVIK.Huxley.StandIn
                 // An order's balance is its total less the deposits paid on it.
                 var balance = PurchaseEvents.BalanceDue(sale);
                 var cardId = Record.Get<int?>(sale, "CardId") ?? 0;
+                var foreign = Record.Get<int?>(sale, "ForeignCurrencyId").HasValue;
                 yield return Record.Create<ISaleRegisterSummary>(new Dictionary<string, object>
                 {
                     { nameof(ISaleRegisterSummary.Id), Record.Get<int>(sale, "Id") },
@@ -90,6 +91,12 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(ISaleRegisterSummary.AppliedAmount), Record.Get<IAmount>(sale, "PaidToDate")?.Value ?? 0m },
                     { nameof(ISaleRegisterSummary.BalanceDue), balance },
                     { nameof(ISaleRegisterSummary.IsHistorical), Record.Get<bool>(sale, "IsHistorical") },
+                    // A foreign sale's figures in its currency as well.
+                    { nameof(ISaleRegisterSummary.ForeignCurrencyId), Record.Get<int?>(sale, "ForeignCurrencyId") },
+                    { nameof(ISaleRegisterSummary.ForeignCurrencyCode), Record.Get<string>(sale, "ForeignCurrencyCode") },
+                    { nameof(ISaleRegisterSummary.AmountForeign), PurchaseEvents.TotalAmountForeign(sale) },
+                    { nameof(ISaleRegisterSummary.AppliedAmountForeign), foreign ? Record.Get<decimal>(sale, "PaidToDateForeign") : (decimal?)null },
+                    { nameof(ISaleRegisterSummary.BalanceDueForeign), PurchaseEvents.BalanceDueForeign(sale) },
                 });
             }
         }
