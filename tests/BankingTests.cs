@@ -658,6 +658,17 @@ namespace VALNEVIK.Huxley.Tests
 
             var reloaded = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
             Assert.Empty(reloaded.GetNewContainerObject().PrepareElectronicPaymentSummaries);
+
+            // Sent in no offered format, a payment is a line of the plain file: date, reference, payee and amount.
+            Enter(companyFile, true, clearing, "Purchases", 25, electronic: true);
+            var plain = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var batch = plain.GetNewContainerObject();
+            var next = batch.PrepareElectronicPaymentSummaries.Single();
+            batch.CashPayment.Lines.Add(plain.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+                { System.Tuple.Create(next.ElectronicPaymentType, next.Id, next.CardId, next.Amount) }).Values.Single());
+            batch.CashPayment.AccountId = cheque;
+            Assert.Empty(PayRunTests.Save(plain, c => c.CashPayment = batch.CashPayment));
+            Assert.Equal(batch.CashPayment.DateOccurred.ToString("yyyy-MM-dd") + "," + next.EventIdentifier + ",,25.00", System.Text.Encoding.ASCII.GetString(plain.BankFileBuffer).TrimEnd());
         }
 
         [Fact]

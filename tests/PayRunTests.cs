@@ -13,6 +13,7 @@ using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.API.Services.Banking;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Services.PayrollAU;
+using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API;
@@ -26,6 +27,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Banking;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll;
+using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories;
 using VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll;
@@ -535,9 +537,12 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         /// <summary>
-        /// A card paid by electronic funds into BSB 062-000, account 12345678 (I Brennan) is paid
-        /// electronically without the banking details screen: its 798.00 waits to be sent, and the
-        /// bank file sent from the Cheque Account (082-140, 556677889) pays it into that account.
+        /// A card paid by electronic funds 30% into BSB 062-000, account 12345678 (I Brennan) and the
+        /// balance into 733-118, 40917722 is paid electronically without the banking details screen.
+        /// By hand: 40 h at 34.00 = 1360.00, less 136.00 of union fees (10%) and 272.00 of PAYG (20%),
+        /// is 952.00 net: 285.60 (30%) and the balance 666.40. The bank file sent from the Cheque
+        /// Account (082-140, 556677889) pays each share into its account, 952.00 in two records.
+        /// At 20%, 30% and the balance: 190.40, 285.60 and 476.00.
         /// </summary>
         [Fact]
         public void ACardPaidElectronicallyIsSentToItsBankAccountInTheBankFile()
@@ -546,10 +551,16 @@ namespace VALNEVIK.Huxley.Tests
             var employeeId = Employee(companyFile, "Brennan", "brennan@example.com");
             EditCard(companyFile, employeeId, (card, details) =>
             {
+                details.HourlyRate = 34m;
                 card.PaymentMethod = PayMethod.ElectronicFunds;
+                card.NumberOfElectronicAccounts = NumberOfAllocationAccounts.Two;
+                card.PayAllocation1.AllocationType = AllocationType.Percentage;
+                card.PayAllocation1.AllocationAmount = 30m;
                 card.PayAllocation1.BankingDetails.BankNumber = "062-000";
                 card.PayAllocation1.BankingDetails.AccountNumber = "12345678";
                 card.PayAllocation1.BankingDetails.AccountName = "I Brennan";
+                card.PayAllocation2.BankingDetails.BankNumber = "733-118";
+                card.PayAllocation2.BankingDetails.AccountNumber = "40917722";
             });
             var cheque = BankingTests.AccountId(companyFile, "Cheque Account");
             using (var accounts = Open<AccountContext>(companyFile, UIViewType.Account))
@@ -566,20 +577,32 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new object[] { PayMethod.ElectronicFunds, "062-000", "12345678", "I Brennan", "082-140", "556677889" },
                 new object[] { saved.PaymentMethod, saved.PayAllocations[1].BankingDetails.BankNumber, saved.PayAllocations[1].BankingDetails.AccountNumber, saved.PayAllocations[1].BankingDetails.AccountName, own.BankNumber, own.AccountNumber });
 
-            PayRun(companyFile, employeeId, null);
+            decimal[] Shares(int payId) => Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetContainerObject(payId).EmployeePaymentEvent
+                .EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => new UIEmployeePaymentEventAllocation(a.Value).CalculatedAmount).ToArray();
+            Assert.Equal(new[] { 285.60m, 666.40m }, Shares(PayRun(companyFile, employeeId, 40m)));
             var context = Open<PrepareElectronicPaymentsContext>(companyFile, UIViewType.PrepareElectronicPayments);
             var container = context.GetNewContainerObject();
             var waiting = new UIPrepareElectronicPaymentSummary(container.PrepareElectronicPaymentSummaries.Single());
-            Assert.Equal(798m, waiting.Amount);
+            Assert.Equal(952m, waiting.Amount);
             container.CashPayment.Lines.Add(context.GetNewLinesBySelectedIds(new List<Tuple<ElectronicPaymentTypes, int, int, decimal>>
                 { Tuple.Create(ElectronicPaymentTypes.WagePayment, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount) }).Values.Single());
             container.CashPayment.AccountId = cheque;
             var format = context.CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment).Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment);
             Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
-            // The detail record: payee's BSB, account and name, then the trace BSB and account.
-            var record = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None)[1];
-            Assert.Equal(new[] { "062-000", " 12345678", "I Brennan", "082-140", "556677889" },
-                new[] { record.Substring(1, 7), record.Substring(8, 9), record.Substring(30, 32).TrimEnd(), record.Substring(80, 7), record.Substring(87, 9) });
+            // A detail record a share: payee's BSB, account, cents and name, then the trace BSB and account; the total and count.
+            var records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            Assert.Equal(new[] { "062-000", " 12345678", "0000028560", "I Brennan", "082-140", "556677889", "733-118 40917722", "0000066640", "0000095200", "000002" },
+                new[] { records[1].Substring(1, 7), records[1].Substring(8, 9), records[1].Substring(20, 10), records[1].Substring(30, 32).TrimEnd(), records[1].Substring(80, 7), records[1].Substring(87, 9),
+                    records[2].Substring(1, 16), records[2].Substring(20, 10), records[3].Substring(20, 10), records[3].Substring(74, 6) });
+
+            EditCard(companyFile, employeeId, (card, details) =>
+            {
+                card.NumberOfElectronicAccounts = NumberOfAllocationAccounts.Three;
+                card.PayAllocation1.AllocationAmount = 20m;
+                card.PayAllocation2.AllocationType = AllocationType.Percentage;
+                card.PayAllocation2.AllocationAmount = 30m;
+            });
+            Assert.Equal(new[] { 190.40m, 285.60m, 476.00m }, Shares(PayRun(companyFile, employeeId, 40m)));
         }
 
         /// <summary>
@@ -624,9 +647,9 @@ namespace VALNEVIK.Huxley.Tests
             var companyFile = Start.SignIn("ARLivePayRun");
             var employeeId = Employee(companyFile, "Live", "live@example.com");
             var banking = Open<BankingDetailsTemplateContext>(companyFile, UIViewType.BankingDetailsTemplate);
-            var allocation = ARLiveDynamicType<IEmployeePaymentTemplateAllocation>.NewInstance();
-            allocation.BankAccountNumber = "12345678";
-            banking.UpdateEmployeePaymentDetails(employeeId, PayMethod.ElectronicFunds, new Dictionary<int, IEmployeePaymentTemplateAllocation> { { 1, allocation } });
+            var allocation = new UIEmployeePaymentTemplateAllocation(ARLiveDynamicType<IEmployeePaymentTemplateAllocation>.NewInstance())
+                { BankingDetails = new UIBankingDetails(ARLiveDynamicType<IBankingDetails>.NewInstance()) { AccountNumber = "12345678" } };
+            banking.UpdateEmployeePaymentDetails(employeeId, PayMethod.ElectronicFunds, new Dictionary<int, IEmployeePaymentTemplateAllocation> { { 1, allocation.BusinessObject } });
 
             var parameters = WeeklyPayRun();
             var context = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);
@@ -637,12 +660,13 @@ namespace VALNEVIK.Huxley.Tests
             var template = container.EmployeePaymentTemplates.Single();
             Assert.Equal(798m, template.NetPay);
             Assert.Equal(PaymentMethodEmployee.ElectronicPayment, template.PaymentMethod);
-            Assert.Equal("12345678", template.EmployeePaymentTemplateAllocations[1].BankAccountNumber);
+            Assert.Equal("12345678", template.EmployeePaymentTemplateAllocations[1].BankingDetails.AccountNumber);
 
             var hourly = template.Lines.OfType<IEmployeePaymentTemplateHourlyLine>().Single();
             hourly.Hours = 40m;
             var templates = Open<UI.Model.Context.ARLive.PayEmployeeTemplateContext>(companyFile, UIViewType.ARLivePayEmployeeTemplate);
-            Assert.Equal(840m, templates.CalculateHours(container.PayRun, container.ReferenceDataContainer, template, hourly).NetPay);
+            var calculated = templates.CalculateHours(container.PayRun, container.ReferenceDataContainer, template, hourly);
+            Assert.Equal(new[] { 840m, 840m }, new[] { calculated.NetPay, calculated.EmployeePaymentEventAllocations[1].CalculatedAmount });
 
             context.SavePayRunDocument(new[] { employeeId });
             var resumed = Open<UI.Model.Context.ARLive.ProcessPayrollContext>(companyFile, UIViewType.ARLiveProcessPayroll);

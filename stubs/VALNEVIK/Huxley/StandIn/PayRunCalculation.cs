@@ -119,7 +119,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Works the amounts out again from the lines' hours and the employee's details: wages
-        /// first, then deductions and tax on the gross they give.
+        /// first, then deductions and tax on the gross they give, then the bank accounts' shares.
         /// </summary>
         public static void Recalculate(CompanyFileData data, IEmployeePaymentEvent payment)
         {
@@ -160,6 +160,15 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in payment.Lines.OfType<IEmployeePaymentEventFinancialLine>().Where(l => l.JobAllocationList.Count == 1))
             {
                 line.JobAllocationList[0].Amount = BankingEvents.Amount(line.Amount.Value);
+            }
+            // The bank accounts take their shares of the net pay in key order: a percentage of it to
+            // the cent, or the balance of what is left.
+            var left = payment.NetPay;
+            foreach (var allocation in payment.EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => a.Value))
+            {
+                allocation.CalculatedAmount = allocation.AllocationType == AllocationType.Percentage ? Money(payment.NetPay * allocation.AllocationAmount / 100m)
+                    : allocation.AllocationType == AllocationType.Balance ? Math.Max(0m, left) : 0m;
+                left -= allocation.CalculatedAmount;
             }
         }
 

@@ -14,6 +14,7 @@ using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.API.Services.Banking;
+using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.Presentation.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 
@@ -25,9 +26,9 @@ namespace VALNEVIK.Huxley.StandIn
     /// electronic clearing account), and a new payment that sends the ticked ones from a bank
     /// account; each of its lines takes its payment back out of the account it was paid from.
     /// Saving it marks them sent and gives back the bank file: in the direct credit format when
-    /// that offered format is chosen, otherwise one line per payment (date, reference, payee,
-    /// amount). A waiting payment's id is its record's id offset by its kind, so that the ids of
-    /// the four kinds stay apart.
+    /// that offered format is chosen, otherwise one line per payment to an account (date,
+    /// reference, payee, amount). A waiting payment's id is its record's id offset by its kind, so
+    /// that the ids of the four kinds stay apart.
     /// </summary>
     public class PrepareElectronicPaymentsContainerService : StandInService, IPrepareElectronicPaymentsContainerService
     {
@@ -144,15 +145,23 @@ namespace VALNEVIK.Huxley.StandIn
             }
 
             var file = new StringBuilder();
-            var sent = new List<Tuple<IBaseTransferEvent, decimal>>();
+            var sent = new List<Tuple<IBaseTransferEvent, decimal, IBankingDetails>>();
             foreach (var line in payment.Lines.OfType<ICashPaymentEventElectronicPaymentLine>())
             {
                 var (set, id) = Source(line);
                 var source = Data.Get<IBaseTransferEvent>(set, id);
                 Record.Set(source, nameof(ICashPaymentEvent.IsElectronicallyProcessed), true);
                 Data.Save(set, source);
-                sent.Add(Tuple.Create(source, line.Amount.Value));
-                file.AppendLine(string.Join(",", payment.DateOccurred.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), source.EventId, source.Memo, line.Amount.Value.ToString("0.00", CultureInfo.InvariantCulture)));
+                // A pay goes to each bank account its allocations give a share, in key order; a
+                // bill payment (or a pay with no share worked out) goes whole to the supplier's or
+                // the first allocation's account.
+                var shares = (source as IEmployeePaymentEvent)?.EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => a.Value)
+                    .Where(a => a.CalculatedAmount > 0).Select(a => Tuple.Create(source, a.CalculatedAmount, a.BankingDetails)).ToList();
+                sent.AddRange(shares?.Count > 0 ? shares : new[] { Tuple.Create(source, line.Amount.Value, Payee(source)) }.ToList());
+            }
+            foreach (var entry in sent)
+            {
+                file.AppendLine(string.Join(",", payment.DateOccurred.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), entry.Item1.EventId, entry.Item1.Memo, entry.Item2.ToString("0.00", CultureInfo.InvariantCulture)));
             }
             var extension = (container.FileExtension ?? string.Empty).Replace(".", string.Empty);
             var directCredit = new PaymentsService(CompanyFile).GetBankFormatOptions(payment)
@@ -164,10 +173,11 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// A direct credit (ABA) file of 120-character records: the descriptive record (bank,
-        /// user name and number, date), a detail record a payment (payee's BSB, account, amount in
-        /// cents, name, reference, and the paying account as trace) and the file total record.
+        /// user name and number, date), a detail record a payment to an account (payee's BSB,
+        /// account, amount in cents, name, reference, and the paying account as trace) and the file
+        /// total record.
         /// </summary>
-        private string DirectCreditFile(ICashPaymentEvent payment, List<Tuple<IBaseTransferEvent, decimal>> sent)
+        private string DirectCreditFile(ICashPaymentEvent payment, List<Tuple<IBaseTransferEvent, decimal, IBankingDetails>> sent)
         {
             var details = Data.Get<IAccount>(SetType.AccountSet, payment.AccountId.Value).BankingDetails;
             var own = details.BankDetails;
@@ -181,9 +191,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var entry in sent)
             {
                 var source = entry.Item1;
-                // A pay goes to the bank account of the employee's first allocation, a bill payment to the supplier's.
-                var payee = (source as IEmployeePaymentEvent)?.EmployeePaymentEventAllocations.Values.FirstOrDefault()?.BankingDetails
-                    ?? (source.CardId.HasValue ? Data.Get<ISupplier>(CardService.Cards, source.CardId.Value)?.PaymentDetails?.BankDetails : null);
+                var payee = entry.Item3;
                 file.Append("1" + Left(payee?.BankNumber, 7) + Right(payee?.AccountNumber, 9, ' ') + " 50" + Cents(entry.Item2) + Left(payee?.AccountName, 32)
                     + Left(source.EventId, 18) + Left(own?.BankNumber, 7) + Right(own?.AccountNumber, 9, ' ') + Left(details.CompanyTradingName, 16) + "00000000\r\n");
             }
@@ -191,6 +199,12 @@ namespace VALNEVIK.Huxley.StandIn
             file.Append("7999-999" + Left(null, 12) + Cents(total) + Cents(total) + Cents(0m) + Left(null, 24)
                 + Right(sent.Count.ToString(CultureInfo.InvariantCulture), 6, '0') + Left(null, 40) + "\r\n");
             return file.ToString();
+        }
+
+        private IBankingDetails Payee(IBaseTransferEvent source)
+        {
+            return (source as IEmployeePaymentEvent)?.EmployeePaymentEventAllocations.OrderBy(a => a.Key).FirstOrDefault().Value?.BankingDetails
+                ?? (source.CardId.HasValue ? Data.Get<ISupplier>(CardService.Cards, source.CardId.Value)?.PaymentDetails?.BankDetails : null);
         }
 
         public void ProcessContainerCustom(IPrepareElectronicPaymentsContainer container, ref byte[] bankFileBuffer)

@@ -9,9 +9,6 @@ namespace VALNEVIK.Huxley.API.Entities.PayrollAU
     /// </summary>
     public interface IEmployeePaymentTemplateAllocation : IBusinessObject
     {
-        string Bsb { get; set; }
-        string BankAccountNumber { get; set; }
-        string BankAccountName { get; set; }
         decimal Amount { get; set; }
         AllocationType AllocationType { get; set; }
         decimal AllocationAmount { get; set; }
