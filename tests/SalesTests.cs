@@ -350,23 +350,30 @@ namespace VALNEVIK.Huxley.Tests
             var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             var invoice = NewInvoice(companyFile, context, customer);
             invoice.ForeignCurrencyId = CurrencyId(companyFile, "USD");
-            invoice.CurrencyExchangeRate = 0.64m;
-            invoice.Lines.AddNew();
-            var line = (UISaleEventLine)invoice.Lines.Last();
-            line.Account = Account(companyFile, context, "Sales");
-            line.TaxCode = TaxCode(companyFile, context, "FRE");
-            line.AmountForeign = 456.32m;
+            invoice.CurrencyExchangeRate = 0.62m;
+            foreach (var (amount, code) in new[] { (80.00m, "FRE"), (100.00m, "GST") })
+            {
+                invoice.Lines.AddNew();
+                var line = (UISaleEventLine)invoice.Lines.Last();
+                line.Account = Account(companyFile, context, "Sales");
+                line.TaxCode = TaxCode(companyFile, context, code);
+                line.AmountForeign = amount;
+            }
 
-            // 456.32 USD at 0.64 to the dollar is 713.00 here.
-            Assert.Equal(713.00m, invoice.Amount.Value);
-            Assert.Equal(456.32m, invoice.AmountForeign);
-            Assert.Equal(456.32m, invoice.BalanceDueForeign);
+            // 180.00 USD at 0.62 to the dollar is 290.32 here, and its 10.00 USD GST 16.13.
+            Assert.Equal(10.00m, invoice.TaxTotalForeign);
+            Assert.Equal(16.13m, invoice.TaxTotal);
+            Assert.Equal(306.45m, invoice.Amount.Value);
+            Assert.Equal(306.45m, invoice.BalanceDue);
+            Assert.Equal(190.00m, invoice.AmountForeign);
+            Assert.Equal(190.00m, invoice.BalanceDueForeign);
             Save(context, invoice);
 
             var saved = Reload(companyFile, context.SavedSaleId);
-            Assert.Equal(713.00m, saved.Amount.Value);
-            Assert.Equal(456.32m, saved.AmountForeign);
-            Assert.Equal(456.32m, saved.BalanceDueForeign);
+            Assert.Equal(306.45m, saved.Amount.Value);
+            Assert.Equal(190.00m, saved.AmountForeign);
+            Assert.Equal(190.00m, saved.BalanceDueForeign);
+            Assert.Equal(new[] { 306.45m, 16.13m, 290.32m }, AccountsTests.Balances(companyFile, new[] { "Trade Debtors", "GST Collected", "Sales" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray()));
             Assert.Equal("Total Amount (USD):", saved.TotalAmountLabel);
             // The sale's own amount, finding USD through the currency service, shows its USD figure
             // in a culture of USD, not the user's.
@@ -374,27 +381,27 @@ namespace VALNEVIK.Huxley.Tests
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
             try
             {
-                Assert.Equal("$456.32", ((UISummaryAmount)saved.Amount).GetProjectedAmount(saved.AmountForeign.Value).ToString("C", null));
+                Assert.Equal("$190.00", ((UISummaryAmount)saved.Amount).GetProjectedAmount(saved.AmountForeign.Value).ToString("C", null));
             }
             finally
             {
                 System.Threading.Thread.CurrentThread.CurrentCulture = userCulture;
             }
 
-            // A payment in USD lists the invoice at what it owes in USD; 200.00 USD (312.50 here)
-            // applied to it leaves 256.32 USD owing.
+            // A payment in USD lists the invoice at what it owes in USD; 100.00 USD (161.29 here)
+            // applied to it leaves 90.00 USD owing.
             var payment = NewPayment(companyFile, customer, out var paying);
             payment.ForeignCurrencyId = invoice.ForeignCurrencyId;
-            payment.CurrencyExchangeRate = 0.64m;
+            payment.CurrencyExchangeRate = 0.62m;
             var paid = payment.Lines.Single();
-            Assert.Equal(456.32m, paid.TotalDueForeign);
-            Assert.Equal(713.00m, paid.TotalDue);
-            payment.AmountReceivedForeign = 200.00m;
-            paid.AppliedAmountForeign = 200.00m;
-            Assert.Equal(312.50m, paid.AppliedAmount);
+            Assert.Equal(190.00m, paid.TotalDueForeign);
+            Assert.Equal(306.45m, paid.TotalDue);
+            payment.AmountReceivedForeign = 100.00m;
+            paid.AppliedAmountForeign = 100.00m;
+            Assert.Equal(161.29m, paid.AppliedAmount);
             paying.ProcessContainerObject();
-            Assert.Equal(256.32m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
-            Assert.Equal(256.32m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
+            Assert.Equal(90.00m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
+            Assert.Equal(90.00m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
         }
 
         [Fact]

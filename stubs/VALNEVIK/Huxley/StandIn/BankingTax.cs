@@ -10,10 +10,11 @@ namespace VALNEVIK.Huxley.StandIn
     /// Tax on a line of an entry at its tax code's rate, as the tax service works it out on the
     /// entry's date, each component rounded to the cent: on the stored net amount, or split out of
     /// a tax-inclusive amount (which also sets the line's net amount to what is left after the tax).
+    /// On a line of a foreign entry (its rate given) the net is its foreign amount at the rate.
     /// </summary>
     public static class BankingTax
     {
-        public static void SetTax(object line, ITaxCode taxCode, bool isCollected, decimal? inclusiveAmount, DateTime date)
+        public static void SetTax(object line, ITaxCode taxCode, bool isCollected, decimal? inclusiveAmount, DateTime date, decimal? rate = null)
         {
             var amount = Record.Get<IMutableAmount>(line, "Amount");
             if (amount == null)
@@ -22,7 +23,8 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(line, "Amount", amount);
             }
 
-            SetTransaction(line, taxCode, isCollected, inclusiveAmount ?? amount.Value, !inclusiveAmount.HasValue, date);
+            var net = rate.HasValue && Record.Get<decimal?>(line, "AmountForeign") is decimal amountForeign ? Math.Round(amountForeign / rate.Value, 2, MidpointRounding.AwayFromZero) : amount.Value;
+            SetTransaction(line, taxCode, isCollected, inclusiveAmount ?? net, !inclusiveAmount.HasValue, date);
             if (inclusiveAmount.HasValue)
             {
                 amount.Value = inclusiveAmount.Value - (Record.Get<ITaxTransaction>(line, "TaxTransaction")?.EffectiveTaxAmount?.Value ?? 0m);

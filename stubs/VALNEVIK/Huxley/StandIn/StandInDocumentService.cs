@@ -9,7 +9,8 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Base of the stand-in services of a purchase or sale document: the stored ones by id, new
-    /// lines by layout, and the tax on a line at its tax code's rate (collected tax on a sale).
+    /// lines by layout, and the tax on a line at its tax code's rate (collected tax on a sale), on a
+    /// foreign document worked out on the line's foreign amount at the document's rate.
     /// </summary>
     public abstract class StandInDocumentService<TDocument, TItemLine, TLine, TMiscellaneousLine, TProfessionalLine, TFreightLine> : StandInService
         where TDocument : class
@@ -42,7 +43,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public TDocument SetTaxLocally(TDocument document, int lineIndex, ITaxCode taxCode, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(Line(document, lineIndex), taxCode, _isCollected, null, Date(document));
+            BankingTax.SetTax(Line(document, lineIndex), taxCode, _isCollected, null, Date(document), Record.Get<int?>(document, "ForeignCurrencyId").HasValue ? Record.Get<decimal?>(document, "CurrencyExchangeRate") ?? 1m : (decimal?)null);
             return document;
         }
 
