@@ -367,6 +367,11 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(306.45m, invoice.BalanceDue);
             Assert.Equal(190.00m, invoice.AmountForeign);
             Assert.Equal(190.00m, invoice.BalanceDueForeign);
+            // Ticked tax inclusive, 110.00 USD entered on the GST line is split in USD (100.00 and
+            // 10.00 GST) before it is converted, so the totals stay.
+            invoice.IsTaxInclusive = true;
+            ((UISaleEventLine)invoice.Lines.Last()).AmountForeign = 110.00m;
+            Assert.Equal((10.00m, 16.13m, 306.45m, 190.00m), (invoice.TaxTotalForeign, invoice.TaxTotal, invoice.Amount.Value, invoice.AmountForeign));
             Save(context, invoice);
 
             var saved = Reload(companyFile, context.SavedSaleId);

@@ -10,7 +10,9 @@ namespace VALNEVIK.Huxley.StandIn
     /// Tax on a line of an entry at its tax code's rate, as the tax service works it out on the
     /// entry's date, each component rounded to the cent: on the stored net amount, or split out of
     /// a tax-inclusive amount (which also sets the line's net amount to what is left after the tax).
-    /// On a line of a foreign entry (its rate given) the net is its foreign amount at the rate.
+    /// On a line of a foreign entry (its rate given) the net is its foreign amount at the rate; a
+    /// tax-inclusive amount there is in its currency: its tax is split out in it, and what is left
+    /// is the line's foreign amount.
     /// </summary>
     public static class BankingTax
     {
@@ -23,18 +25,28 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(line, "Amount", amount);
             }
 
+            var foreignTax = rate.HasValue && inclusiveAmount.HasValue ? Math.Round(inclusiveAmount.Value * (decimal)(taxCode?.Rate ?? 0) / (100m + (decimal)(taxCode?.Rate ?? 0)), 2, MidpointRounding.AwayFromZero) : (decimal?)null;
+            if (foreignTax.HasValue)
+            {
+                Record.Set(line, "AmountForeign", (decimal?)(inclusiveAmount.Value - foreignTax.Value));
+                inclusiveAmount = null;
+            }
             var net = rate.HasValue && Record.Get<decimal?>(line, "AmountForeign") is decimal amountForeign ? Math.Round(amountForeign / rate.Value, 2, MidpointRounding.AwayFromZero) : amount.Value;
             SetTransaction(line, taxCode, isCollected, inclusiveAmount ?? net, !inclusiveAmount.HasValue, date);
             if (inclusiveAmount.HasValue)
             {
                 amount.Value = inclusiveAmount.Value - (Record.Get<ITaxTransaction>(line, "TaxTransaction")?.EffectiveTaxAmount?.Value ?? 0m);
             }
+            else if (foreignTax.HasValue)
+            {
+                amount.Value = net;
+            }
             // On a foreign line the tax in its currency is worked out on its foreign amount.
             var transaction = Record.Get<ITaxTransaction>(line, "TaxTransaction");
             if (transaction != null && Record.IsRecord(transaction))
             {
                 var foreign = inclusiveAmount.HasValue ? null : Record.Get<decimal?>(line, "AmountForeign");
-                Record.Set(transaction, nameof(ITaxTransaction.EffectiveTaxAmountForeign), Math.Round((foreign ?? 0m) * (decimal)taxCode.Rate / 100m, 2, MidpointRounding.AwayFromZero));
+                Record.Set(transaction, nameof(ITaxTransaction.EffectiveTaxAmountForeign), foreignTax ?? Math.Round((foreign ?? 0m) * (decimal)taxCode.Rate / 100m, 2, MidpointRounding.AwayFromZero));
             }
         }
 

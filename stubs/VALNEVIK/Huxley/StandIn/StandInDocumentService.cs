@@ -49,7 +49,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public TDocument SetTaxLocally(TDocument document, int lineIndex, ITaxCode taxCode, decimal amount, IDictionary<int, ITaxCode> taxCodes)
         {
-            BankingTax.SetTax(Line(document, lineIndex), taxCode, _isCollected, amount, Date(document));
+            BankingTax.SetTax(Line(document, lineIndex), taxCode, _isCollected, amount, Date(document), Record.Get<int?>(document, "ForeignCurrencyId").HasValue ? Record.Get<decimal?>(document, "CurrencyExchangeRate") ?? 1m : (decimal?)null);
             return document;
         }
 
