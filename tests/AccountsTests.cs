@@ -25,6 +25,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Category;
 using VALNEVIK.Huxley.UI.Model.Facades.Currency;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.Setup;
 using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using VALNEVIK.Huxley.UI.Utilities;
 using Xunit;
@@ -453,11 +454,17 @@ namespace VALNEVIK.Huxley.Tests
             {
                 var linked = context.GetLinkedAccountContainerObject().LinkedAccounts;
                 linked.Single(l => l.SettingType == DefaultAccountSettingType.PurchaseFreight).AccountId = retained;
+                // The currency gain/loss account is linked, and another one chosen is kept.
+                var flat = new UIDefaultAccountsFlat(new UIDefaultAccountList(linked));
+                flat.SetContext(context);
+                Assert.Equal("Currency Gains/Losses", flat.CurrencyGainsLosses.AccountName);
+                flat.CurrencyGainsLosses = SalesTests.Account(companyFile, context, "Retained Earnings");
                 Save<ILinkedAccountsContainer>(context, c => ((LinkedAccountsContainer)c).LinkedAccounts = linked);
             }
             using (var context = (LinkedAccountsContext)companyFile.GetNewContext(UIViewType.LinkedAccounts))
             {
-                Assert.Equal(retained, context.GetLinkedAccountContainerObject().LinkedAccounts.Single(l => l.SettingType == DefaultAccountSettingType.PurchaseFreight).AccountId);
+                var linked = context.GetLinkedAccountContainerObject().LinkedAccounts;
+                Assert.Equal(new int?[] { retained, retained }, new[] { DefaultAccountSettingType.PurchaseFreight, DefaultAccountSettingType.CurrencyGainsLosses }.Select(t => linked.Single(l => l.SettingType == t).AccountId));
             }
 
             using (var context = (ESAAccountsContext)companyFile.GetNewContext(UIViewType.ESAAccounts))

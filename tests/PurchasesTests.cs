@@ -170,6 +170,15 @@ namespace VALNEVIK.Huxley.Tests
             // The supplier's balance follows what is owed on its bills.
             var cards = (CardListContext)companyFile.GetNewContext(UIViewType.CardList);
             Assert.Equal(65m, cards.GetContainerObject().Cards.Single(c => c.Id == supplier).CurrentBalance);
+
+            // Paid in full, the bill is listed again once closed bills are included.
+            var closing = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            NewBillPayment(companyFile, closing, supplier).Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 65m;
+            closing.ProcessContainerObject();
+            var closed = NewBillPayment(companyFile, (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
+            Assert.Empty(closed.Lines);
+            closed.IncludeClosedLines = true;
+            Assert.Equal(new[] { Registered(companyFile, billId).EventId }, closed.Lines.Select(l => l.LinkedPurchaseNumber));
         }
 
         [Fact]

@@ -706,8 +706,8 @@ namespace VALNEVIK.Huxley.Tests
             debit.Lines.AddNew();
             var line = (UIPurchaseEventLine)debit.Lines.Last();
             line.Account = Account(companyFile, purchase, "Purchases");
-            line.Amount = -50m;
-            line.TaxCode = TaxCode(companyFile, purchase, "GST");
+            line.Amount = -100m;
+            line.TaxCode = TaxCode(companyFile, purchase, "FRE");
             PurchasesTests.Save(purchase, debit);
 
             void Refund(decimal amount)
@@ -715,7 +715,8 @@ namespace VALNEVIK.Huxley.Tests
                 var context = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
                 var refund = new UIReceiveRefundEvent(context.GetNewContainerObjectByPurchaseEventId(purchase.SavedId).ReceiveRefundEvent);
                 refund.SetContext(context);
-                Assert.Equal(55m, refund.ReceivedAmount);
+                Assert.Equal(100m, refund.ReceivedAmount);
+                refund.Account = Account(companyFile, context, "Cheque Account");
                 refund.ReceivedAmount = amount;
                 context.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = refund.BusinessObject;
                 context.ProcessValidationMessages += args => args.Proceed = false;
@@ -723,12 +724,18 @@ namespace VALNEVIK.Huxley.Tests
             }
 
             // More than the debit is refused with the service's finding on the line.
-            Assert.Throws<HuxleyUIException>(() => Refund(80m));
-            Refund(55m);
+            Assert.Throws<HuxleyUIException>(() => Refund(180m));
+            Refund(100m);
             var reloaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var settled = new UIPurchaseEventPayment(reloaded.GetPurchaseBillContainerById(purchase.SavedId, false, false, 0).PurchaseEvent);
             settled.SetContext(reloaded);
             Assert.Equal(0m, settled.BalanceDue);
+            // The refund comes into the Cheque Account, which lists it, and takes the debit off Trade Creditors.
+            var accounts = new[] { "Cheque Account", "Trade Creditors" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray();
+            Assert.Equal(new[] { 100m, 0m }, AccountsTests.Balances(companyFile, accounts));
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            Assert.Equal(100m, register.UpdateAccountContainerById(accounts[0]).AccountContainer.BankRegisterSummaries.Single().Deposit);
         }
 
         [Fact]

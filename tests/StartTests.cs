@@ -190,7 +190,7 @@ namespace VALNEVIK.Huxley.Tests
                 "BalancesSupplier " + 55m.ToString("C2"),
                 "BalancesJob 300 -300",
                 "JobBalances 400 0",
-                "AccountList 27",
+                "AccountList 28",
                 "BalancesAccount cheque -1384.80 purchases 486.36",
                 "SalesRegister 110",
                 "PurchaseRegister 55",

@@ -96,6 +96,8 @@ namespace VALNEVIK.Huxley.StandIn
             var payrollLiabilities = Account(data, "2-1420", "Payroll Liabilities", liabilities, false);
             // Payments grouped with electronic payments wait here until a bank file sends them.
             var electronicClearing = Account(data, "1-1180", "Electronic Clearing Account", assets, false);
+            // What foreign payments and refunds gain or lose on the exchange rate.
+            var currencyGainsLosses = Account(data, "6-1200", "Currency Gains/Losses", expenses, false);
 
             AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.Gst, 10, gstCollected, gstPaid);
@@ -142,6 +144,13 @@ namespace VALNEVIK.Huxley.StandIn
             DefaultAccount(data, DefaultAccountSettingType.CashStatementAccount, cheque);
             DefaultAccount(data, DefaultAccountSettingType.ChequeOutstandingAccount, cheque);
             DefaultAccount(data, DefaultAccountSettingType.PayrollPaymentAccount, electronicClearing);
+            DefaultAccount(data, DefaultAccountSettingType.CurrencyGainsLosses, currencyGainsLosses);
+            DefaultAccount(data, DefaultAccountSettingType.CurrencyGainsLossesAccount, currencyGainsLosses);
+            // Pay Bills posts a bill's lines to trade creditors and an order's to the deposits
+            // paid on it; a quote's freight line to the freight expense account.
+            DefaultAccount(data, DefaultAccountSettingType.PurchaseDepositPartPayment, tradeCreditors);
+            DefaultAccount(data, DefaultAccountSettingType.CollectionAmount, depositsPaid);
+            DefaultAccount(data, DefaultAccountSettingType.PurchasesFreightExpenseAccount, freightPaid);
 
             var emailProfile = Add<ICompanySendEmailProfile>(data, SetType.CompanySendEmailProfile, new Dictionary<string, object>
             {

@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// The lines of every stored entry, in date order and in the order entered on a date: general journals, spend and receive
-        /// money, transfers, sales and customer payments, bills and bill payments, pays, pay
+        /// money, transfers, sales and customer payments, bills, bill payments and suppliers' refunds, pays, pay
         /// liability payments and super payments, inventory adjustments, builds and items received
         /// on orders. A sale of a stocked item also moves its cost from the item's asset account
         /// to its cost of sales, on the sale line's job.
@@ -135,6 +135,11 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var payment in data.List<object>(SetType.PayBillEvent))
             {
                 lines.AddRange(Entry(8, payment, SourceJournalType.CashExpense, Balanced(Record.Get<int?>(payment, "AccountId") ?? 0, true, Allocations(payment, taxCodes, false, creditors))));
+            }
+            // A supplier's refund of a debit comes into its account against trade creditors.
+            foreach (var refund in data.List<object>(SetType.ReceiveRefund))
+            {
+                lines.AddRange(Entry(15, refund, SourceJournalType.CashReceipt, Balanced(Record.Get<int?>(refund, "AccountId") ?? 0, false, Allocations(refund, taxCodes, true, creditors))));
             }
             foreach (var pay in data.List<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent))
             {
