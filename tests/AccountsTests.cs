@@ -332,6 +332,26 @@ namespace VALNEVIK.Huxley.Tests
             saved.SetContext(spend);
             Assert.Equal((139m, 39m), (saved.Amount.Value, saved.TaxTotal));
             Assert.Equal(new[] { 10m, 29m, 100m }, Balances(companyFile, BankingTests.AccountId(companyFile, "GST Paid"), wetPaid, BankingTests.AccountId(companyFile, "Purchases")));
+
+            // A bill of 100.00 USD under GW at 0.62 is taxed at 39 % in USD too: 39.00 USD, and
+            // 62.90 here (16.13 GST and 46.77 WET on 161.29); 139.00 USD entered tax inclusive is
+            // split so as well, 224.19 in all.
+            var purchase = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = PurchasesTests.NewBill(companyFile, purchase, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies"));
+            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, "USD");
+            bill.CurrencyExchangeRate = 0.62m;
+            bill.Lines.AddNew();
+            var line = (UIPurchaseEventLine)bill.Lines.Last();
+            line.Account = SalesTests.Account(companyFile, purchase, "Purchases");
+            line.TaxCode = SalesTests.TaxCode(companyFile, purchase, "GW");
+            line.AmountForeign = 100.00m;
+            Assert.Equal((39.00m, 62.90m), (bill.TaxTotalForeign, bill.TaxTotal));
+            bill.IsTaxInclusive = true;
+            line.AmountForeign = 139.00m;
+            Assert.Equal((39.00m, 62.90m, 224.19m), (bill.TaxTotalForeign, bill.TaxTotal, bill.Amount.Value));
+            var stored = PurchasesTests.Loaded(companyFile, PurchasesTests.Save(purchase, bill));
+            Assert.Equal((39.00m, 62.90m, 224.19m, 139.00m), (stored.TaxTotalForeign, stored.TaxTotal, stored.Amount.Value, stored.AmountForeign));
+            Assert.Equal(new[] { 26.13m, 75.77m, 261.29m }, Balances(companyFile, BankingTests.AccountId(companyFile, "GST Paid"), wetPaid, BankingTests.AccountId(companyFile, "Purchases")));
         }
 
         [Fact]

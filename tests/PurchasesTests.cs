@@ -513,7 +513,7 @@ namespace VALNEVIK.Huxley.Tests
         /// <summary>
         /// The bill as a new context loads it.
         /// </summary>
-        private static UIPurchaseEventPayment Loaded(IUICompanyFile companyFile, int billId)
+        internal static UIPurchaseEventPayment Loaded(IUICompanyFile companyFile, int billId)
         {
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var bill = new UIPurchaseEventPayment(context.GetPurchaseBillContainerById(billId, false, false, 0).PurchaseEvent);
@@ -543,6 +543,7 @@ namespace VALNEVIK.Huxley.Tests
             Save(context, bill);
 
             var saved = Loaded(companyFile, context.SavedId);
+            Assert.Equal("USD", saved.ForeignCurrencyCode);
             Assert.Equal(307.84m, saved.AmountForeign);
             Assert.Equal(307.84m, saved.BalanceDueForeign);
             Assert.Equal(481.00m, saved.Amount.Value);

@@ -349,16 +349,20 @@ namespace VALNEVIK.Huxley.Tests
             var customer = Customer(companyFile, "Harbour Traders");
             var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
             var invoice = NewInvoice(companyFile, context, customer);
-            invoice.ForeignCurrencyId = CurrencyId(companyFile, "USD");
-            invoice.CurrencyExchangeRate = 0.62m;
-            foreach (var (amount, code) in new[] { (80.00m, "FRE"), (100.00m, "GST") })
+            void InUsd(UISaleEvent sale, decimal rate, params (decimal Amount, string Code)[] lines)
             {
-                invoice.Lines.AddNew();
-                var line = (UISaleEventLine)invoice.Lines.Last();
-                line.Account = Account(companyFile, context, "Sales");
-                line.TaxCode = TaxCode(companyFile, context, code);
-                line.AmountForeign = amount;
+                sale.ForeignCurrencyId = CurrencyId(companyFile, "USD");
+                sale.CurrencyExchangeRate = rate;
+                foreach (var (amount, code) in lines)
+                {
+                    sale.Lines.AddNew();
+                    var line = (UISaleEventLine)sale.Lines.Last();
+                    line.Account = Account(companyFile, context, "Sales");
+                    line.TaxCode = TaxCode(companyFile, context, code);
+                    line.AmountForeign = amount;
+                }
             }
+            InUsd(invoice, 0.62m, (80.00m, "FRE"), (100.00m, "GST"));
 
             // 180.00 USD at 0.62 to the dollar is 290.32 here, and its 10.00 USD GST 16.13.
             Assert.Equal(10.00m, invoice.TaxTotalForeign);
@@ -407,6 +411,28 @@ namespace VALNEVIK.Huxley.Tests
             paying.ProcessContainerObject();
             Assert.Equal(90.00m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
             Assert.Equal(90.00m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
+
+            // 157.83 USD with 15.78 GST and 41.20 USD at 0.73 is 214.81 USD, 294.26 here: stored
+            // and posted so, not as its lines converted each (216.21, 21.62 and 56.44), and paid
+            // with 214.81 USD it leaves nothing open.
+            var debtors = BankingTests.AccountId(companyFile, "Trade Debtors");
+            var owed = AccountsTests.Balances(companyFile, debtors).Single();
+            context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var second = NewInvoice(companyFile, context, customer);
+            InUsd(second, 0.73m, (157.83m, "GST"), (41.20m, "FRE"));
+            Assert.Equal((214.81m, 294.26m), (second.BalanceDueForeign, second.BalanceDue));
+            Save(context, second);
+            Assert.Equal(294.26m, Reload(companyFile, context.SavedSaleId).Amount.Value);
+            Assert.Equal(owed + 294.26m, AccountsTests.Balances(companyFile, debtors).Single());
+            payment = NewPayment(companyFile, customer, out paying);
+            payment.ForeignCurrencyId = invoice.ForeignCurrencyId;
+            payment.CurrencyExchangeRate = 0.73m;
+            payment.AmountReceivedForeign = 214.81m;
+            payment.Lines.Single(l => l.TotalDueForeign == 214.81m).AppliedAmountForeign = 214.81m;
+            paying.ProcessContainerObject();
+            Assert.Equal(owed, AccountsTests.Balances(companyFile, debtors).Single());
+            var row = Row(companyFile, customer, Reload(companyFile, context.SavedSaleId).EventId);
+            Assert.Equal((0m, SaleRegisterStatus.Closed), (row.BalanceDue, row.Status));
         }
 
         [Fact]

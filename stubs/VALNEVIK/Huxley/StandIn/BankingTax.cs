@@ -25,7 +25,8 @@ namespace VALNEVIK.Huxley.StandIn
                 Record.Set(line, "Amount", amount);
             }
 
-            var foreignTax = rate.HasValue && inclusiveAmount.HasValue ? Math.Round(inclusiveAmount.Value * (decimal)(taxCode?.Rate ?? 0) / (100m + (decimal)(taxCode?.Rate ?? 0)), 2, MidpointRounding.AwayFromZero) : (decimal?)null;
+            var taxRate = taxCode == null ? 0m : TaxService.Parts(taxCode).Sum(code => (decimal)code.Rate);
+            var foreignTax = rate.HasValue && inclusiveAmount.HasValue ? Math.Round(inclusiveAmount.Value * taxRate / (100m + taxRate), 2, MidpointRounding.AwayFromZero) : (decimal?)null;
             if (foreignTax.HasValue)
             {
                 Record.Set(line, "AmountForeign", (decimal?)(inclusiveAmount.Value - foreignTax.Value));
@@ -46,7 +47,7 @@ namespace VALNEVIK.Huxley.StandIn
             if (transaction != null && Record.IsRecord(transaction))
             {
                 var foreign = inclusiveAmount.HasValue ? null : Record.Get<decimal?>(line, "AmountForeign");
-                Record.Set(transaction, nameof(ITaxTransaction.EffectiveTaxAmountForeign), foreignTax ?? Math.Round((foreign ?? 0m) * (decimal)taxCode.Rate / 100m, 2, MidpointRounding.AwayFromZero));
+                Record.Set(transaction, nameof(ITaxTransaction.EffectiveTaxAmountForeign), foreignTax ?? Math.Round((foreign ?? 0m) * taxRate / 100m, 2, MidpointRounding.AwayFromZero));
             }
         }
 

@@ -285,6 +285,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
+            PurchaseEvents.ConvertForeign(Data, purchase);
             if (setType == SetType.PurchaseEvent)
             {
                 PurchaseEvents.ApplyReversal(Data, setType, purchase);

@@ -92,6 +92,21 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// A sale or purchase in a foreign currency names it, also where only its id is set, and
+        /// its local total is its foreign total at its rate, rounded to the cent: what its lines
+        /// converted each on their own differ from that by goes on its largest line.
+        /// </summary>
+        public static void ConvertForeign(CompanyFileData data, object entry)
+        {
+            Record.Set(entry, "ForeignCurrencyCode", data.Get<ICurrency>(SetType.CurrencySetSet, Record.Get<int?>(entry, "ForeignCurrencyId") ?? 0)?.Code);
+            var line = Lines(entry).Select(l => Record.Get<IMutableAmount>(l, "Amount")).Where(a => a != null).OrderByDescending(a => Math.Abs(a.Value)).FirstOrDefault();
+            if (TotalAmountForeign(entry) is decimal foreign && Record.Get<decimal?>(entry, "CurrencyExchangeRate") is decimal rate && line != null)
+            {
+                line.Value += Math.Round(foreign / rate, 2, MidpointRounding.AwayFromZero) - TotalAmount(entry);
+            }
+        }
+
+        /// <summary>
         /// What is still owed on a bill: its total less what has been paid on it.
         /// </summary>
         public static decimal BalanceDue(object purchase)

@@ -166,6 +166,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
+            PurchaseEvents.ConvertForeign(Data, sale);
             if (setType == SetType.InvoiceItem)
             {
                 PurchaseEvents.ApplyReversal(Data, setType, sale);
@@ -179,8 +180,6 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 Record.Set(sale, "EventId", SalesNumbering.Next(Data, setType == SetType.SaleOrderItem ? IdentifierSequenceEventType.Order : setType == SetType.SaleQuoteItem ? IdentifierSequenceEventType.Quote : IdentifierSequenceEventType.Sale));
             }
-            // A sale in a foreign currency names it, also where only its id is set.
-            Record.Set(sale, "ForeignCurrencyCode", Data.Get<ICurrency>(SetType.CurrencySetSet, Record.Get<int?>(sale, "ForeignCurrencyId") ?? 0)?.Code);
             RecurringSchedules.Used(Data, sale);
             var id = Data.Save(setType, sale);
             var saved = Data.Get<object>(setType, id);

@@ -47,9 +47,17 @@ namespace VALNEVIK.Huxley.StandIn
             return Transaction(taxCode, date, amount, isTaxExclusive, isInvoiceReportingBasis);
         }
 
+        /// <summary>
+        /// The codes a code taxes at: a consolidated code's children, or the code itself.
+        /// </summary>
+        public static List<ITaxCode> Parts(ITaxCode taxCode)
+        {
+            return taxCode.CodeType == TaxCodeType.Consolidated && taxCode.ChildrenCalculationCollection.Any() ? taxCode.ChildrenCalculationCollection.ToList() : new List<ITaxCode> { taxCode };
+        }
+
         public static ITaxTransaction Transaction(ITaxCode taxCode, DateTime date, decimal amount, bool isTaxExclusive, bool isInvoiceReportingBasis)
         {
-            var codes = taxCode.CodeType == TaxCodeType.Consolidated && taxCode.ChildrenCalculationCollection.Any() ? taxCode.ChildrenCalculationCollection.ToList() : new List<ITaxCode> { taxCode };
+            var codes = Parts(taxCode);
             var rate = codes.Sum(code => (decimal)code.Rate);
             var basis = isTaxExclusive ? amount : amount * 100m / (100m + rate);
             var components = codes.Select(code => Record.Create<ITaxTransactionComponent>(new Dictionary<string, object>
