@@ -588,6 +588,31 @@ namespace VALNEVIK.Huxley.Tests
             var reversed = Loaded(companyFile, reversing.SavedId);
             Assert.Equal(-100.00m, reversed.BalanceDueForeign);
             Assert.Equal(-156.25m, reversed.BalanceDue);
+
+            // 200.00 USD at 0.64 (312.50 here) paid in full at 0.80 (250.00) closes in both
+            // currencies: Trade Creditors takes its 312.50, the bank 250.00 and the gain/loss
+            // account the 62.50 gained.
+            context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            bill = NewBill(companyFile, context, supplier);
+            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, "USD");
+            bill.CurrencyExchangeRate = 0.64m;
+            bill.Lines.AddNew();
+            line = (UIPurchaseEventLine)bill.Lines.Last();
+            line.Account = SalesTests.Account(companyFile, context, "Purchases");
+            line.AmountForeign = 200.00m;
+            line.TaxCode = SalesTests.TaxCode(companyFile, context, "FRE");
+            Save(context, bill);
+            var accounts = new[] { "Trade Creditors", "Cheque Account", "Currency Gains/Losses" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray();
+            var before = AccountsTests.Balances(companyFile, accounts);
+            paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            payment = NewBillPayment(companyFile, paying, supplier);
+            payment.ForeignCurrencyId = bill.ForeignCurrencyId;
+            payment.CurrencyExchangeRate = 0.80m;
+            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmountForeign = 200.00m;
+            paying.ProcessContainerObject();
+            Assert.Equal(new[] { -312.50m, -250.00m, -62.50m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
+            row = Registered(companyFile, context.SavedId);
+            Assert.Equal((0m, 0m, -62.50m), (row.BalanceDue, row.AmountDueForeign, row.GainLossAmount));
         }
 
         [Fact]

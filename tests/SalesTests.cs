@@ -18,6 +18,7 @@ using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
+using VALNEVIK.Huxley.UI.Model.Facades.Currency;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
 using VALNEVIK.Huxley.UI.Model.Facades.InventoryItems;
 using VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases;
@@ -433,6 +434,40 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(owed, AccountsTests.Balances(companyFile, debtors).Single());
             var row = Row(companyFile, customer, Reload(companyFile, context.SavedSaleId).EventId);
             Assert.Equal((0m, SaleRegisterStatus.Closed), (row.BalanceDue, row.Status));
+
+            // 400.00 USD at 0.64 (625.00 here) paid in full at 0.80 (500.00) closes in both
+            // currencies: Trade Debtors takes its 625.00, the bank 500.00 and the gain/loss
+            // account the 125.00 lost, which its register row shows.
+            var accounts = new[] { "Trade Debtors", "Cheque Account", "Currency Gains/Losses" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray();
+            decimal[] before = null;
+            IUIReceivePaymentEventLine PayInUsd(decimal amount, decimal rate)
+            {
+                context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                var sale = NewInvoice(companyFile, context, customer);
+                InUsd(sale, 0.64m, (amount, "FRE"));
+                Save(context, sale);
+                before = AccountsTests.Balances(companyFile, accounts);
+                payment = NewPayment(companyFile, customer, out paying);
+                payment.Account = Account(companyFile, paying, "Cheque Account");
+                payment.CurrencyLookup = payment.BuildLookup<UICurrencyLookup, ICurrencyLookup>(invoice.ForeignCurrencyId);
+                payment.CurrencyExchangeRate = 0.64m;
+                payment.AmountReceivedForeign = amount;
+                var line = payment.Lines.Single(l => l.TotalDueForeign == amount);
+                line.AppliedAmountForeign = amount;
+                // A new rate revalues the line applied.
+                payment.CurrencyExchangeRate = rate;
+                return line;
+            }
+            Assert.Equal(500.00m, PayInUsd(400.00m, 0.80m).AppliedAmount);
+            paying.ProcessContainerObject();
+            Assert.Equal(new[] { -625.00m, 500.00m, 125.00m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
+            row = Row(companyFile, customer, Reload(companyFile, context.SavedSaleId).EventId);
+            Assert.Equal((0m, 0m, SaleRegisterStatus.Closed, 125.00m), (row.BalanceDue, row.BalanceDueForeign, row.Status, row.GainLossAmount));
+            // 220.00 USD at 0.64 (343.75) paid at 0.55 (400.00) pays no more than its 220.00 USD
+            // and is taken, with a gain of 56.25.
+            Assert.Equal(400.00m, PayInUsd(220.00m, 0.55m).AppliedAmount);
+            paying.ProcessContainerObject();
+            Assert.Equal(new[] { -343.75m, 400.00m, -56.25m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
         }
 
         [Fact]

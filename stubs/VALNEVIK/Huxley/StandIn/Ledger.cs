@@ -201,9 +201,15 @@ namespace VALNEVIK.Huxley.StandIn
                 var tax = Record.Get<ITaxTransaction>(stored, "TaxTransaction");
                 var taxAmount = tax?.EffectiveTaxAmount?.Value ?? 0m;
                 var accountId = Record.Get<int?>(stored, "AccountId") ?? 0;
-                if (amount != 0m)
+                // A payment's exchange difference goes to the gain/loss account, the rest to the line's.
+                var gainLoss = Record.Get<decimal?>(stored, "GainLossAmount") ?? 0m;
+                if (amount != gainLoss)
                 {
-                    yield return new Line { AccountId = accountId == 0 ? otherwiseAccountId : accountId, IsCredit = side, Amount = amount, JobId = Record.Get<int?>(stored, "JobId"), Description = Record.Get<string>(stored, "Description") };
+                    yield return new Line { AccountId = accountId == 0 ? otherwiseAccountId : accountId, IsCredit = side, Amount = amount - gainLoss, JobId = Record.Get<int?>(stored, "JobId"), Description = Record.Get<string>(stored, "Description") };
+                }
+                if (gainLoss != 0m)
+                {
+                    yield return new Line { AccountId = Record.Get<int?>(stored, "GainLossAccountId") ?? 0, IsCredit = side == (gainLoss > 0m), Amount = Math.Abs(gainLoss) };
                 }
                 if (taxAmount != 0m && tax.TaxCodeId.HasValue && taxCodes.TryGetValue(tax.TaxCodeId.Value, out var taxCode))
                 {

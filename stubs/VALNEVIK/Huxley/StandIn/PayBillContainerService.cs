@@ -81,6 +81,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in payBill.Lines)
             {
                 line.Amount.Value = -line.Amount.Value;
+                line.AmountForeign = -line.AmountForeign;
             }
             return Composite(objectSetVersions, payBill);
         }
@@ -109,7 +110,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var (setType, id) = Target(line);
                 var purchase = data.Get<object>(setType, id);
-                if (purchase != null && !payBill.IsReversal && line.Amount.Value > PurchaseEvents.TotalAmount(purchase) - PurchaseSummaries.Paid(purchase))
+                if (purchase != null && !payBill.IsReversal && PurchaseEvents.PaysMoreThanOwed(purchase, line.Amount.Value, line.AmountForeign))
                 {
                     results.Add(ValidationFinding.Error(line, "Amount", RuleCode.AppliedMoreThanOwed));
                 }
@@ -134,12 +135,12 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 return false;
             }
-            var saved = BankingEvents.Save(Data, SetType.PayBillEvent, payBill);
             foreach (var line in payBill.Lines.Where(l => (l.Amount?.Value ?? 0m) != 0m))
             {
                 var (setType, id) = Target(line);
-                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, null, line.AmountForeign ?? 0m);
+                PurchaseEvents.GainOrLoss(Data, line, PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, null, line.AmountForeign ?? 0m));
             }
+            var saved = BankingEvents.Save(Data, SetType.PayBillEvent, payBill);
             savedContainer = new PayBillContainer
             {
                 PayBill = saved,

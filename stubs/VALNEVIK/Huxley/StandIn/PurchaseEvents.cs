@@ -107,6 +107,26 @@ namespace VALNEVIK.Huxley.StandIn
         }
 
         /// <summary>
+        /// Whether a payment line's amount is more than is owed on the entry (the side given, -1
+        /// for a debit): in its currency when both are foreign, else locally.
+        /// </summary>
+        public static bool PaysMoreThanOwed(object entry, decimal amount, decimal? amountForeign, decimal side = 1m)
+        {
+            return (amountForeign ?? 0m) != 0m && BalanceDueForeign(entry) is decimal dueForeign ? amountForeign > side * dueForeign : amount > side * BalanceDue(entry);
+        }
+
+        /// <summary>
+        /// The part of a payment line that is an exchange difference, not paying its document:
+        /// posted to the currency gain/loss account, the rest to the document's.
+        /// </summary>
+        public static void GainOrLoss(CompanyFileData data, object line, decimal gainLoss)
+        {
+            var accountId = Record.Get<int?>(line, "GainLossAccountId") ?? Ledger.DefaultAccount(data, DefaultAccountSettingType.CurrencyGainsLosses);
+            Record.Set(line, "GainLossAmount", gainLoss == 0m ? (decimal?)null : gainLoss);
+            Record.Set(line, "GainLossAccountId", gainLoss == 0m ? (int?)null : accountId);
+        }
+
+        /// <summary>
         /// What is still owed on a bill: its total less what has been paid on it.
         /// </summary>
         public static decimal BalanceDue(object purchase)

@@ -84,6 +84,8 @@ namespace VALNEVIK.Huxley.StandIn
                 { "ForeignCurrencyCode", data.Get<ICurrency>(SetType.CurrencySetSet, Record.Get<int?>(purchase, "ForeignCurrencyId") ?? 0)?.Code },
                 { "AmountForeign", PurchaseEvents.TotalAmountForeign(purchase) },
                 { "BalanceDueForeign", PurchaseEvents.BalanceDueForeign(purchase) ?? 0m },
+                // What its payments and refunds lost on the rate (a gain below zero).
+                { "GainLossAmount", Record.Get<decimal?>(purchase, "GainLossAmount") },
             });
         }
 
@@ -102,6 +104,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { "BalanceDue", due },
                 { "OriginalBalanceDue", due },
                 { "BalanceDueForeign", PurchaseEvents.BalanceDueForeign(purchase) ?? 0m },
+                { "IsForeignPurchase", Record.Get<int?>(purchase, "ForeignCurrencyId").HasValue },
+                { "ForeignCurrencyId", Record.Get<int?>(purchase, "ForeignCurrencyId") },
+                { "ForeignCurrencyCode", Record.Get<string>(purchase, "ForeignCurrencyCode") },
                 { "DiscountAmount", 0m },
                 { "DiscountAmountForeign", 0m },
                 { "PurchaseType", type },
@@ -124,16 +129,26 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Adds the amount (and the payment's amount in the foreign currency) to what is paid on
-        /// the stored bill or order.
+        /// the stored bill or order. A foreign amount on a foreign one pays its own local value:
+        /// all it still owes locally when it pays all it owes in the currency, else the amount at
+        /// its rate. What the amount differs from that by is the exchange difference, kept on the
+        /// document as its GainLossAmount and given back.
         /// </summary>
-        public static void ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null, decimal amountForeign = 0m)
+        public static decimal ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null, decimal amountForeign = 0m)
         {
             var purchase = data.Get<object>(setType, id);
             if (purchase == null)
             {
-                return;
+                return 0m;
             }
-            Record.Set(purchase, "PaidToDate", BankingEvents.Amount(Paid(purchase) + amount));
+            var dueForeign = PurchaseEvents.BalanceDueForeign(purchase);
+            var local = amountForeign == 0m || dueForeign == null ? amount
+                : amountForeign == dueForeign ? PurchaseEvents.BalanceDue(purchase) : Math.Round(amountForeign / (Record.Get<decimal?>(purchase, "CurrencyExchangeRate") ?? 1m), 2, MidpointRounding.AwayFromZero);
+            if (amount != local)
+            {
+                Record.Set(purchase, "GainLossAmount", (decimal?)(Record.Get<decimal>(purchase, "GainLossAmount") + amount - local));
+            }
+            Record.Set(purchase, "PaidToDate", BankingEvents.Amount(Paid(purchase) + local));
             Record.Set(purchase, "PaidToDateForeign", Record.Get<decimal>(purchase, "PaidToDateForeign") + amountForeign);
             if (datePaid.HasValue)
             {
@@ -144,6 +159,7 @@ namespace VALNEVIK.Huxley.StandIn
                 }
             }
             data.Save(setType, purchase);
+            return amount - local;
         }
     }
 }

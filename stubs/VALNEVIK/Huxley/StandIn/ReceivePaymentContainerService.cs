@@ -96,6 +96,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in payment.Lines)
             {
                 line.Amount.Value = -line.Amount.Value;
+                line.AmountForeign = -line.AmountForeign;
             }
             return Composite(objectSetVersions, Container(payment));
         }
@@ -119,7 +120,7 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     results.Add(ValidationFinding.Error(line, name, RuleCode.RecordMissing));
                 }
-                else if (line.Amount.Value > PurchaseEvents.BalanceDue(sale))
+                else if (PurchaseEvents.PaysMoreThanOwed(sale, line.Amount.Value, line.AmountForeign))
                 {
                     results.Add(ValidationFinding.Error(line, "Amount", RuleCode.OutOfRange));
                 }
@@ -149,7 +150,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var (line, setType, id, _) in Targets(payment.Lines.Where(l => l.Amount.Value != 0m)))
             {
-                PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred, line.AmountForeign ?? 0m);
+                PurchaseEvents.GainOrLoss(Data, line, PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred, line.AmountForeign ?? 0m));
                 if (setType == SetType.InvoiceItem)
                 {
                     paidSales.Add(id);

@@ -49,6 +49,9 @@ namespace VALNEVIK.Huxley.StandIn
                 { nameof(ISaleDiscountSummary.BalanceDue), balance },
                 { nameof(ISaleDiscountSummary.OriginalBalanceDue), balance },
                 { nameof(ISaleDiscountSummary.BalanceDueForeign), PurchaseEvents.BalanceDueForeign(sale) ?? 0m },
+                { nameof(ISaleDiscountSummary.IsForeignSale), Record.Get<int?>(sale, "ForeignCurrencyId").HasValue },
+                { nameof(ISaleDiscountSummary.ForeignCurrencyId), Record.Get<int?>(sale, "ForeignCurrencyId") },
+                { nameof(ISaleDiscountSummary.ForeignCurrencyCode), Record.Get<string>(sale, "ForeignCurrencyCode") },
             });
         }
 

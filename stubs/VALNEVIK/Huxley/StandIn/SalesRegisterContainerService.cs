@@ -97,6 +97,8 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(ISaleRegisterSummary.AmountForeign), PurchaseEvents.TotalAmountForeign(sale) },
                     { nameof(ISaleRegisterSummary.AppliedAmountForeign), foreign ? Record.Get<decimal>(sale, "PaidToDateForeign") : (decimal?)null },
                     { nameof(ISaleRegisterSummary.BalanceDueForeign), PurchaseEvents.BalanceDueForeign(sale) },
+                    // What its payments lost on the rate (a gain below zero).
+                    { nameof(ISaleRegisterSummary.GainLossAmount), -Record.Get<decimal?>(sale, "GainLossAmount") },
                 });
             }
         }
