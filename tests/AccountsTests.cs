@@ -13,6 +13,7 @@ using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -134,16 +135,26 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(("6-0100", AccountType.Expense, AccountType.Expense.GetLocalisedText(context.ProductProfile), true), (listed.Identifier, listed.AccountType, listed.GroupedAccountTypeText, listed.IsProfitAndLossAccount));
             }
 
-            // Cheque Account made a bank account keeps its number.
-            var chequeId = BankingTests.AccountId(companyFile, "Cheque Account");
+            // A new file's linked accounts are bank, receivable, payable and payroll tax accounts; any other, a new one too, is none of these.
+            using (var context = (AccountListContext)companyFile.GetNewContext(UIViewType.AccountList))
+            {
+                var groups = context.GetContainerObject().Accounts.ToDictionary(a => a.Identifier, a => Facade(context, new UIAccount(a), null).GroupedAccountTypeText);
+                Assert.Equal(new[] { "Bank", "Bank", "Bank", "Accounts Receivable", "Accounts Payable", "Payroll Tax Payable", "Other", "Other" },
+                    new[] { "1-1110", "1-1210", "1-1180", "1-1310", "2-1510", "2-1420", "4-1000", "1-1500" }.Select(i => groups[i]));
+            }
+            companyFile.RefreshCache(new[] { SetType.Account });
+            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var lookups));
+            Assert.Equal(new[] { "1-1110", "1-1180", "1-1210" }, lookups.Select(l => new UIAccountLookup(l)).Where(l => l.IsBankingAccount).Select(l => l.DisplayAccountText).OrderBy(i => i));
+
+            // The new account made a bank account keeps its number.
             using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
             {
-                var account = Facade(context, new UIAccount(context.GetContainerObject(chequeId).Account), null);
+                var account = Facade(context, new UIAccount(context.GetContainerObject(saved.Id).Account), null);
                 account.SubType = SubAccountType.Bank;
                 Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject);
             }
-            var cheque = Accounts(companyFile).Single(a => a.Id == chequeId);
-            Assert.Equal(("1-1110", SubAccountType.Bank), (cheque.Identifier, cheque.SubType));
+            var termDeposit = Accounts(companyFile).Single(a => a.Id == saved.Id);
+            Assert.Equal(("1-1500", SubAccountType.Bank), (termDeposit.Identifier, termDeposit.SubType));
         }
 
         [Fact]

@@ -56,6 +56,8 @@ namespace VALNEVIK.Huxley.Tests
 
             // No condition has a value, and the amount condition must list numbers.
             Assert.Equal(3, Codes(rule.ValidationResults()).Count(c => c == UIValidationCode.BankFeedRuleConditionCriteriaValueMissing));
+            // Each code has a number of its own: only NoError's three aliases share one.
+            Assert.Equal(System.Enum.GetNames(typeof(UIValidationCode)).Length - 3, System.Enum.GetValues(typeof(UIValidationCode)).Cast<int>().Distinct().Count());
             rule.BankFeedRuleAmountConditionCriteriaValue = "twelve";
             Assert.Contains(UIValidationCode.BankFeedRuleConditionAmountCriteriaIsInvalid, Codes(rule.ValidationResults()));
 
@@ -612,11 +614,10 @@ namespace VALNEVIK.Huxley.Tests
             paying.ProcessValidationMessages += args => args.Proceed = false;
             paying.ProcessContainerObject();
             Assert.Equal(-140.50m, Balance(companyFile, clearing));
-            // The cheque account is set up as a bank account that creates bank files.
+            // The cheque account, a bank account, is set up to create bank files.
             using (var accounts = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
             {
                 var account = AccountsTests.Facade(accounts, new UIAccount(accounts.GetContainerObject(cheque).Account), null);
-                account.SubType = SubAccountType.Bank;
                 account.BankingDetails.CreateBankFile = true;
                 account.BankingDetails.BankCode = "CBA";
                 account.BankingDetails.CompanyTradingName = "Clearwater Pty Ltd";

@@ -542,7 +542,11 @@ namespace VALNEVIK.Huxley.Tests
         /// By hand: 40 h at 34.00 = 1360.00, less 136.00 of union fees (10%) and 272.00 of PAYG (20%),
         /// is 952.00 net: 285.60 (30%) and the balance 666.40. The bank file sent from the Cheque
         /// Account (082-140, 556677889) pays each share into its account, 952.00 in two records.
-        /// At 20%, 30% and the balance: 190.40, 285.60 and 476.00.
+        /// At 20%, 30% and the balance: 190.40, 285.60 and 476.00. 32.67 h (1110.78 less 111.08 and
+        /// 222.00) is 777.70: at 33.33%, 33.33% and 33.34% 259.21, 259.21 and what is left, 259.28.
+        /// At 29.25 an hour 37.25 h (1089.56 less 108.96 and 218.00) is 762.60: 40% is 305.04 and the
+        /// balance 457.56; reversed before it is sent and sent with it, the reversal takes its shares
+        /// back: the file's total is the two lines' 0.00 and each share is sent once.
         /// </summary>
         [Fact]
         public void ACardPaidElectronicallyIsSentToItsBankAccountInTheBankFile()
@@ -566,7 +570,6 @@ namespace VALNEVIK.Huxley.Tests
             using (var accounts = Open<AccountContext>(companyFile, UIViewType.Account))
             {
                 var account = AccountsTests.Facade(accounts, new UIAccount(accounts.GetContainerObject(cheque).Account), null);
-                account.SubType = SubAccountType.Bank;
                 account.BankingDetails.CreateBankFile = true;
                 account.BankingDetails.Bank.BankNumber = "082-140";
                 account.BankingDetails.Bank.AccountNumber = "556677889";
@@ -603,6 +606,37 @@ namespace VALNEVIK.Huxley.Tests
                 card.PayAllocation2.AllocationAmount = 30m;
             });
             Assert.Equal(new[] { 190.40m, 285.60m, 476.00m }, Shares(PayRun(companyFile, employeeId, 40m)));
+            EditCard(companyFile, employeeId, (card, details) =>
+            {
+                card.PayAllocation1.AllocationAmount = 33.33m;
+                card.PayAllocation2.AllocationAmount = 33.33m;
+                card.PayAllocation3.AllocationType = AllocationType.Percentage;
+                card.PayAllocation3.AllocationAmount = 33.34m;
+            });
+            Assert.Equal(new[] { 259.21m, 259.21m, 259.28m }, Shares(PayRun(companyFile, employeeId, 32.67m)));
+
+            EditCard(companyFile, employeeId, (card, details) =>
+            {
+                details.HourlyRate = 29.25m;
+                card.NumberOfElectronicAccounts = NumberOfAllocationAccounts.Two;
+                card.PayAllocation1.AllocationAmount = 40m;
+                card.PayAllocation2.AllocationType = AllocationType.Balance;
+            });
+            var reversed = PayRun(companyFile, employeeId, 37.25m);
+            Assert.Equal(new[] { 305.04m, 457.56m }, Shares(reversed));
+            ReversePay(companyFile, reversed);
+            context = Open<PrepareElectronicPaymentsContext>(companyFile, UIViewType.PrepareElectronicPayments);
+            container = context.GetNewContainerObject();
+            var ticked = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Where(s => Math.Abs(s.Amount) == 762.60m).ToList();
+            foreach (var line in context.GetNewLinesBySelectedIds(ticked.Select(s => Tuple.Create(ElectronicPaymentTypes.WagePayment, s.BusinessObject.Id, s.CardId, s.Amount)).ToList()).Values)
+            {
+                container.CashPayment.Lines.Add(line);
+            }
+            container.CashPayment.AccountId = cheque;
+            Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
+            records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            var sent = records.Where(r => r.StartsWith("1")).Select(r => r.Substring(20, 10)).ToList();
+            Assert.Equal((2, 0m, "0000000000", 1, 1), (ticked.Count, ticked.Sum(s => s.Amount), records.Single(r => r.StartsWith("7")).Substring(20, 10), sent.Count(a => a == "0000030504"), sent.Count(a => a == "0000045756")));
         }
 
         /// <summary>

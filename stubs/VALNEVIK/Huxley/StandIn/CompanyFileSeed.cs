@@ -97,6 +97,14 @@ namespace VALNEVIK.Huxley.StandIn
             // Payments grouped with electronic payments wait here until a bank file sends them.
             var electronicClearing = Account(data, "1-1180", "Electronic Clearing Account", assets, false);
 
+            // The accounts it links as bank accounts are of the Bank group; trade debtors, trade creditors and payroll liabilities of theirs.
+            foreach (var (id, subType) in new[] { (cheque, SubAccountType.Bank), (undepositedFunds, SubAccountType.Bank), (electronicClearing, SubAccountType.Bank),
+                (tradeDebtors, SubAccountType.AccountsReceivable), (tradeCreditors, SubAccountType.AccountsPayable), (payrollLiabilities, SubAccountType.PayrollTaxPayable) })
+            {
+                var account = data.Get<IAccount>(SetType.AccountSet, id);
+                account.SubType = subType;
+                data.Save(SetType.AccountSet, account);
+            }
             AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.Gst, 10, gstCollected, gstPaid);
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);

@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// The pay employee screen's container: a recorded pay with the employee's payroll details,
-    /// or its reversal (the same lines with their amounts negated). Saving stores the pay, worked
+    /// or its reversal (the same lines and bank account shares with their amounts negated). Saving stores the pay, worked
     /// out again from its hours unless it is a reversal. Pays are reported to no tax office, so
     /// their single touch payroll status is None.
     /// </summary>
@@ -42,6 +42,10 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     allocation.Amount.Value = -allocation.Amount.Value;
                 }
+            }
+            foreach (var allocation in reversal.EmployeePaymentEventAllocations.Values)
+            {
+                allocation.CalculatedAmount = -allocation.CalculatedAmount;
             }
             container.EmployeePaymentEvent = reversal;
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, (IPayEmployeeContainer)container, false, out _);

@@ -162,11 +162,11 @@ namespace VALNEVIK.Huxley.StandIn
                 line.JobAllocationList[0].Amount = BankingEvents.Amount(line.Amount.Value);
             }
             // The bank accounts take their shares of the net pay in key order: a percentage of it to
-            // the cent, or the balance of what is left.
+            // the cent, at most what is left, or the balance of what is left.
             var left = payment.NetPay;
             foreach (var allocation in payment.EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => a.Value))
             {
-                allocation.CalculatedAmount = allocation.AllocationType == AllocationType.Percentage ? Money(payment.NetPay * allocation.AllocationAmount / 100m)
+                allocation.CalculatedAmount = allocation.AllocationType == AllocationType.Percentage ? Math.Min(Money(payment.NetPay * allocation.AllocationAmount / 100m), Math.Max(0m, left))
                     : allocation.AllocationType == AllocationType.Balance ? Math.Max(0m, left) : 0m;
                 left -= allocation.CalculatedAmount;
             }

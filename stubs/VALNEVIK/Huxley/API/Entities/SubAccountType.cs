@@ -3,6 +3,7 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public enum SubAccountType
     {
+        Other,
         AccountsPayable,
         AccountsReceivable,
         Bank,

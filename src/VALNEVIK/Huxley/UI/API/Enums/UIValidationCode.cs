@@ -68,9 +68,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         LibraryServerNameDuplicate,
         LibraryServerAddressBlank,
         LibraryServerPortInvalid,
-        Valid = NoError,
-        OK = NoError,
-        None = NoError,
         NotValidTaxCodeForForeignTransaction,
         InvolvesEffectiveForeignTax,
         UnacceptableRangeDate,
@@ -135,5 +132,8 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         FringeBenefitsPhoneNoFormatError,
         FringeBenefitsFaxNoFormatError,
         FringeBenefitsEmployeeReturnInvalidAbn,
+        Valid = NoError,
+        OK = NoError,
+        None = NoError,
     }
 }
