@@ -170,6 +170,15 @@ namespace VALNEVIK.Huxley.Tests
             // The supplier's balance follows what is owed on its bills.
             var cards = (CardListContext)companyFile.GetNewContext(UIViewType.CardList);
             Assert.Equal(65m, cards.GetContainerObject().Cards.Single(c => c.Id == supplier).CurrentBalance);
+
+            // Paid in full, the bill is listed again once closed bills are included.
+            var closing = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            NewBillPayment(companyFile, closing, supplier).Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 65m;
+            closing.ProcessContainerObject();
+            var closed = NewBillPayment(companyFile, (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
+            Assert.Empty(closed.Lines);
+            closed.IncludeClosedLines = true;
+            Assert.Equal(new[] { Registered(companyFile, billId).EventId }, closed.Lines.Select(l => l.LinkedPurchaseNumber));
         }
 
         [Fact]
@@ -513,7 +522,7 @@ namespace VALNEVIK.Huxley.Tests
         /// <summary>
         /// The bill as a new context loads it.
         /// </summary>
-        private static UIPurchaseEventPayment Loaded(IUICompanyFile companyFile, int billId)
+        internal static UIPurchaseEventPayment Loaded(IUICompanyFile companyFile, int billId)
         {
             var context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
             var bill = new UIPurchaseEventPayment(context.GetPurchaseBillContainerById(billId, false, false, 0).PurchaseEvent);
@@ -543,6 +552,7 @@ namespace VALNEVIK.Huxley.Tests
             Save(context, bill);
 
             var saved = Loaded(companyFile, context.SavedId);
+            Assert.Equal("USD", saved.ForeignCurrencyCode);
             Assert.Equal(307.84m, saved.AmountForeign);
             Assert.Equal(307.84m, saved.BalanceDueForeign);
             Assert.Equal(481.00m, saved.Amount.Value);
