@@ -636,7 +636,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
             records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None);
             var sent = records.Where(r => r.StartsWith("1")).Select(r => r.Substring(20, 10)).ToList();
-            Assert.Equal((2, 0m, "0000000000", 1, 1), (ticked.Count, ticked.Sum(s => s.Amount), records.Single(r => r.StartsWith("7")).Substring(20, 10), sent.Count(a => a == "0000030504"), sent.Count(a => a == "0000045756")));
+            Assert.Equal((2, 0m, "000000000000000762600000076260", 1, 1, 1), (ticked.Count, ticked.Sum(s => s.Amount), records.Single(r => r.StartsWith("7")).Substring(20, 30), sent.Count(a => a == "0000030504"), sent.Count(a => a == "0000045756"), records.Count(r => r.StartsWith("1") && r.Substring(18, 12) == "130000076260")));
         }
 
         /// <summary>

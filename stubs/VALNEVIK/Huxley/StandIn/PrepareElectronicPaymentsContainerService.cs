@@ -174,8 +174,8 @@ namespace VALNEVIK.Huxley.StandIn
         /// <summary>
         /// A direct credit (ABA) file of 120-character records: the descriptive record (bank,
         /// user name and number, date), a detail record a payment to an account (payee's BSB,
-        /// account, amount in cents, name, reference, and the paying account as trace) and the file
-        /// total record.
+        /// account, a credit or, for a negative amount, a debit in cents, name, reference, and the
+        /// paying account as trace) and the file total record (net, credit and debit totals).
         /// </summary>
         private string DirectCreditFile(ICashPaymentEvent payment, List<Tuple<IBaseTransferEvent, decimal, IBankingDetails>> sent)
         {
@@ -183,7 +183,7 @@ namespace VALNEVIK.Huxley.StandIn
             var own = details.BankDetails;
             string Left(string value, int width) => (value ?? string.Empty).PadRight(width).Substring(0, width);
             string Right(string value, int width, char pad) => (value ?? string.Empty).PadLeft(width, pad).Substring(0, width);
-            string Cents(decimal amount) => Right(((long)Math.Round(amount * 100m)).ToString(CultureInfo.InvariantCulture), 10, '0');
+            string Cents(decimal amount) => Right(((long)Math.Round(Math.Abs(amount) * 100m)).ToString(CultureInfo.InvariantCulture), 10, '0');
 
             var file = new StringBuilder();
             file.Append("0" + Left(null, 17) + "01" + Left(details.BankCode, 3) + Left(null, 7) + Left(details.CompanyTradingName, 26)
@@ -192,11 +192,11 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var source = entry.Item1;
                 var payee = entry.Item3;
-                file.Append("1" + Left(payee?.BankNumber, 7) + Right(payee?.AccountNumber, 9, ' ') + " 50" + Cents(entry.Item2) + Left(payee?.AccountName, 32)
+                file.Append("1" + Left(payee?.BankNumber, 7) + Right(payee?.AccountNumber, 9, ' ') + (entry.Item2 < 0 ? " 13" : " 50") + Cents(entry.Item2) + Left(payee?.AccountName, 32)
                     + Left(source.EventId, 18) + Left(own?.BankNumber, 7) + Right(own?.AccountNumber, 9, ' ') + Left(details.CompanyTradingName, 16) + "00000000\r\n");
             }
             var total = sent.Sum(p => p.Item2);
-            file.Append("7999-999" + Left(null, 12) + Cents(total) + Cents(total) + Cents(0m) + Left(null, 24)
+            file.Append("7999-999" + Left(null, 12) + Cents(total) + Cents(sent.Where(p => p.Item2 > 0).Sum(p => p.Item2)) + Cents(sent.Where(p => p.Item2 < 0).Sum(p => p.Item2)) + Left(null, 24)
                 + Right(sent.Count.ToString(CultureInfo.InvariantCulture), 6, '0') + Left(null, 40) + "\r\n");
             return file.ToString();
         }
