@@ -3,6 +3,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.ApplicationServices.Container;
 using VALNEVIK.Huxley.API.BankFeeds;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Banking;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
@@ -263,13 +264,17 @@ namespace VALNEVIK.Huxley.Tests
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
-        internal static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false, string inclusiveTaxCode = null)
+        internal static void Enter(IUICompanyFile companyFile, bool spend, int bankAccountId, string allocateTo, decimal amount, bool electronic = false, string inclusiveTaxCode = null, int cardId = 0)
         {
             if (spend)
             {
                 var context = (SpendMoneyContext)companyFile.GetNewContext(UIViewType.SpendMoney);
                 var payment = new UICashPaymentEvent(context.GetNewContainerObject(bankAccountId).CashPaymentEvent);
                 payment.SetContext(context);
+                if (cardId > 0)
+                {
+                    payment.Card = payment.BuildLookup<UICardLookup, ICardLookup>(cardId);
+                }
                 payment.GroupWithElectronicPayments = electronic;
                 payment.IsTaxInclusive = inclusiveTaxCode != null;
                 payment.PaidAmount = amount;
@@ -534,11 +539,17 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("Cheques");
             var cheque = AccountId(companyFile, "Cheque Account");
+            var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
             Enter(companyFile, true, cheque, "Purchases", 150);
-            Enter(companyFile, true, cheque, "Freight Paid", 30);
+            Enter(companyFile, true, cheque, "Freight Paid", 30, cardId: supplier);
+            PurchasesTests.SaveBill(companyFile, supplier, 100m);
+            var payBill = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            PurchasesTests.NewBillPayment(companyFile, payBill, supplier).Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 110m;
+            payBill.ProcessContainerObject();
+            // 30 h at $30 less 10% deduction and 20% tax: a net pay of 630.00, paid by cheque from the Cheque Account.
+            PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com"), 30m);
 
             var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
-
             // The filter wants at least one copy, dates in order and a cheque range that is not backwards.
             var filter = new UIPrintChequesFilter();
             filter.SetContext(context);
@@ -555,16 +566,24 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(filter.ValidationResults());
 
             var cheques = context.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Select(s => new UIPrintingChequesSummary(s)).ToList();
-            Assert.Equal(new[] { 150m, 30m }, cheques.Select(c => c.Amount.Value));
-            cheques[0].ChequeNumber = "100";
-            Assert.Equal("     100", cheques[0].ChequeNumberPadded);
-            context.SetContainerContents += args => ((IPrintingChequesContainer)args.Container).PrintingChequeSummaries = new[] { cheques[0].BusinessObject };
+            cheques.ForEach(c => c.SetContext(context));
+            Assert.Equal(new[] { 150m, 30m, 110m, 630m }, cheques.Select(c => c.Amount.Value));
+            Assert.Equal(new[] { PrintingChequeType.CashPayment, PrintingChequeType.CashPayment, PrintingChequeType.PayBill, PrintingChequeType.PayWageCheque }, cheques.Select(c => c.BusinessObject.ChequeType).ToArray());
+            Assert.Equal(new[] { "Acme Supplies", "Acme Supplies", "Nguyen" }, cheques.Skip(1).Select(c => c.Payee));
+            Assert.Equal(cheques.Select(c => (c.Id, c.ChequeNumber)), cheques.Select(c => (c.BusinessObjectBase.Id, c.BusinessObjectBase.EventId)));
+            Assert.IsAssignableFrom<IEmployeePaymentEvent>(cheques[3].BusinessObjectBase);
+            for (var i = 1; i < 4; i++)
+            {
+                cheques[i].ChequeNumber = (99 + i).ToString();
+            }
+            Assert.Equal("     100", cheques[1].ChequeNumberPadded);
+            context.SetContainerContents += args => ((IPrintingChequesContainer)args.Container).PrintingChequeSummaries = cheques.Skip(1).Select(c => c.BusinessObject).ToList();
             context.ProcessContainerObject();
 
             var reloaded = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
-            Assert.Equal(30, reloaded.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Single().Amount);
-            var printed = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, "100", "100", ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries.Single();
-            Assert.True(printed.ChequeAlreadyPrinted);
+            Assert.Equal(150, reloaded.GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, true).PrintingChequeSummaries.Single().Amount);
+            var printed = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, "100", "102", ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries;
+            Assert.Equal(new[] { (PrintingChequeType.CashPayment, true), (PrintingChequeType.PayBill, true), (PrintingChequeType.PayWageCheque, true) }, printed.Select(p => (p.ChequeType, p.ChequeAlreadyPrinted)));
         }
 
         [Fact]
@@ -575,9 +594,11 @@ namespace VALNEVIK.Huxley.Tests
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
             PurchasesTests.SaveBill(companyFile, supplier, 100m);
             Enter(companyFile, true, cheque, "Purchases", 150);
+            var pay = PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com"), null);
+            Assert.Equal("00000002", ((PayEmployeeContext)companyFile.GetNewContext(UIViewType.PayEmployee)).GetContainerObject(pay).EmployeePaymentEvent.EventId);
             var context = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
             var payment = PurchasesTests.NewBillPayment(companyFile, context, supplier);
-            Assert.Equal("00000002", payment.EventId);
+            Assert.Equal("00000003", payment.EventId);
             payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 110m;
             context.ProcessContainerObject();
 
@@ -588,7 +609,7 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal("00000001", spend.GetNewContainerObject(savings).CashPaymentEvent.EventId);
             }
             var cheques = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries;
-            Assert.Equal(new[] { "00000001", "00000002" }, cheques.Select(c => new UIPrintingChequesSummary(c).ChequeNumber));
+            Assert.Equal(new[] { "00000001", "00000002", "00000003" }, cheques.Select(c => new UIPrintingChequesSummary(c).ChequeNumber));
         }
 
         [Fact]

@@ -206,6 +206,16 @@ namespace VALNEVIK.Huxley.Tests
             shown.SetContext(payEmployee);
             Assert.False(shown.IsTaxInclusive);
             Assert.Null(shown.StatementText);
+            // The screen's three bank allocation slots start empty; a copied 30-hour line is a new line of 30 hours on the same category and account.
+            var allocations = new UIEmployeePaymentEventAllocations();
+            allocations.SetContext(payEmployee);
+            Assert.All(new[] { allocations.PaymentAllocation1, allocations.PaymentAllocation2, allocations.PaymentAllocation3 }, a => Assert.True(a.IsEmpty));
+            Assert.Empty(allocations.ValidationResults());
+            var hourly = shown.PaymentEventLines.OfType<UIEmployeePaymentEventHourlyWagesLine>().Single();
+            hourly.Hours = 30m;
+            var copy = hourly.Clone();
+            Assert.NotSame(hourly.BusinessObject, copy.BusinessObject);
+            Assert.Equal((30m, hourly.BusinessObject.HourlyWagesPayrollCategoryId, hourly.BusinessObject.AccountId), (copy.BusinessObject.Hours, copy.BusinessObject.HourlyWagesPayrollCategoryId, copy.BusinessObject.AccountId));
 
             var reversal = Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetReversalContainerObject(id).EmployeePaymentEvent;
             Assert.True(reversal.IsReversal);

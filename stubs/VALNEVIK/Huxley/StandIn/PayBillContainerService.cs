@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Services.Accounting;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
@@ -16,9 +17,9 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// Paying bills: a new payment out of an account, the supplier's open bills and orders to
     /// apply it to, and saving it, which adds each applied amount to what is paid on its bill or
-    /// order.
+    /// order; and a stored payment read back.
     /// </summary>
-    public class PayBillContainerService : StandInService, IPayBillContainerService
+    public class PayBillContainerService : StandInService, IPayBillContainerService, IIntPayBillEventService
     {
         public PayBillContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -64,6 +65,8 @@ namespace VALNEVIK.Huxley.StandIn
             var payBill = Data.Get<IPayBillEvent>(SetType.PayBillEvent, id);
             return payBill == null ? null : Composite(objectSetVersions, payBill);
         }
+
+        public IBaseTransferEvent GetItemById(int id) => Data.Get<IPayBillEvent>(SetType.PayBillEvent, id);
 
         /// <summary>
         /// A new payment taking back the stored one: the same lines at the opposite amounts.

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.API.Services.PayrollAU;
+using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.ApplicationServices.Container;
@@ -15,9 +18,10 @@ namespace VALNEVIK.Huxley.StandIn
     /// The pay employee screen's container: a recorded pay with the employee's payroll details,
     /// or its reversal (the same lines with their amounts negated). Saving stores the pay, worked
     /// out again from its hours unless it is a reversal. Pays are reported to no tax office, so
-    /// their single touch payroll status is None.
+    /// their single touch payroll status is None. It also reads a stored pay and makes the screen's
+    /// new bank allocations and hourly lines.
     /// </summary>
-    public class PayEmployeeContainerService : StandInContainerService<IPayEmployeeContainer>, IPayEmployeeContainerService
+    public class PayEmployeeContainerService : StandInContainerService<IPayEmployeeContainer>, IPayEmployeeContainerService, IEmployeePaymentEventService
     {
         public PayEmployeeContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
@@ -46,6 +50,12 @@ namespace VALNEVIK.Huxley.StandIn
             container.EmployeePaymentEvent = reversal;
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, (IPayEmployeeContainer)container, false, out _);
         }
+
+        public IBaseTransferEvent GetItemById(int id) => Data.Get<IEmployeePaymentEvent>(SetType.EmployeePaymentEvent, id);
+
+        public IEmployeePaymentEventAllocation GetNewEmployeePaymentEventAllocation() => Record.Create<IEmployeePaymentEventAllocation>(new Dictionary<string, object> { { nameof(IEmployeePaymentEventAllocation.BankingDetails), Record.Create<IBankingDetails>() } });
+
+        public IEmployeePaymentEventHourlyWagesLine GetNewHourlyWagesLine() => BankingEvents.NewLine<IEmployeePaymentEventHourlyWagesLine>();
 
         public StpPayRunStatus GetStpPayRunStatus(int id, string authToken) => StpPayRunStatus.None;
 

@@ -5,7 +5,9 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
@@ -13,20 +15,26 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The spend money entries and bill payments of an account to print cheques for, filtered by cheque number,
-    /// date and whether printed; saving marks the cheques handed back printed, each with the
+    /// The spend money entries, bill payments and pays by cheque of an account to print cheques for, filtered by cheque number,
+    /// date and whether printed, each to its card (or its memo without one); saving marks the cheques handed back printed, each with the
     /// cheque number it was printed under.
     /// </summary>
     public class PrintingChequesContainerService : StandInService, IPrintingChequesContainerService
     {
+        private static readonly (SetType Set, PrintingChequeType Type)[] Kinds =
+        {
+            (SetType.CashPaymentEvent, PrintingChequeType.CashPayment),
+            (SetType.PayBillEvent, PrintingChequeType.PayBill),
+            (SetType.EmployeePaymentEvent, PrintingChequeType.PayWageCheque),
+        };
+
         public PrintingChequesContainerService(StandInCompanyFile companyFile) : base(companyFile)
         {
         }
 
         public ICompositeObject<IPrintingChequesContainer> GetPrintingChequeSummaries(IEnumerable<IObjectSetVersion> objectSetVersions, int? accountId, string chequeFromId, string chequeToId, ChequeTypeFilter chequeTypeFilter, DateTime? fromDate, DateTime? toDate, bool selectUnprintedOnly)
         {
-            var summaries = Data.List<object>(SetType.CashPaymentEvent).Select(p => (Payment: p, Type: PrintingChequeType.CashPayment))
-                .Concat(Data.List<object>(SetType.PayBillEvent).Select(p => (Payment: p, Type: PrintingChequeType.PayBill)))
+            var summaries = Kinds.SelectMany(k => Data.List<object>(k.Set).Where(p => !(p is IEmployeePaymentEvent pay) || pay.PaymentMethod == PaymentMethodEmployee.Cheque).Select(p => (Payment: p, k.Type)))
                 .Select(p => (p.Payment, p.Type, AccountId: Record.Get<int?>(p.Payment, "AccountId"), Number: Record.Get<string>(p.Payment, "EventId"), Date: Record.Get<DateTime>(p.Payment, "DateOccurred"), Printed: Record.Get<bool>(p.Payment, "ChequeAlreadyPrinted")))
                 .Where(p => !accountId.HasValue || p.AccountId == accountId)
                 .Where(p => string.IsNullOrEmpty(chequeFromId) || string.CompareOrdinal(p.Number, chequeFromId) >= 0)
@@ -39,8 +47,8 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(IPrintingChequeSummary.Id), Record.Get<int>(p.Payment, "Id") },
                     { nameof(IPrintingChequeSummary.ChequeNumber), p.Number },
                     { nameof(IPrintingChequeSummary.DateOccurred), p.Date },
-                    { nameof(IPrintingChequeSummary.Payee), Record.Get<string>(p.Payment, "Memo") },
-                    { nameof(IPrintingChequeSummary.Amount), PurchaseEvents.TotalAmount(p.Payment) },
+                    { nameof(IPrintingChequeSummary.Payee), PurchaseSummaries.SupplierName(Data, Record.Get<int?>(p.Payment, "CardId")) ?? Record.Get<string>(p.Payment, "Memo") },
+                    { nameof(IPrintingChequeSummary.Amount), (p.Payment as IEmployeePaymentEvent)?.NetPay ?? PurchaseEvents.TotalAmount(p.Payment) },
                     { nameof(IPrintingChequeSummary.ChequeAlreadyPrinted), p.Printed },
                     { nameof(IPrintingChequeSummary.AccountId), p.AccountId ?? 0 },
                     { nameof(IPrintingChequeSummary.ChequeType), p.Type },
@@ -79,7 +87,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var summary in summaries)
             {
-                var setType = summary.ChequeType == PrintingChequeType.PayBill ? SetType.PayBillEvent : SetType.CashPaymentEvent;
+                var setType = Kinds.Single(k => k.Type == summary.ChequeType).Set;
                 var payment = Data.Get<object>(setType, summary.Id);
                 Record.Set(payment, "ChequeAlreadyPrinted", true);
                 Record.Set(payment, "EventId", summary.ChequeNumber);
