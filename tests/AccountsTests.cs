@@ -13,6 +13,7 @@ using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.ApplicationServices.Container;
 using VALNEVIK.Huxley.ApplicationServices.Container.API;
+using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.StandIn;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -25,6 +26,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.Category;
 using VALNEVIK.Huxley.UI.Model.Facades.Currency;
 using VALNEVIK.Huxley.UI.Model.Facades.TaxCodes;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
+using VALNEVIK.Huxley.UI.Model.Facades.Setup;
 using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using VALNEVIK.Huxley.UI.Utilities;
 using Xunit;
@@ -134,16 +136,26 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(("6-0100", AccountType.Expense, AccountType.Expense.GetLocalisedText(context.ProductProfile), true), (listed.Identifier, listed.AccountType, listed.GroupedAccountTypeText, listed.IsProfitAndLossAccount));
             }
 
-            // Cheque Account made a bank account keeps its number.
-            var chequeId = BankingTests.AccountId(companyFile, "Cheque Account");
+            // A new file's linked accounts are bank, receivable, payable and payroll tax accounts; any other, a new one too, is none of these.
+            using (var context = (AccountListContext)companyFile.GetNewContext(UIViewType.AccountList))
+            {
+                var groups = context.GetContainerObject().Accounts.ToDictionary(a => a.Identifier, a => Facade(context, new UIAccount(a), null).GroupedAccountTypeText);
+                Assert.Equal(new[] { "Bank", "Bank", "Bank", "Accounts Receivable", "Accounts Payable", "Payroll Tax Payable", "Other", "Other" },
+                    new[] { "1-1110", "1-1210", "1-1180", "1-1310", "2-1510", "2-1420", "4-1000", "1-1500" }.Select(i => groups[i]));
+            }
+            companyFile.RefreshCache(new[] { SetType.Account });
+            Assert.True(companyFile.TryGetLookupData<IAccountLookup>(out var lookups));
+            Assert.Equal(new[] { "1-1110", "1-1180", "1-1210" }, lookups.Select(l => new UIAccountLookup(l)).Where(l => l.IsBankingAccount).Select(l => l.DisplayAccountText).OrderBy(i => i));
+
+            // The new account made a bank account keeps its number.
             using (var context = (AccountContext)companyFile.GetNewContext(UIViewType.Account))
             {
-                var account = Facade(context, new UIAccount(context.GetContainerObject(chequeId).Account), null);
+                var account = Facade(context, new UIAccount(context.GetContainerObject(saved.Id).Account), null);
                 account.SubType = SubAccountType.Bank;
                 Save<IAccountContainer>(context, c => ((AccountContainer)c).Account = account.BusinessObject);
             }
-            var cheque = Accounts(companyFile).Single(a => a.Id == chequeId);
-            Assert.Equal(("1-1110", SubAccountType.Bank), (cheque.Identifier, cheque.SubType));
+            var termDeposit = Accounts(companyFile).Single(a => a.Id == saved.Id);
+            Assert.Equal(("1-1500", SubAccountType.Bank), (termDeposit.Identifier, termDeposit.SubType));
         }
 
         [Fact]
@@ -332,6 +344,26 @@ namespace VALNEVIK.Huxley.Tests
             saved.SetContext(spend);
             Assert.Equal((139m, 39m), (saved.Amount.Value, saved.TaxTotal));
             Assert.Equal(new[] { 10m, 29m, 100m }, Balances(companyFile, BankingTests.AccountId(companyFile, "GST Paid"), wetPaid, BankingTests.AccountId(companyFile, "Purchases")));
+
+            // A bill of 100.00 USD under GW at 0.62 is taxed at 39 % in USD too: 39.00 USD, and
+            // 62.90 here (16.13 GST and 46.77 WET on 161.29); 139.00 USD entered tax inclusive is
+            // split so as well, 224.19 in all.
+            var purchase = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+            var bill = PurchasesTests.NewBill(companyFile, purchase, CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies"));
+            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, "USD");
+            bill.CurrencyExchangeRate = 0.62m;
+            bill.Lines.AddNew();
+            var line = (UIPurchaseEventLine)bill.Lines.Last();
+            line.Account = SalesTests.Account(companyFile, purchase, "Purchases");
+            line.TaxCode = SalesTests.TaxCode(companyFile, purchase, "GW");
+            line.AmountForeign = 100.00m;
+            Assert.Equal((39.00m, 62.90m), (bill.TaxTotalForeign, bill.TaxTotal));
+            bill.IsTaxInclusive = true;
+            line.AmountForeign = 139.00m;
+            Assert.Equal((39.00m, 62.90m, 224.19m), (bill.TaxTotalForeign, bill.TaxTotal, bill.Amount.Value));
+            var stored = PurchasesTests.Loaded(companyFile, PurchasesTests.Save(purchase, bill));
+            Assert.Equal((39.00m, 62.90m, 224.19m, 139.00m), (stored.TaxTotalForeign, stored.TaxTotal, stored.Amount.Value, stored.AmountForeign));
+            Assert.Equal(new[] { 26.13m, 75.77m, 261.29m }, Balances(companyFile, BankingTests.AccountId(companyFile, "GST Paid"), wetPaid, BankingTests.AccountId(companyFile, "Purchases")));
         }
 
         [Fact]
@@ -453,11 +485,17 @@ namespace VALNEVIK.Huxley.Tests
             {
                 var linked = context.GetLinkedAccountContainerObject().LinkedAccounts;
                 linked.Single(l => l.SettingType == DefaultAccountSettingType.PurchaseFreight).AccountId = retained;
+                // The currency gain/loss account is linked, and another one chosen is kept.
+                var flat = new UIDefaultAccountsFlat(new UIDefaultAccountList(linked));
+                flat.SetContext(context);
+                Assert.Equal("Currency Gains/Losses", flat.CurrencyGainsLosses.AccountName);
+                flat.CurrencyGainsLosses = SalesTests.Account(companyFile, context, "Retained Earnings");
                 Save<ILinkedAccountsContainer>(context, c => ((LinkedAccountsContainer)c).LinkedAccounts = linked);
             }
             using (var context = (LinkedAccountsContext)companyFile.GetNewContext(UIViewType.LinkedAccounts))
             {
-                Assert.Equal(retained, context.GetLinkedAccountContainerObject().LinkedAccounts.Single(l => l.SettingType == DefaultAccountSettingType.PurchaseFreight).AccountId);
+                var linked = context.GetLinkedAccountContainerObject().LinkedAccounts;
+                Assert.Equal(new int?[] { retained, retained }, new[] { DefaultAccountSettingType.PurchaseFreight, DefaultAccountSettingType.CurrencyGainsLosses }.Select(t => linked.Single(l => l.SettingType == t).AccountId));
             }
 
             using (var context = (ESAAccountsContext)companyFile.GetNewContext(UIViewType.ESAAccounts))
