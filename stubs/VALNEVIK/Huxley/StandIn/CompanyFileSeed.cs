@@ -99,6 +99,14 @@ namespace VALNEVIK.Huxley.StandIn
             // What foreign payments and refunds gain or lose on the exchange rate.
             var currencyGainsLosses = Account(data, "6-1200", "Currency Gains/Losses", expenses, false);
 
+            // The accounts it links as bank accounts are of the Bank group; trade debtors, trade creditors and payroll liabilities of theirs.
+            foreach (var (id, subType) in new[] { (cheque, SubAccountType.Bank), (undepositedFunds, SubAccountType.Bank), (electronicClearing, SubAccountType.Bank),
+                (tradeDebtors, SubAccountType.AccountsReceivable), (tradeCreditors, SubAccountType.AccountsPayable), (payrollLiabilities, SubAccountType.PayrollTaxPayable) })
+            {
+                var account = data.Get<IAccount>(SetType.AccountSet, id);
+                account.SubType = subType;
+                data.Save(SetType.AccountSet, account);
+            }
             AccountsSeed.Seed(data);
             var gst = TaxCode(data, "GST", "Goods & Services Tax", TaxCodeType.Gst, 10, gstCollected, gstPaid);
             TaxCode(data, "FRE", "GST Free", TaxCodeType.GstFree, 0, gstCollected, gstPaid);
