@@ -759,44 +759,77 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("SettleDebits");
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
-            var purchase = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            purchase.FormType = EnterPurchasesFormType.PurchaseBill;
-            var debit = new UIPurchaseEventPayment(purchase.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
-            debit.SetContext(purchase);
-            debit.Card = debit.BuildLookup<UICardLookup, ICardLookup>(supplier);
-            debit.Lines.AddNew();
-            var line = (UIPurchaseEventLine)debit.Lines.Last();
-            line.Account = Account(companyFile, purchase, "Purchases");
-            line.Amount = -100m;
-            line.TaxCode = TaxCode(companyFile, purchase, "FRE");
-            PurchasesTests.Save(purchase, debit);
+            // A debit of 100.00 here, or of 64.00 USD at 0.64.
+            int Debit(bool inUsd)
+            {
+                var purchase = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+                purchase.FormType = EnterPurchasesFormType.PurchaseBill;
+                var debit = new UIPurchaseEventPayment(purchase.GetCompositeObjectNewPurchaseBillContainer(null).PurchaseEvent);
+                debit.SetContext(purchase);
+                debit.Card = debit.BuildLookup<UICardLookup, ICardLookup>(supplier);
+                if (inUsd)
+                {
+                    debit.ForeignCurrencyId = CurrencyId(companyFile, "USD");
+                    debit.CurrencyExchangeRate = 0.64m;
+                }
+                debit.Lines.AddNew();
+                var line = (UIPurchaseEventLine)debit.Lines.Last();
+                line.Account = Account(companyFile, purchase, "Purchases");
+                if (inUsd)
+                {
+                    line.AmountForeign = -64m;
+                }
+                else
+                {
+                    line.Amount = -100m;
+                }
+                line.TaxCode = TaxCode(companyFile, purchase, "FRE");
+                PurchasesTests.Save(purchase, debit);
+                return purchase.SavedId;
+            }
+            (decimal, decimal?) Owed(int debitId)
+            {
+                var reloaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+                var saved = new UIPurchaseEventPayment(reloaded.GetPurchaseBillContainerById(debitId, false, false, 0).PurchaseEvent);
+                saved.SetContext(reloaded);
+                return (saved.BalanceDue, saved.BalanceDueForeign);
+            }
 
-            void Refund(decimal amount)
+            // The refund opens on the debit's balance, in its currency; a foreign one's gain or
+            // loss is worked out against the debit's rate as the screen does.
+            void Refund(int debitId, decimal amount, decimal? rate = null)
             {
                 var context = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
-                var refund = new UIReceiveRefundEvent(context.GetNewContainerObjectByPurchaseEventId(purchase.SavedId).ReceiveRefundEvent);
+                var refund = new UIReceiveRefundEvent(context.GetNewContainerObjectByPurchaseEventId(debitId).ReceiveRefundEvent);
                 refund.SetContext(context);
-                Assert.Equal(100m, refund.ReceivedAmount);
+                Assert.Equal(rate.HasValue ? (64m, "USD", 100m) : (100m, null, 100m), (refund.UIReceivedAmount, refund.ForeignCurrencyCode, refund.ReceivedAmount));
                 refund.Account = Account(companyFile, context, "Cheque Account");
-                refund.ReceivedAmount = amount;
+                refund.OriginalDebitCurrencyExchangeRate = refund.CurrencyExchangeRate;
+                refund.CurrencyExchangeRate = rate ?? refund.CurrencyExchangeRate;
+                refund.UIReceivedAmount = amount;
                 context.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = refund.BusinessObject;
                 context.ProcessValidationMessages += args => args.Proceed = false;
                 context.ProcessContainerObject();
             }
 
             // More than the debit is refused with the service's finding on the line.
-            Assert.Throws<HuxleyUIException>(() => Refund(180m));
-            Refund(100m);
-            var reloaded = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            var settled = new UIPurchaseEventPayment(reloaded.GetPurchaseBillContainerById(purchase.SavedId, false, false, 0).PurchaseEvent);
-            settled.SetContext(reloaded);
-            Assert.Equal(0m, settled.BalanceDue);
+            var local = Debit(false);
+            Assert.Throws<HuxleyUIException>(() => Refund(local, 180m));
+            Refund(local, 100m);
+            Assert.Equal(0m, Owed(local).Item1);
             // The refund comes into the Cheque Account, which lists it, and takes the debit off Trade Creditors.
-            var accounts = new[] { "Cheque Account", "Trade Creditors" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray();
-            Assert.Equal(new[] { 100m, 0m }, AccountsTests.Balances(companyFile, accounts));
+            var accounts = new[] { "Cheque Account", "Trade Creditors", "Currency Gains/Losses" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray();
+            Assert.Equal(new[] { 100m, 0m, 0m }, AccountsTests.Balances(companyFile, accounts));
             var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
             register.GetContainerObject();
             Assert.Equal(100m, register.UpdateAccountContainerById(accounts[0]).AccountContainer.BankRegisterSummaries.Single().Deposit);
+
+            // 64.00 USD refunded at 0.70 (91.43 here) closes the USD debit in both currencies:
+            // Trade Creditors takes its 100.00 and the gain/loss account the 8.57 lost.
+            var usd = Debit(true);
+            Refund(usd, 64m, 0.70m);
+            Assert.Equal(new[] { 191.43m, 0m, 8.57m }, AccountsTests.Balances(companyFile, accounts));
+            Assert.Equal((0m, (decimal?)0m), Owed(usd));
         }
 
         [Fact]

@@ -17,6 +17,8 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Define<IPurchaseOrder>("Amount", (order, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(order)));
             Record.Define<IPurchaseQuote>("Amount", (quote, arguments) => BankingEvents.Amount(PurchaseEvents.NetAmount(quote)));
             Record.Define<IPurchaseEvent>("AmountForeign", (bill, arguments) => PurchaseEvents.NetAmountForeign(bill));
+            // A supplier's refund's, as a bill's, is its lines' in its currency.
+            Record.Define<IReceiveRefundEvent>("AmountForeign", (refund, arguments) => PurchaseEvents.NetAmountForeign(refund));
             Record.Define<IPurchaseEvent>("IsForeignPurchase", (bill, arguments) => bill.ForeignCurrencyId.HasValue);
             Record.Define<IPurchaseOrder>("IsForeignPurchase", (order, arguments) => order.ForeignCurrencyId.HasValue);
             Record.Define<IPurchaseEvent>("IsOpen", (bill, arguments) => PurchaseEvents.BalanceDue(bill) != 0m);

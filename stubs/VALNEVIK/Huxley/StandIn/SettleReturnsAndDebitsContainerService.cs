@@ -16,8 +16,9 @@ namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
     /// Receiving a supplier's refund of a debit (a bill whose balance is below zero). A new refund
-    /// has one line for the whole debit; it may not be more than the debit, and once stored it is
-    /// counted as paid on the bill, which brings the bill's balance back toward zero.
+    /// has one line for the whole debit (a foreign one's in its currency); it may not be more than
+    /// the debit, and once stored it is counted as paid on the bill, which brings the bill's
+    /// balance back toward zero.
     /// </summary>
     public class SettleReturnsAndDebitsContainerService : StandInContainerService<ISettleReturnsAndDebitsContainer>, ISettleReturnsAndDebitsContainerService, IReceiveRefundEventService, IIntReceiveRefundEventService
     {
@@ -41,9 +42,14 @@ namespace VALNEVIK.Huxley.StandIn
             var line = GetNewEventLine();
             line.PurchaseEventId = linkPurchaseId;
             line.Amount.Value = -PurchaseEvents.BalanceDue(debit);
+            line.AmountForeign = -PurchaseEvents.BalanceDueForeign(debit);
             var refund = Record.Create<IReceiveRefundEvent>(new Dictionary<string, object>
             {
                 { "CardId", Record.Get<int?>(debit, "CardId") },
+                // A foreign debit's refund is in its currency, at its rate.
+                { "ForeignCurrencyId", Record.Get<int?>(debit, "ForeignCurrencyId") },
+                { "ForeignCurrencyCode", Record.Get<string>(debit, "ForeignCurrencyCode") },
+                { "CurrencyExchangeRate", Record.Get<decimal?>(debit, "CurrencyExchangeRate") },
                 { "DateOccurred", DateTime.Today },
                 { "EventId", BankingEvents.NextNumber(Data, SetType.ReceiveRefund) },
                 { "IsNew", true },
@@ -71,6 +77,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in refund.Lines)
             {
                 line.Amount.Value = -line.Amount.Value;
+                line.AmountForeign = -line.AmountForeign;
             }
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
         }
@@ -93,7 +100,7 @@ namespace VALNEVIK.Huxley.StandIn
                 {
                     yield return ValidationFinding.Error(line, "PurchaseEventId", RuleCode.RecordMissing);
                 }
-                else if (!refund.IsReversal && (line.Amount.Value <= 0m || line.Amount.Value > -PurchaseEvents.BalanceDue(debit)))
+                else if (!refund.IsReversal && (line.Amount.Value <= 0m || PurchaseEvents.PaysMoreThanOwed(debit, line.Amount.Value, line.AmountForeign, -1m)))
                 {
                     yield return ValidationFinding.Error(line, "Amount", RuleCode.OutOfRange);
                 }
@@ -105,11 +112,9 @@ namespace VALNEVIK.Huxley.StandIn
             var refund = container.ReceiveRefundEvent;
             foreach (var line in refund.Lines)
             {
-                var debit = Data.Get<object>(SetType.PurchaseEvent, line.PurchaseEventId);
-                var paid = Record.Get<IMutableAmount>(debit, "PaidToDate") ?? BankingEvents.Amount(0m);
-                paid.Value -= line.Amount.Value;
-                Record.Set(debit, "PaidToDate", paid);
-                Data.Save(SetType.PurchaseEvent, debit);
+                // A foreign debit takes its own local value of what is refunded; what the refund's
+                // rate makes of it differs by the gain or loss.
+                PurchaseEvents.GainOrLoss(Data, line, -PurchaseSummaries.ApplyPayment(Data, SetType.PurchaseEvent, line.PurchaseEventId, -line.Amount.Value, null, -line.AmountForeign ?? 0m));
             }
             Record.Set(refund, "IsNew", false);
             BankingEvents.Save(Data, SetType.ReceiveRefund, refund);
