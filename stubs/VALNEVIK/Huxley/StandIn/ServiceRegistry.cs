@@ -287,7 +287,6 @@ namespace VALNEVIK.Huxley.StandIn
                 { typeof(IProcessPayrollContainerService), f => new ProcessPayrollContainerService(f) },
                 { typeof(IPayEmployeeContainerService), f => new PayEmployeeContainerService(f) },
                 { typeof(IIntEmployeePaymentEventService), f => new PayEmployeeContainerService(f) },
-                { typeof(IEmployeePaymentEventService), f => new PayEmployeeContainerService(f) },
                 { typeof(IPayEmployeeTemplateContainerService), f => new PayEmployeeTemplateContainerService(f) },
                 { typeof(IPrintPaySlipsAdvancedFiltersContainerService), f => new PrintPaySlipsAdvancedFiltersContainerService(f) },
                 { typeof(IPrintSuperannuationChoiceFormContainerService), f => new PrintSuperannuationChoiceFormContainerService(f) },
