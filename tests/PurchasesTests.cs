@@ -613,6 +613,17 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { -312.50m, -250.00m, -62.50m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
             row = Registered(companyFile, context.SavedId);
             Assert.Equal((0m, 0m, -62.50m), (row.BalanceDue, row.AmountDueForeign, row.GainLossAmount));
+            // Its reversal reopens the bill at 200.00 USD, 312.50 here: Trade Creditors +312.50,
+            // the bank +250.00 and the gain/loss account +62.50.
+            var after = AccountsTests.Balances(companyFile, accounts);
+            var paymentId = paying.SavedPayBillId.Value;
+            paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            payment = new UIPayBillEvent(paying.GetReversalContainerObjectById(paymentId).PayBill);
+            payment.SetContext(paying);
+            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+            paying.ProcessContainerObject();
+            Assert.Equal((200.00m, 312.50m), (Loaded(companyFile, context.SavedId).BalanceDueForeign, Loaded(companyFile, context.SavedId).BalanceDue));
+            Assert.Equal(new[] { 312.50m, 250.00m, 62.50m }, AccountsTests.Balances(companyFile, accounts).Zip(after, (now, was) => now - was));
         }
 
         [Fact]

@@ -463,6 +463,16 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(new[] { -625.00m, 500.00m, 125.00m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
             row = Row(companyFile, customer, Reload(companyFile, context.SavedSaleId).EventId);
             Assert.Equal((0m, 0m, SaleRegisterStatus.Closed, 125.00m), (row.BalanceDue, row.BalanceDueForeign, row.Status, row.GainLossAmount));
+            // Its reversal (-400.00 USD, -500.00 here) reopens the invoice at 400.00 USD, 625.00
+            // here: Trade Debtors +625.00, the bank -500.00 and the gain/loss account -125.00.
+            var after = AccountsTests.Balances(companyFile, accounts);
+            var reversing = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+            var reversal = new UIReceivePaymentEvent(reversing.GetReversalContainerObject(paying.SavedReceivePaymentId.Value).ReceivePayment);
+            reversal.SetContext(reversing);
+            reversing.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = reversal.BusinessObject;
+            reversing.ProcessContainerObject();
+            Assert.Equal((400.00m, 625.00m), (Reload(companyFile, context.SavedSaleId).BalanceDueForeign, Reload(companyFile, context.SavedSaleId).BalanceDue));
+            Assert.Equal(new[] { 625.00m, -500.00m, -125.00m }, AccountsTests.Balances(companyFile, accounts).Zip(after, (now, was) => now - was));
             // 220.00 USD at 0.64 (343.75) paid at 0.55 (400.00) pays no more than its 220.00 USD
             // and is taken, with a gain of 56.25.
             Assert.Equal(400.00m, PayInUsd(220.00m, 0.55m).AppliedAmount);
@@ -796,8 +806,9 @@ namespace VALNEVIK.Huxley.Tests
             }
 
             // The refund opens on the debit's balance, in its currency; a foreign one's gain or
-            // loss is worked out against the debit's rate as the screen does.
-            void Refund(int debitId, decimal amount, decimal? rate = null)
+            // loss is worked out against the debit's rate as the screen does, and its line shows
+            // it before it is saved.
+            void Refund(int debitId, decimal amount, decimal? rate = null, decimal? gainLoss = null)
             {
                 var context = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
                 var refund = new UIReceiveRefundEvent(context.GetNewContainerObjectByPurchaseEventId(debitId).ReceiveRefundEvent);
@@ -807,6 +818,7 @@ namespace VALNEVIK.Huxley.Tests
                 refund.OriginalDebitCurrencyExchangeRate = refund.CurrencyExchangeRate;
                 refund.CurrencyExchangeRate = rate ?? refund.CurrencyExchangeRate;
                 refund.UIReceivedAmount = amount;
+                Assert.Equal(gainLoss, refund.Lines.Single().GainLossAmount);
                 context.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = refund.BusinessObject;
                 context.ProcessValidationMessages += args => args.Proceed = false;
                 context.ProcessContainerObject();
@@ -825,11 +837,23 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(100m, register.UpdateAccountContainerById(accounts[0]).AccountContainer.BankRegisterSummaries.Single().Deposit);
 
             // 64.00 USD refunded at 0.70 (91.43 here) closes the USD debit in both currencies:
-            // Trade Creditors takes its 100.00 and the gain/loss account the 8.57 lost.
+            // Trade Creditors takes its 100.00 and the gain/loss account the 8.57 lost, which the
+            // line shows before it is saved and stores as the 91.43 less the 100.00 (-8.57).
             var usd = Debit(true);
-            Refund(usd, 64m, 0.70m);
+            Refund(usd, 64m, 0.70m, -8.57m);
             Assert.Equal(new[] { 191.43m, 0m, 8.57m }, AccountsTests.Balances(companyFile, accounts));
             Assert.Equal((0m, (decimal?)0m), Owed(usd));
+            // Its reversal (the second refund's) shows the stored -8.57 at the opposite amount, as
+            // saving it stores it, and saved owes the debit again (-64.00 USD, -100.00 here) and
+            // takes back what the refund posted.
+            var reversing = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
+            var reversal = new UIReceiveRefundEvent(reversing.GetReversalContainerObjectById(2).ReceiveRefundEvent);
+            reversal.SetContext(reversing);
+            Assert.Equal((-64m, (decimal?)8.57m), (reversal.UIReceivedAmount, reversal.Lines.Single().GainLossAmount));
+            reversing.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = reversal.BusinessObject;
+            reversing.ProcessContainerObject();
+            Assert.Equal((-100m, (decimal?)-64m), Owed(usd));
+            Assert.Equal(new[] { 100m, -100m, 0m }, AccountsTests.Balances(companyFile, accounts));
         }
 
         [Fact]

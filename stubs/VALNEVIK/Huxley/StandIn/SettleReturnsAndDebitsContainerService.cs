@@ -78,6 +78,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 line.Amount.Value = -line.Amount.Value;
                 line.AmountForeign = -line.AmountForeign;
+                line.GainLossAmount = -line.GainLossAmount;
             }
             return CompositeBuilder.Build(CompanyFile, objectSetVersions, container, false, out _);
         }
