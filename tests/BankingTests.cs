@@ -550,6 +550,15 @@ namespace VALNEVIK.Huxley.Tests
             payBill.ProcessContainerObject();
             // 30 h at $30 less 10% deduction and 20% tax: a net pay of 630.00, paid by cheque from the Cheque Account.
             PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com"), 30m);
+            // A payment sent from the Cheque Account in a bank file is no cheque.
+            Enter(companyFile, true, AccountId(companyFile, "Electronic Clearing Account"), "Purchases", 25, electronic: true);
+            var bankFile = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var batch = bankFile.GetNewContainerObject();
+            var waiting = batch.PrepareElectronicPaymentSummaries.Single();
+            batch.CashPayment.Lines.Add(bankFile.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+                { System.Tuple.Create(waiting.ElectronicPaymentType, waiting.Id, waiting.CardId, waiting.Amount) }).Values.Single());
+            batch.CashPayment.AccountId = cheque;
+            Assert.Empty(PayRunTests.Save(bankFile, c => c.CashPayment = batch.CashPayment));
 
             var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
             // The filter wants at least one copy, dates in order and a cheque range that is not backwards.
@@ -612,6 +621,29 @@ namespace VALNEVIK.Huxley.Tests
             }
             var cheques = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries;
             Assert.Equal(new[] { "00000001", "00000002", "00000003" }, cheques.Select(c => new UIPrintingChequesSummary(c).ChequeNumber));
+
+            // A liability payment takes the next cheque of the account it is paid from.
+            var clearing = AccountId(companyFile, "Electronic Clearing Account");
+            Enter(companyFile, true, clearing, "Purchases", 20);
+            var liabilities = (PayLiabilitiesContext)companyFile.GetNewContext(UIViewType.PayLiabilities);
+            var owed = liabilities.GetNewContainerObject();
+            owed.PayLiabilityEvent.AccountId = clearing;
+            Assert.Equal("00000002", liabilities.SetupAccountPropertiesById(clearing).NextEventId);
+            Assert.Empty(PayRunTests.Save(liabilities, c => { c.PayLiabilityEvent = owed.PayLiabilityEvent; c.ToPay = owed.Liabilities.ToList(); }));
+            var paid = (PayLiabilitiesContext)companyFile.GetNewContext(UIViewType.PayLiabilities);
+            Assert.Equal("00000002", paid.GetContainerObject(liabilities.UpdatedId.Value).PayLiabilityEvent.EventId);
+            Assert.Equal("00000001", paid.SetupAccountPropertiesById(savings).NextEventId);
+
+            // A supplier's refund is a receipt: it follows a receive money into the Cheque Account on.
+            Enter(companyFile, false, cheque, "Sales", 20);
+            var refunds = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
+            var refund = new UIReceiveRefundEvent(refunds.GetNewContainerObjectByPurchaseEventId(PurchasesTests.SaveBill(companyFile, supplier, -20m)).ReceiveRefundEvent);
+            refund.SetContext(refunds);
+            refund.Account = Account(refunds, cheque);
+            Assert.Empty(PayRunTests.Save(refunds, c => ((SettleReturnsAndDebitsContainer)c).ReceiveRefundEvent = refund.BusinessObject));
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            Assert.Equal(new[] { "00000001", "00000002" }, register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Where(s => s.Deposit > 0).Select(s => s.EventIdentifier));
         }
 
         [Fact]

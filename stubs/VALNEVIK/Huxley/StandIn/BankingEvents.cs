@@ -49,13 +49,13 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// One after the highest numeric entry number of the set, as eight digits. Spend money,
-        /// bill payments and pays out of an account are its cheques, numbered in one series per account;
-        /// receive money and customer payments are receipts, numbered in one series.
+        /// bill payments, pays and liability payments out of an account are its cheques, numbered in one series per account;
+        /// receive money, customer payments and suppliers' refunds are receipts, numbered in one series.
         /// </summary>
         public static string NextNumber(CompanyFileData data, SetType setType, int? accountId = null)
         {
-            var cheques = new[] { SetType.CashPaymentEvent, SetType.PayBillEvent, SetType.EmployeePaymentEvent };
-            var receipts = new[] { SetType.CashReceiptEvent, SetType.ReceivePayment };
+            var cheques = new[] { SetType.CashPaymentEvent, SetType.PayBillEvent, SetType.EmployeePaymentEvent, SetType.PayLiabilityEvent };
+            var receipts = new[] { SetType.CashReceiptEvent, SetType.ReceivePayment, SetType.ReceiveRefund };
             var last = (accountId.HasValue && cheques.Contains(setType) ? cheques.SelectMany(data.List<object>).Where(e => Record.Get<int?>(e, "AccountId") == accountId) : receipts.Contains(setType) ? receipts.SelectMany(data.List<object>) : data.List<object>(setType))
                 .Select(e => int.TryParse(Record.Get<string>(e, "EventId"), out var n) ? n : 0)
                 .DefaultIfEmpty(0).Max();

@@ -18,7 +18,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// tax withheld from recorded pays, not reversed, that no pay liability has paid yet (a
     /// reversed one pays nothing). Saving turns the
     /// liabilities in ToPay into the event's lines (its amount is their sum), each on its
-    /// category's account (or the linked one for tax and deductions), and stores it; it needs an
+    /// category's account (or the linked one for tax and deductions), and stores it, numbered in
+    /// the cheque series of the account it is paid from; it needs an
     /// account to pay from and something to pay.
     /// </summary>
     public class PayLiabilitiesContainerService : StandInContainerService<IPayLiabilitiesContainer>, IPayLiabilitiesContainerService
@@ -62,7 +63,7 @@ namespace VALNEVIK.Huxley.StandIn
         {
             var account = Data.Get<IAccount>(SetType.AccountSet, accountId);
             accountBalance = account == null ? null : BalancesAccountContainerService.BalanceOf(Data, account);
-            nextEventId = BankingEvents.NextNumber(Data, SetType.PayLiabilityEvent);
+            nextEventId = BankingEvents.NextNumber(Data, SetType.PayLiabilityEvent, accountId);
         }
 
         public int IsLinesToEventDeleted(IList<int> listOfEmployeePayments)
@@ -82,7 +83,6 @@ namespace VALNEVIK.Huxley.StandIn
                 PayLiabilityEvent = liabilityEvent ?? Record.Create<IPayLiabilityEvent>(new Dictionary<string, object>
                 {
                     { nameof(IPayLiabilityEvent.DateOccurred), System.DateTime.Today },
-                    { nameof(IPayLiabilityEvent.EventId), BankingEvents.NextNumber(Data, SetType.PayLiabilityEvent) },
                     { nameof(IPayLiabilityEvent.Lines), new List<IBusinessObject>() },
                 }),
                 Liabilities = Unpaid(),
