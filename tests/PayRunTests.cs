@@ -552,11 +552,13 @@ namespace VALNEVIK.Huxley.Tests
         /// By hand: 40 h at 34.00 = 1360.00, less 136.00 of union fees (10%) and 272.00 of PAYG (20%),
         /// is 952.00 net: 285.60 (30%) and the balance 666.40. The bank file sent from the Cheque
         /// Account (082-140, 556677889) pays each share into its account, 952.00 in two records.
+        /// At 49.10 an hour 17.9 h (878.89 less 87.89 and 176.00) is 615.00, sent alone; its reversal
+        /// waits to be sent, and sending it empties the Electronic Clearing Account.
         /// At 20%, 30% and the balance: 190.40, 285.60 and 476.00. 32.67 h (1110.78 less 111.08 and
         /// 222.00) is 777.70: at 33.33%, 33.33% and 33.34% 259.21, 259.21 and what is left, 259.28.
         /// At 29.25 an hour 37.25 h (1089.56 less 108.96 and 218.00) is 762.60: 40% is 305.04 and the
-        /// balance 457.56; reversed before it is sent and sent with it, the reversal takes its shares
-        /// back: the file's total is the two lines' 0.00 and each share is sent once.
+        /// balance 457.56; reversed before it is sent and sent with it, the reversal takes each share
+        /// back from its own account: the file's total is the two lines' 0.00.
         /// </summary>
         [Fact]
         public void ACardPaidElectronicallyIsSentToItsBankAccountInTheBankFile()
@@ -593,23 +595,37 @@ namespace VALNEVIK.Huxley.Tests
             decimal[] Shares(int payId) => Open<PayEmployeeContext>(companyFile, UIViewType.PayEmployee).GetContainerObject(payId).EmployeePaymentEvent
                 .EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => new UIEmployeePaymentEventAllocation(a.Value).CalculatedAmount).ToArray();
             Assert.Equal(new[] { 285.60m, 666.40m }, Shares(PayRun(companyFile, employeeId, 40m)));
-            var context = Open<PrepareElectronicPaymentsContext>(companyFile, UIViewType.PrepareElectronicPayments);
-            var container = context.GetNewContainerObject();
-            var waiting = new UIPrepareElectronicPaymentSummary(container.PrepareElectronicPaymentSummaries.Single());
-            Assert.Equal(952m, waiting.Amount);
-            container.CashPayment.Lines.Add(context.GetNewLinesBySelectedIds(new List<Tuple<ElectronicPaymentTypes, int, int, decimal>>
-                { Tuple.Create(ElectronicPaymentTypes.WagePayment, waiting.BusinessObject.Id, waiting.CardId, waiting.Amount) }).Values.Single());
-            container.CashPayment.AccountId = cheque;
-            var format = context.CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment).Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment);
-            Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
+            // Ticks the waiting pays of the amounts on Prepare Electronic Payments and sends them from the Cheque Account in the direct credit format; the file's records.
+            string[] Send(params decimal[] amounts)
+            {
+                var context = Open<PrepareElectronicPaymentsContext>(companyFile, UIViewType.PrepareElectronicPayments);
+                var container = context.GetNewContainerObject();
+                var ticked = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Where(s => amounts.Contains(s.Amount)).ToList();
+                Assert.Equal(amounts, ticked.Select(s => s.Amount));
+                foreach (var line in context.GetNewLinesBySelectedIds(ticked.Select(s => Tuple.Create(ElectronicPaymentTypes.WagePayment, s.BusinessObject.Id, s.CardId, s.Amount)).ToList()).Values)
+                {
+                    container.CashPayment.Lines.Add(line);
+                }
+                container.CashPayment.AccountId = cheque;
+                var format = context.CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment).Single(f => f.Type == BankFileFormats.CEMTEXDirectCreditPayment);
+                Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
+                return System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            }
             // A detail record a share: payee's BSB, account, cents and name, then the trace BSB and account; the total and count.
-            var records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            var records = Send(952m);
             Assert.Equal(new[] { "062-000", " 12345678", "0000028560", "I Brennan", "082-140", "556677889", "733-118 40917722", "0000066640", "0000095200", "000002" },
                 new[] { records[1].Substring(1, 7), records[1].Substring(8, 9), records[1].Substring(20, 10), records[1].Substring(30, 32).TrimEnd(), records[1].Substring(80, 7), records[1].Substring(87, 9),
                     records[2].Substring(1, 16), records[2].Substring(20, 10), records[3].Substring(20, 10), records[3].Substring(74, 6) });
+            EditCard(companyFile, employeeId, (card, details) => details.HourlyRate = 49.10m);
+            var alone = PayRun(companyFile, employeeId, 17.9m);
+            Send(615m);
+            ReversePay(companyFile, alone);
+            Send(-615m);
+            Assert.Equal(0m, AccountsTests.Balances(companyFile, BankingTests.AccountId(companyFile, "Electronic Clearing Account")).Single());
 
             EditCard(companyFile, employeeId, (card, details) =>
             {
+                details.HourlyRate = 34m;
                 card.NumberOfElectronicAccounts = NumberOfAllocationAccounts.Three;
                 card.PayAllocation1.AllocationAmount = 20m;
                 card.PayAllocation2.AllocationType = AllocationType.Percentage;
@@ -635,18 +651,10 @@ namespace VALNEVIK.Huxley.Tests
             var reversed = PayRun(companyFile, employeeId, 37.25m);
             Assert.Equal(new[] { 305.04m, 457.56m }, Shares(reversed));
             ReversePay(companyFile, reversed);
-            context = Open<PrepareElectronicPaymentsContext>(companyFile, UIViewType.PrepareElectronicPayments);
-            container = context.GetNewContainerObject();
-            var ticked = container.PrepareElectronicPaymentSummaries.Select(s => new UIPrepareElectronicPaymentSummary(s)).Where(s => Math.Abs(s.Amount) == 762.60m).ToList();
-            foreach (var line in context.GetNewLinesBySelectedIds(ticked.Select(s => Tuple.Create(ElectronicPaymentTypes.WagePayment, s.BusinessObject.Id, s.CardId, s.Amount)).ToList()).Values)
-            {
-                container.CashPayment.Lines.Add(line);
-            }
-            container.CashPayment.AccountId = cheque;
-            Assert.Empty(Save(context, c => { c.CashPayment = container.CashPayment; c.FileExtension = format.FileExtension; }));
-            records = System.Text.Encoding.ASCII.GetString(context.BankFileBuffer).Split(new[] { "\r\n" }, StringSplitOptions.None);
-            var sent = records.Where(r => r.StartsWith("1")).Select(r => r.Substring(20, 10)).ToList();
-            Assert.Equal((2, 0m, "000000000000000762600000076260", 1, 1, 1), (ticked.Count, ticked.Sum(s => s.Amount), records.Single(r => r.StartsWith("7")).Substring(20, 30), sent.Count(a => a == "0000030504"), sent.Count(a => a == "0000045756"), records.Count(r => r.StartsWith("1") && r.Substring(18, 12) == "130000076260")));
+            records = Send(762.60m, -762.60m);
+            // Each share's BSB and account, credit (50) or debit (13) and cents; the total record's net, credits and debits.
+            Assert.Equal(new[] { "062-000 1234567850 0000030504", "733-118 4091772250 0000045756", "062-000 1234567813 0000030504", "733-118 4091772213 0000045756", "000000000000000762600000076260" },
+                records.Where(r => r.StartsWith("1")).Select(r => r.Substring(1, 16) + r.Substring(18, 2) + " " + r.Substring(20, 10)).Concat(new[] { records.Single(r => r.StartsWith("7")).Substring(20, 30) }));
         }
 
         /// <summary>

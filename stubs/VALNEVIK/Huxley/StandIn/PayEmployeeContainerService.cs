@@ -38,6 +38,7 @@ namespace VALNEVIK.Huxley.StandIn
             Record.Set(reversal, "Id", 0);
             Record.Set(reversal, "EventId", null);
             Record.Set(reversal, nameof(IEmployeePaymentEvent.IsReversal), true);
+            Record.Set(reversal, nameof(IEmployeePaymentEvent.IsElectronicallyProcessed), false);
             Record.Set(reversal, nameof(IEmployeePaymentEvent.ReversedEmployeePaymentEventId), (int?)id);
             foreach (var line in reversal.Lines.OfType<IEmployeePaymentEventFinancialLine>())
             {

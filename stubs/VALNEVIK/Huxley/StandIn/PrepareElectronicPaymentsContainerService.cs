@@ -156,7 +156,7 @@ namespace VALNEVIK.Huxley.StandIn
                 // bill payment (or a pay with no share worked out) goes whole to the supplier's or
                 // the first allocation's account.
                 var shares = (source as IEmployeePaymentEvent)?.EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => a.Value)
-                    .Where(a => a.CalculatedAmount > 0).Select(a => Tuple.Create(source, a.CalculatedAmount, a.BankingDetails)).ToList();
+                    .Where(a => a.CalculatedAmount != 0).Select(a => Tuple.Create(source, a.CalculatedAmount, a.BankingDetails)).ToList();
                 sent.AddRange(shares?.Count > 0 ? shares : new[] { Tuple.Create(source, line.Amount.Value, Payee(source)) }.ToList());
             }
             foreach (var entry in sent)
