@@ -263,6 +263,22 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         /// <summary>
+        /// Ticks the one payment waiting on Prepare Electronic Payments and sends it from the bank
+        /// account in no offered format: the screen, the payment ticked and the payment saved.
+        /// </summary>
+        static (PrepareElectronicPaymentsContext, IPrepareElectronicPaymentSummary, ICashPaymentEvent) SendWaiting(IUICompanyFile companyFile, int bankAccountId)
+        {
+            var context = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var batch = context.GetNewContainerObject();
+            var waiting = batch.PrepareElectronicPaymentSummaries.Single();
+            batch.CashPayment.Lines.Add(context.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
+                { System.Tuple.Create(waiting.ElectronicPaymentType, waiting.Id, waiting.CardId, waiting.Amount) }).Values.Single());
+            batch.CashPayment.AccountId = bankAccountId;
+            Assert.Empty(PayRunTests.Save(context, c => c.CashPayment = batch.CashPayment));
+            return (context, waiting, batch.CashPayment);
+        }
+
+        /// <summary>
         /// Pays (or receives) an amount through the spend (receive) money screen, allocated to one
         /// account.
         /// </summary>
@@ -552,13 +568,7 @@ namespace VALNEVIK.Huxley.Tests
             PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com"), 30m);
             // A payment sent from the Cheque Account in a bank file is no cheque.
             Enter(companyFile, true, AccountId(companyFile, "Electronic Clearing Account"), "Purchases", 25, electronic: true);
-            var bankFile = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
-            var batch = bankFile.GetNewContainerObject();
-            var waiting = batch.PrepareElectronicPaymentSummaries.Single();
-            batch.CashPayment.Lines.Add(bankFile.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
-                { System.Tuple.Create(waiting.ElectronicPaymentType, waiting.Id, waiting.CardId, waiting.Amount) }).Values.Single());
-            batch.CashPayment.AccountId = cheque;
-            Assert.Empty(PayRunTests.Save(bankFile, c => c.CashPayment = batch.CashPayment));
+            SendWaiting(companyFile, cheque);
 
             var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
             // The filter wants at least one copy, dates in order and a cheque range that is not backwards.
@@ -715,14 +725,8 @@ namespace VALNEVIK.Huxley.Tests
 
             // Sent in no offered format, a payment is a line of the plain file: date, reference, payee and amount.
             Enter(companyFile, true, clearing, "Purchases", 25, electronic: true);
-            var plain = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
-            var batch = plain.GetNewContainerObject();
-            var next = batch.PrepareElectronicPaymentSummaries.Single();
-            batch.CashPayment.Lines.Add(plain.GetNewLinesBySelectedIds(new List<System.Tuple<VALNEVIK.Huxley.Presentation.API.ElectronicPaymentTypes, int, int, decimal>>
-                { System.Tuple.Create(next.ElectronicPaymentType, next.Id, next.CardId, next.Amount) }).Values.Single());
-            batch.CashPayment.AccountId = cheque;
-            Assert.Empty(PayRunTests.Save(plain, c => c.CashPayment = batch.CashPayment));
-            Assert.Equal(batch.CashPayment.DateOccurred.ToString("yyyy-MM-dd") + "," + next.EventIdentifier + ",,25.00", System.Text.Encoding.ASCII.GetString(plain.BankFileBuffer).TrimEnd());
+            var (plain, next, sent) = SendWaiting(companyFile, cheque);
+            Assert.Equal(sent.DateOccurred.ToString("yyyy-MM-dd") + "," + next.EventIdentifier + ",,25.00", System.Text.Encoding.ASCII.GetString(plain.BankFileBuffer).TrimEnd());
         }
 
         [Fact]
