@@ -592,38 +592,63 @@ namespace VALNEVIK.Huxley.Tests
             // 200.00 USD at 0.64 (312.50 here) paid in full at 0.80 (250.00) closes in both
             // currencies: Trade Creditors takes its 312.50, the bank 250.00 and the gain/loss
             // account the 62.50 gained.
-            context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
-            bill = NewBill(companyFile, context, supplier);
-            bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, "USD");
-            bill.CurrencyExchangeRate = 0.64m;
-            bill.Lines.AddNew();
-            line = (UIPurchaseEventLine)bill.Lines.Last();
-            line.Account = SalesTests.Account(companyFile, context, "Purchases");
-            line.AmountForeign = 200.00m;
-            line.TaxCode = SalesTests.TaxCode(companyFile, context, "FRE");
-            Save(context, bill);
+            void UsdBill(decimal amount, decimal rate)
+            {
+                context = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
+                bill = NewBill(companyFile, context, supplier);
+                bill.ForeignCurrencyId = SalesTests.CurrencyId(companyFile, "USD");
+                bill.CurrencyExchangeRate = rate;
+                bill.Lines.AddNew();
+                line = (UIPurchaseEventLine)bill.Lines.Last();
+                line.Account = SalesTests.Account(companyFile, context, "Purchases");
+                line.AmountForeign = amount;
+                line.TaxCode = SalesTests.TaxCode(companyFile, context, "FRE");
+                Save(context, bill);
+            }
+            void PayUsd(decimal owed, decimal amount)
+            {
+                paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+                payment = NewBillPayment(companyFile, paying, supplier);
+                payment.ForeignCurrencyId = bill.ForeignCurrencyId;
+                payment.CurrencyExchangeRate = 0.80m;
+                payment.Lines.OfType<UIPayBillEventLineInput>().Single(l => l.TotalOwedForeign == owed).AppliedAmountForeign = amount;
+                paying.ProcessContainerObject();
+            }
+            UsdBill(200.00m, 0.64m);
             var accounts = new[] { "Trade Creditors", "Cheque Account", "Currency Gains/Losses" }.Select(a => BankingTests.AccountId(companyFile, a)).ToArray();
             var before = AccountsTests.Balances(companyFile, accounts);
-            paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            payment = NewBillPayment(companyFile, paying, supplier);
-            payment.ForeignCurrencyId = bill.ForeignCurrencyId;
-            payment.CurrencyExchangeRate = 0.80m;
-            payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmountForeign = 200.00m;
-            paying.ProcessContainerObject();
+            PayUsd(200.00m, 200.00m);
             Assert.Equal(new[] { -312.50m, -250.00m, -62.50m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
             row = Registered(companyFile, context.SavedId);
             Assert.Equal((0m, 0m, -62.50m), (row.BalanceDue, row.AmountDueForeign, row.GainLossAmount));
             // Its reversal reopens the bill at 200.00 USD, 312.50 here: Trade Creditors +312.50,
             // the bank +250.00 and the gain/loss account +62.50.
             var after = AccountsTests.Balances(companyFile, accounts);
-            var paymentId = paying.SavedPayBillId.Value;
-            paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
-            payment = new UIPayBillEvent(paying.GetReversalContainerObjectById(paymentId).PayBill);
-            payment.SetContext(paying);
-            paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
-            paying.ProcessContainerObject();
+            void Reverse(int paymentId)
+            {
+                paying = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+                payment = new UIPayBillEvent(paying.GetReversalContainerObjectById(paymentId).PayBill);
+                payment.SetContext(paying);
+                paying.SetContainerContents += args => ((PayBillContainer)args.Container).PayBill = payment.BusinessObject;
+                paying.ProcessContainerObject();
+            }
+            Reverse(paying.SavedPayBillId.Value);
             Assert.Equal((200.00m, 312.50m), (Loaded(companyFile, context.SavedId).BalanceDueForeign, Loaded(companyFile, context.SavedId).BalanceDue));
             Assert.Equal(new[] { 312.50m, 250.00m, 62.50m }, AccountsTests.Balances(companyFile, accounts).Zip(after, (now, was) => now - was));
+
+            // 200.04 USD at 0.80 (250.05 here) paid 100.02 USD at 0.80 twice (125.03, then the
+            // 125.02 still owed and 0.01 lost) and both payments reversed, latest first, owes
+            // 200.04 USD, 250.05 again, with the accounts where they stood.
+            UsdBill(200.04m, 0.80m);
+            before = AccountsTests.Balances(companyFile, accounts);
+            PayUsd(200.04m, 100.02m);
+            var first = paying.SavedPayBillId.Value;
+            PayUsd(100.02m, 100.02m);
+            Assert.Equal(new[] { -250.05m, -250.06m, 0.01m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (now, was) => now - was));
+            Reverse(paying.SavedPayBillId.Value);
+            Reverse(first);
+            Assert.Equal((200.04m, 250.05m), (Loaded(companyFile, context.SavedId).BalanceDueForeign, Loaded(companyFile, context.SavedId).BalanceDue));
+            Assert.Equal(before, AccountsTests.Balances(companyFile, accounts));
         }
 
         [Fact]

@@ -466,11 +466,15 @@ namespace VALNEVIK.Huxley.Tests
             // Its reversal (-400.00 USD, -500.00 here) reopens the invoice at 400.00 USD, 625.00
             // here: Trade Debtors +625.00, the bank -500.00 and the gain/loss account -125.00.
             var after = AccountsTests.Balances(companyFile, accounts);
-            var reversing = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
-            var reversal = new UIReceivePaymentEvent(reversing.GetReversalContainerObject(paying.SavedReceivePaymentId.Value).ReceivePayment);
-            reversal.SetContext(reversing);
-            reversing.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = reversal.BusinessObject;
-            reversing.ProcessContainerObject();
+            void Reverse(int paymentId)
+            {
+                var reversing = (ReceivePaymentContext)companyFile.GetNewContext(UIViewType.ReceivePayment);
+                var reversal = new UIReceivePaymentEvent(reversing.GetReversalContainerObject(paymentId).ReceivePayment);
+                reversal.SetContext(reversing);
+                reversing.SetContainerContents += args => ((ReceivePaymentContainer)args.Container).ReceivePayment = reversal.BusinessObject;
+                reversing.ProcessContainerObject();
+            }
+            Reverse(paying.SavedReceivePaymentId.Value);
             Assert.Equal((400.00m, 625.00m), (Reload(companyFile, context.SavedSaleId).BalanceDueForeign, Reload(companyFile, context.SavedSaleId).BalanceDue));
             Assert.Equal(new[] { 625.00m, -500.00m, -125.00m }, AccountsTests.Balances(companyFile, accounts).Zip(after, (now, was) => now - was));
             // 220.00 USD at 0.64 (343.75) paid at 0.55 (400.00) pays no more than its 220.00 USD
@@ -478,6 +482,34 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(400.00m, PayInUsd(220.00m, 0.55m).AppliedAmount);
             paying.ProcessContainerObject();
             Assert.Equal(new[] { -343.75m, 400.00m, -56.25m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (after, was) => after - was));
+
+            // 200.04 USD at 0.80 (250.05 here) paid 100.02 USD at 0.80 twice: the first applies
+            // 125.03, the second the 125.02 still owed (0.01 to gain/loss). Both reversed, latest
+            // first, take back just what they applied: the invoice owes 200.04 USD, 250.05 again,
+            // on its screen and its register row, and the accounts stand where they stood.
+            context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var halves = NewInvoice(companyFile, context, customer);
+            InUsd(halves, 0.80m, (200.04m, "FRE"));
+            Save(context, halves);
+            before = AccountsTests.Balances(companyFile, accounts);
+            var number = Reload(companyFile, context.SavedSaleId).EventId;
+            var payments = new List<int>();
+            for (var i = 0; i < 2; i++)
+            {
+                payment = NewPayment(companyFile, customer, out paying);
+                payment.Account = Account(companyFile, paying, "Cheque Account");
+                payment.CurrencyLookup = payment.BuildLookup<UICurrencyLookup, ICurrencyLookup>(invoice.ForeignCurrencyId);
+                payment.CurrencyExchangeRate = 0.80m;
+                payment.AmountReceivedForeign = 100.02m;
+                payment.Lines.Single(l => l.LinkedInvoiceNumber == number).AppliedAmountForeign = 100.02m;
+                paying.ProcessContainerObject();
+                payments.Insert(0, paying.SavedReceivePaymentId.Value);
+            }
+            Assert.Equal(new[] { -250.05m, 250.06m, -0.01m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (now, was) => now - was));
+            payments.ForEach(Reverse);
+            row = Row(companyFile, customer, number);
+            Assert.Equal((200.04m, 250.05m, 200.04m, 250.05m), (Reload(companyFile, context.SavedSaleId).BalanceDueForeign, Reload(companyFile, context.SavedSaleId).BalanceDue, row.BalanceDueForeign, row.BalanceDue));
+            Assert.Equal(before, AccountsTests.Balances(companyFile, accounts));
         }
 
         [Fact]
@@ -769,8 +801,8 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("SettleDebits");
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
-            // A debit of 100.00 here, or of 64.00 USD at 0.64.
-            int Debit(bool inUsd)
+            // A debit of 100.00 here, or of 64.00 USD at 0.64 (or the USD and rate given).
+            int Debit(bool inUsd, decimal usd = 64m, decimal rate = 0.64m)
             {
                 var purchase = (EnterPurchaseContext)companyFile.GetNewContext(UIViewType.EnterPurchase);
                 purchase.FormType = EnterPurchasesFormType.PurchaseBill;
@@ -780,14 +812,14 @@ namespace VALNEVIK.Huxley.Tests
                 if (inUsd)
                 {
                     debit.ForeignCurrencyId = CurrencyId(companyFile, "USD");
-                    debit.CurrencyExchangeRate = 0.64m;
+                    debit.CurrencyExchangeRate = rate;
                 }
                 debit.Lines.AddNew();
                 var line = (UIPurchaseEventLine)debit.Lines.Last();
                 line.Account = Account(companyFile, purchase, "Purchases");
                 if (inUsd)
                 {
-                    line.AmountForeign = -64m;
+                    line.AmountForeign = -usd;
                 }
                 else
                 {
@@ -808,12 +840,12 @@ namespace VALNEVIK.Huxley.Tests
             // The refund opens on the debit's balance, in its currency; a foreign one's gain or
             // loss is worked out against the debit's rate as the screen does, and its line shows
             // it before it is saved.
-            void Refund(int debitId, decimal amount, decimal? rate = null, decimal? gainLoss = null)
+            void Refund(int debitId, decimal amount, decimal? rate = null, decimal? gainLoss = null, (decimal, string, decimal)? opens = null)
             {
                 var context = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
                 var refund = new UIReceiveRefundEvent(context.GetNewContainerObjectByPurchaseEventId(debitId).ReceiveRefundEvent);
                 refund.SetContext(context);
-                Assert.Equal(rate.HasValue ? (64m, "USD", 100m) : (100m, null, 100m), (refund.UIReceivedAmount, refund.ForeignCurrencyCode, refund.ReceivedAmount));
+                Assert.Equal(opens ?? (rate.HasValue ? (64m, "USD", 100m) : (100m, null, 100m)), (refund.UIReceivedAmount, refund.ForeignCurrencyCode, refund.ReceivedAmount));
                 refund.Account = Account(companyFile, context, "Cheque Account");
                 refund.OriginalDebitCurrencyExchangeRate = refund.CurrencyExchangeRate;
                 refund.CurrencyExchangeRate = rate ?? refund.CurrencyExchangeRate;
@@ -846,14 +878,32 @@ namespace VALNEVIK.Huxley.Tests
             // Its reversal (the second refund's) shows the stored -8.57 at the opposite amount, as
             // saving it stores it, and saved owes the debit again (-64.00 USD, -100.00 here) and
             // takes back what the refund posted.
-            var reversing = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
-            var reversal = new UIReceiveRefundEvent(reversing.GetReversalContainerObjectById(2).ReceiveRefundEvent);
-            reversal.SetContext(reversing);
-            Assert.Equal((-64m, (decimal?)8.57m), (reversal.UIReceivedAmount, reversal.Lines.Single().GainLossAmount));
-            reversing.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = reversal.BusinessObject;
-            reversing.ProcessContainerObject();
+            void Reverse(int refundId, decimal amount, decimal? gainLoss)
+            {
+                var reversing = (SettleReturnsAndDebitsContext)companyFile.GetNewContext(UIViewType.SettleReturnsAndDebits);
+                var reversal = new UIReceiveRefundEvent(reversing.GetReversalContainerObjectById(refundId).ReceiveRefundEvent);
+                reversal.SetContext(reversing);
+                Assert.Equal((amount, gainLoss), (reversal.UIReceivedAmount, reversal.Lines.Single().GainLossAmount));
+                reversing.SetContainerContents += args => ((SettleReturnsAndDebitsContainer)args.Container).ReceiveRefundEvent = reversal.BusinessObject;
+                reversing.ProcessContainerObject();
+            }
+            Reverse(2, -64m, 8.57m);
             Assert.Equal((-100m, (decimal?)-64m), Owed(usd));
             Assert.Equal(new[] { 100m, -100m, 0m }, AccountsTests.Balances(companyFile, accounts));
+
+            // -200.04 USD at 0.80 (-250.05 here) refunded 100.02 USD at 0.80 twice (125.02 each
+            // on this screen: the first settles the 125.03 it is worth, 0.01 lost, the second the
+            // 125.02 still owed) and both refunds reversed, latest first (5, then 4), owes
+            // -200.04 USD, -250.05 again, with the accounts where they stood.
+            usd = Debit(true, 200.04m, 0.80m);
+            var before = AccountsTests.Balances(companyFile, accounts);
+            Refund(usd, 100.02m, 0.80m, null, (200.04m, "USD", 250.05m));
+            Refund(usd, 100.02m, 0.80m, null, (100.02m, "USD", 125.02m));
+            Assert.Equal(new[] { 250.04m, 250.05m, 0.01m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (now, was) => now - was));
+            Reverse(5, -100.02m, null);
+            Reverse(4, -100.02m, 0.01m);
+            Assert.Equal((-250.05m, (decimal?)-200.04m), Owed(usd));
+            Assert.Equal(before, AccountsTests.Balances(companyFile, accounts));
         }
 
         [Fact]

@@ -85,6 +85,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 line.Amount.Value = -line.Amount.Value;
                 line.AmountForeign = -line.AmountForeign;
+                line.GainLossAmount = -line.GainLossAmount;
             }
             return Composite(objectSetVersions, payBill);
         }
@@ -141,7 +142,7 @@ namespace VALNEVIK.Huxley.StandIn
             foreach (var line in payBill.Lines.Where(l => (l.Amount?.Value ?? 0m) != 0m))
             {
                 var (setType, id) = Target(line);
-                PurchaseEvents.GainOrLoss(Data, line, PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, null, line.AmountForeign ?? 0m));
+                PurchaseEvents.GainOrLoss(Data, line, PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, null, line.AmountForeign ?? 0m, payBill.IsReversal ? line.Amount.Value - (line.GainLossAmount ?? 0m) : (decimal?)null));
             }
             var saved = BankingEvents.Save(Data, SetType.PayBillEvent, payBill);
             savedContainer = new PayBillContainer

@@ -131,10 +131,11 @@ namespace VALNEVIK.Huxley.StandIn
         /// Adds the amount (and the payment's amount in the foreign currency) to what is paid on
         /// the stored bill or order. A foreign amount on a foreign one pays its own local value:
         /// all it still owes locally when it pays all it owes in the currency, else the amount at
-        /// its rate. What the amount differs from that by is the exchange difference, kept on the
+        /// its rate; a reversal's, the local value given (what its original applied, at the opposite
+        /// sign). What the amount differs from that by is the exchange difference, kept on the
         /// document as its GainLossAmount and given back.
         /// </summary>
-        public static decimal ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null, decimal amountForeign = 0m)
+        public static decimal ApplyPayment(CompanyFileData data, SetType setType, int id, decimal amount, DateTime? datePaid = null, decimal amountForeign = 0m, decimal? applied = null)
         {
             var purchase = data.Get<object>(setType, id);
             if (purchase == null)
@@ -142,8 +143,8 @@ namespace VALNEVIK.Huxley.StandIn
                 return 0m;
             }
             var dueForeign = PurchaseEvents.BalanceDueForeign(purchase);
-            var local = amountForeign == 0m || dueForeign == null ? amount
-                : amountForeign == dueForeign ? PurchaseEvents.BalanceDue(purchase) : Math.Round(amountForeign / (Record.Get<decimal?>(purchase, "CurrencyExchangeRate") ?? 1m), 2, MidpointRounding.AwayFromZero);
+            var local = applied ?? (amountForeign == 0m || dueForeign == null ? amount
+                : amountForeign == dueForeign ? PurchaseEvents.BalanceDue(purchase) : Math.Round(amountForeign / (Record.Get<decimal?>(purchase, "CurrencyExchangeRate") ?? 1m), 2, MidpointRounding.AwayFromZero));
             if (amount != local)
             {
                 Record.Set(purchase, "GainLossAmount", (decimal?)(Record.Get<decimal>(purchase, "GainLossAmount") + amount - local));

@@ -97,6 +97,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 line.Amount.Value = -line.Amount.Value;
                 line.AmountForeign = -line.AmountForeign;
+                line.GainLossAmount = -line.GainLossAmount;
             }
             return Composite(objectSetVersions, Container(payment));
         }
@@ -150,7 +151,7 @@ namespace VALNEVIK.Huxley.StandIn
             }
             foreach (var (line, setType, id, _) in Targets(payment.Lines.Where(l => l.Amount.Value != 0m)))
             {
-                PurchaseEvents.GainOrLoss(Data, line, PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred, line.AmountForeign ?? 0m));
+                PurchaseEvents.GainOrLoss(Data, line, PurchaseSummaries.ApplyPayment(Data, setType, id, line.Amount.Value, payment.DateOccurred, line.AmountForeign ?? 0m, payment.IsReversal ? line.Amount.Value - (line.GainLossAmount ?? 0m) : (decimal?)null));
                 if (setType == SetType.InvoiceItem)
                 {
                     paidSales.Add(id);

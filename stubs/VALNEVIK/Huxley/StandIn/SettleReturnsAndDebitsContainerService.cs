@@ -115,7 +115,7 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 // A foreign debit takes its own local value of what is refunded; what the refund's
                 // rate makes of it differs by the gain or loss.
-                PurchaseEvents.GainOrLoss(Data, line, -PurchaseSummaries.ApplyPayment(Data, SetType.PurchaseEvent, line.PurchaseEventId, -line.Amount.Value, null, -line.AmountForeign ?? 0m));
+                PurchaseEvents.GainOrLoss(Data, line, -PurchaseSummaries.ApplyPayment(Data, SetType.PurchaseEvent, line.PurchaseEventId, -line.Amount.Value, null, -line.AmountForeign ?? 0m, refund.IsReversal ? (line.GainLossAmount ?? 0m) - line.Amount.Value : (decimal?)null));
             }
             Record.Set(refund, "IsNew", false);
             BankingEvents.Save(Data, SetType.ReceiveRefund, refund);

@@ -10,6 +10,7 @@ namespace VALNEVIK.Huxley.API.Entities.Lines
         int? AccountId { get; set; }
         IMutableAmount Amount { get; set; }
         decimal? AmountForeign { get; set; }
+        decimal? GainLossAmount { get; set; }
         string Description { get; set; }
     }
 }
