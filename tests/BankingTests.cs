@@ -615,11 +615,20 @@ namespace VALNEVIK.Huxley.Tests
             var supplier = CardsTests.SaveNewCard(companyFile, CardType.Supplier, c => c.CompanyName = "Acme Supplies");
             PurchasesTests.SaveBill(companyFile, supplier, 100m);
             Enter(companyFile, true, cheque, "Purchases", 150);
-            var pay = PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com"), null);
+            var pay = PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com", new[] { PayRunTests.SuperCategory(companyFile, "Superannuation Guarantee", 12m) }), null);
             Assert.Equal("00000002", ((PayEmployeeContext)companyFile.GetNewContext(UIViewType.PayEmployee)).GetContainerObject(pay).EmployeePaymentEvent.EventId);
+            // The bank file's payment and a super payment from the Cheque Account take its next cheques when saved.
+            var clearing = AccountId(companyFile, "Electronic Clearing Account");
+            Enter(companyFile, true, clearing, "Purchases", 20, electronic: true);
+            SendWaiting(companyFile, cheque);
+            var super = (UI.Model.Context.ARLive.PaySuperannuationContext)companyFile.GetNewContext(UIViewType.PaySuperannuation);
+            super.SetPresenter(new StartTests.Presenter(companyFile));
+            var owedSuper = super.GetNewContainerObject();
+            owedSuper.PaySuperannuationEvent.AccountId = cheque;
+            Assert.Empty(PayRunTests.Save(super, c => { c.PaySuperannuationEvent = owedSuper.PaySuperannuationEvent; c.ToPay = owedSuper.Liabilities.ToList(); }));
             var context = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
             var payment = PurchasesTests.NewBillPayment(companyFile, context, supplier);
-            Assert.Equal("00000003", payment.EventId);
+            Assert.Equal("00000005", payment.EventId);
             payment.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 110m;
             context.ProcessContainerObject();
 
@@ -630,11 +639,9 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal("00000001", spend.GetNewContainerObject(savings).CashPaymentEvent.EventId);
             }
             var cheques = ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(cheque, null, null, ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries;
-            Assert.Equal(new[] { "00000001", "00000002", "00000003" }, cheques.Select(c => new UIPrintingChequesSummary(c).ChequeNumber));
+            Assert.Equal(new[] { "00000001", "00000002", "00000005" }, cheques.Select(c => new UIPrintingChequesSummary(c).ChequeNumber));
 
             // A liability payment takes the next cheque of the account it is paid from.
-            var clearing = AccountId(companyFile, "Electronic Clearing Account");
-            Enter(companyFile, true, clearing, "Purchases", 20);
             var liabilities = (PayLiabilitiesContext)companyFile.GetNewContext(UIViewType.PayLiabilities);
             var owed = liabilities.GetNewContainerObject();
             owed.PayLiabilityEvent.AccountId = clearing;
@@ -653,7 +660,9 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(PayRunTests.Save(refunds, c => ((SettleReturnsAndDebitsContainer)c).ReceiveRefundEvent = refund.BusinessObject));
             var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
             register.GetContainerObject();
-            Assert.Equal(new[] { "00000001", "00000002" }, register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Where(s => s.Deposit > 0).Select(s => s.EventIdentifier));
+            var rows = register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries;
+            Assert.Equal(new[] { "00000001", "00000002" }, rows.Where(s => s.Deposit > 0).Select(s => s.EventIdentifier));
+            Assert.Equal(new[] { ("00000001", 150m), ("00000002", 798m), ("00000003", 20m), ("00000004", 136.80m), ("00000005", 110m) }, rows.Where(s => s.Withdrawal > 0).Select(s => (s.EventIdentifier, s.Withdrawal.Value)).OrderBy(r => r));
         }
 
         [Fact]

@@ -49,12 +49,12 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// One after the highest numeric entry number of the set, as eight digits. Spend money,
-        /// bill payments, pays and liability payments out of an account are its cheques, numbered in one series per account;
+        /// bill payments, pays, liability and super payments out of an account are its cheques, numbered in one series per account;
         /// receive money, customer payments and suppliers' refunds are receipts, numbered in one series.
         /// </summary>
         public static string NextNumber(CompanyFileData data, SetType setType, int? accountId = null)
         {
-            var cheques = new[] { SetType.CashPaymentEvent, SetType.PayBillEvent, SetType.EmployeePaymentEvent, SetType.PayLiabilityEvent };
+            var cheques = new[] { SetType.CashPaymentEvent, SetType.PayBillEvent, SetType.EmployeePaymentEvent, SetType.PayLiabilityEvent, SetType.PaySuperannuationEvent };
             var receipts = new[] { SetType.CashReceiptEvent, SetType.ReceivePayment, SetType.ReceiveRefund };
             var last = (accountId.HasValue && cheques.Contains(setType) ? cheques.SelectMany(data.List<object>).Where(e => Record.Get<int?>(e, "AccountId") == accountId) : receipts.Contains(setType) ? receipts.SelectMany(data.List<object>) : data.List<object>(setType))
                 .Select(e => int.TryParse(Record.Get<string>(e, "EventId"), out var n) ? n : 0)

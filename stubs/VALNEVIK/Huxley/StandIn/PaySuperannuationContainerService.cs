@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// super owed on recorded pays, not reversed, that no super payment has paid (a reversed one
     /// pays nothing): each super expense line of the
     /// pay (worked out by its category when the pay was recorded), to the employee's fund. Saving turns the lines in ToPay into the payment's lines (its amount is
-    /// their sum), stores it and sends it as a batch to the clearing house stand-in, which keeps
+    /// their sum), stores it numbered in the cheque series of the account it is paid from and sends it as a batch to the clearing house stand-in, which keeps
     /// the batch for the manage payments screen. The clearing house is not reachable, so it gives
     /// no reasons for refused batches.
     /// </summary>
@@ -109,7 +109,6 @@ namespace VALNEVIK.Huxley.StandIn
                     { nameof(IPaySuperannuationEvent.DateOccurred), today },
                     { nameof(IPaySuperannuationEvent.DatedFrom), new DateTime(today.Year, today.Month, 1) },
                     { nameof(IPaySuperannuationEvent.DatedTo), today },
-                    { nameof(IPaySuperannuationEvent.EventId), BankingEvents.NextNumber(Data, SetType.PaySuperannuationEvent) },
                     { "Lines", new List<IPaySuperannuationEventLine>() },
                 }),
                 Liabilities = Unpaid(),

@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// with electronic payments, pays paid electronically, liability payments paid from the
     /// electronic clearing account), and a new payment that sends the ticked ones from a bank
     /// account; each of its lines takes its payment back out of the account it was paid from.
-    /// Saving it marks them sent and gives back the bank file: in the direct credit format when
+    /// Saving it numbers it in the cheque series of the account it is paid from, marks them sent and gives back the bank file: in the direct credit format when
     /// that offered format is chosen, otherwise one line per payment to an account (date,
     /// reference, payee, amount). A waiting payment's id is its record's id offset by its kind, so
     /// that the ids of the four kinds stay apart.
@@ -56,6 +56,7 @@ namespace VALNEVIK.Huxley.StandIn
         public ICompositeObject<IPrepareElectronicPaymentsContainer> GetCompositeObjectNewContainer(IEnumerable<IObjectSetVersion> objectSetVersions)
         {
             var payment = BankingEvents.NewEvent<ICashPaymentEvent, ICashPaymentEventLineBase>(Data, SetType.CashPaymentEvent, null);
+            Record.Set(payment, "EventId", null);
             return Composite(objectSetVersions, payment, Waiting().ToList(), false);
         }
 
