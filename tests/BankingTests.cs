@@ -566,9 +566,27 @@ namespace VALNEVIK.Huxley.Tests
             payBill.ProcessContainerObject();
             // 30 h at $30 less 10% deduction and 20% tax: a net pay of 630.00, paid by cheque from the Cheque Account.
             PayRunTests.PayRun(companyFile, PayRunTests.Employee(companyFile, "Nguyen", "nguyen@example.com"), 30m);
-            // A payment sent from the Cheque Account in a bank file is no cheque.
-            Enter(companyFile, true, AccountId(companyFile, "Electronic Clearing Account"), "Purchases", 25, electronic: true);
+            // A payment sent from the Cheque Account in a bank file is no cheque, nor are the payments it pays, waiting or sent.
+            var clearing = AccountId(companyFile, "Electronic Clearing Account");
+            Enter(companyFile, true, clearing, "Freight Paid", 45);
+            decimal[] Listed(int? accountId) => ((PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques)).GetPrintingChequeSummaries(accountId, null, null, ChequeTypeFilter.All, null, null, false).PrintingChequeSummaries.Select(s => s.Amount).ToArray();
+            void Unlisted()
+            {
+                Assert.Equal(new[] { 45m }, Listed(clearing));
+                Assert.DoesNotContain(Listed(null), a => a == 58.40m || a == 60.50m);
+            }
+            Enter(companyFile, true, clearing, "Purchases", 58.40m, electronic: true);
+            Unlisted();
             SendWaiting(companyFile, cheque);
+            PurchasesTests.SaveBill(companyFile, supplier, 55m);
+            var grouped = PurchasesTests.NewBillPayment(companyFile, payBill = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
+            grouped.Account = Account(payBill, clearing);
+            grouped.GroupWithElectronicPayments = true;
+            grouped.Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 60.50m;
+            payBill.ProcessContainerObject();
+            Unlisted();
+            SendWaiting(companyFile, cheque);
+            Unlisted();
 
             var context = (PrintingChequesContext)companyFile.GetNewContext(UIViewType.PrintingCheques);
             // The filter wants at least one copy, dates in order and a cheque range that is not backwards.

@@ -262,9 +262,14 @@ namespace VALNEVIK.Huxley.StandIn
                 case ElectronicPaymentTypes.PaySuperannuation:
                     return payment.AccountId == electronicAccountId;
                 default:
-                    return payment.Properties != null && payment.Properties.TryGetValue(GroupWithElectronicPayments, out var flag) && flag.ToBool();
+                    return IsGrouped(payment);
             }
         }
+
+        /// <summary>
+        /// Whether Group with Electronic Payments is ticked on the payment: a bank file pays it, not a cheque.
+        /// </summary>
+        internal static bool IsGrouped(IBaseTransferEvent payment) => payment.Properties != null && payment.Properties.TryGetValue(GroupWithElectronicPayments, out var flag) && flag.ToBool();
 
         /// <summary>
         /// The set and id of the payment a line of the batch sends.

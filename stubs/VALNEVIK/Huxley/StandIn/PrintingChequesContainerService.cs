@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The spend money entries (not a bank file's payment), bill payments and pays by cheque of an account to print cheques for, filtered by cheque number,
+    /// The spend money entries (not a bank file's payment), bill payments (neither grouped with electronic payments) and pays by cheque of an account to print cheques for, filtered by cheque number,
     /// date and whether printed, each to its card (or its memo without one); saving marks the cheques handed back printed, each with the
     /// cheque number it was printed under.
     /// </summary>
@@ -35,7 +35,7 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IPrintingChequesContainer> GetPrintingChequeSummaries(IEnumerable<IObjectSetVersion> objectSetVersions, int? accountId, string chequeFromId, string chequeToId, ChequeTypeFilter chequeTypeFilter, DateTime? fromDate, DateTime? toDate, bool selectUnprintedOnly)
         {
-            var summaries = Kinds.SelectMany(k => Data.List<object>(k.Set).Where(p => (!(p is IEmployeePaymentEvent pay) || pay.PaymentMethod == PaymentMethodEmployee.Cheque) && !(p is ICashPaymentEvent sent && sent.Lines.OfType<ICashPaymentEventElectronicPaymentLine>().Any())).Select(p => (Payment: p, k.Type)))
+            var summaries = Kinds.SelectMany(k => Data.List<object>(k.Set).Where(p => (!(p is IEmployeePaymentEvent pay) || pay.PaymentMethod == PaymentMethodEmployee.Cheque) && !(p is ICashPaymentEvent sent && sent.Lines.OfType<ICashPaymentEventElectronicPaymentLine>().Any()) && !PrepareElectronicPaymentsContainerService.IsGrouped((IBaseTransferEvent)p)).Select(p => (Payment: p, k.Type)))
                 .Select(p => (p.Payment, p.Type, AccountId: Record.Get<int?>(p.Payment, "AccountId"), Number: Record.Get<string>(p.Payment, "EventId"), Date: Record.Get<DateTime>(p.Payment, "DateOccurred"), Printed: Record.Get<bool>(p.Payment, "ChequeAlreadyPrinted")))
                 .Where(p => !accountId.HasValue || p.AccountId == accountId)
                 .Where(p => string.IsNullOrEmpty(chequeFromId) || string.CompareOrdinal(p.Number, chequeFromId) >= 0)
