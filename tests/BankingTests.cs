@@ -725,6 +725,28 @@ namespace VALNEVIK.Huxley.Tests
             {
                 container.CashPayment.Lines.Add(line);
             }
+            // Saved with no account and no bank file, or with nothing ticked, the service's refusal
+            // reaches the screen, no success is told and the payments still wait.
+            var successes = 0;
+            List<IUIValidationResult> Refused(ICashPaymentEvent payment)
+            {
+                var refusing = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+                refusing.GetNewContainerObject();
+                var messages = new List<IUIValidationResult>();
+                refusing.ProcessValidationMessages += args => { messages.AddRange(args.ValidationMessages); args.Proceed = false; };
+                refusing.ProcessContainerSuccess += args => successes++;
+                refusing.SetContainerContents += args => ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = payment;
+                Assert.Throws<HuxleyUIException>(() => refusing.ProcessContainerObject());
+                return messages;
+            }
+            var noAccount = Refused(container.CashPayment);
+            Assert.Equal(new[] { ("Account", (int)StandIn.RuleCode.Required), ("AccountLookup", (int)StandIn.RuleCode.Required) }, noAccount.Select(m => (m.PropertyName, m.PrimaryCode)));
+            Assert.All(noAccount, m => Assert.IsType<UICashPaymentEvent>(m.UIObject));
+            var nothingTicked = ((PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments)).GetNewContainerObject().CashPayment;
+            nothingTicked.AccountId = cheque;
+            Assert.Equal(new[] { (int)StandIn.RuleCode.NothingSelected }, Refused(nothingTicked).Select(m => m.PrimaryCode));
+            Assert.Equal(0, successes);
+            Assert.Equal(2, ((PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments)).GetNewContainerObject().PrepareElectronicPaymentSummaries.Count());
             container.CashPayment.AccountId = cheque;
             // The file is made in the format offered for the account.
             var format = ((IServiceCreator)context).CreateService<IPaymentsService>(false).GetBankFormatOptions(container.CashPayment)

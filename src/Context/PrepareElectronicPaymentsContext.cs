@@ -157,7 +157,7 @@ namespace VALNEVIK.Huxley.UI.Model.Context
         protected override bool ExecuteProcessContainerWithValidation(
             IPrepareElectronicPaymentsContainer container, List<IValidationResult> validationResults)
         {
-            // Stays null when the service path is used, because the service fills it by ref.
+            // Filled by the custom output process, or by the service by ref.
             IEnumerable<IValidationResult> validationResult = null;
 
             //When the IsReversalMode (Void Mode) is false use the custom output process
@@ -170,9 +170,11 @@ namespace VALNEVIK.Huxley.UI.Model.Context
                 return result;
             }
 
-            // The service fills both the results and the buffer by ref. Here the results are not
-            // added to validationResults.
-            return ContainerService.ProcessContainerCustom(container, ref validationResult, ref _bankFileBuffer);
+            // The service fills both the results and the buffer by ref; the results are added to
+            // the caller's list.
+            var processed = ContainerService.ProcessContainerCustom(container, ref validationResult, ref _bankFileBuffer);
+            validationResults.AddRange(validationResult);
+            return processed;
         }
 
         /// <summary>
