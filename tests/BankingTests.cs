@@ -550,6 +550,16 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(reloaded.GetNewContainerObject().PrepareBankDepositSummaries);
             Assert.Equal(220, Balance(companyFile, cheque));
             Assert.Equal(0, Balance(companyFile, undeposited));
+
+            // Its reversal, the file's second receipt, is a new deposit that takes the money back
+            // to undeposited funds, and the receipt waits again.
+            var reversing = (PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit);
+            var reversal = reversing.GetReversalContainerObject(2).CashReceiptEvent;
+            Assert.Equal((0, "00000003", true, -220m), (reversal.Id, reversal.EventId, reversal.IsReversal, reversal.Lines.Single().Amount.Value));
+            reversing.SetContainerContents += args => ((PrepareBankDepositContainer)args.Container).CashReceiptEvent = reversal;
+            reversing.ProcessContainerObject();
+            Assert.Equal(new[] { 0m, 220m }, new[] { cheque, undeposited }.Select(id => Balance(companyFile, id)));
+            Assert.Equal(220, ((PrepareBankDepositContext)companyFile.GetNewContext(UIViewType.PrepareBankDeposit)).GetNewContainerObject().PrepareBankDepositSummaries.Single().Amount);
         }
 
         [Fact]
@@ -776,6 +786,21 @@ namespace VALNEVIK.Huxley.Tests
             Enter(companyFile, true, clearing, "Purchases", 25, electronic: true);
             var (plain, next, sent) = SendWaiting(companyFile, cheque);
             Assert.Equal(sent.DateOccurred.ToString("yyyy-MM-dd") + "," + next.EventIdentifier + ",,25.00", System.Text.Encoding.ASCII.GetString(plain.BankFileBuffer).TrimEnd());
+
+            // The first payment (the file's third spend money) reversed: a new payment back into the
+            // cheque account, its next cheque, whose file takes both entries back; both wait again.
+            var reversing = (PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments);
+            var reversal = reversing.GetReversalContainerObject(3).CashPayment;
+            Assert.Equal((0, true), (reversal.Id, reversal.IsReversal));
+            Assert.Equal(new[] { -80m, -60.50m }, reversal.Lines.Select(l => l.Amount.Value));
+            reversing.SetContainerContents += args => ((IPrepareElectronicPaymentsContainer)args.Container).CashPayment = reversal;
+            reversing.ProcessContainerObject();
+            Assert.Equal(new[] { "-80.00", "-60.50" }, System.Text.Encoding.ASCII.GetString(reversing.BankFileBuffer).Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries).Select(r => r.Split(',').Last()));
+            Assert.Equal(new[] { -140.50m, -55m }, new[] { clearing, cheque }.Select(id => Balance(companyFile, id)));
+            Assert.Equal(new[] { 80m, 60.50m }, ((PrepareElectronicPaymentsContext)companyFile.GetNewContext(UIViewType.PrepareElectronicPayments)).GetNewContainerObject().PrepareElectronicPaymentSummaries.Select(w => w.Amount));
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            Assert.Equal(("00000004", -140.50m), register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Where(s => s.Withdrawal < 0).Select(s => (s.EventIdentifier, s.Withdrawal.Value)).Single());
         }
 
         [Fact]

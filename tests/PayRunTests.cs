@@ -524,6 +524,8 @@ namespace VALNEVIK.Huxley.Tests
             var reversal = reverse.GetReversalContainerObjectById(context.BatchPayment.BusinessEventId).PaySuperannuationEvent;
             Assert.Empty(Save(reverse, c => c.PaySuperannuationEvent = reversal));
             Assert.Equal(new[] { 144m }, Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities.Select(l => l.Amount.Value));
+            // The reversal sends no batch: Manage Payments still lists only the payment's.
+            Assert.Equal(new[] { 144m }, Open<ManagePaymentsContext>(companyFile, UIViewType.ManagePayments).GetContainerObject().BatchPayments.Select(b => b.Amount));
             ReversePay(companyFile, payId);
             Assert.Empty(Open<PaySuperannuationContext>(companyFile, UIViewType.PaySuperannuation).GetNewContainerObject().Liabilities);
         }

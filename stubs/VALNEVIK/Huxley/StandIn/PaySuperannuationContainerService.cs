@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.StandIn
     /// super owed on recorded pays, not reversed, that no super payment has paid (a reversed one
     /// pays nothing): each super expense line of the
     /// pay (worked out by its category when the pay was recorded), to the employee's fund. Saving turns the lines in ToPay into the payment's lines (its amount is
-    /// their sum), stores it numbered in the cheque series of the account it is paid from and sends it as a batch to the clearing house stand-in, which keeps
+    /// their sum), stores it numbered in the cheque series of the account it is paid from and sends it (a reversal none) as a batch to the clearing house stand-in, which keeps
     /// the batch for the manage payments screen. The clearing house is not reachable, so it gives
     /// no reasons for refused batches.
     /// </summary>
@@ -141,6 +141,10 @@ namespace VALNEVIK.Huxley.StandIn
             container.ToPay.Clear();
             var stored = BankingEvents.Save(Data, SetType.PaySuperannuationEvent, payment);
             container.PaySuperannuationEvent = stored;
+            if (stored.IsReversal)
+            {
+                return;
+            }
             var batch = Record.Create<IBatchPaymentProjection>(new Dictionary<string, object>
             {
                 { nameof(IBatchPaymentProjection.BusinessEventId), stored.Id },

@@ -16,7 +16,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// <summary>
     /// Bank deposits: the receipts waiting in the undeposited funds account (each with the
     /// deposit line that takes it out of there) and a new deposit; saving the deposit moves the
-    /// ticked receipts' money into the bank account.
+    /// ticked receipts' money into the bank account, and its reversal, a new deposit with its
+    /// lines negated, moves it back.
     /// </summary>
     public class PrepareBankDepositContainerService : StandInService, IPrepareBankDepositContainerService
     {
@@ -45,7 +46,16 @@ namespace VALNEVIK.Huxley.StandIn
 
         public ICompositeObject<IPrepareBankDepositContainer> GetReversalCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
         {
-            return GetCompositeObjectById(objectSetVersions, id);
+            var deposit = Data.Get<ICashReceiptEvent>(SetType.CashReceiptEvent, id);
+            if (deposit == null)
+            {
+                return null;
+            }
+            Record.Set(deposit, "Id", 0);
+            Record.Set(deposit, "EventId", BankingEvents.NextNumber(Data, SetType.CashReceiptEvent));
+            Record.Set(deposit, "IsReversal", true);
+            PurchaseEvents.ReverseLines(deposit);
+            return Composite(objectSetVersions, deposit, new List<IPrepareBankDepositSummary>());
         }
 
         /// <summary>
@@ -88,7 +98,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         /// <summary>
         /// Receipts and customer payments paid into the undeposited funds linked account (a
-        /// customer payment with no account goes there) that no deposit has taken yet.
+        /// customer payment with no account goes there) that no deposit has taken yet, or whose
+        /// deposits a reversal has netted to zero.
         /// </summary>
         private IEnumerable<IPrepareBankDepositSummary> Waiting()
         {
@@ -99,8 +110,9 @@ namespace VALNEVIK.Huxley.StandIn
             }
             var receipts = Data.List<ICashReceiptEvent>(SetType.CashReceiptEvent).ToList();
             var depositLines = receipts.SelectMany(r => r.Lines).ToList();
-            var deposited = depositLines.OfType<ICashReceiptEventBankDepositFromCashReceiptLine>().Select(l => l.CashReceiptEventId).ToList();
-            var depositedPayments = depositLines.OfType<ICashReceiptEventBankDepositFromReceivePaymentLine>().Select(l => l.ReceivePaymentEventId).ToList();
+            decimal Net(IEnumerable<object> lines) => lines.Sum(l => Record.Get<IMutableAmount>(l, "Amount")?.Value ?? 0m);
+            var deposited = depositLines.OfType<ICashReceiptEventBankDepositFromCashReceiptLine>().GroupBy(l => l.CashReceiptEventId).Where(g => Net(g) != 0).Select(g => g.Key).ToList();
+            var depositedPayments = depositLines.OfType<ICashReceiptEventBankDepositFromReceivePaymentLine>().GroupBy(l => l.ReceivePaymentEventId).Where(g => Net(g) != 0).Select(g => g.Key).ToList();
             var waitingReceipts = receipts.Where(r => r.AccountId == undeposited && !deposited.Contains(r.Id))
                 .Select(r => Summary(r, undeposited, Record.Create<ICashReceiptEventBankDepositFromCashReceiptLine>(new Dictionary<string, object> { { nameof(ICashReceiptEventBankDepositFromCashReceiptLine.CashReceiptEventId), (int?)r.Id } })));
             var waitingPayments = Data.List<IReceivePaymentEvent>(SetType.ReceivePayment).Where(p => (p.AccountId ?? undeposited) == undeposited && !depositedPayments.Contains(p.Id))

@@ -25,7 +25,8 @@ namespace VALNEVIK.Huxley.StandIn
     /// with electronic payments, pays paid electronically, liability payments paid from the
     /// electronic clearing account), and a new payment that sends the ticked ones from a bank
     /// account; each of its lines takes its payment back out of the account it was paid from.
-    /// Saving it numbers it in the cheque series of the account it is paid from, marks them sent and gives back the bank file: in the direct credit format when
+    /// Saving it numbers it in the cheque series of the account it is paid from, marks them sent (its reversal, a new payment
+    /// with its lines negated, marks them waiting again) and gives back the bank file: in the direct credit format when
     /// that offered format is chosen, otherwise one line per payment to an account (date,
     /// reference, payee, amount). A waiting payment's id is its record's id offset by its kind, so
     /// that the ids of the four kinds stay apart.
@@ -69,7 +70,15 @@ namespace VALNEVIK.Huxley.StandIn
         public ICompositeObject<IPrepareElectronicPaymentsContainer> GetReversalCompositeObjectById(IEnumerable<IObjectSetVersion> objectSetVersions, int id)
         {
             var payment = Data.Get<ICashPaymentEvent>(SetType.CashPaymentEvent, id);
-            return payment == null ? null : Composite(objectSetVersions, payment, new List<IPrepareElectronicPaymentSummary>(), true);
+            if (payment == null)
+            {
+                return null;
+            }
+            Record.Set(payment, "Id", 0);
+            Record.Set(payment, "EventId", null);
+            Record.Set(payment, "IsReversal", true);
+            PurchaseEvents.ReverseLines(payment);
+            return Composite(objectSetVersions, payment, new List<IPrepareElectronicPaymentSummary>(), true);
         }
 
         /// <summary>
@@ -151,13 +160,13 @@ namespace VALNEVIK.Huxley.StandIn
             {
                 var (set, id) = Source(line);
                 var source = Data.Get<IBaseTransferEvent>(set, id);
-                Record.Set(source, nameof(ICashPaymentEvent.IsElectronicallyProcessed), true);
+                Record.Set(source, nameof(ICashPaymentEvent.IsElectronicallyProcessed), !payment.IsReversal);
                 Data.Save(set, source);
                 // A pay goes to each bank account its allocations give a share, in key order; a
                 // bill payment (or a pay with no share worked out) goes whole to the supplier's or
                 // the first allocation's account.
                 var shares = (source as IEmployeePaymentEvent)?.EmployeePaymentEventAllocations.OrderBy(a => a.Key).Select(a => a.Value)
-                    .Where(a => a.CalculatedAmount != 0).Select(a => Tuple.Create(source, a.CalculatedAmount, a.BankingDetails)).ToList();
+                    .Where(a => a.CalculatedAmount != 0).Select(a => Tuple.Create(source, payment.IsReversal ? -a.CalculatedAmount : a.CalculatedAmount, a.BankingDetails)).ToList();
                 sent.AddRange(shares?.Count > 0 ? shares : new[] { Tuple.Create(source, line.Amount.Value, Payee(source)) }.ToList());
             }
             foreach (var entry in sent)
