@@ -121,8 +121,9 @@ namespace VALNEVIK.Huxley.UI.Model.Caching
         {
             if (!_funcMapping.ContainsKey(type))
                 return default(T);
-            // Unlike Get, this cast throws if the stored default is not a T.
-            return (T)_funcMapping[type].DefaultValue;
+            // Like Get, a null default or one that is not a T yields default(T).
+            var defaultValue = _funcMapping[type].DefaultValue;
+            return defaultValue is T ? (T)defaultValue : default(T);
         }
 
         public bool IsServiceModelExist(ExternalServicesDataType type)
