@@ -28,9 +28,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Accounts
 
         public decimal TotalDue
         {
-            // Summed here rather than read from the source; for example, 100 + 50 + 0 + 25 gives
-            // 175.
-            get { return BusinessObject.Value0_30 + BusinessObject.Value31_60 + BusinessObject.Value61_90 + BusinessObject.ValueOver90; }
+            // Read from the source as supplied.
+            get { return BusinessObject.TotalDue; }
         }
 
         public decimal Value0_30

@@ -13,5 +13,6 @@ namespace VALNEVIK.Huxley.Presentation.API.PresentationEntities
         decimal Value0_30 { get; }
         decimal Value31_60 { get; }
         decimal Value61_90 { get; }
+        decimal TotalDue { get; }
     }
 }
