@@ -888,11 +888,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                 // IsFee selects which line supplies the tax figures for the tax information list.
                 if (IsFee)
                 {
-                    return FeeTaxTransaction.Component;
+                    return FeeTaxTransaction == null ? null : FeeTaxTransaction.Component;
                 }
                 else
                 {
-                    return AdjustmentTaxTransaction.Component;
+                    return AdjustmentTaxTransaction == null ? null : AdjustmentTaxTransaction.Component;
                 }
             }
         }

@@ -456,7 +456,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
 		UITaxTransactionComponentList IUITaxInfomationListItem.TaxComponents
 		{
-			get { return TaxTransaction.Component; }
+			get { return TaxTransaction == null ? null : TaxTransaction.Component; }
 		}
 
 		decimal IUITaxInfomationListItem.TaxableAmount

@@ -555,7 +555,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
         public UITaxTransactionComponentList TaxComponents
         {
-            get { return TaxTransaction.Component; }
+            get { return TaxTransaction == null ? null : TaxTransaction.Component; }
         }
 
         [MultiCurrencyAmountMapping("AmountMutable")]
