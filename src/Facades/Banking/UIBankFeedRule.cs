@@ -103,11 +103,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
 
                     if (BankFeedRuleType == BankFeedRuleType.Payment)
                     {
-                        // The result of the lookup is not checked; cardExtras is read straight
-                        // after.
-                        this.Context.TryGetLookupObjectWithRefresh<Presentation.API.PresentationEntities.ICashPaymentCardExtras>(cardId, out var cardExtras);
+                        // When the lookup fails or returns nothing, no reporting value is taken
+                        // from the card extras.
+                        var cardExtrasFound = this.Context.TryGetLookupObjectWithRefresh<Presentation.API.PresentationEntities.ICashPaymentCardExtras>(cardId, out var cardExtras);
 
-                        var taxablePaymentsReporting = cardExtras.TaxablePaymentsReporting;
+                        var taxablePaymentsReporting = cardExtrasFound ? cardExtras?.TaxablePaymentsReporting : null;
 
                         //If this card is not reportable set Tax Reporting default to N.
                         if (!taxablePaymentsReporting.HasValue && _card.Type == Huxley.API.Entities.CardType.ClientCash)
