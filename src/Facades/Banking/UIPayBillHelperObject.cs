@@ -86,8 +86,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         [BusinessEntityPropertyMapping("EventAccountId")]
         public Int32 EventAccountId
         {
-            // Returns 0 when no account is selected. The value comes from EventAccount, which this
-            // class never writes through to the business object.
+            // Returns 0 when no account is selected. The value comes from EventAccount, which
+            // writes a selected account through to the business object.
             get
             {
                 if (EventAccount != null)
@@ -160,9 +160,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         public UIAccount EventAccount
         {
             get { return _eventAccount; }
-            // Only the local selection is kept; BusinessObject.EventAccountId is changed only
-            // through EventAccountId.
-            set { _eventAccount = value; }
+            // A selected account is written through EventAccountId to the business object.
+            set
+            {
+                _eventAccount = value;
+                if (value != null)
+                {
+                    EventAccountId = value.Id;
+                }
+            }
         }
 
         [BusinessEntityPropertyMapping("CardId")]

@@ -126,8 +126,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         {
             get
             {
-                // Returns 0 when no account is selected; EventAccount is never pushed to the
-                // business object by this class.
+                // Returns 0 when no account is selected; EventAccount writes a selected account
+                // through to the business object.
                 if (EventAccount != null)
                     return EventAccount.Id;
                 else
@@ -197,9 +197,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         public UIAccount EventAccount
         {
             get { return _eventAccount; }
-            // Only the local selection is kept; BusinessObject.EventAccountId changes only through
-            // EventAccountId.
-            set { _eventAccount = value; }
+            // A selected account is written through EventAccountId to the business object.
+            set
+            {
+                _eventAccount = value;
+                if (value != null)
+                {
+                    EventAccountId = value.Id;
+                }
+            }
         }
 
         [BusinessEntityPropertyMapping("LineAccountId")]

@@ -113,13 +113,17 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         }
 
         /// <summary>
-        /// Only held on this wrapper. Setting it never writes EventAccountId to the business
-        /// object.
+        /// A selected account is written through EventAccountId to the business object.
         /// </summary>
         public UIAccount EventAccount
         {
             get { return _eventAccount; }
-            set { _eventAccount = value; }
+            set
+            {
+                _eventAccount = value;
+                if (value != null)
+                    EventAccountId = value.Id;
+            }
         }
 
         private UIAccount _eventAccount;
