@@ -515,6 +515,32 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(100m, Balance(companyFile, purchases));
         }
 
+        [Fact]
+        public void BankRegisterQuickSaleIsDepositedIntoTheChosenAccount()
+        {
+            var companyFile = Start.SignIn("RegisterQuickSale");
+            var customer = CardsTests.SaveNewCard(companyFile, CardType.Customer, c => c.CompanyName = "Bloom Florists");
+            var cheque = AccountId(companyFile, "Cheque Account");
+            var context = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            var sale = new UISaleHelperObject(context.GetContainerObject().NewSaleHelperObject);
+            sale.SetContext(context);
+            context.RegisterType = BankRegisterType.Sale;
+            context.SetContainerContents += args => ((BankRegisterContainer)args.Container).NewSaleHelperObject = sale.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+
+            // The deposit account is picked from the list, as the screen does.
+            sale.Card = (UICard)sale.BuildLookup<UICardLookup, ICardLookup>(customer).GetUIEntityFromLookup();
+            sale.EventAccount = Account(context, cheque);
+            sale.LineAccount = Account(context, AccountId(companyFile, "Sales"));
+            sale.EventAmount = 75;
+            context.ProcessContainerObject();
+
+            var register = (BankRegisterContext)companyFile.GetNewContext(UIViewType.BankRegister);
+            register.GetContainerObject();
+            var row = new UIBankRegisterSummary(register.UpdateAccountContainerById(cheque).AccountContainer.BankRegisterSummaries.Single());
+            Assert.Equal((decimal?)75, row.Deposit);
+        }
+
         private static decimal Balance(IUICompanyFile companyFile, int accountId)
         {
             var reconcile = (ReconcileAccountsContext)companyFile.GetNewContext(UIViewType.ReconcileAccounts);

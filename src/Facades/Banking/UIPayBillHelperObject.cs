@@ -181,11 +181,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _card = value;
-                // Setting null clears only the local card; the business object keeps its last
-                // CardId.
+                // Setting null clears CardId on the business object too.
                 if (value != null)
                 {
                     CardId = value.Id;
+                }
+                else
+                {
+                    CardId = null;
                 }
             }
         }
@@ -200,11 +203,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _category = value;
-                // Setting null clears only the local category; the business object keeps its last
-                // CategoryId.
+                // Setting null clears CategoryId on the business object too.
                 if (value != null)
                 {
                     CategoryId = value.Id;
+                }
+                else
+                {
+                    CategoryId = null;
                 }
             }
         }

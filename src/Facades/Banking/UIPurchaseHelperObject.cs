@@ -153,8 +153,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _card = value;
-                // Unlike the bill model, clearing the card here also clears CardId on the business
-                // object.
+                // Clearing the card also clears CardId on the business object.
                 if (value != null)
                 {
                     BusinessObject.CardId = value.Id;

@@ -315,11 +315,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _job = value;
-                // A null job clears only the local selection; the business object keeps its last
-                // JobId.
+                // A null job clears JobId on the business object too.
                 if (value != null)
                 {
                     JobId = value.Id;
+                }
+                else
+                {
+                    JobId = null;
                 }
             }
         }

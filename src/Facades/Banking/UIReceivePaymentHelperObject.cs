@@ -141,9 +141,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _card = value;
-                // A null selection leaves the previous CardId on the business object unchanged.
+                // A null selection clears CardId on the business object.
                 if (value != null)
                     CardId = value.Id;
+                else
+                    CardId = null;
             }
         }
 
@@ -159,6 +161,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                 _category = value;
                 if (value != null)
                     CategoryId = value.Id;
+                else
+                    CategoryId = null;
             }
         }
         

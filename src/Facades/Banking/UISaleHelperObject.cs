@@ -89,8 +89,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         [BusinessEntityPropertyMapping("EventAccountId")]
         public int EventAccountId
         {
-            // Returns 0 when no account is chosen. EventAccount is never written to the business
-            // object here.
+            // Returns 0 when no account is chosen. EventAccount writes its id to the business
+            // object.
             get
             {
                 if (EventAccount != null)
@@ -141,7 +141,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         public UIAccount EventAccount
         {
             get { return _eventAccount; }
-            set { _eventAccount = value; }
+            set
+            {
+                _eventAccount = value;
+                BusinessObject.EventAccountId = value != null ? value.Id : 0;
+            }
         }
 
         private UIAccount _eventAccount;
@@ -187,10 +191,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _card = value;
-                // A null Card leaves the old CardId on the business object. The same holds for
+                // A null Card clears CardId on the business object. The same holds for
                 // Category and Job below.
                 if(value != null)
                     CardId = value.Id;
+                else
+                    CardId = null;
             }
         }
 
@@ -206,6 +212,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                 _category = value;
                 if (value != null)
                     CategoryId = value.Id;
+                else
+                    CategoryId = null;
             }
         }
 
@@ -221,6 +229,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                 _job = value;
                 if(value != null)
                     JobId = value.Id;
+                else
+                    JobId = null;
             }
         }
 
@@ -235,7 +245,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             {
                 _taxCode = value;
 
-                // Clearing the tax code also clears TaxCodeId to null, unlike the card, category
+                // Clearing the tax code also clears TaxCodeId to null, as with the card, category
                 // and job selections.
                 if (value != null)
                 {

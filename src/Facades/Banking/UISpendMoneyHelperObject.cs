@@ -211,7 +211,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             set
             {
                 _job = value;
-                // Unlike the sale wrapper, clearing the job here also clears JobId.
+                // Clearing the job also clears JobId.
                 if (value != null)
                     JobId = value.Id;
                 else
