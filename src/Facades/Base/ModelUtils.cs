@@ -240,6 +240,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
                     allResults.Where(
                         x =>
                         x.PropertyName == uniquePropertyPropertyName &&
+                        x.BusinessObject != null &&
                         x.BusinessObject.GetType() == uniquePropertyBusinessObjectType);
 
                 var uiModelTypes = UIModel.GetUIModelTypeForBusinessObjectType(uniquePropertyBusinessObj.BusinessObject);
