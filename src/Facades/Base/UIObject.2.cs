@@ -338,9 +338,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
                     foreach (var uiModelProp in UIModelProperty.GetUIModelPropertyNames(GetType(), curProp.MappedType, curProp.PropertyName, curProp.MappedKey))
                     {
                         var propName = uiModelProp;
-                        // Success is reported for a UI property unless a result for it has
-                        // Severity.None. Results with other severities do not block it.
-                        if (!medRes.Any(x => x.PropertyName.Equals(propName) && x.Severity == Severity.None))
+                        // Success is reported for a UI property unless a result for it has a
+                        // severity other than Severity.None. Results with Severity.None do not block it.
+                        if (!medRes.Any(x => x.PropertyName.Equals(propName) && x.Severity != Severity.None))
                         {
                             OnValidationSuccess(propName);
                         }
