@@ -1104,7 +1104,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
                 if (idOfObj.Value == 0 && idOfThis.Value == 0 )
                 {
                     //I.e. if there is no id or identity is 0, consider that object equals only itself
-                    return GetHashCode() == obj.GetHashCode();
+                    return false;
                 }
                 return idOfThis.Equals(idOfObj);
             }
@@ -1113,8 +1113,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
 
         public override int GetHashCode()
         {
-            // Left on the base hash even though Equals compares identities, so two equal wrappers
-            // may hash differently.
+            // The base hash follows the identity, so two equal wrappers hash alike.
             return base.GetHashCode();
         }
 

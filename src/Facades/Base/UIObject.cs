@@ -653,12 +653,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
         }
 
         /// <summary>
-        /// Returns the default hash code.
+        /// Returns a hash code based on the runtime type and identity, or the default hash code when there is no identity.
         /// </summary>
         public override int GetHashCode()
         {
-            // This keeps the hash code of the reference.
-            return base.GetHashCode();
+            // Without an identity this keeps the hash code of the reference.
+            var id = GetIdentity();
+            return id.HasValue ? GetType().GetHashCode() ^ id.Value.GetHashCode() : base.GetHashCode();
         }
         #endregion
         #endregion
