@@ -54,6 +54,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
             // Set before base.ReloadItems so the business list exists during the reload, while
             // _initialised is still false so the reload does not write items back into source.
             this._objectList = source;
+            _initialised = false;
 
             base.ReloadItems(source);
             _initialised = true;
