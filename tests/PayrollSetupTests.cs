@@ -370,6 +370,11 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(Math.Round(52000m / 12m / details.HoursInWeeklyPayPeriod, 4), details.HourlyRate);
                 details.HourlyRate = 30m;
                 Assert.Equal(Math.Round(30m * 12m * details.HoursInWeeklyPayPeriod, 2), details.AnnSalary);
+
+                // With no weekly hours yet the salary is still taken; the rate is left as it was.
+                details.HoursInWeeklyPayPeriod = 0m;
+                details.AnnSalary = 60000m;
+                Assert.Equal((60000m, 30m), (details.AnnSalary, details.HourlyRate));
             }
         }
 

@@ -452,7 +452,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
                 if (_alter)
                 {   
                     IsDirty = true;
-                    AlterHourlyRate();
+                    if (HoursInWeeklyPayPeriod > 0)
+                    {
+                        AlterHourlyRate();
+                    }
                     RecalculateSalaryWagesAmount();
                     // false keeps the base hourly line's hours as the user entered them; only the
                     // amounts follow the new rate.
@@ -1161,8 +1164,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
 
         /// <summary>
         /// While the employee has a termination date, a matching register is kept and its amounts
-        /// are zeroed. Otherwise a register is removed only if it is new and totals 0. The UI and
-        /// BL lists are removed at the same index, so they must stay index-aligned.
+        /// are zeroed. Otherwise a register is removed only if it is new and totals 0. The BL
+        /// register removed is the one behind the removed UI register.
         /// </summary>
         private void RemoveFromPayrollHistoryRegister(UIEmployeePayrollDetailsLineBase line)
         {
@@ -1180,8 +1183,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
                     //Remove only when it is a new and the total amount of the register is 0,
                     //for the case when a new category is added under the Pay History Category section,
                     //the system will do the same check and will only remove it on refresh even they input 0 from the UI.
+                    EmployeePayrollCategoryRegistersBLList.Remove(EmployeePayrollCategoryRegistersUIList[i].BusinessObject);
                     EmployeePayrollCategoryRegistersUIList.RemoveAt(i);
-                    EmployeePayrollCategoryRegistersBLList.RemoveAt(i);
                     return;
                 }
             }
