@@ -39,14 +39,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.DeductionPayrollCategoryId; }
-            set { BusinessObject.DeductionPayrollCategoryId = value; }
+            set { BusinessObject.DeductionPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override UIPayrollCategory PayrollCategory
         {
             get
             {
-                // Built once and cached; a later change to the category id is not reflected.
+                // Built once and cached; the cache is cleared when the category id is set.
                 if (_payrollCategory == null)
                 {
                     _payrollCategory = BuildUIObject<IIntDeductionPayrollCategoryService, IDeductionPayrollCategory, UIDeductionPayrollCategory>(PayrollCategoryId);

@@ -37,14 +37,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.EntitlementPayrollCategoryId; }
-            set { BusinessObject.EntitlementPayrollCategoryId = value; }
+            set { BusinessObject.EntitlementPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override UIPayrollCategory PayrollCategory
         {
             get
             {
-                // Built once from the category id held at first access and cached from then on.
+                // Built once from the category id and cached; setting the id clears the cache.
                 if (_payrollCategory == null)
                 {
                     _payrollCategory = BuildUIObject<IIntEntitlementPayrollCategoryService, IEntitlementPayrollCategory, UIEntitlementPayrollCategory>(PayrollCategoryId);

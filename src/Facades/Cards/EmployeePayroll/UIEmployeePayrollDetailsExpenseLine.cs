@@ -41,15 +41,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.ExpensePayrollCategoryId; }
-            set { BusinessObject.ExpensePayrollCategoryId = value; }
+            set { BusinessObject.ExpensePayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override UIPayrollCategory PayrollCategory
         {
             get
             {
-                // Cached after the first build; later changes to the category id are not picked
-                // up.
+                // Cached after the first build; setting the category id clears the cache.
                 if (_payrollCategory == null)
                 {
                     _payrollCategory = BuildUIObject<IIntExpensePayrollCategoryService, IExpensePayrollCategory, UIExpensePayrollCategory>(PayrollCategoryId);

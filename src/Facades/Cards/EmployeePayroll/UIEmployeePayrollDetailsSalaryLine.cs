@@ -44,7 +44,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.SalaryWagesPayrollCategoryId; }
-            set { BusinessObject.SalaryWagesPayrollCategoryId = value; }
+            set { BusinessObject.SalaryWagesPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override decimal Amount
@@ -60,8 +60,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         }
 
         /// <summary>
-        /// Built once and cached. Changing PayrollCategoryId afterwards does not rebuild it, so the
-        /// cached category can go stale.
+        /// Built once and cached; setting PayrollCategoryId clears the cache, so it is rebuilt.
         /// </summary>
         public override UIPayrollCategory PayrollCategory
         {

@@ -50,15 +50,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.SuperannuationDeductionAfterTaxPayrollCategoryId; }
-            set { BusinessObject.SuperannuationDeductionAfterTaxPayrollCategoryId = value; }
+            set { BusinessObject.SuperannuationDeductionAfterTaxPayrollCategoryId = value; payrollCategory = null; }
         }
 
         public override UIPayrollCategory PayrollCategory
         {
             get
             {
-                // Loaded once by PayrollCategoryId. Changing PayrollCategoryId later does not
-                // refresh this cached category.
+                // Loaded once by PayrollCategoryId; setting PayrollCategoryId clears this cache.
                 if (payrollCategory == null)
                 {
                     payrollCategory = BuildUIObject<Huxley.API.Services.PayrollAU.IIntSuperannuationDeductionAfterTaxPayrollCategoryService, Huxley.API.Entities.PayrollAU.ISuperannuationDeductionAfterTaxPayrollCategory, UISuperannuationDeductionAfterTaxPayrollCategory>(PayrollCategoryId);

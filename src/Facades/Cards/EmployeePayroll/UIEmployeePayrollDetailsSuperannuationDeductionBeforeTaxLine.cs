@@ -48,15 +48,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.SuperannuationDeductionBeforeTaxPayrollCategoryId; }
-            set { BusinessObject.SuperannuationDeductionBeforeTaxPayrollCategoryId = value; }
+            set { BusinessObject.SuperannuationDeductionBeforeTaxPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override UIPayrollCategory PayrollCategory
         {
             get
             {
-                // The category is built once and cached, so a later change to PayrollCategoryId is
-                // not reflected here until a new wrapper is made.
+                // Built once and cached; setting PayrollCategoryId clears the cache.
                 if (_payrollCategory == null)
                 {
                     _payrollCategory = BuildUIObject<IIntSuperannuationDeductionBeforeTaxPayrollCategoryService, ISuperannuationDeductionBeforeTaxPayrollCategory, UISuperannuationDeductionBeforeTaxPayrollCategory>(PayrollCategoryId);

@@ -48,15 +48,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.SuperannuationExpensePayrollCategoryId; }
-            set { BusinessObject.SuperannuationExpensePayrollCategoryId = value; }
+            set { BusinessObject.SuperannuationExpensePayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override UIPayrollCategory PayrollCategory
         {
             get
             {
-                // Built lazily on first read and kept for the life of the wrapper, even if the
-                // category id is changed afterwards.
+                // Built lazily on first read and kept until the category id is set again.
                 if (_payrollCategory == null)
                 {
                     _payrollCategory = BuildUIObject<IIntSuperannuationExpensePayrollCategoryService, ISuperannuationExpensePayrollCategory, UISuperannuationExpensePayrollCategory>(PayrollCategoryId);

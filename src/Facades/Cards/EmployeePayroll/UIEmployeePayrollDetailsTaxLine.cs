@@ -40,12 +40,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.TaxPayrollCategoryId; }
-            set { BusinessObject.TaxPayrollCategoryId = value; }
+            set { BusinessObject.TaxPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         /// <summary>
-        /// Cached on first read. Later changes to PayrollCategoryId are not reflected in this
-        /// property.
+        /// Cached on first read; setting PayrollCategoryId clears the cache.
         /// </summary>
         public override UIPayrollCategory PayrollCategory
         {

@@ -41,11 +41,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.DeductionPayrollCategoryId; }
-            set { BusinessObject.DeductionPayrollCategoryId = value; }
+            set { BusinessObject.DeductionPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         /// <summary>
-        /// Cached on first read. Later changes to PayrollCategoryId are not reflected.
+        /// Cached on first read; setting PayrollCategoryId clears the cache.
         /// </summary>
         public override UIPayrollCategory PayrollCategory
         {

@@ -61,11 +61,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.EntitlementPayrollCategoryId; }
-            set { BusinessObject.EntitlementPayrollCategoryId = value; }
+            set { BusinessObject.EntitlementPayrollCategoryId = value; _payrollCategory = null; }
         }
 
         /// <summary>
-        /// Cached on first read. Later changes to PayrollCategoryId are not reflected.
+        /// Cached on first read; setting PayrollCategoryId clears the cache.
         /// </summary>
         public override UIPayrollCategory PayrollCategory
         {

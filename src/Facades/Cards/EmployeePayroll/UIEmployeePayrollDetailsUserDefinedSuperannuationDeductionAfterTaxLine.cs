@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.SuperannuationDeductionAfterTaxPayrollCategoryId; }
-            set { BusinessObject.SuperannuationDeductionAfterTaxPayrollCategoryId = value; }
+            set { BusinessObject.SuperannuationDeductionAfterTaxPayrollCategoryId = value; payrollCategory = null; }
         }
 
         /// <summary>
@@ -64,8 +64,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         {
             get
             {
-                // Loaded once. After PayrollCategoryId changes, this still returns the previously
-                // loaded category.
+                // Loaded once; setting PayrollCategoryId clears it, so the new category is loaded.
                 if (payrollCategory == null)
                 {
                     payrollCategory = BuildUIObject<Huxley.API.Services.PayrollAU.IIntSuperannuationDeductionAfterTaxPayrollCategoryService, Huxley.API.Entities.PayrollAU.ISuperannuationDeductionAfterTaxPayrollCategory, UISuperannuationDeductionAfterTaxPayrollCategory>(PayrollCategoryId);

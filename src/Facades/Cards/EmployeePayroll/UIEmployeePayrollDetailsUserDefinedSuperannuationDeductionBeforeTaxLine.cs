@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.SuperannuationDeductionBeforeTaxPayrollCategoryId; }
-            set { BusinessObject.SuperannuationDeductionBeforeTaxPayrollCategoryId = value; }
+            set { BusinessObject.SuperannuationDeductionBeforeTaxPayrollCategoryId = value; payrollCategory = null; }
         }
 
         /// <summary>
@@ -64,8 +64,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         {
             get
             {
-                // Resolved through the before-tax category service and cached. This cache is not
-                // cleared when PayrollCategoryId changes.
+                // Resolved through the before-tax category service and cached. This cache is
+                // cleared when PayrollCategoryId is set.
                 if (payrollCategory == null)
                 {
                     payrollCategory = BuildUIObject<Huxley.API.Services.PayrollAU.IIntSuperannuationDeductionBeforeTaxPayrollCategoryService, Huxley.API.Entities.PayrollAU.ISuperannuationDeductionBeforeTaxPayrollCategory, UISuperannuationDeductionBeforeTaxPayrollCategory>(PayrollCategoryId);

@@ -52,7 +52,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
             // Reads the same superannuation expense category id as the plain superannuation
             // expense line.
             get { return BusinessObject.SuperannuationExpensePayrollCategoryId; }
-            set { BusinessObject.SuperannuationExpensePayrollCategoryId = value; }
+            set { BusinessObject.SuperannuationExpensePayrollCategoryId = value; _payrollCategory = null; }
         }
 
         public override decimal Amount
@@ -65,8 +65,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         {
             get
             {
-                // Cached after first build; changing PayrollCategoryId afterwards leaves the old
-                // category in place.
+                // Cached after first build; setting PayrollCategoryId clears the cache.
                 if (_payrollCategory == null)
                 {
                     _payrollCategory = BuildUIObject<IIntSuperannuationExpensePayrollCategoryService, ISuperannuationExpensePayrollCategory, UISuperannuationExpensePayrollCategory>(PayrollCategoryId);
