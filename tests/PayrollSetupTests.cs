@@ -340,6 +340,51 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AnHourlyLineMovedToAnotherWageCategoryIsPricedAtThatCategorysRate()
+        {
+            var companyFile = Start.SignIn("HourlyLineCategory");
+            // The file comes with a weekend category paid at a fixed 45.00 an hour.
+            var data = ((StandInCompanyFile)((UI.Model.Facades.Common.UICompanyFile)companyFile).BusinessObject).Data;
+            var weekendId = data.Save(SetType.WagesPayrollCategory, StandIn.Record.Create<IWagesPayrollCategory>(new Dictionary<string, object>
+            {
+                { "Description", "Weekend Rate" },
+                { "WageType", WagePayrollCategoryType.Hourly },
+                { "PayRate", (HourlyWagesPayRate)(int)WagesPayrollCategoryPayRateType.FixedHourlyRate },
+                { "FixedHourlyPayRate", 45m },
+            }));
+            var employeeId = CardsTests.SaveNewCard(companyFile, CardType.Employee, c =>
+            {
+                c.IsIndividual = true;
+                c.LastName = "Weekend";
+            });
+            using (var context = (CardContext)companyFile.GetNewContext(UIViewType.Card))
+            {
+                var card = context.GetContainerObjectByType(CardType.Employee, employeeId).Card;
+                var details = Facade(context, new UIEmployee((IEmployee)card)).PayrollDetails;
+                details.BusinessObject.StandardPay.Add(StandIn.Record.Create<IEmployeePayrollDetailsHourlyWagesLine>(new Dictionary<string, object>
+                {
+                    { "HourlyWagesPayrollCategoryId", context.CreateService<IIntWagesPayrollCategoryService>().GetSystemHourlyWages().Id },
+                }));
+                // The line shows its category, is moved to the weekend one and then given 8 hours:
+                // 8 at 45.00 is 360.00.
+                var line = details.StandardPayList.OfType<UIEmployeePayrollDetailsHourlyLine>().Single();
+                Assert.Equal("Base Hourly", line.PayrollCategory.Description);
+                line.PayrollCategoryId = weekendId;
+                line.Hours = 8m;
+                Assert.Equal(360m, line.Amount);
+                Assert.Empty(PayRunTests.Save(context, c =>
+                {
+                    ((CardContainer)c).Card = card;
+                    ((CardContainer)c).EmployeePayrollDetails = details.BusinessObject;
+                }));
+            }
+
+            var stored = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll).CreateService<IEmployeePayrollDetailsService>().GetEmployeePayrollDetailsByEmployee(employeeId);
+            var saved = stored.StandardPay.OfType<IEmployeePayrollDetailsHourlyWagesLine>().Single();
+            Assert.Equal((weekendId, (decimal?)8m, 360m), (saved.HourlyWagesPayrollCategoryId, saved.Hours, saved.Amount));
+        }
+
+        [Fact]
         public void ReviewOfReportableTransactionsLoadsForTheFilterAsked()
         {
             var companyFile = Start.SignIn("Reportable");

@@ -37,7 +37,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards.EmployeePayroll
         public override int PayrollCategoryId
         {
             get { return BusinessObject.HourlyWagesPayrollCategoryId; }
-            set { BusinessObject.HourlyWagesPayrollCategoryId = value; }
+            set
+            {
+                if (BusinessObject.HourlyWagesPayrollCategoryId != value)
+                {
+                    _payrollCategory = null;
+                }
+                BusinessObject.HourlyWagesPayrollCategoryId = value;
+            }
         }
 
         public decimal HourlyRate
