@@ -267,6 +267,8 @@ namespace VALNEVIK.Huxley.Tests
                 Assert.Equal(System.DateTime.Today, log.ContactDate);
                 log.ContactName = "Ana Moreau";
                 log.ElapseTime = "1" + separator + "30";
+                // A time typed as words is not a time: the 1:30 already entered stays.
+                log.ElapseTime = "an hour";
                 log.Notes = "Asked for a price list";
                 Assert.Empty(Process(context, c => ((ContactLogContainer)c).ContactLog = log.BusinessObject));
             }

@@ -172,6 +172,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
                 catch (ArgumentException)
                 {
                 }
+                catch (FormatException)
+                {
+                }
+                catch (OverflowException)
+                {
+                }
             }
         }
     }
