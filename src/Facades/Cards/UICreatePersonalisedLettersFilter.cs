@@ -150,10 +150,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
                 }
 
                 // Stored form is upper case with duplicates removed, sorted by char code; for
-                // example "cbaC" becomes "ABC". A null value reaches ToUpper and throws, so clear
-                // with an empty string.
+                // example "cbaC" becomes "ABC". A null value is stored as an empty string.
                 var identifiers = new List<char>();
-                string value1 = value.ToUpper();
+                string value1 = (value ?? string.Empty).ToUpper();
 
                 for (int index = 0; index < value1.Length; index++)
                 {
