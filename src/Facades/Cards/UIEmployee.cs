@@ -172,10 +172,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
                             // if the first allocation sccount doesn't exist 
                             if (!PayAllocations.ContainsKey(1) && PayAllocation1 != null)
                                 PayAllocations.Add(1, PayAllocation1.BusinessObject);
-                            // This runs even when PayAllocation1 is null, which happens for a card
-                            // whose Type is not Employee.
-                            PayAllocation1.AllocationAmount = 100;
-                            PayAllocation1.AllocationType = AllocationType.Balance;
+                            // PayAllocation1 is null for a card whose Type is not Employee, so there
+                            // is nothing to set then.
+                            if (PayAllocation1 != null)
+                            {
+                                PayAllocation1.AllocationAmount = 100;
+                                PayAllocation1.AllocationType = AllocationType.Balance;
+                            }
                             break;
                         }
                     // Going to two accounts leaves allocation 1 untouched and makes allocation 2
