@@ -64,9 +64,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             }
             set
             {
-                // Only the entity is replaced; the cached wrapper still points at the old details,
-                // and a null value will throw.
+                // The entity and the cached wrapper are both replaced; a null value will throw.
                 BusinessObject.BankingDetails = value.BusinessObject;
+                _bankingDetails = value;
             }
         }
 
