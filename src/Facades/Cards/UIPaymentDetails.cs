@@ -99,6 +99,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             set
             {
                 this._paymentMethodLookup = value;
+                this._paymentMethod = null;
 
                 // Assigning null sets the id to 0, the same "no method" value the getter checks
                 // for.
@@ -172,6 +173,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             set
             {
                 this._paymentMethod = value;
+                this._paymentMethodLookup = null;
 
                 if (value != null)
                 {
