@@ -173,8 +173,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
         {
             get
             {
-                // A line with no parent returns null here. The parent properties below do not make
-                // this check.
+                // A line with no parent returns null here. The parent id and date properties below
+                // do not make this check.
                 if (this.BusinessObject.JournalParent != null)
                 {
                     if (this._journalParent == null)
@@ -227,8 +227,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
         {
             get
             {
-                // Uses the parent's balance, so it throws when the line has no journal parent, and
-                // so do Equals and GetHashCode.
+                // Uses the parent's balance, and is null when the line has no journal parent.
+                if (this.BusinessObject.JournalParent == null)
+                {
+                    return null;
+                }
+
                 return this.BuildUIObject<VALNEVIK.Huxley.API.Core.IAmount, UIAmount>(this.BusinessObject.JournalParent.Balance);
             }
 
