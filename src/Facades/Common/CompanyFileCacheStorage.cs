@@ -40,9 +40,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
                                               ? _companyFile.Id.ToString()
                                               : _companyFile.Connection.Server + _companyFile.Connection.PortNo + _companyFile.Connection.Database;
                     _fileName = Path.Combine(folderName, UI.Resources.Constants.CompanyFile_LocalCache_FileName + "_" + companyFileName);
-                    // ChangeExtension would replace any dot-suffixed tail of the name (for example
-                    // a server with dots) with .cache.
-                    _fileName = Path.ChangeExtension(_fileName, ".cache");
+                    // The .cache extension is appended, so any dot-suffixed tail of the name (for
+                    // example a server with dots) is kept.
+                    _fileName = _fileName + ".cache";
                 }
                 return _fileName;
             }
