@@ -322,7 +322,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
                 if (!_prePopulatingTask.IsCanceled && !_prePopulatingTask.IsCompleted && !_prePopulatingTask.IsFaulted)
                 {
                     _cancellationTokenSource.Cancel();
-                    _prePopulatingTask.Wait();
+                    try
+                    {
+                        _prePopulatingTask.Wait();
+                    }
+                    catch (AggregateException ex)
+                    {
+                        ex.Handle(e => e is OperationCanceledException);
+                    }
                 }
             }
         }
