@@ -52,7 +52,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
 
 		public decimal?      CurrencyExchangeRate => BusinessObject.CurrencyExchangeRate;
 		public decimal       Value                => BusinessObject.Value;
-		public decimal       ValueInLocalCurrency => BusinessObject.Value;
+		public decimal       ValueInLocalCurrency => BusinessObject.ValueInLocalCurrency;
 		public decimal?      ValueInForeignCurrency => IsValueForeign ? Value : (decimal?)null;
 		public bool          IsValueForeign => BusinessObject.ForeignCurrencyId.HasValue;
 
