@@ -409,10 +409,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
 
                 var hasSuffix = !string.IsNullOrWhiteSpace(_versionSuffix.Value);
                 // ToString(2) keeps only major and minor, so version 19.3.x gives 19.3.
-                // decimal.Parse uses the current culture, and a failure here falls through to the
-                // catch and gives null.
-                var currentVersionMajorMinor = decimal.Parse(GetApplicationVersion().ToString(2));
-                var list = new List<decimal>();
+                // A failure here falls through to the catch and gives null.
+                var currentVersionMajorMinor = Version.Parse(GetApplicationVersion().ToString(2));
+                var list = new List<KeyValuePair<Version, string>>();
                 foreach (var item in dirs)
                 {
                     var folderName = item;
@@ -429,16 +428,17 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
                         folderName = folderName.TrimEnd(_versionSuffix.Value.ToCharArray());
                     }
 
-                    decimal parsed;
-                    // Only the last path segment is parsed. Folders that are not numbers are
+                    Version parsed;
+                    // Only the last path segment is parsed. Folders that are not versions are
                     // skipped, and so are the current version and any newer one.
-                    if(decimal.TryParse(folderName.Substring(folderName.LastIndexOf('\\') + 1), out parsed))
+                    var versionName = folderName.Substring(folderName.LastIndexOf('\\') + 1);
+                    if(Version.TryParse(versionName, out parsed))
                     {
                         if(parsed >= currentVersionMajorMinor)
                         {
                             continue;
                         }
-                        list.Add(parsed);
+                        list.Add(new KeyValuePair<Version, string>(parsed, versionName));
                     }
                 }
 
@@ -446,9 +446,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
                 {
                     return null;
                 }
-                // Picks the highest version below the current one. "0.0" formatting gives one
-                // decimal place, so 19.2 becomes "19.2", but 19.10 would become "19.1".
-                var prevVersion = list.OrderBy(a => a).Last().ToString("0.0");
+                // Picks the highest version below the current one and keeps its folder name as
+                // found.
+                var prevVersion = list.OrderBy(a => a.Key).Last().Value;
                 if(hasSuffix)
                 {
                     prevVersion = $"{prevVersion}{_versionSuffix.Value}";
