@@ -331,7 +331,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
         {
             get
             {
-                if (Context != null)
+                if (Context == null)
                     return PreferencesIfCreditLimitExceededOnSaleAction.Undefined;
                 return BusinessObject.LimitCreditType;
             }
