@@ -105,13 +105,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
 		}
 
 		/// <summary>
-		/// Setting this id does not clear the cached DefaultCustomerAccountRecord, which keeps
-		/// returning the old account until that property is assigned.
+		/// Setting this id clears the cached DefaultCustomerAccountRecord, which is reloaded
+		/// from the stored id on the next read.
 		/// </summary>
 		public int? DefaultCustomerAccountRecordId
 		{
 			get { return BusinessObject.DefaultCustomerAccountRecordId; }
-			set { BusinessObject.DefaultCustomerAccountRecordId = value; }
+			set { BusinessObject.DefaultCustomerAccountRecordId = value; defaultCustomerAccountRecord = null; }
 		}
 
 		private IAccountService AccountService
@@ -145,12 +145,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
 		}
 
 		/// <summary>
-		/// Setting this id does not clear the cached DefaultSupplierAccountRecord either.
+		/// Setting this id clears the cached DefaultSupplierAccountRecord as well.
 		/// </summary>
 		public int? DefaultSupplierAccountRecordId
 		{
 			get { return BusinessObject.DefaultSupplierAccountRecordId; }
-			set { BusinessObject.DefaultSupplierAccountRecordId = value; }
+			set { BusinessObject.DefaultSupplierAccountRecordId = value; defaultSupplierAccountRecord = null; }
 		}
 
 		public UIAccount DefaultSupplierAccountRecord
