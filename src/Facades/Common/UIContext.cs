@@ -67,6 +67,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
         private IUICompanySendEmailProfile _companySendEmailProfile;
         protected bool? _isStpRegistered;
         private bool? _isMultiLocation;
+        private bool _defaultAccountsCopied;
 
         public event EventHandler<CacheRefreshEventArgs> OnCacheRefreshEvent
         {
@@ -147,9 +148,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
 			_company = uiContext._company;
 			_companyPreferences = uiContext._companyPreferences;
 			_companySettings = uiContext._companySettings;
-			// The default-accounts list is shared by reference with the source context. A reset or
-			// Dispose on either context clears the same list for both.
-			_defaultAccounts = uiContext._defaultAccounts;
+			// The default accounts are copied into this context's own list. The source context
+			// still owns the items, so Dispose here leaves them attached.
+			_defaultAccounts.AddRange(uiContext._defaultAccounts);
+			_defaultAccountsCopied = true;
 			_userPreferences = uiContext._userPreferences;
 		}
 
@@ -655,6 +657,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
                     {
                         return _defaultAccounts;
                     }
+                    _defaultAccountsCopied = false;
 
                     // Each item gets this context before it is cached. Dispose later relies on
                     // every item being both IUIContextInjector and IUIObject.
@@ -713,9 +716,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
         {
             var status = SessionStore.Get<PayrollSetupStatus?>(StoreKeys.PayrollSetupStatus);
 
-            // The cached status is reused only when it equals Unknown. Any other stored value
-            // falls through and is recomputed by the container service on every call.
-            if (status != null && status == PayrollSetupStatus.Unknown)
+            // The cached status is reused unless it is missing or Unknown. In those cases it
+            // is recomputed by the container service.
+            if (status != null && status != PayrollSetupStatus.Unknown)
             {
                 return status.Value;
             }
@@ -777,6 +780,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Common
 
                     _accountingProperties = null;
 
+                    if (!_defaultAccountsCopied)
                     foreach (var d in _defaultAccounts)
                     {
                         var defaultAccount = (IUIContextInjector)d;
