@@ -283,7 +283,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Currency {
             }
 
             if (string.IsNullOrEmpty(wrappedPropertyName) ||
-                wrappedPropertyName == "LiabilityAccountForTrackingPayables")
+                wrappedPropertyName == "LiabilityAccountForItemReceipts")
             {
                 if (IsSelectedPayableItemWithoutSupplierBill &&
                     LiabilityAccountForItemReceipts == null)
