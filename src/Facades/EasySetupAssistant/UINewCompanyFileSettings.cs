@@ -226,7 +226,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.EasySetupAssistant
                 {
                     // Setting DatabaseFileName strips the folder part that CreateDatabaseFileName
                     // may prefix and keeps the existing folder instead.
-                    DatabaseFileName = CreateDatabaseFileName(value);
+                    DatabaseFileName = System.IO.Path.GetFileName(CreateDatabaseFileName(value));
                     BusinessObject.LocalFileNameForOnlineFiles = DatabaseFilePath;
                 }
 
@@ -246,7 +246,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.EasySetupAssistant
                 return true;
 
             //If we have the old default value for CompanyName, then set DB name to match company name.
-            var oldDefaultSuggestedDatabaseFileName = !string.IsNullOrEmpty(_companyName) ? CreateDatabaseFileName(_companyName) : null;
+            var oldDefaultSuggestedDatabaseFileName = !string.IsNullOrEmpty(_companyName) ? System.IO.Path.GetFileName(CreateDatabaseFileName(_companyName)) : null;
             // When the company name was empty the comparison is against null, so a non-blank file
             // name is kept.
             return DatabaseFileName == oldDefaultSuggestedDatabaseFileName;
@@ -583,8 +583,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.EasySetupAssistant
         /// </summary>
         public void ResetOnlineAdvancedParametrers()
         {
-            LocalFileNameForOnlineFiles = InitialDatabaseFilePath;
             FileLocation = InitialFileLocation;
+            LocalFileNameForOnlineFiles = InitialDatabaseFilePath;
             ServerLocatorPort = InitialPort;
             ServerName = InitialServerName;
         }
