@@ -110,6 +110,18 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             Lines.InjectBusinessObjectList(BusinessObject.Lines);
         }
 
+        protected override void OnBusinessObjectChanging(IBusinessEventBase objectToInject)
+        {
+            base.OnBusinessObjectChanging(objectToInject);
+            // Cached payment details and method belong to the outgoing object, so they are dropped
+            // when another object is injected and rebuilt from it on next read.
+            if (objectToInject != BusinessObject)
+            {
+                _paymentDetails = null;
+                _paymentMethod = null;
+            }
+        }
+
         public void InjectBusinessObject(ICashReceiptEvent businessObject)
         {
             base.InjectBusinessObject(businessObject);
@@ -505,7 +517,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 }
                 else
                 {
-                    var paymentDetails = new UIPaymentDetails(customer.PaymentDetails);
+                    var paymentDetails = new UIPaymentDetails(customer.PaymentDetails ?? CashReceiptService.GetNewPaymentDetails());
                     paymentDetails.SetContext(Context);
                     paymentDetails.SetValidator(ValidationService);
                     PaymentDetails = paymentDetails;
@@ -533,7 +545,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 }
                 else
                 {
-                    var paymentDetails = new UIPaymentDetails(supplier.RefundDetails);
+                    var paymentDetails = new UIPaymentDetails(supplier.RefundDetails ?? CashReceiptService.GetNewPaymentDetails());
                     paymentDetails.SetContext(Context);
                     paymentDetails.SetValidator(ValidationService);
                     PaymentDetails = paymentDetails;
