@@ -117,7 +117,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			{
 				// The entry is classed as a sale or purchase only when at least one line carries a
 				// tax transaction. Otherwise both are cleared.
-				if (_lines.Count(x => x.TaxTransaction != null) > 0)
+				if (Lines.Count(x => x.TaxTransaction != null) > 0)
 				{
 					switch (account.AccountType)
 					{
