@@ -88,6 +88,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 		    {
 		        _job = null;
 		    }
+		    if (_jobLookup != null && _jobLookup.Id != objectToInject.JobId)
+		    {
+		        _jobLookup = null;
+		    }
 
             // The wrapper must see the new entity's tax transaction here, or TaxTransaction would
             // keep returning the wrapper built for the old entity.
@@ -690,9 +694,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			var businessObject = IsTaxExclusive
 				? setTaxService.SetTaxLocally(_parentEvent.BusinessObject, index, taxCodeEntity, isCollected, taxCodes)
 				: setTaxService.SetTaxLocally(_parentEvent.BusinessObject, index, taxCodeEntity, isCollected, amount, taxCodes);
-		    CalculateLocalAmountFromForeignAmount();
 			// The service returns a new event entity, injected so the dirty state is kept.
 			_parentEvent.InjectBusinessObjectRetainingIsDirty(businessObject);
+		    CalculateLocalAmountFromForeignAmount();
 		}
 
 		internal void SetupFinancialLine(DateTime dateOccurred, bool isTaxExclusive, bool isCollected)
@@ -869,7 +873,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			if (wrappedPropertyName == "TaxCode" && IsForeign)
 			{
 				// Tax codes on foreign lines are validated here and reported as ERR_301.
-				if ((TaxCodeCalculationMethod.NotAllowedForForeignTransaction(TaxCode?.BusinessObject?.CalculationMethod)) || TaxCode.CodeType != TaxCodeType.InputReverseCharge)
+				if (TaxCode != null && (TaxCodeCalculationMethod.NotAllowedForForeignTransaction(TaxCode?.BusinessObject?.CalculationMethod)) && TaxCode.CodeType != TaxCodeType.InputReverseCharge)
 				{
 					newResults.Add(new UIValidationResult(this, "TaxCode", Severity.Error, UIValidationCode.ERR_301));
 				}
