@@ -347,6 +347,32 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void HistoricalPurchaseWithItsTaxCodeClearedSavesItsWholeTotalUntaxed()
+        {
+            var companyFile = Start.SignIn("HistoricalUntaxed");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var context = (HistoricalPurchaseContext)companyFile.GetNewContext(UIViewType.HistoricalPurchase);
+            var purchase = new UIHistoricalPurchase(context.GetNewContainerObject().PurchaseEvent);
+            purchase.SetContext(context);
+            purchase.Card = purchase.BuildLookup<UICardLookup, ICardLookup>(supplier);
+            purchase.TaxCode = SalesTests.TaxCode(companyFile, context, "GST");
+            purchase.TotalIncludingTax = 110m;
+            purchase.TaxCode = null;
+            Assert.Equal((110m, 0m), (purchase.Amount.Value, purchase.TaxTotal));
+
+            context.SetContainerContents += args => ((HistoricalPurchaseContainer)args.Container).PurchaseEvent = purchase.BusinessObject;
+            context.ProcessContainerObject();
+
+            var register = (PurchaseRegisterContext)companyFile.GetNewContext(UIViewType.PurchaseRegister);
+            var billId = register.GetAllPurchaseRegisterSummary(supplier, null, null).PurchaseRegisterSummaries.Single().Id;
+            var reloaded = (HistoricalPurchaseContext)companyFile.GetNewContext(UIViewType.HistoricalPurchase);
+            var saved = new UIHistoricalPurchase(reloaded.GetContainerObjectById(billId).PurchaseEvent);
+            saved.SetContext(reloaded);
+            Assert.Equal((110m, 0m), (saved.TotalIncludingTax, saved.TaxTotal));
+            Assert.Equal(110m, Registered(companyFile, billId).BalanceDue);
+        }
+
+        [Fact]
         public void PrintPurchasesListsTheSuppliersOpenPurchases()
         {
             var companyFile = Start.SignIn("PrintPurchases");

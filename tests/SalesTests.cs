@@ -730,6 +730,26 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void HistoricalSaleWithItsTaxCodeClearedCountsItsWholeTotalUntaxed()
+        {
+            var companyFile = Start.SignIn("HistoricalSaleUntaxed");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var context = (HistoricalSaleContext)companyFile.GetNewContext(UIViewType.HistoricalSale);
+            var historical = new UIHistoricalSale(context.GetNewContainerObject().HistoricalSale);
+            historical.SetContext(context);
+            historical.Card = historical.BuildLookup<UICardLookup, ICardLookup>(customer);
+            historical.TotalIncludingTax = 110m;
+            historical.TaxCode = TaxCode(companyFile, context, "GST");
+            historical.TaxCode = null;
+            Assert.Equal((110m, 0m), (historical.Amount.Value, historical.TaxTotal));
+            context.SetContainerContents += args => ((HistoricalSaleContainer)args.Container).HistoricalSale = historical.BusinessObject;
+            context.ProcessValidationMessages += args => args.Proceed = false;
+            context.ProcessContainerObject();
+
+            Assert.Equal(110m, Row(companyFile, customer, historical.EventId).BalanceDue);
+        }
+
+        [Fact]
         public void ReversalsNetTheirOriginalToZeroTaxAndStockIncludedAndCloseIt()
         {
             var companyFile = Start.SignIn("SaleReversal");

@@ -294,8 +294,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             }
             else
             {
-                // Clearing the code removes the tax but leaves Amount alone. The Amount setter
-                // then sets net from the value when no transaction remains.
+                // Clearing the code removes the tax and leaves the whole gross as net. The Amount
+                // setter then sets net from the value when no transaction remains.
+                BusinessObject.Amount.Value = amount.Value;
                 BusinessObject.TaxTransaction = null;
             }
 

@@ -275,8 +275,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             }
             else
             {
-                // Without a tax code the amount is left as it was; only the tax transaction is
-                // removed.
+                // Without a tax code the tax transaction is removed and the whole gross is left
+                // as net.
+                this.BusinessObject.Amount.Value = amount;
                 this.BusinessObject.TaxTransaction = null;
             }
             // This clears the cached wrapper so the next TaxTransaction read wraps the new
