@@ -122,6 +122,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 						BusinessObject.UnitAmount *= -1;
 						if (BusinessObject.UnitCount < 0)
 						{
+							BusinessObject.TotalAmount *= -1;
 							return;
 						}
 						BusinessObject.UnitCount *= -1;
@@ -362,6 +363,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			BusinessObject.ItemId = item.BusinessObject.Id;
 			if (_parentEvent == null)
 			{
+				_setUIItemLookup = false;
 				return;
 			}
 			if (!_parentEvent.IsReverse)
@@ -402,8 +404,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 				{
 					UnitAmount = 0;
 				}
-				_setUIItemLookup = false;
 			}
+			_setUIItemLookup = false;
 		}
 		#endregion Helper Methods
 	}
