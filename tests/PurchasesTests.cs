@@ -179,6 +179,10 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Empty(closed.Lines);
             closed.IncludeClosedLines = true;
             Assert.Equal(new[] { Registered(companyFile, billId).EventId }, closed.Lines.Select(l => l.LinkedPurchaseNumber));
+            // Switched on right after the supplier is chosen, before the lines are read, it lists it too.
+            var fresh = NewBillPayment(companyFile, (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill), supplier);
+            fresh.IncludeClosedLines = true;
+            Assert.Equal(new[] { Registered(companyFile, billId).EventId }, fresh.Lines.Select(l => l.LinkedPurchaseNumber));
         }
 
         [Fact]

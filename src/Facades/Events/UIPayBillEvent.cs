@@ -224,7 +224,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                                     purchaseLine.PurchaseEventId = discount.Id;
                                     purchaseLine.AccountId = GetTradeCreditorsAccountId();
                                     uiInput.InjectNewPurchaseLine(purchaseLine);
-                                    _lines.Add(uiInput);
+                                    Lines.Add(uiInput);
                                 }
                             }
                         }
@@ -234,7 +234,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                             // be visited. Each closed line is removed from both the UI list and
                             // the business object, matched by purchase id, so the two collections
                             // stay in step.
-                            for (var i = _lines.Count - 1; i >= 0; i--)
+                            for (var i = Lines.Count - 1; i >= 0; i--)
                             {
                                 if (_lines[i].Status == Enum_PurchaseRegisterStatus_CloseBill)
                                 {

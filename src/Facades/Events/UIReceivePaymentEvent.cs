@@ -249,7 +249,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
 									saleLineInput.InjectNewSaleLine(newSaleLine);
 
-									_lines.Add(saleLineInput);
+									Lines.Add(saleLineInput);
 								}
 							}
 							else
@@ -257,7 +257,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 								// This loop runs backwards because RemoveAt shifts later items
 								// down. Each closed line also has its matching sale event line
 								// taken out of the business object, so the two lists stay in step.
-								for (int i = _lines.Count - 1; i >= 0; i--)
+								for (int i = Lines.Count - 1; i >= 0; i--)
 								{
 									if (_lines[i].Status == Languages.Enum_SaleRegisterStatus_CloseInvoice)
 									{
