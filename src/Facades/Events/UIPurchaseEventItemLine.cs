@@ -759,11 +759,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 
             set
             {
-                // The change notification is raised before the field is updated.
+                // The change notification is raised after the field is updated.
                 if (_unitBackOrder != value)
                 {
-                    InvokeUIPropertyChanged("UnitBackOrder");
                     _unitBackOrder = value;
+                    InvokeUIPropertyChanged("UnitBackOrder");
                 }
             }
         }
