@@ -1201,16 +1201,19 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         {
             base.OnBusinessObjectChanged();
 
-            // When the lines were never built, the lazy getter builds them from the new business
-            // object later, so there is nothing to rewire.
-            if (_lines is null)
+            // When neither the lines nor the freight wrapper were built, the lazy getters build
+            // them from the new business object later, so there is nothing to rewire.
+            if (_lines is null && _freightLine is null)
             {
                 return;
             }
 
             // The existing UI objects are pointed at the new business object instead of being
             // rebuilt, so references held by the screen stay valid.
-            Lines.InjectBusinessObjectList(BusinessObject.Lines);
+            if (_lines != null)
+            {
+                Lines.InjectBusinessObjectList(BusinessObject.Lines);
+            }
 
             _freightLine?.InjectBusinessObject(BusinessObject.Lines
                 .SingleOrDefault(l => l is IPurchaseEventFreightLine));

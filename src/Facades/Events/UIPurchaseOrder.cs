@@ -79,11 +79,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			base.OnBusinessObjectChanged();
 			// Wrappers that were never created are left alone. They will be built from the new
 			// business object on first access.
-			if (_lines == null)
+			if (_lines == null && _freightLine == null)
 			{
 				return;
 			}
-			Lines.InjectBusinessObjectList(BusinessObject.Lines);
+			if (_lines != null)
+			{
+				Lines.InjectBusinessObjectList(BusinessObject.Lines);
+			}
 			if (_freightLine != null)
 			{
 				// The freight wrapper is re-pointed at the new object's freight line. If that

@@ -1191,14 +1191,18 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         protected override void OnBusinessObjectChanged()
         {
             base.OnBusinessObjectChanged();
-            // If the lines were never built, there is nothing to rebind. Otherwise the existing UI
-            // objects are pointed at the new business objects, and the quote is marked dirty.
-            if (_lines == null)
+            // If neither the lines nor the freight wrapper were built, there is nothing to rebind.
+            // Otherwise the existing UI objects are pointed at the new business objects, and the
+            // quote is marked dirty.
+            if (_lines == null && _freightLine == null)
             {
                 return;
             }
 
-            Lines.InjectBusinessObjectList(BusinessObject.Lines);
+            if (_lines != null)
+            {
+                Lines.InjectBusinessObjectList(BusinessObject.Lines);
+            }
             if (_freightLine != null)
             {
                 _freightLine.InjectBusinessObject(BusinessObject.Lines.SingleOrDefault(l => l is IPurchaseQuoteFreightLine));
