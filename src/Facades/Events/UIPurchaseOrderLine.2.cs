@@ -661,6 +661,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         // even though the deposit amount itself is unchanged.
         this.BusinessObject.InvoiceTotal = value;
         this.InvokeBindingPropertyChanged(nameof(InvoiceTotal));
+        this.OnPropertyChanged(nameof(BalanceAmount));
         this.OnPropertyChanged(nameof(InvoiceTotalDisplay));
         this.OnPropertyChanged(nameof(DepositPercentage));
         this.OnPropertyChanged(nameof(RemainingPercentage));
@@ -715,6 +716,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         }
 
         this.BusinessObject.DepositAmount = constrainedValue;
+        // A chosen preset or typed percentage that no longer matches the new amount is dropped, so
+        // the percentage is derived from the amount again. A custom entry with no typed
+        // percentage already follows the amount and is kept.
+        if (this.DepositPercentage != this.GetDepositPercentageFromAmount())
+        {
+          this._percentageSelectionState.UseAutomatic();
+        }
         this.InvokeBindingPropertyChanged(nameof(DepositAmount));
         // BalanceAmount has no setter and is derived from the total, so it must be re-notified
         // whenever the deposit changes.
