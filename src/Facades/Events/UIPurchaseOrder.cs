@@ -292,8 +292,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			}
 			set
 			{
-				// A null value throws here. Callers must pass a string.
-				BusinessObject.Memo = value.Trim();
+				// The value is trimmed; a null memo is stored as null.
+				BusinessObject.Memo = value?.Trim();
 			}
 		}
 

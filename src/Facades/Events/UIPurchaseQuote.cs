@@ -231,8 +231,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         public string Memo
         {
             get { return BusinessObject.Memo; }
-            // Trim is called on the value, so a null memo throws here.
-            set { BusinessObject.Memo = value.Trim(); }
+            // Trim is called on the value; a null memo is stored as null.
+            set { BusinessObject.Memo = value?.Trim(); }
         }
 
         public string DefaultMemo
