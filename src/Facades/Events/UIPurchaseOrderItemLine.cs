@@ -565,10 +565,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         UnitCount = -UnitCount;
                 }
 
-                // This guards on the base-currency UnitAmount but divides by the foreign unit
-                // price. If the foreign price is zero while the base price is not, the division
-                // throws.
-                if (Quantity != 0 && UnitAmount != 0)
+                // This guards on the foreign unit price, which is the divisor here.
+                if (Quantity != 0 && UnitAmountForeign.GetValueOrDefault() != 0)
                 {
                     var totalpur = Quantity * UnitAmountForeign.GetValueOrDefault();
                     BusinessObject.PercentDiscount = (totalpur - value) / totalpur * 100;

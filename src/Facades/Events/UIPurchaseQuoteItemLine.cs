@@ -645,12 +645,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     UnitCount = -UnitCount;
                 }
 
-                if (UnitCount != 0 && UnitAmount != 0)
+                if (UnitCount != 0 && UnitAmountForeign.GetValueOrDefault() != 0)
                 {
                     decimal itemAmount = UnitCount * UnitAmountForeign.GetValueOrDefault();
-                    // Same back-calculation in foreign currency; the guard above checks the home
-                    // UnitAmount, so a zero foreign unit price with a nonzero home one would
-                    // divide by zero here.
+                    // Same back-calculation in foreign currency; the guard above checks the
+                    // foreign unit price, which is the divisor here.
                     BusinessObject.PercentDiscount = (itemAmount - value) / itemAmount * 100;
                 }
                 else
