@@ -412,6 +412,15 @@ namespace VALNEVIK.Huxley.Tests
             paying.ProcessContainerObject();
             Assert.Equal(90.00m, Reload(companyFile, context.SavedSaleId).BalanceDueForeign);
             Assert.Equal(90.00m, NewPayment(companyFile, customer, out _).Lines.Single().TotalDueForeign);
+            // A finance charge of 10.00 USD (16.13 here) on a USD payment is kept, so 100.00 USD
+            // received balances the 90.00 USD applied.
+            var charged = NewPayment(companyFile, customer, out _);
+            charged.ForeignCurrencyId = invoice.ForeignCurrencyId;
+            charged.CurrencyExchangeRate = 0.62m;
+            charged.AmountReceivedForeign = 100.00m;
+            charged.Lines.Single().AppliedAmountForeign = 90.00m;
+            charged.FinanceChargeProxy = 10.00m;
+            Assert.Equal((10.00m, 16.13m, 0m), (charged.FinanceChargeForeign, charged.FinanceCharge, charged.OutOfBalanceForeign));
 
             // 157.83 USD with 15.78 GST and 41.20 USD at 0.73 is 214.81 USD, 294.26 here: stored
             // and posted so, not as its lines converted each (216.21, 21.62 and 56.44), and paid

@@ -350,7 +350,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			}
 			set 
 			{
-				_financeChargeForeign = decimal.Zero; //Reset in case Exchange Rate changed.
+				_financeChargeForeign = value; //Local value recalculated in case Exchange Rate changed.
 				CalculateFinanceChargeFromForeign();
 			}
 		}
@@ -849,7 +849,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 					{
 						//Prepopulate the payment details UI object with the company preferences set up the system preferences.
 						//If we leave it null, then we'll need to handle the mapping when we create the new receive payment event dto.
-						var paymentDetails = new UIPaymentDetails(customer.PaymentDetails);
+						var paymentDetails = new UIPaymentDetails(customer?.PaymentDetails ?? ReceivePaymentEventService.GetNewPaymentDetails());
 						paymentDetails.SetContext(Context);
 						paymentDetails.SetValidator(ValidationService);
 						PaymentDetails = paymentDetails;
