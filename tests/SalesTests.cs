@@ -920,17 +920,18 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal((-100m, (decimal?)-64m), Owed(usd));
             Assert.Equal(new[] { 100m, -100m, 0m }, AccountsTests.Balances(companyFile, accounts));
 
-            // -200.04 USD at 0.80 (-250.05 here) refunded 100.02 USD at 0.80 twice (125.02 each
-            // on this screen: the first settles the 125.03 it is worth, 0.01 lost, the second the
-            // 125.02 still owed) and both refunds reversed, latest first (5, then 4), owes
-            // -200.04 USD, -250.05 again, with the accounts where they stood.
+            // -200.04 USD at 0.80 (-250.05 here) refunded 100.02 USD at 0.80 twice (125.03 each
+            // on this screen, rounded as the gain or loss is: the first settles the 125.03 it is
+            // worth, the second the 125.02 still owed, 0.01 gained) and both refunds reversed,
+            // latest first (5, then 4), owes -200.04 USD, -250.05 again, with the accounts where
+            // they stood.
             usd = Debit(true, 200.04m, 0.80m);
             var before = AccountsTests.Balances(companyFile, accounts);
             Refund(usd, 100.02m, 0.80m, null, (200.04m, "USD", 250.05m));
             Refund(usd, 100.02m, 0.80m, null, (100.02m, "USD", 125.02m));
-            Assert.Equal(new[] { 250.04m, 250.05m, 0.01m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (now, was) => now - was));
-            Reverse(5, -100.02m, null);
-            Reverse(4, -100.02m, 0.01m);
+            Assert.Equal(new[] { 250.06m, 250.05m, -0.01m }, AccountsTests.Balances(companyFile, accounts).Zip(before, (now, was) => now - was));
+            Reverse(5, -100.02m, -0.01m);
+            Reverse(4, -100.02m, null);
             Assert.Equal((-250.05m, (decimal?)-200.04m), Owed(usd));
             Assert.Equal(before, AccountsTests.Balances(companyFile, accounts));
         }

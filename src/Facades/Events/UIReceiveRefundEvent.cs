@@ -171,9 +171,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 {
                     // The foreign amount must be set before the home amount and the gain or loss
                     // are derived from it. The home amount is the foreign amount divided by the
-                    // rate, with a null rate counting as 1.
+                    // rate and rounded to cents, with a null rate counting as 1.
                     ReceivedAmountForeign = value;
-                    ReceivedAmount = value / CurrencyExchangeRate.GetValueOrDefault(1m);
+                    ReceivedAmount = decimal.Round(value / CurrencyExchangeRate.GetValueOrDefault(1m), 2, MidpointRounding.AwayFromZero);
                     CalculateGainLoss();
                 }
                 else
