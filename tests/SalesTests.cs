@@ -330,6 +330,14 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal(10m, saved.Freight);
             Assert.Equal(121m, saved.Amount.Value);
             Assert.Equal(Account(companyFile, context, "Freight Collected").Id, saved.FreightLine.BusinessObject.AccountId);
+
+            // A freight tax code chosen before the freight line is made is kept on it.
+            context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            invoice = NewInvoice(companyFile, context, customer, (100m, "GST"));
+            invoice.FreightTaxCode = TaxCode(companyFile, context, "GST");
+            invoice.MakeFreightLine(null);
+            invoice.Freight = 10m;
+            Assert.Equal(121m, invoice.Amount.Value);
         }
 
         /// <summary>

@@ -726,9 +726,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 _freightLine.InjectParentUIEvent(this);
                 _freightLine.SetupFinancialLine(DateOccurred.Date, IsTaxExclusive, bo as IPurchaseEventFinancialLine,
                     BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1m));
-                // The remembered freight tax code is reset to the tax code of the line just
-                // wrapped.
-                _freightTaxCode = _freightLine.TaxCode;
+                // The line's tax code is remembered unless a freight tax code was already set
+                // before the line was wrapped.
+                _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
                 return _freightLine;
             }
         }
@@ -800,7 +800,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1m));
             }
 
-            _freightTaxCode = _freightLine.TaxCode;
+            _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
         }
 
         /// <summary>

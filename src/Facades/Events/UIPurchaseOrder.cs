@@ -575,9 +575,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 						_freightLine = this.BuildUIObject<IPurchaseOrderFreightLine, UIPurchaseOrderFreightLine>(purchaseOrderLineBase as IPurchaseOrderFreightLine);
 						_freightLine.InjectParentUIOrder(this);
 						_freightLine.SetupFinancialLine(DateOccurred.Date, IsTaxExclusive, purchaseOrderLineBase as IPurchaseOrderFinancialLine, BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1m));
-						// The cached code mirrors the line's own code. Freight and FreightForeign
-						// reapply it on each amount change.
-						_freightTaxCode = _freightLine.TaxCode;
+						// The cached code is the line's own code unless one was set before. Freight
+						// and FreightForeign reapply it on each amount change.
+						_freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
 					}
 				}
 				return _freightLine;
@@ -631,7 +631,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 				}
 			}
 			_freightLine.SetupFinancialLine(DateOccurred.Date, IsTaxExclusive, _freightLine.BusinessObject, BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1m));
-			_freightTaxCode = _freightLine.TaxCode;
+			_freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
 		}
 
 		[EnterPurchasesCloneTag(CloneTypes.All)]

@@ -513,7 +513,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                             line as IPurchaseQuoteFinancialLine,
                             BusinessObject.ForeignCurrencyId.HasValue,
                             BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1.0m));
-                        _freightTaxCode = _freightLine.TaxCode;
+                        _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
                     }
                 }
                 return _freightLine;
@@ -590,7 +590,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1.0m));
                 }
 
-                _freightTaxCode = _freightLine.TaxCode;
+                _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
             }
         }
 

@@ -967,7 +967,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         _freightLine.InjectParentUIEvent(this);
                         // The freight tax code is remembered so it can be re-applied whenever the
                         // freight amount changes.
-                        _freightTaxCode = _freightLine.TaxCode;
+                        _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
                     }
                 }
                 return _freightLine;
@@ -1047,7 +1047,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                                                      BusinessObject.CurrencyExchangeRate.GetValueOrDefault(1)
                                                    );
                 }
-                _freightTaxCode = _freightLine.TaxCode;
+                _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
             }
         }
 

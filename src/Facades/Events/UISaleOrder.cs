@@ -536,7 +536,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         // defaulting a missing rate to 1.
                         _freightLine.SetupFinancialLine(DateOccurred.Date, IsTaxExclusive, found as ISaleOrderFinancialLine, BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate ?? 1);
                         _freightLine.InjectParentUIOrder(this);
-                        _freightTaxCode = _freightLine.TaxCode;
+                        _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
                     }
                 }
                 return _freightLine;
@@ -583,7 +583,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     _freightLine.InjectParentUIOrder(this);
                     _freightLine.SetupFinancialLine(DateOccurred.Date, IsTaxExclusive, _freightLine.BusinessObject, BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate ?? 1);
                 }
-                _freightTaxCode = _freightLine.TaxCode;
+                _freightTaxCode = _freightTaxCode ?? _freightLine.TaxCode;
             }
         }
 

@@ -622,8 +622,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         this._freightLine.SetupFinancialLine(this.DateOccurred.Date, this.IsTaxExclusive, freightLine as ISaleQuoteFinancialLine, BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate ?? 1M);
                         this._freightLine.InjectParentUIQuote(this);
                         // The first read of an existing freight line seeds the remembered tax code
-                        // from that line.
-                        this._freightTaxCode = this._freightLine.TaxCode;
+                        // from that line, unless a code was already set.
+                        this._freightTaxCode = this._freightTaxCode ?? this._freightLine.TaxCode;
                     }
                 }
                 return this._freightLine;
@@ -671,7 +671,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     this._freightLine.InjectParentUIQuote(this);
                     this._freightLine.SetupFinancialLine(this.DateOccurred.Date, this.IsTaxExclusive, this._freightLine.BusinessObject, BusinessObject.ForeignCurrencyId.HasValue, BusinessObject.CurrencyExchangeRate ?? 1m);
                 }
-                this._freightTaxCode = this._freightLine.TaxCode;
+                this._freightTaxCode = this._freightTaxCode ?? this._freightLine.TaxCode;
             }
         }
 
