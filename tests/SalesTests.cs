@@ -267,6 +267,29 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AForeignItemTotalTypedOnATimeLayoutSetsItsUsdPriceAndThatPriceConverted()
+        {
+            var companyFile = Start.SignIn("ForeignItemTotal");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var mug = StockedItem(companyFile, "MUG-12", 14.50m, "FRE", 40m, 4.80m);
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.Item;
+            invoice.ForeignCurrencyId = CurrencyId(companyFile, "USD");
+            invoice.CurrencyExchangeRate = 0.62m;
+            var line = AddItem(invoice, mug, 2m);
+            invoice.EnterSalesLayoutType = LayoutType.Time;
+
+            // 62.00 USD typed for 2 is 31.00 USD each, 50.00 here at 0.62; the sale is 100.00 here.
+            line.ItemTotalForeign = 62.00m;
+            Assert.Equal((31.00m, 50.00m), (line.UnitAmountForeign, line.UnitAmount));
+            Save(context, invoice);
+            var saved = Reload(companyFile, context.SavedSaleId);
+            Assert.Equal((62.00m, 100.00m), (saved.AmountForeign, saved.Amount.Value));
+            Assert.Equal(31.00m, saved.Lines.OfType<UISaleEventItemLine>().Single().UnitAmountForeign);
+        }
+
+        [Fact]
         public void ANewSaleTakesTheItemsPriceAsEditedAfterAnEarlierSale()
         {
             var companyFile = Start.SignIn("EditedItem");

@@ -934,18 +934,19 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     UnitCount = -UnitCount;
                 if (UnitCount != 0)
                 {
-                    // A foreign unit price that is null does not equal 0, so it passes this check,
-                    // and the gross used below then treats it as 0.
-                    if (UnitAmountForeign != 0)
+                    // A foreign unit price that is null is treated as 0, so it does not pass this
+                    // check.
+                    if ((UnitAmountForeign ?? 0) != 0)
                     {
                         if (ParentSale != null && ParentSale.EnterSalesLayoutType == LayoutType.Time)
                         {
                             if (IsTaxExclusive)
-                                BusinessObject.UnitAmount.Value = Math.Round(Math.Abs(value/UnitCount), 6,
+                                BusinessObject.UnitAmountForeign = Math.Round(Math.Abs(value/UnitCount), 6,
                                                                              MidpointRounding.AwayFromZero);
                             else
-                                BusinessObject.UnitAmountInclusive = Math.Round(Math.Abs(value/UnitCount), 6,
+                                BusinessObject.UnitAmountInclusiveForeign = Math.Round(Math.Abs(value/UnitCount), 6,
                                                                                 MidpointRounding.AwayFromZero);
+                            CalculateUnitAmountFromUnitAmountForeign();
                         }
                         else
                         {
