@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             {
                 // The cached customer is rebuilt whenever the card's Id no longer matches it, so a
                 // change of card on the sale gives a fresh customer.
-                if (Card.Type == CardType.Customer && _customer == null || _customer.Id != Card.Id)
+                if ((Card.Type == CardType.Customer && _customer == null) || (_customer != null && _customer.Id != Card.Id))
                 {
                     _customer = (UICustomer)BuildUIObject(CardEntity.BusinessObject as ICustomer);
                 }

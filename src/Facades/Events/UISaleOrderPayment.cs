@@ -68,7 +68,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             {
                 // The customer is rebuilt when the card's Id differs from the cached one, so a
                 // change of card gives a fresh customer.
-                if (Card.Type == CardType.Customer && _customer == null || _customer.Id != Card.Id)
+                if ((Card.Type == CardType.Customer && _customer == null) || (_customer != null && _customer.Id != Card.Id))
                 {
                     _customer = (UICustomer)BuildUIObject(CardEntity.BusinessObject as ICustomer);
                 }
