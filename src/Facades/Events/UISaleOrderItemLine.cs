@@ -302,7 +302,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 if (IsForeignSale)
                 {
                     BusinessObject.UnitAmountForeign = RoundingUtility.RoundUnitAmount(BusinessObject.UnitAmountInclusiveForeign.GetValueOrDefault(0) - GetUnitTaxAmount(BusinessObject.UnitAmountInclusiveForeign.GetValueOrDefault(0)));
-                    BusinessObject.UnitAmountInclusive = RoundingUtility.RoundUnitAmount(BusinessObject.UnitAmountForeign.GetValueOrDefault() / ParentExchangeRate);
+                    BusinessObject.UnitAmount.Value = RoundingUtility.RoundUnitAmount(BusinessObject.UnitAmountForeign.GetValueOrDefault() / ParentExchangeRate);
                 }
                 else
                 {
@@ -726,20 +726,21 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 {
                     UnitCount = -UnitCount;
                 }
-                if (UnitCount != 0 && UnitAmountForeign != 0)
+                if (UnitCount != 0 && UnitAmountForeign.GetValueOrDefault() != 0)
                 {
                     if (ParentSale != null && ParentSale.EnterSalesLayoutType == LayoutType.ExtendedService)
                     {
                         if (IsTaxExclusive)
                         {
-                            // This branch writes the base unit price fields with a value worked
+                            // This branch writes the foreign unit price fields with a value worked
                             // from the foreign total.
-                            BusinessObject.UnitAmount.Value = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
+                            BusinessObject.UnitAmountForeign = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
                         }
                         else
                         {
-                            BusinessObject.UnitAmountInclusive = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
+                            BusinessObject.UnitAmountInclusiveForeign = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
                         }
+                        CalculateUnitAmountFromUnitAmountForeign();
                     }
                     else
                     {
