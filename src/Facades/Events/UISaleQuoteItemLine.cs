@@ -547,13 +547,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                         if (IsTaxExclusive)
                         {
                             // In the Professional layout the foreign total is divided by the count
-                            // and written to the local price fields.
-                            BusinessObject.UnitAmount.Value = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
+                            // and written to the foreign price fields.
+                            BusinessObject.UnitAmountForeign = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
                         }
                         else
                         {
-                            BusinessObject.UnitAmountInclusive = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
+                            BusinessObject.UnitAmountInclusiveForeign = decimal.Round(Math.Abs(value / UnitCount), 6, MidpointRounding.AwayFromZero);
                         }
+
+                        CalculateUnitAmountFromUnitAmountForeign();
                     }
                     else
                     {
@@ -871,9 +873,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 {
                     if (IsForeignSale)
                     {
-                        BusinessObject.UnitAmountInclusiveForeign = UISaleEventItemLine.CalcUnitPrice(this.BusinessObject.UnitCount, this.BusinessObject.AmountForeign.GetValueOrDefault(), this.BusinessObject.PercentDiscount);
-                        // The exclusive foreign price is read here, not the inclusive foreign
-                        // price written just above.
+                        BusinessObject.UnitAmountForeign = UISaleEventItemLine.CalcUnitPrice(this.BusinessObject.UnitCount, this.BusinessObject.AmountForeign.GetValueOrDefault(), this.BusinessObject.PercentDiscount);
+                        // The exclusive foreign price written just above is converted to the
+                        // local exclusive price.
                         this.BusinessObject.UnitAmount.Value = RoundingUtility.Round(this.BusinessObject.UnitAmountForeign.GetValueOrDefault() / ParentExchangeRate);
                     }
                     else
@@ -1108,8 +1110,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     {
                         BusinessObject.UnitAmountForeign = RoundingUtility.Round(
                             BusinessObject.UnitAmountInclusiveForeign.GetValueOrDefault(0) - GetUnitTaxAmount(BusinessObject.UnitAmountInclusiveForeign.GetValueOrDefault(0)));
-                        // The converted local value goes into UnitAmountInclusive, not UnitAmount.
-                        BusinessObject.UnitAmountInclusive = RoundingUtility.Round(
+                        // The converted local value goes into UnitAmount.
+                        BusinessObject.UnitAmount.Value = RoundingUtility.Round(
                             BusinessObject.UnitAmountForeign.GetValueOrDefault() / ParentExchangeRate);
                     }
                     else
