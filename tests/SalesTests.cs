@@ -290,6 +290,24 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void HoursOnATimeBillingLineAreBilledAsTheyAreStoredToTwoPlaces()
+        {
+            var companyFile = Start.SignIn("TimeLineHours");
+            var customer = Customer(companyFile, "Harbour Traders");
+            var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+            var invoice = NewInvoice(companyFile, context, customer);
+            invoice.EnterSalesLayoutType = LayoutType.TimeBilling;
+            invoice.Lines.AddNew();
+            var line = (UISaleEventTimeBillingLine)invoice.Lines.Last();
+            line.UnitAmount = 80m;
+
+            // 1.255 hours are kept as 1.26, and 1.26 at 80.00 is 100.80.
+            line.UnitCount = 1.255m;
+            Assert.Equal((1.26m, 100.80m), (line.UnitCount, line.Amount));
+            Assert.Equal(100.80m, invoice.SubTotal);
+        }
+
+        [Fact]
         public void ANewSaleTakesTheItemsPriceAsEditedAfterAnEarlierSale()
         {
             var companyFile = Start.SignIn("EditedItem");

@@ -332,9 +332,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 if ((BusinessObject.UnitCount != value) || (value == 0))
                 {
                     BusinessObject.UnitCount = decimal.Round(value, 2);
-                    // Uses the value before rounding, so the total can differ slightly from the
-                    // rounded count times the price.
-                    Amount = UnitAmount * value;
+                    // Uses the rounded count, so the total equals the stored count times the price.
+                    Amount = UnitAmount * BusinessObject.UnitCount;
                 }
             }
         }

@@ -31,8 +31,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 		private UIActivity _activity;
 		private UIItemActivityLookup _itemActivity;
 
-		private static ITaxCodeService _taxCodeService;
-		private static ITaxServiceLocal _taxService;
+		private ITaxCodeService _taxCodeService;
+		private ITaxServiceLocal _taxService;
 
 		#endregion
 
@@ -394,7 +394,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 					BusinessObject.UnitCount = decimal.Round(value, 2);
 					// The amount follows the unit amount shown for the current tax mode, which is
 					// inclusive or exclusive. For example, 1.5 units at 80 gives 120.
-					Amount = UnitAmount * value;
+					Amount = UnitAmount * BusinessObject.UnitCount;
 				}
 			}
 		}
@@ -574,8 +574,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			{
 				if (_taxCodeService == null)
 				{
-					// Cached in a static field, so the first created service is shared by every
-					// line instance.
+					// Cached per instance, created from this line's own context.
 					_taxCodeService = Context.CreateService<ITaxCodeService>(false);
 				}
 
@@ -593,8 +592,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			{
 				if (_taxService == null)
 				{
-					// Also static, so it is shared by all lines in the same way as the tax code
-					// service.
+					// Also cached per instance, in the same way as the tax code service.
 					_taxService = Context.CreateService<ITaxServiceLocal>(false);
 				}
 				return _taxService;

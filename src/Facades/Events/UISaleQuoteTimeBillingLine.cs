@@ -282,7 +282,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                 if (BusinessObject.UnitCount != value || value == 0)
                 {
                     BusinessObject.UnitCount = decimal.Round(value, 2);
-                    Amount = UnitAmount * value;
+                    Amount = UnitAmount * BusinessObject.UnitCount;
                 }
             }
         }
@@ -432,8 +432,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         private UIActivity _activity;
 
         /// <summary>
-        /// The tax services are cached in static fields, so every instance shares whichever service
-        /// was created first.
+        /// The tax services are cached per instance, created from this line's own context.
         /// </summary>
         private ITaxCodeService TaxCodeService
         {
@@ -445,9 +444,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             get { return _taxService ?? (_taxService = Context.CreateService<ITaxServiceLocal>()); }
         }
 
-        private static ITaxCodeService _taxCodeService;
+        private ITaxCodeService _taxCodeService;
 
-        private static ITaxServiceLocal _taxService;
+        private ITaxServiceLocal _taxService;
 
         /// <summary>
         /// Only item lines that carry a real activity, with a positive id, are turned back into
