@@ -306,6 +306,27 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void ClosedBillsTickedBeforeADebitsRowsAreReadAreListedAfterTheOpenOnes()
+        {
+            var companyFile = Start.SignIn("ApplyDebitClosed");
+            var supplier = Supplier(companyFile, "Acme Supplies");
+            var closedId = SaveBill(companyFile, supplier, 40m);
+            var closing = (PayBillContext)companyFile.GetNewContext(UIViewType.PayBill);
+            NewBillPayment(companyFile, closing, supplier).Lines.OfType<UIPayBillEventLineInput>().Single().AppliedAmount = 44m;
+            closing.ProcessContainerObject();
+            var openId = SaveBill(companyFile, supplier, 100m);
+            var debitId = SaveBill(companyFile, supplier, -10m);
+
+            // "Include closed" ticked as the screen opens lists the paid bill after the open one.
+            var context = (ApplyToPurchaseContext)companyFile.GetNewContext(UIViewType.ApplyToPurchase);
+            var settlement = new UISettlePurchaseReturnEvent(context.GetNewApplyToPurchaseContainerObject(debitId).SettlePurchaseReturnEvent);
+            settlement.SetContext(context);
+            settlement.LinkedPurchase = context.CreateService<IIntPurchaseEventService>().GetItemById(settlement.BusinessObject.PurchaseEventId.Value);
+            settlement.IncludeClosedLines = true;
+            Assert.Equal(new[] { openId, closedId }, settlement.Lines.OfType<UISettlePurchaseReturnEventLineInput>().Select(l => l.PurchaseId));
+        }
+
+        [Fact]
         public void DebitsAppliedAutomaticallyLowerWhatThePaymentOwes()
         {
             var companyFile = Start.SignIn("AutoApplyDebit");

@@ -125,6 +125,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
                     // so the flag is simply stored otherwise.
                     if (IsNew && !IsReversal)
                     {
+                        // The line list is built first, so there is a list to add to or remove from.
+                        var currentLines = Lines;
                         if (value)
                         {
                             // The closed bills are fetched once and cached; later toggles reuse

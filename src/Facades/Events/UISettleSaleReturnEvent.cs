@@ -109,6 +109,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 					// left as they are.
 					if (IsNew && !IsReversal)
 					{
+						// The line list is built first, so there is a list to add to or remove from.
+						var currentLines = Lines;
 						if (value)
 						{
 							// Closed sales are fetched once and reused when the flag is toggled on
