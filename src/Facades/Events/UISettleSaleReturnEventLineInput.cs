@@ -124,12 +124,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             }
 
             // Example: a foreign amount of 110.00 at a rate of 1.1 gives 100.00, rounded to 2
-            // places with midpoints rounded away from zero. A missing rate gives 0, and dividing
-            // by it throws, which the zero check only avoids when the amount is zero.
+            // places with midpoints rounded away from zero. A missing rate counts as 1, so the
+            // foreign value is copied straight across.
             this.AppliedAmount = this._appliedAmountForeign == decimal.Zero
                                     ? decimal.Zero
                                     : decimal.Round(
-                                         this._appliedAmountForeign / this._parent.CurrencyExchangeRate.GetValueOrDefault(),
+                                         this._appliedAmountForeign / this._parent.CurrencyExchangeRate.GetValueOrDefault(decimal.One),
                                           2,
                                           MidpointRounding.AwayFromZero);
         }
