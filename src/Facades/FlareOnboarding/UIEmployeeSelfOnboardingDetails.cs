@@ -95,6 +95,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.FlareOnboarding
                         // already failed the check above.
                         InvitationEmployeeEnabled = !string.IsNullOrWhiteSpace(value);
                     }
+
+                    if (string.IsNullOrWhiteSpace(value.Trim()))
+                    {
+                        HasUncheckedByUser = false;
+                    }
                 }
 
                 // The toggle is updated before the new email is stored, so
