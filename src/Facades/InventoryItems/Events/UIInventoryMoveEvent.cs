@@ -45,6 +45,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems.Events
         public void InjectBusinessObject(IInventoryMoveEvent businessObject)
         {
             base.InjectBusinessObject(businessObject);
+
+            if (_lines != null)
+            {
+                _lines.Cleanup();
+                _lines = null;
+            }
+            _inventoryCategory = null;
         }
 
         public UIInventoryMoveEventLineList Lines
