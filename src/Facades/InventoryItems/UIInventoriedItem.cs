@@ -106,13 +106,17 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 			{
 				if (_uiItemAutoBuild == null)
 				{
-					// The wrapper is built once. The setter replaces the business object but not
-					// this cached wrapper, and it throws if given null.
+					// The wrapper is built once. The setter replaces both the business object and
+					// this cached wrapper.
 					_uiItemAutoBuild = this.BuildUIObject<IItemAutoBuild, UIItemAutoBuild>(BusinessObject.ItemAutoBuild);
 				}
 				return _uiItemAutoBuild;
 			}
-			set { BusinessObject.ItemAutoBuild = value.BusinessObject; }
+			set
+			{
+				_uiItemAutoBuild = value;
+				BusinessObject.ItemAutoBuild = value != null ? value.BusinessObject : null;
+			}
 		}
 	}
 }
