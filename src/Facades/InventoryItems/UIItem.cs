@@ -222,7 +222,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 				// The currency symbol goes into a custom pattern so that up to four decimals can
 				// show, for example 2.3333 instead of 2.33. The group and decimal separators then
 				// follow the thread's current culture.
-				return string.Format("{0:" + ci.NumberFormat.CurrencySymbol + "#,##0.00##}", val);
+				return string.Format("{0:'" + ci.NumberFormat.CurrencySymbol + "'#,##0.00##}", val);
 			}
 		}
 	

@@ -165,7 +165,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 					var cultureInfo = Thread.CurrentThread.CurrentUICulture;
 					// The culture's currency symbol is placed into a custom format that shows 2 to
 					// 4 decimals. With "$", 1234.5 gives "$1,234.50" and 1.23456 gives "$1.2346".
-					return String.Format("{0:" + cultureInfo.NumberFormat.CurrencySymbol + "#,##0.00##}", LastCost);
+					return String.Format("{0:'" + cultureInfo.NumberFormat.CurrencySymbol + "'#,##0.00##}", LastCost);
 				}
 
 				return String.Empty;
@@ -214,7 +214,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 				var cultureInfo = Thread.CurrentThread.CurrentUICulture;
 				// Uses the same currency format as LastCostText, so cost and price line up in the
 				// same style.
-				return String.Format("{0:" + cultureInfo.NumberFormat.CurrencySymbol + "#,##0.00##}", this.SellPrice);
+				return String.Format("{0:'" + cultureInfo.NumberFormat.CurrencySymbol + "'#,##0.00##}", this.SellPrice);
 			}
 		}
 
