@@ -83,9 +83,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
                 //automagically update the price matrix as well to be in sync
                 if(BusinessObject.PriceMatrix.Count > 0)
                 {
-                    // Level 1 at quantity 0 always follows the base price; this throws if the
-                    // matrix has lines but none for level 1 at quantity 0.
-                    BusinessObject.PriceMatrix.Where(l => l.Quantity == 0 && l.PriceLevelId == 1).FirstOrDefault().PriceForQuantity = BusinessObject.BaseSellingPrice.Value;
+                    // Level 1 at quantity 0, when present, always follows the base price.
+                    var baseLine = BusinessObject.PriceMatrix.Where(l => l.Quantity == 0 && l.PriceLevelId == 1).FirstOrDefault();
+                    if (baseLine != null)
+                        baseLine.PriceForQuantity = BusinessObject.BaseSellingPrice.Value;
                     // Other levels at quantity 0 take the base price only while still zero, so
                     // prices already entered for those levels are kept.
                     BusinessObject.PriceMatrix.Where(l => l.Quantity == 0 && l.PriceLevelId != 1 && l.PriceForQuantity == decimal.Zero).ToList().ForEach(p => p.PriceForQuantity = BusinessObject.BaseSellingPrice.Value);
