@@ -52,6 +52,11 @@ namespace VALNEVIK.Huxley.Tests
             // A new deduction is based on and limited by no category until one is chosen.
             Assert.Null(deduction.CalculationBasisPayrollCategory);
             Assert.Null(deduction.LimitPayrollCategory);
+            // Clearing the basis and the limit leaves none, and reading them again gives null.
+            deduction.CalculationBasisPayrollCategory = null;
+            deduction.LimitPayrollCategory = null;
+            Assert.Null(deduction.CalculationBasisPayrollCategory);
+            Assert.Null(deduction.LimitPayrollCategory);
             deduction.CategoryName = "  ";
             deduction.CalculationBasisPercentage = 2.5m;
             deduction.CalculationBasis = (int)DeductionCalculationBasis.OrdinaryTimeEarnings;

@@ -158,10 +158,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
             {
                 // Built once and cached; later changes to the business object's basis reference
                 // are not seen until the setter replaces the cache.
-                if (this._calculationBasisCategory == null)
+                if (this._calculationBasisCategory == null && this.BusinessObject.CalculationBasisPayrollCategory != null)
                 {
-                    // Assumes a basis reference exists when nothing is cached; a deduction with no
-                    // reference set throws here. Types other than the two below leave the result
+                    // Builds only when a basis reference exists; a deduction with no reference set
+                    // returns null. Types other than the two below leave the result
                     // null.
                     switch (this.BusinessObject.CalculationBasisPayrollCategory.PayrollCategoryTypeEnum)
                     {
@@ -221,8 +221,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
                 }
                 else
                 {
-                    // Clearing the wrapper also clears the stored reference, so the getter would
-                    // then need a new value before it is read.
+                    // Clearing the wrapper also clears the stored reference, so the getter then
+                    // returns null.
                     this.BusinessObject.CalculationBasisPayrollCategory = null;
                 }
             }
@@ -241,7 +241,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
             {
                 // Same caching and lookup rules as the calculation basis, with the injected object
                 // taking precedence over a service load by id.
-                if (this._limitCategory == null)
+                if (this._limitCategory == null && this.BusinessObject.LimitPayrollCategory != null)
                 {
                     switch (this.BusinessObject.LimitPayrollCategory.PayrollCategoryTypeEnum)
                     {

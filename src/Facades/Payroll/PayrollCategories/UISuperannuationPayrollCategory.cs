@@ -319,7 +319,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
 		{
 			get
 			{
-				if (_calculationBasisCategory == null)
+				if (_calculationBasisCategory == null && BusinessObject.CalculationBasisPayrollCategory != null)
 				{
 					// The lookup is cached in _calculationBasisCategory, so the service is asked
 					// only once until the setter replaces it. If the reference's type matches none
@@ -446,7 +446,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
 				else
 				{
 					// Clearing the UI category also drops the business reference, so the next get
-					// would read through a null reference.
+					// returns null.
 					BusinessObject.CalculationBasisPayrollCategory = null;
 				}
 			}
@@ -460,7 +460,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
 		{
 			get
 			{
-				if (_limitCategory == null)
+				if (_limitCategory == null && BusinessObject.LimitPayrollCategory != null)
 				{
 					// This works the same way as CalculationBasisPayrollCategory, but with the
 					// limit types. In a superannuation context the container's
