@@ -153,7 +153,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
             {
                 // Built once from the stored reference on first read, then reused until the setter
                 // or an injection replaces it.
-                if (_calculationBasisCategory == null)
+                if (_calculationBasisCategory == null && BusinessObject.CalculationBasisPayrollCategory != null)
                 {
                     if (BusinessObject.CalculationBasisPayrollCategory.PayrollCategoryTypeEnum ==
                         EntitlementCalculationBasisPayrollCategoryType.Wages)
