@@ -234,11 +234,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
         {
             get
             {
-                if (_calculationBasisCategory == null)
+                if (_calculationBasisCategory == null && BusinessObject.CalculationBasisPayrollCategory != null)
                 {
-                    // Unlike the limit getter, this has no null check on
-                    // CalculationBasisPayrollCategory, so reading this property while no basis
-                    // category ref is set throws a NullReferenceException. A type not listed in
+                    // As in the limit getter, with no basis category ref on the business object
+                    // this returns null without calling any service. A type not listed in
                     // the switch leaves the cache null and returns null.
                     switch (BusinessObject.CalculationBasisPayrollCategory.PayrollCategoryTypeEnum)
                     {
@@ -310,8 +309,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
                 }
                 else
                 {
-                    // Clearing the UI value drops the whole ref, so the getter's switch will then
-                    // have nothing to read.
+                    // Clearing the UI value drops the whole ref, so the getter then returns
+                    // null.
                     BusinessObject.CalculationBasisPayrollCategory = null;
                 }
             }
