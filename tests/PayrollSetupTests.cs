@@ -148,6 +148,12 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Superannuation Guarantee", loaded.CategoryName);
             Assert.Equal(new[] { "Base Hourly" }, loaded.ExemptList.Where(r => r.Selected).Select(r => r.Description));
             Assert.DoesNotContain(loaded.ValidationResultsNoThread(new List<string> { "SuperContributionBasis" }), r => r.PrimaryCode == (int)UIValidationCode.SuperBasisNotSelected);
+
+            // A new category whose basis has been chosen no longer asks for one.
+            var another = Open<SuperannuationPayrollCategoryContext>(companyFile, UIViewType.SuperPayrollCategories);
+            var chosen = Facade(another, new UISuperannuationExpensePayrollCategory(another.GetNewSuperannuationExpenseServiceContainerObject().SuperannuationPayrollCategory));
+            chosen.SuperContributionBasis = SuperannuationContributionBasis.Statutory;
+            Assert.DoesNotContain(chosen.ValidationResultsNoThread(new List<string> { "SuperContributionBasis" }), r => r.PrimaryCode == (int)UIValidationCode.SuperBasisNotSelected);
         }
 
         [Fact]

@@ -764,10 +764,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
 		protected override IEnumerable<IUIValidationResult> ExtendUIValidationResults(List<IUIValidationResult> results,
 		                                                                              string wrappedPropertyName)
 		{
-			// New categories always get a "basis not selected" error whenever this property is
-			// checked, whatever its current value is.
+			// New categories get a "basis not selected" error when this property is checked and
+			// no contribution basis has been chosen yet, that is while setting the basis has not
+			// marked any of the three category kinds.
 			if (ExtendUIValidationResultsShouldValidateProperty(wrappedPropertyName, "SuperContributionBasis") &&
-				BusinessObject.IsNew)
+				BusinessObject.IsNew && !IsSuperannuationExpensePayrollCategory &&
+				!IsSuperannuationDeductionAfterTaxPayrollCategory && !IsSuperannuationDeductionBeforeTaxPayrollCategory)
 			{
 				results.Add(new UIValidationResult(this, "SuperContributionBasis", Severity.Error,
 					UIValidationCode.SuperBasisNotSelected, null, UIViewType.SuperPayrollCategories));
