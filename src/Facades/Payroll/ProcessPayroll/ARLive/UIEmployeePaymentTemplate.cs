@@ -144,21 +144,21 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
     [DependsOn("PaymentMethod")]
     public string AccountNumber
     {
-      // Account can be null when no default account is set up. These three getters then throw
-      // instead of returning empty text.
-      get { return Account.DisplayAccountText; }
+      // Account can be null when no default account is set up. These three getters then return
+      // empty text.
+      get { return Account == null ? string.Empty : Account.DisplayAccountText; }
     }
 
     [DependsOn("PaymentMethod")]
     public string AccountName
     {
-      get { return Account.AccountName; }
+      get { return Account == null ? string.Empty : Account.AccountName; }
     }
 
     [DependsOn("PaymentMethod")]
     public string CurrentBalanceDisplayString
     {
-      get { return Account.CurrentBalance.ToString("C2"); }
+      get { return Account == null ? string.Empty : Account.CurrentBalance.ToString("C2"); }
     }
 
 
