@@ -64,8 +64,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
             }
             set
             {
-                // A null value throws here, unlike the hourly line, which stores zero for null.
-                BusinessObject.Hours = value.Value;
+                // A null value is stored as zero, as the hourly line does.
+                BusinessObject.Hours = value ?? 0m;
             }
         }
 
