@@ -79,7 +79,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll.ARLive
             get { return ProcessEmployeeOption != 0; }
         }
 
-        [DependsOnAttribute(new[] { nameof(ProcessEmployeeOption)})]
+        [DependsOnAttribute(new[] { nameof(ProcessEmployeeOption), nameof(PaymentFrequency), nameof(SelectedEmployee) })]
         public bool PayLeaveInAdvanceEnabled
         {
             // For many employees, leave in advance is disabled for one-time pays; for a single
