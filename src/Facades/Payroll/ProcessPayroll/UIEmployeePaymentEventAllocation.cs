@@ -88,8 +88,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
         [BusinessEntityPropertyMapping("BankingDetails")]
         public UIBankingDetails BankingDetails
         {
-            // Built once from the business object's banking details and cached; the setter changes
-            // only the business object, so this cache can still hold the old details.
+            // Built once from the business object's banking details and cached; the setter updates
+            // both the business object and this cache.
             get
             {
                 if (_bankingDetails == null)
@@ -102,6 +102,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
             set
             {
                 BusinessObject.BankingDetails = value.BusinessObject;
+                _bankingDetails = value;
             }
         }
 
