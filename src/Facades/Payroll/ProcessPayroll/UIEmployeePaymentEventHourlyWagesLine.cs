@@ -118,8 +118,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
         }
 
         /// <summary>
-        /// Setting null throws InvalidOperationException, since the value is unwrapped before it is
-        /// stored.
+        /// Setting null stores zero hours.
         /// </summary>
         public override decimal? Hours
         {
@@ -130,7 +129,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.ProcessPayroll
 
             set
             {
-                this.BusinessObject.Hours = value.Value;
+                this.BusinessObject.Hours = value ?? 0m;
             }
         }
 
