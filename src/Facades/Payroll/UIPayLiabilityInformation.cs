@@ -137,11 +137,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll
             get { return _isReversal ? -_amount : _amount; }
             set
             {
-                // This compares against the stored, unflipped value, so on a reversed row, setting
-                // Amount to the value just read stores the negated number.
-                if (_amount != value)
+                // The value comes in read form, so on a reversed row it is flipped back before it
+                // is compared and stored.
+                decimal stored = _isReversal ? -value : value;
+                if (_amount != stored)
                 {
-                    _amount = value;
+                    _amount = stored;
                     InvokeUIPropertyChanged("Amount");
                 }
             }
