@@ -389,9 +389,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll
                 if (toId < fromId) return false;
                 return true;
             }
-            // Other text compares culture-sensitively and must be strictly ascending, so identical
-            // non-numeric ends such as "A1" to "A1" fail, unlike equal numbers.
-            return string.Compare(ChequeFromId, ChequeToId) < 0;
+            // Other text compares culture-sensitively and must not descend, so identical
+            // non-numeric ends such as "A1" to "A1" pass, like equal numbers.
+            return string.Compare(ChequeFromId, ChequeToId) <= 0;
         }
     }
 }
