@@ -175,6 +175,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll
         /// </summary>>
         public void PrepareForUpdate()
         {
+            if (_taxablePayrollCategories == null)
+            {
+                return;
+            }
             UpdateBusinessObjectPayrollCategories();
         }
 
