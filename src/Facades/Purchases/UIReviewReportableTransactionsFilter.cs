@@ -158,9 +158,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Purchases
 
             SuppressUIPropertyChanged = false;
 
-            // Only FromDate is announced after the update, so listeners must read ToDate when
-            // FromDate changes.
+            // Both dates are announced after the update.
             InvokeUIPropertyChanged("FromDate");
+            InvokeUIPropertyChanged("ToDate");
         }
 
 	    /// <summary>
