@@ -147,7 +147,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions {
                 SetValidator(((IServiceCreator) Context).CreateService<ISubPeriodicScheduleService>());
             else if (businessObject is IPeriodicSchedule)
                 SetValidator(((IServiceCreator) Context).CreateService<IPeriodicScheduleService>());
-            var results = base.GetValidationResults(businessObject, propertyNames);
+            var results = base.GetValidationResults(businessObject, propertyNames, shouldRunInBackground);
             // The validator is cleared after the call, so a later validation of an unrelated
             // object does not reuse the schedule service.
             SetValidator(null);
