@@ -255,6 +255,28 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void AnAutomaticScheduleWithAnOverdueAlertWarnsOfAPastDueDate()
+        {
+            var companyFile = Start.SignIn("RecurringAutoOverdue");
+            var id = SaveRecurringJournal(companyFile, "Wages", DateTime.Today.AddDays(1), schedule =>
+            {
+                schedule.RecurringScheduleAlertType = RecurringScheduleAlertType.RecordAutomatically;
+                schedule.RecurringScheduleAlertOptions = RecurringScheduleAlertOptions.OverdueAlert;
+            });
+
+            using (var context = (RecurringTransactionScheduleContext)companyFile.GetNewContext(UIViewType.RecurringTransactionSchedule))
+            {
+                context.EntityType = typeof(UIGeneralAccountingEvent);
+                var schedule = Facade(context, new UIRecurringTransactionScheduleGeneralAccountingEvent(), null);
+                schedule.InjectBusinessObject(context.GetContainerObject(id));
+                Assert.False(schedule.IsPeriodicSchedule());
+                Assert.True(schedule.IsAutomaticallyRecorded());
+                schedule.NextDueDate = DateTime.Today.AddDays(-1);
+                Assert.Contains(schedule.ValidationResults(), r => r.PrimaryCode == (int)UIValidationCode.NextDueDateCannotBeChangedToPrevious && r.Severity == Severity.Warning);
+            }
+        }
+
+        [Fact]
         public void RecordsADueSpendMoneyThroughTheSpendMoneyScreenFromItsTemplate()
         {
             var companyFile = Start.SignIn("RecurringSpend");

@@ -681,7 +681,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions
             {
                 //this is very unique to this scenario so we cant use the logic in UIValidationResult, here we have to determine our 
                 // own UIValidationCode
-                var code = UIPeriodicSchedule.IsNew ? UIValidationCode.NextDueDateInvalid : UIValidationCode.NextDueDateCannotBeChangedToPrevious;
+                var code = (IsPeriodicSchedule() ? UIPeriodicSchedule.IsNew : UISubPeriodicSchedule.IsNew) ? UIValidationCode.NextDueDateInvalid : UIValidationCode.NextDueDateCannotBeChangedToPrevious;
                 validationResults.Add(new UIValidationResult(this,
                     ObjectDescriber.GetName<IUIRecurringTransactionScheduleBase, DateTime>(r => r.NextDueDate), Severity.Warning, code));
             }
