@@ -1084,6 +1084,28 @@ namespace VALNEVIK.Huxley.Tests
         }
 
         [Fact]
+        public void PrintInvoicesAsksNoInvoiceCopiesWhenLabelsOrPickingSlipsArePrinted()
+        {
+            var companyFile = Start.SignIn("PrintLabels");
+            using (var context = (PrintInvoicesContext)companyFile.GetNewContext(UIViewType.PrintInvoices))
+            {
+                var filter = new UIPrintInvoicesFilter();
+                filter.SetContext(context);
+                filter.SalesTypesDetailed = SalesTypesDetailed.DirectInvoice;
+                string MinimumInvoiceCopies() => filter.GetObjectRules().Single(r => r.PropertyName == "PrintNCopiesOfEach" && r.RuleName == "CommonBusinessRules.ShortMinValue").Parameters.Single().Value;
+                Assert.Equal("1", MinimumInvoiceCopies());
+
+                foreach (var kind in new[] { SalesTypesDetailed.DirectLabels, SalesTypesDetailed.DirectPicking })
+                {
+                    filter.SalesTypesDetailed = kind;
+                    Assert.Equal(0, filter.PrintNCopiesOfEach);
+                    Assert.Equal("0", MinimumInvoiceCopies());
+                    Assert.DoesNotContain(filter.GetObjectRules(), r => r.PropertyName == "PrintNCopiesOfEach" && r.RuleName == "CommonRules.ShortNotZero");
+                }
+            }
+        }
+
+        [Fact]
         public void EmailedInvoicesAndReceiptsReachTheSentEmailLogAndAreMarkedSent()
         {
             var companyFile = Start.SignIn("EmailInvoices");

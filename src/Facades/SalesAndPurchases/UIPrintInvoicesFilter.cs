@@ -112,6 +112,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 			{ 
 				if (_saleType != value)
 				{
+					if (InvoiceType == InvoiceType.PickingSlip && value == SaleType.Bulk)
+					{
+						throw new Exception("Invalid state");
+					}
 					_saleType = value;
 
 					// An InvoiceType not listed here leaves the detailed sales type unchanged.
@@ -189,6 +193,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 				if(_invoiceType != value)
 				{
 					_invoiceType = value;
+					// The copy-count rules depend on the document kind, so the kept rules are built again.
+					Context?.ClearObjectRules(GetType());
 
 					switch (value)
 					{
@@ -321,6 +327,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 							}
 							break;
 					}
+					Context?.ClearObjectRules(GetType());
 					
 					SuppressUIPropertyChanged = false;
 
@@ -550,14 +557,17 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 			IUIBusinessRuleDescriptor descriptor;
 
 			#region PrintNCopiesOfEach Rules
-			// Tax-invoice copies must be 1 to 99 whatever the document kind.
-			descriptor = new UIBusinessRuleDescriptor(this.GetType(), "PrintNCopiesOfEach", "CommonRules.ShortNotZero", "CommonBusinessRules.ShortNotZero", new List<RuleParameter>());
-			results.Add(descriptor);
+			// Tax-invoice copies must be 1 to 99 when printing tax invoices, and 0 to 99 otherwise.
+			if (_invoiceType == InvoiceType.TaxInvoice)
+			{
+				descriptor = new UIBusinessRuleDescriptor(this.GetType(), "PrintNCopiesOfEach", "CommonRules.ShortNotZero", "CommonBusinessRules.ShortNotZero", new List<RuleParameter>());
+				results.Add(descriptor);
+			}
 			
 			descriptor = new UIBusinessRuleDescriptor(this.GetType(), "PrintNCopiesOfEach", "CommonBusinessRules.ShortMaxValue", "CommonBusinessRules.ShortMaxValue", new List<RuleParameter>() { new RuleParameter { Name = "", Value = "99" } });
 			results.Add(descriptor);
 
-			descriptor = new UIBusinessRuleDescriptor(this.GetType(), "PrintNCopiesOfEach", "CommonBusinessRules.ShortMinValue", "CommonBusinessRules.ShortMinValue", new List<RuleParameter>() { new RuleParameter { Name = "", Value = "1" } });
+			descriptor = new UIBusinessRuleDescriptor(this.GetType(), "PrintNCopiesOfEach", "CommonBusinessRules.ShortMinValue", "CommonBusinessRules.ShortMinValue", new List<RuleParameter>() { new RuleParameter { Name = "", Value = (_invoiceType == InvoiceType.TaxInvoice ? "1" : "0") } });
 			results.Add(descriptor);
 
 			descriptor = new UIBusinessRuleDescriptor(this.GetType(), "PrintNCopiesOfEach", "CommonBusinessRules.ShortNotNegative", "CommonBusinessRules.ShortNotNegative", new List<RuleParameter>() { new RuleParameter() });

@@ -87,6 +87,8 @@ namespace VALNEVIK.Huxley.UI.API.Base
 
         void SetObjectRules(Type uiObjectType, IEnumerable<IUIBusinessRuleDescriptor> uiRules);
 
+        void ClearObjectRules(Type uiObjectType);
+
         bool TryGetLookupData<TLookupType>(out IEnumerable<TLookupType> lookupData) where TLookupType : class, ILookupKey;
 
         bool TryGetLookupObject<TLookupType>(int id, out TLookupType lookupObject) where TLookupType : class, ILookupKey;
