@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
                 if (_statementType != value)
                 {
                     _statementType = value;
-                    InvokeUIPropertyChanged("ChequeType");
+                    InvokeUIPropertyChanged("StatementType");
                 }
             }
         }
