@@ -351,7 +351,7 @@ namespace VALNEVIK.Huxley.Tests
             };
 
             settings.Card = null;
-            Assert.Equal(0, settings.LinkAccountantCardId);
+            Assert.Null(settings.LinkAccountantCardId);
         }
 
         [Fact]

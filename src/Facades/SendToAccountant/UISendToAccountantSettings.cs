@@ -127,9 +127,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SendToAccountant
             set
             {
                 _card = value;
-                // Clearing the card stores 0 rather than null, so the id's HasValue stays true
+                // Clearing the card stores null, so the id's HasValue is false
                 // after a clear.
-                BusinessObject.LinkAccountantCardId = value != null ? value.Id : 0;
+                BusinessObject.LinkAccountantCardId = value != null ? (int?)value.Id : null;
             }
         }
     }
