@@ -420,5 +420,19 @@ namespace VALNEVIK.Huxley.Tests
             Assert.False(note.IsDayOfMonthSpecific);
             Assert.Empty(calendar.GetChangedToEmptyCalendarEvents());
         }
+
+        [Fact]
+        public void BusinessCalendarMarksEachDayThatDiffersFromItsWeekdayTheOtherWay()
+        {
+            var companyFile = Start.SignIn("CalendarDays");
+            var calendar = Join(new UIBusinessCalendar(), companyFile.GetNewContext(UIViewType.Preferences));
+            calendar.DefaultMonday = true;
+            var monday = calendar.DatesSelected.First();
+            calendar.DatesSelected.Remove(monday);
+            calendar.DatesSelected.Add(monday.AddDays(5));
+
+            var days = calendar.GetCustomisedWorkingDays().OrderBy(d => d.CalendarDate);
+            Assert.Equal(new[] { (monday, false), (monday.AddDays(5), true) }, days.Select(d => (d.CalendarDate, d.IsWorkingDay)));
+        }
     }
 }

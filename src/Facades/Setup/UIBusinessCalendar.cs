@@ -281,9 +281,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Setup
 					day.CalendarDate = date;
 				}
 
-				// Every returned day gets the weekday's default flag, whether it was loaded from
-				// the service or newly created for that date.
-				day.IsWorkingDay = defaultValue;
+				// Every returned day gets the opposite of the weekday's default flag, whether it
+				// was loaded from the service or newly created for that date.
+				day.IsWorkingDay = !defaultValue;
 				returnList.Add(day);
 			}
 
