@@ -15,7 +15,8 @@ namespace VALNEVIK.Huxley.UI.Model.Feature
     {
         /// <summary>
         /// SynchronizedCollection lets stores be added and removed from several threads;
-        /// enumeration in the LINQ calls below does not take its lock.
+        /// reading a setting copies the stores under its lock, the other LINQ calls below do not
+        /// take it.
         /// </summary>
         private readonly System.Collections.Generic.SynchronizedCollection<FeatureStoreRegistration> _innerStores;
 
@@ -133,12 +134,18 @@ namespace VALNEVIK.Huxley.UI.Model.Feature
         /// <returns>The setting, or null if none is available.</returns>
         private TResult GetFeatureSetting<TResult>(Func<IFeatureSettingsCompanyFileStore, TResult> selector)
         {
-            if (!this._innerStores.Any())
+            FeatureStoreRegistration[] stores;
+            lock (this._innerStores.SyncRoot)
+            {
+                stores = this._innerStores.ToArray();
+            }
+
+            if (!stores.Any())
             {
                 throw new InvalidOperationException("No stores have been added.");
             }
 
-            return this._innerStores.Select(store => selector(store.Store)).Where(setting => setting != null).FirstOrDefault();
+            return stores.Select(store => selector(store.Store)).Where(setting => setting != null).FirstOrDefault();
         }
 
         /// <summary>
