@@ -120,7 +120,7 @@ namespace VALNEVIK.Brivodex.UI.Model.Facades.FindTransactions
             // GetValueOrDefault turns a null stored date into DateTime.MinValue. The FromDate
             // setter then clamps it up to the SQL minimum.
             FromDate = LastUpdatedFromDate.GetValueOrDefault();
-            ToDate = LastUpdatedToDate.GetValueOrDefault();
+            ToDate = LastUpdatedToDate;
             _raiseNotifications = true;
         }
 
