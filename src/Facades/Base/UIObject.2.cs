@@ -203,7 +203,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
             // Only the first result for each distinct pair of property name and owning UI object
             // is kept, so a field with several errors shows one message. The result is
             // materialised so the lookup is not re-run on every enumeration.
-            return fullResults.Select(x => new j<string, IUIValidatable>(x.PropertyName, x.UIObject)).Distinct().Select(
+            return fullResults.Select(x => new PropertyOwnerKey<string, IUIValidatable>(x.PropertyName, x.UIObject)).Distinct().Select(
                 item => fullResults.First(x => x.UIObject == item.BusinessObject && x.PropertyName == item.PropertyName)).ToList();
         }
 
@@ -526,7 +526,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
 
                 // Full validation also fills the per-property cache, grouped by property name and
                 // owning object, so a later single-field edit to the same value skips the service.
-                var groupedByOwner = allResults.GroupBy(s => new j<string,object>(s.PropertyName,s.BusinessObject));
+                var groupedByOwner = allResults.GroupBy(s => new PropertyOwnerKey<string,object>(s.PropertyName,s.BusinessObject));
                 foreach (var groupGg in groupedByOwner)
                 {
                     if (!string.IsNullOrEmpty(groupGg.Key.PropertyName))

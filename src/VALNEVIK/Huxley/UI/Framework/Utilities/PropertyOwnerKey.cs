@@ -4,9 +4,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
     /// A property name paired with the object it belongs to, compared by both, for grouping
     /// validation results by owner and property.
     /// </summary>
-    public class j<TName, TObject>
+    public class PropertyOwnerKey<TName, TObject>
     {
-        public j(TName propertyName, TObject businessObject)
+        public PropertyOwnerKey(TName propertyName, TObject businessObject)
         {
             PropertyName = propertyName;
             BusinessObject = businessObject;
@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.UI.Framework.Utilities
 
         public override bool Equals(object obj)
         {
-            var other = obj as j<TName, TObject>;
+            var other = obj as PropertyOwnerKey<TName, TObject>;
             return other != null
                 && Equals(PropertyName, other.PropertyName)
                 && Equals(BusinessObject, other.BusinessObject);
