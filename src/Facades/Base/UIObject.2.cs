@@ -527,12 +527,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
                 // Full validation also fills the per-property cache, grouped by property name and
                 // owning object, so a later single-field edit to the same value skips the service.
                 var groupedByOwner = allResults.GroupBy(s => new PropertyOwnerKey<string,object>(s.PropertyName,s.BusinessObject));
-                foreach (var groupGg in groupedByOwner)
+                foreach (var ownerGroup in groupedByOwner)
                 {
-                    if (!string.IsNullOrEmpty(groupGg.Key.PropertyName))
+                    if (!string.IsNullOrEmpty(ownerGroup.Key.PropertyName))
                     {
-                        var value = GetPropertyValue(groupGg.Key.BusinessObject, groupGg.Key.PropertyName, false);
-                        LastValidationResultsList.Add(groupGg.Key.BusinessObject, groupGg.Key.PropertyName, value, groupGg, true);
+                        var value = GetPropertyValue(ownerGroup.Key.BusinessObject, ownerGroup.Key.PropertyName, false);
+                        LastValidationResultsList.Add(ownerGroup.Key.BusinessObject, ownerGroup.Key.PropertyName, value, ownerGroup, true);
                     }
                 }
             }
