@@ -322,9 +322,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                 validationResults.Add(new UIValidationResult(this, "ToDate", Severity.Error));
             }
 
-            // A false result from CheckInvalidIdRange is treated as a reversed cheque range. The
+            // A false result from IsValidIdRange is treated as a reversed cheque range. The
             // error is placed on ChequeToId.
-            if (!UIPrintAdvicesFilter.CheckInvalidIdRange(ChequeFromId, ChequeToId))
+            if (!UIPrintAdvicesFilter.IsValidIdRange(ChequeFromId, ChequeToId))
             {
                 validationResults.Add(new UIValidationResult(this, "ChequeToId", Severity.Error, UIValidationCode.ToIdPrecedesFromId));
             }

@@ -421,7 +421,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                 newValidationResults.Add(new UIValidationResult(this, "ToDate", Severity.Error, UIValidationCode.Validated, null));
             }
             
-            if (!UIPrintAdvicesFilter.CheckInvalidIdRange(ChequeFromId, ChequeToId))
+            if (!UIPrintAdvicesFilter.IsValidIdRange(ChequeFromId, ChequeToId))
             {
                 newValidationResults.Add(new UIValidationResult(this, "ChequeToId", Severity.Error, UIValidationCode.AdvanceUTCToIdCannotBeLessThanFromId, null));
             }
@@ -447,13 +447,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             return newValidationResults;
         }
 
-        internal static bool CheckInvalidIdRange(string fromId, string toId)
+        internal static bool IsValidIdRange(string fromId, string toId)
         {
             string newFromId = fromId;
             string newToId = toId;
 
-            // No cheque range at all counts as valid; the method returns true when the range is
-            // acceptable, despite its name.
+            // No cheque range at all counts as valid.
             if (string.IsNullOrEmpty(newToId) && string.IsNullOrEmpty(newFromId))
             {
                 return true;

@@ -488,8 +488,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
                             UIViewType.Unspecified));
             }
 
-            // CheckInvalidChequeRange returns true when the range is acceptable, despite its name.
-            if (!this.CheckInvalidChequeRange())
+            if (!this.IsValidChequeRange())
             {
                 extentResults.Add(
                     new UIValidationResult(
@@ -529,7 +528,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
         /// passes; otherwise they compare as strings under the current culture, so "B1" to "A9"
         /// fails.
         /// </summary>
-        private bool CheckInvalidChequeRange()
+        private bool IsValidChequeRange()
         {
             var from = this.ChequeFromId;
             var to = this.ChequeToId;

@@ -637,7 +637,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 			}
 
 			// The method returns true when the number range is acceptable.
-			if (!CheckInvalidChequeRange())
+			if (!IsValidChequeRange())
 			{
 				resultList.Add(new UIValidationResult(this, "InvoiceNumbersTo", Severity.Error, UIValidationCode.UIFilterInventorySummaryInvalidInviceNumberRange, null));
 			}
@@ -673,7 +673,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 		/// <summary>
 		/// Returns false only when both bounds are given and From is after To.
 		/// </summary>
-		private bool CheckInvalidChequeRange()
+		private bool IsValidChequeRange()
 		{
 			string from = InvoiceNumbersFrom;
 			string to = InvoiceNumbersTo;

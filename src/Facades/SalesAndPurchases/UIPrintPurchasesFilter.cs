@@ -491,7 +491,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 
             // The same pattern applies to the number range: an error goes on the To field, or
             // Valid goes on both.
-            if (!this.CheckInvalidChequeRange())
+            if (!this.IsValidChequeRange())
             {
                 uiResults.Add(new UIValidationResult(this, "PurchaseOrderNumbersTo", VALNEVIK.Huxley.API.Core.Validation.Severity.Error, UIValidationCode.InvalidChequeNumbers));
             }
@@ -520,7 +520,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
         /// and From sorts after To. With one or both ends blank the range is open, so it counts as
         /// valid.
         /// </summary>
-        private bool CheckInvalidChequeRange()
+        private bool IsValidChequeRange()
         {
             string chequeNumberFrom = this.PurchaseOrderNumbersFrom;
             string chequeNumberTo = this.PurchaseOrderNumbersTo;

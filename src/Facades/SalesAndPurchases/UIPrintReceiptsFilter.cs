@@ -264,7 +264,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 
             // The number range check is shared with the advices filter. A false result is reported
             // against ReceiptNumbersTo.
-            if (!UIPrintAdvicesFilter.CheckInvalidIdRange(ReceiptNumbersFrom, ReceiptNumbersTo))
+            if (!UIPrintAdvicesFilter.IsValidIdRange(ReceiptNumbersFrom, ReceiptNumbersTo))
             {
                 list.Add(new UIValidationResult(this, "ReceiptNumbersTo", Severity.Error, UIValidationCode.InvalidIdentifiersRangeWithGap));
             }
