@@ -677,8 +677,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 		{
 			string from = InvoiceNumbersFrom;
 			string to = InvoiceNumbersTo;
-			decimal intFrom = 0;
-			decimal intTo = 0;
+			decimal numberFrom = 0;
+			decimal numberTo = 0;
 			if (string.IsNullOrEmpty(to) && string.IsNullOrEmpty(from))
 			{
 				return true;
@@ -689,9 +689,9 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 			{
 				return true;
 			}
-			else if (decimal.TryParse(to, out intTo) && decimal.TryParse(from, out intFrom))
+			else if (decimal.TryParse(to, out numberTo) && decimal.TryParse(from, out numberFrom))
 			{
-				if (intTo < intFrom)
+				if (numberTo < numberFrom)
 				{
 					return false;
 				}

@@ -524,8 +524,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
         {
             string chequeNumberFrom = this.PurchaseOrderNumbersFrom;
             string chequeNumberTo = this.PurchaseOrderNumbersTo;
-            decimal i = 0;
-            decimal j = 0;
+            decimal numberTo = 0;
+            decimal numberFrom = 0;
 
             // Neither end set means no number restriction.
             if (string.IsNullOrEmpty(chequeNumberTo) && string.IsNullOrEmpty(chequeNumberFrom))
@@ -543,11 +543,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.SalesAndPurchases
 
             // Numeric comparison is used only when both ends parse as decimals, so "9" to "10" is
             // valid here. Plain string ordering would reject it, because "9" sorts after "10".
-            if (decimal.TryParse(chequeNumberTo, out i) && decimal.TryParse(chequeNumberFrom, out j))
+            if (decimal.TryParse(chequeNumberTo, out numberTo) && decimal.TryParse(chequeNumberFrom, out numberFrom))
             {   
-                // i holds the To value and j the From value, so this rejects only when To is below
-                // From; equal ends are valid.
-                if (i < j)
+                // This rejects only when To is below From; equal ends are valid.
+                if (numberTo < numberFrom)
                 {
                     return false;
                 }
