@@ -53,15 +53,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades
             {
                 if (Summary == null)
                 {
-                    var _ctxt = Context as IPayBillContext;
-                    if (_ctxt != null)
+                    var payBillContext = Context as IPayBillContext;
+                    if (payBillContext != null)
                     {
-                        var _container = _ctxt.GetContainerObject();
-                        if (_container != null)
+                        var container = payBillContext.GetContainerObject();
+                        if (container != null)
                         {
 
-                            var _lineId = BusinessObject.PurchaseEventId;
-                            Summary = _container.PurchaseEventDiscounts.FirstOrDefault(x => x.Id == _lineId);
+                            var lineId = BusinessObject.PurchaseEventId;
+                            Summary = container.PurchaseEventDiscounts.FirstOrDefault(x => x.Id == lineId);
                         }
                     }
 

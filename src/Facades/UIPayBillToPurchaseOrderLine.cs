@@ -44,14 +44,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades
             {
                 if (Summary == null)
                 {
-                    var _ctxt = Context as PayBillContext;
-                    if (_ctxt !=  null)
+                    var payBillContext = Context as PayBillContext;
+                    if (payBillContext !=  null)
                     {
-                        var _container = _ctxt.GetContainerObject();
-                        if (_container != null)
+                        var container = payBillContext.GetContainerObject();
+                        if (container != null)
                         {
-                            var _lineId = BusinessObject.PurchaseOrderId;
-                            Summary = _container.PurchaseOrderDiscounts.FirstOrDefault(x => x.Id == _lineId);
+                            var lineId = BusinessObject.PurchaseOrderId;
+                            Summary = container.PurchaseOrderDiscounts.FirstOrDefault(x => x.Id == lineId);
                         }
                     }
 

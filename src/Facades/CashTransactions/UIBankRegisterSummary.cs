@@ -92,7 +92,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
                 // The VOID check runs first so that a nonzero withdrawal below can still replace
                 // it. For example, a cash expense with a null withdrawal and a zero deposit shows
                 // "VOID".
-                string _str = string.Empty;
+                string text = string.Empty;
                 switch (this.BusinessObject.SourceJournal)
                 {
                     // VOID applies only to cash expense lines where both amounts are null or zero.
@@ -100,7 +100,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
                     case Core.SourceJournalType.CashExpense:
                         if (this.BusinessObject.Withdrawal.GetValueOrDefault(0m) == 0m && this.BusinessObject.Deposit.GetValueOrDefault(0m) == 0m)
                         {
-                            _str = "VOID";
+                            text = "VOID";
                         }
                         break;
                 }
@@ -112,11 +112,11 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
                 {
                     if (this.BusinessObject.Withdrawal.Value != 0)
                     {
-                        _str = this.BusinessObject.Withdrawal.Value.ToString("c2");
+                        text = this.BusinessObject.Withdrawal.Value.ToString("c2");
                     }
                 }
 
-                return _str;
+                return text;
             }
         }
 
@@ -128,7 +128,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
         {
             get
             {
-                string _str = string.Empty;
+                string text = string.Empty;
 
                 //void transaction.
                 switch (this.BusinessObject.SourceJournal)
@@ -138,7 +138,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
                     case Core.SourceJournalType.CashReceipt:
                         if (this.BusinessObject.Withdrawal.GetValueOrDefault(0m) == 0m && this.BusinessObject.Deposit.GetValueOrDefault(0m) == 0m)
                         {
-                            _str = "VOID";
+                            text = "VOID";
                         }
                         break;
                 }
@@ -147,10 +147,10 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.CashTransactions
                 {
                     if (this.BusinessObject.Deposit.Value != 0)
                     {
-                        _str = this.BusinessObject.Deposit.Value.ToString("c2");
+                        text = this.BusinessObject.Deposit.Value.ToString("c2");
                     }
                 }
-                return _str;
+                return text;
 
             }
         }

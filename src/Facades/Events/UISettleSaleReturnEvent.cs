@@ -448,15 +448,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 				var lineSaleEventId = sl.SaleEventId;
 
 				// foreach we need to find the ui line that created the BO
-				var uuiLine = Lines.OfType<UISettleSaleReturnEventLineInput>()
+				var inputLine = Lines.OfType<UISettleSaleReturnEventLineInput>()
 								   .FirstOrDefault(x => x.LineType == SaleRegisterType.Sale && x.SaleId == lineSaleEventId);
 
-				if (uuiLine != null)
+				if (inputLine != null)
 				{
 					if (IsForeign)
-						uuiLine.AppliedAmountForeign = sl.AmountForeign.GetValueOrDefault();
+						inputLine.AppliedAmountForeign = sl.AmountForeign.GetValueOrDefault();
 					else
-						uuiLine.AppliedAmount = sl.Amount.Value;
+						inputLine.AppliedAmount = sl.Amount.Value;
 				}
 			}
 
@@ -465,15 +465,15 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 				var lineSaleOrderId = sl.SaleOrderId;
 
 				// foreach we need to find the ui line that created the BO
-				var uuiLine = Lines.OfType<UISettleSaleReturnEventLineInput>()
+				var inputLine = Lines.OfType<UISettleSaleReturnEventLineInput>()
 								   .FirstOrDefault(x => x.LineType == SaleRegisterType.SaleOrder && x.SaleId == lineSaleOrderId);
 
-				if (uuiLine != null)
+				if (inputLine != null)
 				{
 					if (IsForeign)
-						uuiLine.AppliedAmountForeign = sl.AmountForeign.GetValueOrDefault();
+						inputLine.AppliedAmountForeign = sl.AmountForeign.GetValueOrDefault();
 					else
-						uuiLine.AppliedAmount = sl.Amount.Value;
+						inputLine.AppliedAmount = sl.Amount.Value;
 				}
 			}
 		}

@@ -537,30 +537,30 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.RecurringTransactions
 
         private UIPeriodicSchedule GetNewUIPeriodicSchedule(IPeriodicSchedule schedule)
         {
-            var newt = BuildUIObject<IPeriodicSchedule, UIPeriodicSchedule>(schedule);
-            BindUIPropertyChanged(newt);
-            return newt;
+            var uiObject = BuildUIObject<IPeriodicSchedule, UIPeriodicSchedule>(schedule);
+            BindUIPropertyChanged(uiObject);
+            return uiObject;
         }
 
         private UISubPeriodicSchedule GetNewUISubPeriodicSchedule(ISubPeriodicSchedule schedule)
         {
-            var newt = BuildUIObject<ISubPeriodicSchedule, UISubPeriodicSchedule>(schedule);
-            BindUIPropertyChanged(newt);
-            return newt;
+            var uiObject = BuildUIObject<ISubPeriodicSchedule, UISubPeriodicSchedule>(schedule);
+            BindUIPropertyChanged(uiObject);
+            return uiObject;
         }
 
         private TUIPromptUserToCreateAction GetNewUIPromptUserToCreateAction(TIPromptUserToCreateAction action)
         {
-            var newt = BuildUIObject<TIPromptUserToCreateAction, TUIPromptUserToCreateAction>(action);
-            BindUIPropertyChanged(newt);
-            return newt;
+            var uiObject = BuildUIObject<TIPromptUserToCreateAction, TUIPromptUserToCreateAction>(action);
+            BindUIPropertyChanged(uiObject);
+            return uiObject;
         }
 
         private TUICreateAction GetNewUICreateAction(TICreateAction action)
         {
-            var newt = BuildUIObject<TICreateAction, TUICreateAction>(action);
-            BindUIPropertyChanged(newt);
-            return newt;
+            var uiObject = BuildUIObject<TICreateAction, TUICreateAction>(action);
+            BindUIPropertyChanged(uiObject);
+            return uiObject;
         }
 
         private ICreateFromTemplateAction CopyAction(ICreateFromTemplateAction from, ICreateFromTemplateAction to)

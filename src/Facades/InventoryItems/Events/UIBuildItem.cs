@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems.Events
         {
             if (e.ListChangedType == ListChangedType.ItemAdded)
             {
-                var blabla = _lines[e.NewIndex];
+                var addedLine = _lines[e.NewIndex];
             }
         }
         public bool isFromAutoBuild { get; set; }
