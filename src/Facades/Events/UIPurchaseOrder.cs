@@ -54,7 +54,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 		private bool _isCardForAddressSet;
 		private UICardLookup _cardForAddress;
 		#endregion
-		#region CT
+		#region Constructors
 
 
 		public UIPurchaseOrder(IPurchaseOrder purchaseOrder)
@@ -96,7 +96,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			IsDirty = true;
 		}
 		#endregion
-		#region CT<><><>
+		#region Properties
 
 
 		[EnterPurchasesCloneTag(CloneTypes.All)]

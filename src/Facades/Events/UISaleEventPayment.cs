@@ -324,7 +324,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         #endregion
 
         #endregion
-        #region Cashb Purhace screen business rules
+        #region Cash Purchase screen business rules
 
         /// <summary>
         /// Adds the freight line's rules to the screen's rules, mapped onto this type through
