@@ -61,7 +61,7 @@ namespace VALNEVIK.Huxley.UI.Model.Caching
 
         public string GetString(StoreKeys key)
         {
-            return _stringStore.ContainsKey(key) ? _stringStore[key] : (string)null;
+            return _stringStore.ContainsKey(key) ? _stringStore[key] : null;
         }
 
         public Object GetObject(StoreKeys key, Object defaultValue)

@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             get
             {
                 // Loaded lazily by id. An id of 0 loads nothing, so the getter returns null.
-                if ((UICard)_primaryCard == null && BusinessObject.PrimaryCardId != 0)
+                if (_primaryCard == null && BusinessObject.PrimaryCardId != 0)
                 {
                     _primaryCard = BuildUIObject<ICardService, ICard, UICard>((int?)BusinessObject.PrimaryCardId);
                 }
@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             get
             {
                 // Same lazy load as the primary card, keyed on the secondary id.
-                if ((UICard)_secondaryCard == null && BusinessObject.SecondaryCardId != 0)
+                if (_secondaryCard == null && BusinessObject.SecondaryCardId != 0)
                 {
                     _secondaryCard = BuildUIObject<ICardService, ICard, UICard>((int?)BusinessObject.SecondaryCardId);
                 }

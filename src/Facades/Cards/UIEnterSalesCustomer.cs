@@ -180,7 +180,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             {
                 // Built once from the payment lookup; later changes to that lookup do not replace
                 // the cached wrapper.
-                if ((UIPaymentDetails)_paymentDetails == null)
+                if (_paymentDetails == null)
                 {
                     _paymentDetails = BuildUIObject<IPaymentDetails, UIPaymentDetails>(PaymentDetailsLookup.PaymentDetails);
                 }
@@ -231,7 +231,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
         {
             get
             {
-                if ((UICurrencyLookup)_uiCurrencyLookup == null)
+                if (_uiCurrencyLookup == null)
                 {
                     // A null id or the local id 0 both resolve to the local currency lookup.
                     if (AssignedCurrencyId != null && AssignedCurrencyId.Value != localCurrencyId)
@@ -240,7 +240,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
                     }
                     else
                     {
-                        _uiCurrencyLookup = BuildLookup<UICurrencyLookup, ICurrencyLookup>((int?)localCurrencyId);
+                        _uiCurrencyLookup = BuildLookup<UICurrencyLookup, ICurrencyLookup>(localCurrencyId);
                     }
                 }
                 return _uiCurrencyLookup;
@@ -254,7 +254,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Cards
             {
                 // Stays null when no income account is set, and the lookup is then tried again on
                 // each read.
-                if ((UIAccountLookup)_incomeAccount == null)
+                if (_incomeAccount == null)
                 {
                     if (SellingDetails.IncomeAccountId != null)
                     {
