@@ -449,19 +449,16 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
 
         internal static bool IsValidIdRange(string fromId, string toId)
         {
-            string newFromId = fromId;
-            string newToId = toId;
-
             // No cheque range at all counts as valid.
-            if (string.IsNullOrEmpty(newToId) && string.IsNullOrEmpty(newFromId))
+            if (string.IsNullOrEmpty(toId) && string.IsNullOrEmpty(fromId))
             {
                 return true;
             }
 
             // Exactly one end of the range given is accepted as open-ended, so only a range with
             // both ends can fail.
-            if (string.IsNullOrEmpty(newToId) && !string.IsNullOrEmpty(newFromId)
-                || !string.IsNullOrEmpty(newToId) && string.IsNullOrEmpty(newFromId))
+            if (string.IsNullOrEmpty(toId) && !string.IsNullOrEmpty(fromId)
+                || !string.IsNullOrEmpty(toId) && string.IsNullOrEmpty(fromId))
             {
                 return true;
             }
@@ -470,7 +467,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             decimal numericIdTo, numericIdFrom;
             // Both ids must parse as decimals for a numeric comparison, so "9" to "10" passes here
             // although "10" sorts before "9" as text.
-            if (Decimal.TryParse(newToId, out numericIdTo) && Decimal.TryParse(newFromId, out numericIdFrom))
+            if (Decimal.TryParse(toId, out numericIdTo) && Decimal.TryParse(fromId, out numericIdFrom))
             {
                 return (numericIdTo >= numericIdFrom);
             }
@@ -478,7 +475,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Banking
             // Neither side parsed as a number, so this is an ordinal-free culture-sensitive string
             // comparison; e.g. "A10" sorts before "A9", and mixed numeric/text input also ends up
             // here.
-            return (String.Compare(newFromId, newToId) <= 0) ? true : false;
+            return (String.Compare(fromId, toId) <= 0) ? true : false;
         }
 
         public bool IsSelectedCard { get; set; }

@@ -394,8 +394,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         {
             get
             {
-                var value = _dateOccurred;
-                return value;
+                return _dateOccurred;
             }
             set
             {
