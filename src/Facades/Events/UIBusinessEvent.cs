@@ -366,8 +366,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         /// <summary>
         /// If this is null, it means that this is a Local Only Transaction..
         /// </summary>
-        [EnterPurchasesCloneTag(CloneTypes.All, 1)]
-        [EnterSalesCloneTag(CloneTypes.All, 1)]
+        [EnterPurchasesCloneTag(CloneTypes.All, CloneTargets.Target1)]
+        [EnterSalesCloneTag(CloneTypes.All, CloneTargets.Target1)]
         public string ForeignCurrencyCode
         {
             get { return this.BusinessObject.ForeignCurrencyCode; }
@@ -390,8 +390,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         {
         }
 
-        [EnterPurchasesCloneTag(CloneTypes.All, 2)]
-        [EnterSalesCloneTag(CloneTypes.All, 2)]
+        [EnterPurchasesCloneTag(CloneTypes.All, CloneTargets.Target2)]
+        [EnterSalesCloneTag(CloneTypes.All, CloneTargets.Target2)]
         public decimal? CurrencyExchangeRate
         {
             get { return this.BusinessObject.CurrencyExchangeRate; }

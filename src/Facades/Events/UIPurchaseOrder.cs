@@ -661,7 +661,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			}
 		}
 
-		[EnterPurchasesCloneTag(CloneTypes.All, 1)]
+		[EnterPurchasesCloneTag(CloneTypes.All, CloneTargets.Target1)]
 		public string ForeignCurrencyCode
 		{
 			get
@@ -695,7 +695,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 			}
 		}
 
-		[EnterPurchasesCloneTag(CloneTypes.All, 2)]
+		[EnterPurchasesCloneTag(CloneTypes.All, CloneTargets.Target2)]
 		public decimal? CurrencyExchangeRate
 		{
 			get

@@ -643,7 +643,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             }
         }
 
-        [EnterPurchasesCloneTag(CloneTypes.All, 1)]
+        [EnterPurchasesCloneTag(CloneTypes.All, CloneTargets.Target1)]
         public string ForeignCurrencyCode
         {
             get { return BusinessObject.ForeignCurrencyCode; }
@@ -669,7 +669,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             }
         }
 
-        [EnterPurchasesCloneTag(CloneTypes.All, 2)]
+        [EnterPurchasesCloneTag(CloneTypes.All, CloneTargets.Target2)]
         public decimal? CurrencyExchangeRate
         {
             get { return BusinessObject.CurrencyExchangeRate; }

@@ -664,14 +664,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
             }
         }
 
-        [EnterSalesCloneTag(CloneTypes.All, 1)]
+        [EnterSalesCloneTag(CloneTypes.All, CloneTargets.Target1)]
         public string ForeignCurrencyCode
         {
             get { return BusinessObject.ForeignCurrencyCode; }
             set { BusinessObject.ForeignCurrencyCode = value; }
         }
         
-        [EnterSalesCloneTag(CloneTypes.All, 2)]
+        [EnterSalesCloneTag(CloneTypes.All, CloneTargets.Target2)]
         public decimal? CurrencyExchangeRate
         {
             get { return BusinessObject.CurrencyExchangeRate; }
