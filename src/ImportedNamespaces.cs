@@ -1,4 +1,4 @@
-// Namespaces of the larger program that first-commit files import while using no type of theirs.
+// Namespaces of the larger program that the UI model's files import while using no type of theirs.
 // Declaring them lets those using directives resolve; they hold nothing.
 namespace Huxley.ApplicationServices.Security.Services { }
 namespace Huxley.Resources { }

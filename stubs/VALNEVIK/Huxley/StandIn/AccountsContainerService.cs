@@ -7,7 +7,7 @@ using VALNEVIK.Huxley.API.Core.Validation;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// Base of the stand-in container services of the accounts part: a container for a stored
+    /// Base of the stand-in container services of the accounts screens: a container for a stored
     /// record, a new one (id 0) or the whole screen (null), whose records are checked against the
     /// accounts business rules.
     /// </summary>

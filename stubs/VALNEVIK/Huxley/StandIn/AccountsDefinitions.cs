@@ -5,7 +5,7 @@ using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 namespace VALNEVIK.Huxley.StandIn
 {
     /// <summary>
-    /// The computed members of the accounts part's records.
+    /// The computed members of the accounts records.
     /// </summary>
     public static class AccountsDefinitions
     {
