@@ -253,6 +253,9 @@ namespace VALNEVIK.Huxley.Tests
             var backOrder = shortContext.BackOrderList.Single();
             Assert.Equal("MUG-12", backOrder.ItemNumber);
             Assert.Equal(2m, backOrder.Quantity);
+            // A radio group picks Buy, then unchecks the other options.
+            var choice = new UIBackOrderList(backOrder) { BuyThis = true, BuildThis = false, BackOrderThis = false };
+            Assert.Equal(BackOrderListAction.Buy, choice.Action);
 
             // At -2 on hand worth -9.60, 3 more go at 4.80 each: 14.40 to cost of sales, -24.00 left.
             Assert.Equal(string.Format("{0:c2}", -9.60m), InventoryTests.LoadItem(companyFile, mug).CurrentValue);

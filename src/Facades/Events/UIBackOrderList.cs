@@ -76,20 +76,20 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         public bool BuildThis
         {
             get { return Action == BackOrderListAction.Build; }
-            // Setting any value, true or false, selects Build; the assigned bool is never read.
-            set { Action = BackOrderListAction.Build; }
+            // Only true selects Build; a radio group's false for an unpicked option changes nothing.
+            set { if (value) Action = BackOrderListAction.Build; }
         }
 
         public bool BuyThis
         {
             get { return Action == BackOrderListAction.Buy; }
-            set { Action = BackOrderListAction.Buy; }
+            set { if (value) Action = BackOrderListAction.Buy; }
         }
         
         public bool BackOrderThis
         {
             get { return Action == BackOrderListAction.BackOrder; }
-            set { Action = BackOrderListAction.BackOrder; }
+            set { if (value) Action = BackOrderListAction.BackOrder; }
         }
     }
 }
