@@ -439,7 +439,10 @@ namespace VALNEVIK.Huxley.Tests
         {
             var companyFile = Start.SignIn("Onboarding");
             var context = Open<ESAPayrollContext>(companyFile, UIViewType.ESAPayroll);
-            var details = Facade(context, new UIEmployeeSelfOnboardingDetails(new EmployeeSelfOnboardingDetails()));
+            var details = Facade(context, new UIEmployeeSelfOnboardingDetails(new EmployeeSelfOnboardingDetails { EmployeeId = 7 }));
+            Assert.Equal(7, details.EmployeeId);
+            details.EmployeeId = 8;
+            Assert.Equal(8, details.BusinessObject.EmployeeId);
             details.FirstName = " J0hn ";
             details.FamilyName = "";
             details.MobilePhone = "123";

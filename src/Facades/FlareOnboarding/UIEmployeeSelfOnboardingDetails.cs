@@ -41,7 +41,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.FlareOnboarding
 
         public bool ForceSendingInvitationEnabled { get; set; }
 
-        public int? EmployeeId { get; set; }
+        [BusinessEntityPropertyMapping(nameof(EmployeeSelfOnboardingDetails.EmployeeId))]
+        public int? EmployeeId
+        {
+            get { return BusinessObject.EmployeeId; }
+            set { BusinessObject.EmployeeId = value; }
+        }
 
         [BusinessEntityPropertyMapping(nameof(EmployeeSelfOnboardingDetails.FirstName))]
         public string FirstName
