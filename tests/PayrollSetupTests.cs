@@ -63,6 +63,9 @@ namespace VALNEVIK.Huxley.Tests
 
             Assert.Equal(new[] { (int)RuleCode.Required }, PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
             deduction.CategoryName = " Union Fees ";
+            // Each exemption picked on the screen is stored under its own category.
+            deduction.InjectExemptBusinessObject(context.CreateService<IIntDeductionPayrollCategoryService>(false).GetNewDeductionExemptPayrollCategoryRef(), null);
+            deduction.ExemptList = new[] { new UIExemptPayrollCategory(1, 1, "Tax", "PAYG", true), new UIExemptPayrollCategory(2, 1, "Tax", "Extra PAYG", true) };
             Assert.Empty(PayRunTests.Save(context, c => ((DeductionPayrollCategoryContainer)c).DeductionPayrollCategory = deduction.BusinessObject));
 
             var again = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
@@ -70,6 +73,7 @@ namespace VALNEVIK.Huxley.Tests
             Assert.Equal("Union Fees", loaded.CategoryName);
             Assert.Equal(2.5m, loaded.CalculationBasisPercentage);
             Assert.Equal((int)DeductionCalculationBasis.OrdinaryTimeEarnings, loaded.CalculationBasis);
+            Assert.Equal(new[] { 1, 2 }, loaded.BusinessObject.ExemptTaxpayrollCategories.Select(e => e.PayrollCategoryId));
 
             var duplicate = Open<DeductionPayrollCategoryContext>(companyFile, UIViewType.DeductionPayrollCategory);
             var second = Facade(duplicate, new UIDeductionPayrollCategory(duplicate.GetNewContainerObject().DeductionPayrollCategory));

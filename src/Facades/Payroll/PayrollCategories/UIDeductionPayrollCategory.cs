@@ -314,8 +314,8 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
         }
 
         /// <summary>
-        /// The single injected ref is reused as a scratch object for every comparison and every add
-        /// below, and the allowable list sets which rows the exemption list shows.
+        /// The single injected ref is reused as a scratch object for every comparison below, and
+        /// the allowable list sets which rows the exemption list shows.
         /// </summary>
         public void InjectExemptBusinessObject(IDeductionExemptPayrollCategoryRef deductionExemptPayrollCategoryRef, IList<IDeductionExemptPayrollCategorySummary> allAllowableExemptions)
         {
@@ -365,12 +365,12 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Payroll.PayrollCategories
                 // above.
                 foreach (var exemptPayrollCategoryAdd in value.Where(e => e.Selected))
                 {
-                    // Every added item is the same ref instance, mutated each pass.
-                    var addItem = this._deductionExemptPayrollCategoryRef;
-                    if (addItem == null)
+                    // Each added item is a new ref; the injected one is only the lookup key.
+                    if (this._deductionExemptPayrollCategoryRef == null)
                     {
                         return;
                     }
+                    var addItem = this.DeductionService.GetNewDeductionExemptPayrollCategoryRef();
 
                     addItem.PayrollCategoryId = exemptPayrollCategoryAdd.PayrollCategoryId;
                     addItem.PayrollCategoryTypeEnum = (DeductionExemptPayrollCategoryType)exemptPayrollCategoryAdd.PayrollCategoryType;

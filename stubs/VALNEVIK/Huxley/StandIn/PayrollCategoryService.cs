@@ -46,6 +46,8 @@ namespace VALNEVIK.Huxley.StandIn
 
         public IDeductionLimitPayrollCategoryRef GetNewDeductionLimitPayrollCategoryRef() => Record.Create<IDeductionLimitPayrollCategoryRef>();
 
+        public IDeductionExemptPayrollCategoryRef GetNewDeductionExemptPayrollCategoryRef() => Record.Create<IDeductionExemptPayrollCategoryRef>();
+
         IExpensePayrollCategory IBusinessObjectService<IExpensePayrollCategory>.GetItemById(int id) => Data.Get<IExpensePayrollCategory>(SetType.ExpensePayrollCategory, id);
 
         public IExpenseCalculationBasisPayrollCategoryRef GetNewExpenseCalculationBasisPayrollCategoryRef() => Record.Create<IExpenseCalculationBasisPayrollCategoryRef>();

@@ -21,5 +21,6 @@ namespace VALNEVIK.Huxley.API.Services.PayrollAU
     {
         IDeductionCalculationBasisPayrollCategoryRef GetNewDeductionCalculationBasisPayrollCategoryRef();
         IDeductionLimitPayrollCategoryRef GetNewDeductionLimitPayrollCategoryRef();
+        IDeductionExemptPayrollCategoryRef GetNewDeductionExemptPayrollCategoryRef();
     }
 }
