@@ -14,11 +14,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
         #region Constructors
         public UIInventoryItemPriceBreak() : base() { }
 
-        /// <summary>
-        /// The passed business object is not handed to the base, so this wrapper starts with no
-        /// wrapped object and default property values.
-        /// </summary>
-        public UIInventoryItemPriceBreak(IInventoryItemPriceBreak inventoryItemPriceBreak) : base()
+        public UIInventoryItemPriceBreak(IInventoryItemPriceBreak inventoryItemPriceBreak) : base(inventoryItemPriceBreak)
         {
 
         }
@@ -26,18 +22,14 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
 
         #region Properties
 
-        /// <summary>
-        /// These values live only on this wrapper and are not read from or written to the business
-        /// object.
-        /// </summary>
-        public double Quantity { get; set; }
+        public double Quantity { get { return BusinessObject.Quantity; } set { BusinessObject.Quantity = value; } }
 
-        public decimal LevelA { get; set; }
-        public decimal LevelB { get; set; }
-        public decimal LevelC { get; set; }
-        public decimal LevelD { get; set; }
-        public decimal LevelE { get; set; }
-        public decimal LevelF { get; set; }
+        public decimal LevelA { get { return BusinessObject.LevelA; } set { BusinessObject.LevelA = value; } }
+        public decimal LevelB { get { return BusinessObject.LevelB; } set { BusinessObject.LevelB = value; } }
+        public decimal LevelC { get { return BusinessObject.LevelC; } set { BusinessObject.LevelC = value; } }
+        public decimal LevelD { get { return BusinessObject.LevelD; } set { BusinessObject.LevelD = value; } }
+        public decimal LevelE { get { return BusinessObject.LevelE; } set { BusinessObject.LevelE = value; } }
+        public decimal LevelF { get { return BusinessObject.LevelF; } set { BusinessObject.LevelF = value; } }
         #endregion
     }
 
