@@ -66,10 +66,8 @@ namespace VALNEVIK.Huxley.UI.Model.Interfaces
         {
             get
             {
-                // This reuses the order pairs EventOrder and QuoteOrder as well as All and
-                // ReceiveItem, so any member copied to orders by a pair value is also copied to
-                // received items.
-                if (this.cloneTypes == CloneTypes.All || this.cloneTypes == CloneTypes.ReceiveItem || this.cloneTypes == CloneTypes.EventOrder || this.cloneTypes == CloneTypes.QuoteOrder)
+                // No pair value names received items, so only All and ReceiveItem include them.
+                if (this.cloneTypes == CloneTypes.All || this.cloneTypes == CloneTypes.ReceiveItem)
                 {
                     return true;
                 }
