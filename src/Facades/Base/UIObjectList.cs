@@ -142,17 +142,17 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Base
                 uiObj.InjectBusinessObject(busObj);
             }
 
-            // A wrapper rejected by AllowedToIncludeInList is not shown, but its business object
-            // is still inserted into _objectList below at the same index, so the two lists can
-            // then differ in length.
-            if (AllowedToIncludeInList(uiObj))
+            // A wrapper rejected by AllowedToIncludeInList is not shown, and its business object
+            // is not inserted into _objectList below either, so the two lists stay aligned.
+            var allowed = AllowedToIncludeInList(uiObj);
+            if (allowed)
             {
                 base.InsertItem(index, uiObj);
             }
 
             //base is used to insert item into UI list above. We want to deal with the business object also, independently.
             //We would otherwise if this in just a UIObjectList<>, ensure that the preferred business list of SOMEOBJECTNAME(not UIObj)
-            if(_initialised && _objectList!=null)
+            if(allowed && _initialised && _objectList!=null)
             {
                 _objectList.Insert(index, busObj);
             }
