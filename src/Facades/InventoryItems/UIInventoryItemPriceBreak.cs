@@ -38,7 +38,7 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.InventoryItems
         #region Constructors
         public UIInventoryItemPriceBreakList() : base() { }
 
-        public UIInventoryItemPriceBreakList(IEnumerable<IInventoryItemPriceBreak> inventoryItemPriceBreakList):base(inventoryItemPriceBreakList)
+        public UIInventoryItemPriceBreakList(IEnumerable<IInventoryItemPriceBreak> inventoryItemPriceBreakList):base()
         {
             // A null source yields an empty list instead of throwing.
             if (inventoryItemPriceBreakList != null)
