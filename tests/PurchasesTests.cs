@@ -324,6 +324,14 @@ namespace VALNEVIK.Huxley.Tests
             settlement.LinkedPurchase = context.CreateService<IIntPurchaseEventService>().GetItemById(settlement.BusinessObject.PurchaseEventId.Value);
             settlement.IncludeClosedLines = true;
             Assert.Equal(new[] { openId, closedId }, settlement.Lines.OfType<UISettlePurchaseReturnEventLineInput>().Select(l => l.PurchaseId));
+
+            // Looking for closed bills before ticking "include closed" lists the paid bill once all the same.
+            var looked = new UISettlePurchaseReturnEvent(context.GetNewApplyToPurchaseContainerObject(debitId).SettlePurchaseReturnEvent);
+            looked.SetContext(context);
+            looked.LinkedPurchase = settlement.LinkedPurchase;
+            Assert.True(looked.HasClosedPurchases());
+            looked.IncludeClosedLines = true;
+            Assert.Equal(new[] { openId, closedId }, looked.Lines.OfType<UISettlePurchaseReturnEventLineInput>().Select(l => l.PurchaseId));
         }
 
         [Fact]

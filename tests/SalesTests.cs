@@ -17,6 +17,7 @@ using VALNEVIK.Huxley.UI.Model.Context;
 using VALNEVIK.Huxley.UI.Model.Context.ARLive;
 using VALNEVIK.Huxley.UI.Model.Facades.Accounts;
 using VALNEVIK.Huxley.UI.Model.Facades.Cards;
+using VALNEVIK.Huxley.UI.Model.Facades.Category;
 using VALNEVIK.Huxley.UI.Model.Facades.Common;
 using VALNEVIK.Huxley.UI.Model.Facades.Currency;
 using VALNEVIK.Huxley.UI.Model.Facades.Events;
@@ -751,6 +752,55 @@ namespace VALNEVIK.Huxley.Tests
             Apply(44m);
             Assert.Equal(150.05m, Row(companyFile, customer, "00000001").BalanceDue);
             Assert.Equal(0m, Row(companyFile, customer, "00000002").BalanceDue);
+        }
+
+        [Fact]
+        public void ClosedInvoicesOfAnotherCategoryStayOffACreditAfterItsClosedSalesAreLookedFor()
+        {
+            var companyFile = Start.SignIn("ApplyToSaleCategories");
+            var customer = Customer(companyFile, "Harbour Traders");
+            using (var preferences = (PreferencesContext)companyFile.GetNewContext(UIViewType.Preferences))
+            {
+                var company = new UICompanyPreferences((IIntCompanyPreferences)preferences.GetContainerObject().CompanyPreferences);
+                company.TrackCategories = true;
+                AccountsTests.Save<IPreferencesContainer>(preferences, c => c.CompanyPreferences = company.BusinessObject);
+            }
+            int Category(string number)
+            {
+                var context = (CategoryContext)companyFile.GetNewContext(UIViewType.Category);
+                var category = AccountsTests.Facade(context, new UICategory(context.GetNewContainerObject().Category), null);
+                category.Name = category.CategoryNumber = number;
+                AccountsTests.Save<ICategoryContainer>(context, c => ((CategoryContainer)c).Category = category.BusinessObject);
+                return ((CategoryListContext)companyFile.GetNewContext(UIViewType.CategoryList)).GetContainerObject().Categories.Single(c => c.Name == number).Id;
+            }
+            int SaveIn(int category, decimal amount)
+            {
+                var context = (EnterSaleContext)companyFile.GetNewContext(UIViewType.EnterSale);
+                var invoice = NewInvoice(companyFile, context, customer, (amount, "FRE"));
+                invoice.CategoryId = category;
+                Save(context, invoice);
+                return context.SavedSaleId;
+            }
+            var (north, south) = (Category("NTH"), Category("STH"));
+            var closedNorth = SaveIn(north, 40m);
+            SaveIn(south, 100m);
+            var payment = NewPayment(companyFile, customer, out var paying);
+            payment.AmountReceived = 140m;
+            foreach (var line in payment.Lines)
+            {
+                line.AppliedAmount = line.TotalDue.Value;
+            }
+            paying.ProcessContainerObject();
+            var creditId = SaveIn(north, -10m);
+
+            // Looking for closed sales before ticking "include closed" lists only the closed sale of the credit's category.
+            var apply = (ApplyToSaleContext)companyFile.GetNewContext(UIViewType.ApplyToSale);
+            var settlement = new UISettleSaleReturnEvent(apply.GetContainerObject(creditId).SettleSaleReturnEvent);
+            settlement.SetContext(apply);
+            settlement.LinkedSale = apply.CreateService<IIntSaleEventService>().GetItemById(settlement.BusinessObject.SaleEventId.Value);
+            Assert.True(settlement.HasClosedSales());
+            settlement.IncludeClosedLines = true;
+            Assert.Equal(new[] { closedNorth }, settlement.Lines.Select(l => l.SaleId));
         }
 
         [Fact]

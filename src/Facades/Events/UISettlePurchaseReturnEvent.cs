@@ -532,17 +532,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
         {
             if (Card != null)
             {
-                if (_closedPurchases == null)
-                {
-                    // Filtered by card only, not category, and the result is cached into the same
-                    // field that IncludeClosedLines reuses.
-                    _closedPurchases = from a in PresentationService.GetPurchaseClosedDiscount(Card.Id)
-                                       orderby a.DateOccurred, a.EventId
-                                       select a;
-                }
-                // The query may have been left unevaluated until now, so Count runs it; this fetch
-                // happens only the first time.
-                return _closedPurchases.Count() > 0;
+                // Filtered by card only, not category, so the result is kept apart from the cache
+                // that IncludeClosedLines and Lines use.
+                var closedPurchases = from a in PresentationService.GetPurchaseClosedDiscount(Card.Id)
+                                      orderby a.DateOccurred, a.EventId
+                                      select a;
+                // The query is left unevaluated until now, so Count runs it on each call.
+                return closedPurchases.Count() > 0;
             }
             return false;
         }

@@ -482,16 +482,13 @@ namespace VALNEVIK.Huxley.UI.Model.Facades.Events
 		{
 			if (Card != null)
 			{
-				if (_closedSales == null)
-				{
-					// This query does not filter by category, and its result stays in the same
-					// cache that IncludeClosedLines and Lines use.
-					_closedSales =
-						PresentationService.GetSaleClosedDiscount(Card.Id)
-										   .Where(a => a.ForeignCurrencyId == ForeignCurrencyId)
-										   .OrderBy(a => a.DateOccurred).ThenBy(a => a.EventId);
-				}
-				return _closedSales.Any();
+				// This query does not filter by category, so its result is kept apart from the
+				// cache that IncludeClosedLines and Lines use.
+				var closedSales =
+					PresentationService.GetSaleClosedDiscount(Card.Id)
+									   .Where(a => a.ForeignCurrencyId == ForeignCurrencyId)
+									   .OrderBy(a => a.DateOccurred).ThenBy(a => a.EventId);
+				return closedSales.Any();
 			}
 			return false;
 		}
